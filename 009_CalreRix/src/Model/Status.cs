@@ -1,0 +1,33 @@
+namespace CalreRix.Model
+{
+    public enum StatusType
+    {
+        Ok,
+        Busy,
+        Normal,
+        Questionable,
+        Error
+    }
+
+    /// <summary>
+    /// A status kind paired with an optional message. When the single-argument constructor is used,
+    /// Message stays null.
+    /// </summary>
+    public class Status
+    {
+        public StatusType Type { get; set; }
+        public string Message { get; set; }
+	
+	    public Status(StatusType type)
+        {
+            Type = type;
+        }
+
+        public Status(StatusType type, string message)
+        {
+            Type = type;
+            Message = message;
+        }
+    }
+
+}

@@ -1,0 +1,19 @@
+using QuadeTra.LiveStats.Basketball.Domain.Commands;
+using QuadeTra.LiveStats.Basketball.Domain.Extensions;
+using QuadeTra.LiveStats.Domain;
+
+namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
+{
+	public sealed class SetPostGameSignaturesCommandHandler : CommandHandlerBase<SetPostGameSignaturesCommand>
+	{
+		public SetPostGameSignaturesCommandHandler(IAggregateRepository<Fixture, string> repository) : base(repository)
+		{
+		}
+
+		protected override void Execute(Fixture fixture, SetPostGameSignaturesCommand command)
+		{	
+			// Signatures are converted to DTOs and passed together as one array.
+			fixture.SetPostGameSignatures(command.Signatures.Select(x => x.ToDto()).ToArray());
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using QuadeTra.LiveStats.Core;
+
+namespace QuadeTra.LiveStats.Basketball.Domain.Events
+{
+    /// <summary>
+    /// Court position as percentages: X and Y must each lie within 0 to 100, or construction fails.
+    /// </summary>
+    public class CourtLocationInfo
+    {
+        public int X { get; }
+        public int Y { get; }
+        public CourtArea Area { get; }
+        public ScoringPoints Points { get; }
+
+        public CourtLocationInfo(int x, int y, CourtArea area, ScoringPoints points)
+        {
+            Guard.ArgumentWithinRange(x, 0, 100, nameof(x));
+            Guard.ArgumentWithinRange(y, 0, 100, nameof(y));
+
+            X = x;
+            Y = y;
+            Area = area;
+            Points = points;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace QuadeTra.LiveStats.Basketball.Domain.Events
+{
+    /// <summary>
+    /// Public counterpart of the internal RelativeOrder.
+    /// </summary>
+    public enum RelativeOrder
+    {
+        Before,
+        After
+    }
+}

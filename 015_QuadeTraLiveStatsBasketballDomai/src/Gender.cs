@@ -1,0 +1,12 @@
+namespace QuadeTra.LiveStats.Basketball.Domain
+{
+    /// <summary>
+    /// Internal twin of the public Events.Gender.
+    /// </summary>
+    internal enum Gender
+    {
+        Unspecified,
+        Male,
+        Female
+    }
+}

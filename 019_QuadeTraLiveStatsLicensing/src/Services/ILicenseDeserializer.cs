@@ -1,0 +1,12 @@
+using QuadeTra.LiveStats.Licensing.DataContracts;
+
+namespace QuadeTra.LiveStats.Licensing.Services
+{
+    /// <summary>
+    /// Turns decrypted licence JSON into a License.
+    /// </summary>
+    public interface ILicenseDeserializer
+    {
+        License Deserialize(string json);
+    }
+}

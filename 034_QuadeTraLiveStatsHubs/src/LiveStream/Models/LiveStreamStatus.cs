@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Hubs.LiveStream.Models;
+
+/// <summary>
+/// Underlying values follow declaration order, so add new states at the end.
+/// </summary>
+[DataContract]
+public enum LiveStreamStatus
+{
+    [DataMember]
+    Connected,
+
+    [DataMember]
+    Connecting,
+
+    [DataMember]
+    Disconnected,
+
+    [DataMember]
+    ConnectionFailure
+}

@@ -1,0 +1,10 @@
+namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport
+{
+    /// <summary>
+    /// Returns the current clipboard text.
+    /// </summary>
+    public interface IClipboardTextProvider
+    {
+        string Get();
+    }
+}

@@ -1,0 +1,14 @@
+namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
+{
+    using System.Threading.Tasks;
+    using InstantMessaging.Client;
+
+    /// <summary>
+    /// Hub-facing operations for reopening a finished game and sending back its corrections.
+    /// </summary>
+    public interface IPostGameEditsService
+    {
+        Task<GameTransferResultViewModel> OpenGameForPostGameEdits(string fixtureId);
+        Task SubmitPostGameEdits(string fixtureId);
+    }
+}

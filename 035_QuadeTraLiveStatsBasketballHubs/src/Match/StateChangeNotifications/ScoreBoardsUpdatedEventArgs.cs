@@ -1,0 +1,24 @@
+using System;
+
+namespace QuadeTra.LiveStats.Basketball.Hubs.Match.StateChangeNotifications;
+
+/// <summary>
+/// Sends both scoreboards together so clients update them at the same time.
+/// </summary>
+public class ScoreBoardsUpdatedEventArgs : MatchChangedEventArgs
+{
+    public TeamScoreboardViewModel Team1Scoreboard { get; }
+
+    public TeamScoreboardViewModel Team2Scoreboard { get; }
+
+    public ScoreBoardsUpdatedEventArgs(
+        Guid correlationId,
+        string fixtureId,
+        TeamScoreboardViewModel team1Scoreboard,
+        TeamScoreboardViewModel team2Scoreboard)
+        : base(correlationId, fixtureId)
+    {
+        Team1Scoreboard = team1Scoreboard;
+        Team2Scoreboard = team2Scoreboard;
+    }
+}

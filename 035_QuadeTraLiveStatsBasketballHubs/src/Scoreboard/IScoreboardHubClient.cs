@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using QuadeTra.LiveStats.Basketball.Hubs.Scoreboard.Models;
+
+namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
+{
+    public interface IScoreboardHubClient
+    {
+        /// <summary>
+        /// The fixtureId lets a client that follows several fixtures route the update.
+        /// </summary>
+        Task OnScoreboardUpdated(string fixtureId, ScoreboardViewModel scoreboard);
+    }
+}

@@ -1,0 +1,14 @@
+using QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model;
+using QuadeTra.LiveStats.Licensing.Models;
+
+namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface
+{
+    /// <summary>
+    /// A configuration model is built from the active license.
+    /// </summary>
+    public interface IScoreboardInterfaceConfiguration
+    {
+        ScoreboardInterfaceConfigurationModel CreateModel(License activeLicense);
+        bool IsEnabled();
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+using ScoreboardInterfaceType = LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
+
+namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
+{
+  /// <summary>
+  /// Network reader model carrying the configured IP address.
+  /// </summary>
+  [DataContract]
+  public class ZalvimexNetworkReaderModel : ReaderModelBase
+  {
+    public ZalvimexNetworkReaderModel() : base(ScoreboardInterfaceType.ZalvimexNetwork)
+    {
+    }
+
+    [DataMember(Name = "ipAddress")]
+    public string IpAddress { get; set; }
+  }
+}

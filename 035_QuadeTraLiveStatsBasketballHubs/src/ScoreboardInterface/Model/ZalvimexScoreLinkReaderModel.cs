@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+using ScoreboardInterfaceType = LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
+
+namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
+{
+  /// <summary>
+  /// ScoreLink reader model; its address is fixed to the loopback value that ReaderModelCreator
+  /// tests for.
+  /// </summary>
+  [DataContract]
+  public class ZalvimexScoreLinkReaderModel : ReaderModelBase
+  {
+    public ZalvimexScoreLinkReaderModel() : base(ScoreboardInterfaceType.ZalvimexScoreLink)
+    {
+    }
+
+    /// <summary>
+    /// Read-only, so this value is written out but never read back from input.
+    /// </summary>
+    [DataMember(Name = "ipAddress")]
+    public string IpAddress => "127.0.0.1";
+  }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Basketball.DataContracts;
+
+/// <summary>
+/// Basketball is member 0 and so is the default game type.
+/// </summary>
+[DataContract]
+public enum GameTypeDto
+{
+    [EnumMember(Value = "basketball")] Basketball,
+    [EnumMember(Value = "wheelchairBasketball")] WheelchairBasketball
+}

@@ -1,0 +1,42 @@
+using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.ScoreboardInterface;
+using System;
+
+namespace QuadeTra.LiveStats.Basketball.Infrastructure
+{
+    /// <summary>
+    /// Holds the fixture id of the most recently opened game. It is null until GameManager raises
+    /// GameOpening, and each later opening replaces it.
+    /// </summary>
+    public class ActiveFixtureProvider : IActiveFixtureProvider, IDisposable
+    {
+        private readonly GameManager _gameManager;
+        private string _activeFixtureId;
+
+        public ActiveFixtureProvider(GameManager gameManager)
+        {
+            _gameManager = gameManager;
+            _activeFixtureId = null;
+
+            gameManager.GameOpening += GameManagerOnGameOpening;
+        }
+
+        private void GameManagerOnGameOpening(object sender, string fixtureId)
+        {
+            _activeFixtureId = fixtureId;
+        }
+
+        public string GetActiveFixtureId()
+        {
+            return _activeFixtureId;
+        }
+
+        /// <summary>
+        /// Unsubscribes from GameManager so the manager's event no longer references this instance.
+        /// </summary>
+        public void Dispose()
+        {
+            _gameManager.GameOpening -= GameManagerOnGameOpening;
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Net.Http;
+using Autofac;
+using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
+using QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation;
+using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication;
+using QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients;
+using QuadeTra.LiveStats.Basketball.LocalStorage;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
+using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.Domain;
+using QuadeTra.LiveStats.RemoteDataStore.Client;
+using Microsoft.Extensions.Options;
+
+namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
+{
+    /// <summary>
+    /// Wires remote data store access and game file sync.
+    /// </summary>
+    internal class RemoteDataStoreRegistrationModule : Module
+    {
+        private readonly EnvironmentConfiguration _configuration;
+
+        public RemoteDataStoreRegistrationModule(EnvironmentConfiguration configuration)
+        {
+            _configuration = configuration;
+        }
+
+        protected override void Load(ContainerBuilder builder)
+        {
+            // The trailing AsImplementedInterfaces repeats what AsAggregator already adds.
+            builder.RegisterType<RemoteDataStoreAggregator>().AsAggregator().AsImplementedInterfaces();
+
+            // No lifetime is set, so each resolve builds a new client with its own HttpClient.
+            builder.Register(RemoteDataStoreClient).AsImplementedInterfaces();
+
+            builder.RegisterType<ResilientRdsClient>().AsImplementedInterfaces();
+
+            builder.Register(RemoteDataStoreImportExportService).AsImplementedInterfaces();
+
+            builder.RegisterType<RemoteDataStoreSendingService>().AsSelf().AsImplementedInterfaces().SingleInstance();
+
+            base.Load(builder);
+        }
+
+        /// <summary>
+        /// The machine id is read once per service instance from the local repository, and the
+        /// service writes to the persistent "EventStore", not the in-memory one.
+        /// </summary>
+        private RemoteDataStoreService RemoteDataStoreImportExportService(IComponentContext context)
+        {
+            var eventStore = context.ResolveNamed<IEventStore>("EventStore");
+
+            return new RemoteDataStoreService(
+                eventStore,
+                context.Resolve<IRemoteDataStoreClient>(),
+                new RemoteDataStoreMapper(),
+                context.Resolve<ILocalGamesRepository>(),
+                context.Resolve<IPreMatchDataClient>(),
+                context.Resolve<IGameFileBackupService>(),
+                context.Resolve<ILocalRepository>().GetMachineId(),
+                context.Resolve<IPrintManager>());
+        }
+
+        private RemoteDataStoreClient RemoteDataStoreClient(IComponentContext context)
+        {
+            // RemoteDataStoreUrl must be an absolute URI or the Uri constructor throws during
+            // resolve.
+            var httpClient = new HttpClient
+            {
+                BaseAddress = new Uri(_configuration.RemoteDataStoreUrl)
+            };
+            
+            return new RemoteDataStoreClient(
+                httpClient,
+                new MicrosoftLoggerWrapper<RemoteDataStoreClient>(), 
+                new OptionsWrapper<RemoteDataStoreClientOptions>(
+                    new RemoteDataStoreClientOptions() {ApiKey = _configuration.ApplicationKey, IsHashCheckEnforced = false}));
+        }
+    }
+}

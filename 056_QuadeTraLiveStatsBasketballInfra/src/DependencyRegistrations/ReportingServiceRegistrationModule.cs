@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+
+using Autofac;
+using Autofac.Core;
+
+using QuadeTra.LiveStats.Basketball.ReportingService;
+using QuadeTra.LiveStats.Basketball.ReportingService.GameDetailsAggregation;
+using QuadeTra.LiveStats.Basketball.ReportingService.ReportConfiguration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Reporting;
+
+using RazorLight;
+
+namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
+{
+    /// <summary>
+    /// Registers report generation, report file output and PDF printing services.
+    /// </summary>
+    internal class ReportingServiceRegistrationModule : Module
+    {
+        protected override void Load(ContainerBuilder builder)
+        {
+            builder.RegisterType<GameDetailsReadModelAggregator>()
+                .AsAggregator();
+
+            builder.RegisterType<ReportConfigurationService>()
+                .SingleInstance();
+
+            // A single writer shared by the whole app, so every report goes to the same output
+            // folder.
+            builder.Register(CreateReportFileWriter)
+                .As<IReportFileWriter>()
+                .SingleInstance();
+
+            // One manager per lifetime scope rather than one for the whole app.
+            builder.RegisterType<ReportsManager>()
+                .AsSelf()
+                .InstancePerLifetimeScope();
+
+            builder.RegisterType<PrintManager>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            builder.RegisterType<PdfGeneratorToolProvider>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            builder.RegisterType<PdfPrinter>()
+                .As<IPdfPrinter>()
+                .SingleInstance();
+
+            builder.RegisterType<PrintersProvider>()
+                .As<IPrintersProvider>()
+                .SingleInstance();
+
+            builder.Register(CreateRazorLightEngine)
+                .As<IRazorLightEngine>()
+                .SingleInstance();
+
+            base.Load(builder);
+        }
+
+        /// <summary>
+        /// Reports go under the user's Personal folder in QuadeTra\Reports, for example
+        /// Documents\QuadeTra\Reports on a typical Windows profile.
+        /// </summary>
+        private static ReportFileWriter CreateReportFileWriter(IComponentContext context)
+        {
+            var appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var outputPath = Path.Combine(appDataPath, "QuadeTra", "Reports");
+            return new ReportFileWriter(outputPath);
+        }
+
+        /// <summary>
+        /// Templates are read from embedded resources in the assembly holding ReportGeneratorBase,
+        /// so they must be compiled in as embedded resources; compiled templates are cached in
+        /// memory for the engine's lifetime.
+        /// </summary>
+        private static RazorLightEngine CreateRazorLightEngine(IComponentContext context)
+        {
+            return new RazorLightEngineBuilder()
+                .SetOperatingAssembly(typeof(ReportGeneratorBase).Assembly)
+                .UseEmbeddedResourcesProject(typeof(ReportGeneratorBase))
+                .UseMemoryCachingProvider()
+                .Build();
+        }
+    }
+}

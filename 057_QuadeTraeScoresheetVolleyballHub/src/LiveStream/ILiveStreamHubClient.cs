@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+using QuadeTra.LiveStats.Hubs.LiveStream;
+
+namespace QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream
+{
+	/// <summary>
+	/// Callbacks pushed by the live stream broadcaster to every client.
+	/// </summary>
+	public interface ILiveStreamHubClient
+	{
+		Task OnLiveStreamPublisherConnectionStatusChanged(ConnectionState connectionState);
+		
+		Task OnLiveStreamPublishProgressChanged(ProgressState liveStreamProgress);
+	}
+}

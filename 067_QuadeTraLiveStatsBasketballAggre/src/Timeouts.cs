@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using QuadeTra.LiveStats.Basketball.DataContracts;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events;
+using QuadeTra.LiveStats.Core;
+namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
+{
+	public class Timeout : IIdentifiable<int>
+	{
+		public int Id { get; internal set; }
+
+		public TeamIdDto TeamId { get; internal set; }
+
+		public Period Period { get; internal set; }
+
+		public ActionSubtypeDto Type { get; internal set; }
+
+		public Timeout(int id, TeamIdDto teamId, Period period, ActionSubtypeDto type)
+		{
+			Id = id;
+			TeamId = teamId;
+			Period = period;
+			Type = type;
+		}
+	}
+	public class TimeoutsCalculator
+	{
+		private GameRulesInfoDto gameRules;
+		private readonly KeyedList<int, Timeout> timeouts;
+		private Period currentPeriod;
+
+		public Dictionary<TeamIdDto, TeamTimeoutsDetails> TeamDetails { get; set; }
+
+		public TimeoutsCalculator(GameRulesInfoDto gameRules)
+		{
+			this.gameRules = gameRules;
+			timeouts = new KeyedList<int, Timeout>();
+			currentPeriod = new Period(1, false);
+			int fullTimeouts = 0;
+			int shortTimeouts = 0;
+			switch (gameRules.TimeoutCountingStyle)
+			{
+			case TimeoutCountingStyleDto.CountHalves:
+				fullTimeouts = gameRules.MaxTimeoutsCountHalf1;
+				// Full and short limits always share one value; the same holds wherever limits are
+				// set below.
+				shortTimeouts = gameRules.MaxTimeoutsCountHalf1;
+				break;
+			case TimeoutCountingStyleDto.CountQuarters:
+				fullTimeouts = gameRules.MaxTimeoutsCountPeriod1;
+				shortTimeouts = gameRules.MaxTimeoutsCountPeriod1;
+				break;
+			}
+			TeamDetails = new Dictionary<TeamIdDto, TeamTimeoutsDetails>
+			{
+				{
+					TeamIdDto.HomeTeam,
+					new TeamTimeoutsDetails(TeamIdDto.HomeTeam, fullTimeouts, shortTimeouts, gameRules.TimeoutCountingStyle != TimeoutCountingStyleDto.NoLimits)
+				},
+				{
+					TeamIdDto.AwayTeam,
+					new TeamTimeoutsDetails(TeamIdDto.AwayTeam, fullTimeouts, shortTimeouts, gameRules.TimeoutCountingStyle != TimeoutCountingStyleDto.NoLimits)
+				}
+			};
+		}
+
+		public void AddTimeout(Timeout timeout)
+		{
+			timeouts.Add(timeout);
+			// Timeouts for neither team are stored but count against no one.
+			if (timeout.TeamId == TeamIdDto.Neither)
+			{
+				return;
+			}
+			switch (timeout.Type)
+			{
+			case ActionSubtypeDto.TimeoutFull:
+				TeamDetails[timeout.TeamId].FullTimeoutsUsed++;
+				break;
+			case ActionSubtypeDto.TimeoutShort:
+				TeamDetails[timeout.TeamId].ShortTimeoutsUsed++;
+				break;
+			}
+		}
+
+		public void RemoveTimeout(int id)
+		{
+			if (!timeouts.TryGetItem(id, out var element))
+			{
+				return;
+			}
+			timeouts.Remove(id);
+			// Counts are decremented only when the timeout falls in the current counting range;
+			// counts from earlier ranges were already cleared, so decrementing them would
+			// undercount.
+			if (element.TeamId != TeamIdDto.Neither && SameRangeInTimeoutCounting(element.Period, currentPeriod))
+			{
+				switch (element.Type)
+				{
+				case ActionSubtypeDto.TimeoutFull:
+					TeamDetails[element.TeamId].FullTimeoutsUsed--;
+					break;
+				case ActionSubtypeDto.TimeoutShort:
+					TeamDetails[element.TeamId].ShortTimeoutsUsed--;
+					break;
+				}
+			}
+		}
+
+		public void InsertTimeout(Timeout timeout)
+		{
+			// A timeout from an earlier range is kept in the list but does not touch the current
+			// counts.
+			if (SameRangeInTimeoutCounting(timeout.Period, currentPeriod))
+			{
+				AddTimeout(timeout);
+			}
+			else
+			{
+				timeouts.Add(timeout);
+			}
+		}
+
+		public void EditTimeout(int id, Timeout editedTimeout)
+		{
+			// Removing before inserting keeps counts right when the edit moves the timeout to
+			// another team, type or range.
+			RemoveTimeout(id);
+			InsertTimeout(editedTimeout);
+		}
+
+		public void SetNextPeriod(Period period)
+		{
+			currentPeriod = period;
+			// Limits are replaced before counts are cleared; an unchanged range keeps both.
+			if (ShouldClearTimeouts(currentPeriod))
+			{
+				int num = GetNumberOfAllowedTimeouts(period);
+				TeamDetails[TeamIdDto.HomeTeam].SetupNewLimits(num, num);
+				TeamDetails[TeamIdDto.HomeTeam].ClearRegistered();
+				TeamDetails[TeamIdDto.AwayTeam].SetupNewLimits(num, num);
+				TeamDetails[TeamIdDto.AwayTeam].ClearRegistered();
+			}
+		}
+
+		public void SetRules(GameRulesInfoDto rules)
+		{
+			gameRules = rules;
+			// Only the limits change here; timeouts already used stay counted.
+			int num = GetNumberOfAllowedTimeouts(currentPeriod);
+			TeamDetails[TeamIdDto.HomeTeam].SetupNewLimits(num, num);
+			TeamDetails[TeamIdDto.AwayTeam].SetupNewLimits(num, num);
+		}
+
+		private bool ShouldClearTimeouts(Period period)
+		{
+			if (gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.NoLimits)
+			{
+				return false;
+			}
+			if (period.IsOvertime)
+			{
+				return true;
+			}
+			switch (gameRules.TimeoutCountingStyle)
+			{
+			case TimeoutCountingStyleDto.CountHalves:
+				// A new half starts at the period right after the midpoint, e.g. 4 periods gives 4
+				// / 2 + 1 = 3; every overtime also resets.
+				return period.Number == gameRules.NumberOfPeriods / 2 + 1;
+			case TimeoutCountingStyleDto.CountQuarters:
+				// Each quarter gets its own allowance, so every new period resets.
+				return true;
+			default:
+				throw new NotSupportedException($"Type {gameRules.TimeoutCountingStyle} is not supported for timeout calculations");
+			}
+		}
+
+		private bool SameRangeInTimeoutCounting(Period a, Period b)
+		{
+			switch (gameRules.TimeoutCountingStyle)
+			{
+			case TimeoutCountingStyleDto.CountHalves:
+			{
+				// Halves are split at NumberOfPeriods / 2; with 4 periods, periods 1-2 form the
+				// first half and 3-4 the second.
+				bool num = a.Number <= gameRules.NumberOfPeriods / 2;
+				bool flag = b.Number <= gameRules.NumberOfPeriods / 2;
+				return num == flag;
+			}
+			case TimeoutCountingStyleDto.CountQuarters:
+				// Compares the periods as wholes, so an overtime never matches a regular period
+				// with the same number.
+				return a == b;
+			case TimeoutCountingStyleDto.NoLimits:
+				return true;
+			default:
+				throw new NotSupportedException($"Type {gameRules.TimeoutCountingStyle} is not supported for timeout calculations");
+			}
+		}
+
+		private int GetNumberOfAllowedTimeouts(Period period)
+		{
+			if (period.IsOvertime)
+			{
+				return gameRules.MaxTimeoutsCountOvertime;
+			}
+			if (gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.CountHalves)
+			{
+				if (period.Number > gameRules.NumberOfPeriods / 2)
+				{
+					return gameRules.MaxTimeoutsCountHalf2;
+				}
+				return gameRules.MaxTimeoutsCountHalf1;
+			}
+			// Only periods 1 to 4 have quarter limits; any other number throws.
+			switch (period.Number)
+			{
+			case 1:
+				return gameRules.MaxTimeoutsCountPeriod1;
+			case 2:
+				return gameRules.MaxTimeoutsCountPeriod2;
+			case 3:
+				return gameRules.MaxTimeoutsCountPeriod3;
+			case 4:
+				return gameRules.MaxTimeoutsCountPeriod4;
+			default:
+				throw new NotSupportedException($"Period count ${period.Number} is not supported for timeout calculations");
+			}
+		}
+	}
+}

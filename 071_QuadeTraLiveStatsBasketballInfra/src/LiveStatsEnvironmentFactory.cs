@@ -1,0 +1,16 @@
+using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+
+namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
+{
+    /// <summary>
+    /// Creates environments that always use the single product metadata instance.
+    /// </summary>
+    public class LiveStatsEnvironmentFactory : LiveStatsEnvironmentFactoryBase<LiveStatsEnvironment, EnvironmentConfiguration>
+    {
+        public override LiveStatsEnvironment CreateLiveStatsEnvironment(EnvironmentDetails details, string environmentDirectoryPath)
+        {
+            return new LiveStatsEnvironment(details, environmentDirectoryPath, BasketballApplicationMetadata.Instance);
+        }
+    }
+}

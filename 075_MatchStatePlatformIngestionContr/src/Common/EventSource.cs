@@ -1,0 +1,15 @@
+namespace MatchState.Platform.Ingestion.Contracts.Basketball.Common;
+
+/// <summary>
+/// Unknown is first so it is the default.
+/// </summary>
+public enum EventSource
+{
+    Unknown,
+    GeniusLiveStats,
+    GeniusLiveStatsTest,
+    GeniusScoresheet,
+    GeniusScoresheetTest,
+    GeniusInPlay,
+    GeniusInPlayTest,
+}

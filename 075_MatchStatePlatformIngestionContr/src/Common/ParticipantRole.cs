@@ -1,0 +1,11 @@
+namespace MatchState.Platform.Ingestion.Contracts.Basketball.Common;
+
+/// <summary>
+/// Unknown is first so it is the default.
+/// </summary>
+public enum ParticipantRole
+{
+    Unknown,
+    Player,
+    Coach,
+}

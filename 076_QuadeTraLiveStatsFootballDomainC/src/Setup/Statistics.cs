@@ -1,0 +1,35 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Football.Domain.Commands.Setup
+{
+    /// <summary>
+    /// Competition totals for a player, with separate counts for games played as goalkeeper.
+    /// </summary>
+    [DataContract]
+    public class Statistics
+    {
+        /// <summary>
+        /// Each count is not required; when it is absent it is zero.
+        /// </summary>
+        [DataMember(Name = "goals")]
+        public int Goals { get; set; }
+
+        [DataMember(Name = "wins")]
+        public int Wins { get; set; }
+
+        [DataMember(Name = "draws")]
+        public int Draws { get; set; }
+
+        [DataMember(Name = "losses")]
+        public int Losses { get; set; }
+
+        [DataMember(Name = "winsAsGk")]
+        public int WinsAsGk { get; set; }
+
+        [DataMember(Name = "drawsAsGk")]
+        public int DrawsAsGk { get; set; }
+
+        [DataMember(Name = "lossesAsGk")]
+        public int LossesAsGk { get; set; }
+    }
+}

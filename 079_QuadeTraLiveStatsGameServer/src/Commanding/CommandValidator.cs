@@ -1,0 +1,21 @@
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using QuadeTra.LiveStats.DataContracts.Commands;
+
+
+namespace QuadeTra.LiveStats.GameServer.Commanding
+{
+    public static class CommandValidator
+    {
+        /// <summary>
+        /// Checks DataAnnotations attributes on the command's own properties only, because
+        /// validateAllProperties is false. An empty array means the command is valid.
+        /// </summary>
+        public static string[] ValidateCommand(Command command)
+        {
+            var results = new System.Collections.Generic.List<ValidationResult>();
+            Validator.TryValidateObject(command, new ValidationContext(command), results);
+            return results.Select(x => x.ErrorMessage).ToArray();
+        }
+    }
+}

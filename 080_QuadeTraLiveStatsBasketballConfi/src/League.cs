@@ -1,0 +1,7 @@
+namespace QuadeTra.LiveStats.Basketball.Configuration;
+
+public enum League
+{
+    Fiba = 0,
+    Altavan = 1
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace QuadeTra.LiveStats.AutoUpdater.Windows.Client
+{
+    public interface IAutoUpdater
+    {
+        Task CheckAndUpdate();
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuadeTra.LiveStats.AutoUpdater.Windows.Client.Service
+{
+    public interface IApplicationShutdownWrapper
+    {
+        void Shutdown();
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuadeTra.LiveStats.RemoteData.Publisher.Interfaces;
+
+public interface IRemoteDataPublishServiceFactory
+{
+    IRemoteDataPublishService Create(string fixtureId);
+}

@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
+{
+    public interface IAppDataPackager
+    {
+        void Pack(Stream toStream);
+    }
+}

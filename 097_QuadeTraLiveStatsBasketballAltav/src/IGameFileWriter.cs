@@ -1,0 +1,7 @@
+namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
+{
+    public interface IGameFileWriter
+    {
+        string WriteToFile(GameFile gameFile);
+    }
+}

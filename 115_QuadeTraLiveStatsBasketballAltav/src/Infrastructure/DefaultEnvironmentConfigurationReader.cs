@@ -1,0 +1,14 @@
+using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Configuration;
+
+namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
+    public class DefaultEnvironmentConfigurationReader : DefaultEnvironmentConfigurationReaderBase {
+        private const string ProdS3BaseUri = "http://download.example/MultiSportLiveStats/LiveStats.ALTAVEL/";
+
+        private const string MultiSportProdS3BaseUri = "http://download.example/MultiSportLiveStats/";
+
+        private const string ClientSecret = "<client-secret>";
+
+        public DefaultEnvironmentConfigurationReader(Configuration.LiveStatsEnvironment environment) : base(environment, ProdS3BaseUri, MultiSportProdS3BaseUri, ClientSecret, ProdS3BaseUri) { }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Reflection;
+using Autofac;
+using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events;
+using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations;
+using QuadeTra.LiveStats.DataContracts;
+
+namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations
+{
+    public class InfrastructureRegistrationModule : Basketball.WinDesktop.Infrastructure.DependencyRegistrations.InfrastructureRegistrationModule
+    {
+        public InfrastructureRegistrationModule(EnvironmentConfiguration configuration)
+            : base(configuration, "FLS")
+        {
+        }
+
+        protected override void ApplyEventSerializerOptions(Newtonsoft.Json.JsonSerializerSettings settings)
+        {
+            // This replaces any binder already set on these settings. Event types are bound
+            // through the assembly that holds GameActionEventDto.
+            settings.SerializationBinder = new AltavelNamespaceSerializationBinder(new[] { typeof(GameActionEventDto).Assembly });
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
+using QuadeTra.LiveStats.Basketball.PlayByPlay;
+using QuadeTra.LiveStats.Basketball.PlayByPlay.Model;
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
+using QuadeTra.LiveStats.Basketball.ScoreCalculation;
+using QuadeTra.LiveStats.Basketball.SharedAggregators;
+using QuadeTra.LiveStats.Reporting;
+using RazorLight;
+
+namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.PlayByPlay;
+
+/// <summary>
+/// Renders the play-by-play report body from the Razor template. Setting Filter switches the report
+/// type.
+/// </summary>
+internal sealed class PlayByPlayReportGenerator : AltavelReportGeneratorBase
+{
+    private const string PlayByPlayTemplateName = "AltavelReports.PlayByPlay.PlayByPlayTemplate.cshtml";
+    
+    private readonly Basketball.PlayByPlay.PlayByPlayService _playByPlayAggregator;
+    
+    public PlayByPlayFilterModel Filter { get; set; }
+
+    /// <summary>
+    /// With no filter the type is reported as PlayByPlayFull, even though the body then lists only
+    /// scoring actions.
+    /// </summary>
+    protected override ReportType ReportType => Filter == null ? ReportType.PlayByPlayFull : ReportType.PlayByPlay;
+
+    public override string[] TemplatePaths => new[]
+    {
+        PlayByPlayTemplateName
+    };
+
+    public PlayByPlayReportGenerator(IGameAggregator gameAggregator, 
+        ScoreService scoreService, 
+        Basketball.PlayByPlay.PlayByPlayService playByPlayAggregator, 
+        IGameRulesetProvider gameRulesetProvider, 
+        IPrintSettingsProvider printSettingsProvider, 
+        IReportPdfGenerator reportPdfGenerator, 
+        IRazorLightEngine razorLightEngine)
+        : base(gameAggregator, scoreService, gameRulesetProvider, 
+            printSettingsProvider, reportPdfGenerator, razorLightEngine)
+    {
+        _playByPlayAggregator = playByPlayAggregator;
+    }
+
+    protected override string GenerateReportBodyHtml()
+    {
+        var game = GameAggregator.GetAggregatedValue(Context.FixtureId);
+
+        // A null Filter falls back to scoring actions only. The time range comes from the report
+        // context.
+        var playByPlay = _playByPlayAggregator.GetPlayByPlay(Context.FixtureId, Filter ?? PlayByPlayFilterModel.ScoringActions(), 
+            Context.TimeRange, true);
+
+        var model = new PlayByPlayModel(ReportHeaderData.Team1Code, 
+            ReportHeaderData.Team2Code, playByPlay, game.GameSetup.GameInfo.GameType)
+        {
+            IsRtl = IsRtlLanguage(),
+            NamesFormat = Context.NamesFormat,
+        };
+        
+        // Blocks on the async render, because the base class expects the HTML synchronously.
+        return RazorLightEngine.CompileRenderAsync(PlayByPlayTemplateName, model).GetAwaiter().GetResult();
+    }
+}

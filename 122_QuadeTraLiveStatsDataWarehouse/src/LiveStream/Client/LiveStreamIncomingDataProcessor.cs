@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
+
+/// <summary>
+/// Rejoins JSON messages split across reads. It assumes each message starts with "{" and ends with
+/// "}", and keeps at most one partial fragment between calls.
+/// </summary>
+internal sealed class LiveStreamIncomingDataProcessor
+{
+    private readonly object _sync = new object();
+    private string _messageLeftOver;
+
+    public IEnumerable<string> Process(byte[] data, int bytesCountToRead)
+    {
+        var result = ReadReceivedMessages(data, bytesCountToRead);
+        if (result.Count == 0)
+            return result;
+
+        lock (_sync)
+        {
+            EnsureFirstMessageIsComplete(result);
+            EnsureLastMessageIsComplete(result);
+        }
+
+        return result;
+    }
+
+    private static List<string> ReadReceivedMessages(byte[] data, int bytesCountToRead)
+    {
+        // NUL characters are removed and empty pieces dropped, so a read that is only separators
+        // gives no messages and leaves any leftover untouched.
+        var receivedMessages = Encoding.UTF8.GetString(data, 0, bytesCountToRead).Replace("\0", "")
+                                      .Split(new[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries)
+                                      .ToList();
+        return receivedMessages;
+    }
+
+    private void EnsureLastMessageIsComplete(List<string> receivedMessages)
+    {
+        if (receivedMessages.Count == 0)
+            return;
+
+        var lastMessage = receivedMessages[receivedMessages.Count - 1];
+        // A final piece not ending in "}" is treated as cut off and held for the next read.
+        if (lastMessage.EndsWith("}"))
+            return;
+
+        _messageLeftOver = lastMessage;
+        receivedMessages.Remove(lastMessage);
+    }
+
+    private void EnsureFirstMessageIsComplete(List<string> receivedMessages)
+    {
+        var firstMessage = receivedMessages[0];
+        // A leading fragment with no stored leftover cannot be rebuilt and is discarded.
+        if (!firstMessage.StartsWith("{"))
+        {
+            if (!string.IsNullOrWhiteSpace(_messageLeftOver))
+                receivedMessages[0] = _messageLeftOver + firstMessage;
+            else
+                receivedMessages.Remove(firstMessage);
+        }
+        // Cleared before EnsureLastMessageIsComplete runs, which may store a new fragment.
+        _messageLeftOver = string.Empty;
+    }
+}

@@ -1,0 +1,23 @@
+namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model
+{
+    /// <summary>
+    /// Holds only name data. Every value is fixed at construction.
+    /// </summary>
+    public class Person
+    {
+        public string Name { get; }
+        public string Surname { get; }
+        public string InternationalName { get; }
+        public string InternationalSurname { get; }
+        public string Country { get; }
+
+        public Person(string name, string surname, string internationalName, string internationalSurname, string country)
+        {
+            Name = name;
+            Surname = surname;
+            InternationalName = internationalName;
+            InternationalSurname = internationalSurname;
+            Country = country;
+        }
+    }
+}

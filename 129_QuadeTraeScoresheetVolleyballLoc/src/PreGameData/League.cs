@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData
+{
+    /// <summary>
+    /// The identity, naming and country fields match the shape used by Competition and Venue.
+    /// </summary>
+    [DataContract]
+    public class League
+    {
+        [DataMember(Name = "leagueId")]
+        public EntityId LeagueId { get; set; }
+
+        [DataMember(Name = "name")]
+        public EntityName Name { get; set; }
+
+        [DataMember(Name = "abbreviation")]
+        public EntityName Abbreviation { get; set; }
+
+        [DataMember(Name = "country")]
+        public Country Country { get; set; }
+    }
+}

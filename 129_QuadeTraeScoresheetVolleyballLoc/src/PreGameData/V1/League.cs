@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V1;
+
+/// <summary>
+/// League with its own id, names and country.
+/// </summary>
+[DataContract]
+public class League
+{
+    [DataMember(Name = "leagueId")]
+    public EntityId LeagueId { get; set; }
+
+    [DataMember(Name = "name")]
+    public EntityName Name { get; set; }
+
+    [DataMember(Name = "abbreviation")]
+    public EntityName Abbreviation { get; set; }
+
+    [DataMember(Name = "country")]
+    public Country Country { get; set; }
+}

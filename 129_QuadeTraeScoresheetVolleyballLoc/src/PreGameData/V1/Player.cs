@@ -1,0 +1,26 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V1;
+
+/// <summary>
+/// Player in the older format. Pno and PlayingPosition are not nullable, so missing values read as
+/// zero and Universal.
+/// </summary>
+[DataContract]
+public class Player : Person
+{
+    [DataMember(Name = "pno")]
+    public int Pno { get; set; }
+
+    [DataMember(Name = "isStarter")]
+    public bool IsStarter { get; set; }
+
+    [DataMember(Name = "isCaptain")]
+    public bool IsCaptain { get; set; }
+
+    [DataMember(Name = "playingPosition")]
+    public PlayingPosition PlayingPosition { get; set; }
+
+    [DataMember(Name = "positionOnGrid")]
+    public string PositionOnGrid { get; set; }
+}

@@ -1,0 +1,28 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V1;
+
+[DataContract]
+public enum PlayingPosition
+{
+    /// <summary>
+    /// Stored values are all lowercase with no separators.
+    /// </summary>
+    [EnumMember(Value = "universal")]
+    Universal,
+
+    [EnumMember(Value = "libero")]
+    Libero,
+
+    [EnumMember(Value = "outsidehitter")]
+    OutsideHitter,
+
+    [EnumMember(Value = "opposite")]
+    Opposite,
+
+    [EnumMember(Value = "middleblocker")]
+    MiddleBlocker,
+
+    [EnumMember(Value = "setter")]
+    Setter
+}

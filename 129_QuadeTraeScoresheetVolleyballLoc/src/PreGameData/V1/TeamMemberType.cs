@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V1;
+
+[DataContract]
+public enum TeamMemberType
+{
+    [EnumMember(Value = "coach")]
+    Coach,
+
+    [EnumMember(Value = "assistantCoach")]
+    AssistantCoach,
+
+    /// <summary>
+    /// Also expressed per player through Player.IsCaptain.
+    /// </summary>
+    [EnumMember(Value = "captain")]
+    Captain
+}

@@ -1,0 +1,19 @@
+namespace QuadeTra.LiveStats.Football.Domain.Events.Cards
+{
+	/// <summary>
+	/// Stored by ordinal unless serialized by name, so keep member order.
+	/// </summary>
+	public enum BookingReason
+	{
+		SeriousFoulPlay,
+		ViolentConduct,
+		Dissent,
+		DeniedGoalscoringChance,
+		Unsporting,
+		PersistentInfringement,
+		TimeWasting,
+		Straight,
+		Fighting,
+		RefereeAssault,
+	}
+}

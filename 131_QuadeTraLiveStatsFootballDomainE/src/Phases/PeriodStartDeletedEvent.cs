@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
+{
+    /// <summary>Event triggered when an game phase start event has been marked as deleted.</summary>
+    [DataContract]
+    public class PeriodStartDeletedEvent : GameActionDeletedEvent
+    {
+    }
+}

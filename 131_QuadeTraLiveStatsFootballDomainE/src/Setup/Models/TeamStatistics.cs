@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
+{
+	/// <summary>
+	/// Season record counts; no relation between the three values is enforced.
+	/// </summary>
+	[DataContract]
+	public class TeamStatistics
+	{
+		[DataMember(Name = "wins")]
+		public int Wins { get; set; }
+		[DataMember(Name = "losses")]
+		public int Losses { get; set; }
+		[DataMember(Name = "draws")]
+		public int Draws { get; set; }
+	}
+}

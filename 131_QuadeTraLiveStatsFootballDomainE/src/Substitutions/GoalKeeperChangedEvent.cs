@@ -1,0 +1,29 @@
+namespace QuadeTra.LiveStats.Football.Domain.Events.Substitutions
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// The goal keeper changed event.
+    /// </summary>
+    [DataContract]
+    public class GoalKeeperChangedEvent : GameActionRegistrationEvent
+    {
+        /// <summary>
+        /// Gets or sets the team id.
+        /// </summary>
+        [DataMember(Name = "teamId")]
+        public TeamId TeamId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the goal keeper entering id.
+        /// </summary>
+        [DataMember(Name = "goalKeeperEnteringId")]
+        public int GoalKeeperEnteringId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the goal keeper leaving id.
+        /// </summary>
+        [DataMember(Name = "goalKeeperLeavingId")]
+        public int GoalKeeperLeavingId { get; set; }
+    }
+}

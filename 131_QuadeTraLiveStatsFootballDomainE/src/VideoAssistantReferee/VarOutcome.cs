@@ -1,0 +1,11 @@
+namespace QuadeTra.LiveStats.Football.Domain.Events.VideoAssistantReferee
+{
+	/// <summary>
+	/// Whether the reviewed decision was kept or reversed.
+	/// </summary>
+	public enum VarOutcome
+	{
+		ActionStands,
+		ActionOverturned
+	}
+}

@@ -1,0 +1,12 @@
+namespace QuadeTra.LiveStats.Football.Domain.Events.VideoAssistantReferee
+{
+	/// <summary>
+	/// Same members as FreeKickReason, in the same order.
+	/// </summary>
+	public enum VarReason
+	{
+		Foul,
+		Offence,
+		Offside
+	}
+}

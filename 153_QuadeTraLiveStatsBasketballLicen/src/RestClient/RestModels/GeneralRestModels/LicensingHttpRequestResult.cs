@@ -1,0 +1,9 @@
+namespace QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.GeneralRestModels
+{
+    public class LicensingHttpRequestResult
+    {
+        public bool IsSuccessful { get; set; }
+
+        public string Data { get; set; }
+    }
+}

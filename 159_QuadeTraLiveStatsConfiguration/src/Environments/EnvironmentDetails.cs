@@ -1,0 +1,48 @@
+namespace QuadeTra.LiveStats.Configuration.Environments;
+
+using global::System.Runtime.Serialization;
+
+[DataContract]
+public enum EnvironmentType
+{
+    [EnumMember]
+    Production,
+    
+    [EnumMember]
+    Uat,
+    
+    [EnumMember]
+    Test,
+}
+
+/// <summary>
+/// Contents of environment.json; the last-accessed date orders the environment list.
+/// </summary>
+public sealed class EnvironmentDetails
+{
+    public EnvironmentType Type { get; }
+
+    public string ShortCode => GetShortCode();
+
+    public DateTime LastAccessedDate { get; set; }
+
+    public EnvironmentDetails(EnvironmentType type, DateTime lastAccessedDate)
+    {
+        Type = type;
+        LastAccessedDate = lastAccessedDate;
+    }
+
+    /// <summary>
+    /// Throws for any value outside the three defined environment types.
+    /// </summary>
+    private string GetShortCode()
+    {
+        return Type switch
+        {
+            EnvironmentType.Production => "prd",
+            EnvironmentType.Uat => "uat",
+            EnvironmentType.Test => "tst",
+            _ => throw new ArgumentOutOfRangeException(),
+        };
+    }
+}

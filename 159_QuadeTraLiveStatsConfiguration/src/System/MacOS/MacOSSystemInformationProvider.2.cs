@@ -1,0 +1,5 @@
+namespace QuadeTra.LiveStats.Configuration.System.MacOS;
+
+public partial class MacOSSystemInformationProvider : ISystemInformationProvider
+{
+}

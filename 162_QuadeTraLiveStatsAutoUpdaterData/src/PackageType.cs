@@ -1,0 +1,35 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.AutoUpdater.DataContracts
+{
+    /// <summary>
+    /// Types of packages that can be operated on
+    /// </summary>
+    [DataContract]
+    public enum PackageType
+    {
+        /// <summary>
+        /// Unknown type
+        /// </summary>
+        [EnumMember]
+        Unknown = 0,
+
+        /// <summary>
+        /// MSI Installer package
+        /// </summary>
+        [EnumMember]
+        Msi = 1,
+
+        /// <summary>
+        /// Setup Bundle (like WiX or InstallShield)
+        /// </summary>
+        [EnumMember]
+        Bundle = 2,
+
+        /// <summary>
+        /// ZIP file
+        /// </summary>
+        [EnumMember]
+        Zip = 3
+    }
+}

@@ -1,0 +1,13 @@
+using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+
+namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
+{
+    public class LiveStatsEnvironmentFactory : LiveStatsEnvironmentFactoryBase<LiveStatsEnvironment, EnvironmentConfiguration>
+    {
+        public override LiveStatsEnvironment CreateLiveStatsEnvironment(EnvironmentDetails details, string environmentDirectoryPath)
+        {
+            return new LiveStatsEnvironment(details, environmentDirectoryPath, BasketballApplicationMetadata.Instance);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Models;
+
+namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Handlers.GameActions.Models
+{
+    /// <summary>
+    /// Links one substitution pair to the live-feed message sent for it, so the message can later
+    /// be marked deleted.
+    /// </summary>
+    public class SubstitutionLiveStreamContainer
+    {
+        public int PlayerOutId { get; set; }
+        /// <summary>
+        /// Nullable so it can be compared directly with the scoresheet item's nullable incoming
+        /// player.
+        /// </summary>
+        public int? PlayerInId { get; set; }
+        public LiveStreamAction SubstitutionAction { get; set; }
+
+        public SubstitutionLiveStreamContainer(int playerOutId, int? playerInId,
+            LiveStreamAction substitutionAction)
+        {
+            PlayerOutId = playerOutId;
+            PlayerInId = playerInId;
+            SubstitutionAction = substitutionAction;
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Linq;
+
+using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
+using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
+using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Models;
+using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts;
+
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Extensions;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Challenge;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Protest;
+using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Value;
+
+namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Handlers.GameActions
+{
+    /// <summary>
+    /// Maps a recorded rally to a serve action, with a point child and, below that, an optional
+    /// court-switch child.
+    /// </summary>
+    public class RallyHandler : GameActionHandler
+    {
+        private readonly ISharedActionAggregator _sharedActionAggregator;
+
+        public RallyHandler(
+            LiveStreamContext context,
+            ISharedActionAggregator sharedActionAggregator)
+            : base(context)
+        {
+            _sharedActionAggregator = sharedActionAggregator;
+        }
+
+        public override void Handle(IGameAction gameAction, DateTime timeActual)
+        {
+            // The cast assumes only rally actions are routed here; any other type throws
+            // InvalidCastException.
+            var rally = (RallyAction)gameAction;
+            // The serve is written first and always, so even a rally without a winner still
+            // appears on the feed.
+            var serveAction = HandleServe(rally, timeActual);
+            if (!rally.WinnerTeamId.HasValue)
+                return;
+            // A linked action means the point was settled by a protest or challenge, so its
+            // outcome may override the rally winner.
+            var pointAction = rally.LinkedActionId != Guid.Empty
+                ? HandlePointOnLinkedAction(serveAction, rally.LinkedActionId, rally.WinnerTeamId.Value, timeActual)
+                : HandlePoint(serveAction, rally.WinnerTeamId.Value, timeActual);
+            // Null means the rally no longer scores: the linked outcome removed it, or the linked
+            // action is neither a protest nor a challenge.
+            if (pointAction == null)
+                return;
+            // Handlers are replayed on edits, so a court switch recorded earlier must be removed
+            // once it is no longer required.
+            if (!rally.IsCourtSwitchRequired)
+            {
+                // The only child a point ever gets here is the court switch, so the first child is
+                // taken as that switch.
+                if (pointAction.ChildActions.Any())
+                    Delete(pointAction.ChildActions.First().Value, timeActual);
+            }
+            else
+                HandleCourtSwitch(pointAction, timeActual);
+        }
+
+        /// <summary>
+        /// Creates or refreshes the serve action; a message is queued only when the log reports a
+        /// change, so re-handling an unchanged rally emits nothing.
+        /// </summary>
+        private LiveStreamAction HandleServe(RallyAction rally, DateTime timeActual)
+        {
+            var sharedValue = _sharedActionAggregator.GetSharedValue(Context.FixtureId);
+            var rallyAction = GetOrAddLiveStreamAction(rally, ActionType.Serve, timeActual);
+            rallyAction.ActionSubtype = ActionSubtype.None;
+            rallyAction.Pno = sharedValue.Setup.GetPlayerPnoById(rally.ServerId);
+            rallyAction.TeamNumber = MapTeamNumber(rally.ServingTeam);
+            if (LiveStreamActionLog.Update(rallyAction))
+                AddActionMessage(rallyAction);
+            return rallyAction;
+        }
+
+        private LiveStreamAction HandlePoint(
+            LiveStreamAction rallyAction,
+            TeamId winnerTeamId,
+            DateTime timeActual)
+        {
+            var action = GetOrAddChildAction(rallyAction, ActionType.Point, timeActual);
+            action.ActionSubtype = ActionSubtype.None;
+            action.TeamNumber = MapTeamNumber(winnerTeamId);
+            if (LiveStreamActionLog.Update(action))
+                AddActionMessage(action);
+            return action;
+        }
+
+        /// <summary>
+        /// Resolves the linked action from the fixture's shared state and dispatches on its
+        /// concrete type.
+        /// </summary>
+        public LiveStreamAction HandlePointOnLinkedAction(
+            LiveStreamAction serveAction,
+            Guid linkedActionId,
+            TeamId winnerTeamId,
+            DateTime timeActual)
+        {
+            var linkedAction = _sharedActionAggregator.GetSharedValue(Context.FixtureId).GetGameAction<GameAction>(linkedActionId);
+            switch (linkedAction)
+            {
+                case ProtestAction protest:
+                    return HandleProtestPoint(protest, serveAction, winnerTeamId, timeActual);
+                case ChallengeAction challenge:
+                    return HandleChallengePoint(challenge, serveAction, winnerTeamId, timeActual);
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// An allowed protest voids the rally entirely; a lose-point outcome awards the point to
+        /// the scoring team recorded on the protest.
+        /// </summary>
+        private LiveStreamAction HandleProtestPoint(ProtestAction protest,
+            LiveStreamAction serveAction,
+            TeamId winnerTeamId,
+            DateTime timeActual)
+        {
+            if (protest.ProtestOutcome.HasValue)
+            {
+                switch (protest.ProtestOutcome.Value)
+                {
+                    case ProtestOutcome.Allowed:
+                        // The mapping for the protested action is dropped before the serve is
+                        // deleted, so later lookups cannot reach the removed feed action.
+                        LiveStreamActionIdMap.Remove(protest.ProtestedActionId);
+                        Delete(serveAction.Id, timeActual);
+                        return null;
+                    case ProtestOutcome.ProtesteeTeamLosePoint:
+                        // Without a scoring team, this outcome falls through to the rally's own
+                        // winner.
+                        if (protest.ScoringTeamId.HasValue)
+                            return HandlePoint(serveAction, protest.ScoringTeamId.Value, timeActual);
+                        break;
+                }
+            }
+            // Reached when there is no outcome yet, or the outcome changes nothing about who
+            // scored.
+            return HandlePoint(serveAction, winnerTeamId, timeActual);
+        }
+
+        /// <summary>
+        /// Home and Away name the team outright; Challenger is taken as the team opposite the rally
+        /// winner; NoPoint voids the rally.
+        /// </summary>
+        private LiveStreamAction HandleChallengePoint(ChallengeAction challenge,
+            LiveStreamAction serveAction,
+            TeamId winnerTeamId,
+            DateTime timeActual)
+        {
+            if (challenge.PointOutcome.HasValue)
+            {
+                switch (challenge.PointOutcome.Value)
+                {
+                    case ChallengePointOutcome.Home:
+                        return HandlePoint(serveAction, TeamId.HomeTeam, timeActual);
+                    case ChallengePointOutcome.Away:
+                        return HandlePoint(serveAction, TeamId.AwayTeam, timeActual);
+                    case ChallengePointOutcome.Challenger:
+                        // Example: if the rally winner is the home team, the point goes to the
+                        // away team.
+                        return HandlePoint(serveAction, winnerTeamId.GetOppositeTeam(), timeActual);
+                    case ChallengePointOutcome.NoPoint:
+                        LiveStreamActionIdMap.Remove(challenge.ChallengedActionId);
+                        Delete(serveAction.Id, timeActual);
+                        return null;
+                }
+            }
+            // Reached when there is no point outcome yet, or its value is not handled above.
+            return HandlePoint(serveAction, winnerTeamId, timeActual);
+        }
+
+        /// <summary>
+        /// Reuses an existing court child, so calling this repeatedly for the same point does not
+        /// add duplicates.
+        /// </summary>
+        public LiveStreamAction HandleCourtSwitch(
+            LiveStreamAction pointAction,
+            DateTime timeActual)
+        {
+            var action = GetOrAddChildAction(pointAction, ActionType.Court, timeActual);
+            action.ActionSubtype = ActionSubtype.Switch;
+            if (LiveStreamActionLog.Update(action))
+                AddActionMessage(action);
+            return action;
+        }
+    }
+}

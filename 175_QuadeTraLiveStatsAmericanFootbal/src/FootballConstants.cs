@@ -1,0 +1,7 @@
+namespace QuadeTra.LiveStats.AmericanFootball.Compatibility
+{
+	public static class FootballConstants
+	{
+		public const string DefaultFileNamePrefix = "fbgame";
+	}
+}

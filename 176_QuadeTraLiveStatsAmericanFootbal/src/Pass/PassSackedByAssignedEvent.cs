@@ -1,0 +1,26 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.AmericanFootball.Domain.Events.Pass
+{
+    /// <summary>
+    /// Contract name "playerId" must stay fixed for stored events.
+    /// </summary>
+    [DataContract(Namespace = "AmericanFootball.Events")]
+    public class PassSackedByAssignedEvent : AmericanFootballEvent
+    {
+        /// <summary>
+        /// Null records that no sacking player is assigned.
+        /// </summary>
+        [DataMember(Name = "playerId")]
+        public long? PlayerId { get; set; }
+
+        public PassSackedByAssignedEvent()
+        {
+        }
+
+        public PassSackedByAssignedEvent(long? playerId)
+        {
+            this.PlayerId = playerId;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    internal class BlockStatisticsCalculator
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl
+{
+   using LiveStats.DataContracts.Events;
+   using System.Runtime.Serialization;
+
+   /// <summary>
+   /// Is fired when a period starts (playing actions).
+   /// </summary>
+   [DataContract]
+   public class PeriodStartedEventDto : EventDto
+   {
+      /// <summary>
+      /// Information about the period.
+      /// </summary>
+      [DataMember(Name = "period")]
+      public PeriodInfoDto Period { get; set; }
+   }
+}

@@ -1,0 +1,29 @@
+using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
+using QuadeTra.LiveStats.DataWarehouse.RestClients;
+using System;
+using System.Threading.Tasks;
+
+namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients
+{
+    /// <summary>
+    /// Fetches a fixture for the basketball sport. The base class is fixed to Fixture as its result
+    /// type.
+    /// </summary>
+    public sealed class PreMatchDataClient : PreMatchDataClientBase<Fixture>, IPreMatchDataClient
+    {
+        /// <summary>
+        /// The sport segment and the 1 are fixed here, so callers supply only the host and the
+        /// timeout.
+        /// </summary>
+        public PreMatchDataClient(string serviceHost, TimeSpan timeout) : base(serviceHost, 1, "basketball", timeout) { }
+
+        /// <summary>
+        /// The explicit interface member forwards to the base call, so interface callers get the
+        /// same request.
+        /// </summary>
+        Task<Fixture> IPreMatchDataClient.GetFixture(string fixtureId)
+        {
+            return base.GetFixture(fixtureId);
+        }
+    }
+}

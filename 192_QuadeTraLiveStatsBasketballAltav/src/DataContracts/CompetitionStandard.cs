@@ -1,0 +1,46 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts {
+    /// <summary>
+    /// Competition level; multi-word wire values use underscores, as in "WORLD_CHAMPIONSHIPS".
+    /// </summary>
+    [DataContract]
+    public enum CompetitionStandard
+    {
+        [EnumMember(Value = "")]
+        Unspecified,
+
+        [EnumMember(Value = "OLYMPICS")]
+        Olympics,
+
+        [EnumMember(Value = "WORLD_CHAMPIONSHIPS")]
+        WorldChampionships,
+
+        [EnumMember(Value = "ZONE_CHAMPIONSHIPS")]
+        ZoneChampionships,
+
+        [EnumMember(Value = "NONCONTINENTAL_CHAMPIONSHIPS")]
+        NonContinentalChampionships,
+
+        [EnumMember(Value = "FRIENDLIES")]
+        Friendlies,
+
+        [EnumMember(Value = "INTERNATIONAL")]
+        International,
+
+        [EnumMember(Value = "REGION")]
+        Region,
+
+        [EnumMember(Value = "ELITE")]
+        Elite,
+
+        [EnumMember(Value = "TIER2")]
+        Tier2,
+
+        [EnumMember(Value = "TIER3")]
+        Tier3,
+
+        [EnumMember(Value = "GRASS_ROOTS")]
+        GrassRoots
+    }
+}

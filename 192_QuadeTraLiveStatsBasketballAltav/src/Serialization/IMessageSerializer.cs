@@ -1,0 +1,13 @@
+using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+
+namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Serialization
+{
+    /// <summary>
+    /// Converts feed messages to and from text, returning the MessageBase base type.
+    /// </summary>
+    public interface IMessageSerializer
+    {
+        MessageBase Deserialize(string messageText);
+        string Serialize(MessageBase message);
+    }
+}

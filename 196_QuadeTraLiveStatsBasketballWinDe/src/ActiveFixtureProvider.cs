@@ -1,0 +1,40 @@
+using System;
+using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.ScoreboardInterface;
+
+namespace QuadeTra.LiveStats.Basketball.WinDesktop
+{
+    /// <summary>
+    /// Remembers the fixture id of the most recently opened game. Returns null until the first
+    /// GameOpening event fires.
+    /// </summary>
+    public class ActiveFixtureProvider : IActiveFixtureProvider, IDisposable
+    {
+        private readonly GameManager gameManager;
+        private string activeFixtureId;
+
+        public ActiveFixtureProvider(GameManager gameManager)
+        {
+            this.gameManager = gameManager;
+            this.activeFixtureId = null;
+
+            gameManager.GameOpening += GameManagerOnGameOpening;
+        }
+
+        private void GameManagerOnGameOpening(object sender, string fixtureId)
+        {
+            activeFixtureId = fixtureId;
+        }
+
+        public string GetActiveFixtureId()
+        {
+            return activeFixtureId;
+        }
+
+        public void Dispose()
+        {
+            // Unsubscribes so GameManager no longer holds a reference to this provider.
+            gameManager.GameOpening -= GameManagerOnGameOpening;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using LiteDB;
+
+namespace QuadeTra.LiveStats.EventStore.LiteDB
+{
+    internal static class LiteCollectionExtensions
+    {
+        /// <summary>
+        /// Indexes the fields the store filters and sorts on, and returns the same collection so
+        /// the call can be chained.
+        /// </summary>
+        public static LiteCollection<TEventEntry> EnsureIndices<TEventEntry>(this LiteCollection<TEventEntry> collection)
+            where TEventEntry : EventEntry
+        {
+            collection.EnsureIndex(r => r.FixtureId);
+            collection.EnsureIndex(r => r.SequenceNo);
+
+            return collection;
+        }
+    }
+}

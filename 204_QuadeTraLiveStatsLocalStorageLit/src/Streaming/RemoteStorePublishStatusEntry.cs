@@ -1,0 +1,28 @@
+using QuadeTra.LiveStats.LocalStorage.Streaming;
+using LiteDB;
+
+namespace QuadeTra.LiveStats.LocalStorage.LiteDB.Streaming
+{
+    /// <summary>
+    /// Wraps a status so its fixture id becomes the document id, giving one document per fixture.
+    /// </summary>
+    public class RemoteStorePublishStatusEntry<T> where T : RemoteStorePublishStatus
+    {
+        [BsonId]
+        public string Id { get; set; }
+
+        public T Status { get; set; }
+
+        /// <summary>
+        /// Null input gives a null entry.
+        /// </summary>
+        public static RemoteStorePublishStatusEntry<T> Translate(T model)
+            => model == null
+               ? null
+               : new RemoteStorePublishStatusEntry<T>
+               {
+                   Id = model.FixtureId,
+                   Status = model,
+               };
+    }
+}

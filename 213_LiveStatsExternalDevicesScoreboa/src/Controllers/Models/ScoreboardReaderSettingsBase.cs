@@ -1,0 +1,11 @@
+namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
+{
+    /// <summary>
+    /// Per-interface settings; the controller reads ScoreboardInterfaceType to fill connection
+    /// event args.
+    /// </summary>
+    public abstract class ScoreboardReaderSettingsBase
+    {
+        public abstract ScoreboardInterfaceType ScoreboardInterfaceType { get; }
+    }
+}
