@@ -23,7 +23,7 @@ namespace QuadeTra.LiveStats.Instrumentation.LogPublishers
                 case LogLevel.Error:
                     logger.Error(messageFormat, stringParts);
                     break;
-                case LogLevel.Warning:
+                case LogLevel.Warn:
                     logger.Warn(messageFormat, stringParts);
                     break;
                 case LogLevel.Notice:
