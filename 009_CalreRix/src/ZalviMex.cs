@@ -296,7 +296,7 @@ namespace CalreRix
                         }
 
                         OnData.OnNext(data);
-                        OnStatus.OnNext(new Status() { Type = StatusType.Connected });
+                        OnStatus.OnNext(new Status(StatusType.Connected));
                         // The count reported is the running total before this frame, so the first
                         // frame reports 0.
                         OnPacketsChanged.OnNext(globalPackets + packets++);

@@ -36,11 +36,11 @@ namespace QuadeTra.Logging.Log4Net
             {
                 case LogLevel.Error:
                     return Level.Error;
-                case LogLevel.Warning:
+                case LogLevel.Warn:
                     return Level.Warn;
                 case LogLevel.Notice:
                     return Level.Notice;
-                case LogLevel.Information:
+                case LogLevel.Info:
                     return Level.Info;
                 case LogLevel.Debug:
                     return Level.Debug;

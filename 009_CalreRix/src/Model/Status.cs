@@ -1,13 +1,6 @@
 namespace CalreRix.Model
 {
-    public enum StatusType
-    {
-        Ok,
-        Busy,
-        Normal,
-        Questionable,
-        Error
-    }
+    // StatusType is built once, in StatusType.cs (the values the library reports).
 
     /// <summary>
     /// A status kind paired with an optional message. When the single-argument constructor is used,
