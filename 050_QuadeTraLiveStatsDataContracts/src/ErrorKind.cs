@@ -13,5 +13,8 @@ namespace QuadeTra.LiveStats.DataContracts
         
         [DataMember]
         Validation,
+
+        [DataMember]
+        Unclassified,
     }
 }

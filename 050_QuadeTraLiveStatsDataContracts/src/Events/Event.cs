@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using QuadeTra.LiveStats.Domain.Events;
 
 namespace QuadeTra.LiveStats.DataContracts.Events
 {
@@ -7,7 +8,7 @@ namespace QuadeTra.LiveStats.DataContracts.Events
     /// Base of all match events; every event belongs to a single fixture.
     /// </summary>
     [DataContract]
-    public abstract class Event : IObjectWithFixtureId
+    public abstract class Event : IEvent
     {
         [DataMember(IsRequired = true, Name = "fixtureId")]
         public string FixtureId { get; set; }

@@ -1,7 +1,6 @@
 namespace QuadeTra.LiveStats.DataContracts.Events
 {
     using System.Runtime.Serialization;
-    using QuadeTra.LiveStats.Domain;
     using QuadeTra.LiveStats.Messaging.ServiceBus.DataContracts;
 
     [DataContract]

@@ -1,6 +1,5 @@
 namespace QuadeTra.LiveStats.DataContracts.Events
 {
-    using QuadeTra.LiveStats.Domain;
 
     /// <summary>
     /// An envelope is both a DTO and tied to one fixture, holding a batch of its events.

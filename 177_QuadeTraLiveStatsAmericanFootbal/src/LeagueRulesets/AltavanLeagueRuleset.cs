@@ -186,7 +186,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.OffenseAndDefense,
                         OffenseConfig = new PenaltyTeamConfig(
                             yards: 5,
-                            downedAction: PenaltyDownConfig.LossOfADown),
+                            penaltyDownConfig: PenaltyDownConfig.LossOfADown),
                         DefenseConfig = new PenaltyTeamConfig(yards: 5)
                     },
                     new PenaltyDescription
@@ -198,10 +198,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.OffenseAndDefense,
                         OffenseConfig = new PenaltyTeamConfig(
                             yards: 10,
-                            spotFoul: PenaltySpotFoulConfig.Optional),
+                            spotFoulConfig: PenaltySpotFoulConfig.Optional),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 10,
-                            downedAction: PenaltyDownConfig.ConditionalFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.ConditionalFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -313,8 +313,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.OffenseOnly,
                         OffenseConfig = new PenaltyTeamConfig(
                             yards: 0,
-                            downedAction: PenaltyDownConfig.LossOfADown,
-                            spotFoul: PenaltySpotFoulConfig.Required),
+                            penaltyDownConfig: PenaltyDownConfig.LossOfADown,
+                            spotFoulConfig: PenaltySpotFoulConfig.Required),
                     },
                     new PenaltyDescription
                     {
@@ -324,7 +324,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.OffenseAndDefense,
                         OffenseConfig = new PenaltyTeamConfig(
                             yards: 10,
-                            downedAction: PenaltyDownConfig.LossOfADown),
+                            penaltyDownConfig: PenaltyDownConfig.LossOfADown),
                         DefenseConfig = new PenaltyTeamConfig(yards: 10)
                     },
                     new PenaltyDescription
@@ -345,7 +345,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -356,7 +356,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -367,7 +367,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -378,7 +378,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -389,7 +389,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -418,7 +418,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -430,7 +430,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -442,7 +442,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -454,7 +454,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 10),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 10,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -466,7 +466,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -478,7 +478,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -490,8 +490,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown,
-                            spotFoul: PenaltySpotFoulConfig.Optional)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown,
+                            spotFoulConfig: PenaltySpotFoulConfig.Optional)
                     },
                     new PenaltyDescription
                     {
@@ -513,7 +513,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -534,7 +534,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -545,7 +545,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -555,7 +555,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         FrequentlyUsed = false,
                         PenaltyScope = PenaltyScope.OffenseOnly,
                         OffenseConfig = new PenaltyTeamConfig(
-                            downedAction: PenaltyDownConfig.LossOfADown,
+                            penaltyDownConfig: PenaltyDownConfig.LossOfADown,
                             yards: 0)
                     },
                     new PenaltyDescription
@@ -566,7 +566,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         FrequentlyUsed = false,
                         PenaltyScope = PenaltyScope.OffenseOnly,
                         OffenseConfig = new PenaltyTeamConfig(
-                            downedAction: PenaltyDownConfig.LossOfADown,
+                            penaltyDownConfig: PenaltyDownConfig.LossOfADown,
                             yards: 0)
                     },
                     new PenaltyDescription
@@ -578,7 +578,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -589,7 +589,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -600,7 +600,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -611,7 +611,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -622,7 +622,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         PenaltyScope = PenaltyScope.DefenseOnly,
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {
@@ -634,7 +634,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets
                         OffenseConfig = new PenaltyTeamConfig(yards: 15),
                         DefenseConfig = new PenaltyTeamConfig(
                             yards: 15,
-                            downedAction: PenaltyDownConfig.AutoFirstDown)
+                            penaltyDownConfig: PenaltyDownConfig.AutoFirstDown)
                     },
                     new PenaltyDescription
                     {

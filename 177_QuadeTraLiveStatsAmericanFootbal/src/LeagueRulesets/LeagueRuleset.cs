@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets.Rules;
-using QuadeTra.LiveStats.Domain.LeagueRulesets;
 using System;
 
 namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets

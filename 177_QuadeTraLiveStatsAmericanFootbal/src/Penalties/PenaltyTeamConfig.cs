@@ -25,10 +25,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Penalties
         /// </summary>
         public PenaltyTeamConfig(
             int yards = 0,
-            PenaltyDownConfig? downConfig = null,
+            PenaltyDownConfig? penaltyDownConfig = null,
             PenaltySpotFoulConfig? spotFoulConfig = null)
         {
-            DownConfig = downConfig;
+            DownConfig = penaltyDownConfig;
             SpotFoulConfig = spotFoulConfig;
             Yards = yards;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Core.Domain.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 
 namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.FaceOffs

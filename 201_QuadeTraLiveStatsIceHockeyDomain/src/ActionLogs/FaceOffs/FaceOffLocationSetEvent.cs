@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Core.Domain.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 
 namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.FaceOffs

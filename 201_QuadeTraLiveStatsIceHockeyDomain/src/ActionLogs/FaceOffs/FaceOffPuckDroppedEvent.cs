@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Core.Domain.Events;
 
 namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.FaceOffs
 {

@@ -23,9 +23,9 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties
             PeriodId = periodId;
             GameClock = gameClock;
             TeamId = teamId;
-            // The position is always Later than previousActionId, so a delayed penalty called here
+            // The position is always after previousActionId, so a delayed penalty called here
             // always follows that action.
-            ActionRelativePosition = new GameActionRelativePosition {GameActionId = previousActionId, Order = RelativeOrder.Later};
+            ActionRelativePosition = new GameActionRelativePosition {GameActionId = previousActionId, Order = RelativeOrder.After};
         }
 
         [DataMember(Name = "periodId")]

@@ -46,8 +46,8 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties
             GameClock = gameClock;
             PeriodId = periodId;
             HasBeenServed = true;
-            // The position is always Later than previousActionId.
-            ActionRelativePosition = new GameActionRelativePosition { GameActionId = previousActionId, Order = RelativeOrder.Later };
+            // The position is always after previousActionId.
+            ActionRelativePosition = new GameActionRelativePosition { GameActionId = previousActionId, Order = RelativeOrder.After };
         }
 
         [DataMember(Name = "foulServeEndId")]

@@ -23,9 +23,9 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.PenaltyShots
             PeriodId = periodId;
             TeamId = teamId;
             GameClock = gameClock;
-            // The position is always Later than previousActionId; other orders need the inserted
+            // The position is always after previousActionId; other orders need the inserted
             // event.
-            ActionRelativePosition = new GameActionRelativePosition { GameActionId = previousActionId, Order = RelativeOrder.Later };
+            ActionRelativePosition = new GameActionRelativePosition { GameActionId = previousActionId, Order = RelativeOrder.After };
         }
 
         [DataMember(Name = "periodId")]

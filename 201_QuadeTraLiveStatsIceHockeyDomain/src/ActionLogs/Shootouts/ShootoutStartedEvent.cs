@@ -19,9 +19,9 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Shootouts
 
         public ShootoutStartedEvent(Guid periodId, Guid previousActionId, TimeSpan gameClock)
         {
-            // The position is always Later than previousActionId. For example, an id A gives a
+            // The position is always after previousActionId. For example, an id A gives a
             // position of "after A".
-            ActionRelativePosition = new GameActionRelativePosition { GameActionId = previousActionId, Order = RelativeOrder.Later };
+            ActionRelativePosition = new GameActionRelativePosition { GameActionId = previousActionId, Order = RelativeOrder.After };
             PeriodId = periodId;
             GameClock = gameClock;
         }

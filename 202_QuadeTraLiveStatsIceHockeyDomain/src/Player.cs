@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.Serialization;
+using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
+
+namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
+{
+    /// <summary>
+    /// A player of a team's roster, as TeamPlayersUpdatedEvent carries it.
+    /// </summary>
+    [DataContract(Namespace = SharedConstants.SharedNamespace)]
+    public class Player
+    {
+        [DataMember(Name = "id")]
+        public Guid Id { get; set; }
+
+        [DataMember(Name = "firstName")]
+        public string FirstName { get; set; }
+
+        [DataMember(Name = "lastName")]
+        public string LastName { get; set; }
+
+        [DataMember(Name = "jerseyNumber")]
+        public string JerseyNumber { get; set; }
+
+        [DataMember(Name = "position")]
+        public PlayerPosition Position { get; set; }
+
+        [DataMember(Name = "lineup")]
+        public Lineup? Lineup { get; set; }
+
+        [DataMember(Name = "active")]
+        public bool Active { get; set; }
+
+        [DataMember(Name = "participated")]
+        public bool Participated { get; set; }
+
+        public Player Copy()
+        {
+            return (Player)MemberwiseClone();
+        }
+    }
+}
