@@ -463,7 +463,7 @@ namespace QuadeTra.LiveStats.RemoteDataStore.Client.Legacy
         {
             // errorResponse is never null here, because GetErrorResponse always returns an
             // instance.
-            if (errorResponse.ErrorCode == ErrorCode.EventSequencingProblem)
+            if (errorResponse.ErrorCode == ErrorCode.SequencingError)
             {
                 try
                 {
@@ -545,14 +545,14 @@ namespace QuadeTra.LiveStats.RemoteDataStore.Client.Legacy
                     // Only a BadRequest carrying a recognised error code gets a specific type.
                     switch (errorResponse.ErrorCode)
                     {
-                        case ErrorCode.ValidationFailed:
+                        case ErrorCode.BaseError: // the store answers a failed validation with its base error code
                             return new ValidationException(errorResponse.Message);
-                        case ErrorCode.ArchivingInProgress:
+                        case ErrorCode.ArchivingError:
                             return new ArchivingInProgressException(errorResponse.Message);
                         default:
                             // Undefined is the code of the synthetic fallback response, so no
                             // warning is logged for it.
-                            if (errorResponse.ErrorCode != ErrorCode.Undefined)
+                            if (errorResponse.ErrorCode != default(ErrorCode))
                             {
                                 this._logger.LogWarning("Unexpected API error response code encountered: {ErrorCode}", errorResponse.ErrorCode);
                             }
@@ -591,7 +591,7 @@ namespace QuadeTra.LiveStats.RemoteDataStore.Client.Legacy
                     errorResponse = this._serializer.DeserializeResponse<ErrorResponse>(content);
                     // A JSON body that does not deserialize to a known error code is treated as
                     // having no error details.
-                    if (errorResponse.ErrorCode == ErrorCode.Undefined)
+                    if (errorResponse.ErrorCode == default(ErrorCode))
                     {
                         this._logger.LogDebug("HTTP response ({StatusCode}) content not recognized as valid ErrorResponse: {Content}", httpResponseMessage.StatusCode, content);
                         errorResponse = null;

@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.GameLifecycle.Exceptions;
 using QuadeTra.LiveStats.GameLifecycle.Models;
-using QuadeTra.LiveStats.RemoteDataStore.Common.Exceptions;
 
 namespace QuadeTra.LiveStats.GameLifecycle;
 

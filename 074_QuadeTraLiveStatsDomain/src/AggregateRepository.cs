@@ -20,7 +20,7 @@ public abstract class AggregateRepository<TAggregate, TAggregateId> : IAggregate
 
     public TAggregate Get(string fixtureId, TAggregateId aggregateId)
     {
-        Guard.ArgumentNotNull(fixtureId);
+        Guard.ArgumentNotNull(fixtureId, nameof(fixtureId));
 
         var events = GetEvents(fixtureId, aggregateId);
         // The aggregate is created empty, then the replay brings it to its current state.
@@ -31,7 +31,7 @@ public abstract class AggregateRepository<TAggregate, TAggregateId> : IAggregate
 
     public void Store(AggregateRoot<TAggregateId> aggregate)
     {
-        Guard.ArgumentNotNull(aggregate);
+        Guard.ArgumentNotNull(aggregate, nameof(aggregate));
 
         // Only the events raised since the last replay or store are written, so an unchanged
         // aggregate writes nothing.

@@ -15,7 +15,7 @@ public class AggregateRepositoryCacheDecorator<TAggregate, TAggregateId> : IAggr
 
     public AggregateRepositoryCacheDecorator(IAggregateRepository<TAggregate, TAggregateId> repository)
     {
-        Guard.ArgumentNotNull(repository);
+        Guard.ArgumentNotNull(repository, nameof(repository));
         _cache = [];
         _repository = repository;
     }

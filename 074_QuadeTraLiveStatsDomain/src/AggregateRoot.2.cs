@@ -11,9 +11,9 @@ namespace QuadeTra.LiveStats.Domain
         /// <summary>
         /// Returns a copy, so callers cannot change the pending list.
         /// </summary>
-        public Events.Event[] TransactionEvents { get { return events.ToArray(); } }
+        public DataContracts.Events.Event[] TransactionEvents { get { return events.ToArray(); } }
         protected EventDispatcher EventDispatcher { get; private set; }
-        private readonly List<Events.Event> events = new List<Events.Event>();
+        private readonly List<DataContracts.Events.Event> events = new List<DataContracts.Events.Event>();
         protected AggregateRoot(string id) : base(id)
         {
             EventDispatcher = new EventDispatcher();
@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.Domain
         /// Resets the id and rebuilds state from the given events; pending events are cleared
         /// before and after, even when a handler throws, so replayed events are never stored again.
         /// </summary>
-        public void Replay(string id, IEnumerable<Events.Event> rehydratingEvents)
+        public void Replay(string id, IEnumerable<DataContracts.Events.Event> rehydratingEvents)
         {
             Id = id;
             ClearTransactionEvents();

@@ -36,7 +36,7 @@ public abstract class AggregateRoot<TAggregateId> : EntityBase<TAggregateId>
     /// </summary>
     public void Replay(IEnumerable<Event> events)
     {
-        Guard.ArgumentNotNull(events);
+        Guard.ArgumentNotNull(events, nameof(events));
 
         ClearTransactionEvents();
         IsReplaying = true;

@@ -7,7 +7,7 @@ namespace QuadeTra.LiveStats.Domain;
 /// </summary>
 public abstract class EntityBase<TId> : Equatable, IIdentifiable<TId>
 {
-    public TId Id { get; }
+    public TId Id { get; protected set; }
 
     protected EntityBase(TId id)
     {

@@ -45,7 +45,7 @@ public sealed class EventDispatcher
 
     public void Send<TEvent>(object sender, TEvent message) where TEvent : Event
     {
-        Guard.ArgumentNotNull(message);
+        Guard.ArgumentNotNull(message, nameof(message));
 
         var messageType = message.GetType();
         // Handlers are keyed by the concrete type, so a handler registered for a base event type

@@ -11,12 +11,4 @@ namespace QuadeTra.LiveStats.Domain
         Event Deserialize(string json);
         TEvent Deserialize<TEvent>(string json) where TEvent : Event;
     }
-
-    /// <summary>
-    /// For objects that belong to one fixture.
-    /// </summary>
-    public interface IObjectWithFixtureId
-    {
-        string FixtureId { get; set; }
-    }
 }

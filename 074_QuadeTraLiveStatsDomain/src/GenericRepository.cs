@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Domain.Events;
+using QuadeTra.LiveStats.DataContracts.Events;
 
 namespace QuadeTra.LiveStats.Domain
 {
@@ -68,7 +68,7 @@ namespace QuadeTra.LiveStats.Domain
             if (list.Count == 0)
                 return;
 
-            eventStore.Store(id, list);
+            eventStore.Store(id, list.ToArray());
 
             foreach (var aggregate in aggregates)
             {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain.Commands;
-using QuadeTra.LiveStats.Domain.Events;
+using QuadeTra.LiveStats.DataContracts.Events;
 
 namespace QuadeTra.LiveStats.Domain
 {

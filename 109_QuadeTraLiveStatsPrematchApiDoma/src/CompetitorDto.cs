@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.Prematch.Contracts.V1.Common;
+
 namespace QuadeTra.LiveStats.Prematch.Api.Domain.Shared
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using QuadeTra.LiveStats.Prematch.Contracts.V1.Common;
 
 namespace QuadeTra.LiveStats.Prematch.Api.Domain.Shared
 {

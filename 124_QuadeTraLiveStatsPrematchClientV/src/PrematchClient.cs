@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using QuadeTra.LiveStats.Prematch.Contracts.V1;
 using QuadeTra.LiveStats.Prematch.Contracts.V1.Common;
 using QuadeTra.LiveStats.Prematch.Contracts.V1.Fixtures;
+using MatchDto = QuadeTra.LiveStats.Prematch.Contracts.V1.Fixtures.MatchDto;
 using QuadeTra.LiveStats.Webapi.Client;
 
 namespace QuadeTra.LiveStats.Prematch.Client.V1

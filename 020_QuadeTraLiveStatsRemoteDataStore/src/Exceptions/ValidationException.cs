@@ -1,7 +1,7 @@
 namespace QuadeTra.LiveStats.RemoteDataStore.Client.Legacy.Exceptions
 {
     /// <summary>
-    /// Raised when a BadRequest carries the ValidationFailed error code.
+    /// Raised when a BadRequest carries the base error code (the store's answer to a failed validation).
     /// </summary>
     public class ValidationException : RemoteDataStoreClientException
     {

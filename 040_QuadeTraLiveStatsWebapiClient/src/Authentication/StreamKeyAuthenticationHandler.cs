@@ -54,7 +54,7 @@ namespace QuadeTra.LiveStats.Webapi.Client.Authentication
                 // which only logs.
                 await ErrorChecker.Check(httpResponse);
 
-                var accessToken = JsonConvert.DeserializeObject<Token>(await httpResponse.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false), JsonSettings);
+                var accessToken = JsonConvert.DeserializeObject<Models.Token>(await httpResponse.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false), JsonSettings);
 
                 if (accessToken is null)
                 {

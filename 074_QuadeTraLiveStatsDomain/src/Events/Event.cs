@@ -4,33 +4,13 @@ using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.Domain.Events
 {
-    public interface IEvent : IObjectWithFixtureId
-    {
-        int SequenceNo { get; set; }
-        DateTime UtcEventTime { get; set; }
-    }
-
     /// <summary>
-    /// Base for stored events; all four members are required when deserializing.
+    /// Base for stored domain events; FixtureId, SequenceNo, UtcEventTime and Metadata come from the
+    /// contracts' Event, so the event store and the EventDispatcher take these events too.
     /// </summary>
     [DataContract]
-    public abstract class Event : IEvent
+    public abstract class Event : DataContracts.Events.Event, IEvent
     {
-        [DataMember(IsRequired = true, Name = "fixtureId")]
-        public string FixtureId { get; set; }
-
-        /// <summary>
-        /// Position of the event within its fixture's stream.
-        /// </summary>
-        [DataMember(IsRequired = true, Name = "sequenceNo")]
-        public int SequenceNo { get; set; }
-
-        [DataMember(IsRequired = true, Name = "utcEventTime")]
-        public DateTime UtcEventTime { get; set; }
-
-        [DataMember(IsRequired = true, Name = "metadata")]
-        public EventMetadata Metadata { get; set; }
-
         /// <summary>
         /// SequenceNo and Metadata are left unset here and must be filled before storing.
         /// </summary>

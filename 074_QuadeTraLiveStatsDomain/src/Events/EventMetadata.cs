@@ -6,15 +6,8 @@ namespace QuadeTra.LiveStats.Domain.Events
     /// <summary>
     /// Links an event to the command, correlation and user that caused it.
     /// </summary>
-    public class EventMetadata
+    public class EventMetadata : DataContracts.Events.EventMetadata
     {
-        [DataMember(Name = "commandId")]
-        public Guid CommandId { get; set; }
-        [DataMember(Name = "correlationId")]
-        public Guid CorrelationId { get; set; }
-        [DataMember(Name = "userId")]
-        public string UserId { get; set; }
-
         /// <summary>
         /// Lets serializers and object initializers build an instance with all fields default.
         /// </summary>

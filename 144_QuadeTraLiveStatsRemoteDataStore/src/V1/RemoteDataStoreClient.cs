@@ -38,7 +38,7 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
         _logger.LogDebug("Request {command}", command);
 
         // Null means the fixture does not exist; other errors are thrown as typed exceptions.
-        var getFixtureResponse = await PostAsync(request, command, correlationId, FilterNotFound);
+        var getFixtureResponse = await PostAsync(request, command, correlationId, FilterNotFound<GetFixtureResponse>);
 
         if (getFixtureResponse == null)
         {
@@ -95,7 +95,7 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
 
         ValidateRequest(request);
 
-        var response = await PostAsync(request, apiEndpoint, correlationId, FilterNotFound);
+        var response = await PostAsync(request, apiEndpoint, correlationId, FilterNotFound<GetEventsResponse>);
 
         // A missing fixture is returned as an empty event list, not as null and not as an
         // exception.
@@ -124,7 +124,7 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
 
         do
         {
-            var intermediateResponse = await PostAsync(request, apiEndpoint, correlationId, FilterNotFound);
+            var intermediateResponse = await PostAsync(request, apiEndpoint, correlationId, FilterNotFound<GetEventsResponse>);
 
             // A NotFound on any page ends paging. The events gathered so far are returned, or an
             // empty list if it happens on the first page.
@@ -159,7 +159,7 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
         ValidateRequest(request);
 
         // Returns null when the fixture is not found, despite the non-nullable return type.
-        var response = await PostAsync(request, apiEndpoint, correlationId, FilterNotFound);
+        var response = await PostAsync(request, apiEndpoint, correlationId, FilterNotFound<GetFixtureDataResponse>);
 
         if (response == null)
         {
@@ -425,14 +425,15 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
     }
 
     /// <summary>
-    /// Resolves only the ImportWithGapInSequenceError code. In that case the body is re-read as a
-    /// SequenceErrorResponse and its inner response is returned as a normal AppendEventsResponse.
+    /// Resolves only the SequencingError code (an import with a gap in the sequence). In that case
+    /// the body is re-read as a SequenceErrorResponse and its inner response is returned as a
+    /// normal AppendEventsResponse.
     /// If the details are missing or can't be parsed, the error is left unresolved, so the caller
     /// gets an exception.
     /// </summary>
     private AppendEventsResponse? FilterSequenceError(HttpStatusCode statusCode, ErrorResponse errorResponse, string? content, out bool resolved)
     {
-        if (errorResponse.ErrorCode == ErrorCode.ImportWithGapInSequenceError)
+        if (errorResponse.ErrorCode == ErrorCode.SequencingError)
         {
             try
             {
@@ -495,14 +496,14 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
             case HttpStatusCode.BadRequest:
                 switch (errorResponse.ErrorCode)
                 {
-                    case ErrorCode.ModelValidationError:
+                    case ErrorCode.BaseError: // the store answers a failed model validation with its base error code
                         return new ValidationException(errorResponse.Message!);
-                    case ErrorCode.AttemptToModifyArchivedFixture:
+                    case ErrorCode.ArchivingError:
                         return new ArchivingInProgressException(errorResponse.Message!);
                     default:
                         // Unspecified is not warned about, because GetErrorResponse substitutes a
                         // generic response in that case.
-                        if (errorResponse.ErrorCode != ErrorCode.Unspecified)
+                        if (errorResponse.ErrorCode != default(ErrorCode))
                         {
                             _logger.LogWarning("Unexpected API error response code encountered: {ErrorCode}", errorResponse.ErrorCode);
                         }
@@ -518,7 +519,7 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
 
     /// <summary>
     /// Always returns an ErrorResponse. A body that can't be deserialized, or one with
-    /// ErrorCode.Unspecified, is replaced by a generic message carrying the numeric status, for
+    /// default(ErrorCode), is replaced by a generic message carrying the numeric status, for
     /// example "API error: 502.".
     /// </summary>
     private ErrorResponse GetErrorResponse(HttpStatusCode statusCode, string? content)
@@ -529,7 +530,7 @@ public class RemoteDataStoreClient : IRemoteDataStoreClient
         {
             errorResponse = _serializer.DeserializeResponse<ErrorResponse>(content!);
 
-            if (errorResponse != null && errorResponse.ErrorCode == ErrorCode.Unspecified)
+            if (errorResponse != null && errorResponse.ErrorCode == default(ErrorCode))
             {
                 _logger.LogDebug("HTTP response ({StatusCode}) content not recognized as valid ErrorResponse: {Content}", statusCode, content);
 
