@@ -14,7 +14,7 @@ namespace QuadeTra.LiveStats.Football.Shared
 
         public DangerZone GetDangerZone(Location location, TeamId teamInPossession, AttackDirection teamsAttackDirection)
         {
-            if (teamInPossession == TeamId.None || location is null || teamsAttackDirection == AttackDirection.Unspecified)
+            if (teamInPossession == TeamId.None || location is null || teamsAttackDirection == AttackDirection.Undefined)
             {
                 return DangerZone.Unspecified;
             }
@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Football.Shared
             var x = location.X;
             // Mirroring makes x count from the defending end for both directions, e.g. 30 becomes
             // 70, MidfieldRight.
-            if (attackDirection == AttackDirection.RightToLeft)
+            if (attackDirection == AttackDirection.ToLeft)
             {
                 x = 100 - x;
             }

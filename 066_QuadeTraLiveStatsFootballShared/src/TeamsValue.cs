@@ -42,9 +42,9 @@ namespace QuadeTra.LiveStats.Football.Shared
         {
             switch (teamId)
             {
-                case TeamId.One:
+                case TeamId.TeamOne:
                     return TeamOneValue;
-                case TeamId.Two:
+                case TeamId.TeamTwo:
                     return TeamTwoValue;
                 default:
                     // Called only for unmatched ids, so an expensive or throwing default costs
@@ -106,6 +106,6 @@ namespace QuadeTra.LiveStats.Football.Shared
 
         public static TeamsValue<T> Of<T>(Func<TeamId, T> getTeamValue) => Teams.Map(getTeamValue);
 
-        public static TeamsValue<TeamId> Teams { get; } = new TeamsValue<TeamId>(TeamId.One, TeamId.Two);
+        public static TeamsValue<TeamId> Teams { get; } = new TeamsValue<TeamId>(TeamId.TeamOne, TeamId.TeamTwo);
     }
 }

@@ -12,7 +12,7 @@ namespace QuadeTra.LiveStats.Instrumentation.StatsD
         IStatsDUdpClient
     {
         private static readonly ILogger Logger = LoggerManager.GetLogger<StatsDUdpClient>();
-        private static readonly ThrottledLogger ThrottledLogger = new ThrottledLogger(Logger, TimeSpan.FromMinutes(10));
+        private static readonly ThrottledLogger ThrottledLogger = new ThrottledLogger(Logger, TimeSpan.FromMinutes(10), 1);
         private const int QueueLimit = 100_000;
         private readonly string hostname;
         private readonly int port;

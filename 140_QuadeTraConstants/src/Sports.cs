@@ -121,7 +121,7 @@ namespace QuadeTra.Constants
         /// </summary>
         /// <param name="sportId">The sport ID.</param>
         /// <returns>The name of the sport or an error message if the sport ID is not found.</returns>
-        public static string SportName(int sportId) =>
+        public static string SportName(this int sportId) =>
             SportsMap.TryGetValue(sportId, out var sportName) ? sportName : $"Unknown SportId {sportId}";
 
         /// <summary>

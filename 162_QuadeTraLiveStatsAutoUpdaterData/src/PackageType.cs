@@ -30,6 +30,24 @@ namespace QuadeTra.LiveStats.AutoUpdater.DataContracts
         /// ZIP file
         /// </summary>
         [EnumMember]
-        Zip = 3
+        Zip = 3,
+
+        /// <summary>
+        /// The application alone
+        /// </summary>
+        [EnumMember]
+        Application = 4,
+
+        /// <summary>
+        /// The application with everything it needs
+        /// </summary>
+        [EnumMember]
+        Full = 5,
+
+        /// <summary>
+        /// The bootstrapper that installs the application
+        /// </summary>
+        [EnumMember]
+        BoostrapperForApp = 6
     }
 }

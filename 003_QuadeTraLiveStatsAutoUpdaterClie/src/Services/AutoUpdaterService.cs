@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Client.Services
 
         public async Task<VersionDetails> GetLatestVersion()
         {
-            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName(), showStartMessage: false))
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName()))
             {
                 // Find latest version.
                 var versions = await this.GetReleasedVersions(_serviceBaseUrl);
@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Client.Services
 
         public async Task<VersionDetails> GetLatestUpdaterVersion(Version minVersion, Version maxVersion)
         {
-            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName(), showStartMessage: false))
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName()))
             {
                 // Find latest version.
                 IEnumerable<DataContracts.VersionDetails> versions = await this.GetReleasedVersions(_updaterBootstrapperUrl);

@@ -27,7 +27,7 @@ public sealed class ScoresheetFoulNotationsBuilder
     /// </summary>
     /// <param name="types">Foul subtypes used for notation mapping.</param>
     /// <returns>Builder clause used to specify the notation value.</returns>
-    public FoulTypesClause FoulTypes(FoulSubtype[] types)
+    public FoulTypesClause FoulTypes(params FoulSubtype[] types)
     {
         ValidateFoulTypes(types);
         return new(this, types);

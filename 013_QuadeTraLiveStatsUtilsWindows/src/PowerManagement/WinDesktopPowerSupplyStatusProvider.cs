@@ -25,7 +25,7 @@ namespace QuadeTra.LiveStats.Utils.Windows.PowerManagement
                     // Computer does not have a battery.
                     StopStatusQuery();
 
-                    return new PowerSupplyStatus(false, PowerSource.Mains, 100);
+                    return new PowerSupplyStatus(false, PowerSource.Ac, 100);
                 }
 
                 PowerSupplyStatus result = null;
@@ -47,7 +47,7 @@ namespace QuadeTra.LiveStats.Utils.Windows.PowerManagement
                         case BatteryStatus.Low:
                         case BatteryStatus.Critical:
                         case BatteryStatus.PartiallyCharged:
-                            result = new PowerSupplyStatus(true, PowerSource.Mains, batteryLife);
+                            result = new PowerSupplyStatus(true, PowerSource.Ac, batteryLife);
                             break;
 
                         case BatteryStatus.Unknown:
@@ -56,7 +56,7 @@ namespace QuadeTra.LiveStats.Utils.Windows.PowerManagement
                         case BatteryStatus.ChargingAndHigh:
                         case BatteryStatus.ChargingAndLow:
                         case BatteryStatus.ChargingAndCritical:
-                            return new PowerSupplyStatus(true, PowerSource.Mains, batteryLife);
+                            return new PowerSupplyStatus(true, PowerSource.Ac, batteryLife);
                     }
                 }
 

@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking
 {
     internal class PlayerOnPitchCardChange : PlayerOnPitchChange
     {
-        public PlayerOnPitchCardChange(int id, TeamId teamId) : base(id, teamId)
+        public PlayerOnPitchCardChange(int id, TeamId teamId, bool isConfirmed) : base(id, teamId, isConfirmed)
         {
         }
 

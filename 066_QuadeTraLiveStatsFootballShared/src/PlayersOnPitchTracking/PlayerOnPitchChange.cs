@@ -4,10 +4,11 @@ namespace QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking
 {
     internal abstract class PlayerOnPitchChange
     {
-        protected PlayerOnPitchChange(int id, TeamId teamId)
+        protected PlayerOnPitchChange(int id, TeamId teamId, bool isConfirmed)
         {
             Id = id;
             TeamId = teamId;
+            IsConfirmed = isConfirmed;
         }
 
         public int Id { get; }

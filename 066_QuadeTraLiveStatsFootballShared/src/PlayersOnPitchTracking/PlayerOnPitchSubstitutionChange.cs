@@ -4,7 +4,7 @@ namespace QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking
 {
     internal class PlayerOnPitchSubstitutionChange : PlayerOnPitchChange
     {
-        public PlayerOnPitchSubstitutionChange(int id, TeamId teamId) : base(id, teamId)
+        public PlayerOnPitchSubstitutionChange(int id, TeamId teamId, bool isConfirmed) : base(id, teamId, isConfirmed)
         {
         }
 

@@ -77,6 +77,16 @@ namespace QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking
             return new PlayersOnPitch(_teamsPlayers, newTeamsGoalkeepers);
         }
 
+        /// <summary>
+        /// Each team's players become its shootout takers and goalkeeper.
+        /// </summary>
+        internal PlayersOnPitch SetPlayersForPenaltyShootout(TeamsValue<int[]> teamsTakers, TeamsValue<int> teamsGoalkeepers)
+        {
+            var newTeamsPlayers = teamsTakers.With(teamsGoalkeepers, (takers, goalkeeper) => new ReadOnlySet<int>((takers ?? new int[0]).Append(goalkeeper)));
+
+            return new PlayersOnPitch(newTeamsPlayers, teamsGoalkeepers.Map(gkId => (int?)gkId));
+        }
+
         private static ReadOnlySet<int> SubstitutePlayers(ReadOnlySet<int> players, int? playerOff, int? playerIn)
         {
             var newPlayers = players;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
-using QuadeTra.LiveStats.Football.Domain.Events.GameActions;
 using QuadeTra.LiveStats.Football.Domain.Events.GoalKeeperChanges;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.PenaltyShootouts;
@@ -168,7 +167,7 @@ public class PlayersOnPitchTracker
         int[] SelectStarterIds(IEnumerable<Player> players) => players.Where(p => p.IsStarter).Select(p => p.Id).ToArray();
 
         // FirstOrDefault gives 0 when no starter is marked as goalkeeper.
-        int SelectStartingGoalkeeper(IEnumerable<Player> players) => players.Where(p => p.IsStarter && p.Position == PlayingPosition.Goalkeeper).Select(p => p.Id).FirstOrDefault();
+        int SelectStartingGoalkeeper(IEnumerable<Player> players) => players.Where(p => p.IsStarter && p.Position == PlayingPosition.GoalKeeper).Select(p => p.Id).FirstOrDefault();
 
         // A new line-up replaces the starters, but recorded changes are kept and are replayed on
         // top of the new line-up.
@@ -322,9 +321,9 @@ public class PlayersOnPitchTracker
     {
         var takers = TeamsValue.Of(@event.TeamOneTakers, @event.TeamTwoTakers);
         var goalketerIds = TeamsValue.Of(@event.TeamOneGoalkeeperId, @event.TeamTwoGoalkeeperId);
-        // One change holds both teams' takers and goalkeepers; TeamId.One is only the owning team
+        // One change holds both teams' takers and goalkeepers; TeamId.TeamOne is only the owning team
         // passed to the constructor.
-        var change = new PenaltyShootoutPlayersChange(@event.GameActionId, TeamId.One, takers, goalketerIds, _actionsConfirmedByDefault);
+        var change = new PenaltyShootoutPlayersChange(@event.GameActionId, TeamId.TeamOne, takers, goalketerIds, _actionsConfirmedByDefault);
 
         _playerChanges.Add(@event.GameActionId, change);
     }

@@ -43,12 +43,12 @@ namespace QuadeTra.LiveStats.Football.Shared.Statistics
         {
             if (TeamOneStats > TeamTwoStats)
             {
-                return TeamId.One;
+                return TeamId.TeamOne;
             }
 
             if (TeamOneStats < TeamTwoStats)
             {
-                return TeamId.Two;
+                return TeamId.TeamTwo;
             }
             
             // A tie, including 0 to 0, returns None rather than either team.
@@ -59,21 +59,21 @@ namespace QuadeTra.LiveStats.Football.Shared.Statistics
         {
             if (TeamOneStats < TeamTwoStats)
             {
-                return TeamId.One;
+                return TeamId.TeamOne;
             }
 
             if (TeamOneStats > TeamTwoStats)
             {
-                return TeamId.Two;
+                return TeamId.TeamTwo;
             }
             
             // A tie, including 0 to 0, returns None rather than either team.
             return TeamId.None;
         }
         
-        public Stats AddToTeamOne() => AddToTeam(TeamId.One);
+        public Stats AddToTeamOne() => AddToTeam(TeamId.TeamOne);
         
-        public Stats AddToTeamTwo() => AddToTeam(TeamId.Two);
+        public Stats AddToTeamTwo() => AddToTeam(TeamId.TeamTwo);
         
         public Stats AddToTeam(TeamId teamId) => AddToTeam(teamId, 1);
 

@@ -15,7 +15,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 		public int GameActionId { get; set; }
 
 		[DataMember(Name = "reasons")]
-		public DelayReason[] Reasons { get; set; }
+		public GameInterruptReason[] Reasons { get; set; }
 
 		[DataMember(Name = "description")]
 		public string Description { get; set; }
@@ -33,14 +33,14 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 			DateTime actualTimeUtc,
 			GameTime gameTime,
 			int gameActionId,
-			IEnumerable<DelayReason> reasons,
+			IEnumerable<GameInterruptReason> reasons,
 			string description)
 			: base(fixtureId, utcEventTime, actualTimeUtc, gameTime)
 		{
 			GameActionId = gameActionId;
 			// A null sequence becomes an empty array, so constructed events never carry null
 			// reasons.
-			Reasons = reasons?.ToArray() ?? new DelayReason[0];
+			Reasons = reasons?.ToArray() ?? new GameInterruptReason[0];
 			Description = description;
 		}
 	}

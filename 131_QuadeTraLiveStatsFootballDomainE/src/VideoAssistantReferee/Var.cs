@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace QuadeTra.LiveStats.Football.Domain.Events.VideoAssistantReferee
+namespace QuadeTra.LiveStats.Football.Domain.Events.VideoReviews
 {
 	/// <summary>
 	/// Video review result; both parts are nullable so a review can be recorded before it is

@@ -1,4 +1,4 @@
-namespace QuadeTra.LiveStats.Football.Domain.Events.VideoAssistantReferee
+namespace QuadeTra.LiveStats.Football.Domain.Events.VideoReviews
 {
 	/// <summary>
 	/// Whether the reviewed decision was kept or reversed.

@@ -1,4 +1,4 @@
-namespace QuadeTra.LiveStats.Football.Domain.Events.VideoAssistantReferee
+namespace QuadeTra.LiveStats.Football.Domain.Events.VideoReviews
 {
 	/// <summary>
 	/// Same members as FreeKickReason, in the same order.

@@ -1,11 +1,11 @@
 namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Altavan;
 
-using Rules.Actions.Fouls;
-using Rules.Actions.FreeThrows;
-using Rules.Actions.Shots;
-using Rules.Actions.Turnovers;
-using Rules.Games;
-using Rules.Setups;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.FreeThrows;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Shots;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Turnovers;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Games;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Setups;
 
 using static Models.Actions.FoulSubtype;
 using static Models.Actions.ShotSubtype;
@@ -143,20 +143,20 @@ internal static class Configurations
             {
                 Value =
                 [
-                    [Personal, Shooting, Offensive],
+                    [Personal, Shooting, Models.Actions.FoulSubtype.Offensive],
                     [Double, LooseBall],
                     [Flagrant1, Flagrant2],
                     [Intentional, Disqualifying],
                 ],
                 Men =
                 [
-                    [Personal, Shooting, Offensive],
+                    [Personal, Shooting, Models.Actions.FoulSubtype.Offensive],
                     [Double, LooseBall],
                     [Flagrant1, Flagrant2],
                 ],
                 Women =
                 [
-                    [Personal, Shooting, Offensive],
+                    [Personal, Shooting, Models.Actions.FoulSubtype.Offensive],
                     [Double, LooseBall],
                     [Flagrant1, Flagrant2],
                 ],
@@ -288,7 +288,7 @@ internal static class Configurations
                 [
                     Personal,
                     Shooting,
-                    Offensive,
+                    Models.Actions.FoulSubtype.Offensive,
                     Double,
                     LooseBall,
                     Flagrant1,
@@ -300,7 +300,7 @@ internal static class Configurations
                 [
                     Personal,
                     Shooting,
-                    Offensive,
+                    Models.Actions.FoulSubtype.Offensive,
                     Double,
                     LooseBall,
                     Flagrant1,
@@ -310,7 +310,7 @@ internal static class Configurations
                 [
                     Personal,
                     Shooting,
-                    Offensive,
+                    Models.Actions.FoulSubtype.Offensive,
                     Double,
                     LooseBall,
                     Unsportsmanlike,

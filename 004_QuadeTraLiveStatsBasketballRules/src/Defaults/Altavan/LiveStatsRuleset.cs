@@ -203,7 +203,6 @@ namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Altavan
                     ReportType.AltavanGameBook,
                     ReportType.AltavanSimpleBoxScore
                 ],
-            },
             GameBook = new GameBookConfiguration
             {
                 DefaultReports =
@@ -257,6 +256,7 @@ namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Altavan
                     PlayerRegularFoulsCount = 5,
                     CoachRegularFoulsCount = 3,
                 },
+            },
             },
         };
 

@@ -69,17 +69,16 @@ namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Fiba
                 JumpBallStartsOvertimePeriods = false,
                 JumpBallTurnoverType = JumpBallTurnoverType.BallHandling,
                 Configuration = Configurations.GameConfiguration(
-                    isJumpBallUnchangedForClockStoppedToClockRunningRestart: false,
-                    isJumpBallUnchangedForReplaySituation: false,
-                    isStartingFiveRequiredForMandatoryUncontestedSubstitutions: false,
-                    isStartingFiveRequiredForOptionalUncontestedSubstitutions: false,
-                    isBallPossessionRequired: true,
-                    isCompensationPossessionPreservationEnabled: false,
-                    homeTeamStartingBasket:Location.Left,
-                    homeTeamBlockLocation: Location.Left,
-                    homeTeamBenchLocation: Location.Undefined,
-                    isTeamBenchRequired: true
-                ),
+                    isPlayerPointsVisible: true,
+                    arePostGameSignaturesEnabled: false,
+                    isGameProtestEnabled: false,
+                    arePreGameSignaturesEnabled: false,
+                    isStartingFiveSelectionRestrictedToPreGame: false,
+                    canDeclarePartialStartingFiveDuringGameSetup: false,
+                    defaultHomeTeamShootingDirection: Location.Left,
+                    defaultHomeTeamBenchLocation: Location.Undefined,
+                    defaultTeamSide: Location.Left,
+                    isClockEnabled: true),
                 IsShootingDirectionEnabled = true,
                 IsShootingDirectionAtHalftimeUpdateEnabled = true,
                 IsTeamBenchLocationEnabled = true,
@@ -169,9 +168,9 @@ namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Fiba
                 FoulsWhichAreCompensationIfNoFreeThrows = Rules.FoulsWhichAreCompensationIfNoFreeThrows,
                 FoulsNotChangingPossessionArrowOnPeriodStart = Rules.FoulsNotChangingPossessionArrowOnPeriodStart,
                 Configuration = Configurations.FoulConfiguration(
-                    hasForceHoldingFoulFreeThrowChoice: false,
-                    hasForceContactFoulFouledTeamChoice: false,
-                    hasForceContactFoulPossessionImmunity: true)
+                    shouldDisplayDisqualifiedTeamMemberWarning: true,
+                    shouldDisplayTeamBonusNotification: true,
+                    isLegacyFoulTypesAvailable: false)
             };
 
             // DefaultFightingFoulType is Fighting, yet FightingFoulTypes is empty and the penalty
@@ -219,13 +218,13 @@ namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Fiba
                 ],
                 TeamStaffCardinalities = Rules.TeamStaffCardinalities(),
                 Configuration = Configurations.SetupConfiguration(
-                    hasTimerTypeSelectionDialog: false,
-                    hasCentralGameClocksEnabled: false,
-                    hasShootingClockEnabled: false,
-                    hasShotClockControl: false,
-                    hasSetupOfficialsDialog: true,
-                    isScoreNeeded: true,
-                    hasBreakMode: false)
+                    isPlayerLicenseRequired: false,
+                    isCoachLicenseRequired: false,
+                    isTeamAdvantageEnabled: false,
+                    assignUmpire1AndUmpire2BySequence: true,
+                    isReportFooterEnabled: false,
+                    isReportInternationalNamesEnabled: false,
+                    isPregamePlayerAsCoachSelectionEnabled: false)
             };
 
             // The scoresheet timeout boxes (2, 3, 3) and foul box counts (5 per player, 3 per
@@ -238,7 +237,7 @@ namespace QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Fiba
                 {
                     QuickPrintReport = ReportType.FibaBoxScore,
                     PaperKind = PaperKind.A4,
-                    PageMargins = new PageMargins { Bottom = 25.4f },
+                    PageMargins = new PageMargins { Top = null, Bottom = 25.4f, Left = null, Right = null },
                     AvailableReports =
                     [
                         ReportType.AdvancedBoxScore,

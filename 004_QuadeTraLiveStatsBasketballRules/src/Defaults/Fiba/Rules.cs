@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.Rulesets.Builders;
-using QuadeTra.LiveStats.Basketball.Rulesets.Main;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Setups;

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Text;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions;
-using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Periods;
 
 namespace QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
 

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Football.Domain.Events.Cards
+{
+    [DataContract]
+    public class BookingReasonAssignedEvent : GameActionWorkflowStepEvent
+    {
+        [DataMember(Name = "reason")]
+        public BookingReason Reason { get; set; }
+    }
+}

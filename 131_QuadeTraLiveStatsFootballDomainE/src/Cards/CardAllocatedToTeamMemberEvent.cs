@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.LiveStats.Football.Domain.Events.Cards
+{
+    [DataContract]
+    public class CardAllocatedToTeamMemberEvent : GameActionWorkflowStepEvent
+    {
+        [DataMember(Name = "teamMemberId")]
+        public int TeamMemberId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
+{
+    public enum TemperatureUnit
+    {
+        Celsius,
+        Fahrenheit
+    }
+}
