@@ -127,7 +127,7 @@ namespace QuadeTra.Ably.ConnectionPool
             // create a new queue monitor instance for monitoring acks for communicating FAILED eventually
             var ackQueueMonitor = new AblyAckQueueGuardian(
                 _loggerFactory.CreateLogger<AblyAckQueueGuardian>(),
-                realtimeClient: realtimeClient,
+                realtime: realtimeClient,
                 customTransportFactory,
                 _options.AckMessagesThreshold);
 

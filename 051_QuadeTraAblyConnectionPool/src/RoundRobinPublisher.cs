@@ -80,8 +80,8 @@ namespace QuadeTra.Ably.ConnectionPool
                 _currentPercentage = _scalingHandler.CalculateUtilizationPercentage();
 
                 _scalingHandler.TryScale(
-                    upscale: () => StartConnection(_messageChannel),
-                    downscale: () => StopRandomConnection()
+                    scalingUpAction: () => StartConnection(_messageChannel),
+                    scalingDownAction: () => StopRandomConnection()
                 );
             }
             catch (Exception ex)

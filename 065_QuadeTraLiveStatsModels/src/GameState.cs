@@ -21,6 +21,21 @@ namespace QuadeTra.LiveStats.Models
         [EnumMember]
         Abandoned,
         [EnumMember]
-        EndedEarly
+        EndedEarly,
+        // States of the local game store (048, 136) and its callers.
+        [EnumMember]
+        Setup,
+        [EnumMember]
+        PreGame,
+        [EnumMember]
+        InGame,
+        [EnumMember]
+        Finalized,
+        [EnumMember]
+        FinalLocked,
+        [EnumMember]
+        FinalDeparted,
+        [EnumMember]
+        Cancelled
     }
 }

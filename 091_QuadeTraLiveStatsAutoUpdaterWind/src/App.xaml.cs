@@ -41,15 +41,15 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner
             StartLogging();
             Logger.Info("Starting application with arguments: {0}", args);
 
-            var commandLineParseResult = new CommandLineArguments();
-            // ParseArguments fills the passed instance in place and returns false when any
-            // required option is missing or cannot be converted.
-            var isValid = Parser.Default.ParseArguments(e.Args, commandLineParseResult);
+            // ParseArguments fails when any required option is missing, unknown or cannot be
+            // converted.
+            var commandLineParseResult = Parser.Default.ParseArguments<CommandLineArguments>(e.Args);
+            var isValid = commandLineParseResult.Tag == ParserResultType.Parsed;
 
             if (!isValid)
             {
                 Logger.Error($"Invalid Command Line Arguments supplied. Args: {args}");
-                var usage = commandLineParseResult.GetUsage();
+                var usage = CommandLineArguments.GetUsage(commandLineParseResult);
                 Current.MainWindow = new InvalidArgumentsSuppliedView(new InvalidArgumentsViewModel(e.Args, usage));
                 Current.MainWindow.Show();
             }
@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner
                 DispatcherHelper.Initialize();
                 // The version strings are parsed here with new Version, so a value like "1.5" or
                 // "1.5.34" passes, but a malformed one throws after parsing has already succeeded.
-                var installationOptions = InstallationOptions.FromCommandLineArguments(commandLineParseResult);
+                var installationOptions = InstallationOptions.FromCommandLineArguments(commandLineParseResult.Value);
 
                 var installationProcessor = CreateInstallationProcessor(installationOptions);
                 var applicationLauncher = new OwningApplicationLauncher();

@@ -19,7 +19,8 @@ public sealed class AblyTokenProvider(ILiveAccessClient liveAccessClient) : ITok
             request.FixtureId,
             request.Source,
             request.SportId,
-            request.SportApiVersion);
+            request.SportApiVersion,
+            LiveAccessStreamType.Ably);
         // The access service response is returned as the Ably token directly, with no mapping.
         return _liveAccessClient.GetLiveAccess<TokenResponse>(liveAccessRequest);
     }

@@ -37,7 +37,7 @@ public sealed class ReleaseNotesProvider(
             settings.League,
             version,
             correlationId: correlationId?.ToString(),
-            cancellationToken: cancellationToken)).Where(result => result.Status == Available);
+            cancellationToken: cancellationToken)).Where(result => result.Status == Public);
         return await ToReleaseNotesEntriesAsync(results, cancellationToken);
     }
 

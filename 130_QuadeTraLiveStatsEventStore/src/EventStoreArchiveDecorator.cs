@@ -1,6 +1,5 @@
-using System.Collections.Generic;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Domain.Events;
+using QuadeTra.LiveStats.DataContracts.Events;
 
 namespace QuadeTra.LiveStats.EventStore
 {
@@ -18,12 +17,12 @@ namespace QuadeTra.LiveStats.EventStore
             this.eventArchiveStore = eventArchiveStore;
         }
 
-        public void Store(string fixtureId, IReadOnlyCollection<Event> events)
+        public void Store(string fixtureId, Event[] events)
         {
             eventStore.Store(fixtureId, events);
         }
 
-        public void Replace(string fixtureId, IReadOnlyCollection<Event> events)
+        public void Replace(string fixtureId, Event[] events)
         {
             // Archive runs before the replace so the events being overwritten are captured first;
             // if Archive throws, the replace never happens and the stored events stay as they
@@ -32,7 +31,7 @@ namespace QuadeTra.LiveStats.EventStore
             eventStore.Replace(fixtureId, events);
         }
 
-        public IReadOnlyCollection<Event> Load(string fixtureId)
+        public Event[] Load(string fixtureId)
         {
             return eventStore.Load(fixtureId);
         }
@@ -55,6 +54,11 @@ namespace QuadeTra.LiveStats.EventStore
         public void Delete(string fixtureId)
         {
             eventStore.Delete(fixtureId);
+        }
+
+        public void ClearCache(string fixtureId)
+        {
+            eventStore.ClearCache(fixtureId);
         }
     }
 }

@@ -331,11 +331,11 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 			var authMessage = new AuthMessage
 			{
 				Username = username,
-				AuthKey = null
+				AuthKey = null,
+				CorrelationId = Guid.NewGuid()
 			};
 
 			// A fresh id lets the Authenticated reply mark this entry Sent or Failed.
-			authMessage.CorrelationId = Guid.NewGuid();
 			Send(authMessage);
 		}
 
@@ -343,9 +343,11 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		{
 			ValidateCanSendMessages();
 
-			var joinFixtureMessage = new JoinFixtureMessage();
-			joinFixtureMessage.FixtureId = fixtureId;
-			joinFixtureMessage.CorrelationId = Guid.NewGuid();
+			var joinFixtureMessage = new JoinFixtureMessage
+			{
+				FixtureId = fixtureId,
+				CorrelationId = Guid.NewGuid()
+			};
 			Send(joinFixtureMessage);
 			// The fixture is recorded only after the join is sent, so a send that throws leaves it
 			// out of the rejoin set.
@@ -355,9 +357,11 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 			// reconnect, whenever it was asked for at connect time.
 			if (_requestHistory)
 			{
-				var historyQueryMessage = new HistoryQueryMessage();
-				historyQueryMessage.FixtureId = fixtureId;
-				historyQueryMessage.CorrelationId = Guid.NewGuid();
+				var historyQueryMessage = new HistoryQueryMessage
+				{
+					FixtureId = fixtureId,
+					CorrelationId = Guid.NewGuid()
+				};
 				Send(historyQueryMessage);
 			}
 
@@ -371,9 +375,11 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 			// call will not rejoin it.
 			_joinedChannels?.Remove(fixtureId);
 
-			var leaveFixtureMessage = new LeaveFixtureMessage();
-			leaveFixtureMessage.FixtureId = fixtureId;
-			leaveFixtureMessage.CorrelationId = Guid.NewGuid();
+			var leaveFixtureMessage = new LeaveFixtureMessage
+			{
+				FixtureId = fixtureId,
+				CorrelationId = Guid.NewGuid()
+			};
 			Send(leaveFixtureMessage);
 
 			return Task.CompletedTask;
@@ -383,9 +389,12 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		{
 			ValidateCanSendMessages();
 
-			var questionMessage = new ClientMessage.QuestionMessage {Question = question};
-			questionMessage.FixtureId = fixtureId;
-			questionMessage.CorrelationId = Guid.NewGuid();
+			var questionMessage = new ClientMessage.QuestionMessage
+			{
+				Question = question,
+				FixtureId = fixtureId,
+				CorrelationId = Guid.NewGuid()
+			};
 			Send(questionMessage);
 
 			return Task.CompletedTask;
@@ -398,11 +407,11 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 			var answerMessage = new ClientMessage.AnswerMessage
 			{
 				Answer = answer,
-				QuestionId = questionId
+				QuestionId = questionId,
+				FixtureId = fixtureId,
+				CorrelationId = Guid.NewGuid()
 			};
 
-			answerMessage.FixtureId = fixtureId;
-			answerMessage.CorrelationId = Guid.NewGuid();
 			Send(answerMessage);
 			_logger.LogInformation("[{fixtureId}] IMT Answer sent. Message: [{answer}], question id: [{questionId}].",
 				fixtureId,
@@ -415,11 +424,13 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		public Task SendMessageSeenAsync(int fixtureId, Guid messageId)
 		{
 			ValidateCanSendMessages();
-			var message = new ChangeMessageStatusMessage();
-			message.FixtureId = fixtureId;
-			message.MessageId = messageId;
-			message.MessageStatus = InstantMessaging.DataContracts.MessageStatus.Seen;
-			message.CorrelationId = Guid.NewGuid();
+			var message = new ChangeMessageStatusMessage
+			{
+				FixtureId = fixtureId,
+				MessageId = messageId,
+				MessageStatus = InstantMessaging.DataContracts.MessageStatus.Seen,
+				CorrelationId = Guid.NewGuid()
+			};
 			Send(message);
 			_logger.LogInformation("[{fixtureId}] Message seen sent for message [{messageId}].", fixtureId, messageId);
 
@@ -429,11 +440,13 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		public Task SendMessageDelivered(int fixtureId, Guid messageId)
 		{
 			ValidateCanSendMessages();
-			var message = new ChangeMessageStatusMessage();
-			message.FixtureId = fixtureId;
-			message.MessageId = messageId;
-			message.MessageStatus = InstantMessaging.DataContracts.MessageStatus.Delivered;
-			message.CorrelationId = Guid.NewGuid();
+			var message = new ChangeMessageStatusMessage
+			{
+				FixtureId = fixtureId,
+				MessageId = messageId,
+				MessageStatus = InstantMessaging.DataContracts.MessageStatus.Delivered,
+				CorrelationId = Guid.NewGuid()
+			};
 			Send(message);
 			_logger.LogInformation("[{fixtureId}] Message delivered sent for message [{messageId}].", fixtureId, messageId);
 
@@ -463,13 +476,13 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 
 				switch (messageType)
 				{
-					case MessageType.Authenticated:    OnAuthenticated(DeserializeMessage<AuthenticatedMessage>(e.Data));                      break;
-					case MessageType.Question:         OnQuestion(DeserializeMessage<ServerMessage.QuestionMessage>(e.Data));                  break;
-					case MessageType.Answer:           OnAnswer(DeserializeMessage<ServerMessage.AnswerMessage>(e.Data));                      break;
+					case MessageType.AuthenticatedMessage:    OnAuthenticated(DeserializeMessage<AuthenticatedMessage>(e.Data));                      break;
+					case MessageType.QuestionMessage:         OnQuestion(DeserializeMessage<ServerMessage.QuestionMessage>(e.Data));                  break;
+					case MessageType.AnswerMessage:           OnAnswer(DeserializeMessage<ServerMessage.AnswerMessage>(e.Data));                      break;
 					case MessageType.MessageUpdated:   OnMessageUpdated(DeserializeMessage<ServerMessage.MessageUpdated>(e.Data));             break;
 					case MessageType.History:          OnHistory(DeserializeMessage<HistoryMessage>(e.Data));                                  break;
-					case MessageType.Acknowledged:     OnAcknowledged(DeserializeMessage<AcknowledgedMessage>(e.Data));                        break;
-					case MessageType.Error:            OnError(DeserializeMessage<ErrorMessage>(e.Data));                                      break;
+					case MessageType.AcknowledgementMessage:     OnAcknowledged(DeserializeMessage<AcknowledgedMessage>(e.Data));                        break;
+					case MessageType.ErrorMessage:            OnError(DeserializeMessage<ErrorMessage>(e.Data));                                      break;
 				}
 			}
 			catch (Exception ex)
@@ -732,8 +745,10 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 					return;
 				}
 
-				var pingMessage = new PingMessage();
-				pingMessage.CorrelationId = Guid.NewGuid();
+				var pingMessage = new PingMessage
+				{
+					CorrelationId = Guid.NewGuid()
+				};
 				Send(pingMessage);
 			}
 			catch (Exception ex)

@@ -14,6 +14,9 @@ using Microsoft.VisualBasic.Devices;
 
 namespace QuadeTra.LiveStats.Configuration.Windows
 {
+    // Inside the namespace, so SystemInformation is this part's model and not the WinForms class.
+    using QuadeTra.LiveStats.Configuration.System;
+
     public class SystemInformationProvider : ISystemInformationProvider
     {
         /// <summary>
@@ -28,6 +31,8 @@ namespace QuadeTra.LiveStats.Configuration.Windows
         /// and that field is set to UnknownValue, 0, an empty rectangle or an empty string. The
         /// outer catch keeps any fields already set before an unexpected exception.
         /// </summary>
+        public SystemInformation LastSystemInformation { get; private set; }
+
         public SystemInformation GetSystemInformation()
         {
             var systemInformation = new SystemInformation();
@@ -66,6 +71,7 @@ namespace QuadeTra.LiveStats.Configuration.Windows
                 Logger.Warn(ex, "Error retrieving system information. Some information might be missing.");
             }
 
+            LastSystemInformation = systemInformation;
             return systemInformation;
         }
 

@@ -8,7 +8,7 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
         /// Indexes the fields the store filters and sorts on, and returns the same collection so
         /// the call can be chained.
         /// </summary>
-        public static LiteCollection<TEventEntry> EnsureIndices<TEventEntry>(this LiteCollection<TEventEntry> collection)
+        public static ILiteCollection<TEventEntry> EnsureIndices<TEventEntry>(this ILiteCollection<TEventEntry> collection)
             where TEventEntry : EventEntry
         {
             collection.EnsureIndex(r => r.FixtureId);

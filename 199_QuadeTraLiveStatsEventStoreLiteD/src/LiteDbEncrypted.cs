@@ -29,17 +29,14 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
             string password = null)
             : base(GetConnectionString(connectionString, password), mapper)
         {
+            // UtcDate is a pragma of the data file in LiteDB 5, so stored DateTime values come
+            // back as UTC.
+            UtcDate = true;
         }
 
-        /// <summary>
-        /// UtcDate is always set, so stored DateTime values come back as UTC.
-        /// </summary>
         private static ConnectionString GetConnectionString(string connectionString, string password)
         {
-            var connection = new ConnectionString(connectionString)
-            {
-                UtcDate = true
-            };
+            var connection = new ConnectionString(connectionString);
 
             // An empty password is treated like null, and the database is opened without a
             // password.

@@ -41,9 +41,6 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
             Guard.ArgumentNotNull(connectionString, "connectionString");
 
             this.connectionString = connectionString;
-            // This changes the caller's ConnectionString object too, so dates written here come
-            // back as UTC.
-            connectionString.UtcDate = true;
 
             sequenceNumberProvider = sequenceNumberCachingEnabled
                 ? (ISequenceNumberProvider)new SequenceNumberProvider()
@@ -78,7 +75,7 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
         /// <param name="events">
         /// The events to store.
         /// </param>
-        public void Store(string fixtureId, IReadOnlyCollection<Event> events)
+        public void Store(string fixtureId, Event[] events)
         {
             try
             {
@@ -125,7 +122,7 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
         /// <returns>
         /// The events.
         /// </returns>
-        public IReadOnlyCollection<Event> Load(string fixtureId)
+        public Event[] Load(string fixtureId)
         {
             try
             {
@@ -163,7 +160,7 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
         /// <param name="events">
         /// The events.
         /// </param>
-        public void Replace(string fixtureId, IReadOnlyCollection<Event> events)
+        public void Replace(string fixtureId, Event[] events)
         {
             try
             {
@@ -173,7 +170,7 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
                 {
                     var collection = database.GetCollection<EventEntry>().EnsureIndices();
 
-                    collection.Delete(x => x.FixtureId == fixtureId);
+                    collection.DeleteMany(x => x.FixtureId == fixtureId);
                     // After the delete the fixture holds no events, so the cache is set to 0
                     // before new numbers are taken for the replacement set.
                     sequenceNumberProvider.UpdateCache(fixtureId, 0);
@@ -245,7 +242,7 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
                 using (var database = GetDatabase())
                 {
                     var collection = database.GetCollection<EventEntry>();
-                    collection.Delete(e => e.FixtureId == fixtureId);
+                    collection.DeleteMany(e => e.FixtureId == fixtureId);
                 }
 
                 // The cache is cleared rather than set to 0, so the next request for a number
@@ -261,10 +258,19 @@ namespace QuadeTra.LiveStats.EventStore.LiteDB
         }
 
         /// <summary>
-        /// Each operation opens its own database and disposes it when done, so no connection is
-        /// kept between calls.
+        /// Drops the cached sequence number of the fixture; the next number is read from the
+        /// database again.
         /// </summary>
-        private LiteDatabase GetDatabase() => new LiteDatabase(connectionString);
+        public void ClearCache(string fixtureId)
+        {
+            sequenceNumberProvider.ClearCache(fixtureId);
+        }
+
+        /// <summary>
+        /// Each operation opens its own database and disposes it when done, so no connection is
+        /// kept between calls. UtcDate makes dates written here come back as UTC.
+        /// </summary>
+        private LiteDatabase GetDatabase() => new LiteDatabase(connectionString) { UtcDate = true };
 
         private Event GetDomainEvent(EventEntry storedEvent) => storedEvent.Event;
 

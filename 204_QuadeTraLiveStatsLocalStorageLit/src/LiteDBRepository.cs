@@ -60,11 +60,7 @@ namespace QuadeTra.LiveStats.LocalStorage.LiteDB
 
         private static ConnectionString GetConnectionString(string fileName, string password)
         {
-            // UtcDate makes stored dates come back as UTC instead of local time.
-            var connectionString = new ConnectionString(fileName)
-            {
-                UtcDate = true,
-            };
+            var connectionString = new ConnectionString(fileName);
 
             // Null or empty means no password, so the file is opened unencrypted.
             if (!string.IsNullOrEmpty(password))
@@ -79,6 +75,13 @@ namespace QuadeTra.LiveStats.LocalStorage.LiteDB
         /// A new repository per call; callers must dispose it, which each method does with a using
         /// declaration.
         /// </summary>
-        private LiteRepository GetRepository() => new LiteRepository(connectionString, null);
+        private LiteRepository GetRepository()
+        {
+            // UtcDate makes stored dates come back as UTC instead of local time (a pragma of the
+            // data file in LiteDB 5, no longer a connection string option).
+            var repository = new LiteRepository(connectionString, null);
+            repository.Database.UtcDate = true;
+            return repository;
+        }
     }
 }

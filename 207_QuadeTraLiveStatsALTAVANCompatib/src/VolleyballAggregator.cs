@@ -5,7 +5,6 @@ using QuadeTra.LiveStats.InVenueFeed.DataContracts;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Infrastructure;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared;
-using QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Extensions;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Feed;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Output;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing;

@@ -7,9 +7,10 @@ using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Infrastructure;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.FeedClients;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.Messages;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts;
 using QuadeTra.LiveStats.InVenueFeed.DataContracts;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball

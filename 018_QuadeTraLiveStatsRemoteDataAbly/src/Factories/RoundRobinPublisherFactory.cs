@@ -49,7 +49,7 @@ public class RoundRobinPublisherFactory<T> : IPublisherFactory<T>
                 { "ackRollup", "0" }
             },
             Environment = "quadetra",
-            TransportFactory = new MessageMonitor.CustomTransportFactory(),
+            TransportFactory = new QuadeTra.Ably.ConnectionPool.MessageMonitor.CustomTransportFactory(),
             LogHandler = new AblyLogHandler(_loggerFactory),
             QueueMessages = false
         });

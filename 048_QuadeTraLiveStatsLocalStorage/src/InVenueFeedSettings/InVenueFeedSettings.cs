@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.LocalStorage.InVenueFeedSettings;
 /// Whether the in-venue feed is on for a fixture, and the port it uses.
 /// </summary>
 [DataContract]
-public sealed class InVenueFeedSettings
+public class InVenueFeedSettings
 {
     [DataMember]
     public string FixtureId { get; set; }

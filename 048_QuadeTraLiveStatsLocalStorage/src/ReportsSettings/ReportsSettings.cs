@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.LocalStorage.ReportsSettings;
 /// Per-fixture report layout and print settings.
 /// </summary>
 [DataContract]
-public sealed class ReportsSettings
+public class ReportsSettings
 {
     public ReportsSettings(string fixtureId, ImageInfo reportsHeader, ImageInfo reportsFooter,
         PrintSettings defaultPrintSettings, QuickPrintSettings quickPrintSettings, PrintSettings[] printersSettings)

@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.LocalStorage.Streaming;
 /// Last message id acknowledged for a fixture's live stream.
 /// </summary>
 [DataContract]
-public sealed class LiveStreamPublishStatus
+public class LiveStreamPublishStatus
 {
     [DataMember(IsRequired = true)]
     public string FixtureId { get; set; }

@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.LocalStorage.Streaming;
 /// Last event sequence number published to the remote store for a fixture.
 /// </summary>
 [DataContract]
-public sealed class RemoteStorePublishStatus
+public class RemoteStorePublishStatus
 {
     [DataMember(IsRequired = true)]
     public string FixtureId { get; set; }

@@ -1,3 +1,4 @@
+using System;
 using CommandLine;
 using CommandLine.Text;
 
@@ -28,7 +29,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model
             HelpText = "Required. The currently installed version of the application.")]
         public string CurrentVersion { get; set; }
 
-        [Option('t', "UpdateToVersion", Required = true,
+        [Option('t', "UpdatingToVersion", Required = true,
             HelpText = "Required. The version of the application we are updating to.")]
         public string UpdateToVersion { get; set; }
 
@@ -36,24 +37,38 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model
         /// A bool option with Required set must still appear on the command line; its presence
         /// gives true.
         /// </summary>
-        [Option("IsDataCleardownRequired", Required = true,
-            HelpText = "Required. If set to true, the application data folder will be deleted. It is here to support breaking changes to the internal data structres.")]
+        [Option("IsDataCleardownRequired",
+            HelpText = "If set to true, the application data folder will be deleted. It is here to support breaking changes to the internal data structres.")]
         public bool IsDataClearDownRequired { get; set; }
 
         /// <summary>
         /// With no names given, the long option name is taken from the property name,
         /// PackageDownloadUrl.
         /// </summary>
-        [Option(Required = true,
+        [Option("PackageDownloadUrl", Required = true,
             HelpText = "Required. Uri to a zip containing the install files.")]
         public string PackageDownloadUrl { get; set; }
 
+        [Option("PackageSizeBytes",
+            HelpText = "Size of the package in bytes, used for the download progress.")]
+        public long PackageSizeBytes { get; set; }
+
+        [Option("UpgradeCode",
+            HelpText = "Upgrade code of the product bundle; installed bundles with it are uninstalled first.")]
+        public Guid UpgradeCode { get; set; }
+
+        [Option("ApplicationProcessId", Required = true,
+            HelpText = "Required. Id of the process of the application, which must exit before the update.")]
+        public int ApplicationProcessId { get; set; }
+
+        [Option("CurrentReleaseVersion",
+            HelpText = "The release version of the installed application.")]
+        public string CurrentReleaseVersion { get; set; }
+
         /// <summary>
-        /// HelpOption makes the parser call this method for --help and return its text; App also
-        /// calls it directly to build the invalid-arguments message.
+        /// App calls this to build the invalid-arguments message from the failed parse.
         /// </summary>
-        [HelpOption]
-        public string GetUsage()
+        public static string GetUsage(ParserResult<CommandLineArguments> parserResult)
         {
             var helpText = new HelpText
             {
@@ -62,9 +77,10 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model
             };
 
             helpText.AdditionalNewLineAfterOption = true;
-            // Options are listed from the attributes on this instance, together with any parse
-            // errors recorded on it.
-            helpText.AddOptions(this);
+            // Options are listed from the attributes of this class, together with the errors of the
+            // parse.
+            HelpText.DefaultParsingErrorsHandler(parserResult, helpText);
+            helpText.AddOptions(parserResult);
             helpText.AddPostOptionsText("Note: values that require spaces to be used should be wrapped in quotes, the message window title is the most common example of this.");
             return helpText;
         }

@@ -25,9 +25,16 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model
 
         public Version UpdatingToVersion { get; }
 
+        public int ApplicationProcessId { get; }
+
+        public long PackageSizeBytes { get; }
+
+        public Guid UpgradeCode { get; }
+
         public InstallationOptions(string productId, string productDisplayName, string applicationDataFolder, 
             string applicationExePath, Version currentVersion, 
-            bool isDataClearDownRequired, string packageDownloadUri, Version updatingToVersion)
+            bool isDataClearDownRequired, string packageDownloadUri, Version updatingToVersion,
+            int applicationProcessId, long packageSizeBytes, Guid upgradeCode)
         {
             ProductId = productId;
             ProductDisplayName = productDisplayName;
@@ -37,6 +44,9 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model
             PackageDownloadUri = packageDownloadUri;
             CurrentVersion = currentVersion;
             UpdatingToVersion = updatingToVersion;
+            ApplicationProcessId = applicationProcessId;
+            PackageSizeBytes = packageSizeBytes;
+            UpgradeCode = upgradeCode;
         }
 
         /// <summary>
@@ -48,7 +58,8 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model
             return new InstallationOptions(arguments.ProductId, arguments.ProductDisplayName,
                 arguments.ApplicationDataFolderPath,arguments.ApplicationExePath, new Version(arguments.CurrentVersion),
                 arguments.IsDataClearDownRequired,
-                arguments.PackageDownloadUrl, new Version(arguments.UpdateToVersion));
+                arguments.PackageDownloadUrl, new Version(arguments.UpdateToVersion),
+                arguments.ApplicationProcessId, arguments.PackageSizeBytes, arguments.UpgradeCode);
         }
 
         /// <summary>

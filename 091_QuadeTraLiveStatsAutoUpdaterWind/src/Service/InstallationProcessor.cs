@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using QuadeTra.Logging;
+using QuadeTra.LiveStats.AutoUpdater.Client.Services;
 using QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Model;
 using QuadeTra.LiveStats.Utils.Extensions;
 using Microsoft.Win32;
@@ -81,15 +82,15 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
 
                 Step = ProgressStep.Downloading;
                 //obtain uri and save locations for MSI file download
-                var idx = installationOptions.PackageDownloadUrl.LastIndexOf('/');
-                var fileName = installationOptions.PackageDownloadUrl.Substring(idx + 1);
+                var idx = installationOptions.PackageDownloadUri.LastIndexOf('/');
+                var fileName = installationOptions.PackageDownloadUri.Substring(idx + 1);
                 var saveToFilePath = Path.Combine(this.workingDirPath, string.Format("{0:N}.{1}", Guid.NewGuid(), fileName));
 
                 //Download MSI
                 msiDownloader.ProgressChanged += this.MsiDownloaderOnProgressChanged;
                 await msiDownloader.DownloadAsync(
                     saveToFilePath,
-                    installationOptions.PackageDownloadUrl,
+                    installationOptions.PackageDownloadUri,
                     installationOptions.PackageSizeBytes,
                     cancellationToken
                     );
@@ -103,7 +104,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
                 if (saveToFilePath.ToLower().EndsWith(".exe"))
                 {
                     //If we have a bootstrapper then just start it and exit
-                    if (installationOptions.IsDataCleardownRequired)
+                    if (installationOptions.IsDataClearDownRequired)
                     {
                         Logger.Info("Deleting users data folder: {0}",installationOptions.ApplicationDataFolder);
                         this.fileSystemAccessor.DeleteDirectory(installationOptions.ApplicationDataFolder);
@@ -130,7 +131,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
                 //Clean up files
                 fileSystemAccessor.DeleteFile(saveToFilePath);
 
-                if (installationOptions.IsDataCleardownRequired)
+                if (installationOptions.IsDataClearDownRequired)
                 {
                     Logger.Info("Deleting users data folder: {0}",installationOptions.ApplicationDataFolder);
                     this.fileSystemAccessor.DeleteDirectory(installationOptions.ApplicationDataFolder);
@@ -259,7 +260,8 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
                     downloadPercent,
                     bytesDownloaded,
                     totalBytesToDownload,
-                    error);
+                    error,
+                    null);
                 handler(this, args);
             }
         }
@@ -272,8 +274,11 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
                 var args = new StatusUpdateEventArgs(
                     Status,
                     Step,
-                    uninstallingProductName,
-                    error);
+                    0,
+                    0,
+                    0,
+                    error,
+                    uninstallingProductName);
                 handler(this, args);
             }
         }

@@ -39,4 +39,13 @@ internal sealed partial class RemoteConfigurationReader : IRemoteConfigurationRe
     {
         return _innerConfigurationReader.TryGetValue(section, key, out value);
     }
+
+    /// <summary>
+    /// A configuration type is stored under its type name, as the default readers store it (for
+    /// example "featureConfiguration").
+    /// </summary>
+    public T? GetConfiguration<T>() where T : class
+    {
+        return _innerConfigurationReader.GetValueOrDefault<T?>(typeof(T).Name, null);
+    }
 }

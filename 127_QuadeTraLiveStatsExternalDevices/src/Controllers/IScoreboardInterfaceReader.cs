@@ -13,7 +13,7 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
         /// <summary>
         /// Event that's raised when data is changed.
         /// </summary>
-        public event EventHandler<ScoreboardUpdatedEventArgs<T>> ScoreboardUpdated;
+        public event EventHandler<Events.ScoreboardUpdatedEventArgs<T>> ScoreboardUpdated;
 
         /// <summary>
         /// Event that indicates the connection status was changed.

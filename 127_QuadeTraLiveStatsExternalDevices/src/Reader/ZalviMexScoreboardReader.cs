@@ -210,7 +210,7 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader
         {
             var authentication = new Authentication(_settings.ZalvimexUserName, _settings.ZalvimexToken);
 
-            var serverConfiguration = new ServerConfiguration(_settings.ZalvimexUrl, CommandType.Receive,
+            var serverConfiguration = new ServerConfiguration(_settings.ZalvimexUrl, CommandType.SBData,
                 _settings.BotNumber, _settings.PortNumber)
             {
                 RetryConnectionDelay = _zalvimexCloudDelay,

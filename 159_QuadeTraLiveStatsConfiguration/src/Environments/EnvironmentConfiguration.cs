@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
-using QuadeTra.Constants.Sports;
+using static QuadeTra.Constants.Sports;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Configuration.Attributes;
 using QuadeTra.LiveStats.Configuration.Persistence;

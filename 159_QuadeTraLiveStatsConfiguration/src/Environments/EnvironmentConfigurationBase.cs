@@ -385,12 +385,12 @@ public abstract class EnvironmentConfigurationBase
 	{
 		if (string.IsNullOrWhiteSpace(DataWareHouseRestServiceHost))
 		{
-			yield return nameof(DataWareHouseRestServiceHost).LowercaseInitial();
+			yield return StringUtils.LowercaseInitial(nameof(DataWareHouseRestServiceHost));
 		}
 
 		if (string.IsNullOrWhiteSpace(DataWareHouseLiveStreamServiceHost))
 		{
-			yield return nameof(DataWareHouseLiveStreamServiceHost).LowercaseInitial();
+			yield return StringUtils.LowercaseInitial(nameof(DataWareHouseLiveStreamServiceHost));
 		}
 	}
 

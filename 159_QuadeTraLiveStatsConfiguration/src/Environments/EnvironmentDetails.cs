@@ -2,6 +2,11 @@ namespace QuadeTra.LiveStats.Configuration.Environments;
 
 using global::System.Runtime.Serialization;
 
+/// <summary>
+/// The three environments every product knows. Names older callers use map onto them: Prod to
+/// Production; UAT, UserAcceptance, UserAcceptanceTest, Spc, Staging and EndToEnd to Uat; Ci, CI,
+/// Systems, LocalTest, Development and Internal to Test.
+/// </summary>
 [DataContract]
 public enum EnvironmentType
 {

@@ -11,10 +11,10 @@ namespace QuadeTra.LiveStats.Configuration.Environments
 		where TEnvironmentConfiguration : EnvironmentConfigurationBase, new()
 		where TApplicationMetadata : IApplicationMetadata
 	{
-		public TApplicationMetadata ApplicationMetadata { get; }
+		public new TApplicationMetadata ApplicationMetadata { get; }
 
 		protected LiveStatsEnvironment(EnvironmentDetails details, string directoryPath,
-			TApplicationMetadata applicationMetadata) : base(details, directoryPath)
+			TApplicationMetadata applicationMetadata) : base(details, directoryPath, applicationMetadata)
 		{
 			ApplicationMetadata = applicationMetadata;
 		}
@@ -26,9 +26,31 @@ namespace QuadeTra.LiveStats.Configuration.Environments
 	public abstract class LiveStatsEnvironmentBase<TEnvironmentConfiguration> : LiveStatsEnvironmentBase
 		where TEnvironmentConfiguration : EnvironmentConfigurationBase, new()
 	{
-		public TEnvironmentConfiguration Configuration { get; private set; }
+		private readonly IApplicationMetadata _applicationMetadata;
 
-		protected LiveStatsEnvironmentBase(EnvironmentDetails details, string directoryPath) : base(details, directoryPath) { }
+		public new TEnvironmentConfiguration Configuration { get; private set; }
+
+		/// <summary>
+		/// The metadata given by LiveStatsEnvironment{TEnvironmentConfiguration, TApplicationMetadata};
+		/// null for an environment that keeps its own.
+		/// </summary>
+		public override IApplicationMetadata ApplicationMetadata => _applicationMetadata;
+
+		protected LiveStatsEnvironmentBase(EnvironmentDetails details, string directoryPath,
+			IApplicationMetadata applicationMetadata = null) : base(null, details, directoryPath)
+		{
+			_applicationMetadata = applicationMetadata;
+		}
+
+		/// <summary>
+		/// This form of environment has one source of default values.
+		/// </summary>
+		protected abstract IConfigurationReader GetDefaultsReader();
+
+		protected override IEnumerable<IConfigurationReader> GetConfigurationReaders()
+		{
+			yield return GetDefaultsReader();
+		}
 
 		protected sealed override void WriteConfiguration(IConfigurationWriter writer)
 		{

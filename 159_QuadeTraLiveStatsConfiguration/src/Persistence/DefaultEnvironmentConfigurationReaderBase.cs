@@ -296,7 +296,8 @@ namespace QuadeTra.LiveStats.Configuration.Persistence
             configStorage["PowerSupplyStatusQueryInterval"] = 10;
             configStorage["IsFileLoggingEnabled"] = true;
             configStorage["IsConsoleLoggingEnabled"] = false;
-            configStorage["FileLogLevel"] = LogLevel.Trace;
+            // Debug is the most detailed level QuadeTra.Logging has.
+            configStorage["FileLogLevel"] = LogLevel.Debug;
             configStorage["MicrosoftLogLevel"] = LogLevel.Error;
             configStorage["InfrastructureLogLevel"] = LogLevel.Info;
             configStorage["ConsoleLogLevel"] = LogLevel.Info;

@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using NJsonSchema;
 using NJsonSchema.Generation;
 using NJsonSchema.NewtonsoftJson.Generation;
+using NJsonSchema.Validation;
 using NJsonSchema.Validation.FormatValidators;
 using System;
 using System.Collections.Generic;

@@ -960,7 +960,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed
                 case FeedActionType.TwoPoints:
                 case FeedActionType.ThreePoints:
                 case FeedActionType.FreeThrow:
-                    return success ? Action.Made : Action.Missed;
+                    return success ? Action.Good : Action.Miss;
                 case FeedActionType.Rebound:
                     return Action.Rebound;
                 case FeedActionType.Steal:
@@ -993,9 +993,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed
                     switch (action.SubType)
                     {
                         case ActionSubType.Defensive:
-                            return deadBall ? ActionType.DeadBallRebound : ActionType.DefensiveRebound;
+                            return deadBall ? ActionType.DeadBall : ActionType.Defensive;
                         case ActionSubType.Offensive:
-                            return deadBall ? ActionType.DeadBallRebound : ActionType.OffensiveRebound;
+                            return deadBall ? ActionType.DeadBall : ActionType.Offensive;
                         default:
                             return null;
                     }

@@ -8,6 +8,7 @@ using LineGame = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.
 using Misc = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts.Misc;
 using Player = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts.Player;
 using Serve = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts.Serve;
+using ActionType = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.ActionType;
 
 namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed
 {
@@ -131,7 +132,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed
                 Official referee = new Official
                 {
                     Name = official.FirstName + " " + official.FamilyName,
-                    Title = (RefereeType)official.Type,
+                    Title = (Publishing.DataContracts.RefereeType)official.Type,
                 };
                 venue.Officials[i] = referee;
                 i++;

@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing
       {
         case OutputFormat.Xml:
           return xmlContentBuilder ?? (xmlContentBuilder = new StatCrewXmlContentBuilder());
-        case OutputFormat.SerialScoreBoard:
+        case OutputFormat.Serial:
           return serialScoreboardContentBuilder ?? (serialScoreboardContentBuilder = new StatCrewSerialScoreboardContentBuilder());
         default:
           // Only XML and serial scoreboard formats have builders; any other format throws.

@@ -1,9 +1,9 @@
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed.DataContracts;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Domain;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Domain.InputConnections;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.FeedClients;
 using QuadeTra.LiveStats.InVenueFeed.DataContracts;
-using MessageType = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed.DataContracts.MessageType;
+using MessageType = QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed.DataContracts.MessageType;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
 {

@@ -1,4 +1,5 @@
 using System.Reflection;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed.DataContracts;
 using QuadeTra.LiveStats.InVenueFeed.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -8,9 +9,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
 	public class BasketballMessageSerializer : JsonMessageSerializer
 	{
 		/// <summary>
-		/// Message types are looked up in this assembly only.
+		/// Message types are looked up in this assembly and in the one holding the feed message contracts.
 		/// </summary>
-		public BasketballMessageSerializer() : base(new[] { Assembly.GetExecutingAssembly()})
+		public BasketballMessageSerializer() : base(new[] { Assembly.GetExecutingAssembly(), typeof(ParametersMessage).Assembly })
 		{
 			Settings.ContractResolver = new CamelCasePropertyNamesContractResolver();
 			Settings.TypeNameHandling = TypeNameHandling.None;

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed.DataContracts;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContracts;
 using QuadeTra.Logging;
-using Action = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing.DataContracts.Action;
-using ActionType = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing.DataContracts.ActionType;
-using FeedActionType = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed.DataContracts.ActionType;
+using Action = QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContracts.Action;
+using ActionType = QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContracts.ActionType;
+using FeedActionType = QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed.DataContracts.ActionType;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
 {
@@ -938,7 +940,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
                 case FeedActionType.FreeThrow:
                     // Made and missed shots of every kind share one action. The shot kind is
                     // carried in the subtype instead.
-                    return success ? Action.Field : Action.Miss;
+                    return success ? Action.Good : Action.Miss;
                 case FeedActionType.Rebound:
                     return Action.Rebound;
                 case FeedActionType.Steal:
@@ -974,9 +976,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
                     switch (action.SubType)
                     {
                         case ActionSubType.Defensive:
-                            return deadBall ? ActionType.DeadBallRebound : ActionType.DefensiveRebound;
+                            return deadBall ? ActionType.DeadBall : ActionType.Defensive;
                         case ActionSubType.Offensive:
-                            return deadBall ? ActionType.DeadBallRebound : ActionType.OffensiveRebound;
+                            return deadBall ? ActionType.DeadBall : ActionType.Offensive;
                         default:
                             return null;
                     }

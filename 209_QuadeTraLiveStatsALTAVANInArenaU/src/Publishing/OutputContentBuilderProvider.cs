@@ -1,4 +1,5 @@
 using System;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Domain.OutputConnections;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing
@@ -17,9 +18,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing
         {
             switch (outputFormat)
             {
-                case OutputFormat.StatCrewXml:
+                case OutputFormat.Xml:
                     return xmlContentBuilder ?? (xmlContentBuilder = new StatCrewXmlContentBuilder());
-                case OutputFormat.StatCrewSerialScoreboard:
+                case OutputFormat.Serial:
                     return serialScoreboardContentBuilder ?? (serialScoreboardContentBuilder = new StatCrewSerialScoreboardContentBuilder());
                 default:
                     throw new ArgumentOutOfRangeException(nameof(outputFormat), outputFormat, null);

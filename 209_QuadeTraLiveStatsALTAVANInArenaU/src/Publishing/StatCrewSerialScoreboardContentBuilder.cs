@@ -2,7 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContracts;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing
 {

@@ -2,7 +2,8 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContracts;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing
 {

@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed.DataContracts;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.Messages;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts;
 using System.Text.RegularExpressions;
-using Attack = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts.Attack;
+using Attack = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts.Attack;
+using ActionType = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.ActionType;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
 {
@@ -123,7 +126,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
             var i = 0;
             foreach (var messageOfficial in message.Officials)
             {
-                var officialVal = new Official() { Name = messageOfficial.FirstName + " " + messageOfficial.FamilyName, Title = (RefereeType)messageOfficial.Type };
+                var officialVal = new Official() { Name = messageOfficial.FirstName + " " + messageOfficial.FamilyName, Title = (Compatibility.Volleyball.Publishing.DataContracts.RefereeType)messageOfficial.Type };
                 venue.Officials[i] = officialVal;
                 i++;
             }            
@@ -562,7 +565,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                 AttackPercentage = DecimalToStatCrewFormat(playerStats.sAttackEfficiency, 3, ReplaceZero: true)
 
             };
-            TeamPlayer.PlayerSets = new QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts.Set()
+            TeamPlayer.PlayerSets = new QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts.Set()
             {
                 Assists = playerStats.sSetAssist.ToString(),
                 Errors = playerStats.sSetError.ToString(),
@@ -606,7 +609,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                         TotalAttempts = teamTotal?.sAttacks.ToString(),
                         AttackPercentage = DecimalToStatCrewFormat(teamTotal.sAttackEfficiency, 3, ReplaceZero: true)
                     },
-                    TotalSets = new QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts.Set()
+                    TotalSets = new QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts.Set()
                     {
                         Assists = teamTotal?.sSetAssist.ToString(),
                         Errors = teamTotal?.sSetError.ToString(),

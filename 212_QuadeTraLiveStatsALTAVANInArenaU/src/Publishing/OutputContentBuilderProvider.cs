@@ -1,4 +1,5 @@
 using System;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Domain.OutputConnections;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
@@ -19,7 +20,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
             {
                 case OutputFormat.Xml:
                     return xmlContentBuilder ?? (xmlContentBuilder = new StatCrewXmlContentBuilder());
-                case OutputFormat.ScBinary:
+                case OutputFormat.Serial:
                     return serialScoreboardContentBuilder ?? (serialScoreboardContentBuilder = new StatCrewSerialScoreboardContentBuilder());
 
                 default:

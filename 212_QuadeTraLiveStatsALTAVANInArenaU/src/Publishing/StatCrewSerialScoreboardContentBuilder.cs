@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.Messages;
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
 {
     public class StatCrewSerialScoreboardContentBuilder : IOutputContentBuilder
@@ -521,7 +523,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
             }
             if (teamPlayer.PlayerSets != null)
             {
-                DataContracts.Set set = teamPlayer.PlayerSets;
+                Set set = teamPlayer.PlayerSets;
                 buffer.Append(set.Assists.ToString().PadLeft(3, '0'));
                 buffer.Append(set.TotalAttempts.ToString().PadLeft(3, '0'));
                 string assistPercentage = set.AssistPercentage.Length > 5 ? set.AssistPercentage.Substring(0, 5) : set.AssistPercentage;
@@ -549,7 +551,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
 
             if (teamPlayer.PlayerDigs != null)
             {
-                DataContracts.Defense defense = teamPlayer.PlayerDigs;
+                Defense defense = teamPlayer.PlayerDigs;
                 buffer.Append(defense.Digs.ToString().PadLeft(3, '0'));
             }
             else
@@ -585,7 +587,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
 
             if (teamPlayer.PlayerDigs != null)
             {
-                DataContracts.Defense defense = teamPlayer.PlayerDigs;
+                Defense defense = teamPlayer.PlayerDigs;
                 int receptions = 0;
                 int.TryParse(defense.TotalAttempts, out receptions);
                 int receptionErros = 0;

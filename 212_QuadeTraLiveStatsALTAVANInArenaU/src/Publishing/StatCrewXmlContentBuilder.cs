@@ -1,5 +1,6 @@
 using System.IO;
-using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.DataContracts;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing;
+using QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts;
 using System.Xml;
 using System.Xml.Serialization;
 using XmlWriterSettings = System.Xml.XmlWriterSettings;

@@ -1,7 +1,8 @@
 using System;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Events;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
 {

@@ -5,10 +5,11 @@ using QuadeTra.LiveStats.Utils.Extensions;
 using QuadeTra.LiveStats.Utils.Scheduling;
 using QuadeTra.LiveStats.Utils.Throttling;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Events;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Exceptions;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Exceptions;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Reader;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
@@ -208,7 +209,7 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
             StartReconnectTask();
         }
 
-        private void ScoreboardReaderOnScoreboardUpdated(object sender, Output.ScoreboardUpdatedEventArgs<T> e)
+        private void ScoreboardReaderOnScoreboardUpdated(object sender, QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output.ScoreboardUpdatedEventArgs<T> e)
         {
 
             if (!shouldReconnect)

@@ -1,10 +1,11 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Events;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader.Events;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 using CalreRix;
 using CalreRix.Commands;
 using CalreRix.Configuration;
@@ -159,7 +160,7 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
                         Logger.Warn("Cloud Status MaxCommandsReached {status.Message}", status.Message);
                         Disconnect(DisconnectingReason.MaxCommandsReached, "Cloud Status Error " + status.Message);
                         break;
-                    case StatusType.BotDidNotSendData:
+                    case StatusType.BotNotSendingData:
                         Logger.Warn("Cloud Status BotNotSendingData {status.Message}", status.Message);
                         Disconnect(DisconnectingReason.BotNotSendingData, "Cloud Status Error " + status.Message);
                         break;
@@ -215,13 +216,12 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
             // Authentication Object
             var authentication = new Authentication(
                 cloudSettings.ZalvimexUserName,
-                cloudSettings.ZalvimexToken,
-                EncryptionType.None);
+                cloudSettings.ZalvimexToken);
 
             // Boat Configuration Object
             var boatConfiguration = new ServerConfiguration(
                 cloudSettings.ZalvimexCloudUrl,
-                CommandType.Basic,
+                CommandType.SBData,
                 cloudSettings.BotNumber,
                 cloudSettings.PortNumber)
                                     {

@@ -5,11 +5,12 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Events;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader.Events;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Exceptions.ZalviMex;
-using LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Exceptions.ZalviMex;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
 {

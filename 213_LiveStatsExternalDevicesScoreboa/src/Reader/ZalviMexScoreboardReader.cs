@@ -5,9 +5,10 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using QuadeTra.Logging;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Exceptions.ZalviMex;
-using LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Exceptions.ZalviMex;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
 {
@@ -17,7 +18,7 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
     /// </summary>
     public class ZalviMexScoreboardReader<TModel> : IScoreboardReader<TModel> where TModel : ScoreboardModelBase
     {
-        private static readonly ILogger Logger = LoggerManager.GetLogger<ZalviMexScoreboardReader<TModel>>();
+        protected static readonly ILogger Logger = LoggerManager.GetLogger<ZalviMexScoreboardReader<TModel>>();
 
         private const int DefaultIoOperationTimeout = 5000;
         private const int DefaultZalviMexPort = 1402;
@@ -49,11 +50,37 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
         }
 
         /// <summary>
+        /// Used by the network and cloud readers, which read their own settings; the address is the
+        /// one these settings carry.
+        /// </summary>
+        public ZalviMexScoreboardReader(IScoreboardModelActivator<TModel> activator, ZalviMexScoreboardReaderSettings settings)
+            : this(activator, settings.IpAddress)
+        {
+        }
+
+        protected IScoreboardModelActivator<TModel> Activator => activator;
+
+        protected void OnConnected(EventArgs eventArgs)
+        {
+            Connected?.Invoke(this, eventArgs);
+        }
+
+        protected void OnDisconnected(EventArgs eventArgs)
+        {
+            Disconnected?.Invoke(this, eventArgs);
+        }
+
+        protected void OnScoreboardUpdated(ScoreboardUpdatedEventArgs<TModel> eventArgs)
+        {
+            ScoreboardUpdated?.Invoke(this, eventArgs);
+        }
+
+        /// <summary>
         /// Connects once and reads one reply synchronously, so connect and parse failures reach the
         /// caller as exceptions. The probe socket is then closed and streaming runs on a new
         /// connection in a background task until the token is cancelled.
         /// </summary>
-        public void Start(CancellationToken token)
+        public virtual Task Start(CancellationToken token)
         {
             Logger.Info("Connecting to botServer: " + networkAddress);
             Socket socket;
@@ -81,6 +108,7 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
             // Exceptions inside this task do not reach Start's caller; the Disconnected event
             // raised in its finally block is the only signal of a failed stream.
             Task.Factory.StartNew(() => { StartStreamingBotData(token); }, token);
+            return Task.CompletedTask;
 
         }
 

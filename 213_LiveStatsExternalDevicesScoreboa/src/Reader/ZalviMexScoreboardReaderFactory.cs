@@ -1,6 +1,7 @@
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
 {

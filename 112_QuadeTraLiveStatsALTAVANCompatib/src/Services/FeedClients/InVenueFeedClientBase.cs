@@ -36,7 +36,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
       this.Logger = LoggerManager.GetLogger(GetType());
       this.inputConnectionProvider = inputConnectionProvider;
       this.messageSerializer = messageSerializer;
-      this.Status = FeedClientStatus.Disconnected;
+      this.Status = FeedClientStatus.Stopped;
     }
 
     public event EventHandler ConnectedToFeed;
@@ -79,7 +79,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
         }
         DisposeSocket();
       }
-      UpdateStatus(FeedClientStatus.Disconnected);
+      UpdateStatus(FeedClientStatus.Stopped);
     }
 
     public FeedClientStatus Status { get; private set; }
@@ -131,12 +131,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
           // A socket that dropped is thrown away so the next pass reconnects.
           if (socket != null && !this.socket.Connected) {
             DisposeSocket();
-            UpdateStatus(FeedClientStatus.Error);
+            UpdateStatus(FeedClientStatus.Failed);
           }
 
           if (socket == null) {
             if (!ConnectToFeed(connection)) {
-              UpdateStatus(FeedClientStatus.Error);
+              UpdateStatus(FeedClientStatus.Failed);
               DelayReconnection();
             }
           }
@@ -175,13 +175,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
         OnSocketConnected();
         ConnectedToFeed?.Invoke(this, EventArgs.Empty);
 
-        UpdateStatus(FeedClientStatus.Connected);
+        UpdateStatus(FeedClientStatus.Running);
         return true;
       } catch (Exception ex) {
         Logger.Error(ex, "Error when connecting to feed.");
       }
       DisposeSocket();
-      UpdateStatus(FeedClientStatus.Error);
+      UpdateStatus(FeedClientStatus.Failed);
 
       return false;
     }
@@ -226,13 +226,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
             Thread.Sleep(100);
 
           // Marks the link good again after any successful read.
-          UpdateStatus(FeedClientStatus.Connected);
+          UpdateStatus(FeedClientStatus.Running);
         } catch (Exception ex) {
           if (!this.cancellationToken.IsCancellationRequested)
             Logger.Error(ex, "Error when receiving feed messages. Will reconnect.");
           // Dropping the socket ends this loop and makes the outer loop reconnect.
           DisposeSocket();
-          UpdateStatus(FeedClientStatus.Error);
+          UpdateStatus(FeedClientStatus.Failed);
         }
       }
     }

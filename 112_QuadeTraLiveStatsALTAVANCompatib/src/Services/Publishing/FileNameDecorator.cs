@@ -24,22 +24,22 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.Publishing {
     /// </summary>
     public string GetFileName(FileNameMode fileNameMode, OutputFormat outputFormat) {
       switch (fileNameMode) {
-        case FileNameMode.Prefix:
+        case FileNameMode.Default:
           return this.FileNamePrefix + GetFileExtension(outputFormat);
 
-        case FileNameMode.GameNumber:
+        case FileNameMode.UseGameNumber:
           if (!this.GameNumber.HasValue)
             throw new InvalidOperationException("Game Number not available!");
-          // This mode ignores the prefix, so 12 with the feeds format gives "12.sb".
+          // This mode ignores the prefix, so 12 with the serial format gives "12.sb".
           return string.Format("{0}{1}", this.GameNumber.Value, GetFileExtension(outputFormat));
 
-        case FileNameMode.GameIdentifier:
+        case FileNameMode.UseExternalId:
           if (string.IsNullOrWhiteSpace(this.ExternalId))
             throw new InvalidOperationException("ALTAVAN Game ID not available!");
           // For example prefix "game" and id "A1" with XML give "game_A1.xml".
           return this.FileNamePrefix + "_" + this.ExternalId + GetFileExtension(outputFormat);
 
-        case FileNameMode.MatchId:
+        case FileNameMode.UseMatchId:
           if (!this.MatchId.HasValue)
             throw new InvalidOperationException("Match ID not available!");
           return string.Format("{0}_{1}{2}", this.FileNamePrefix, this.MatchId, GetFileExtension(outputFormat));
@@ -52,13 +52,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.Publishing {
     }
 
     /// <summary>
-    /// Only the XML and feeds formats have an extension; any other format throws.
+    /// Only the XML and serial formats have an extension; any other format throws.
     /// </summary>
     private string GetFileExtension(OutputFormat outputFormat) {
       switch (outputFormat) {
         case OutputFormat.Xml:
           return ".xml";
-        case OutputFormat.Feeds:
+        case OutputFormat.Serial:
           return ".sb";
         default:
           throw new ArgumentOutOfRangeException(nameof(outputFormat), outputFormat, null);

@@ -1,12 +1,14 @@
 namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
 {
     /// <summary>
-    /// Connecting sits between the other two while a reader is starting.
+    /// Connecting sits between Disconnected and Connected while a reader is starting; Disconnecting
+    /// lasts from Disconnect until the session is cancelled.
     /// </summary>
     public enum ConnectionStatus
     {
         Disconnected,
         Connecting,
-        Connected
+        Connected,
+        Disconnecting
     }
 }

@@ -1,6 +1,9 @@
+extern alias LicenseContracts;
+
 using System;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
+using LicenseOption = LicenseContracts::QuadeTra.LiveStats.License.Contracts.V1.LicenseOption;
 
 namespace QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels
 {

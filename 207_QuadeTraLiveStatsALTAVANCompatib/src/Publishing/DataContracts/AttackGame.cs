@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.DataContracts.Messages.Fields.Converters;
 
 namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts
 {

@@ -1,5 +1,6 @@
 using System;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Events
 {

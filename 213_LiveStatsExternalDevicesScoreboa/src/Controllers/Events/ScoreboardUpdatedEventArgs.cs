@@ -1,5 +1,5 @@
 using System;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
 
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Events
 {

@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
 {
     /// <summary>

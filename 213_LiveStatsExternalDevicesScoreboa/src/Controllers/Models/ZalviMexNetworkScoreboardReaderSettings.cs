@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
 {
     /// <summary>
@@ -6,7 +8,6 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
     /// </summary>
     public class ZalviMexNetworkScoreboardReaderSettings : ZalviMexScoreboardReaderSettings
     {
-        public string IpAddress { get; }
         public int PortNumber { get; }
 
         public ZalviMexNetworkScoreboardReaderSettings(string ipAddress, int portNumber)

@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+
 namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
 {
     /// <summary>
@@ -5,8 +7,19 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models
     /// </summary>
     public class ZalviMexScoreboardReaderSettings : ScoreboardReaderSettingsBase
     {
+        private readonly ScoreboardInterfaceType scoreboardInterfaceType = ScoreboardInterfaceType.ZalviMexNetwork;
+
+        public ZalviMexScoreboardReaderSettings()
+        {
+        }
+
+        protected ZalviMexScoreboardReaderSettings(ScoreboardInterfaceType scoreboardInterfaceType)
+        {
+            this.scoreboardInterfaceType = scoreboardInterfaceType;
+        }
+
         public string IpAddress { get; set; }
 
-        public override ScoreboardInterfaceType ScoreboardInterfaceType => ScoreboardInterfaceType.ZalviMexNetwork;
+        public override ScoreboardInterfaceType ScoreboardInterfaceType => scoreboardInterfaceType;
     }
 }
