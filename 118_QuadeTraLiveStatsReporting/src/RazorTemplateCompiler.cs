@@ -1,8 +1,8 @@
 using System.Reflection;
 using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Hosting.Internal;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.AspNetCore.Mvc.Razor;
+using Microsoft.AspNetCore.Mvc.Razor.RuntimeCompilation;
+using Microsoft.Extensions.FileProviders;
 
 namespace QuadeTra.LiveStats.Reporting;
 
@@ -31,13 +31,16 @@ public class RazorTemplateCompiler : IRazorTemplateCompiler
 
         // Views are looked up relative to the current working directory, not the assembly folder.
         var appDirectory = Directory.GetCurrentDirectory();
-        var environment = new HostingEnvironment()
+        var environment = new ViewsHostingEnvironment
         {
-            ApplicationName = Assembly.GetEntryAssembly()?.GetName().Name
+            ApplicationName = Assembly.GetEntryAssembly()?.GetName().Name,
+            ContentRootPath = appDirectory,
+            ContentRootFileProvider = new PhysicalFileProvider(appDirectory)
         };
         
-        services.AddSingleton<IHostingEnvironment>(environment);
-        services.Configure<RazorViewEngineOptions>(options =>
+        services.AddSingleton<IWebHostEnvironment>(environment);
+        // Views are files compiled when they are rendered, so runtime compilation holds the file providers.
+        services.Configure<MvcRazorRuntimeCompilationOptions>(options =>
         {
             // Clearing first makes the physical provider the only source of view files.
             options.FileProviders.Clear();
@@ -52,10 +55,23 @@ public class RazorTemplateCompiler : IRazorTemplateCompiler
         services.AddSingleton<System.Diagnostics.DiagnosticSource>(diagnosticSource);
 
         services.AddLogging();
-        services.AddMvc();
+        services.AddMvc().AddRazorRuntimeCompilation();
         services.AddSingleton<RazorViewToStringRenderer>();
 
         var provider = services.BuildServiceProvider();
         return provider.GetRequiredService<RazorViewToStringRenderer>();
+    }
+
+    /// <summary>
+    /// The host environment of the views (ASP.NET Core keeps its own implementation internal).
+    /// </summary>
+    private sealed class ViewsHostingEnvironment : IWebHostEnvironment
+    {
+        public string ApplicationName { get; set; }
+        public IFileProvider ContentRootFileProvider { get; set; }
+        public string ContentRootPath { get; set; }
+        public string EnvironmentName { get; set; } = "Production";
+        public IFileProvider WebRootFileProvider { get; set; } = new NullFileProvider();
+        public string WebRootPath { get; set; }
     }
 }

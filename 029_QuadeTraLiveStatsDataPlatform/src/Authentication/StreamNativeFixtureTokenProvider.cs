@@ -71,12 +71,12 @@ public sealed class StreamNativeFixtureTokenProvider : IAuthenticationTokenProvi
             // sport.
             var streamNative = await _liveAccessClient.GetLiveAccess<PulsarToken>(
                 new LiveAccessRequest(
-                    LiveAccessFeedType.PulsarTokenGet,
+                    LiveAccessFeedType.Events,
                     fixtureId,
                     _options.Value.SourceId,
                     _options.Value.SportId.ToString(),
                     "v1",
-                    LiveAccessStreamType.Read));
+                    LiveAccessStreamType.Pulsar));
             // Expiry is the synchronized clock plus ExpiresIn, matching the clock that the header
             // provider checks against.
             _tokens[fixtureId] = new Token(

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
-using QuadeTra.DataPlatform.Contracts.Common;
 using QuadeTra.LiveStats.LocalStorage;
 
 namespace QuadeTra.LiveStats.DataPlatform.Authentication
@@ -65,7 +64,7 @@ namespace QuadeTra.LiveStats.DataPlatform.Authentication
 
                 // The fetch runs while holding the semaphore, so concurrent callers for any
                 // fixture wait for it and reuse the new token.
-                var accessToken = await _liveAccessClient.GetLiveAccess<PulsarToken>(new LiveAccessRequest(LiveAccessFeedType.UnifiedEvent, fixtureId, _options.Value.SourceId, _options.Value.SportId.ToString(), "v1", LiveAccessStreamType.Streaming));
+                var accessToken = await _liveAccessClient.GetLiveAccess<PulsarToken>(new LiveAccessRequest(LiveAccessFeedType.Events, fixtureId, _options.Value.SourceId, _options.Value.SportId.ToString(), "v1", LiveAccessStreamType.Pulsar));
 
                 // Expiry is measured from local receipt time, e.g. ExpiresIn 3600 fetched at 10:00
                 // gives 11:00.

@@ -1,6 +1,5 @@
 using System;
 using System.Security.Cryptography;
-using QuadeTra.DataPlatform.Contracts.Common;
 using QuadeTra.LiveStats.LocalStorage;
 
 namespace QuadeTra.LiveStats.DataPlatform.Extensions

@@ -233,7 +233,7 @@ public sealed class HeartbeatService : IDataPlatformHeartbeatService, IDataPlatf
                 this,
                 new BridgeConnectionStatusEventArgs {
                     FixtureId = fixtureId,
-                    Status = isConnected ? BridgeConnection.Up : BridgeConnection.Down
+                    Status = isConnected ? BridgeConnection.Connected : BridgeConnection.Disconnected
                 }
             );
         }

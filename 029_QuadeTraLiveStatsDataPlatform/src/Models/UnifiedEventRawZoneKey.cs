@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using QuadeTra.DataPlatform.Contracts.Common;
 using QuadeTra.LiveStats.LocalStorage;
 
 namespace QuadeTra.LiveStats.DataPlatform.Models

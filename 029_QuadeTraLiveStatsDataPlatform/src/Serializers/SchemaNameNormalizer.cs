@@ -17,7 +17,7 @@ public static class SchemaNameNormalizer
         // An unknown enum value throws instead of falling back to a default separator.
         return form switch
         {
-            SchemaNameNormalizationForm.Underscore => '_',
+            SchemaNameNormalizationForm.Underscores => '_',
             SchemaNameNormalizationForm.Dots => '.',
             _ => throw new ArgumentOutOfRangeException(nameof(form))
         };
