@@ -17,7 +17,7 @@ internal sealed class DataPlatformConnectivityTest : TestExecutor<Test>
     {
         _fixtureId = fixtureId;
         _service = service;
-        State.Type = TestType.DataPlatform;
+        State.Type = TestType.DataPlatformHeartbeat;
     }
 
     public override async Task Execute(CancellationToken cancellationToken)

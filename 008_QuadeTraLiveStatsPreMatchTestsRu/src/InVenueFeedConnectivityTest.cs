@@ -14,7 +14,7 @@ internal sealed class InVenueFeedConnectivityTest : TestExecutor<Test>
 
     public InVenueFeedConnectivityTest(IInVenueFeedListenerStatus tvFeedListenerStatus)
     {
-        State.Type = TestType.InVenueFeed;
+        State.Type = TestType.TvFeed;
         _tvFeedListenerStatus = tvFeedListenerStatus;
     }
 

@@ -18,7 +18,7 @@ internal sealed class LiveStreamConnectivityTest : TestExecutor<Test>
 
     public LiveStreamConnectivityTest(ILiveStreamHealthCheckClient liveStreamHealthCheckClient)
     {
-        State.Type = TestType.LiveStreamConnectivity;
+        State.Type = TestType.LiveStream;
         _liveStreamHealthCheckClient = liveStreamHealthCheckClient;
     }
 

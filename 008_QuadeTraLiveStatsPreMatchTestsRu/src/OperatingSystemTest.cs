@@ -17,7 +17,7 @@ internal sealed class OperatingSystemTest : TestExecutor<Test>
 
     public OperatingSystemTest(ISystemInformationProvider systemInformationProvider)
     {
-        State.Type = TestType.OperatingSystem;
+        State.Type = TestType.OperatingSystemVersion;
         _systemInformationProvider = systemInformationProvider;
     }
 

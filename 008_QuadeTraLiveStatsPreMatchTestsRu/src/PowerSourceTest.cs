@@ -7,7 +7,7 @@ using QuadeTra.LiveStats.Utils.PowerManagement;
 namespace QuadeTra.LiveStats.PreMatchTests.Runners;
 
 /// <summary>
-/// Passes only when the laptop is running on battery, so both plain AC and a charging battery fail.
+/// Passes only when the laptop is running on battery, so AC fails, also while it charges the battery.
 /// </summary>
 internal sealed class PowerSourceTest : TestExecutor<Test>
 {
@@ -15,7 +15,7 @@ internal sealed class PowerSourceTest : TestExecutor<Test>
 
     public PowerSourceTest(IPowerSupplyStatusProvider powerSupplyStatusProvider)
     {
-        State.Type = TestType.PowerSource;
+        State.Type = TestType.PowerStatus;
         _powerSupplyStatusProvider = powerSupplyStatusProvider;
     }
 
@@ -25,13 +25,12 @@ internal sealed class PowerSourceTest : TestExecutor<Test>
             {
                 if (_powerSupplyStatusProvider != null)
                 {
-                    // A power source outside the three listed values throws, and the runner
+                    // A power source outside the two listed values throws, and the runner
                     // records that as a failure with the exception message.
                     State.Passed = _powerSupplyStatusProvider.Status.PowerSource switch
                     {
                         PowerSource.Battery => true,
-                        PowerSource.ChargingBattery => false,
-                        PowerSource.AC => false,
+                        PowerSource.Ac => false,
                         _ => throw new NotSupportedException($"Power source type {_powerSupplyStatusProvider.Status.PowerSource} is not supported.")
                     };
                 }

@@ -164,7 +164,7 @@ public sealed class PreMatchTestsRunner : IPreMatchTestsRunner, IDisposable
                     break;
                 }
 
-                test.State.State = TestState.Processing;
+                test.State.State = TestState.Executing;
                 TestsStateChanged?.Invoke(this, new TestsStateChangedEventArgs(fixtureId, correlationId, suite.State));
 
                 try
@@ -177,7 +177,7 @@ public sealed class PreMatchTestsRunner : IPreMatchTestsRunner, IDisposable
                     test.State.Data = e.Message;
                 }
 
-                test.State.State = TestState.Finished;
+                test.State.State = TestState.Executed;
 
                 _logger.Notice("System diagnostic test for fixture {0} was executed: {1}", fixtureId,
                     JsonConvert.SerializeObject(test, new StringEnumConverter()));
@@ -257,7 +257,7 @@ public sealed class PreMatchTestsRunner : IPreMatchTestsRunner, IDisposable
         /// </summary>
         public bool IsRunning =>
             CancellationSource?.IsCancellationRequested == false &&
-            Tests.Any(t => t.State.State == TestState.Processing);
+            Tests.Any(t => t.State.State == TestState.Executing);
 
         public CancellationTokenSource CancellationSource
         {

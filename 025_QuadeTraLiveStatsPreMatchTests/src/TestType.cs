@@ -68,4 +68,10 @@ public enum TestType
     /// </summary>
     [EnumMember]
     DataPlatformHeartbeat,
+
+    /// <summary>
+    /// A check of this machine's own environment only; its result is never uploaded.
+    /// </summary>
+    [EnumMember]
+    LocalEnvironment,
 }

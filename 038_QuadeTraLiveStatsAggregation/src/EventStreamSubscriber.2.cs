@@ -1,7 +1,9 @@
 using System;
 using System.Threading;
 using QuadeTra.Logging;
+using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.Core;
+using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.Events;
@@ -30,6 +32,20 @@ namespace QuadeTra.LiveStats.Aggregation
         public event BootstrappingEventHandler<TEvent> Bootstrapping;        
 
         public event BootstrappingCompleteEventHandler BootstrappingComplete;
+
+        // The untyped members of IEventStreamSubscriber, for aggregators built on the untyped base.
+        private BootstrappingEventHandler untypedBootstrapping;
+
+        event BootstrappingEventHandler IEventStreamSubscriber.Bootstrapping
+        {
+            add => untypedBootstrapping += value;
+            remove => untypedBootstrapping -= value;
+        }
+
+        void IEventStreamSubscriber.SubscribeToIndividualEvents(Action<DataContracts.Events.Event> handler)
+        {
+            dispatcher.Register(this, handler);
+        }
 
         public string Name { get; }
 
@@ -169,6 +185,30 @@ namespace QuadeTra.LiveStats.Aggregation
         }
 
         /// <summary>
+        /// The first failing event stops the rest of the envelope, and the fixture is rebootstrapped
+        /// on another task so the bus callback returns at once.
+        /// </summary>
+        private void DispatchEvents(TEventEnvelope envelope)
+        {
+            var eventNo = 0;
+
+            try
+            {
+                foreach (var evt in envelope.Events)
+                {
+                    eventNo = evt.SequenceNo;
+                    dispatcher.Send(this, evt);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Warn(ex, "Exception occurred when dispatching domain event no. {0} for fixture '{1}'", eventNo, envelope.FixtureId);
+
+                Task.Factory.StartNew(() => { Bootstrap(envelope.FixtureId); });
+            }
+        }
+
+        /// <summary>
         /// Publishes a rebootstrap request and blocks until a reply with the matching request id
         /// arrives. Throws TimeoutException once bootstrapTimeout passes.
         /// </summary>
@@ -294,9 +334,12 @@ namespace QuadeTra.LiveStats.Aggregation
 
                 Bootstrapping?.Invoke(eventArgs);
 
+                var untypedEventArgs = new BootstrappingEventArgs(fixtureId, correlationId, existingEvents?.OfType<DataContracts.Events.Event>().ToArray());
+                untypedBootstrapping?.Invoke(untypedEventArgs);
+
                 // A handler asking for another pass starts the next iteration with the same
                 // correlation id.
-                if (eventArgs.ShouldRebootstrap)
+                if (eventArgs.ShouldRebootstrap || untypedEventArgs.ShouldRebootstrap)
                 {
                     Bootstrap(fixtureId, correlationId, iteration + 1, maxRetries);
                 }

@@ -23,6 +23,20 @@ namespace QuadeTra.LiveStats.Aggregation
 
         public event BootstrappingCompleteEventHandler BootstrappingComplete;
 
+        // The untyped members of IEventStreamSubscriber, for aggregators built on the untyped base.
+        private BootstrappingEventHandler untypedBootstrapping;
+
+        event BootstrappingEventHandler IEventStreamSubscriber.Bootstrapping
+        {
+            add => untypedBootstrapping += value;
+            remove => untypedBootstrapping -= value;
+        }
+
+        void IEventStreamSubscriber.SubscribeToIndividualEvents(Action<DataContracts.Events.Event> handler)
+        {
+            handlers.Add(e => { if (e is DataContracts.Events.Event @event) handler(@event); });
+        }
+
         public InMemoryEventStreamSubscriber(IReadOnlyCollection<TEvent> initialEvents = null)
         {
             this.initialEvents = initialEvents;
@@ -46,9 +60,12 @@ namespace QuadeTra.LiveStats.Aggregation
 
             Bootstrapping?.Invoke(eventArgs);
 
+            var untypedEventArgs = new BootstrappingEventArgs(fixtureId, correlationId, initialEvents?.OfType<DataContracts.Events.Event>().ToArray());
+            untypedBootstrapping?.Invoke(untypedEventArgs);
+
             // Rebootstrap requests are not supported here. The exception skips Finished and
             // Complete.
-            if (eventArgs.ShouldRebootstrap)
+            if (eventArgs.ShouldRebootstrap || untypedEventArgs.ShouldRebootstrap)
             {
                 throw new NotImplementedException(
                     $"Aggregator requested rebootstrapping, but this is not supported by {nameof(InMemoryEventStreamSubscriber<TEvent>)}");

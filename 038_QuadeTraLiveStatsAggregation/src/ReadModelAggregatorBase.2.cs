@@ -3,9 +3,11 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.Logging;
+using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain.Events;
 using QuadeTra.LiveStats.Instrumentation;
+using QuadeTra.LiveStats.Instrumentation.Model;
 
 namespace QuadeTra.LiveStats.Aggregation
 {
@@ -78,6 +80,91 @@ namespace QuadeTra.LiveStats.Aggregation
             // only after GetOrCreateAggregatedValue.
             var aggregatedValue = aggregatedValues[fixtureId];
             StateChanged?.Invoke(this, new ReadModelChangedEventArgs<TReadModel>(correlationId, fixtureId, aggregatedValue));
+        }
+
+        /// <summary>
+        /// Applies the replayed events and asks for another pass when a live event newer than the
+        /// replay was seen meanwhile.
+        /// </summary>
+        private void OnBootstrapping(BootstrappingEventArgs<TEvent> args)
+        {
+            var aggregatedValue = GetOrCreateAggregatedValue(args.FixtureId);
+
+            lock (aggregatedValue)
+            {
+                var latestSequenceNo = 0;
+
+                if (args.Events != null && args.Events.Any())
+                {
+                    Dispatcher.Send(this, args.Events.AsEnumerable());
+
+                    var lastEvent = args.Events.Last();
+                    latestSequenceNo = lastEvent.SequenceNo;
+
+                    Logger.Debug("Last event after rebootstrapping: sequence no {0}, fixture '{1}'", lastEvent.SequenceNo, lastEvent.FixtureId);
+                }
+
+                aggregatedValue.TrackLatestAppliedEventSequenceNo(latestSequenceNo);
+                aggregatedValue.TrackLatestEventDuringRebootstrapping(latestSequenceNo);
+
+                if (latestSequenceNo < aggregatedValue.HighestReceivedSequenceNo)
+                {
+                    args.ShouldRebootstrap = true;
+
+                    Logger.Notice("During rebootstrapping of {0} ignored event with higher sequence no ({1}) " +
+                                  "than last consumed ({2}). Restarting.", args.FixtureId, aggregatedValue.HighestReceivedSequenceNo, latestSequenceNo);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Applies a live event in strict sequence: a gap throws, a repeat is dropped, and during a
+        /// rebootstrap the event is only counted.
+        /// </summary>
+        private void OnEventReceived(TEvent @event)
+        {
+            var fixtureId = @event.FixtureId;
+            var metricContext = MetricContextBuilder.New()
+                .Add("FixtureId", fixtureId)
+                .Add("EventType", @event.GetType().Name)
+                .Build();
+
+            using (Instrument.BeginTiming(MetricNameGenerator.ReflectedName(), metricContext))
+            {
+                var aggregatedValue = GetOrCreateAggregatedValue(fixtureId);
+
+                if (aggregatedValue == null)
+                {
+                    Logger.Debug($"Aggregation stopped for FixtureId: {fixtureId}. Ignoring event with SequenceNumber: {@event.SequenceNo}.");
+                    return;
+                }
+
+                lock (aggregatedValue)
+                {
+                    if (aggregatedValue.IsRebootstrapping)
+                    {
+                        Logger.Debug("Bootstrapping in progress: ignoring event no {0} for fixture '{1}'", @event.SequenceNo, fixtureId);
+                        aggregatedValue.TrackLatestEventDuringRebootstrapping(@event.SequenceNo);
+                        return;
+                    }
+
+                    var expectedSequenceNo = aggregatedValue.LastEventSequenceNo + 1;
+
+                    if (@event.SequenceNo > expectedSequenceNo)
+                    {
+                        throw new EventStreamSequenceException(this, @event.SequenceNo, expectedSequenceNo);
+                    }
+
+                    if (@event.SequenceNo < expectedSequenceNo)
+                    {
+                        Logger.Debug("Event sequence number lower than expected. Ignoring event no {0} for fixture '{1}'", @event.SequenceNo, fixtureId);
+                        return;
+                    }
+
+                    Dispatcher.Send(this, @event);
+                    aggregatedValue.TrackLatestAppliedEventSequenceNo(@event.SequenceNo);
+                }
+            }
         }
 
         protected TReadModel GetOrCreateAggregatedValue(string fixtureId)

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.Events;

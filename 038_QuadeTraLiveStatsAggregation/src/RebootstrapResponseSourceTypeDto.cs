@@ -9,5 +9,12 @@ namespace QuadeTra.LiveStats.Aggregation;
 public enum RebootstrapResponseSourceTypeDto
 {
     [EnumMember] GameController,
-    [EnumMember] DataStore
+    [EnumMember] DataStore,
+
+    // The names the game hosts use for the same two sources; without EnumMember they stay off
+    // the wire, which keeps the two values above.
+    HostingGame = GameController,
+    GameHost = GameController,
+    ServiceApi = DataStore,
+    CommandService = DataStore
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-using QuadeTra.LiveStats.Domain.Commands;
+using QuadeTra.LiveStats.DataContracts.Commands;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands
 {

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Basketball.Domain.Commands.Common;
 using System;
 using System.Runtime.Serialization;
 

@@ -17,6 +17,8 @@ namespace QuadeTra.LiveStats.Models
         [EnumMember]
         Heartbeat,
         [EnumMember]
-        DataPlatform
+        DataPlatform,
+        [EnumMember]
+        LiveStream
     }
 }

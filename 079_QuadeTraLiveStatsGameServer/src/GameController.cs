@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using QuadeTra.LiveStats.Core.ExtensionMethods;
+using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.DataContracts.Events;
@@ -83,7 +83,7 @@ namespace QuadeTra.LiveStats.GameServer
                         commandType);
                     var validationErrorMessage = "Validation errors: " + string.Join(";", validationErrors);
                     return CommandResult.Error(command, validationErrorMessage,
-                        isErrorNotValidationError: false, ErrorKind.Validation);
+                        false, ErrorKind.Validation);
                 }
 
                 // Execution, the running check, Start, Stop and GetAllEvents all share this lock,
@@ -110,14 +110,14 @@ namespace QuadeTra.LiveStats.GameServer
                                 "Failed to process command. FixtureId: {0}, CommandType: {1}, UserId: {2}, Source: {3}.",
                                 FixtureId, commandType, command.UserId, command.Source);
                             return CommandResult.Error(command, domainEx.Message,
-                                isErrorNotValidationError: true, domainEx.ErrorKind);
+                                true, domainEx.ErrorKind);
                         }
                         catch (Exception ex)
                         {
                             _logger.Error(ex,
                                 "Failed to process command. FixtureId: {0}, CommandType: {1}, UserId: {2}, Source: {3}.",
                                 FixtureId, commandType, command.UserId, command.Source);
-                            return CommandResult.Error(command, ex.Message, isErrorNotValidationError: true, ErrorKind.Unknown);
+                            return CommandResult.Error(command, ex.Message, true, ErrorKind.Unclassified);
                         }
                     }
                 }

@@ -10,7 +10,6 @@ using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.DataContracts.Heartbeat;
 using QuadeTra.LiveStats.DataContracts.InfrastructureCommands;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Domain.Commands;
 using QuadeTra.LiveStats.Domain.Events;
 using QuadeTra.LiveStats.GameServer.ActiveGamesTracking;
 using QuadeTra.LiveStats.GameServer.Commanding;
@@ -171,7 +170,7 @@ namespace QuadeTra.LiveStats.GameServer
             item.GameController.Start(ControllerMode.Master);
             LogGameControllerCreation(fixtureId, ControllerMode.Master, "Test game");
 
-            subscriptionConfigurator.Subscribe(item.HandleCommandSubscriptionId, serviceBus, HandleCommand, filterExpression: fixtureId);
+            subscriptionConfigurator.Subscribe(item.HandleCommandSubscriptionId, serviceBus, HandleCommand, fixtureId: fixtureId);
             subscriptionConfigurator.Subscribe<RebootstrapRequest>(
                 item.RebootstrapSubscriptionId,
                 serviceBus, HandleRebootstrap,
@@ -224,7 +223,7 @@ namespace QuadeTra.LiveStats.GameServer
                 else if (rebootstrap.SourceType == RebootstrapResponseSourceTypeDto.CommandService)
                 {
                     mode = ControllerMode.Master;
-                    eventStore.Store(fixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrap));
+                    eventStore.Store(fixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrap).ToArray());
                     startingReason = "Event store responded to rebootstrap";
                 }
                 else
@@ -263,7 +262,7 @@ namespace QuadeTra.LiveStats.GameServer
                         // events.
                         if (rebootstrap.Events.Last().UtcEventTime > events.Last().UtcEventTime)
                         {
-                            events = eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrap);
+                            events = eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrap).ToArray();
                             eventStore.Replace(fixtureId, events);
                             startingReason = "There are events in EventStore, but Data Store has more up to date data so using that";
                         }
@@ -284,7 +283,7 @@ namespace QuadeTra.LiveStats.GameServer
             item.GameController.Start(mode);
             LogGameControllerCreation(fixtureId, mode, startingReason);
 
-            subscriptionConfigurator.Subscribe(item.HandleCommandSubscriptionId, serviceBus, HandleCommand, filterExpression: fixtureId);
+            subscriptionConfigurator.Subscribe(item.HandleCommandSubscriptionId, serviceBus, HandleCommand, fixtureId: fixtureId);
             subscriptionConfigurator.Subscribe<RebootstrapRequest>(item.RebootstrapSubscriptionId, serviceBus, HandleRebootstrap, sub => sub.WithRoutingProperty(req => req.FixtureId, fixtureId));
             subscriptionConfigurator.Subscribe<TEventEnvelope>(item.EventSubscriptionId, serviceBus, HandleEvent, sub => ConfigureEventRouting(sub, fixtureId));
             subscriptionConfigurator.Subscribe<MasterElectedDto>(item.MasterElectedSubscriptionId, serviceBus, HandleMasterElected, sub => sub.WithRoutingProperty(dto => dto.FixtureId, fixtureId));
@@ -332,7 +331,7 @@ namespace QuadeTra.LiveStats.GameServer
                 throw new GameControllerException(message);
             }
 
-            eventStore.Replace(fixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrap));
+            eventStore.Replace(fixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrap).ToArray());
         }
 
         private void HandleMasterElected(MasterElectedDto masterElectedDto, IMessageDeliveryContext deliveryContext)
@@ -362,7 +361,7 @@ namespace QuadeTra.LiveStats.GameServer
                 // On timeout the slave keeps its current local events rather than clearing them.
                 if (rebootstrapResponse != null)
                 {
-                    eventStore.Replace(masterElectedDto.FixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrapResponse));
+                    eventStore.Replace(masterElectedDto.FixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrapResponse).ToArray());
                 }
             }
 
@@ -426,6 +425,47 @@ namespace QuadeTra.LiveStats.GameServer
             }
 
             return response;
+        }
+
+        /// <summary>
+        /// A slave stores the master's events in sequence; a batch already held is ignored, and a
+        /// gap is filled by a rebootstrap instead of storing the batch.
+        /// </summary>
+        private void HandleEvent(TEventEnvelope envelope, IMessageDeliveryContext deliveryContext)
+        {
+            var events = eventEnvelopeWrapper.ExtractEventsFromEnvelope(envelope).ToArray();
+
+            Logger.Info("Events received. FixtureId: {0} Count: {1}. Sequences: {2}",
+                envelope.FixtureId, events.Length, string.Join(",", events.Select(x => x.SequenceNo)));
+
+            var controller = Controllers.Get(envelope.FixtureId);
+            if (controller.GameController.IsMaster)
+                return;
+
+            var expectedSequenceNo = eventStore.GetLastSequenceNo(envelope.FixtureId) + 1;
+            var receivedSequenceNo = events.First().SequenceNo;
+
+            if (expectedSequenceNo > receivedSequenceNo)
+            {
+                Logger.Warn("EventsReceived but I am head of then due to a rebootstrap so I will ignore them. FixtureId: {0}, ExpectedSequenceNumber: {1}",
+                    envelope.FixtureId, expectedSequenceNo);
+                return;
+            }
+
+            if (receivedSequenceNo != expectedSequenceNo)
+            {
+                Logger.Warn("Received first event sequence number: {0}, expected sequence number: {1}. Need to rebootstrap for fixtureId: {2}.",
+                    receivedSequenceNo, expectedSequenceNo, envelope.FixtureId);
+
+                var rebootstrapResponse = Rebootstrap(envelope.FixtureId, deliveryContext.CorrelationId);
+                if (rebootstrapResponse != null)
+                {
+                    eventStore.Replace(envelope.FixtureId, eventEnvelopeWrapper.ExtractEventsFromEnvelope(rebootstrapResponse).ToArray());
+                }
+                return;
+            }
+
+            eventStore.Store(envelope.FixtureId, events);
         }
 
         private void HandleInfrastructureCommand(InfrastructureCommand command, IMessageDeliveryContext deliveryContext)
@@ -651,21 +691,13 @@ namespace QuadeTra.LiveStats.GameServer
 
         private void RaiseControllerHeartbeat(GameControllerItem controller, TimeSpan validFor)
         {
-            var message = new HeartbeatRaisedDto
-            {
-                Source = new HeartbeatKeyDto
-                {
-                    FixtureId = controller.GameController.FixtureId,
-                    SourceInstance = instanceName,
-                    SourceType = HeartbeatSourceTypeDto.GameHost,
-                    EquipmentGroup = equipmentGroup
-                },
-                CorrelationId = Guid.NewGuid(),
-                IsImmediateRecoveryEnabled = false,
-                ValidFor = validFor,
-                UtcExpiresAt = DateTimeProvider.UtcNow + validFor,
-                Metadata = new[] { new HeartbeatMetadataDto { Key = "IsMaster", Value = controller.GameController.IsMaster.ToString() } }
-            };
+            var message = new HeartbeatRaisedDto(
+                new HeartbeatKeyDto(HeartbeatSourceTypeDto.GameController, instanceName, equipmentGroup, controller.GameController.FixtureId),
+                Guid.NewGuid(),
+                validFor,
+                DateTimeProvider.UtcNow + validFor,
+                false,
+                new[] { new HeartbeatMetadataDto("IsMaster", controller.GameController.IsMaster.ToString()) });
 
             serviceBus.Publish(message, x => x.CorrelationId = message.CorrelationId);
         }

@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Licensing.Services;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
+using StatisticianData = QuadeTra.LiveStats.ErrorReporting.DataContracts.StatisticianData;
 
 namespace QuadeTra.LiveStats.ErrorReporting;
 
@@ -175,7 +176,7 @@ public sealed class ErrorReportDataProvider : IErrorReportDataProvider
             };
     }
 
-    private License GetLicense()
+    private DataContracts.License GetLicense()
     {
         var license = _activeLicenseProvider.GetActiveLicense();
 
@@ -192,7 +193,7 @@ public sealed class ErrorReportDataProvider : IErrorReportDataProvider
             Value = l.Value
         }).ToArray();
 
-        return new License
+        return new DataContracts.License
         {
             Name = license.Name,
             Sport = license.Sport,

@@ -15,8 +15,8 @@ public sealed class ZipFilePackager : IFilePackager
 {
     public void PackageFiles(string directoryPath, Func<FileInfo, bool> fileFilter, Stream output)
     {
-        Guard.ArgumentNotEmptyOrWhiteSpace(directoryPath);
-        Guard.ArgumentNotNull(output);
+        Guard.ArgumentNotEmptyOrWhiteSpace(directoryPath, nameof(directoryPath));
+        Guard.ArgumentNotNull(output, nameof(output));
 
         var dirInfo = new DirectoryInfo(directoryPath);
 

@@ -139,8 +139,8 @@ public sealed class GameLifecycleDeleteService
             {
                 Deletable = false,
                 ErrorCode = !remoteStatus.IsFinalized
-                    ? GameDeleteErrorCode.PublishState_RemoteDataStoreGameIsNotFinalized
-                    : GameDeleteErrorCode.PublishState_RemoteDataStoreGameNotFound,
+                    ? GameDeleteErrorCode.RemoteDataStoreGameIsNotFinalized
+                    : GameDeleteErrorCode.RemoteDataStoreGameDoesNotExist,
             };
         }
         catch (Exception exception)
@@ -157,7 +157,7 @@ public sealed class GameLifecycleDeleteService
             return new()
             {
                 Deletable = false,
-                ErrorCode = GameDeleteErrorCode.PublishState_CheckError
+                ErrorCode = GameDeleteErrorCode.RemoteDataStoreGameIsNotVerified
             };
         }
     }

@@ -122,7 +122,7 @@ public sealed class PostGameEditService : IPostGameEditService
     private async Task SubmitDataPlatform(string fixtureId, CancellationToken cancellationToken)
     {
         // Uncovered feeds are skipped with an information log rather than an error.
-        if (!_publishStateHandler.GetPublishState(fixtureId, FeedType.SportsProductionDataPlatform).IsCovered)
+        if (!_publishStateHandler.GetPublishState(fixtureId, FeedType.DataPlatform).IsCovered)
         {
             _logger.LogInformation("[{fixtureId}] Data platform post game edit is not enabled.", fixtureId);
             return;
@@ -130,14 +130,14 @@ public sealed class PostGameEditService : IPostGameEditService
 
         try
         {
-            _publishStateHandler.StartPublishScheduler(fixtureId, FeedType.SportsProductionDataPlatform);
+            _publishStateHandler.StartPublishScheduler(fixtureId, FeedType.DataPlatform);
             var timer = new PeriodicTimer(TimeSpan.FromSeconds(1));
             PublishProgressState? publishState;
             // Polls once a second; cancellation ends the wait by throwing, and the finally block
             // still stops publishing.
             while (await timer.WaitForNextTickAsync(cancellationToken))
             {
-                publishState = _publishStateHandler.GetPublishProgressState(fixtureId, FeedType.SportsProductionDataPlatform);
+                publishState = _publishStateHandler.GetPublishProgressState(fixtureId, FeedType.DataPlatform);
                 // Both sequence numbers must be non-zero, so a feed that has registered nothing
                 // yet keeps the loop waiting. For example, registered 12 and published 12 ends it,
                 // while registered 0 and published 0 does not.
@@ -150,7 +150,7 @@ public sealed class PostGameEditService : IPostGameEditService
         finally
         {
             // Publishing is stopped whether the wait finished, was cancelled or failed.
-            _publishStateHandler.StopPublish(fixtureId, FeedType.SportsProductionDataPlatform);
+            _publishStateHandler.StopPublish(fixtureId, FeedType.DataPlatform);
         }
     }
 

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Connection.Models;
+using QuadeTra.LiveStats.Connection.Models.Arguments;
 using Microsoft.Extensions.Options;
 using QuadeTra.LiveStats.Connection.Interfaces;
 using QuadeTra.LiveStats.Connection.Schedulers;
@@ -18,7 +19,7 @@ namespace QuadeTra.LiveStats.Connection
     /// publisher and subscriber connections per feed start, wait or stop. Derived classes supply
     /// coverage, fixture mode flags and the actual start and stop actions.
     /// </summary>
-    public abstract class ConnectionStateAggregatorBase : Aggregation.V2.ReadModelAggregatorBase<ConnectionStateValue>, IDisposable, IPublishStateHandler, ISubscriberStateHandler
+    public abstract class ConnectionStateAggregatorBase : Aggregation.V2.ReadModelAggregatorBase<ConnectionStateValue>, IDisposable, Interfaces.IPublishStateHandler, Interfaces.ISubscriberStateHandler
     {
         private readonly object _lockObj = new();
         private readonly IOptions<ConnectionSettings> _options;

@@ -7,7 +7,7 @@ namespace QuadeTra.LiveStats.Connection;
 /// <summary>
 /// Publish side per fixture and feed: progress, connection state, scheduling and notifications.
 /// </summary>
-public interface IPublishStateHandler
+public interface IPublishStateHandler : Interfaces.IPublishStateHandler
 {
     public event EventHandler<ConnectionErrorEventArgs> PublishErrorOccurred;
     public event EventHandler<CoverageStatusEventArgs> PublishableStatusChanged;

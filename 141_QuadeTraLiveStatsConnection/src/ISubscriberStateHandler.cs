@@ -7,7 +7,7 @@ namespace QuadeTra.LiveStats.Connection;
 /// <summary>
 /// Subscribe-side counterpart of IPublishStateHandler, without sequence-number progress tracking.
 /// </summary>
-public interface ISubscriberStateHandler
+public interface ISubscriberStateHandler : Interfaces.ISubscriberStateHandler
 {
     public event EventHandler<ConnectionErrorEventArgs> SubscriberErrorOccurred;
     public event EventHandler<CoverageStatusEventArgs> SubscribableStatusChanged;

@@ -201,10 +201,10 @@ public sealed class PostGameEditService : IPostGameEditService
         {
             switch (args.Type)
             {
-                case RemoteDataType.Events:
+                case RemoteDataType.Event:
                     allRemoteDataPublisherEventsAreSent = args.LastRegisteredSequenceNo == args.LastPublishedSequenceNo;
                     break;
-                case RemoteDataType.Messages:
+                case RemoteDataType.Message:
                     allRemoteDataPublisherMessagesAreSent = args.LastRegisteredSequenceNo == args.LastPublishedSequenceNo;
                     break;
                 default:
@@ -247,7 +247,7 @@ public sealed class PostGameEditService : IPostGameEditService
         // second one.
         if (_liveStreamController.IsSubmitPostGameEditsInProgress)
         {
-            throw new PostGameEditInProgressException(string.Format(Resource.Error_PostGameEditIsCurrentlyInProgressFor, fixtureId));
+            throw new PostGameEditInProgressException(string.Format(Properties.Resource.Error_PostGameEditIsCurrentlyInProgressFor, fixtureId));
         }
 
         await _liveStreamController.SubmitPostGameEdits(fixtureId).ConfigureAwait(false);

@@ -7,6 +7,6 @@ namespace QuadeTra.LiveStats.Licensing.Services
     /// </summary>
     public interface ILicenseDeserializer
     {
-        License Deserialize(string json);
+        DataContracts.License Deserialize(string json);
     }
 }

@@ -25,7 +25,7 @@ public sealed class LicenseDataService : ILicenseDataService
         _licenseImagesClient = licenseImagesClient;
     }
 
-    public async Task<(string serializedData, LicenseData? licenseData)> GetLicenseDataAsync(string licenseKey)
+    public async Task<(string? licenseReference, LicenseData? value)> GetLicenseDataAsync(string licenseKey)
     {
         try
         {

@@ -11,7 +11,7 @@ namespace QuadeTra.LiveStats.Licensing.Services
         /// converters from the attributes on each type; returns null when the JSON text is the
         /// literal null.
         /// </summary>
-        public License Deserialize(string json) => JsonConvert.DeserializeObject<License>(json, GetSerializerSettings());
+        public DataContracts.License Deserialize(string json) => JsonConvert.DeserializeObject<DataContracts.License>(json, GetSerializerSettings());
 
         public JsonSerializerSettings GetSerializerSettings() => new JsonSerializerSettings();
     }

@@ -35,14 +35,14 @@ namespace QuadeTra.LiveStats.Aggregation.Dispatchers
         {
             //register
             var weakAction = new WeakActionSynchronous<TEvent>(recipient, filter, action, ImplicitPriority);
-            WeakActionsDictionary.Add(weakAction);
+            WeakActionsDictionary.Add<TEvent>(weakAction);
         }
 
         internal void Register<TEvent>(object recipient, Action<TEvent> action, Func<TEvent, bool> filter, int priority)
         {
             //register
             var weakAction = new WeakActionSynchronous<TEvent>(recipient, filter, action, priority);
-            WeakActionsDictionary.Add(weakAction);
+            WeakActionsDictionary.Add<TEvent>(weakAction);
         }
 
         public void Unregister(object recipient)
@@ -52,7 +52,7 @@ namespace QuadeTra.LiveStats.Aggregation.Dispatchers
 
         public void Unregister<TEvent>(object recipient, Action<TEvent> action)
         {
-            WeakActionsDictionary.RemoveRecipientCallback(recipient, action);
+            WeakActionsDictionary.RemoveRecipientCallback<TEvent>(recipient, action);
         }
 
         [System.Diagnostics.DebuggerNonUserCode()]

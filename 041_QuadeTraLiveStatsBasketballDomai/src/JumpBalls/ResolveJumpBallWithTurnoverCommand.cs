@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 
-using QuadeTra.LiveStats.Basketball.Statistics.Domain;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.JumpBalls
 {

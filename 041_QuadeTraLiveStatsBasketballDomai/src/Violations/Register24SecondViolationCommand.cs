@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.Domain.Commands.Events;
 using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Violations

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.Domain.Events;
 
 namespace QuadeTra.LiveStats.GameServer.EventPublishing
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.Domain.Events;
 
 namespace QuadeTra.LiveStats.GameServer.EventPublishing
 {

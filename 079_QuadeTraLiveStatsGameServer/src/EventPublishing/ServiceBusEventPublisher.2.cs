@@ -32,5 +32,27 @@ namespace QuadeTra.LiveStats.GameServer.EventPublishing
             this.serviceBusPublisher = serviceBusPublisher;
             this.eventEnvelopeWrapper = eventEnvelopeWrapper;
         }
+
+        /// <summary>
+        /// Wraps the events into a fresh envelope and publishes it under the events' correlation
+        /// id; an empty batch is not sent.
+        /// </summary>
+        public void Publish(string fixtureId, Event[] events)
+        {
+            var metricContext = MetricContextBuilder.New()
+                .Add("FixtureId", fixtureId)
+                .Build();
+
+            using (Instrument.BeginTiming(MetricNameGenerator.ReflectedName(), metricContext))
+            {
+                var envelope = new TEventEnvelope { FixtureId = fixtureId };
+                var correlationId = eventEnvelopeWrapper.WrapEventsToEnvelope(envelope, events);
+
+                if (envelope.Events.Length > 0)
+                {
+                    serviceBusPublisher.Publish(envelope, context => context.CorrelationId = correlationId);
+                }
+            }
+        }
     }
 }

@@ -30,7 +30,7 @@ namespace QuadeTra.LiveStats.GameServer.EventPublishing
             MetricContext metricContext = MetricContextBuilder.New()
                                                               .Add("FixtureId", fixtureId)
                                                               .Build();
-            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName(tag: "Publish"), metricContext))
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName(description: "Publish"), metricContext))
             {
                 EventEnvelope envelope = new EventEnvelope(fixtureId, events);
                 // An empty batch is not sent, so subscribers never get an envelope with no events.

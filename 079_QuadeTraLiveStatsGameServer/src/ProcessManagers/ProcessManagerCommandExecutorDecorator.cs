@@ -2,12 +2,12 @@ using System;
 using System.Linq;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.Commands;
 using QuadeTra.LiveStats.Domain.Events;
 using QuadeTra.LiveStats.GameServer.Commanding;
 using QuadeTra.LiveStats.Instrumentation;
+using Command = QuadeTra.LiveStats.DataContracts.Commands.Command;
 
 namespace QuadeTra.LiveStats.GameServer.ProcessManagers
 {

@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common;
+using EventDto = QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common.EventDto;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Requests;
 using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json;

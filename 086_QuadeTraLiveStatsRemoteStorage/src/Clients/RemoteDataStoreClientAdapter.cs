@@ -11,10 +11,11 @@ using QuadeTra.LiveStats.RemoteDataStore.Client.V1;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Requests;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Responses;
-using DataContracts = QuadeTra.LiveStats.RemoteDataStore.DataContracts;
-
 namespace QuadeTra.LiveStats.RemoteStorage.Clients
 {
+    // Inside the namespace, so it wins over the namespace QuadeTra.LiveStats.DataContracts.
+    using DataContracts = QuadeTra.LiveStats.RemoteDataStore.DataContracts;
+
     /// <summary>
     /// Adapter that wraps the old RemoteDataStoreClient and exposes it with the new client interface.
     /// This allows using the legacy client while maintaining API compatibility with the new client.
@@ -354,11 +355,11 @@ namespace QuadeTra.LiveStats.RemoteStorage.Clients
             // and loses its specific type.
             return legacyException switch
             {
-                Legacy.Exceptions.ForbiddenException e => new ForbiddenException(e.Message, e),
-                Legacy.Exceptions.NotFoundException e => new NotFoundException(e.Message, e),
-                Legacy.Exceptions.InternalServerException e => new InternalServerException(e.Message, e),
+                Legacy.Exceptions.ForbiddenException e => new ForbiddenException(e.Message),
+                Legacy.Exceptions.NotFoundException e => new NotFoundException(e.Message),
+                Legacy.Exceptions.InternalServerException e => new InternalServerException(e.Message),
                 Legacy.Exceptions.ArchivingInProgressException e => new ArchivingInProgressException(e.Message, e),
-                Legacy.Exceptions.ValidationException e => new ValidationException(e.Message, e),
+                Legacy.Exceptions.ValidationException e => new ValidationException(e.Message),
                 Legacy.Exceptions.RemoteDataStoreClientException e => new RemoteDataStoreClientException(e.Message, e)
             };
         }

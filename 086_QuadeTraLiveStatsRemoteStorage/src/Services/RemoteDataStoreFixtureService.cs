@@ -335,7 +335,7 @@ public class RemoteDataStoreFixtureService : IRemoteFixtureService, INotifyPubli
             LastUpdatedAtUtc = lastEvent?.UtcEventTime ?? DateTime.UtcNow,
             RemoteGameLastUpdatedAtUtc = remoteFixture.LastUpdatedTimeUtc,
             StreamKey = streamKey,
-            GameKind = GameKind.Ipadlc,
+            GameKind = GameKind.Remote,
             IsGameTakeover = settings.IsGameTakeover,
             IsPostGameEdit = settings.IsPostGameEdit,
             IsReStreaming = settings.IsReStreaming

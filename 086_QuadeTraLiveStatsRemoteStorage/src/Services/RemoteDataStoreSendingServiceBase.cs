@@ -616,10 +616,10 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
                 PublishStatusChanged?.Invoke(
                     this,
                     new PublishStatusChangedEventArgs(
-                        fixtureId: this.FixtureId,
-                        eventsPublished: this.LastSequenceNumber,
-                        recordedCount: this.FixtureDataProvider.GetTotalEventsCount(this.FixtureId),
-                        finalizedPublished: finalizedPublished));
+                        this.FixtureId,
+                        this.LastSequenceNumber,
+                        this.FixtureDataProvider.GetTotalEventsCount(this.FixtureId),
+                        finalizedPublished));
             }
             catch (Exception ex)
             {

@@ -270,11 +270,10 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
             var localGame = new LocalGame
             {
                 FixtureId = remoteFixture.FixtureId,
-                IsRemoteGame = true,
                 LastUpdatedAtUtc = lastEvent?.UtcEventTime ?? DateTime.UtcNow,
                 RemoteGameLastUpdatedAtUtc = remoteFixture.LastUpdatedTimeUtc,
                 StreamKey = streamKey,
-                GameKind = QuadeTra.LiveStats.Models.GameKind.Normal,
+                GameKind = QuadeTra.LiveStats.Models.GameKind.Remote,
                 IsGameTakeover = settings.IsGameTakeover,
                 IsPostGameEdit = settings.IsPostGameEdit,
                 IsReStreaming = settings.IsReStreaming

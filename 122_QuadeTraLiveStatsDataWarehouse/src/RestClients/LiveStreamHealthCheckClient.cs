@@ -10,11 +10,6 @@ using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.DataWarehouse.RestClients;
 
-public interface ILiveStreamHealthCheckClient
-{
-    LiveStreamStatus GetLiveStreamStatus();
-}
-
 public sealed class LiveStreamHealthCheckClient : ILiveStreamHealthCheckClient
 {
     /// <summary>

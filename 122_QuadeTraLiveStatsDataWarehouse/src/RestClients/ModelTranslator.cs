@@ -39,11 +39,8 @@ namespace QuadeTra.LiveStats.DataWarehouse.RestClients
                 case Configuration.Environments.EnvironmentType.Production:
                     return EnvironmentType.Production;
 
+                // The warehouse has no local environment; local runs are of the Test environment.
                 case Configuration.Environments.EnvironmentType.Test:
-                    return EnvironmentType.Test;
-
-                // The warehouse has no local environment, so local runs are reported as Test.
-                case Configuration.Environments.EnvironmentType.LocalTest:
                     return EnvironmentType.Test;
 
                 default:
@@ -65,13 +62,13 @@ namespace QuadeTra.LiveStats.DataWarehouse.RestClients
                 case PreMatchTests.TestType.UploadSpeed:
                     return TestType.UploadSpeed;
 
-                case PreMatchTests.TestType.DateTimeCheck:
+                case PreMatchTests.TestType.DateAndTime:
                     return TestType.DateTimeCheck;
 
                 case PreMatchTests.TestType.LiveStream:
                     return TestType.LiveStream;
 
-                case PreMatchTests.TestType.TvGraphics:
+                case PreMatchTests.TestType.TvFeed:
                     return TestType.TvGraphics;
 
                 case PreMatchTests.TestType.PowerStatus:

@@ -200,10 +200,10 @@ namespace QuadeTra.LiveStats.DataWarehouse.RestClients
             {
                 try
                 {
-                    // Only successful tests that are not local are uploaded; failed, pending and
-                    // local-only results are dropped.
+                    // Only executed tests that are not local are uploaded (a failed one as FAIL);
+                    // pending and local-only results are dropped.
                     var testsToUpload = tests
-                        .Where(t => t.State == TestState.Successful && !t.IsLocalTest())
+                        .Where(t => t.State == TestState.Executed && !t.IsLocalTest())
                         .ToArray();
 
                     var testSuite = ModelTranslator.CreateTestSuite(

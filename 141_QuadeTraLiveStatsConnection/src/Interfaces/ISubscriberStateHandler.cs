@@ -1,5 +1,6 @@
 using System;
 using QuadeTra.LiveStats.Connection.Models;
+using QuadeTra.LiveStats.Connection.Models.Arguments;
 using QuadeTra.LiveStats.Models;
 
 namespace QuadeTra.LiveStats.Connection.Interfaces;

@@ -33,5 +33,10 @@ namespace QuadeTra.LiveStats.Connection.Models
         /// <returns></returns>
         public bool IsTimeForConnectionStart(DateTime? gameStartTimeUtc) => 
             gameStartTimeUtc.HasValue && gameStartTimeUtc < DateTime.UtcNow + ConnectionTimeBeforeGameStart;
+
+        public DateTime GetConnectionStartTime(DateTime gameStartTimeUtc) => gameStartTimeUtc - ConnectionTimeBeforeGameStart;
+
+        public TimeSpan GetRemainingTimeTillConnectionStart(DateTime gameStartTimeUtc, DateTime utcNow) =>
+            gameStartTimeUtc - utcNow - ConnectionTimeBeforeGameStart;
     }
 }

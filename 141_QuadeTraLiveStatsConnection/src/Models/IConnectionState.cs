@@ -3,7 +3,10 @@ namespace QuadeTra.LiveStats.Connection.Models;
 public enum ConnectionType
 {
     Publisher,
-    Subscriber
+    Subscriber,
+
+    // The name the connection services use for Publisher.
+    Publishing = Publisher
 }
 
 /// <summary>

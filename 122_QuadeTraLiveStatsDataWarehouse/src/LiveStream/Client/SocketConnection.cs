@@ -205,15 +205,15 @@ public sealed class SocketConnection : ILiveStreamConnection, IDisposable
     private static ThrottlingDelayCalculator GetDefaultThrottlingCalculator()
     {
         // Delay steps by failure count: 0 failures gives 1 s, 1 to 8 gives 15 s, 9 to 12 gives 30
-        // s, 13 or more gives 60 s, plus up to 15 s of jitter.
+        // s, 13 or more gives 60 s; the 15 s default delay applies below every threshold.
         var config = new ThrottlingDelayCalculatorConfiguration(
-             jitterThreshold: TimeSpan.FromSeconds(15),
-             delays: new[]
+             defaultDelay: TimeSpan.FromSeconds(15),
+             delayConfigs: new[]
              {
-                 new DelayConfiguration(nonNegativeCounterValueThreshold: 0, delay: TimeSpan.FromSeconds(1)),
-                 new DelayConfiguration(nonNegativeCounterValueThreshold: 1, delay: TimeSpan.FromSeconds(15)),
-                 new DelayConfiguration(nonNegativeCounterValueThreshold: 9, delay: TimeSpan.FromSeconds(30)),
-                 new DelayConfiguration(nonNegativeCounterValueThreshold: 13, delay: TimeSpan.FromSeconds(60))
+                 new DelayConfiguration(fromCounter: 0, delay: TimeSpan.FromSeconds(1)),
+                 new DelayConfiguration(fromCounter: 1, delay: TimeSpan.FromSeconds(15)),
+                 new DelayConfiguration(fromCounter: 9, delay: TimeSpan.FromSeconds(30)),
+                 new DelayConfiguration(fromCounter: 13, delay: TimeSpan.FromSeconds(60))
              });
 
         return ThrottlingDelayCalculatorFactory.Configurable(config);
