@@ -92,11 +92,11 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers
             // An unknown configuration yields no command rather than an error.
             return GameRuleset.Ruleset.CoinTossConfiguration switch
             {
-                CoinTossConfiguration.FullCoinTossPerGameset => CreateCoinTossCommand(@event, isTiebreak),
-                CoinTossConfiguration.FullCoinTossMidGameOnly => !isMidGame
+                CoinTossConfiguration.OnEverySet => CreateCoinTossCommand(@event, isTiebreak),
+                CoinTossConfiguration.OnFirstSetAndTiebreakOnly => !isMidGame
                     ? CreateCoinTossCommand(@event, isTiebreak)
                     : CreateFullMidGameCoinTossCommand(@event),
-                CoinTossConfiguration.QuickCoinTossMidGame => isMidGame
+                CoinTossConfiguration.OnFirstSetAndTiebreakWithMidCoinToss => isMidGame
                     ? CreateMidGameCoinTossCommand(@event)
                     : CreateCoinTossCommand(@event, isTiebreak),
                 _ => null
@@ -149,7 +149,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers
                 FixtureId = @event.FixtureId,
                 UserId = nameof(CoinTossProcessManager),
                 CorrelationId = @event.CorrelationId,
-                Type = isTiebreak ? CoinTossType.Tiebreak : CoinTossType.RegularGameset
+                Type = isTiebreak ? CoinTossType.Tiebreak : CoinTossType.Initial
             };
         }
     }

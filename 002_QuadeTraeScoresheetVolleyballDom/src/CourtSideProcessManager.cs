@@ -103,8 +103,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers
 
             // Only a proper protest or a challenge won by the challenged team takes back the
             // point, and only when the switch is the action directly before it.
-            if (lastGameAction is ProtestAction { ProtestOutcome: ProtestOutcome.ProperProtest }
-                or ChallengeAction { PointOutcome: ChallengePointOutcome.PointForChallengedTeam })
+            if (lastGameAction is ProtestAction { ProtestOutcome: ProtestOutcome.ReverseDecision }
+                or ChallengeAction { PointOutcome: ChallengePointOutcome.ReverseDecision })
             {
                 if (actionLogValue.GetPreviousGameAction(lastGameAction.Id) is CourtSwitchAction courtSwitchAction)
                 {

@@ -43,7 +43,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers
             _teamOneGamesetsWon = 0;
             _teamTwoGamesetsWon = 0;
             _winner = null;
-            _reason = ReasonOfEnding.None;
+            _reason = ReasonOfEnding.RegularEnd;
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers
         private bool IsMatchFinished()
         {
             // A conceding game is treated like an ended one, so no further set is started.
-            return SharedValue.Setup.GameState.In(GameState.Ended, GameState.Conceding);
+            return SharedValue.Setup.GameState.In(GameState.Finished, GameState.Finalized);
         }
     }
 }

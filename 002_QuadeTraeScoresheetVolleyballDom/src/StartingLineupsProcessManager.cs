@@ -27,7 +27,7 @@ public class StartingLineupsProcessManager(ICommandSender commandSender, IShared
 
     private void HandleGameActionConfirmedEvent(GameActionConfirmedEvent @event)
     {
-        if (@event.ActionType != ActionType.Score)
+        if (@event.ActionType != ActionType.Point)
         {
             return;
         }
@@ -81,7 +81,7 @@ public class StartingLineupsProcessManager(ICommandSender commandSender, IShared
     {
         lineups = lineups.Where(player => !GetPlayer(teamId, player.PlayerId).IsInjured
                                           && !GetPlayer(teamId, player.PlayerId).Sanctions
-                                              .Contains(SanctionOutcome.Ejection)
+                                              .Contains(SanctionOutcome.Expulsion)
                                           && !GetPlayer(teamId, player.PlayerId).Sanctions
                                               .Contains(SanctionOutcome.Disqualification)).ToList();
 

@@ -15,7 +15,7 @@ internal sealed class CourtLocation : ValueObjectBase
 
     public CourtLocation(CourtPoint point, CourtAreaDto? area, ScoringPointsDto? points)
     {
-        Guard.ArgumentNotNull(point);
+        Guard.ArgumentNotNull(point, nameof(point));
 
         Point = point;
         Area = area;

@@ -12,8 +12,14 @@ internal class CourtPoint(float x, float y) : ValueObjectBase
     /// Coordinates are kept on a 0 to 100 scale, with both ends allowed. A value outside that range
     /// is rejected when the point is built.
     /// </summary>
-    public float X { get; } = Guard.ArgumentWithinRange(x, minInclusive: 0F, maxInclusive: 100F);
-    public float Y { get; } = Guard.ArgumentWithinRange(y, minInclusive: 0F, maxInclusive: 100F);
+    public float X { get; } = WithinRange(x, nameof(x));
+    public float Y { get; } = WithinRange(y, nameof(y));
+
+    private static float WithinRange(float value, string argumentName)
+    {
+        Guard.ArgumentWithinRange(value, 0F, 100F, argumentName);
+        return value;
+    }
 
     protected override IEnumerable<object> GetEqualityComponents()
     {

@@ -12,7 +12,6 @@ using QuadeTra.LiveStats.Basketball.Domain.Properties;
 using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts;
-using QuadeTra.LiveStats.DataContracts.Exceptions.Validation;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Synchronization;
 
@@ -35,7 +34,7 @@ public sealed partial class Fixture : AggregateRoot<string>
 
         // No rebounding team, or a made final free throw, means no rebound. Any existing rebound
         // is removed, and for a miss the shot-rebound relation is still validated.
-        if (reboundTeamId == TeamIdDto.None || lastRegisteredFreeThrow.Succeeded)
+        if (reboundTeamId == TeamIdDto.Unspecified || lastRegisteredFreeThrow.Succeeded)
         {
             if (lastRegisteredFreeThrow.Rebound is not null)
             {
@@ -694,7 +693,7 @@ public sealed partial class Fixture : AggregateRoot<string>
                 }
 
                 // Otherwise, only team fouls with TechFoul do NOT represent a possession change
-                if (foul is { IsInPossession: true, FoulType: not ActionSubtypeDto.TechFoul })
+                if (foul is { IsInPossession: true, FoulType: not ActionSubtypeDto.Technical })
                     break;
             }
 
@@ -709,7 +708,7 @@ public sealed partial class Fixture : AggregateRoot<string>
     {
         if (fieldGoal is null)
         {
-            return TeamIdDto.None;
+            return TeamIdDto.Unspecified;
         }
 
         // A made field goal hands the ball to the opponent. A miss goes to the rebounding team, or
@@ -724,6 +723,6 @@ public sealed partial class Fixture : AggregateRoot<string>
             return fieldGoal.Rebound.Team.Id;
         }
 
-        return TeamIdDto.None;
+        return TeamIdDto.Unspecified;
     }
 }

@@ -7,7 +7,6 @@ using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Synchronization.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -453,15 +452,15 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             var t1Subs = new List<PlayerSubstitutionDto>();
             // Action numbers are taken in order: team 1 OUTs, team 1 INs, then team 2 OUTs and
             // INs, so the numbers follow that order.
-            t1Subs.AddRange(team1Exit.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.OUT, id)));
-            t1Subs.AddRange(team1Entry.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.IN, id)));
+            t1Subs.AddRange(team1Exit.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.Out, id)));
+            t1Subs.AddRange(team1Entry.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.In, id)));
 
             var team2Exit = team2.PlayersOnCourt.Except(team2PlayersOnCourt).ToArray();
             var team2Entry = team2PlayersOnCourt.Except(team2.PlayersOnCourt).ToArray();
 
             var t2Subs = new List<PlayerSubstitutionDto>();
-            t2Subs.AddRange(team2Exit.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.OUT, id)));
-            t2Subs.AddRange(team2Entry.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.IN, id)));
+            t2Subs.AddRange(team2Exit.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.Out, id)));
+            t2Subs.AddRange(team2Entry.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.In, id)));
             
             // If there is no delta, skip the game action.
             if (t1Subs.Count == 0 && t2Subs.Count == 0)

@@ -134,15 +134,15 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 			var subsTeam1 = new List<PlayerSubstitutionDto>();
 			// Every sub-out is listed before every sub-in, and each takes its own action number
 			// from NextActionNo in this order.
-			subsTeam1.AddRange(playersToSubOutTeam1.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.SubOut, id)));
-			subsTeam1.AddRange(playersToSubInTeam1.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.SubIn, id)));
+			subsTeam1.AddRange(playersToSubOutTeam1.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.Out, id)));
+			subsTeam1.AddRange(playersToSubInTeam1.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.In, id)));
 
 			var playersToSubOutTeam2 = currentPlayerIdsTeam2.Except(team2PlayerIds).ToArray();
 			var playersToSubInTeam2 = team2PlayerIds.Except(currentPlayerIdsTeam2).ToArray();
 
 			var subsTeam2 = new List<PlayerSubstitutionDto>();
-			subsTeam2.AddRange(playersToSubOutTeam2.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.SubOut, id)));
-			subsTeam2.AddRange(playersToSubInTeam2.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.SubIn, id)));
+			subsTeam2.AddRange(playersToSubOutTeam2.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.Out, id)));
+			subsTeam2.AddRange(playersToSubInTeam2.Select(id => new PlayerSubstitutionDto(NextActionNo(), SubstitutionTypeDto.In, id)));
 
 			// A request that matches the current lineups for both teams publishes no event, so its
 			// group ID is not used.

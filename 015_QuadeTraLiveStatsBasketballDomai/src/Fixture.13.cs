@@ -206,16 +206,16 @@ public sealed partial class Fixture
 
         if (substitutionEvent == null) return new Dictionary<TeamIdDto, long[]>
         {
-            { TeamIdDto.T1, Team1.GetStartingFive().ToArray() },
-            { TeamIdDto.T2, Team2.GetStartingFive().ToArray() }
+            { TeamIdDto.Team1, Team1.GetStartingFive().ToArray() },
+            { TeamIdDto.Team2, Team2.GetStartingFive().ToArray() }
         };
 
         SubstitutionGroup group = _substitutionGroups[substitutionEvent.GroupId];
 
         return new Dictionary<TeamIdDto, long[]>
         {
-            { TeamIdDto.T1, group.Team1PlayersOnCourt },
-            { TeamIdDto.T2, group.Team2PlayersOnCourt }
+            { TeamIdDto.Team1, group.Team1PlayersOnCourt },
+            { TeamIdDto.Team2, group.Team2PlayersOnCourt }
         };
     }
 
@@ -246,19 +246,19 @@ public sealed partial class Fixture
 
             Dictionary<TeamIdDto, long[]> playersOnCourt = GetPlayersOnCourt(firstActionInGroup.Id);
 
-            long[] team1Players = playersOnCourt[TeamIdDto.T1].ToArray();
-            long[] team2Players = playersOnCourt[TeamIdDto.T2].ToArray();
+            long[] team1Players = playersOnCourt[TeamIdDto.Team1].ToArray();
+            long[] team2Players = playersOnCourt[TeamIdDto.Team2].ToArray();
 
 
             foreach (Substitution sub in subs)
             {
-                if (sub.Team.Id == TeamIdDto.T1) team1Players = GetPlayersOnCourtAfterSub(team1Players, sub);
+                if (sub.Team.Id == TeamIdDto.Team1) team1Players = GetPlayersOnCourtAfterSub(team1Players, sub);
 
-                if (sub.Team.Id == TeamIdDto.T2) team2Players = GetPlayersOnCourtAfterSub(team2Players, sub);
+                if (sub.Team.Id == TeamIdDto.Team2) team2Players = GetPlayersOnCourtAfterSub(team2Players, sub);
             }
 
-            group.SetPlayersOnCourt(TeamIdDto.T1, team1Players);
-            group.SetPlayersOnCourt(TeamIdDto.T2, team2Players);
+            group.SetPlayersOnCourt(TeamIdDto.Team1, team1Players);
+            group.SetPlayersOnCourt(TeamIdDto.Team2, team2Players);
         }
 
         // The current on-court sets follow the last group, so they are refreshed after any legacy
@@ -495,7 +495,7 @@ public sealed partial class Fixture
             // rebuilds a typed turnover exactly as a manual turnover followed by a type edit
             // would.
             PublishEvent(new
-                TurnoverTypeAssignedEventDto(Id, actionId, ActionSubtypeDto.ShotClockViolation));
+                TurnoverTypeAssignedEventDto(Id, actionId, ActionSubtypeDto.ShotClock));
         }
 
         // Possession is recalculated only after every event is published, because both the rebound

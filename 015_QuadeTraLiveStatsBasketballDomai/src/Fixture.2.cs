@@ -1,24 +1,21 @@
 using System.Collections.ObjectModel;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Flagging;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameSetup;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PostGameEdits;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Domain.Properties;
 using QuadeTra.LiveStats.Core;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Domain.GameTimes;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Synchronization.Time;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameActionType = QuadeTra.LiveStats.Basketball.DataContracts.GameActionType;
 
 #pragma warning disable CS0618 // obsolete code
 
@@ -160,8 +157,8 @@ namespace QuadeTra.LiveStats.Basketball.Domain;
 
         if (gameAction is Participation participation)
         {
-            RecalculatePlayerParticipation(TeamIdDto.Home);
-            RecalculatePlayerParticipation(TeamIdDto.Visitor);
+            RecalculatePlayerParticipation(TeamIdDto.Team1);
+            RecalculatePlayerParticipation(TeamIdDto.Team2);
         }
 
         // Timeouts are only given back to the team when the ruleset increases them on recording. A
@@ -280,7 +277,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain;
     }
 
     private void OnStatisticiansUpdated(StatisticiansUpdatedEventDto @event) =>
-        _statisticians = new ReadOnlySet<Statistician>(@event.Statisticians.Select(x => x.ToDomain()));
+        _statisticians = new Core.ReadOnlySet<Statistician>(@event.Statisticians.Select(x => x.ToDomain()));
 
     private void OnOperatingModeUpdated(OperatingModeUpdatedEventDto @event) =>
         _operatingMode = @event.OperatingMode.ToDomain();
@@ -357,7 +354,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain;
         {
             // The flags are replaced wholesale by the set in the event. They are not merged with
             // the existing flags.
-            _gameActions[gameActionFlagsDto.GameActionId].Flags = new ReadOnlySet<GameActionFlagDto>(gameActionFlagsDto.Flags);
+            _gameActions[gameActionFlagsDto.GameActionId].Flags = new Core.ReadOnlySet<GameActionFlagDto>(gameActionFlagsDto.Flags);
         }
     }
 
@@ -542,9 +539,9 @@ namespace QuadeTra.LiveStats.Basketball.Domain;
 
     internal Team GetTeam(TeamIdDto teamId) => teamId switch
     {
-        TeamIdDto.Home => Team1,
-        TeamIdDto.Visitor => Team2,
-        TeamIdDto.Unknown => throw ErrorCode.InvalidTeamId.Exception(
+        TeamIdDto.Team1 => Team1,
+        TeamIdDto.Team2 => Team2,
+        TeamIdDto.Unspecified => throw ErrorCode.InvalidTeamId.Exception(
             string.Format(Resources.InvalidTeamId, Team1.Id, Team2.Id)),
         _ => throw new NotSupportedException(
             string.Format(Resources.TeamIdNotSupported, teamId))

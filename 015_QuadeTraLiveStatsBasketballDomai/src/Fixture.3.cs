@@ -1,33 +1,16 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Questions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Selection;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
-using QuadeTra.LiveStats.Basketball.Domain.SynchronizationPointsStates;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.DataContracts.Snapshots;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Domain.Exceptions;
-using QuadeTra.LiveStats.Domain.Extensions;
-using QuadeTra.LiveStats.Mapping;
 using QuadeTra.LiveStats.Synchronization;
 using QuadeTra.LiveStats.Synchronization.Time;
 using Events = QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using Properties = QuadeTra.LiveStats.Basketball.Domain.Properties;
 using FoulEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
-using TimeoutEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.TimeoutManagement;
-using ReboundEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.Rebounds;
-using ptcEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.ProtestQuestion;
-using uniqueFoulsResolutionEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.UndecidedFoulsResolution;
-using tieResolutionEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.TieResolution;
-using gameActionTimesEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.GameActionTimes;
-using touchScreenLiveActionsEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.TouchScreenLiveActions;
 using flaggingEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.Flagging;
-using foulDisqualificationEvents = QuadeTra.LiveStats.Basketball.DataContracts.Events.FouledOutQuestion;
-using subtypes = QuadeTra.LiveStats.Basketball.Domain.GameActions.Subtypes;
-using stats = QuadeTra.LiveStats.Basketball.DataContracts.Events.Stats;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.FightingFouls;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
@@ -46,7 +29,7 @@ public sealed partial class Fixture
     private Team GetTeamOptional(TeamIdDto teamId)
     {
         // Team0 stands for "no team", so callers get null instead of a lookup that would fail.
-        if (teamId != TeamIdDto.Team0)
+        if (teamId != TeamIdDto.Unspecified)
         {
             return GetTeam(teamId);
         }
@@ -74,7 +57,7 @@ public sealed partial class Fixture
     private void InsertGameAction(GameActionRelativePosition position, GameAction gameAction)
     {
         var referenceGameAction = GetGameAction(position.GameActionId);
-        if (position.Order == Events.RelativeOrderDto.InOrder)
+        if (position.Order == DataContracts.Events.RelativeOrderDto.After)
         {
             // The new action goes after the reference, so it is placed before the reference's next
             // primary successor.
@@ -104,7 +87,7 @@ public sealed partial class Fixture
         var referenceGameAction = GetGameAction(position.GameActionId);
         // Any order other than Before targets the next primary action; null then means the
         // reference is the latest primary action.
-        var inOrderTargetGameAction = position.Order != Events.RelativeOrderDto.Before
+        var inOrderTargetGameAction = position.Order != DataContracts.Events.RelativeOrderDto.Before
             // Select next in-order game action if not Before
             ? _gameActions.NextPrimary(referenceGameAction)
             : referenceGameAction;

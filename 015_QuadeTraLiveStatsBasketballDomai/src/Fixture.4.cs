@@ -2,35 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Commands;
-using QuadeTra.LiveStats.Basketball.DataContracts.Entities;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Adjustments;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Admin;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Assists;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Blocks;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Delays;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.FightingFouls;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.FleetingEvents;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Games;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GeneralIncidents;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.JumpShots;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.PersonalFouls;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Positions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Rebounds;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Scoring;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Steals;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Technical;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.TeamTimeouts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Turnovers;
 using QuadeTra.LiveStats.Basketball.Domain.Commands;
-using QuadeTra.LiveStats.Basketball.Domain.Exceptions;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Domain.Properties;
 using QuadeTra.LiveStats.Basketball.Rulesets;
-using QuadeTra.LiveStats.Basketball.Rulesets.Enums;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain;
 
@@ -279,7 +259,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             // player foul.
             bool possessionRequired = MatchState == MatchState.InGame &&
                                       teamId == _ballPossession &&
-                                      foulType != ActionSubtypeDto.PlayerFoul;
+                                      foulType != ActionSubtypeDto.Personal;
             var actionNo = NextActionNo();
 
             PublishEvent(new FoulRegisteredEventDto(Id, actionNo, actionTime, foulType, teamId, location?.ToDto(),

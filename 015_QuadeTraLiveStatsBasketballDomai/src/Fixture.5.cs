@@ -45,20 +45,20 @@ public sealed partial class Fixture : AggregateRoot<String>
         JumpBallSituationResolutionPlayerRequestDto playerRequestDto = null;
         switch (reason)
         {
-            case ActionSubtypeDto.SituationJumpBall_LodgedBall:
+            case ActionSubtypeDto.LodgedBall:
                 reboundRegisteredEvent = GetLodgedBall(time);
                 break;
             case ActionSubtypeDto.SituationJumpBall_Steal:
             case ActionSubtypeDto.SituationJumpBall_Rejected:
                 playerRequestDto = GetStealPlayerRequest();
                 break;
-            case ActionSubtypeDto.SituationJumpBall_OutOfBounds:
+            case ActionSubtypeDto.OutOfBoundsRebound:
                 reboundRegisteredEvent = GetOutOfBoundsRebound(time);
                 break;
-            case ActionSubtypeDto.SituationJumpBall_Contested:
+            case ActionSubtypeDto.ContestedRebound:
                 playerRequestDto = GetContestedPlayerRequest();
                 break;
-            case ActionSubtypeDto.SituationJumpBall_BlockTieUp:
+            case ActionSubtypeDto.BlockTieUp:
                 reboundRegisteredEvent = GetBlockTieUp(time);
                 break;
         }
@@ -237,7 +237,7 @@ public sealed partial class Fixture : AggregateRoot<String>
 
         JumpBallSituation jumpBallSituation = GetGameAction<JumpBallSituation>(jumpBallSituationId);
         // Only contested and out-of-bounds situations can be resolved with a rebound.
-        if (jumpBallSituation.Reason.NotIn(ActionSubtypeDto.SituationJumpBall_Contested, ActionSubtypeDto.SituationJumpBall_OutOfBounds))
+        if (jumpBallSituation.Reason.NotIn(ActionSubtypeDto.ContestedRebound, ActionSubtypeDto.OutOfBoundsRebound))
         {
             throw ErrorCode.JumpBallSituationDoesNotSupportResolvingWithRebound.Exception(Resources.JumpBallSituationDoesNotSupportResolvingWithRebound);
         }
@@ -277,7 +277,7 @@ public sealed partial class Fixture : AggregateRoot<String>
             throw ErrorCode.JumpBallSituationDoesNotSupportResolvingWithTurnover.Exception(Resources.JumpBallSituationDoesNotSupportResolvingWithTurnover);
         }
 
-        if (jumpBallTurnoverType.NotIn(ActionSubtypeDto.AnyActionType_BadPass, ActionSubtypeDto.AnyActionType_LostBall))
+        if (jumpBallTurnoverType.NotIn(ActionSubtypeDto.BadPass, ActionSubtypeDto.LostBall))
         {
             throw ErrorCode.IncorrectTurnoverTypeForJumpBallSituation.Exception(Resources.IncorrectTurnoverTypeForJumpBallSituation);
         }
@@ -299,7 +299,7 @@ public sealed partial class Fixture : AggregateRoot<String>
         // The registered, type-assigned and allocated events all share one turnover id. The steal
         // takes its own id afterwards and references the turnover.
         Int32 turnoverId = NextActionNo();
-        TurnoverRegisteredEventDto turnoverRegisteredEventDto = new(Id, turnoverId, time, requests.TurnoverTeamId);
+        TurnoverRegisteredEventDto turnoverRegisteredEventDto = new(Id, turnoverId, time, requests.TurnoverTeamId, null);
         TurnoverTypeAssignedEventDto turnoverTypeAssignedEventDto = new(Id, turnoverId, jumpBallTurnoverType);
         TurnoverAllocatedEventDto turnoverAllocatedEventDto = new(Id, turnoverId, turnoverPlayerId);
 

@@ -37,14 +37,14 @@ public sealed partial class Fixture : AggregateRoot<string>
         PublishEvent(new PeriodSetupEventDto
         {
             ActionId = NextActionNo(),
-            Period = new PeriodInfoDto(1, GameRules.PeriodLength, IsSuddenDeath: false),
+            Period = new PeriodInfoDto(1, GameRules.PeriodLength, isOvertime: false),
         });
     }
 
     private void ApplyEvent(PregameStartedEventDto @event)
     {
         MatchState = MatchState.PreGame;
-        GameClock = new ClockState(@event.UtcEventTime, TimeSpan.Zero, isRunning: false);
+        GameClock = new ClockState(@event.UtcEventTime, TimeSpan.Zero, clockIsRunning: false);
     }
 
     #endregion
@@ -56,10 +56,10 @@ public sealed partial class Fixture : AggregateRoot<string>
         if (MatchState != MatchState.PreGame)
             ErrorCode.CannotDelayGameInCurrentState.Throw(string.Format(Resources.CannotDelayGameInCurrentState, MatchState));
 
-        // ClockTime delays must not be positive, and ArriveTime or ClockTimeFlex delays must not
+        // Early delays must not be positive, and TeamLate or PreviousGame delays must not
         // be negative.
-        if (delayReason == MatchStartDelayReasonDto.ClockTime && delay > TimeSpan.Zero ||
-            delayReason.In(MatchStartDelayReasonDto.ArriveTime, MatchStartDelayReasonDto.ClockTimeFlex) && delay < TimeSpan.Zero)
+        if (delayReason == MatchStartDelayReasonDto.Early && delay > TimeSpan.Zero ||
+            delayReason.In(MatchStartDelayReasonDto.TeamLate, MatchStartDelayReasonDto.PreviousGame) && delay < TimeSpan.Zero)
             throw ErrorCode.DelayTypeAndDelayPeriodAreMutuallyExclusive.Exception(Resources.DelayTypeAndDelayPeriodAreMutuallyExclusive);
 
         // A zero delay is rejected for every reason; removing a delay goes through
@@ -167,7 +167,7 @@ public sealed partial class Fixture : AggregateRoot<string>
         // The clock is stopped at zero before the match state changes, then restarted at the full
         // period length.
         if (GameRuleset.Game.Configuration.IsClockEnabled)
-            StopClock(actualTimeUtc, TimeSpan.Zero, isRunning: false);
+            StopClock(actualTimeUtc, TimeSpan.Zero, isFromClockDevice: false);
 
         // The match-started event and the first period start are published only from pregame, so
         // calling this again in game only resets the clock.
@@ -178,7 +178,7 @@ public sealed partial class Fixture : AggregateRoot<string>
         }
 
         if (GameRuleset.Game.Configuration.IsClockEnabled)
-            StartClock(actualTimeUtc, CurrentPeriod.Length, isRunning: false);
+            StartClock(actualTimeUtc, CurrentPeriod.Length, isFromClockDevice: false);
     }
 
     internal void RegisterJumpBallRecovery(ClockTime clockTime, TeamIdDto winnerTeamId)

@@ -432,10 +432,10 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 			if (period.IsOvertime && GameRuleset.Game.JumpBallStartsOvertimePeriods)
 			{
 				if (GameRuleset.Game.IsBallPossessionEnabled)
-					SetBallPossessingTeam(TeamIdDto.NoTeam, new ClockTime(period.Length, SynchronizedDateTime.GetUtcNow()));
+					SetBallPossessingTeam(TeamIdDto.Unspecified, new ClockTime(period.Length, SynchronizedDateTime.GetUtcNow()));
 
 				if (GameRuleset.Game.JumpBallStartsOvertimePeriods)
-					ChangePossessionArrow(TeamIdDto.NoTeam, new ClockTime(period.Length, SynchronizedDateTime.GetUtcNow()));
+					ChangePossessionArrow(TeamIdDto.Unspecified, new ClockTime(period.Length, SynchronizedDateTime.GetUtcNow()));
 
 				return;
 			}
@@ -463,7 +463,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
 			// Only the first arrow value after the start is kept. Later calls do nothing until the
 			// value is back to NoTeam.
-			if (periodInfo.PossessionArrowAfterStart == TeamIdDto.NoTeam)
+			if (periodInfo.PossessionArrowAfterStart == TeamIdDto.Unspecified)
 				periodInfo.PossessionArrowAfterStart = possesionArrow;
 		}
 

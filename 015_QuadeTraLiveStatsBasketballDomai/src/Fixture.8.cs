@@ -4,7 +4,6 @@ using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
-using QuadeTra.LiveStats.Basketball.Domain.Actions;
 using QuadeTra.LiveStats.Basketball.Domain.Commands;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
@@ -385,7 +384,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
             // A wrong-basket score takes a separate path. It needs no player and no assist, and it
             // never raises the second-chance, fast-break or turnover qualifiers.
-            if (shotType == ShotTypeDto.WrongBasket2Or3Points)
+            if (shotType == ShotTypeDto.WrongBasket)
             {
                 InsertWrongBasketFieldGoal(position, insertTime, teamId, location, shotType);
 

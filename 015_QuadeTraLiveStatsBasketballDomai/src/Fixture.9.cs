@@ -4,17 +4,14 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.MatchEvents;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Rebounds;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.ShotClock;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 // ReSharper disable RedundantNullableFlowAttribute
 using JetBrains.Annotations;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
-using QuadeTra.LiveStats.Basketball.Domain.GameRules;
 using QuadeTra.LiveStats.Core;
+using QuadeTra.LiveStats.Domain;
 using Foul = QuadeTra.LiveStats.Basketball.Domain.GameActions.Foul;
 using QuadeTra.LiveStats.Basketball.Domain.Properties;
 
@@ -284,12 +281,12 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 // A missed last attempt needs a rebound team and time, unless a foul other than
                 // the three technical kinds is present. With such a foul the rebound is optional,
                 // and a live-ball rebound is not registered for it at all.
-                if ((reboundTeamId == TeamIdDto.None || reboundTime == null) && (foul == null || foul.FoulType.In(ActionSubtypeDto.UnsportsmanlikeTechnical, ActionSubtypeDto.BenchTechnical, ActionSubtypeDto.CoachTechnical)))
+                if ((reboundTeamId == TeamIdDto.Unspecified || reboundTime == null) && (foul == null || foul.FoulType.In(ActionSubtypeDto.Technical, ActionSubtypeDto.BenchTechnical, ActionSubtypeDto.CoachTechnical)))
                 {
                     throw ErrorCode.ReboundTeamAndTimeMustBeProvidedIfTheFinalFreeThrowWasMissed.Exception(Resources.ReboundTeamAndTimeMustBeProvidedIfTheFinalFreeThrowWasMissed);
                 }
 
-                if (reboundTeamId != TeamIdDto.None && reboundTime != null)
+                if (reboundTeamId != TeamIdDto.Unspecified && reboundTime != null)
                 {
                     var ga = insertTime.Period.GetActionTime(reboundTime);
                     // A dead-ball rebound is accepted after any foul type, as long as the ruleset
@@ -313,7 +310,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                             false
                         ));
                     }
-                    else if (foul == null || foul.FoulType.In(ActionSubtypeDto.UnsportsmanlikeTechnical, ActionSubtypeDto.BenchTechnical, ActionSubtypeDto.CoachTechnical))
+                    else if (foul == null || foul.FoulType.In(ActionSubtypeDto.Technical, ActionSubtypeDto.BenchTechnical, ActionSubtypeDto.CoachTechnical))
                     {
                         PublishEvent(new ReboundRegisteredEventDto(
                             Id,

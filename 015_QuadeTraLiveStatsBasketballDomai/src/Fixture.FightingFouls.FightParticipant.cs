@@ -4,9 +4,6 @@ using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Domain.Exceptions;
-using QuadeTra.LiveStats.Domain.Extensions;
-using QuadeTra.LiveStats.Mapping;
 
 namespace QuadeTra.LiveStats.Basketball.Domain;
 
@@ -21,7 +18,7 @@ partial class Fixture
             x.PersonId == personId && x.FoulType.In(GameRuleset.FightingFoul.FightingFoulTypes.ToDtoActions()));
         var person2AlreadyExist = teamId == TeamIdDto.Team2 && fightingFoul.Team2Fighters.Any(x =>
             x.PersonId == personId && x.FoulType.In(GameRuleset.FightingFoul.FightingFoulTypes.ToDtoActions()));
-        if (person1AlreadyExist || person2AlreadyExist || teamId == TeamIdDto.Team0)
+        if (person1AlreadyExist || person2AlreadyExist || teamId == TeamIdDto.Unspecified)
         {
             throw ErrorCode.FightParticipantAlreadyRegistered
                 .Exception(Properties.Resources.FightParticipantAlreadyAdded);

@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.FightingFouls;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
-using QuadeTra.LiveStats.Mapping;
 
 namespace QuadeTra.LiveStats.Basketball.Domain;
 

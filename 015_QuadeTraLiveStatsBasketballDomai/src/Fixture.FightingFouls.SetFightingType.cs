@@ -5,8 +5,6 @@ using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Domain.Exceptions;
-using QuadeTra.LiveStats.Domain.Extensions;
 using Properties = QuadeTra.LiveStats.Basketball.Domain.Properties;
 
 namespace QuadeTra.LiveStats.Basketball.Domain;

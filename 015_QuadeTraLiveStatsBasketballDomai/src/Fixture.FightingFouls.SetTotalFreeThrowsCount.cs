@@ -1,8 +1,6 @@
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.FightingFouls;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
-using QuadeTra.LiveStats.Domain.Exceptions;
-using QuadeTra.LiveStats.Domain.Extensions;
 using Properties = QuadeTra.LiveStats.Basketball.Domain.Properties;
 
 namespace QuadeTra.LiveStats.Basketball.Domain;

@@ -6,11 +6,7 @@ using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Domain.Exceptions;
-using QuadeTra.LiveStats.Domain.Extensions;
-using QuadeTra.LiveStats.Mapping;
 using GameActionRelativePosition = QuadeTra.LiveStats.Basketball.Domain.GameActionRelativePosition;
-using GameActionTimeInfo = QuadeTra.LiveStats.Basketball.Domain.GameActionTimeInfo;
 using Properties = QuadeTra.LiveStats.Basketball.Domain.Properties;
 
 

@@ -2,8 +2,6 @@ using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Turnovers;
-using QuadeTra.LiveStats.Basketball.Domain.Entities;
-using QuadeTra.LiveStats.Basketball.Domain.Exceptions;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Domain.Properties;
@@ -76,7 +74,7 @@ public sealed partial class Fixture
 
         // The foul counts as in possession only when the fouling team held the ball just before
         // the insert position; a technical foul on a coach never does, whatever the possession.
-        var isInPossession = TryGetPreviousPossession(position, out var previousPossessionTeamId) && teamId == previousPossessionTeamId && foulType != ActionSubtypeDto.TechnicalFoulOnCoach;
+        var isInPossession = TryGetPreviousPossession(position, out var previousPossessionTeamId) && teamId == previousPossessionTeamId && foulType != ActionSubtypeDto.CoachTechnical;
 
         PublishEvent(
             new FoulInsertedEventDto(
@@ -95,7 +93,7 @@ public sealed partial class Fixture
 
         switch (foulType)
         {
-            case ActionSubtypeDto.OffensiveCharge:
+            case ActionSubtypeDto.Offensive:
                 // With turnovers disabled a charge still updates the following shot's qualifiers,
                 // but no turnover action is created.
                 if (GameRuleset.Turnover.IsTurnoverEnabled)
@@ -246,7 +244,7 @@ public sealed partial class Fixture
             PublishEvent(new GameActionRemovedEventDto(Id, foul.FoulOn.Id));
         }
 
-        var isInPossession = TryGetPreviousPossession(foul, out var previousPossessionTeamId) && teamId == previousPossessionTeamId && foulType != ActionSubtypeDto.TechnicalFoulOnCoach;
+        var isInPossession = TryGetPreviousPossession(foul, out var previousPossessionTeamId) && teamId == previousPossessionTeamId && foulType != ActionSubtypeDto.CoachTechnical;
         var timeInfo = foul.Period.GetActionTime(clockTime);
 
         // A foul that already has a compensation foul stays compensating even when the caller
@@ -357,7 +355,7 @@ public sealed partial class Fixture
             return;
         }
 
-        if (foul.FoulType == ActionSubtypeDto.OffensiveCharge)
+        if (foul.FoulType == ActionSubtypeDto.Offensive)
         {
             if (foul.Turnover == null)
             {

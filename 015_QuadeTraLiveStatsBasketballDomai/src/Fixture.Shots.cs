@@ -71,7 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
             // A missing rebound is accepted only when no action in the same period follows the
             // inserted shot; a null following action also allows it.
-            if (reboundTeamId == TeamIdDto.None)
+            if (reboundTeamId == TeamIdDto.Unspecified)
             {
                 // rebound is optional if it's last action of the period
                 if (gameAction?.Period == insertTime.Period)
@@ -131,7 +131,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 PublishEvent(new BlockRegisteredEventDto(Id, blockActionNo, shotActionNo, blockPlayerId.Value));
             }
 
-            if (reboundTeamId == TeamIdDto.None)
+            if (reboundTeamId == TeamIdDto.Unspecified)
             {
                 PublishEvent(new NoReboundAssignedEventDto(Id, shotActionNo));
             }
@@ -243,7 +243,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
             if (succeeded)
             {
-                if (reboundTeamId != TeamIdDto.None)
+                if (reboundTeamId != TeamIdDto.Unspecified)
                 {
                     throw ErrorCode.ReboundCannotBeRegisteredForMadeShot.Exception(Domain.Properties.Resources.ReboundCannotBeRegisteredForMadeShot);
                 }
@@ -293,7 +293,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 // A missed shot may lack a rebound when it is last in its period or is followed by
                 // the shooting team's defensive timeout turnover.
                 var reboundForMissedShotIsOptionalInCaseOfSubsequentSubTimeoutEvents = CheckNoReboundIsAllowedForFieldGoal(fieldGoal, teamId);
-                if ((reboundTeamId == TeamIdDto.None) && !reboundForMissedShotIsOptionalInCaseOfSubsequentSubTimeoutEvents)
+                if ((reboundTeamId == TeamIdDto.Unspecified) && !reboundForMissedShotIsOptionalInCaseOfSubsequentSubTimeoutEvents)
                 {
                     throw ErrorCode.ReboundMustBePresentForMissedShotWhenEditingOrInserting.Exception(Domain.Properties.Resources.ReboundMustBePresentForMissedShotWhenEditingOrInserting);
                 }
@@ -310,7 +310,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
                 // An existing rebound is removed only when the rebound is optional and none was
                 // supplied; otherwise it is kept or edited below.
-                if (reboundForMissedShotIsOptionalInCaseOfSubsequentSubTimeoutEvents && reboundTeamId == TeamIdDto.None && fieldGoal.Rebound != null)
+                if (reboundForMissedShotIsOptionalInCaseOfSubsequentSubTimeoutEvents && reboundTeamId == TeamIdDto.Unspecified && fieldGoal.Rebound != null)
                 {
                     DeleteGameAction(fieldGoal.Rebound);
                 }
@@ -329,7 +329,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                     }
                 }
 
-                if (reboundTeamId != TeamIdDto.None)
+                if (reboundTeamId != TeamIdDto.Unspecified)
                 {
                     if (reboundPlayerId != null)
                     {

@@ -197,7 +197,7 @@ public sealed partial class Fixture
             return;
         }
 
-        var substitutionsWithUserFlag = subs.Where(s => s.IsFlagSet(GameActionFlagDto.UserFlag));
+        var substitutionsWithUserFlag = subs.Where(s => s.IsFlagSet(GameActionFlagDto.User));
 
         // 1 substitution per sub group should have the flag set, all others should have it unset
         if (shouldFlag)
@@ -209,14 +209,14 @@ public sealed partial class Fixture
                 return;
             }
 
-            FlagGameAction(subs.First().Id, GameActionFlagDto.UserFlag);
+            FlagGameAction(subs.First().Id, GameActionFlagDto.User);
         }
         else
         {
             // Clearing removes the flag from every flagged substitution in the group.
             foreach (var sub in substitutionsWithUserFlag)
             {
-                UnflagGameAction(sub.Id, GameActionFlagDto.UserFlag);
+                UnflagGameAction(sub.Id, GameActionFlagDto.User);
             }
         }
     }

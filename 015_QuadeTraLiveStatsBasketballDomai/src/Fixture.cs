@@ -42,7 +42,7 @@ public sealed partial class Fixture : AggregateRoot<string>
 
         // Once the match has left pregame, a player may only be deactivated if no recorded action
         // of this team names them and no substitution group has them on court.
-        if (MatchState != MatchState.Pregame)
+        if (MatchState != MatchState.PreGame)
         {
             var playerIdsWithActionsRegistered = _gameActions
                 .Where(a => a.Team == team)
@@ -133,11 +133,11 @@ public sealed partial class Fixture : AggregateRoot<string>
             // The exactly-one-head-coach rule applies only when pregame player-as-coach selection
             // is enabled and at least one active player is among the members.
             if (GameRuleset.Setup.Configuration.IsPregamePlayerAsCoachSelectionEnabled
-                && members.Any(m => m.Type == TeamMemberType.Player && m.IsActive))
+                && members.Any(m => m.Type == Commands.GameSetup.TeamMemberType.PlayerAsCoach && m.IsActive))
             {
-                var numberOfActiveCoaches = members.Count(m => m.Type == TeamMemberType.HeadCoach && m.IsActive);
+                var numberOfActiveCoaches = members.Count(m => m.Type == Commands.GameSetup.TeamMemberType.Coach && m.IsActive);
                 if (numberOfActiveCoaches != 1
-                    && members.Any(x => x.Type != TeamMemberType.Coach))
+                    && members.Any(x => x.Type != Commands.GameSetup.TeamMemberType.Coach))
                 {
                     throw ErrorCode
                         .TeamMustHaveExactlyOnePrimaryCoach
@@ -176,7 +176,8 @@ public sealed partial class Fixture : AggregateRoot<string>
                 string.Empty,
                 string.Empty,
                 string.Empty,
-                isDisabled: false));
+                isDeleted: false,
+                license: string.Empty));
         }
 
         PublishEvent(
@@ -300,7 +301,7 @@ public sealed partial class Fixture : AggregateRoot<string>
 
     internal void UpdateStatisticians(ReadOnlySet<Statistician> newStatisticians)
     {
-        if (MatchState != MatchState.Pregame)
+        if (MatchState != MatchState.PreGame)
         {
             throw ErrorCode
                 .CannotUpdateStatisticiansAfterSetupIsComplete
@@ -317,7 +318,7 @@ public sealed partial class Fixture : AggregateRoot<string>
 
     internal void CleanFixture()
     {
-        if (MatchState != MatchState.Pregame)
+        if (MatchState != MatchState.PreGame)
         {
             throw ErrorCode
                 .CannotCleanFixtureDataAfterSetupIsComplete

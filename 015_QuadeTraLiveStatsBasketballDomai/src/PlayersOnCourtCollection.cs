@@ -8,7 +8,7 @@ using System.Linq;
 using Domain.Properties;
 
 using QuadeTra.LiveStats.Core;
-using TeamId = QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto;
+using QuadeTra.LiveStats.Basketball.DataContracts;
 
 /// <summary>
 /// Player ids on court, kept per team for exactly Team1 and Team2; each id is held at most once per
@@ -16,14 +16,14 @@ using TeamId = QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto;
 /// </summary>
 internal class PlayersOnCourtCollection
 {
-    private readonly Dictionary<TeamId, List<long>> _playersOnCourt;
+    private readonly Dictionary<TeamIdDto, List<long>> _playersOnCourt;
 
     public PlayersOnCourtCollection()
     {
-        this._playersOnCourt = new Dictionary<TeamId, List<long>>
+        this._playersOnCourt = new Dictionary<TeamIdDto, List<long>>
         {
-            { TeamId.Team1, new List<long>() },
-            { TeamId.Team2, new List<long>() },
+            { TeamIdDto.Team1, new List<long>() },
+            { TeamIdDto.Team2, new List<long>() },
         };
     }
 
@@ -31,24 +31,24 @@ internal class PlayersOnCourtCollection
     /// Input arrays are copied, so later changes to them do not reach this collection. A null
     /// dictionary or a missing team leaves that team empty.
     /// </summary>
-    public PlayersOnCourtCollection(IReadOnlyDictionary<TeamId, long[]> playersOnCourt)
+    public PlayersOnCourtCollection(IReadOnlyDictionary<TeamIdDto, long[]> playersOnCourt)
     {
-        this._playersOnCourt = new Dictionary<TeamId, List<long>>
+        this._playersOnCourt = new Dictionary<TeamIdDto, List<long>>
         {
-            { TeamId.Team1, new List<long>() },
-            { TeamId.Team2, new List<long>() },
+            { TeamIdDto.Team1, new List<long>() },
+            { TeamIdDto.Team2, new List<long>() },
         };
 
         if (playersOnCourt != null)
         {
-            if (playersOnCourt.TryGetValue(TeamId.Team1, out var team1))
+            if (playersOnCourt.TryGetValue(TeamIdDto.Team1, out var team1))
             {
-                this._playersOnCourt[TeamId.Team1] = team1.ToList();
+                this._playersOnCourt[TeamIdDto.Team1] = team1.ToList();
             }
 
-            if (playersOnCourt.TryGetValue(TeamId.Team2, out var team2))
+            if (playersOnCourt.TryGetValue(TeamIdDto.Team2, out var team2))
             {
-                this._playersOnCourt[TeamId.Team2] = team2.ToList();
+                this._playersOnCourt[TeamIdDto.Team2] = team2.ToList();
             }
         }
     }
@@ -56,11 +56,11 @@ internal class PlayersOnCourtCollection
     /// <summary>
     /// Returns a copy, so the caller cannot change the stored list.
     /// </summary>
-    public long[] Get(TeamId team)
+    public long[] Get(TeamIdDto team)
     {
         // Only the two real teams have entries; any other value would fail the dictionary lookup,
         // so it is rejected first.
-        if (team.NotIn(TeamId.Team1, TeamId.Team2))
+        if (team.NotIn(TeamIdDto.Team1, TeamIdDto.Team2))
         {
             throw new InvalidOperationException(
                 Resources.UnspecifiedTeamNotSupported);
@@ -69,15 +69,15 @@ internal class PlayersOnCourtCollection
         return this._playersOnCourt[team].ToArray();
     }
 
-    public IReadOnlyDictionary<TeamId, long[]> Get()
+    public IReadOnlyDictionary<TeamIdDto, long[]> Get()
     {
-        return new ReadOnlyDictionary<TeamId, long[]>(
+        return new ReadOnlyDictionary<TeamIdDto, long[]>(
             this._playersOnCourt.ToDictionary(i => i.Key, i => i.Value.ToArray()));
     }
 
-    public bool IsPlayerOnCourt(TeamId teamId, long playerId)
+    public bool IsPlayerOnCourt(TeamIdDto teamId, long playerId)
     {
-        if (teamId.NotIn(TeamId.Team1, TeamId.Team2))
+        if (teamId.NotIn(TeamIdDto.Team1, TeamIdDto.Team2))
         {
             throw new InvalidOperationException(
                 string.Format(
@@ -92,9 +92,9 @@ internal class PlayersOnCourtCollection
     /// Returns false and changes nothing when the player is already on court, which keeps ids
     /// unique.
     /// </summary>
-    public bool Add(TeamId teamId, long playerId)
+    public bool Add(TeamIdDto teamId, long playerId)
     {
-        if (teamId.NotIn(TeamId.Team1, TeamId.Team2))
+        if (teamId.NotIn(TeamIdDto.Team1, TeamIdDto.Team2))
         {
             throw new InvalidOperationException(
                 string.Format(
@@ -112,9 +112,9 @@ internal class PlayersOnCourtCollection
         return true;
     }
 
-    public bool Remove(TeamId teamId, long playerId)
+    public bool Remove(TeamIdDto teamId, long playerId)
     {
-        if (teamId.NotIn(TeamId.Team1, TeamId.Team2))
+        if (teamId.NotIn(TeamIdDto.Team1, TeamIdDto.Team2))
         {
             throw new InvalidOperationException(
                 string.Format(
@@ -126,9 +126,9 @@ internal class PlayersOnCourtCollection
         return this._playersOnCourt[teamId].Remove(playerId);
     }
 
-    public int GetOnCourtCount(TeamId teamId)
+    public int GetOnCourtCount(TeamIdDto teamId)
     {
-        if (teamId.NotIn(TeamId.Team1, TeamId.Team2))
+        if (teamId.NotIn(TeamIdDto.Team1, TeamIdDto.Team2))
         {
             throw new InvalidOperationException(
                 string.Format(

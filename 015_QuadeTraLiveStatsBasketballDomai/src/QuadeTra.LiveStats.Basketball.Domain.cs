@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Domain.Properties;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Domain.Session;
 using QuadeTra.LiveStats.Synchronization;
 using System.Diagnostics.CodeAnalysis;
 using GameRuleset = QuadeTra.LiveStats.Basketball.Rulesets.GameRuleset;
@@ -273,7 +272,7 @@ public sealed partial class Fixture : QuadeTra.LiveStats.Domain.AggregateRoot<st
         {
             var previousAction = _gameActions.Previous(gameAction);
             possession = previousAction?.GetBallPossession();
-            if (possession != null && possession != TeamIdDto.Unknown)
+            if (possession != null && possession != TeamIdDto.Unspecified)
             {
                 return true;
             }
@@ -330,7 +329,7 @@ public sealed partial class Fixture : QuadeTra.LiveStats.Domain.AggregateRoot<st
         }
         else if (personId.HasValue && !personRole.HasValue ||
                  (!personId.HasValue && personRole.HasValue) ||
-                 personRole == PersonRoleDto.Coach)
+                 personRole == PersonRoleDto.TeamMember)
         {
             throw new ArgumentException("Can't allocate a foul to a person without role");
         }
@@ -365,7 +364,7 @@ public sealed partial class Fixture : QuadeTra.LiveStats.Domain.AggregateRoot<st
         PersonRoleDto? personRole)
     {
         // Without a full person reference the type is left as it is. Otherwise fighting types are
-        // swapped to match the role: a team member gets FightingAfterShove, and a player gets
+        // swapped to match the role: a team member gets FightingLeavingBenchArea, and a player gets
         // Fighting.
         if (personRole == null || personId == null)
         {
@@ -373,13 +372,13 @@ public sealed partial class Fixture : QuadeTra.LiveStats.Domain.AggregateRoot<st
             return foulType;
         }
 
-        if (personRole == PersonRoleDto.TeamMember && foulType == ActionSubtypeDto.DisqualifyingFoulFighting)
+        if (personRole == PersonRoleDto.TeamMember && foulType == ActionSubtypeDto.Fighting)
         {
-            return ActionSubtypeDto.DisqualifyingFoulFightingAfterShove;
+            return ActionSubtypeDto.FightingLeavingBenchArea;
         }
-        if (personRole == PersonRoleDto.Player && foulType == ActionSubtypeDto.DisqualifyingFoulFightingAfterShove)
+        if (personRole == PersonRoleDto.Player && foulType == ActionSubtypeDto.FightingLeavingBenchArea)
         {
-            return ActionSubtypeDto.DisqualifyingFoulFighting;
+            return ActionSubtypeDto.Fighting;
         }
 
         return foulType;

@@ -22,7 +22,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             Members = new ReadOnlyCollection<TeamMember>(_members);
             // Starts empty; EnsureStartingFivesOnCount fails until five player ids have been
             // assigned.
-            PlayersOnCourt = new ReadOnlySet<long>();
+            PlayersOnCourt = new Core.ReadOnlySet<long>();
         }
 
         private const int MaxPlayersOnCourtPerTeam = 5;
@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
         private readonly List<Player> _players = new List<Player>();
 
         public IReadOnlyCollection<Player> Players { get; }
-        public ReadOnlySet<long> PlayersOnCourt { get; set; }
+        public Core.ReadOnlySet<long> PlayersOnCourt { get; set; }
         public IReadOnlyCollection<TeamMember> Members { get; }
 
         /// <summary>
@@ -126,8 +126,8 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             }
             
             // if one teams advantage get set, the other team has to be set as well
-            if ((teamDetails.TeamAdvantage != TeamAdvantageDto.None && opponentDetails.TeamAdvantage == TeamAdvantageDto.None)
-                || (opponentDetails.TeamAdvantage != TeamAdvantageDto.None && teamDetails.TeamAdvantage == TeamAdvantageDto.None))
+            if ((teamDetails.TeamAdvantage != TeamAdvantageDto.Unknown && opponentDetails.TeamAdvantage == TeamAdvantageDto.Unknown)
+                || (opponentDetails.TeamAdvantage != TeamAdvantageDto.Unknown && teamDetails.TeamAdvantage == TeamAdvantageDto.Unknown))
             {
                 ErrorCode.AdvantageHasToBeSetForBothTeams.Throw(Properties.Resources.AdvantageHasToBeSetForBothTeams);
             }
@@ -189,16 +189,16 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             }
         }
         
-        public ReadOnlySet<long> GetStartingFive()
+        public Core.ReadOnlySet<long> GetStartingFive()
         {
             // Built from the stored starter flags, not from PlayersOnCourt.
-            return new ReadOnlySet<long>(_players.Where(p => p.IsStarter).Select(p => p.Id.LiveStatsId));
+            return new Core.ReadOnlySet<long>(_players.Where(p => p.IsStarter).Select(p => p.Id.LiveStatsId));
         }
 
         public void SetStartingFive(long[] starters)
         {
             // A null starters array clears the starter flag on every player.
-            var startersSet = new ReadOnlySet<long>(starters ?? Array.Empty<long>());
+            var startersSet = new Core.ReadOnlySet<long>(starters ?? Array.Empty<long>());
 
             SetStarters(startersSet);
         }
@@ -220,7 +220,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 // A null list resets the roster, the active set and the players on court.
                 _players.Clear();
                 _activePlayers.Clear();
-                PlayersOnCourt = new ReadOnlySet<long>();
+                PlayersOnCourt = new Core.ReadOnlySet<long>();
                 return;
             }
 
@@ -334,7 +334,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 ErrorCode.CannotStartGameWhenTeamStartingFiveNotReady.Throw(string.Format(Properties.Resources.CannotStartGameWhenTeamStartingFiveNotReady, Id));
         }
 
-        public void ValidateStartingFive(ReadOnlySet<long> startingFive)
+        public void ValidateStartingFive(Core.ReadOnlySet<long> startingFive)
         {
             // The size is checked before each player, so a wrong count fails first.
             if (startingFive.Count != MaxPlayersOnCourtPerTeam)

@@ -39,5 +39,6 @@ public enum ShotTypeDto
     [EnumMember(Value = "euroStep")] EuroStep,
     [EnumMember(Value = "alleyOopDunk")] AlleyOopDunk,
     [EnumMember(Value = "tipInDunk")] TipInDunk,
-    [EnumMember(Value = "tipInLayup")] TipInLayup
+    [EnumMember(Value = "tipInLayup")] TipInLayup,
+    [EnumMember(Value = "blockedShot")] BlockedShot
 }

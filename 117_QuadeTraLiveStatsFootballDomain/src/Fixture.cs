@@ -11,7 +11,6 @@ using QuadeTra.LiveStats.Football.Domain.Actions.Goals;
 using QuadeTra.LiveStats.Football.Domain.Actions.KickOffs;
 using QuadeTra.LiveStats.Football.Domain.Actions.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Actions.Shots;
-using QuadeTra.LiveStats.Football.Domain.Actions.Substitute;
 using QuadeTra.LiveStats.Football.Domain.Actions.Injuries;
 using QuadeTra.LiveStats.Football.Domain.BallHandling;
 using QuadeTra.LiveStats.Football.Domain.Clocks;
@@ -27,12 +26,16 @@ using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Football.Domain.Risk;
 using QuadeTra.LiveStats.Football.Domain.Setup;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Domain.State.PhaseStateFlows;
 using QuadeTra.LiveStats.Football.Domain.State.Risks;
 using QuadeTra.LiveStats.Football.Shared;
 using Statistician = QuadeTra.LiveStats.Football.Domain.Setup.Statistician;
+using Period = QuadeTra.LiveStats.Football.Domain.State.Period;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
+using GameActionRelativePosition = QuadeTra.LiveStats.Football.Domain.Actions.GameActionRelativePosition;
+using ActionRisk = QuadeTra.LiveStats.Football.Domain.State.Risks.ActionRisk;
+using Phase = QuadeTra.LiveStats.Football.Domain.State.Phase;
 
 namespace QuadeTra.LiveStats.Football.Domain
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.DataContracts.Events.Fixtures;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 

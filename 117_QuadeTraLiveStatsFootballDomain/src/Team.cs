@@ -131,8 +131,8 @@ internal sealed class Team : EntityBase<TeamId>
     /// </summary>
     public static void CreateTeams(out Team teamOne, out Team teamTwo)
     {
-        teamOne = new Team(TeamId.Team1);
-        teamTwo = new Team(TeamId.Team2);
+        teamOne = new Team(TeamId.TeamOne);
+        teamTwo = new Team(TeamId.TeamTwo);
         teamOne.Opponent = teamTwo;
         teamTwo.Opponent = teamOne;
     }

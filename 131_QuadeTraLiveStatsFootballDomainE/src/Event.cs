@@ -9,6 +9,12 @@ namespace QuadeTra.LiveStats.Football.Domain.Events
     [DataContract]
     public abstract class Event : LiveStats.Domain.Events.Event
     {
+        /// <summary>
+        /// The aggregate that published the event; the football aggregates set it to the fixture id.
+        /// </summary>
+        [DataMember(Name = "aggregateId")]
+        public string AggregateId { get; set; }
+
         protected Event()
         {
         }

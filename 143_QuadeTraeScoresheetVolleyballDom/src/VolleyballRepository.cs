@@ -47,7 +47,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain
             // still throws for a deleted aggregate.
             if (aggregateRoot.Deleted)
             {
-                throw ErrorCodes.FormatException(ErrorCodes.Aggregate.AlreadyDeleted, Resources.Aggregate_AlreadyDeleted);
+                throw ErrorCodes.FormatException(ErrorCodes.Aggregate.Deleted, Resources.Aggregate_AlreadyDeleted);
             }
 
             return aggregateRoot;
@@ -245,7 +245,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain
             IVolleyballAggregateRoot invalidAggregate = aggregates.FirstOrDefault(x => x as AggregateRoot<Guid> == null);
             if (invalidAggregate != null)
             {
-                throw ErrorCodes.FormatException(ErrorCodes.Aggregate.CannotBeCast, Resources.Aggregate_CannotBeCast,
+                throw ErrorCodes.FormatException(ErrorCodes.Aggregate.WrongType, Resources.Aggregate_CannotBeCast,
                     invalidAggregate.GetType().Name);
             }
 

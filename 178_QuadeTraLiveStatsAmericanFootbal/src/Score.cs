@@ -29,8 +29,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators
         /// </summary>
         public Score(int score, TeamId teamId)
         {
-            TeamOneScore = teamId == TeamId.One ? score : 0;
-            TeamTwoScore = teamId == TeamId.Two ? score : 0;
+            TeamOneScore = teamId == TeamId.TeamOne ? score : 0;
+            TeamTwoScore = teamId == TeamId.TeamTwo ? score : 0;
         }
 
         /// <summary>

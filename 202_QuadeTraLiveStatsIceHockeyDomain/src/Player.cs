@@ -34,6 +34,12 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
         [DataMember(Name = "participated")]
         public bool Participated { get; set; }
 
+        [DataMember(Name = "seasonStatistics")]
+        public PlayerStatistics SeasonStatistics { get; set; }
+
+        [DataMember(Name = "playerRole")]
+        public PlayerRole? PlayerRole { get; set; }
+
         public Player Copy()
         {
             return (Player)MemberwiseClone();

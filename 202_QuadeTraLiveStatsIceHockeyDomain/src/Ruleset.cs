@@ -31,6 +31,9 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
         [DataMember(Name = "isGoalieCountedAsPlayerOnIce")]
         public bool IsGoalieCountedAsPlayerOnIce { get; set; }
 
+        [DataMember(Name = "goalEndsPowerPlay")]
+        public bool GoalEndsPowerPlay { get; set; }
+
         [DataMember(Name = "penaltyDurations")]
         public PenaltyDuration[] PenaltyDurations { get; set; } = new PenaltyDuration[0];
     }
@@ -45,6 +48,6 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
         public PenaltyType PenaltyType { get; set; }
 
         [DataMember(Name = "duration")]
-        public decimal Duration { get; set; }
+        public int Duration { get; set; }
     }
 }

@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators
                                             new Period(lastActionIncluded.PeriodId.Value, 
                                                        lastActionIncluded.PeriodSequenceNumber, 
                                                        lastActionIncluded.PeriodNumber, 
-                                                       PeriodState.Live, 
+                                                       PeriodState.Active, 
                                                        lastActionIncluded.PeriodType) } 
                                   };
             // Only the end is bounded here; StartingGameClock stays null and Ruleset is not set,
@@ -108,7 +108,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators
             var includesFirstPeriod = StartingPeriodSequenceNumber == 1;
             // A null StartingGameClock never equals a TimeSpan, so this is false whenever no start
             // clock was given.
-            var includesStartingGameClock = IncludedPeriods[StartingPeriodId].PeriodType is PeriodType.Regular
+            var includesStartingGameClock = IncludedPeriods[StartingPeriodId].PeriodType is PeriodType.Regulation
                                                 ? TimeSpan.FromMinutes(Ruleset.PeriodLengthMinutes) == StartingGameClock
                                                 : TimeSpan.FromMinutes(Ruleset.OvertimeLengthMinutes) == StartingGameClock;
             return includesFirstPeriod && includesStartingGameClock;

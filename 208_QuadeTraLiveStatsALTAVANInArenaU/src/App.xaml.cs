@@ -151,7 +151,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility
                 string password = DecryptUtils.Decrypt(Configuration.GraylogPassword);
 
                 LoggerManager.AddLogger(new GelfLoggerImplementation(Configuration.GraylogHostName, Configuration.GraylogPort,
-                    Configuration.GraylogUserName, password, LogLevel.Information,
+                    Configuration.GraylogUserName, password, LogLevel.Info,
                     message =>
                     {
                         // Every message sent to Graylog carries these fields, so entries can be

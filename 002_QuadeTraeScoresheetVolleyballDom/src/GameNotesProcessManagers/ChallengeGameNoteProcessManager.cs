@@ -177,13 +177,13 @@ public class ChallengeGameNoteProcessManager : GameNoteProcessManager
         {
             case ChallengePointOutcome.Resume:
                 return "resume";
-            case ChallengePointOutcome.RePlayPoint:
+            case ChallengePointOutcome.ReplayPoint:
                 return "replay point";
             case ChallengePointOutcome.ReverseDecision:
                 return "reverse decision";
-            case ChallengePointOutcome.PointToTeamOne:
+            case ChallengePointOutcome.TeamOne:
                 return "point to " + SharedValue.Setup.TeamOneDetails.Name;
-            case ChallengePointOutcome.PointToTeamTwo:
+            case ChallengePointOutcome.TeamTwo:
                 return "point to " + SharedValue.Setup.TeamTwoDetails.Name;
         }
 

@@ -41,7 +41,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
             // measured from this match-end event even when no note is sent.
             StartTime = @event.UtcEventTime;
 
-            if (@event.Reason.NotIn(ReasonOfEnding.TeamForfeited, ReasonOfEnding.TeamCanNotCompleteTheLineup))
+            if (@event.Reason.NotIn(ReasonOfEnding.Forfeit, ReasonOfEnding.IncompleteTeam))
             {
                 return;
             }
@@ -79,7 +79,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
                     break;
             }
 
-            if (endMatchAction.Reason == ReasonOfEnding.TeamCanNotCompleteTheLineup)
+            if (endMatchAction.Reason == ReasonOfEnding.IncompleteTeam)
             {
                 message = GetIncompleteTeamMessage(endMatchAction);
                 if (message != null)
@@ -88,7 +88,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
                 }
             }
 
-            if (endMatchAction.Reason == ReasonOfEnding.TeamForfeited)
+            if (endMatchAction.Reason == ReasonOfEnding.Forfeit)
             {
                 message = GetForfeitMessage(endMatchAction);
                 if (message != null)
@@ -115,7 +115,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
 
             // The team of the first listed injury picks the roster for all of them; First throws
             // if a PlayerOutId is not in that roster.
-            var players = injuries[0].TeamId == TeamId.Team_1
+            var players = injuries[0].TeamId == TeamId.TeamOne
                 ? SharedValue.Setup.TeamOnePlayers
                 : SharedValue.Setup.TeamTwoPlayers;
 
@@ -155,12 +155,12 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
         {
             // Only an interruption that ended in forfeit explains the match ending; a resumed one
             // gives no injury note.
-            if (recoveryInterruptionAction.Outcome != RecoveryInterruptionOutcome.Forfeited)
+            if (recoveryInterruptionAction.Outcome != RecoveryInterruptionOutcome.Forfeit)
             {
                 return null;
             }
 
-            var players = recoveryInterruptionAction.Player.TeamId == TeamId.Team_1
+            var players = recoveryInterruptionAction.Player.TeamId == TeamId.TeamOne
                 ? SharedValue.Setup.TeamOnePlayers
                 : SharedValue.Setup.TeamTwoPlayers;
 

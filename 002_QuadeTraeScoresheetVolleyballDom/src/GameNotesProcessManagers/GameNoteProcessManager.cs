@@ -133,7 +133,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
 
         protected string GetTeamName(TeamId teamId)
         {
-            return teamId == TeamId.Team_1 ? (SharedValue.Setup.TeamOneDetails.Name ?? string.Empty) : SharedValue.Setup.TeamTwoDetails.Name ?? string.Empty;
+            return teamId == TeamId.TeamOne ? (SharedValue.Setup.TeamOneDetails.Name ?? string.Empty) : SharedValue.Setup.TeamTwoDetails.Name ?? string.Empty;
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
         /// </summary>
         protected char GetTeamLetter(TeamId teamId)
         {
-            var firstTeamOnLeftSideInFirstGame = SharedValue.GetGameActions<CoinTossAction>().FirstOrDefault(s => s.GamesetNumber == 1)?.GetStartingLeftSideTeamId() ?? TeamId.Team_1;
+            var firstTeamOnLeftSideInFirstGame = SharedValue.GetGameActions<CoinTossAction>().FirstOrDefault(s => s.GamesetNumber == 1)?.GetStartingLeftSideTeamId() ?? TeamId.TeamOne;
             return teamId != firstTeamOnLeftSideInFirstGame ? 'B' : 'A';
         }
     }

@@ -41,7 +41,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
 
             var type = GetType(medicalAssist.MedicalAssistanceType);
 
-            if (medicalAssist.MedicalAssistanceType == MedicalAssistanceType.MedicalTimeOut)
+            if (medicalAssist.MedicalAssistanceType == MedicalAssistanceType.MedicalTimeout)
             {
                 return "";
             }
@@ -53,7 +53,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
             var serving = recoveryInterruption.Serving.HasValue ? GetTeamName(recoveryInterruption.Serving.Value) : "";
             var outcome = GetOutcome(recoveryInterruption.Outcome);
 
-            var playerSuspended = (recoveryInterruption.Player.TeamId == TeamId.Team_1 ? SharedValue.Setup.TeamOnePlayers : SharedValue.Setup.TeamTwoPlayers).First(x => x.Id == recoveryInterruption.Player.PlayerId).UniformNumber;
+            var playerSuspended = (recoveryInterruption.Player.TeamId == TeamId.TeamOne ? SharedValue.Setup.TeamOnePlayers : SharedValue.Setup.TeamTwoPlayers).First(x => x.Id == recoveryInterruption.Player.PlayerId).UniformNumber;
 
             var team = $"Team {GetTeamLetter(recoveryInterruption.Player.TeamId)}";
 
@@ -83,7 +83,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
         {
             return type switch
             {
-                MedicalAssistanceType.MedicalTimeOut => "MTO",
+                MedicalAssistanceType.MedicalTimeout => "MTO",
                 MedicalAssistanceType.RecoveryInterruption => "RIT",
                 _ => ""
             };
@@ -96,8 +96,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
         {
             return outcome switch
             {
-                RecoveryInterruptionOutcome.Resumed => "resume",
-                RecoveryInterruptionOutcome.Forfeited => "forfeit",
+                RecoveryInterruptionOutcome.Resume => "resume",
+                RecoveryInterruptionOutcome.Forfeit => "forfeit",
                 _ => ""
             };
         }

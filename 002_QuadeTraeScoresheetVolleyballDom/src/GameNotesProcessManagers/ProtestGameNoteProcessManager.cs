@@ -46,7 +46,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
             // including a null one, uses the template that also prints protestAction.Score.
             return protestAction.ProtestOutcome switch
             {
-                ProtestOutcome.ResumeFromPointScored => string.Format(
+                ProtestOutcome.Resume => string.Format(
                     Resources.GameNote_ProtestResume,
                     protestAction.GamesetNumber,
                     this.ScoreBefore!.TeamOneScore, this.ScoreBefore.TeamTwoScore,
@@ -72,7 +72,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
         {
             return outcome switch
             {
-                ProtestOutcome.ResumeFromPointScored => "resume",
+                ProtestOutcome.Resume => "resume",
                 ProtestOutcome.ReplayRally => "replay rally",
                 ProtestOutcome.ReverseDecision => "reverse decision",
                 _ => ""

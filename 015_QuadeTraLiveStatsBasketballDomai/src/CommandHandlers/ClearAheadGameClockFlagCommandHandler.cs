@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
 
 			// Select is lazy, so each ID is looked up through GetGameAction only when
 			// UnflagGameActions enumerates the sequence.
-			fixture.UnflagGameActions(GameActionFlagDto.GameClockAmbiguous, command.GameActionIds.Select(fixture.GetGameAction));
+			fixture.UnflagGameActions(GameActionFlagDto.RegisteredAheadGameClock, command.GameActionIds.Select(fixture.GetGameAction));
 		}
 	}
 }

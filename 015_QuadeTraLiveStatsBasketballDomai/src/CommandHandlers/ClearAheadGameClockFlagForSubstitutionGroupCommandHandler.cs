@@ -19,8 +19,8 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
 			// Only group actions that currently carry GameClockAmbiguous are passed on. The Where
 			// filter runs when UnflagGameActions enumerates it, and a group with no flagged
 			// actions yields an empty sequence rather than an error.
-			var gameEvents = fixture.GetSubstitutionGroupGameEvents(command.SubstitutionGroupId).Where(item => item.Flags.Contains(GameActionFlagDto.GameClockAmbiguous));
-			fixture.UnflagGameActions(GameActionFlagDto.GameClockAmbiguous, gameEvents);
+			var gameEvents = fixture.GetSubstitutionGroupGameEvents(command.SubstitutionGroupId).Where(item => item.Flags.Contains(GameActionFlagDto.RegisteredAheadGameClock));
+			fixture.UnflagGameActions(GameActionFlagDto.RegisteredAheadGameClock, gameEvents);
 		}
 	}
 }

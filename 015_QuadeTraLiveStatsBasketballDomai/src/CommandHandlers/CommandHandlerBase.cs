@@ -1,11 +1,11 @@
-using QuadeTra.LiveStats.Basketball.Domain.Commands;
+using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.Validators;
 using QuadeTra.LiveStats.Domain;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
 {
-	public abstract class CommandHandlerBase<TCommand> : LiveStats.Domain.CommandHandlers.CommandHandlerBase<TCommand> where TCommand : AltavelCommand
+	public abstract class CommandHandlerBase<TCommand> : LiveStats.Domain.CommandHandlers.CommandHandlerBase<TCommand> where TCommand : Command
 	{
 		private readonly ICommandValidation<TCommand> _validation;
 		protected readonly IAggregateRepository<Fixture, string> Repository;

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Domain.Commands;
 using QuadeTra.LiveStats.Domain;
 
@@ -21,11 +22,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
 			{
 				if (command.IsFlaggedForReview.GetValueOrDefault())
 				{
-					fixture.FlagGameAction(command.GameActionId);
+					fixture.FlagGameAction(command.GameActionId, GameActionFlagDto.User);
 				}
 				else
 				{
-					fixture.UnflagGameAction(command.GameActionId);
+					fixture.UnflagGameAction(command.GameActionId, GameActionFlagDto.User);
 				}
 			}
 		}

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Domain.Commands;
 using QuadeTra.LiveStats.Domain;
 
@@ -12,7 +13,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
 		protected override void Execute(Fixture fixture, FlagGameActionCommand command)
 		{
 			// Flags the action for review without changing any of its fields.
-			fixture.FlagGameAction(command.GameActionId);
+			fixture.FlagGameAction(command.GameActionId, GameActionFlagDto.User);
 		}
 	}
 }

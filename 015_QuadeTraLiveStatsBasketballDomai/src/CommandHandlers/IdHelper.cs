@@ -3,6 +3,10 @@ using QuadeTra.LiveStats.Basketball.Domain.Commands.GameSetup;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers
 {
+	using Official = Commands.GameSetup.Official;
+	using Player = Commands.GameSetup.Player;
+	using TeamMember = Commands.GameSetup.TeamMember;
+
 	/// <summary>
 	/// Fills in missing live-stats ids and shirt numbers (Pno) for people, teams and games.
 	/// </summary>

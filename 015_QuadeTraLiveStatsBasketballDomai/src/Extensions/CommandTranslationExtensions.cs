@@ -31,9 +31,9 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Extensions
 		{
 			return value switch
 			{
-				SignatureStatus.NotSignedVerified => DataContracts.SignatureStatusDto.NotSignedVerified,
-				SignatureStatus.SignedVerified => DataContracts.SignatureStatusDto.SignedVerified,
-				SignatureStatus.NotVerified => DataContracts.SignatureStatusDto.NotVerified,
+				SignatureStatus.Pending => DataContracts.SignatureStatusDto.Pending,
+				SignatureStatus.Signed => DataContracts.SignatureStatusDto.Signed,
+				SignatureStatus.Absent => DataContracts.SignatureStatusDto.Absent,
 				_ => throw new ArgumentOutOfRangeException(nameof(value), value, null),
 			};
 		}
@@ -46,17 +46,17 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Extensions
 		{
 			return value switch
 			{
-				SignatureType.AwayCoach => DataContracts.SignatureTypeDto.AwayCoach,
-				SignatureType.HomeCoach => DataContracts.SignatureTypeDto.HomeCoach,
-				SignatureType.AwayCaptain => DataContracts.SignatureTypeDto.AwayCaptain,
-				SignatureType.HomeCaptain => DataContracts.SignatureTypeDto.HomeCaptain,
+				SignatureType.Scorer => DataContracts.SignatureTypeDto.Scorer,
+				SignatureType.AssistantScorer => DataContracts.SignatureTypeDto.AssistantScorer,
+				SignatureType.Timer => DataContracts.SignatureTypeDto.Timer,
+				SignatureType.ShotClockOperator => DataContracts.SignatureTypeDto.ShotClockOperator,
+				SignatureType.Umpire1 => DataContracts.SignatureTypeDto.Umpire1,
+				SignatureType.Umpire2 => DataContracts.SignatureTypeDto.Umpire2,
 				SignatureType.CrewChief => DataContracts.SignatureTypeDto.CrewChief,
-				SignatureType.AwayTeamName => DataContracts.SignatureTypeDto.AwayTeamName,
-				SignatureType.HomeTeamName => DataContracts.SignatureTypeDto.HomeTeamName,
-				SignatureType.Other => DataContracts.SignatureTypeDto.Other,
-				SignatureType.AwayPlayer => DataContracts.SignatureTypeDto.AwayPlayer,
-				SignatureType.HomePlayer => DataContracts.SignatureTypeDto.HomePlayer,
-				SignatureType.Official => DataContracts.SignatureTypeDto.Official,
+				SignatureType.Team1Protest => DataContracts.SignatureTypeDto.Team1Protest,
+				SignatureType.Team2Protest => DataContracts.SignatureTypeDto.Team2Protest,
+				SignatureType.Team1Coach => DataContracts.SignatureTypeDto.Team1Coach,
+				SignatureType.Team2Coach => DataContracts.SignatureTypeDto.Team2Coach,
 				_ => throw new ArgumentOutOfRangeException(nameof(value), value, null),
 			};
 		}

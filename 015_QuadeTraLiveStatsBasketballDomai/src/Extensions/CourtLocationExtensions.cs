@@ -10,6 +10,6 @@ internal static class CourtLocationExtensions
     /// </summary>
     public static CourtLocationInfoDto ToDto(this CourtLocation courtLocation) =>
         courtLocation == null ? null : courtLocation.Point != null ? 
-            new CourtLocationInfoDto(courtLocation.Point.X, courtLocation.Point.Y, courtLocation.Area, courtLocation.Points) :
-            new CourtLocationInfoDto(courtLocation.Area, courtLocation.Points);
+            new CourtLocationInfoDto(courtLocation.Point.X, courtLocation.Point.Y, courtLocation.Area.GetValueOrDefault(), courtLocation.Points.GetValueOrDefault()) :
+            new CourtLocationInfoDto(courtLocation.Area.GetValueOrDefault(), courtLocation.Points.GetValueOrDefault());
 }

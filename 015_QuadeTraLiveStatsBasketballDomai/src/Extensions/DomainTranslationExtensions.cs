@@ -24,16 +24,16 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Extensions
 			return new PeriodInfoDto(value.Number, value.Length, value.IsOvertime);
 		}
 
-		public static CourtLocationInfoDto ToDto(this CourtLocation value)
+		public static CourtLocationInfoDto ToDto(CourtLocation value)
 		{
 			// With no point set, the location-only constructor is used, so the message carries
 			// area and points without coordinates.
 			if (value.Point != null)
 			{
-				return new CourtLocationInfoDto(value.Point.X, value.Point.Y, value.Area, value.Points);
+				return new CourtLocationInfoDto(value.Point.X, value.Point.Y, value.Area.GetValueOrDefault(), value.Points.GetValueOrDefault());
 			}
 
-			return new CourtLocationInfoDto(value.Area, value.Points);
+			return new CourtLocationInfoDto(value.Area.GetValueOrDefault(), value.Points.GetValueOrDefault());
 		}
 
 		/// <summary>

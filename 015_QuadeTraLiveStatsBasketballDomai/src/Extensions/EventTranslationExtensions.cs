@@ -8,8 +8,6 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Extensions
 	using DataContracts.Events.Clock;
 	using DataContracts.Events.GameSetup;
 	using DataContracts.Events.PeriodControl;
-	using QuadeTra.LiveStats.Basketball.DataContracts.Scoring;
-	using QuadeTra.LiveStats.Domain.Extensions;
 
 	/// <summary>
 	/// Converts incoming data-transfer messages into domain values, reversing

@@ -33,16 +33,16 @@ internal static class GameRulesExtensions
     /// Unknown counting styles throw rather than falling back to a default, so a new DTO value
     /// needs a case here.
     /// </summary>
-    internal static Rule<TimeoutCountingStyle> ToGameRulesetTimeoutCountingStyle(this GameRules gameRules)
+    internal static Rule<Rulesets.Models.Actions.TimeoutCountingStyle> ToGameRulesetTimeoutCountingStyle(this GameRules gameRules)
     {
         var timeoutCountingStyle = gameRules.TimeoutCountingStyle switch
         {
-            Basketball.DataContracts.TimeoutCountingStyleDto.FinalCountAtGameEnd => TimeoutCountingStyle.FinalCountAtGameEnd,
-            Basketball.DataContracts.TimeoutCountingStyleDto.PreDamCountAtGameEnd => TimeoutCountingStyle.PreDamCountAtGameEnd,
-            Basketball.DataContracts.TimeoutCountingStyleDto.PerPeriod => TimeoutCountingStyle.PerPeriod,
+            Basketball.DataContracts.TimeoutCountingStyleDto.Half => Rulesets.Models.Actions.TimeoutCountingStyle.Half,
+            Basketball.DataContracts.TimeoutCountingStyleDto.Unlimited => Rulesets.Models.Actions.TimeoutCountingStyle.Unlimited,
+            Basketball.DataContracts.TimeoutCountingStyleDto.Period => Rulesets.Models.Actions.TimeoutCountingStyle.Period,
             _ => throw new ArgumentOutOfRangeException(nameof(gameRules.TimeoutCountingStyle), gameRules.TimeoutCountingStyle, null)
         };
-        return new Rule<TimeoutCountingStyle>() { Value = timeoutCountingStyle };
+        return new Rule<Rulesets.Models.Actions.TimeoutCountingStyle>() { Value = timeoutCountingStyle };
     }
 
     /// <summary>
@@ -72,10 +72,10 @@ internal static class GameRulesExtensions
     /// </summary>
     static TimeoutSubtype ToGameRulesetTimeoutSubtype(this Basketball.DataContracts.ActionSubtypeDto timeoutSubtype) => timeoutSubtype switch
     {
-        Basketball.DataContracts.ActionSubtypeDto.FullTimeout     => TimeoutSubtype.FullTimeout,
-        Basketball.DataContracts.ActionSubtypeDto.TelevisionTimeout => TimeoutSubtype.TelevisionTimeout,
-        Basketball.DataContracts.ActionSubtypeDto.TechnicalTimeout => TimeoutSubtype.TechnicalTimeout,
-        Basketball.DataContracts.ActionSubtypeDto.ShortTimeout    => TimeoutSubtype.ShortTimeout,
+        Basketball.DataContracts.ActionSubtypeDto.Full       => TimeoutSubtype.Full,
+        Basketball.DataContracts.ActionSubtypeDto.Commercial => TimeoutSubtype.Commercial,
+        Basketball.DataContracts.ActionSubtypeDto.Officials  => TimeoutSubtype.Officials,
+        Basketball.DataContracts.ActionSubtypeDto.Short      => TimeoutSubtype.Short,
         _ => throw new ArgumentOutOfRangeException(nameof(timeoutSubtype), timeoutSubtype, null)
     };
 

@@ -10,11 +10,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Extensions
 	internal static class GameRulesetExtensions
 	{
 		/// <summary>
-		/// Every counting style except per-game-and-decreasing counts timeouts upward.
+		/// Every counting style except unlimited counts timeouts upward.
 		/// </summary>
 		public static bool ShouldIncreaseTimeouts(this IGameRuleset ruleset)
 		{
-			return ruleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.PerGameAndDecreasing;
+			return ruleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Unlimited;
 		}
 
 		/// <summary>

@@ -11,11 +11,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
     internal sealed partial class FieldGoal : Shot, IGameActionWithLocation
     {
         /// <summary>
-        /// A location worth any points other than Zero counts as a three-pointer, otherwise a
+        /// A location worth any points other than Two counts as a three-pointer, otherwise a
         /// two-pointer.
         /// </summary>
         private ActionType fieldGoalType =>
-            Location.Points != ScoringPointsDto.Zero ?
+            Location.Points != ScoringPointsDto.Two ?
             ActionType.ThreePoints :
             ActionType.TwoPoints;
 
@@ -154,12 +154,12 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         }
 
         /// <summary>
-        /// Maps Zero to two points and One to three; any other value throws NotSupportedException.
+        /// Maps Two to two points and Three to three; any other value throws NotSupportedException.
         /// </summary>
         public static ActionType PointsToActionType(ScoringPointsDto points) => points switch
         {
-            ScoringPointsDto.Zero => ActionType.TwoPoints,
-            ScoringPointsDto.One => ActionType.ThreePoints,
+            ScoringPointsDto.Two => ActionType.TwoPoints,
+            ScoringPointsDto.Three => ActionType.ThreePoints,
             _ => throw new NotSupportedException(string.Format(Resources.ScoringPointsAmountIsNotSupportedForFieldGoal, points))
         };
 

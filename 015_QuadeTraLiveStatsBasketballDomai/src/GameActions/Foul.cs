@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         /// <summary>
         /// Only these foul types may have their fouled-player record removed.
         /// </summary>
-        private static readonly ActionSubtypeDto[] _foulTypesRequiringNoFoulOn = new[] { ActionSubtypeDto.OffensiveFoul };
+        private static readonly ActionSubtypeDto[] _foulTypesRequiringNoFoulOn = new[] { ActionSubtypeDto.Offensive };
 
         public Foul(int id, GameTime gameTime, Team team, CourtLocation location, AwardedFreeThrows? awardedFreeThrowCount,
                     bool isInPossession = false, bool isCompensated = false)
@@ -306,13 +306,13 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         }
 
         /// <summary>
-        /// True only for one to four awarded free throws; null or any other value means none.
+        /// True only for one, two, three or one-and-one awarded free throws; null or any other value means none.
         /// </summary>
         public bool HasFreeThrowsAssigned()
         {
             return AwardedFreeThrowCount is
                 AwardedFreeThrows.Two or
-                AwardedFreeThrows.Four or
+                AwardedFreeThrows.OneAndOne or
                 AwardedFreeThrows.One or
                 AwardedFreeThrows.Three;
         }

@@ -19,8 +19,8 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         private readonly ActionSubtypeDto[] _foulSubtypesThatRequireReboundAfterLastFt =
         [
             ActionSubtypeDto.FoulBoxingOut,
-            ActionSubtypeDto.FoulShooting,
-            ActionSubtypeDto.FoulCommon,
+            ActionSubtypeDto.Shooting,
+            ActionSubtypeDto.NonShooting,
             ActionSubtypeDto.FoulDoubleShooting
         ];
         private readonly ActionSubtypeDto[] _fibaFoulSubtypesThatAwardsPossessionToShootingTeam =
@@ -34,6 +34,17 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
             ActionSubtypeDto.FoulReboundingGuarding,
             ActionSubtypeDto.FoulDoubleTeam
         ];
+
+        public FreeThrow(int id, GameTime gameTime, Team team, long playerId, int sequenceNo, int sequenceLength, bool succeeded, int? foulId, Guid setId, Foul justificationAction)
+            : base(id, gameTime, team, succeeded)
+        {
+            PlayerId = playerId;
+            SequenceNo = sequenceNo;
+            SequenceLength = sequenceLength;
+            FoulId = foulId;
+            SetId = setId;
+            Foul = justificationAction;
+        }
 
         public override ActionType Type => ActionType.FreeThrow;
         public override int ScoringPoints => 1;

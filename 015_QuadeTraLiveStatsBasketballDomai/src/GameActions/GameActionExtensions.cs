@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.Domain.GameStates;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts;
 
@@ -20,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
 
             // Both on-court flags are always dropped first, so a stale flag never survives; null
             // flags stay null here.
-            var flags = gameAction.Flags?.Except(new[] { GameActionFlagDto.PlayerNotOnCourt, GameActionFlagDto.PlayerOnCourt });
+            var flags = gameAction.Flags?.Except(new[] { GameActionFlagDto.PlayerNotOnCourt, GameActionFlagDto.PlayerAlreadyOnCourt });
 
             // Without a team or player id, the action ends with neither on-court flag.
             if (gameAction.Team != null)
@@ -38,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
                         // action expects.
                         flags = flags.Add(
                             onCourtCalculation
-                                ? GameActionFlagDto.PlayerOnCourt
+                                ? GameActionFlagDto.PlayerAlreadyOnCourt
                                 : GameActionFlagDto.PlayerNotOnCourt);
                     }
                 }

@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.Domain.GameActions.Interfaces;
 using QuadeTra.LiveStats.Core;
 namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
 {

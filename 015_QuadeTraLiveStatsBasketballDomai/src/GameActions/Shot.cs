@@ -34,6 +34,16 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
 
         public Rebound Rebound { get; set; }
 
+        protected Shot(int id, GameTime gameTime, Team team, bool succeeded)
+            : base(id)
+        {
+            Guard.ArgumentNotNull(gameTime, nameof(gameTime));
+            Guard.ArgumentNotNull(team, nameof(team));
+            _gameTime = gameTime;
+            _team = team;
+            Succeeded = succeeded;
+        }
+
         public void SetGameClockTime(TimeSpan? value)
         {
             _gameTime = _gameTime.SetGameClockTime(value);
@@ -219,6 +229,6 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         /// <summary>
         /// None means nobody has the ball yet after a miss.
         /// </summary>
-        public override TeamIdDto? GetBallPossession() => Succeeded ? Team.Opponent.Id : TeamIdDto.None;
+        public override TeamIdDto? GetBallPossession() => Succeeded ? Team.Opponent.Id : TeamIdDto.Unspecified;
     }
 }

@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         /// <summary>
         /// Only an incoming player must already be on court for this action to hold.
         /// </summary>
-        public override bool PlayerShouldBeOnCourt => Action == SubstitutionTypeDto.SubstitutionIn;
+        public override bool PlayerShouldBeOnCourt => Action == SubstitutionTypeDto.In;
         public SubstitutionTypeDto Action { get; }
         public Guid GroupId { get; }
 

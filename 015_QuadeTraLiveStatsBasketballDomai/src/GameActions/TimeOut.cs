@@ -14,6 +14,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         private Team _team;
         private GameTime _gameTime;
 
+        /// <summary>
+        /// The timeout types a fixture allows when its rules name none: every timeout subtype.
+        /// </summary>
+        internal static readonly ActionSubtype[] DefaultAvailableTimeoutTypes = { ActionSubtype.Full, ActionSubtype.Short, ActionSubtype.Officials, ActionSubtype.Commercial };
+
         public override ActionType Type => ActionType.TimeOut;
 
         public override GameTime GameTime => _gameTime;
@@ -43,16 +48,16 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
             switch (timeoutType)
             {
                 // Team and special official time-outs must name a team.
-                case ActionSubtypeDto.TimeoutTeam:
-                case ActionSubtypeDto.TimeoutOfficialSpecial:
+                case ActionSubtypeDto.Full:
+                case ActionSubtypeDto.Short:
                     if (team == null)
                     {
                         throw ErrorCode.TeamNotSpecifiedForTimeout.Exception(string.Format(Resources.TeamNotSpecifiedForTimeout, timeoutType));
                     }
                     break;
                 // Official and media time-outs must not name a team.
-                case ActionSubtypeDto.TimeoutOfficial:
-                case ActionSubtypeDto.TimeoutMedia:
+                case ActionSubtypeDto.Officials:
+                case ActionSubtypeDto.Commercial:
                     if (team != null)
                     {
                         throw ErrorCode.TimeoutCannotBeCalledByTeam.Exception(string.Format(Resources.TimeoutCannotBeCalledByTeam, timeoutType));
@@ -64,7 +69,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
             }
 
             // Blood-rule and call-review qualifiers fit only an official time-out.
-            if ((isBloodRule || isCallReview) && timeoutType != ActionSubtypeDto.TimeoutOfficial)
+            if ((isBloodRule || isCallReview) && timeoutType != ActionSubtypeDto.Officials)
             {
                 throw ErrorCode.QualifierIsNotSupported.Exception(Resources.QualifierIsNotSupported);
             }

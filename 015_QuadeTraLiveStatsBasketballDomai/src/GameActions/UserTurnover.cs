@@ -62,13 +62,13 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
             {
                 case ActionSubtypeDto.BackCourt:
                 case ActionSubtypeDto.ThreePointViolation:
-                case ActionSubtypeDto.OutOfBound:
-                case ActionSubtypeDto.Traveling:
-                case ActionSubtypeDto.Doubledribble:
+                case ActionSubtypeDto.OutofBounds:
+                case ActionSubtypeDto.Travel:
+                case ActionSubtypeDto.DoubleDribble:
                 case ActionSubtypeDto.Illegalscreen:
                 case ActionSubtypeDto.CarryingBallUp: 
-                case ActionSubtypeDto.ThreeSecTimeOut:
-                case ActionSubtypeDto.FiveSecTimeOut:
+                case ActionSubtypeDto.Sec3:
+                case ActionSubtypeDto.Sec5:
                 case ActionSubtypeDto.PlayerHung:
                 case ActionSubtypeDto.ClearPathBackcourt:
                 case ActionSubtypeDto.ClearPathFrontcourt:
@@ -86,7 +86,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
                         throw ErrorCode.TurnoverOfGivenTypeCannotBeAllocatedToPlayer.Exception(string.Format(Resources.TurnoverOfGivenTypeCannotBeAllocatedToPlayer, turnoverType));
                     }
                     break;
-                case ActionSubtypeDto.Unspecified:
+                case ActionSubtypeDto.None:
                 case ActionSubtypeDto.BackCourtOther:
                 case ActionSubtypeDto.Other:
                     break;
@@ -102,7 +102,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         {
             switch (turnoverType)
             {
-                case ActionSubtypeDto.Doubledribble:
+                case ActionSubtypeDto.DoubleDribble:
                 case ActionSubtypeDto.CarryingBallUp:
                 case ActionSubtypeDto.BackCourtOther:
                 case ActionSubtypeDto.PlayerHung:

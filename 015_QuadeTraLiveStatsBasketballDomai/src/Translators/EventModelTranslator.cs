@@ -82,8 +82,8 @@ internal static class EventModelTranslator
         // With no point the record is built without coordinates, so X and Y stay unset and map
         // back to a location without a point.
         return location.Point != null
-            ? new CourtLocationInfoDto(location.Point.X, location.Point.Y, location.Area, location.Points)
-            : new CourtLocationInfoDto(location.Area, location.Points);
+            ? new CourtLocationInfoDto(location.Point.X, location.Point.Y, location.Area.GetValueOrDefault(), location.Points.GetValueOrDefault())
+            : new CourtLocationInfoDto(location.Area.GetValueOrDefault(), location.Points.GetValueOrDefault());
     }
 
     /// <summary>
@@ -400,7 +400,11 @@ internal static class EventModelTranslator
                 value.IsDeadBallReboundAfterShotClockViolation,
                 value.IsCourtLocationForTurnoverSupported,
                 value.IsCourtLocationForFoulSupported,
-                value.IsCourtLocationForShotSupported);
+                value.IsCourtLocationForShotSupported,
+                value.IsTurnoverEnabled,
+                value.IsBallPossessionEnabled,
+                value.IsShootingDirectionEnabled,
+                value.IsTeamBenchLocationEnabled);
 
     /// <summary>
     /// No null check, unlike the inbound overload. Timeout types are copied into a new array, and
@@ -438,6 +442,10 @@ internal static class EventModelTranslator
             IsCourtLocationForTurnoverSupported = value.IsCourtLocationForTurnoverSupported,
             IsCourtLocationForFoulSupported = value.IsCourtLocationForFoulSupported,
             IsCourtLocationForShotSupported = value.IsCourtLocationForShotSupported,
+            IsTurnoverEnabled = value.IsTurnoverEnabled,
+            IsBallPossessionEnabled = value.IsBallPossessionEnabled,
+            IsShootingDirectionEnabled = value.IsShootingDirectionEnabled,
+            IsTeamBenchLocationEnabled = value.IsTeamBenchLocationEnabled,
         };
 
     public static TeamGeneralDetails Translate(TeamGeneralInfoDtoV2 value) =>

@@ -38,5 +38,7 @@ public enum ActionType
     [EnumMember(Value = "point")]
     Point = 13,
     [EnumMember(Value = "courtSwitch")]
-    CourtSwitch = 14
+    CourtSwitch = 14,
+    [EnumMember(Value = "injury")]
+    Injury = 15
 }

@@ -6,7 +6,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Extensions;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.CoinToss;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Signature;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.LiveStats.Core;
 
@@ -39,10 +39,10 @@ public class CoinTossAction : GameAction, IInitialCourtStateAction, ISignoffGame
             if (!WinnerTeamId.HasValue)
                 return null;
 
-            if (TeamOneChoice.In(CoinTossOption.SERVE, CoinTossOption.RECEIVE))
-                return TeamOneChoice == CoinTossOption.SERVE ? TeamId.One : TeamId.Two;
-            if (TeamTwoChoice.In(CoinTossOption.SERVE, CoinTossOption.RECEIVE))
-                return TeamTwoChoice == CoinTossOption.SERVE ? TeamId.Two : TeamId.One;
+            if (TeamOneChoice.In(CoinTossOption.Serve, CoinTossOption.Receive))
+                return TeamOneChoice == CoinTossOption.Serve ? TeamId.TeamOne : TeamId.TeamTwo;
+            if (TeamTwoChoice.In(CoinTossOption.Serve, CoinTossOption.Receive))
+                return TeamTwoChoice == CoinTossOption.Serve ? TeamId.TeamTwo : TeamId.TeamOne;
 
             return null;
         }
@@ -65,7 +65,7 @@ public class CoinTossAction : GameAction, IInitialCourtStateAction, ISignoffGame
         {
             Signatures = new List<SignatureContainer>
             {
-                new(SignatureType.scorer), new(SignatureType.captain1)
+                new(SignatureType.Scorer), new(SignatureType.TeamOneCaptain)
             };
         }
     }
@@ -94,9 +94,9 @@ public class CoinTossAction : GameAction, IInitialCourtStateAction, ISignoffGame
     public TeamId GetStartingLeftSideTeamId()
     {
         // Team with Free Position option sets the player position wise
-        var teamWithFreePosition = TeamOneChoice.In(CoinTossOption.FREE_POSITION_SERVE, CoinTossOption.FREE_POSITION_RECEIVE) ? TeamId.One : TeamId.Two;
-        var teamChoice = teamWithFreePosition == TeamId.One ? TeamOneChoice : TeamTwoChoice;
+        var teamWithFreePosition = TeamOneChoice.In(CoinTossOption.LeftSide, CoinTossOption.RightSide) ? TeamId.TeamOne : TeamId.TeamTwo;
+        var teamChoice = teamWithFreePosition == TeamId.TeamOne ? TeamOneChoice : TeamTwoChoice;
 
-        return teamChoice == CoinTossOption.FREE_POSITION_SERVE ? teamWithFreePosition : teamWithFreePosition.GetOppositeTeam();
+        return teamChoice == CoinTossOption.LeftSide ? teamWithFreePosition : teamWithFreePosition.GetOppositeTeam();
     }
 }

@@ -18,7 +18,7 @@ public class EndGamesetAction : GameAction
     /// <summary>
     /// Only the Normal reason counts as a regular end.
     /// </summary>
-    public bool IsRegularEnd => Reason == ReasonOfEnding.Normal;
+    public bool IsRegularEnd => Reason == ReasonOfEnding.RegularEnd;
 
     /// <summary>
     /// MinValue stands for an unset end time. The set is finished only once it has both a real end

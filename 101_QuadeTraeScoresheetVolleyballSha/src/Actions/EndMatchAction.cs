@@ -4,7 +4,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Containers;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Signature;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 
 namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
@@ -35,16 +35,16 @@ public class EndMatchAction : GameAction, ISignoffGameAction
             return;
         }
 
-        // With signoff enabled, the scorer, both captains, both coaches and the official must each
+        // With signoff enabled, both scorers, both captains and both referees must each
         // sign.
         Signatures = new List<SignatureContainer>
         {
-            new(SignatureType.scorer),
-            new(SignatureType.captain1),
-            new(SignatureType.captain2),
-            new(SignatureType.coach1),
-            new(SignatureType.coach2),
-            new(SignatureType.official)
+            new(SignatureType.Scorer),
+            new(SignatureType.TeamOneCaptain),
+            new(SignatureType.TeamTwoCaptain),
+            new(SignatureType.SecondReferee),
+            new(SignatureType.SecondScorer),
+            new(SignatureType.Referee)
         };
     }
 

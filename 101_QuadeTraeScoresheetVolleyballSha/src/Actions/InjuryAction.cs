@@ -17,8 +17,8 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions
         public override ActionType Type => ActionType.Injury;
         public List<SubstitutionItem> Injuries { get; set; }
         public List<TeamPlayer> RecoveredPlayers { get; set; }
-        public int TeamOneSubstitutionsMade => SubstitutionCount(TeamId.One);
-        public int TeamTwoSubstitutionsMade => SubstitutionCount(TeamId.Two);
+        public int TeamOneSubstitutionsMade => SubstitutionCount(TeamId.TeamOne);
+        public int TeamTwoSubstitutionsMade => SubstitutionCount(TeamId.TeamTwo);
         public bool AreInjuredPlayersConfirmed { get; set; }
         public bool IsConfirmed { get; set; }
         public TimeSpan Duration { get; set; }

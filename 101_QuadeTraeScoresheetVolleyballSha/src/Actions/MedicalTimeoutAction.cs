@@ -23,8 +23,8 @@ public sealed class MedicalTimeoutAction : MedicalAssistanceAction, IPlayerRecov
     }
 
     public List<SubstitutionItem> Injuries { get; set; }
-    public int TeamOneSubstitutionsMade => SubstitutionCount(Domain.Shared.TeamId.One);
-    public int TeamTwoSubstitutionsMade => SubstitutionCount(Domain.Shared.TeamId.Two);
+    public int TeamOneSubstitutionsMade => SubstitutionCount(Domain.Shared.TeamId.TeamOne);
+    public int TeamTwoSubstitutionsMade => SubstitutionCount(Domain.Shared.TeamId.TeamTwo);
     public bool AreInjuredPlayersConfirmed { get; set; }
 
     public List<TeamPlayer> RecoveredPlayers { get; set; }

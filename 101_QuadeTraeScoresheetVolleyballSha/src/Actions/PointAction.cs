@@ -27,7 +27,7 @@ public sealed class PointAction : GameAction, IDisableableAction, IConfirmableGa
     /// <summary>
     /// Indicates whether the AwardedTo team is the reverse of the WinnerTeamId
     /// </summary>
-    public bool IsReversed => ModifiedByActions.Count(x => x.Value == PointModification.Reverse) % 2 != 0;
+    public bool IsReversed => ModifiedByActions.Count(x => x.Value == PointModification.Reversed) % 2 != 0;
 
     public Dictionary<Guid, PointModification> ModifiedByActions { get; set; }
     public ActionType? ModifiedByActionType { get; set; }
@@ -48,7 +48,7 @@ public sealed class PointAction : GameAction, IDisableableAction, IConfirmableGa
     /// <summary>
     /// Each point adds exactly one to the awarded team. For example, AwardedTo Two gives (0, 1).
     /// </summary>
-    public Score ScoreDelta => AwardedTo == TeamId.One ? new Score(1, 0) : new Score(0, 1);
+    public Score ScoreDelta => AwardedTo == TeamId.TeamOne ? new Score(1, 0) : new Score(0, 1);
 
     public PointAction(Guid id, DateTime time, int gamesetNumber, Guid? rallyId) : base(id, time, gamesetNumber)
     {

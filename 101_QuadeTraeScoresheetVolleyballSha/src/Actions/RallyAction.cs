@@ -16,6 +16,7 @@ public class RallyAction(Guid id, DateTime time, int gamesetNumber) : GameAction
     /// Holds the id of the action that disabled this rally; null means the rally still counts.
     /// </summary>
     public Guid? DisabledByActionId { get; set; }
+    public bool IsDisabled => DisabledByActionId.HasValue;
     public override ActionType Type => ActionType.Rally;
     public ServeAction Serve { get; set; }
     public PointAction Point { get; set; }

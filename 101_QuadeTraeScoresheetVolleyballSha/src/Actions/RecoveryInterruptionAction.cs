@@ -17,8 +17,8 @@ public sealed class RecoveryInterruptionAction : MedicalAssistanceAction
     public RecoveryInterruptionAction(Guid id, DateTime time, int gamesetNumber, TeamId? teamId)
         : base(id, time, gamesetNumber, teamId)
     {
-        // Set here so every instance reports RecoveryWithInterruption whatever the base default
+        // Set here so every instance reports RecoveryInterruption whatever the base default
         // is.
-        this.MedicalAssistanceType = MedicalAssistanceType.RecoveryWithInterruption;
+        this.MedicalAssistanceType = Domain.Shared.GameActions.MedicalAssistance.MedicalAssistanceType.RecoveryInterruption;
     }
 }

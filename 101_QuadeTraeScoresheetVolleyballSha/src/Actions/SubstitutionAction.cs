@@ -15,9 +15,9 @@ public class SubstitutionAction : GameAction, IConfirmableGameAction, IPlayerRec
     /// <summary>
     /// Counts items rather than distinct players, so a duplicate item counts twice.
     /// </summary>
-    public int TeamOneSubstitutionsMade => this.Substitutions.Count(x => x.TeamId == TeamId.One);
+    public int TeamOneSubstitutionsMade => this.Substitutions.Count(x => x.TeamId == TeamId.TeamOne);
 
-    public int TeamTwoSubstitutionsMade => this.Substitutions.Count(x => x.TeamId == TeamId.Two);
+    public int TeamTwoSubstitutionsMade => this.Substitutions.Count(x => x.TeamId == TeamId.TeamTwo);
 
     public SubstitutionAction(Guid id, DateTime time, int gamesetNumber) : base(id, time, gamesetNumber)
     {

@@ -5,6 +5,8 @@ using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Value;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.Aggregation.V2;
+using IEventStreamSubscriber = QuadeTra.LiveStats.Aggregation.V2.IEventStreamSubscriber;
+using BootstrappingStatusEventHandler = QuadeTra.LiveStats.Aggregation.V2.BootstrappingStatusEventHandler;
 
 namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregators;
 
@@ -12,7 +14,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
 /// Keeps one SharedActionValue per fixture. Event handlers attach themselves through the settable
 /// event-group properties, which stay null until each handler is constructed.
 /// </summary>
-public class SharedActionAggregator : ReadModelAggregatorBase<SharedActionValue>, ISharedActionAggregator
+public class SharedActionAggregator : QuadeTra.LiveStats.Aggregation.V2.ReadModelAggregatorBase<SharedActionValue>, ISharedActionAggregator
 {
     public SharedActionAggregator(IEventStreamSubscriber eventStreamSubscriber)
         : base(eventStreamSubscriber, 0)

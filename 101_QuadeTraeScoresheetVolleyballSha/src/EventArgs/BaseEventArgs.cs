@@ -18,6 +18,11 @@ public class BaseEventArgs
     /// </summary>
     public bool IsRebootstrapping { get; }
 
+    /// <summary>
+    /// Type of the event that was cleaned up; null for other notifications.
+    /// </summary>
+    public Type EventType { get; }
+
     public BaseEventArgs(
         string fixtureId,
         Guid correlationId,
@@ -28,6 +33,20 @@ public class BaseEventArgs
         CorrelationId = correlationId;
         EventTimeUtc = time;
         IsRebootstrapping = isRebootstrapping;
+    }
+
+    public BaseEventArgs(string fixtureId, Guid correlationId, DateTime time, Type eventType, bool isRebootstrapping)
+        : this(fixtureId, correlationId, time, isRebootstrapping)
+    {
+        EventType = eventType;
+    }
+
+    /// <summary>
+    /// Fixture, correlation and time are taken from the event, as FromVolleyballEvent does.
+    /// </summary>
+    public BaseEventArgs(VolleyballEvent @event, bool isRebootstrapping)
+        : this(@event.FixtureId, @event.Metadata.CorrelationId, @event.UtcEventTime, isRebootstrapping)
+    {
     }
 
     // copy constructor

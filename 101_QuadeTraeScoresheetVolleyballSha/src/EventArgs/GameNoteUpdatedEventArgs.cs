@@ -1,4 +1,4 @@
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameNote;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Common;
 
 namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.EventArgs;
 

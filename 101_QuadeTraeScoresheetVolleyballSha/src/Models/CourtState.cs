@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Helpers;
 
 namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Models
 {

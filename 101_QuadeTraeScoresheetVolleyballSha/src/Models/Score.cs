@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset.Interfaces;
 using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Models

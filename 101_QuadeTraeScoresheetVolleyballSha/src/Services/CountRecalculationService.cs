@@ -8,7 +8,7 @@ using Domain.Events;
 using Domain.Shared;
 using Domain.Shared.GameActions;
 using Domain.Shared.GameActions.Challenge;
-using Domain.Shared.GameRuleset;
+using static Domain.Shared.GameRuleset;
 using Domain.Shared.GameActions.Sanction;
 
 public class CountRecalculationService
@@ -49,7 +49,7 @@ public class CountRecalculationService
                     // A sanction removal counts as a substitution only when a player is named and
                     // either a replacement was recorded or the sanctioned player is on court in
                     // that action's own court state.
-                    if (sanctionAction.SanctionedPlayerId.HasValue && sanctionAction.SanctionOutcome.In(SanctionOutcome.AutomaticSubSubRemoval, SanctionOutcome.SubSubRemoval) &&
+                    if (sanctionAction.SanctionedPlayerId.HasValue && sanctionAction.SanctionOutcome.In(SanctionOutcome.Expulsion, SanctionOutcome.Disqualification) &&
                         (sanctionAction.SubstitutedInPlayerId.HasValue || gameAction.CourtState.IsPlayerOnCourt(sanctionAction.SanctionedPlayerId.Value)))
                     {
                         // Any team other than TeamOne is counted for team two.
@@ -146,7 +146,7 @@ public class CountRecalculationService
         if (IsTeamChallenge(challengeAction.Caller))
         {
             // If the challenge was upheld, it is always counted as consumed.
-            return challengeAction.Outcome == ChallengeOutcome.Upheld || 
+            return challengeAction.Outcome == ChallengeOutcome.Successful || 
                    IsSuccessful(challengeAction.Outcome) || 
                    IsPictureUnavailable(challengeAction.Outcome);
         }
@@ -158,7 +158,7 @@ public class CountRecalculationService
     {
         // A null caller is not Coach, so it passes this check but is then counted for neither
         // team.
-        return caller != ChallengeCaller.Coach;
+        return caller != ChallengeCaller.Referee;
     }
 
     private static bool IsPictureUnavailable(ChallengeOutcome? outcome)

@@ -174,7 +174,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
 
         private Player[] GetTeamPlayers(ISharedActionValue sharedValue, TeamId teamId)
         {
-            return teamId == TeamId.One ? sharedValue.Setup.TeamOnePlayers : sharedValue.Setup.TeamTwoPlayers;
+            return teamId == TeamId.TeamOne ? sharedValue.Setup.TeamOnePlayers : sharedValue.Setup.TeamTwoPlayers;
         }
 
         private void AddInjuredPlayer(InjuryAction action, SubstitutionPlayer subOut)

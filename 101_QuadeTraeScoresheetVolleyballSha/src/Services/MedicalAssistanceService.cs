@@ -161,7 +161,7 @@ public class MedicalAssistanceService
 
         player.IsToiletInterruptionUsed = 
             CheckIfRecoveryInterruptionWasAssigned(
-                sharedValue, RecoveryInterruptionReason.Toilet, action.Player);
+                sharedValue, RecoveryInterruptionReason.ToiletBreak, action.Player);
 
         _sharedActionAggregator.GameSetupEvents.RaiseTeamPlayersUpdated(
             @event, sharedValue.IsRebootstrapping, sharedValue.Setup.TeamOnePlayers, sharedValue.Setup.TeamTwoPlayers, false);        
@@ -238,7 +238,7 @@ public class MedicalAssistanceService
 
         player.IsToiletInterruptionUsed = 
             CheckIfRecoveryInterruptionWasAssigned(
-                sharedValue, RecoveryInterruptionReason.Toilet, recoveryInterruption.Player);
+                sharedValue, RecoveryInterruptionReason.ToiletBreak, recoveryInterruption.Player);
         _sharedActionAggregator.GameSetupEvents.RaiseTeamPlayersUpdated(
             @event, sharedValue.IsRebootstrapping, sharedValue.Setup.TeamOnePlayers, sharedValue.Setup.TeamTwoPlayers, false);
     }

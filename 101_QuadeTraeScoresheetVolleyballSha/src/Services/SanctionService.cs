@@ -7,7 +7,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
     using Domain.Events.GameActions.Sanction;
     using Domain.Shared;
     using Domain.Shared.GameActions.Sanction;
-    using Domain.Shared.GameRuleset;
+    using static Domain.Shared.GameRuleset;
     using Domain.Shared.GameSetup;
     using Actions;
     using Actions.Interfaces;
@@ -186,12 +186,12 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
         private Player[] GetSanctionedTeamPlayers(ISharedActionValue sharedValue, TeamId sanctionedTeamId)
         {
             // Any team id other than One resolves to team two.
-            return sanctionedTeamId == TeamId.One ? sharedValue.Setup.TeamOnePlayers : sharedValue.Setup.TeamTwoPlayers;
+            return sanctionedTeamId == TeamId.TeamOne ? sharedValue.Setup.TeamOnePlayers : sharedValue.Setup.TeamTwoPlayers;
         }
 
         private TeamDetails GetSanctionedTeamDetails(ISharedActionValue sharedValue, TeamId sanctionedTeamId)
         {
-            return sanctionedTeamId == TeamId.One ? sharedValue.Setup.TeamOneDetails : sharedValue.Setup.TeamTwoDetails;
+            return sanctionedTeamId == TeamId.TeamOne ? sharedValue.Setup.TeamOneDetails : sharedValue.Setup.TeamTwoDetails;
         }
 
         private void RemovePlayerWarnings(ISharedActionValue sharedValue)

@@ -139,7 +139,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
 
             // A set ended by default also records the next set as a 0:0 win for the team opposite
             // the given winner.
-            if (action.Reason == ReasonOfEnding.ByDefault)
+            if (action.Reason == ReasonOfEnding.Forfeit)
             {
                 gamesetResult = new GamesetScoreResult(
                     action.GamesetNumber + 1, 
@@ -160,7 +160,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
         {
             // A regular end after a score-decided match only clears the live score; no set results
             // are added and no event is raised.
-            if (action.Reason == ReasonOfEnding.Regular && IsGameFinishedByScore(sharedValue.GameScore.Scoreboard.EndedGamesets))
+            if (action.Reason == ReasonOfEnding.RegularEnd && IsGameFinishedByScore(sharedValue.GameScore.Scoreboard.EndedGamesets))
             {
                 sharedValue.GameScore.Scoreboard.Score = Score.Zero;
                 return;
@@ -180,12 +180,12 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
                 gamesetNumber, 
                 action.Score.TeamOneScore, 
                 action.Score.TeamTwoScore,
-                action.Reason == ReasonOfEnding.ByDefault ? TeamId.TeamOne : action.Winner!.Value);
+                action.Reason == ReasonOfEnding.Forfeit ? TeamId.TeamOne : action.Winner!.Value);
             sharedValue.GameScore.Scoreboard.EndedGamesets.Add(gamesetResult);
 
             // If a team got a forfeit, we need to end the current contested gameset and create a new one with
             // opposing team winning
-            if (action.Reason == ReasonOfEnding.ByDefault)
+            if (action.Reason == ReasonOfEnding.Forfeit)
             {
                 gamesetResult = new GamesetScoreResult(action.GamesetNumber, 0, 0, TeamId.TeamTwo);
                 sharedValue.GameScore.Scoreboard.EndedGamesets.Add(gamesetResult);

@@ -1,7 +1,7 @@
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.CoinToss;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Substitution;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Models;

@@ -1,5 +1,5 @@
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Models;

@@ -51,7 +51,7 @@ public class SetupValue
         InterruptionType = null;
         IsMatchFinalized = false;
         GameState = GameState.NotStarted;
-        ScoreReliabilityType = ScoreReliabilityType.Official;
+        ScoreReliabilityType = ScoreReliabilityType.Correct;
     }
 
     /// <summary>
@@ -82,7 +82,7 @@ public class SetupValue
     /// </summary>
     public Player[] GetTeamPlayers(TeamId teamId) => teamId switch
     {
-        TeamId.One => TeamOnePlayers,
+        TeamId.TeamOne => TeamOnePlayers,
         _ => TeamTwoPlayers
     };
 }

@@ -298,7 +298,7 @@ public abstract class BoxStatsCalculator
                 }
 
                 break;
-            case CardType.TwoYellowsForRedCard:
+            case CardType.SecondYellow:
                 teamBoxStats.TwoYellowsForRedCard++;
 
                 if (playerBoxStats is not null)

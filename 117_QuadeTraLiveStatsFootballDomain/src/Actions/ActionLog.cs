@@ -1,6 +1,7 @@
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Domain.Actions.KickOffs;
 using QuadeTra.LiveStats.Football.Domain.Events;
+using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Shared;
@@ -37,7 +38,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             }
             catch (KeyNotFoundException)
             {
-                throw Exception(ErrorCodes.Game.ActionNotRegistered, string.Format(Resources.ActionNotRegistered, gameActionId));
+                throw ErrorCodes.Game.ActionNotRegistered.Exception(string.Format(Resources.ActionNotRegistered, gameActionId));
             }
         }
 
@@ -63,8 +64,8 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
 
             return position.Order switch
             {
-                RelativeOrder.Previous => new AdjacentActions(Previous(gameAction.Id), gameAction),
-                RelativeOrder.Next => new AdjacentActions(gameAction, Next(gameAction.Id)),
+                RelativeOrder.Before => new AdjacentActions(Previous(gameAction.Id), gameAction),
+                RelativeOrder.After => new AdjacentActions(gameAction, Next(gameAction.Id)),
 
                 _ => throw new ArgumentOutOfRangeException(nameof(position), $"Invalid relative order specified: {position.Order}.")
             };
@@ -78,7 +79,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             }
             catch (InvalidCastException)
             {
-                throw Exception(ErrorCodes.Game.SpecifiedGameActionIsNotOfRequestedType, string.Format(Resources.SpecifiedGameActionIsNotOfRequestedType, gameActionId, typeof(TGameAction).FullName));
+                throw ErrorCodes.Game.SpecifiedGameActionIsNotOfRequestedType.Exception(string.Format(Resources.SpecifiedGameActionIsNotOfRequestedType, gameActionId, typeof(TGameAction).FullName));
             }
         }
 
@@ -92,11 +93,11 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             }
             catch (InvalidCastException)
             {
-                throw Exception(ErrorCodes.Game.SpecifiedGameActionIsNotOfRequestedType, string.Format(Resources.SpecifiedGameActionIsNotOfRequestedType, gameActionId, nameof(TActionAs)));
+                throw ErrorCodes.Game.SpecifiedGameActionIsNotOfRequestedType.Exception(string.Format(Resources.SpecifiedGameActionIsNotOfRequestedType, gameActionId, nameof(TActionAs)));
             }                                                                                           
             catch (KeyNotFoundException)
             {
-                throw Exception(ErrorCodes.Game.ActionNotRegistered, string.Format(Resources.ActionNotRegistered, gameActionId));
+                throw ErrorCodes.Game.ActionNotRegistered.Exception(string.Format(Resources.ActionNotRegistered, gameActionId));
             }
         }
 
@@ -128,7 +129,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             // Throws KeyNotFoundException for an unknown target before anything is inserted.
             var target = this[targetId];
             
-            if (order == RelativeOrder.Next)
+            if (order == RelativeOrder.After)
             {
                 // Inserting after the target is done as inserting before its successor, which only
                 // needs AddBefore.

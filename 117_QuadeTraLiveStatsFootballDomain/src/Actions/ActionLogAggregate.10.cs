@@ -19,14 +19,12 @@ using QuadeTra.LiveStats.Football.Domain.State.Risks;
 using QuadeTra.LiveStats.Football.Domain.Translators;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
-using QuadeTra.LiveStats.Football.Shared.Extensions;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly PlayersOnPitchTracker playersOnPitchTracker;
-        private readonly GameSetupAggregate gameSetup;
 
         private void HandleEvent(VarAssignedEvent2 @event)
         {
@@ -67,7 +65,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             // A check that could not be completed no longer counts as a review of any action, so
             // the link to the reviewed action is removed before the outcome event.
             if (varAction.ActionUnderReviewId != null &&
-                outcome == VarOutcome.CouldNotBeChecked)
+                outcome == VarOutcome.NoAction)
             {
                 AssignVar(null, varAction.Id, updateTimeUtc);
             }
@@ -138,7 +136,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             // already exists when they are handled.
             if (varRisk?.IsTurnedOn == true)
             {
-                if (varRisk.TeamId != TeamId.Unspecified)
+                if (varRisk.TeamId != TeamId.None)
                 {
                     AssignVarTeam(id, varRisk.TeamId, actualTimeUtc);
                 }

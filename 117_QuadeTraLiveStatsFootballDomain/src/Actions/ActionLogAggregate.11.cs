@@ -1,53 +1,33 @@
 using System;
 using System.Linq;
-using QuadeTra.LiveStats.Football.Domain.Actions.AwayGoals;
 using QuadeTra.LiveStats.Football.Domain.Actions.Cards;
-using QuadeTra.LiveStats.Football.Domain.Actions.Confirm;
 using QuadeTra.LiveStats.Football.Domain.Actions.Corners;
-using QuadeTra.LiveStats.Football.Domain.Actions.DropsBalls;
 using QuadeTra.LiveStats.Football.Domain.Actions.FreeKicks;
-using QuadeTra.LiveStats.Football.Domain.Actions.Goalkeepers;
 using QuadeTra.LiveStats.Football.Domain.Actions.GoalKicks;
 using QuadeTra.LiveStats.Football.Domain.Actions.Goals;
-using QuadeTra.LiveStats.Football.Domain.Actions.HomeGoals;
-using QuadeTra.LiveStats.Football.Domain.Actions.IndirectFreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Actions.Injuries;
 using QuadeTra.LiveStats.Football.Domain.Actions.KickOffs;
-using QuadeTra.LiveStats.Football.Domain.Actions.Lineups;
-using QuadeTra.LiveStats.Football.Domain.Actions.Offences;
-using QuadeTra.LiveStats.Football.Domain.Actions.OffsidePlayers;
-using QuadeTra.LiveStats.Football.Domain.Actions.OptaOffsidePlayers;
-using QuadeTra.LiveStats.Football.Domain.Actions.OptaPasses;
-using QuadeTra.LiveStats.Football.Domain.Actions.OptaShots;
-using QuadeTra.LiveStats.Football.Domain.Actions.Passes;
 using QuadeTra.LiveStats.Football.Domain.Actions.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Actions.PenaltyShootouts;
 using QuadeTra.LiveStats.Football.Domain.Actions.Shots;
 using QuadeTra.LiveStats.Football.Domain.Actions.Substitutions;
 using QuadeTra.LiveStats.Football.Domain.Actions.ThrowIns;
-using QuadeTra.LiveStats.Football.Domain.Actions.Timeouts;
-using QuadeTra.LiveStats.Football.Domain.Actions.Undos;
 using QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee;
-using QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee.AwardedGoals;
 using QuadeTra.LiveStats.Football.Domain.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Events.Games;
-using QuadeTra.LiveStats.Football.Domain.Events.Goalkeepers;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
-using QuadeTra.LiveStats.Football.Domain.RulesEvaluators;
 using QuadeTra.LiveStats.Football.Domain.Setup;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Domain.State;
-using QuadeTra.LiveStats.Football.Domain.VersionChanged;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly GameSetupAggregate gameSetup;
 
         /// <summary>
         /// Throws when an action's end precedes its start; equal start and end times are accepted.

@@ -27,14 +27,6 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions;
 internal partial class ActionLogAggregate : AggregateBase
 {
     /// <summary>
-    /// The setup and state aggregates are passed in rather than created here, so their lifetime and
-    /// any sharing with other aggregates belong to the caller.
-    /// </summary>
-    private readonly GameSetupAggregate gameSetup;
-    private readonly GameStateAggregate gameState;
-    private readonly PlayersOnPitchTracker playersOnPitchTracker;
-
-    /// <summary>
     /// Builds the action log and subscribes it to every match event that can add, change, move or
     /// remove an action. Handlers are bound only here, so an event type left out of this list never
     /// reaches the log.

@@ -10,18 +10,17 @@ using QuadeTra.LiveStats.Football.Domain.Events.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events.Movement;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Exceptions;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Domain.Translators;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly GameSetupAggregate gameSetup;
         public GameAction GetGameAction(int id) => ActionLog.GetGameAction(id);
 
         #region Injury Time

@@ -15,18 +15,16 @@ using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
-using QuadeTra.LiveStats.Football.Domain.Selections;
 using QuadeTra.LiveStats.Football.Domain.Setup;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Domain.Translators;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly GameSetupAggregate gameSetup;
-        private readonly GameStateAggregate gameState;
 
         internal void AssignShotOutcomeZone(int shotId, ShotOutcomeZone? zone, Location locationWithinZone)
         {

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Domain.AggregateTracking;
 using QuadeTra.LiveStats.Football.Domain.Actions.Cards;
 using QuadeTra.LiveStats.Football.Domain.Actions.Substitutions;
 using QuadeTra.LiveStats.Football.Domain.Clocks;
-using QuadeTra.LiveStats.Football.Domain.Errors;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.Substitutions;
@@ -15,13 +13,12 @@ using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.Translators;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions;
 
 internal partial class ActionLogAggregate : AggregateBase
 {
-    private readonly PlayersOnPitchTracker playersOnPitchTracker;
-    private readonly GameSetupAggregate gameSetup;
 
     #region AssignCardTypeWithoutRecalculation
 
@@ -35,7 +32,7 @@ internal partial class ActionLogAggregate : AggregateBase
         ResumeActionOnHold(bookingId);
 
         // Returns without an event only when both the initial and the recalculated type already
-        // match, so a booking shown as YellowThenRed can be reset to Yellow.
+        // match, so a booking shown as SecondYellow can be reset to Yellow.
         if (booking.InitialCardType == cardType && booking.RecalculatedCardType == cardType)
             return;
 
@@ -53,7 +50,7 @@ internal partial class ActionLogAggregate : AggregateBase
 
     /// <summary>
     /// cardToExclude keeps the booking being recalculated out of its own count. Overturned cards
-    /// and cards that are already YellowThenRed are not counted as yellows.
+    /// and cards that are already SecondYellow are not counted as yellows.
     /// </summary>
     private int CountYellowCards(Team team, int playerId, int? cardToExclude) => ActionLog
         .OfType<Booking>()
@@ -131,15 +128,15 @@ internal partial class ActionLogAggregate : AggregateBase
     private CardType? GetRecalculatedCardType(CardType initialCardType, int? personId, Team team, int bookingId, CardType currentRecalculatedCardValue)
     {
         // Only yellow cards given to a known player take part. Example: one other live yellow for
-        // the same player turns this booking into YellowThenRed, and none turns it back to Yellow.
+        // the same player turns this booking into SecondYellow, and none turns it back to Yellow.
         if (initialCardType == CardType.Yellow && personId.HasValue)
         {
             var yellowCardCount = CountYellowCards(team, personId.Value, bookingId);
             // Returns a type only when it differs from the stored one, so no redundant event is
             // published.
-            if (yellowCardCount >= 1 && currentRecalculatedCardValue != CardType.YellowThenRed)
+            if (yellowCardCount >= 1 && currentRecalculatedCardValue != CardType.SecondYellow)
             {
-                return CardType.YellowThenRed;
+                return CardType.SecondYellow;
             }
             else if (yellowCardCount == 0 && currentRecalculatedCardValue != CardType.Yellow)
             {
@@ -272,8 +269,8 @@ internal partial class ActionLogAggregate : AggregateBase
         // Both teams are diffed against the same snapshot, taken once before any event is
         // published.
         var playersOnPitch = playersOnPitchTracker.GetLatestPlayersOnPitch(ActionLog);
-        RegisterWaveSubstitution(playersOnPitch, teamOneGoalKeeper, teamOnePlayers, TeamId.One, gameTime);
-        RegisterWaveSubstitution(playersOnPitch, teamTwoGoalKeeper, teamTwoPlayers, TeamId.Two, gameTime);
+        RegisterWaveSubstitution(playersOnPitch, teamOneGoalKeeper, teamOnePlayers, TeamId.TeamOne, gameTime);
+        RegisterWaveSubstitution(playersOnPitch, teamTwoGoalKeeper, teamTwoPlayers, TeamId.TeamTwo, gameTime);
     }
 
     private void RegisterWaveSubstitution(PlayersOnPitch playersOnPitch, int waveSubGk, int[] waveSubPlayers, TeamId teamId, GameTime gameTime)

@@ -12,18 +12,16 @@ using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.Translators;
 using QuadeTra.LiveStats.Football.Shared;
-using QuadeTra.LiveStats.Football.Shared.Players;
 using QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly PlayersOnPitchTracker playersOnPitchTracker;
-        private readonly GameSetupAggregate gameSetup;
 
         internal void SetPlayerInSubstitution(int substitutionId, int playerId, bool isOut)
         {

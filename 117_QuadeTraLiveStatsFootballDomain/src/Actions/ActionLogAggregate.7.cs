@@ -10,7 +10,6 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions;
 
 internal partial class ActionLogAggregate : AggregateBase
 {
-    readonly GameSetupAggregate gameSetup;
 
     internal void ConfirmGameAction(int gameActionId, DateTime confirmTimeUtc)
     {

@@ -12,12 +12,12 @@ using QuadeTra.LiveStats.Football.Domain.Events.ThrowIn;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.Translators;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly GameSetupAggregate gameSetup;
 
         #region Injury
 

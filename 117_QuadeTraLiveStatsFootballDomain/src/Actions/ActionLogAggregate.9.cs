@@ -10,15 +10,13 @@ using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.Translators;
 using QuadeTra.LiveStats.Football.Domain.Actions.ThrowIns;
-using QuadeTra.LiveStats.Football.Domain.Actions.Players;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly GameSetupAggregate gameSetup;
 
-        public ActionLog ActionLog { get; }
 
         private void HandleEvent(ThrowInInsertedEvent @event)
         {

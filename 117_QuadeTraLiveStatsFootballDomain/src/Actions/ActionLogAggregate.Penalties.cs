@@ -13,6 +13,7 @@ using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Domain.Translators;
 using QuadeTra.LiveStats.Football.Shared;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
@@ -369,7 +370,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             // When the caller leaves wasSaved null, it is derived from the outcome: a Stopped kick
             // counts as saved, any other outcome or a null outcome counts as not saved. The
             // derived value is what gets published, not the raw argument.
-            var wasSavedValue = wasSaved ?? outcome == PenaltyOutcome.Stopped;
+            var wasSavedValue = wasSaved ?? outcome == PenaltyOutcome.ShotOn;
 
             // The change check compares the raw wasSaved argument, not the derived wasSavedValue,
             // so a null wasSaved never matches a stored bool and always publishes an edit even
@@ -422,7 +423,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
         {
             // Same derivation as in EditPenaltyShootout: with a null wasSaved, only a Stopped
             // outcome counts as saved.
-            var wasSavedValue = wasSaved ?? outcome == PenaltyOutcome.Stopped;
+            var wasSavedValue = wasSaved ?? outcome == PenaltyOutcome.ShotOn;
             var actionId = GetNextGameActionId();
 
             var evt = new PenaltyShootoutInsertedEvent

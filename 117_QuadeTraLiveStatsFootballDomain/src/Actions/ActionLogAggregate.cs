@@ -3,11 +3,6 @@ using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.State;
-using QuadeTra.LiveStats.Football.Domain.Shared;
-using QuadeTra.LiveStats.Football.Domain.Shared.Actions;
-using QuadeTra.LiveStats.Football.Domain.Shared.State;
-using QuadeTra.LiveStats.Football.Domain.Shared.Input;
-using QuadeTra.LiveStats.Domain.Shared;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {

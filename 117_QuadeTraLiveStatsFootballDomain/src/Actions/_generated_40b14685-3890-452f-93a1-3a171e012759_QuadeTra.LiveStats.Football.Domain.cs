@@ -14,6 +14,7 @@ using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Domain.Translators;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions
 {
@@ -22,9 +23,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
     /// </summary>
     internal partial class ActionLogAggregate : AggregateBase
     {
-        private readonly GameSetupAggregate gameSetup;
 
-        private readonly GameStateAggregate gameState;
 
         internal void AddFreeKick(GameTime gameTime, TeamId teamId)
         {
@@ -371,7 +370,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             var @event = new GoalKickPitchLocationAssignedEvent
             {
                 GameActionId = goalKickId,
-                PitchLocation = new Events.Location { X = attackDirection == AttackDirection.FromLeftToRight ? 3 : 97, Y = 50 }
+                PitchLocation = new Events.Location { X = attackDirection == AttackDirection.ToRight ? 3 : 97, Y = 50 }
             };
 
             PublishEvent(@event);

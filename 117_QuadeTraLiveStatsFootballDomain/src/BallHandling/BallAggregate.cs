@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.BallHandling;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup;
 using QuadeTra.LiveStats.Football.Domain.Translators;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.BallHandling
 {
@@ -18,7 +19,7 @@ namespace QuadeTra.LiveStats.Football.Domain.BallHandling
         {
             // Starts with no team in possession and no pitch location until the first
             // BallMovedEvent arrives.
-            ball = new Ball(TeamId.NotSet, null);
+            ball = new Ball(TeamId.None, null);
             // State only changes in these handlers, so every Move and Clear method below publishes
             // an event and waits for it to come back through the dispatcher.
             EventDispatcher.Register<BallMovedEvent>(this, HandleEvent);
@@ -44,7 +45,7 @@ namespace QuadeTra.LiveStats.Football.Domain.BallHandling
             TeamTwoAttackDirection = @event.TeamTwoAttackDirection;
         }
 
-        internal void ChangeBallPossession(GameTime gameTime, TeamId teamInPossession, bool clearLocation)
+        internal void ChangeBallPossession(GameTime gameTime, TeamId teamInPossession, bool clearLocation = false)
         {
             // Passing the current location keeps the ball where it is and changes only the team,
             // while clearLocation removes the ball from the pitch.
@@ -125,7 +126,7 @@ namespace QuadeTra.LiveStats.Football.Domain.BallHandling
         /// </summary>
         internal void ClearBallAndTeam(GameTime gameTime)
         {
-            MoveBall(gameTime, null, TeamId.NotSet);
+            MoveBall(gameTime, null, TeamId.None);
         }
 
         /// <summary>
@@ -149,9 +150,9 @@ namespace QuadeTra.LiveStats.Football.Domain.BallHandling
         {
             return teamId switch
             {
-                TeamId.One => TeamOneAttackDirection,
-                TeamId.Two => TeamTwoAttackDirection,
-                _ => AttackDirection.NotSet
+                TeamId.TeamOne => TeamOneAttackDirection,
+                TeamId.TeamTwo => TeamTwoAttackDirection,
+                _ => AttackDirection.Undefined
 
             };
         }

@@ -11,9 +11,9 @@ namespace QuadeTra.LiveStats.Football.Domain.Extensions
 		/// </summary>
 		public static AttackDirection Opposite(this AttackDirection attackDirection) => attackDirection switch
 		{
-			AttackDirection.None => AttackDirection.None,
-			AttackDirection.LeftToRight => AttackDirection.RightToLeft,
-			AttackDirection.RightToLeft => AttackDirection.LeftToRight,
+			AttackDirection.Undefined => AttackDirection.Undefined,
+			AttackDirection.ToRight => AttackDirection.ToLeft,
+			AttackDirection.ToLeft => AttackDirection.ToRight,
 			_ => throw new ArgumentOutOfRangeException(nameof(attackDirection), attackDirection, null)
 		};
 	}

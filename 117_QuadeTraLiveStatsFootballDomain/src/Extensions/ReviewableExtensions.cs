@@ -22,7 +22,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Extensions
 
             // Checked only after the in-progress case, so a pending review reports
             // VarIsInProgress.
-            if (reviewable.Var != null && reviewable.Var.Outcome == VarOutcome.Overturned)
+            if (reviewable.Var != null && reviewable.Var.Outcome == VarOutcome.ActionOverturned)
             {
                 throw ErrorCodes.VideoAssistantReferee.ActionOverturnedByVar.Exception(
                     Resources.Fixture_ValidateVarAllowsEdit_Action_was_overturned_by_video_assistant_referee_);

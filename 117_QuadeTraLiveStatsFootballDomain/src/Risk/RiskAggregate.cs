@@ -74,9 +74,9 @@ namespace QuadeTra.LiveStats.Football.Domain.Risk
                 .Aggregate(ActionRisks, (risks, riskType) =>
                 {
                     return risks
-                        .Remove(new ActionRisk(riskType, TeamId.Home))
-                        .Remove(new ActionRisk(riskType, TeamId.Away))
-                        .Remove(new ActionRisk(riskType, TeamId.InContention));
+                        .Remove(new ActionRisk(riskType, TeamId.TeamOne))
+                        .Remove(new ActionRisk(riskType, TeamId.TeamTwo))
+                        .Remove(new ActionRisk(riskType, TeamId.None));
                 });
             
             // Publishes only when removal produced a different set, so a call with no matching

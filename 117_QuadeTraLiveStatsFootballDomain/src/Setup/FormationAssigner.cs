@@ -114,32 +114,32 @@ namespace QuadeTra.LiveStats.Football.Domain.Setup
 
         private static bool IsDefenderPosition(PlayingPosition? position) =>
             position.In(
-                PlayingPosition.LeftDefender,
-                PlayingPosition.CentralDefender,
-                PlayingPosition.RightDefender,
-                PlayingPosition.LeftWingback,
+                PlayingPosition.LeftBack,
+                PlayingPosition.CenterBack,
+                PlayingPosition.RightBack,
+                PlayingPosition.LeftWingBack,
                 PlayingPosition.Defender,
-                PlayingPosition.RightWingback
+                PlayingPosition.RightWingBack
             );
 
         private static bool IsMidfielderPosition(PlayingPosition? position) =>
             position.In(
-                PlayingPosition.LeftMidfielder,
-                PlayingPosition.RightMidfielder,
-                PlayingPosition.AttackingMidfielder,
-                PlayingPosition.CentralMidfielder,
-                PlayingPosition.DefensiveMidfielder,
+                PlayingPosition.LeftMidfield,
+                PlayingPosition.RightMidfield,
+                PlayingPosition.CenterAttackingMidfield,
+                PlayingPosition.CenterMidfield,
+                PlayingPosition.CenterDefensiveMidfield,
                 PlayingPosition.Midfielder
             );
 
         private static bool IsAttackerPosition(PlayingPosition? position) =>
             position.In(
                 PlayingPosition.LeftWinger,
-                PlayingPosition.StrikerForward,
-                PlayingPosition.CentralForward,
+                PlayingPosition.Striker,
+                PlayingPosition.Forward,
                 PlayingPosition.RightWinger,
                 PlayingPosition.Forward,
-                PlayingPosition.SecondStriker
+                PlayingPosition.Striker
             );
     }
 }

@@ -64,13 +64,13 @@ internal sealed class GameSetupAggregate : AggregateBase
     }
 
     /// <summary>
-    /// TeamId.Unknown yields null rather than throwing; any value outside the enum throws.
+    /// TeamId.None yields null rather than throwing; any value outside the enum throws.
     /// </summary>
     public Team? GetTeam(TeamId teamId) => teamId switch
     {
-        TeamId.Unknown => null,
-        TeamId.One => _teamOne,
-        TeamId.Two => _teamTwo,
+        TeamId.None => null,
+        TeamId.TeamOne => _teamOne,
+        TeamId.TeamTwo => _teamTwo,
         _ => throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null)
     };
 
@@ -342,8 +342,8 @@ internal sealed class GameSetupAggregate : AggregateBase
             return false;
         }
 
-        // Any value other than TeamId.One, Unknown included, falls through to team two.
-        var team = teamId == TeamId.One ? _teamOne : _teamTwo;
+        // Any value other than TeamId.TeamOne, Unknown included, falls through to team two.
+        var team = teamId == TeamId.TeamOne ? _teamOne : _teamTwo;
         // Only staff are matched; players with the same id do not count.
         return team.Staff.Any(s => s.Id == teamMemberId);
     }

@@ -90,7 +90,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Setup
 
         private void AddHalvesPeriods()
         {
-            _availableGamePeriods.AddRange(CreatePeriods(PhaseType.Normal, TimeSpan.Zero, HalfLength));
+            _availableGamePeriods.AddRange(CreatePeriods(PhaseType.Regular, TimeSpan.Zero, HalfLength));
         }
 
         private void AddExtraTimePeriods()
@@ -101,7 +101,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Setup
             // halves give a start of 90 minutes.
             var lastPeriodEndTime = TimeSpan.Zero;
             _availableGamePeriods.ForEach(p => lastPeriodEndTime += p.Length);
-            _availableGamePeriods.AddRange(CreatePeriods(PhaseType.Extra, lastPeriodEndTime, ExtraTimeHalfLength));
+            _availableGamePeriods.AddRange(CreatePeriods(PhaseType.ExtraTime, lastPeriodEndTime, ExtraTimeHalfLength));
         }
 
         private void AddPenaltyShootoutPeriod()

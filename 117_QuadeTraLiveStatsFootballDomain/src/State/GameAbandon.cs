@@ -2,6 +2,7 @@ using QuadeTra.LiveStats.Football.Domain.Actions;
 using QuadeTra.LiveStats.Football.Domain.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using SharedGameAbandonType = QuadeTra.LiveStats.Football.Domain.Events.Phases.GameAbandonType;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.State
 {

@@ -13,7 +13,6 @@ using QuadeTra.LiveStats.Football.Domain.Events.Setup;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Domain.Setup;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Domain.State.PhaseStateFlows;
 using QuadeTra.LiveStats.Football.Domain.Translators;
 using QuadeTra.LiveStats.Football.Shared;
@@ -420,7 +419,7 @@ namespace QuadeTra.LiveStats.Football.Domain.State
 
         public void ChooseKickOffTeamAttackDirection(AttackDirection attackDirection, DateTime actualTimeUtc)
         {
-            if (attackDirection == AttackDirection.Unknown)
+            if (attackDirection == AttackDirection.Undefined)
             {
                 throw ErrorCodes.Game.TeamAttackDirectionUnknown.Exception(Resources.TeamAttackDirectionUnknown);
             }
@@ -554,7 +553,7 @@ namespace QuadeTra.LiveStats.Football.Domain.State
 
         private TeamId GetTeamKickingOffOnPhaseStart(Period period)
         {
-            if (period.Id.Type == PhaseType.PenaltyShootout) return TeamId.Unknown;
+            if (period.Id.Type == PhaseType.Shootout) return TeamId.None;
 
             // This mirrors the direction switch in SetupNextPhase. In the first period of the
             // second half, the opponent of the recorded kick-off team kicks off. With 2 halves,
@@ -630,7 +629,7 @@ namespace QuadeTra.LiveStats.Football.Domain.State
             // events.
             if (_isClockRunning) return;
 
-            PublishEvent(new StartClockEvent { ActualTimeUtc = actualTimeUtc, GameTime = gameTime });
+            PublishEvent(new StartClockEvent { ActualTimeUtc = actualTimeUtc, GameTime = new GameTime(CurrentPeriod.Id.Translate(), gameTime) });
         }
 
         private void HandleEvent(StartClockEvent @event)
@@ -643,7 +642,7 @@ namespace QuadeTra.LiveStats.Football.Domain.State
             // This is a no-op when the clock is already stopped.
             if (!_isClockRunning) return;
 
-            PublishEvent(new StopClockEvent { ActualTimeUtc = actualTimeUtc, GameTime = gameTime });
+            PublishEvent(new StopClockEvent { ActualTimeUtc = actualTimeUtc, GameTime = new GameTime(CurrentPeriod.Id.Translate(), gameTime) });
         }
 
         private void HandleEvent(StopClockEvent @event)
@@ -771,6 +770,14 @@ namespace QuadeTra.LiveStats.Football.Domain.State
         public bool IsGameInProgress()
         {
             return CurrentGameState == GameState.PeriodInProgress;
+        }
+
+        /// <summary>
+        /// Every state before the first kick-off, setup included, counts as pre-game.
+        /// </summary>
+        public bool IsPreGame()
+        {
+            return CurrentGameState < GameState.PeriodInProgress;
         }
 
         private void ValidateGameIsInProgressOrReadyToKickOff()

@@ -13,7 +13,7 @@ public class Phase : IEquatable<Phase>, IComparable<Phase>
         if (number <= 0)
             throw new ArgumentOutOfRangeException(nameof(number));
         // There is only one penalty shootout, so PenaltyTaking allows number 1 only.
-        if (type == PhaseType.PenaltyTaking && number != 1)
+        if (type == PhaseType.Shootout && number != 1)
             throw new ArgumentOutOfRangeException(nameof(number));
 
         Number = number;
@@ -26,7 +26,7 @@ public class Phase : IEquatable<Phase>, IComparable<Phase>
     /// <summary>
     /// Each access returns a new instance, which still equals every other shootout phase.
     /// </summary>
-    public static Phase PenaltyShootout => new(1, PhaseType.PenaltyTaking);
+    public static Phase PenaltyShootout => new(1, PhaseType.Shootout);
 
     public bool Equals(Phase? other)
     {

@@ -5,11 +5,9 @@ using QuadeTra.LiveStats.Football.Domain.Actions;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Risks;
-using QuadeTra.LiveStats.Football.Domain.Phases;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Domain.State.Risks;
-using QuadeTra.LiveStats.Football.Domain.VideoReviews;
 using Player = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.Player;
 using TeamFormation = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.TeamFormation;
 
@@ -25,7 +23,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// event, because the setup TeamDetails does not carry it. An empty set gives an empty
         /// Staff array, but a null teamDetails or staff throws here rather than returning null.
         /// </summary>
-        public static Events.Setup.Models.TeamDetails Translate(TeamDetails teamDetails, ReadOnlySet<Staff> staff)
+        public static Events.Setup.Models.TeamDetails Translate(this TeamDetails teamDetails, ReadOnlySet<Staff> staff)
         {
             return new Events.Setup.Models.TeamDetails
             {
@@ -49,7 +47,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// Reverse of the method above. Staff is not read here; TranslateStaff recovers it from the
         /// same event. A null team gives null.
         /// </summary>
-        public static TeamDetails Translate(Events.Setup.Models.TeamDetails team)
+        public static TeamDetails Translate(this Events.Setup.Models.TeamDetails team)
         {
             return team != null
             ? new TeamDetails(
@@ -106,26 +104,26 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// The game time's period id is translated as a phase, so the event keeps only phase
         /// number, type and elapsed time.
         /// </summary>
-        public static Events.GameTime Translate(Clocks.GameTime gameTime) =>
+        public static Events.GameTime Translate(this Clocks.GameTime gameTime) =>
             Translate(gameTime.Period.Id, gameTime.Time);
 
         /// <summary>
         /// Unlike most overloads here, this does not check for null; a null phase becomes a null
         /// Phase inside the GameTime rather than a null GameTime.
         /// </summary>
-        public static Events.GameTime Translate(Domain.State.Phase phase, TimeSpan gameTime) =>
+        public static Events.GameTime Translate(this Domain.State.Phase phase, TimeSpan gameTime) =>
             new Events.GameTime(Translate(phase), gameTime);
 
-        public static Events.GameActionRelativePosition Translate(Actions.GameActionRelativePosition value) =>
+        public static Events.GameActionRelativePosition Translate(this Actions.GameActionRelativePosition value) =>
             new Events.GameActionRelativePosition(value.GameActionId, value.Order);
 
-        public static Actions.GameActionRelativePosition Translate(Events.GameActionRelativePosition value) =>
+        public static Actions.GameActionRelativePosition Translate(this Events.GameActionRelativePosition value) =>
             new Actions.GameActionRelativePosition(value.GameActionId, value.Order);
 
-        public static Events.Location Translate(Location value) =>
+        public static Events.Location Translate(this Location value) =>
             value == null ? null : new Events.Location(value.X, value.Y);
 
-        public static Location Translate(Events.Location value) =>
+        public static Location Translate(this Events.Location value) =>
             value == null ? null : new Location(value.X, value.Y);
 
         /// <summary>
@@ -135,16 +133,16 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         private static Events.Phases.Period Translate(Domain.State.Period value) =>
             value == null ? null : new Events.Phases.Period(Translate(value.Id), value.StartTime, value.Length);
 
-        public static Domain.State.Period Translate(Events.Phases.Period value) =>
+        public static Domain.State.Period Translate(this Events.Phases.Period value) =>
             value == null ? null : new Domain.State.Period(Translate(value.Id), value.StartTime, value.Length);
 
-        public static Events.Phases.Phase Translate(Domain.State.Phase value) =>
+        public static Events.Phases.Phase Translate(this Domain.State.Phase value) =>
             value == null ? null : new Events.Phases.Phase(value.Number, value.Type);
 
-        public static Domain.State.Phase Translate(Events.Phases.Phase value) =>
+        public static Domain.State.Phase Translate(this Events.Phases.Phase value) =>
             value == null ? null : new Domain.State.Phase(value.Number, value.Type);
 
-        public static Events.Setup.Models.GameDetails Translate(GameDetails value)
+        public static Events.Setup.Models.GameDetails Translate(this GameDetails value)
         {
             if (value == null)
             {
@@ -183,7 +181,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// TimeZoneOffsetFromUtc is not read on the way back; it is recomputed from ScheduledOn
         /// whenever the setup is translated to an event again.
         /// </summary>
-        public static GameDetails Translate(Events.Setup.Models.GameDetails value) =>
+        public static GameDetails Translate(this Events.Setup.Models.GameDetails value) =>
             value == null ? null : new GameDetails(
             value.Number,
             value.CompetitionName,
@@ -202,7 +200,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
             value.Temperature,
             value.TemperatureUnit);
 
-        public static Events.Setup.Models.Official Translate(Official value)
+        public static Events.Setup.Models.Official Translate(this Official value)
         {
             return value == null ? null : new Events.Setup.Models.Official
             {
@@ -225,17 +223,17 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// ExternalId is the third constructor argument here, while the event form lists it after
         /// NickName; keep this order in line with the Official constructor.
         /// </summary>
-        public static Official Translate(Events.Setup.Models.Official value)
+        public static Official Translate(this Events.Setup.Models.Official value)
             => value == null ? null : new Official(value.Id, value.PersonId, value.ExternalId, value.Name, value.Surname,
                 value.InternationalName, value.InternationalSurname, value.NickName, value.NationalityCodeIoc,
                 value.IsActive, value.Type, value.DateOfBirth);
 
-        public static Events.Setup.Models.Person Translate(Person value)
+        public static Events.Setup.Models.Person Translate(this Person value)
             => value == null ? null : new Events.Setup.Models.Person(value.Id, value.PersonId, value.Name, value.Surname,
                 value.InternationalName, value.InternationalSurname, value.NickName, value.ExternalId, value.NationalityCodeIoc,
                 value.IsActive, value.DateOfBirth);
 
-        public static Person Translate(Events.Setup.Models.Person value)
+        public static Person Translate(this Events.Setup.Models.Person value)
             => value == null ? null : new Person(value.Id, value.PersonId, value.ExternalId, value.Name, value.Surname,
                 value.InternationalName, value.InternationalSurname, value.NickName, value.NationalityCodeIoc,
                 value.IsActive, value.DateOfBirth);
@@ -244,7 +242,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// Event model player. Competition statistics are copied into a new object, so a null stays
         /// null.
         /// </summary>
-        public static Player Translate(Domain.Setup.Player value) =>
+        public static Player Translate(this Domain.Setup.Player value) =>
             value == null ? null : new Player
             {
                 Id = value.Id,
@@ -265,7 +263,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
                 DateOfBirth = value.DateOfBirth
             };
 
-        public static Domain.Setup.Player Translate(Player value) =>
+        public static Domain.Setup.Player Translate(this Player value) =>
             value == null ? null : new Domain.Setup.Player(
                 value.Id,
                 value.PersonId,
@@ -337,7 +335,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
             return value == null ? null : new Domain.Setup.PlayerFormationLocation(value.PlayerId, Translate(value.Location), value.Position);
         }
 
-        public static Events.Setup.Models.Rules Translate(Domain.Setup.Rules value)
+        public static Events.Setup.Models.Rules Translate(this Domain.Setup.Rules value)
         {
             if (value == null)
             {
@@ -363,7 +361,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
             };
         }
 
-        public static Domain.Setup.Rules Translate(Events.Setup.Models.Rules value)
+        public static Domain.Setup.Rules Translate(this Events.Setup.Models.Rules value)
         {
             if (value == null)
             {
@@ -413,7 +411,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// so an event with padded names does not round-trip byte for byte. The international names
         /// and nickname are kept exactly as received.
         /// </summary>
-        public static Domain.Setup.Staff Translate(Events.Setup.Models.Staff value) =>
+        public static Domain.Setup.Staff Translate(this Events.Setup.Models.Staff value) =>
         value == null
         ? null
         : new Domain.Setup.Staff(
@@ -434,30 +432,30 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         /// PlayerLocations is enumerated without a null check in this direction, while the reverse
         /// method accepts null.
         /// </summary>
-        public static TeamFormation Translate(Domain.Setup.TeamFormation value) =>
+        public static TeamFormation Translate(this Domain.Setup.TeamFormation value) =>
             value == null
                 ? null
                 : new TeamFormation(value.Name, value.PlayerLocations.Select(Translate));
 
-        public static Domain.Setup.TeamFormation Translate(Events.Setup.Models.TeamFormation value) =>
+        public static Domain.Setup.TeamFormation Translate(this Events.Setup.Models.TeamFormation value) =>
             value == null
                 ? null
                 : new Domain.Setup.TeamFormation(value.Name, value.PlayerLocations?.Select(Translate));
 
-        public static Domain.Setup.Statistician Translate(Events.Setup.Models.Statistician value) =>
+        public static Domain.Setup.Statistician Translate(this Events.Setup.Models.Statistician value) =>
             value != null ? new Domain.Setup.Statistician(value.Id, value.Role, value.Name, value.Surname) : null;
 
-        public static Events.Setup.Models.Statistician Translate(Domain.Setup.Statistician value) =>
+        public static Events.Setup.Models.Statistician Translate(this Domain.Setup.Statistician value) =>
             value != null ? new Events.Setup.Models.Statistician { Id = value.Id, Role = value.Role, Name = value.Name, Surname = value.Surname } : null;
 
-        public static Events.Risks.ActionRisk Translate(Domain.State.Risks.ActionRisk value) =>
+        public static Events.Risks.ActionRisk Translate(this Domain.State.Risks.ActionRisk value) =>
             value != null ? new Events.Risks.ActionRisk { RiskType = value.RiskType, TeamId = value.TeamId } : null;
 
         /// <summary>
         /// Any value without its own branch maps to PhysicalAttack, including members that might be
         /// added to VarRiskType later; each new reason needs its own branch.
         /// </summary>
-        public static Events.VideoReviews.VarReason Translate(VarRiskType value) =>
+        public static Events.VideoReviews.VarReason Translate(this VarRiskType value) =>
             value switch
             {
                 VarRiskType.OnsideOffside => Events.VideoReviews.VarReason.OnsideOffside,
@@ -467,7 +465,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
                 _ => Events.VideoReviews.VarReason.PhysicalAttack
             };
 
-        public static Domain.State.Risks.ActionRisk Translate(Events.Risks.ActionRisk value) =>
+        public static Domain.State.Risks.ActionRisk Translate(this Events.Risks.ActionRisk value) =>
             value != null ? new Domain.State.Risks.ActionRisk(value.RiskType, value.TeamId) : null;
     }
 }

@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Shots
     public class ShotOutcomeLocationAssignedEvent : GameActionWorkflowStepEvent
     {
         [DataMember(Name = "zone")]
-        public ShotOutcomeZone Zone { get; set; }
+        public ShotOutcomeZone? Zone { get; set; }
 
         [DataMember(Name = "locationWithinZone")]
         public Location LocationWithinZone { get; set; }

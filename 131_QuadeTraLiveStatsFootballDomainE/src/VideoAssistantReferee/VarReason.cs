@@ -1,12 +1,23 @@
 namespace QuadeTra.LiveStats.Football.Domain.Events.VideoReviews
 {
 	/// <summary>
-	/// Same members as FreeKickReason, in the same order.
+	/// The first three are the members of FreeKickReason, in the same order; the rest are what a
+	/// review looks at (the hubs' reasons and the VAR risk types).
 	/// </summary>
 	public enum VarReason
 	{
 		Foul,
 		Offence,
-		Offside
+		Offside,
+		Unknown,
+		Goal,
+		Penalty,
+		RedCard,
+		MistakenIdentity,
+		OnsideOffside,
+		PlayerExclusionCheck,
+		StartOfMovement,
+		ContinuationValidity,
+		PhysicalAttack
 	}
 }

@@ -4,7 +4,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Containers;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Extensions;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Sanction;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 
 namespace QuadeTra.eScoresheet.Volleyball.Domain.Extensions
 {

@@ -47,11 +47,19 @@ public abstract class GameActionAggregate : VolleyballAggregateRoot, IFlaggableG
         }
     }
 
+    /// <summary>
+    /// Records that the teams changed court sides at this action.
+    /// </summary>
+    public void ChangeCourtSide()
+    {
+        PublishEvent(new CourtSideChangedEvent(ActionType));
+    }
+
     public virtual void VerifyCanBeDeleted()
     {
         if (Deleted)
         {
-            throw ErrorCodes.FormatException(ErrorCodes.Aggregate.AlreadyDeleted, Properties.Resources.Aggregate_AlreadyDeleted);
+            throw ErrorCodes.FormatException(ErrorCodes.Aggregate.Deleted, Properties.Resources.Aggregate_AlreadyDeleted);
         }
     }
 

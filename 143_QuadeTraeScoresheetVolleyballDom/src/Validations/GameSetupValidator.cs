@@ -25,18 +25,18 @@ internal static class GameSetupValidator
         // Only null counts as missing here; a zero or negative game number passes.
         if (gameDetails.Number == null)
         {
-            throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_GameNumber);
+            throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_GameNumber);
         }
 
         if (string.IsNullOrWhiteSpace(gameDetails.CompetitionName))
         {
-            throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_CompetitionName);
+            throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_CompetitionName);
         }
 
         // Phase name is required only under the VBL league; other leagues may leave it blank.
-        if (GameRuleset.League == Shared.Common.Ruleset.VolleyballLeague.VBL && string.IsNullOrWhiteSpace(gameDetails.PhaseName))
+        if (GameRuleset.League == Shared.Common.Ruleset.VolleyballLeague.Altavan && string.IsNullOrWhiteSpace(gameDetails.PhaseName))
         {
-            throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_PhaseName);
+            throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_PhaseName);
         }
     }
 
@@ -50,7 +50,7 @@ internal static class GameSetupValidator
             ruleset.Point.PointsToWinNormalSet <= 0 ||
             ruleset.NumberOfSets <= 0)
         {
-            throw Exception(GameSetupRulesetInvalidValues, Resources.GameSetup_RulesetContainsInvalidValues);
+            throw ErrorCodes.Exception(InvalidRulesetValues, Resources.GameSetup_RulesetContainsInvalidValues);
         }
     }
 
@@ -63,7 +63,7 @@ internal static class GameSetupValidator
         // before either team's own fields are checked.
         if (teamOneDetails.TeamAdvantage == teamTwoDetails.TeamAdvantage)
         {
-            throw Exception(GameSetupInvalidTeams, Resources.GameSetup_DuplicateAwayHomeTeams);
+            throw ErrorCodes.Exception(DuplicateIds, Resources.GameSetup_DuplicateAwayHomeTeams);
         }
 
         ValidateTeam(teamOneDetails);
@@ -74,25 +74,25 @@ internal static class GameSetupValidator
     {
         if (string.IsNullOrWhiteSpace(teamDetails.Name))
         {
-            throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_TeamName);
+            throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_TeamName);
         }
 
         if (string.IsNullOrWhiteSpace(teamDetails.Color))
         {
-            throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_TeamColor);
+            throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_TeamColor);
         }
 
         // Short name and short code are required only under the Generic league.
-        if (GameRuleset.League == Shared.Common.Ruleset.VolleyballLeague.Generic)
+        if (GameRuleset.League == Shared.Common.Ruleset.VolleyballLeague.International)
         {
             if (string.IsNullOrWhiteSpace(teamDetails.ShortName))
             {
-                throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_ShortTeamName);
+                throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_ShortTeamName);
             }
 
             if (string.IsNullOrWhiteSpace(teamDetails.ShortCode))
             {
-                throw FormatException(GameSetupMissingRequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_ShortTeamCode);
+                throw ErrorCodes.FormatException(RequiredField, Resources.GameSetup_MissingRequiredField, Resources.Field_ShortTeamCode);
             }
         }
     }
@@ -110,7 +110,7 @@ internal static class GameSetupValidator
 
         if (uniquePlayersCount != teamOnePlayers.Length + teamTwoPlayers.Length)
         {
-            throw FormatException(GameSetupInvalidTeams, Resources.GameSetup_PlayersIdAreNotUnique);
+            throw ErrorCodes.FormatException(DuplicateIds, Resources.GameSetup_PlayersIdAreNotUnique);
         }
 
         // Uniqueness is checked before per-team rules, so a duplicate id is reported even when a
@@ -129,12 +129,12 @@ internal static class GameSetupValidator
 
         if (activePlayers.Length < Ruleset.Player.MinActivePlayers)
         {
-            throw Exception(GameSetupInvalidParameters, Resources.GameSetup_NotEnoughPlayers);
+            throw ErrorCodes.Exception(InvalidPlayerValues, Resources.GameSetup_NotEnoughPlayers);
         }
 
         if (activePlayers.Length > Ruleset.Player.MaxActivePlayers)
         {
-            throw Exception(GameSetupInvalidParameters, Resources.GameSetup_ActivePlayersNumberExceeded);
+            throw ErrorCodes.Exception(InvalidPlayerValues, Resources.GameSetup_ActivePlayersNumberExceeded);
         }
 
         if (Ruleset.Player.IsCaptainRequired)
@@ -145,19 +145,19 @@ internal static class GameSetupValidator
 
             if (captain.Length > 1)
             {
-                throw Exception(GameSetupInvalidParameters, Resources.GameSetup_MoreThanOneCaptainInTheTeam);
+                throw ErrorCodes.Exception(InvalidPlayerValues, Resources.GameSetup_MoreThanOneCaptainInTheTeam);
             }
 
             if (captain.Length < 1)
             {
-                throw Exception(GameSetupInvalidParameters, Resources.GameSetup_NoCaptainInTheTeam);
+                throw ErrorCodes.Exception(InvalidPlayerValues, Resources.GameSetup_NoCaptainInTheTeam);
             }
 
             // Because the list is already filtered to active players, this check cannot fail once
             // exactly one captain is found.
             if (!captain.First().Active)
             {
-                throw Exception(GameSetupInvalidParameters, Resources.GameSetup_NoActiveCaptain);
+                throw ErrorCodes.Exception(InvalidPlayerValues, Resources.GameSetup_NoActiveCaptain);
             }
         }
 
@@ -166,7 +166,7 @@ internal static class GameSetupValidator
             // Both shirt-number bounds are inclusive.
             if (p.UniformNumber < Ruleset.Player.MinPlayerShirtNumber || p.UniformNumber > Ruleset.Player.MaxPlayerShirtNumber)
             {
-                throw FormatException(GameSetupInvalidParameters, Resources.GameSetup_WrongPlayerShirtNumber, Ruleset.Player.MinPlayerShirtNumber, Ruleset.Player.MaxPlayerShirtNumber);
+                throw ErrorCodes.FormatException(InvalidPlayerValues, Resources.GameSetup_WrongPlayerShirtNumber, Ruleset.Player.MinPlayerShirtNumber, Ruleset.Player.MaxPlayerShirtNumber);
             }
 
             // Names are required only when the ruleset leaves rosters unlocked. A first name of
@@ -175,12 +175,12 @@ internal static class GameSetupValidator
             {
                 if (string.IsNullOrEmpty(p.FirstName))
                 {
-                    throw FormatException(GameSetupInvalidParameters, Resources.GameSetup_MissingRequiredField, Resources.Field_FirstName);
+                    throw ErrorCodes.FormatException(InvalidPlayerValues, Resources.GameSetup_MissingRequiredField, Resources.Field_FirstName);
                 }
 
                 if (string.IsNullOrWhiteSpace(p.LastName))
                 {
-                    throw FormatException(GameSetupInvalidParameters, Resources.GameSetup_MissingRequiredField, Resources.Field_LastName);
+                    throw ErrorCodes.FormatException(InvalidPlayerValues, Resources.GameSetup_MissingRequiredField, Resources.Field_LastName);
                 }
             }
         }
@@ -194,7 +194,7 @@ internal static class GameSetupValidator
 
         if (duplicateOfficials)
         {
-            throw Exception(GameSetupInvalidOfficials, Resources.GameSetup_DuplicateOfficials);
+            throw ErrorCodes.Exception(DuplicateOfficials, Resources.GameSetup_DuplicateOfficials);
         }
     }
 }

@@ -32,7 +32,7 @@ internal static class GameValidator
         if (teamOnePlayersOnCourt.Length != Ruleset.Player.PlayersOnCourt
             || teamTwoPlayersOnCourt.Length != Ruleset.Player.PlayersOnCourt)
         {
-            throw FormatException(StartingLineupNotCorrectPlayersNumber, Resources.StartingLineups_NotCorrectPlayersNumberOnCourt, Ruleset.Player.PlayersOnCourt);
+            throw Shared.ErrorCodes.FormatException(InvalidStartingLineupsValues, Resources.StartingLineups_NotCorrectPlayersNumberOnCourt, Ruleset.Player.PlayersOnCourt);
         }
 
         // Lineups refer to players by LiveStatsId, so setup players are compared through that key.
@@ -44,7 +44,7 @@ internal static class GameValidator
         if (teamOnePlayersOnCourt.Intersect(activeTeamOneIds).Count() != teamOnePlayersOnCourt.Length
             || teamTwoPlayersOnCourt.Intersect(activeTeamTwoIds).Count() != teamTwoPlayersOnCourt.Length)
         {
-            throw FormatException(StartingLineupNotCorrectPlayersNumber, Resources.StartingLineups_NotAllPlayersOnCourtActive);
+            throw Shared.ErrorCodes.FormatException(InvalidStartingLineupsValues, Resources.StartingLineups_NotAllPlayersOnCourtActive);
         }
     }
 }

@@ -38,7 +38,7 @@ public static class SubstitutionValidator
             // Each item needs an incoming player who differs from the outgoing one.
             if (substitution.PlayerInId == null || substitution.PlayerInId == substitution.PlayerOutId)
             {
-                throw Exception(GameSubstitutionPlayerId, "Substitution contains invalid player ID values.");
+                throw Shared.ErrorCodes.Exception(InvalidSubstitutionPlayerIds, "Substitution contains invalid player ID values.");
             }
 
             // Each player may appear in only one item of the action, whether going in or out,
@@ -59,7 +59,7 @@ public static class SubstitutionValidator
 
         if (anyAssignedPlayers)
         {
-            throw Exception(GameSubstitutionPlayerAlreadyInSubstitution, "Player is a part of multiple substitutions in the same action.");
+            throw Shared.ErrorCodes.Exception(PlayerAlreadySubstituted, "Player is a part of multiple substitutions in the same action.");
         }
     }
 
@@ -73,7 +73,7 @@ public static class SubstitutionValidator
 
         if (anyAssignedPlayers)
         {
-            throw Exception(GameSubstitutionPlayerAlreadyInSubstitution, "Player is a part of multiple substitutions in the same action.");
+            throw Shared.ErrorCodes.Exception(PlayerAlreadySubstituted, "Player is a part of multiple substitutions in the same action.");
         }
     }
 }

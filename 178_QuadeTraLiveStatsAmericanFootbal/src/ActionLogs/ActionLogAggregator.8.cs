@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Common;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Disallow;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Drive;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Flags;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Injury;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.NoPlay;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Plays;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Timeout;
@@ -16,15 +13,9 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayerStats;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Projections.ExtraPoint;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Projections.Punt;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services.PlayerYardStatsCalculation;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Validators;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.DataContracts.Aggregators.V2;
 using QuadeTra.LiveStats.DataContracts.Events;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs

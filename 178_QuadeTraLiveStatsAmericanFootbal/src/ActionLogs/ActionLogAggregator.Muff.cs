@@ -1,22 +1,7 @@
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Muff;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.DeadBall;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.Shared;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.BeforeSnap;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.InFlight;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.AfterGainOrLoss;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.AfterCancellation;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.Unsportsmanlike;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Application.Outcome;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Outcome.Pass.Catch;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Outcome.Pass;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Outcome.Sack;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Outcome.Sack.In_Out_Marker;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Conversion;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Fumble.Fumble;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Interception;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 {

@@ -2,31 +2,10 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Return;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Kickoff;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Punt;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Conversion;
 using System.Linq;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.OffensivePassReturnEvents;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.DeadBall;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.Shared;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.BeforeSnap;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.InFlight;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.AfterGainOrLoss;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.AfterCancellation;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Penalties.Unsportsmanlike;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Application.Outcome;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Outcome.Sack.In_Out_Marker;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Outcome.Sack;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Punt.Decline;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.PuntReturnedIntoEndzone.Decline;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.DefensiveExtraPoint.Decline;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.DefensiveTwoPointConversionReturn.Decline;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.DefensiveConversion.Decline;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.DefensiveConversionHalfDistance.Decline;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Fumble.Fumble;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Rush;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Interception;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 {

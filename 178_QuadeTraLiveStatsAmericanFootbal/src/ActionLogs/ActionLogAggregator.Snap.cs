@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Snap;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.DataContracts.Notification.Models;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 {

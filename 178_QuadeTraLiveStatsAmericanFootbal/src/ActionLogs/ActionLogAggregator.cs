@@ -1,7 +1,6 @@
 using System;
 using AutoMapper;
 using QuadeTra.Logging;
-using QuadeTra.LiveStats.AmericanFootball.DomainEvents;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
 using QuadeTra.LiveStats.Aggregation.V2;

@@ -1,7 +1,5 @@
 using System;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
-using QuadeTra.LiveStats.DataContracts.Attributes;
-using QuadeTra.LiveStats.DataContracts.TransportWrappers;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 {

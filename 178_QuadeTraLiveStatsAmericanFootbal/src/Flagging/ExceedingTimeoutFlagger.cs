@@ -10,6 +10,8 @@ using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     /// <summary>
     /// Marks each timeout that takes a team past its allowed count in a half or in a single
     /// non-regular period.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
+using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
 {
@@ -16,6 +17,23 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
         public MissingPlayerFlagger(IResourceManager<Properties.Resources> resourceManager)
         {
             _resourceManager = resourceManager;
+        }
+
+        public bool IsApplicable(GameAction action)
+        {
+            return
+                action.Type.In(
+                    ActionType.FieldGoal,
+                    ActionType.Fumble,
+                    ActionType.Kickoff,
+                    ActionType.Pass,
+                    ActionType.Snap,
+                    ActionType.Tackle,
+                    ActionType.Punt,
+                    ActionType.Recover,
+                    ActionType.Return,
+                    ActionType.Rush,
+                    ActionType.Touchdown);
         }
 
         public IEnumerable<GameAction> UpdateGameActionFlags(GameAction modifiedGameAction, FlaggerMetadata metadata)

@@ -11,6 +11,16 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
     /// </summary>
     public class MissingYardLineFlagger : IGameActionFlagger
     {
+        public bool IsApplicable(GameAction action)
+        {
+            return
+                action.Type.In(
+                    ActionType.Pass,
+                    ActionType.Snap,
+                    ActionType.Fumble,
+                    ActionType.Recover);
+        }
+
         public IEnumerable<GameAction> UpdateGameActionFlags(GameAction modifiedGameAction, FlaggerMetadata _)
         {
             if (modifiedGameAction.TryUpdateFlag(Properties.Resources.Flag_MissingYardLine,

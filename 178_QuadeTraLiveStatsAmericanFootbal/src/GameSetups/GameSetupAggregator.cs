@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using AutoMapper;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.GameSetup;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
@@ -87,6 +88,13 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.GameSetups
         {
             var gameSetupValue = GetOrCreateAggregatedValue(fixtureId);
             return teamId == TeamId.TeamOne ? gameSetupValue.TeamOneSuggestedPlayers : gameSetupValue.TeamTwoSuggestedPlayers;
+        }
+
+        public bool TryGetPlayer(string fixtureId, long playerId, out Player player)
+        {
+            var gameSetupValue = GetOrCreateAggregatedValue(fixtureId);
+            player = gameSetupValue.TeamOnePlayers.Concat(gameSetupValue.TeamTwoPlayers).FirstOrDefault(x => x.Id == playerId);
+            return player != null;
         }
 
         public bool IsGameSetupFinished(string fixtureId)

@@ -4,7 +4,6 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Events.GameSetup;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Communication;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Participation
 {

@@ -37,12 +37,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Participation
         {
             switch (teamId)
             {
-                case TeamId.One:
+                case TeamId.TeamOne:
                     // The caller's array is stored by reference, not copied, so later changes to
                     // it show here; a null array is stored as is and later returned.
                     _teamOneParticipatedPlayers = participatedPlayers;
                     break;
-                case TeamId.Two:
+                case TeamId.TeamTwo:
                     _teamTwoParticipatedPlayers = participatedPlayers;
                     break;
                 default:
@@ -55,11 +55,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Participation
         {
             switch (teamId)
             {
-                case TeamId.One:
+                case TeamId.TeamOne:
                     // Returns the stored array itself, so a caller that writes into it changes
                     // this value.
                     return _teamOneParticipatedPlayers;
-                case TeamId.Two:
+                case TeamId.TeamTwo:
                     return _teamTwoParticipatedPlayers;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);

@@ -7,6 +7,8 @@ using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     public static class PlayByPlayMessageHelper
     {
         /// <summary>
@@ -37,14 +39,14 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 
         public static string GetCoinTossMessage(TeamDetails teamOne, TeamDetails teamTwo, CoinTossAction coinToss)
         {
-            var winnerName = coinToss.WinnerTeamId == TeamId.One ? teamOne.Name : teamTwo.Name;
-            var winnerShortCode = coinToss.WinnerTeamId == TeamId.One ? teamOne.ShortCode : teamTwo.ShortCode;
-            var loserShortCode = coinToss.WinnerTeamId == TeamId.One ? teamTwo.ShortCode : teamOne.ShortCode;
-            var winnerChoice = coinToss.WinnerTeamId == TeamId.One ? coinToss.TeamOneChoice : coinToss.TeamTwoChoice;
-            var loserChoice = coinToss.WinnerTeamId == TeamId.One ? coinToss.TeamTwoChoice : coinToss.TeamOneChoice;
+            var winnerName = coinToss.WinnerTeamId == TeamId.TeamOne ? teamOne.Name : teamTwo.Name;
+            var winnerShortCode = coinToss.WinnerTeamId == TeamId.TeamOne ? teamOne.ShortCode : teamTwo.ShortCode;
+            var loserShortCode = coinToss.WinnerTeamId == TeamId.TeamOne ? teamTwo.ShortCode : teamOne.ShortCode;
+            var winnerChoice = coinToss.WinnerTeamId == TeamId.TeamOne ? coinToss.TeamOneChoice : coinToss.TeamTwoChoice;
+            var loserChoice = coinToss.WinnerTeamId == TeamId.TeamOne ? coinToss.TeamTwoChoice : coinToss.TeamOneChoice;
 
             // Only the winner's name is checked. The winner is picked by WinnerTeamId, so any
-            // value other than TeamId.One reads teamTwo.
+            // value other than TeamId.TeamOne reads teamTwo.
             if (winnerName == null)
             {
                 return string.Empty;

@@ -54,8 +54,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 
         public string GetCoinTossMessage(string fixtureId, CoinTossType coinTossType)
         {
-            var teamOneDetails = _gameSetupService.GetTeamDetails(fixtureId, TeamId.One);
-            var teamTwoDetails = _gameSetupService.GetTeamDetails(fixtureId, TeamId.Two);
+            var teamOneDetails = _gameSetupService.GetTeamDetails(fixtureId, TeamId.TeamOne);
+            var teamTwoDetails = _gameSetupService.GetTeamDetails(fixtureId, TeamId.TeamTwo);
             var coinTossAction = _actionService.GetGameActions(fixtureId)
                 .OfType<CoinTossAction>()
                 .FirstOrDefault(x => x.CoinTossType == coinTossType);
@@ -113,8 +113,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
             var statistics = _statisticsService.GetPlayStatisticsForPlayByPlayMessage(fixtureId, play, playActions);
 
             var translationContext = new PlayTranslationContext(fixtureId, play, playActions, statistics, format,
-                _gameSetupService.GetTeamDetails(fixtureId, TeamId.One),
-                _gameSetupService.GetTeamDetails(fixtureId, TeamId.Two));
+                _gameSetupService.GetTeamDetails(fixtureId, TeamId.TeamOne),
+                _gameSetupService.GetTeamDetails(fixtureId, TeamId.TeamTwo));
 
             yield return new PlayByPlayMessage(TranslatePlay(fixtureId, translationContext),
                 PlayByPlayMessageType.Summary);

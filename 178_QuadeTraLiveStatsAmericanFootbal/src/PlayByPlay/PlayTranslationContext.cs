@@ -41,12 +41,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
         }
 
         /// <summary>
-        /// Any team id other than TeamId.Zero is treated as team two, so only two sides are ever
+        /// Any team id other than TeamId.TeamOne is treated as team two, so only two sides are ever
         /// tracked.
         /// </summary>
         public void SetLastActivePlayer(string playerName, TeamId teamId)
         {
-            if (teamId == TeamId.Zero)
+            if (teamId == TeamId.TeamOne)
             {
                 lastActiveTeamOnePlayer = playerName;
             }
@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
         /// </summary>
         public string GetLastActivePlayer(TeamId teamId)
         {
-            return teamId == TeamId.Zero ? lastActiveTeamOnePlayer : lastActiveTeamTwoPlayer;
+            return teamId == TeamId.TeamOne ? lastActiveTeamOnePlayer : lastActiveTeamTwoPlayer;
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 
         private TeamDetails GetTeamDetails(TeamId teamId)
         {
-            return teamId == TeamId.Zero ? teamOne : teamTwo;
+            return teamId == TeamId.TeamOne ? teamOne : teamTwo;
         }
     }
 }

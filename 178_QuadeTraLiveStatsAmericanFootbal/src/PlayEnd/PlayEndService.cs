@@ -391,8 +391,8 @@ public class PlayEndService : IPlayEndService
         // Each team's penalty yards are added in that team's direction, so yards for both sides
         // can partly cancel on the line of scrimmage.
         var lineOfScrimmage = nextPlay.LineOfScrimmage
-            .AddYards(new YardDifference(additionalPenalties.TeamOne, TeamId.One), rules)
-            .AddYards(new YardDifference(additionalPenalties.TeamTwo, TeamId.Two), rules);
+            .AddYards(new YardDifference(additionalPenalties.TeamOne, TeamId.TeamOne), rules)
+            .AddYards(new YardDifference(additionalPenalties.TeamTwo, TeamId.TeamTwo), rules);
 
         if (nextPlay.PlayType == PlayType.Run)
         {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation.V2;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Period;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;

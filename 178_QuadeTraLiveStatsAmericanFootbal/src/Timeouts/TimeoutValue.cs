@@ -98,10 +98,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Timeouts
             {
                 switch (takenTimeout.TeamId)
                 {
-                    case TeamId.One:
+                    case TeamId.TeamOne:
                         TeamOneUsedTimeouts++;
                         break;
-                    case TeamId.Two:
+                    case TeamId.TeamTwo:
                         TeamTwoUsedTimeouts++;
                         break;
                 }

@@ -3,7 +3,8 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
 {
     /// <summary>
-    /// Bare [EnumMember] attributes, so AsEnumMember returns null for both members.
+    /// Bare [EnumMember] attributes, so AsEnumMember returns null for every member. UserFlag marks
+    /// the user's own flag on an action, Error a validation error the aggregators raise.
     /// </summary>
     [DataContract(Namespace = SharedConstants.SharedNamespace)]
     public enum FlagType
@@ -11,6 +12,10 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
         [EnumMember]
         UserSkipped,
         [EnumMember]
-        System
+        System,
+        [EnumMember]
+        UserFlag,
+        [EnumMember]
+        Error
     }
 }

@@ -27,6 +27,9 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
         GameAbandoned,
 
         [EnumMember]
+        EndedEarly,
+
+        [EnumMember]
         Finalized,
     }
 }

@@ -16,5 +16,14 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
 
         [EnumMember]
         Misconduct,
+
+        [EnumMember]
+        GameMisconduct,
+
+        [EnumMember]
+        Disqualification,
+
+        [EnumMember]
+        MatchPenalty,
     }
 }

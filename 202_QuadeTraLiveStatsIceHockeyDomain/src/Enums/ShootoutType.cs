@@ -3,10 +3,14 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
 {
     /// <summary>
-    /// No caller names a member: the events and containers only carry the value.
+    /// Only the members the aggregators name (203); the events and containers carry the value.
     /// </summary>
     [DataContract(Namespace = SharedConstants.SharedNamespace)]
     public enum ShootoutType
     {
+        [EnumMember]
+        Round3FirstType,
+        [EnumMember]
+        Round3SecondType
     }
 }

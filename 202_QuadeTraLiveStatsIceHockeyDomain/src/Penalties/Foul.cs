@@ -46,6 +46,12 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Penalties
         [DataMember(Name = "hasBeenServed")]
         public bool HasBeenServed { get; set; }
 
+        [DataMember(Name = "startsPowerPlay")]
+        public bool StartsPowerPlay { get; set; }
+
+        [DataMember(Name = "isInserted")]
+        public bool IsInserted { get; set; }
+
         public Foul Copy()
         {
             return (Foul)MemberwiseClone();

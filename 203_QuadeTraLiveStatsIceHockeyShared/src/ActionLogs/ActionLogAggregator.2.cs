@@ -1,21 +1,13 @@
 using System;
 using System.Linq;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.GenericActions;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goalies;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Infringements;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Periods;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.PlayersOn;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Shootouts;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Shots;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameControls.Games;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
-using QuadeTra.LiveStats.IceHockey.Domain.Shared.Goalies;
-using QuadeTra.LiveStats.IceHockey.Domain.Shared.Infringements;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Penalties;
-using QuadeTra.LiveStats.IceHockey.Domain.Shared.PlayersOn;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Shootouts;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions.Interfaces;
@@ -199,7 +191,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
         private void HandleEvent(GameEndedEvent @event)
         {
             HandleGameEnd(@event.FixtureId, @event.Metadata.CorrelationId, @event.AggregateId, @event.ActionRelativePosition, @event.GameClock, @event.UtcEventTime,
-                GameState.Finished, string.Empty);
+                GameState.Ended, string.Empty);
         }
 
         private void HandleEvent(GameEndedEarlyEvent @event)
@@ -211,7 +203,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
         private void HandleEvent(GameAbandonedEvent @event)
         {
             HandleGameEnd(@event.FixtureId, @event.Metadata.CorrelationId, @event.AggregateId, @event.ActionRelativePosition, @event.GameClock, @event.UtcEventTime,
-                GameState.Abandoned, @event.Reason);
+                GameState.GameAbandoned, @event.Reason);
         }
 
         /// <summary>
@@ -235,7 +227,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
             var gameEnd = new GameEndAction(aggregateId, actionLog.CurrentPeriodId, gameClock, actionLog.CurrentPeriodSequenceNumber, actionLog.CurrentPeriodNumber, actionLog.PeriodType, actionLog.NextActionNumber, gameState, reason)
             {
                 GameEnded = utcEventTime,
-                GameFinalized = gameState == GameState.Abandoned || gameState == GameState.EndedEarly ? utcEventTime : null
+                GameFinalized = gameState == GameState.GameAbandoned || gameState == GameState.EndedEarly ? utcEventTime : null
             };
             var action = actionLog.InsertGameAction(relativePosition, gameEnd, out var previousActionId);
 
@@ -333,7 +325,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
         /// <summary>
         /// previousActionId tells listeners where the new action sits in the log; it can be null.
         /// </summary>
-        private void RaiseGameActionAddedAfter(string fixtureId, Guid correlationId, Guid? previousActionId, IGameAction gameAction, DateTime actionAddedTime, bool isInserted)
+        private void RaiseGameActionAddedAfter(string fixtureId, Guid correlationId, Guid? previousActionId, IGameAction gameAction, DateTime actionAddedTime, bool isInserted = false)
         {
             // Handlers run on the calling thread before the event handler returns; with no
             // subscribers nothing is raised.

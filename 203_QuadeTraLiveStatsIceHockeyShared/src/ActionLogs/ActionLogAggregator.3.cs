@@ -1,12 +1,10 @@
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Logging;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.FaceOffs;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Timeouts;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.Team;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.Services;
@@ -91,7 +89,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
             {
                 // Any team id other than OneId is treated as team two, so an unexpected value
                 // lands on TeamTwoPlayerId rather than being rejected.
-                if (@event.TeamId == Domain.Shared.Enums.TeamId.OneId)
+                if (@event.TeamId == Domain.Shared.Enums.TeamId.TeamOne)
                 {
                     action.TeamOnePlayerId = @event.PlayerId;
                 }

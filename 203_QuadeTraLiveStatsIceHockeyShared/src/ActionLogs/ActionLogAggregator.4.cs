@@ -75,7 +75,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
 
             // Marked as client added because inserted actions come from a user edit rather than
             // from the live feed.
-            RaiseGameActionAddedAfter(@event.FixtureId, @event.Metadata.CorrelationId, previousActionId, action, @event.UtcEventTime, isClientAddedAction: true);
+            RaiseGameActionAddedAfter(@event.FixtureId, @event.Metadata.CorrelationId, previousActionId, action, @event.UtcEventTime, isInserted: true);
             ValidateActions(@event.FixtureId, @event.Metadata.CorrelationId, actionLog.GetGameActions<IFlaggableGameAction>());
             HandleFlaggedAction(@event.FixtureId, @event.Metadata.CorrelationId, actionLog);
         }
@@ -223,7 +223,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs
             penalty.UpdateUserFlag(@event.IsUserFlagged);
             var action = actionLog.InsertGameAction(@event.InsertPosition, penalty, out var previousActionId);
 
-            RaiseGameActionAddedAfter(@event.FixtureId, @event.Metadata.CorrelationId, previousActionId, action, @event.UtcEventTime, isClientAddedAction: true);
+            RaiseGameActionAddedAfter(@event.FixtureId, @event.Metadata.CorrelationId, previousActionId, action, @event.UtcEventTime, isInserted: true);
             ValidateActions(@event.FixtureId, @event.Metadata.CorrelationId, actionLog.GetGameActions<IFlaggableGameAction>());
             HandleFlaggedAction(@event.FixtureId, @event.Metadata.CorrelationId, actionLog);
         }

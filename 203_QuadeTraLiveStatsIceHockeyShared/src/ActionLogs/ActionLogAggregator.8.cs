@@ -1,7 +1,5 @@
-using QuadeTra.LiveStats.Aggregation.Utils;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Games;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.VideoReviews;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;

@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Common;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.FaceOffs;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
@@ -15,17 +14,7 @@ using QuadeTra.LiveStats.IceHockey.Domain.Events.Common;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameControls.Games;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameControls.Periods;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Common;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.FaceOffs;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Goals;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Penalties;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.PenaltyShots;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Shootouts;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Shots;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Substitution;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Timeouts;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Validation;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.VideoReviews;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.Services;
 using System;
 

@@ -32,12 +32,12 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
     public Team AwayTeam => Teams.Values.FirstOrDefault(x => x.TeamAdvantage == TeamAdvantage.Away);
 
     /// <summary>
-    /// Throws KeyNotFoundException when TeamId.One was not in the dictionary given to the
+    /// Throws KeyNotFoundException when TeamId.TeamOne was not in the dictionary given to the
     /// constructor; TeamTwo behaves the same way.
     /// </summary>
-    public Team TeamOne => Teams[TeamId.One];
+    public Team TeamOne => Teams[TeamId.TeamOne];
 
-    public Team TeamTwo => Teams[TeamId.Two];
+    public Team TeamTwo => Teams[TeamId.TeamTwo];
 
     public Guid[] ThreeStars { get; set; }
 

@@ -4,11 +4,9 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
   using System.Linq;
 
   using QuadeTra.LiveStats.Aggregation.V2;
-  using QuadeTra.LiveStats.Aggregation.V2.Events;
   using QuadeTra.LiveStats.IceHockey.Domain.Events.GameControls.Periods;
   using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
   using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
-  using QuadeTra.LiveStats.IceHockey.Domain.Shared.Periods.Interfaces;
   using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs;
   using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce;
   using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes;
@@ -134,8 +132,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
     private void HandleEvent(TeamPlayersUpdatedEvent @event)
     {
       var value = this.GetOrCreateAggregatedValue(@event.FixtureId);
-      value.UpdateTeamPlayers(TeamId.One, @event.TeamOnePlayers);
-      value.UpdateTeamPlayers(TeamId.Two, @event.TeamTwoPlayers);
+      value.UpdateTeamPlayers(TeamId.TeamOne, @event.TeamOnePlayers);
+      value.UpdateTeamPlayers(TeamId.TeamTwo, @event.TeamTwoPlayers);
 
       // During a rebuild, events are replayed and the refresh is left to AfterRebootstrap, so
       // listeners get one notification at the end instead of one per replayed event.
@@ -165,14 +163,14 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
       // A null "before" means nothing was computed yet, so the first refresh always raises the
       // event. SequenceEqual is order-sensitive, which means the same players in a new order also
       // count as a change.
-      if (before is null || !before[TeamId.One].SequenceEqual(after[TeamId.One])
-                         || !before[TeamId.Two].SequenceEqual(after[TeamId.Two]))
+      if (before is null || !before[TeamId.TeamOne].SequenceEqual(after[TeamId.TeamOne])
+                         || !before[TeamId.TeamTwo].SequenceEqual(after[TeamId.TeamTwo]))
       {
         this.RaiseCommonFaceOffPlayersUpdated(
           fixtureId,
           correlationId,
-          after[TeamId.One],
-          after[TeamId.Two]);
+          after[TeamId.TeamOne],
+          after[TeamId.TeamTwo]);
       }
     }
 
@@ -185,14 +183,14 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
       value.RefreshOutOfPlayPlayers();
       var after = value.OutOfPlayPlayers;
 
-      if (before is null || !before[TeamId.One].SequenceEqual(after[TeamId.One])
-                         || !before[TeamId.Two].SequenceEqual(after[TeamId.Two]))
+      if (before is null || !before[TeamId.TeamOne].SequenceEqual(after[TeamId.TeamOne])
+                         || !before[TeamId.TeamTwo].SequenceEqual(after[TeamId.TeamTwo]))
       {
         this.RaiseOutOfPlayPlayersUpdated(
           fixtureId,
           correlationId,
-          after[TeamId.One],
-          after[TeamId.Two]);
+          after[TeamId.TeamOne],
+          after[TeamId.TeamTwo]);
       }
     }
 

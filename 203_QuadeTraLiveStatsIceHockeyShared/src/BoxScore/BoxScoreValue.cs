@@ -13,7 +13,6 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
     using Domain.Shared.Extensions;
     using GoalTypes.Models;
     using Models;
-    using Penalties;
     using PowerPlay;
     using PowerPlay.Models;
 
@@ -1032,7 +1031,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
                 currentGoalie.GoalsAllowedPerPeriod[penaltyShot.PeriodSequenceNumber - 1] += goal;
                 currentGoalie.PenaltyShotsAllowed += goal;
 
-                if (penaltyShot.Outcome == PenaltyShotOutcome.NoGoal)
+                if (penaltyShot.Outcome == PenaltyShotOutcome.Saved)
                 {
                     currentGoalie.SavesPerPeriod[penaltyShot.PeriodSequenceNumber - 1] += shots;
                 }
@@ -1098,14 +1097,14 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
             {
                 // Blocked shots credit the blocker. Shots on target credit the current goalie with
                 // saves, and other outcomes credit the defense with nothing.
-                if (shot.Outcome == ShotOutcome.Block)
+                if (shot.Outcome == ShotOutcome.Blocked)
                 {
                     if (shot.BlockedByPlayerId.HasValue && opposingTeam.Players.ContainsKey(shot.BlockedByPlayerId.Value))
                     {
                         opposingTeam.Players[shot.BlockedByPlayerId.Value].BlocksPerPeriod[shot.PeriodSequenceNumber - 1]++;
                     }
                 }
-                else if (shot.Outcome == ShotOutcome.OnTarget)
+                else if (shot.Outcome == ShotOutcome.Saved)
                 {
                     opposingTeam.Goalies[opposingTeam.CurrentGoalieId].SavesPerPeriod[shot.PeriodSequenceNumber - 1] += shotsOnGoal;
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.GameEvents;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes.Models;

@@ -8,7 +8,6 @@ using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce;
-using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce.Models;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes.Models;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay.Models;
 
@@ -73,7 +72,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
             var isDelayedPenaltyGoal = false;
             var gameState = ((GameEndAction) gameEndAction)?.GameFinalized != null
                 ? GameState.Finalized
-                : GameState.CurrentlyInProgress;
+                : GameState.Active;
 
             var dictionary = new Dictionary<Guid, GoalTypeInfo>();
             foreach (var action in actions.OrderBy(x => x.OrderNumber))
@@ -81,12 +80,11 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
                 switch (action.Type)
                 {
                     // The delayed-penalty flag stays set for every confirmed goal until a
-                    // DelayedPenaltyEnd or PenaltyShot action clears it.
-                    case ActionType.DelayedPenaltyStart:
+                    // Penalty or PenaltyShot action clears it.
+                    case ActionType.DelayedPenalty:
                         isDelayedPenaltyGoal = true;
                         break;
-                    case ActionType.DelayedPenaltyEnd:
-                    case ActionType.PenaltyShot:
+                    case ActionType.Penalty:
                         isDelayedPenaltyGoal = false;
                         break;
                     case ActionType.Goal:
@@ -104,7 +102,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
                                         dictionary)
                                 });
                         break;
-                    case ActionType.PenaltyShotResult:
+                    case ActionType.PenaltyShot:
+                        isDelayedPenaltyGoal = false;
                         var penaltyShot = (PenaltyShotAction) action;
                         // Dictionary.Add throws if the same action id is added twice; ids are
                         // unique here because actions is keyed by id.
@@ -141,8 +140,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
         private void SetGameWinningOrTyingGoal(Dictionary<Guid, GoalTypeInfo> scoringActions)
         {
             var scoringActionList = scoringActions.Values;
-            var homeScore = scoringActionList.Count(x => x.TeamId == TeamId.Home);
-            var awayScore = scoringActionList.Count(x => x.TeamId == TeamId.Away);
+            var homeScore = scoringActionList.Count(x => x.TeamId == TeamId.TeamOne);
+            var awayScore = scoringActionList.Count(x => x.TeamId == TeamId.TeamTwo);
 
             // No confirmed goals means no winning or tying goal to mark.
             if (!scoringActionList.Any())
@@ -151,10 +150,10 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
             if (homeScore == awayScore)
                 scoringActionList.Last().GoalTypes.Add(GoalType.GameTying);
             else if (homeScore > awayScore)
-                scoringActionList.Where(x => x.TeamId == TeamId.Home).ElementAt(awayScore).GoalTypes.Add(
+                scoringActionList.Where(x => x.TeamId == TeamId.TeamOne).ElementAt(awayScore).GoalTypes.Add(
                     GoalType.GameWinning);
             else
-                scoringActionList.Where(x => x.TeamId == TeamId.Away).ElementAt(homeScore).GoalTypes.Add(
+                scoringActionList.Where(x => x.TeamId == TeamId.TeamTwo).ElementAt(homeScore).GoalTypes.Add(
                     GoalType.GameWinning);
         }
 
@@ -213,25 +212,25 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
             // net or both pulled.
             return !IsPowerPlayGoal(action, powerPlayOpportunities) &&
                    !IsShortHandedGoal(action, powerPlayOpportunities) &&
-                   (goalies[TeamId.Home].HasValue && goalies[TeamId.Away].HasValue ||
-                    !goalies[TeamId.Home].HasValue && !goalies[TeamId.Away].HasValue);
+                   (goalies[TeamId.TeamOne].HasValue && goalies[TeamId.TeamTwo].HasValue ||
+                    !goalies[TeamId.TeamOne].HasValue && !goalies[TeamId.TeamTwo].HasValue);
         }
 
         private bool IsEmptyNetGoal(IScoringGameAction action, IReadOnlyDictionary<TeamId, Guid?> goalies)
         {
             // An empty net means the defending team, the side other than the scorer's, had no
             // goalie on ice.
-            return action.TeamId == TeamId.Home
-                ? !goalies[TeamId.Away].HasValue
-                : !goalies[TeamId.Home].HasValue;
+            return action.TeamId == TeamId.TeamOne
+                ? !goalies[TeamId.TeamTwo].HasValue
+                : !goalies[TeamId.TeamOne].HasValue;
         }
 
         private bool IsExtraAttackerGoal(IScoringGameAction action, IReadOnlyDictionary<TeamId, Guid?> goalies)
         {
             // An extra attacker means the scoring team's own goalie was off the ice.
-            return action.TeamId == TeamId.Home
-                ? !goalies[TeamId.Home].HasValue
-                : !goalies[TeamId.Away].HasValue;
+            return action.TeamId == TeamId.TeamOne
+                ? !goalies[TeamId.TeamOne].HasValue
+                : !goalies[TeamId.TeamTwo].HasValue;
         }
 
         private bool IsFirstMatchGoal(IScoringGameAction action)
@@ -239,7 +238,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
             // Looks over all stored actions, including unconfirmed goals, so an unconfirmed
             // earlier goal keeps a later one from being marked first.
             var firstAction = actions.OrderBy(x => x.OrderNumber).First(x =>
-                x.Type == ActionType.Goal || x.Type == ActionType.PenaltyShotResult);
+                x.Type == ActionType.Goal || x.Type == ActionType.PenaltyShot);
             return firstAction.Id == action.Id;
         }
 
@@ -252,7 +251,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
 
         private bool IsPenaltyShotGoal(IScoringGameAction action)
         {
-            return action.Type == ActionType.PenaltyShotResult;
+            return action.Type == ActionType.PenaltyShot;
         }
 
         private bool IsOvertimeGoal(IScoringGameAction action)

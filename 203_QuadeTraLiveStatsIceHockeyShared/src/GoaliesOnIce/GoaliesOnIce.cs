@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
@@ -200,7 +199,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce
 		public Guid? TeamTwoGoalieId { get; }
 	}
 
-	public class GoaliesOnIceValue : AggregatedValueBase
+	public class GoaliesOnIceValue : QuadeTra.LiveStats.Aggregation.AggregatedValueBase
 	{
 		
 		/// <summary>

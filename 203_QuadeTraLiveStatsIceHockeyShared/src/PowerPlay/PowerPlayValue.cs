@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.IceHockey.Domain.Events.Points;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Extensions;
@@ -288,7 +287,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay
         /// <summary>
         /// Only players with at least one foul not yet ended are returned.
         /// </summary>
-        internal PenaltyBoxPlayer[] GetPenaltyBoxPlayers(TeamId teamId, bool getWaitingPlayers)
+        internal PenaltyBoxPlayer[] GetPenaltyBoxPlayers(TeamId teamId, bool getWaitingPlayers = false)
         {
             return (teamId == TeamId.TeamOne ? (getWaitingPlayers ? TeamOneWaitingPlayerFouls : TeamOnePlayerFouls) : (getWaitingPlayers ? TeamTwoWaitingPlayerFouls : TeamTwoPlayerFouls))
                 .Where(x => x.Value.Any(y => y.FoulStatus != FoulStatus.Ended))
@@ -364,7 +363,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay
 
         private void HandleShootingAction(IShootingGameAction action, PowerPlayDuration activePowerPlay)
         {
-            if (action.Type == ActionType.GoalShootout)
+            if (action.Type == ActionType.Shootout)
             {
                 // not counted in power play shots on goal
                 return;
@@ -392,7 +391,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay
 
         private void HandleScoringAction(IScoringGameAction action, PowerPlayDuration activePowerPlay)
         {
-            if (action.Type == ActionType.GoalShootout)
+            if (action.Type == ActionType.Shootout)
             {
                 // not counted in power play goals
                 return;
@@ -650,7 +649,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay
             TeamId? currentTeamWithAdvantage = TeamWithAdvantage;
 
             // Shootout shots never start or end a power play.
-            if (currentTeamWithAdvantage != null && action.Type != ActionType.ShotShootout)
+            if (currentTeamWithAdvantage != null && action.Type != ActionType.Shootout)
             {
                 StartAndEndPowerPlay(action, currentTeamWithAdvantage.Value, playerStartedServingPowerPlayFoulForTeam, powerPlayGoalEndsPowerPlay);
             }
@@ -1108,7 +1107,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay
         /// </summary>
         private Boolean DoesPowerPlayGoalEndPowerPlay(IGameAction action)
         {
-            return action.Type == ActionType.AdjustScore && ActivePowerPlayOpportunity != null && ActivePowerPlayOpportunity.PenaltyType == PenaltyType.Major && ruleset.GoalEndsPowerPlay && ActivePowerPlayOpportunity.TeamWithAdvantage == ((IScoringGameAction) action).TeamId;
+            return action.Type == ActionType.Goal && ActivePowerPlayOpportunity != null && ActivePowerPlayOpportunity.PenaltyType == PenaltyType.Major && ruleset.GoalEndsPowerPlay && ActivePowerPlayOpportunity.TeamWithAdvantage == ((IScoringGameAction) action).TeamId;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.FightingFouls
 
             TeamIdDto teamId = command.TeamId.Translate();
             // The count is kept per team, so a command without a team is rejected.
-            if (teamId == TeamIdDto.None)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 throw ErrorCode.InvalidTeamId.Exception(string.Format(Resources.InvalidTeamId, TeamIdDto.Team1, TeamIdDto.Team2));
             }

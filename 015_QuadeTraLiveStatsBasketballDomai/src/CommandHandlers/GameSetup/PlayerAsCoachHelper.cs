@@ -34,7 +34,7 @@ internal static class PlayerAsCoachHelper
         }
     }
 
-    public static void AssignProperIdToCoachIfAlreadyPlayer(Commands.GameSetup.TeamMember[] commandMembers,
+    public static void AssignProperIdToCoachIfAlreadyPlayer(this Commands.GameSetup.TeamMember[] commandMembers,
                                                             IReadOnlyCollection<Domain.Player> players)
     {
         // Only new coach entries are considered; existing coaches keep the ids they already have.

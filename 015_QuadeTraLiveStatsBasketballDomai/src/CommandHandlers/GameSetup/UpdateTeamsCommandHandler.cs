@@ -9,6 +9,9 @@ using QuadeTra.LiveStats.Domain;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.GameSetup
 {
+    using TeamMember = Commands.GameSetup.TeamMember;
+    using TeamMemberType = Commands.GameSetup.TeamMemberType;
+
     /// <summary>
     /// Applies team details and member lists, enforcing the player-as-coach and coach-licence rules
     /// before any member list is written.
@@ -114,7 +117,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.GameSetup
 		    }
 
 			// Inactive members never count, so an inactive player acting as coach is ignored.
-			return teamMembers.Count(x => x.Type == TeamMemberType.PlayerActingAsCoach && x.IsActive);
+			return teamMembers.Count(x => x.Type == TeamMemberType.PlayerAsCoach && x.IsActive);
 		}
 
 		private static bool HasActiveCoachOrAssistant(TeamMember[] teamMembers)
@@ -126,7 +129,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.GameSetup
 
 			// Under C# precedence this groups as "Type is (Coach or Assistant)" and then "&&
 			// IsActive".
-			return teamMembers.Any(x => x.Type is TeamMemberType.Coach or TeamMemberType.Assistant && x.IsActive);
+			return teamMembers.Any(x => x.Type is TeamMemberType.Coach or TeamMemberType.AssistantCoach && x.IsActive);
 		}
 
 		/// <summary>
@@ -137,7 +140,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.GameSetup
         {
             if (isLicenseRequired)
             {
-                if (teamMembers.Any(x => (x.IsActive && x.Type is TeamMemberType.Coach or TeamMemberType.Assistant) && string.IsNullOrWhiteSpace(x.License)))
+                if (teamMembers.Any(x => (x.IsActive && x.Type is TeamMemberType.Coach or TeamMemberType.AssistantCoach) && string.IsNullOrWhiteSpace(x.License)))
                 {
                     throw ErrorCode.CoachLicenseRequired.Exception(Resources.CoachLicenseRequired);
                 }

@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.MatchStateControl
             if (fixture.GameRuleset.Game.Configuration.IsClockEnabled)
             {
                 var time = command.ClockTime.GameTime ?? TimeSpan.Zero;
-                fixture.StopClock(command.ClockTime.ActualTimeUtc, time);
+                fixture.StopClock(command.ClockTime.ActualTimeUtc, time, false);
             }
 
             // A started period must be finished early before it can be confirmed; an ended one

@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Validators.State
         {
             // FinalFixtureConfiguration also counts as finished, so post-game edits pass this
             // check.
-            if (fixture.MatchState == MatchState.Finished || fixture.MatchState == MatchState.FinalFixtureConfiguration)
+            if (fixture.MatchState == MatchState.Finished || fixture.MatchState == MatchState.Completed)
                 return;
 
             throw ErrorCode.GameIsNotFinished.Exception(Properties.Resources.NotInGameFinishedState);

@@ -6,4 +6,6 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.I
 public interface IDisableableAction : IGameAction
 {
     Guid? DisabledByActionId { get; set; }
+
+    bool IsDisabled => DisabledByActionId.HasValue;
 }

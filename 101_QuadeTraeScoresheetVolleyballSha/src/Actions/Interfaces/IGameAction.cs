@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Core;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.MatchControl;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Models;
 
 namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;

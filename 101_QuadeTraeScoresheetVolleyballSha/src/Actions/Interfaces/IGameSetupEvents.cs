@@ -24,10 +24,10 @@ public interface IGameSetupEvents
     /// Both teams' details are always sent together; isDomainUpdate separates domain-driven changes
     /// from other sources.
     /// </summary>
-    void RaiseTeamDetailsUpdated(VolleyballEvent @event, bool isRebootstrapping, TeamDetails teamOneDetails, TeamDetails teamTwoDetails, bool isDomainUpdate);
+    void RaiseTeamDetailsUpdated(VolleyballEvent @event, bool isRebootstrapping, TeamDetails teamOneDetails, TeamDetails teamTwoDetails, bool isDomainUpdate = false);
     /// <summary>
     /// Full player lists for both teams are sent together, not a difference.
     /// </summary>
-    void RaiseTeamPlayersUpdated(VolleyballEvent @event, bool isRebootstrapping, Player[] teamOnePlayers, Player[] teamTwoPlayers, bool isDomainUpdate);
+    void RaiseTeamPlayersUpdated(VolleyballEvent @event, bool isRebootstrapping, Player[] teamOnePlayers, Player[] teamTwoPlayers, bool isDomainUpdate = false);
     void RaiseOfficialsUpdated(VolleyballEvent @event, bool isRebootstrapping);
 }

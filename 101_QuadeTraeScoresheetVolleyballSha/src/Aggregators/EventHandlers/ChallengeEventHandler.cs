@@ -1,7 +1,7 @@
 using QuadeTra.eScoresheet.Volleyball.Domain.Events;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Gameset;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.EventArgs;

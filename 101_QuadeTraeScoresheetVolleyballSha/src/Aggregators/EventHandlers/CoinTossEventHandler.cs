@@ -111,7 +111,7 @@ public class CoinTossEventHandler : IEventHandler
         CoinTossOption? teamTwoChoice;
 
         // Any TeamId other than One is treated as team two.
-        if (@event.TeamId == TeamId.One)
+        if (@event.TeamId == TeamId.TeamOne)
         {
             // Example: if team one won and picks, team two's earlier choice is dropped so it must
             // choose again against the new pick.
@@ -139,7 +139,7 @@ public class CoinTossEventHandler : IEventHandler
         var sharedActionValue = _aggregator.GetOrCreateActionLogValue(@event.FixtureId);
         var gameAction = sharedActionValue.ActionLog.UpdateGameAction<CoinTossAction>(@event.AggregateId, x =>
         {
-            if (@event.TeamId == TeamId.One)
+            if (@event.TeamId == TeamId.TeamOne)
             {
                 x.TeamOneCaptainId = @event.PlayerId;
             }
@@ -157,7 +157,7 @@ public class CoinTossEventHandler : IEventHandler
         var sharedActionValue = _aggregator.GetOrCreateActionLogValue(@event.FixtureId);
         var gameAction = sharedActionValue.ActionLog.UpdateGameAction<CoinTossAction>(@event.AggregateId, x =>
         {
-            if (@event.TeamId == TeamId.One)
+            if (@event.TeamId == TeamId.TeamOne)
             {
                 x.TeamOneCaptainId = null;
             }

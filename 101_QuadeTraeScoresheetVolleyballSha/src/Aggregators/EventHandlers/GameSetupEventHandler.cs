@@ -157,12 +157,12 @@ public class GameSetupEventHandler : IEventHandler, IGameSetupEvents
     {
         foreach (var player in action.TeamOneLineup)
         {
-            _medicalAssistanceService.UpdateRecoveredPlayer(@event, action, new TeamPlayer(TeamId.Team1, player.PlayerId));
+            _medicalAssistanceService.UpdateRecoveredPlayer(@event, action, new TeamPlayer(TeamId.TeamOne, player.PlayerId));
         }
 
         foreach (var player in action.TeamTwoLineup)
         {
-            _medicalAssistanceService.UpdateRecoveredPlayer(@event, action, new TeamPlayer(TeamId.Team2, player.PlayerId));
+            _medicalAssistanceService.UpdateRecoveredPlayer(@event, action, new TeamPlayer(TeamId.TeamTwo, player.PlayerId));
         }
 
         // Raises a lineup update of its own, so a set event notifies listeners twice for the same
@@ -272,7 +272,7 @@ public class GameSetupEventHandler : IEventHandler, IGameSetupEvents
     {
         var value = _aggregator.GetOrCreateActionLogValue(@event.FixtureId);
         // Confirming setup moves the fixture to the GameSetup state, replacing the stored state.
-        value.Setup.GameState = GameState.GameSetup;
+        value.Setup.GameState = GameState.SetupCompleted;
         RaiseSetupConfirmed(@event, value.IsRebootstrapping);
     }
 }

@@ -104,7 +104,7 @@ public class GamesetEventHandler : IEventHandler, IGamesetEvents
 
         // The indexer assumes this set number was initialised first; a start for an unknown set
         // fails here.
-        value.Gameset.Gamesets[@event.GamesetNumber].State = GamesetState.InProgress;
+        value.Gameset.Gamesets[@event.GamesetNumber].State = GamesetState.Started;
         value.Gameset.Gamesets[@event.GamesetNumber].StartTimeUtc = @event.UtcEventTime;
 
         // The last action is read before the new one is added, so listeners learn which action the

@@ -71,7 +71,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
             
             // Only setup state changes on start; no game action is added to the log for a match
             // start.
-            actionLogValue.Setup.GameState = GameState.GameInProgress;
+            actionLogValue.Setup.GameState = GameState.InProgress;
             actionLogValue.Setup.GameStartTime = @event.UtcEventTime;
             
             RaiseMatchStarted(@event, actionLogValue.IsRebootstrapping);
@@ -90,11 +90,11 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
 
             actionLogValue.ActionLog.AddGameAction(action);
 
-            actionLogValue.Setup.GameState = GameState.GameOver;
+            actionLogValue.Setup.GameState = GameState.Finished;
             actionLogValue.Setup.GameEndTime = @event.UtcEventTime;
             // Indexes Gamesets by the event's set number, so that set must already exist in the
             // collection or the lookup fails.
-            actionLogValue.Gameset.Gamesets[@event.GamesetNumber].State = GamesetState.Finished;
+            actionLogValue.Gameset.Gamesets[@event.GamesetNumber].State = GamesetState.Ended;
 
             // The action-added notification is raised before MatchEnded, so listeners see the log
             // entry before the match state change.
@@ -116,7 +116,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
             actionLogValue.Setup.GameEndConfirmTime = @event.UtcEventTime;
             actionLogValue.Setup.IsMatchFinalized = true;
             // Finalised follows GameOver; this handler sets it without checking the current state.
-            actionLogValue.Setup.GameState = GameState.Finalised;
+            actionLogValue.Setup.GameState = GameState.Finalized;
 
             _aggregator.GameActionsEvents.RaiseGameActionUpdated(@event, actionLogValue.IsRebootstrapping, action);
             RaiseMatchFinalized(@event, actionLogValue.IsRebootstrapping);

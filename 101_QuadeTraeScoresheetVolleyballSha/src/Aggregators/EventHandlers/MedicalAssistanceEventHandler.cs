@@ -233,7 +233,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
             // reasons other than toilet or illness leave the flags untouched.
             switch (recoveryInterruptionAction.Reason)
             {
-                case RecoveryInterruptionReason.Toilet:
+                case RecoveryInterruptionReason.ToiletBreak:
                     player.IsToiletInterruptionUsed = false;
                     break;
                 case RecoveryInterruptionReason.Illness:

@@ -115,7 +115,7 @@ public sealed class PointEventHandler : IEventHandler
 
     private void HandleEvent(PointReversedByActionEvent @event)
     {
-        ModifyByAction(@event, @event.CausedByActionId, Domain.Shared.GameActions.Point.PointModification.Undone);
+        ModifyByAction(@event, @event.CausedByActionId, Domain.Shared.GameActions.Point.PointModification.Reversed);
     }
 
     private void HandleEvent(PointReverseDeletedEvent @event)

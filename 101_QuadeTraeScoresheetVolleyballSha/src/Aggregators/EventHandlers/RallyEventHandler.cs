@@ -1,7 +1,6 @@
 using System;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Rally;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
-using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Events.GameActions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Value;
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
 

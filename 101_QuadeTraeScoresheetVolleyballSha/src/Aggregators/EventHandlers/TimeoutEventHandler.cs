@@ -54,9 +54,9 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
                 timeoutAction.Duration = @event.Timeout.Duration;
                 timeoutAction.IsUserFlagged = @event.IsUserFlagged;
 
-                // Only a warmup without an end time gets one, set to the edit's event time; an end
+                // Only an end action without an end time gets one, set to the edit's event time; an end
                 // time already present is never overwritten.
-                timeoutAction.EndTime = !timeoutAction.EndTime.HasValue && timeoutAction.TimeoutSubtype == TimeoutSubtype.Warmup
+                timeoutAction.EndTime = !timeoutAction.EndTime.HasValue && timeoutAction.TimeoutSubtype == TimeoutSubtype.End
                                             ? @event.UtcEventTime
                                             : timeoutAction.EndTime;
 
@@ -76,7 +76,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregato
                 Duration = @event.Timeout.Duration,
                 IsUserFlagged = @event.IsUserFlagged,
                 
-                EndTime = @event.Timeout.Subtype == TimeoutSubtype.Warmup ? (DateTime?)@event.UtcEventTime.AddSeconds(@event.Timeout.Duration.Value) : null
+                EndTime = @event.Timeout.Subtype == TimeoutSubtype.End ? (DateTime?)@event.UtcEventTime.AddSeconds(@event.Timeout.Duration.Value) : null
             };
             value.ActionLog.AddGameActionAfter(@event.AfterActionId, action);
             _aggregator.GameActionsEvents.RaiseGameActionAddedAfter(@event, value.IsRebootstrapping, @event.AfterActionId, action);

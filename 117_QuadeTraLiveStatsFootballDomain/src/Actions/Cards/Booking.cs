@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee;
 using QuadeTra.LiveStats.Football.Domain.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions.Cards;
 
@@ -30,7 +31,7 @@ internal class Booking : GameAction, IConfirmable, IReviewable, IContainsPlayer,
     /// An ejection needs no confirmation, only a red or second-yellow card that has not been
     /// overturned.
     /// </summary>
-    public bool IsEjection => RecalculatedCardType is CardType.Red or CardType.YellowRed
+    public bool IsEjection => RecalculatedCardType is CardType.Red or CardType.SecondYellow
                               && !IsOverturned;
 
     /// <summary>

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee;
 using QuadeTra.LiveStats.Football.Domain.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions.Goals;
 

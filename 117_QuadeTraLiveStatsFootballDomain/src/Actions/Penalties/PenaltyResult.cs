@@ -48,16 +48,16 @@ internal class PenaltyResult
                 Properties.Resources.Fixture_AssignPenaltyOutcomeLocation_Outcome_zone_must_be_speficied);
 
        // Goal and Saved are on-target outcomes, so any Missed zone is rejected for them.
-       if ((outcome == PenaltyOutcome.Goal || outcome == PenaltyOutcome.Saved) 
-            && section.In(ShotOutcomeZone.MissedLeftHigh, ShotOutcomeZone.MissedLeftLow, ShotOutcomeZone.MissedLow, ShotOutcomeZone.MissedRightLow, 
-                ShotOutcomeZone.MissedRightHigh, ShotOutcomeZone.MissedHighLeft, ShotOutcomeZone.MissedHighRight, ShotOutcomeZone.MissedHighCentre))
+       if ((outcome == PenaltyOutcome.Goal || outcome == PenaltyOutcome.ShotOn) 
+            && section.In(ShotOutcomeZone.WoodworkLeft, ShotOutcomeZone.WoodworkTop, ShotOutcomeZone.WoodworkRight, ShotOutcomeZone.OutLeft, 
+                ShotOutcomeZone.OutLeftTop, ShotOutcomeZone.OutTop, ShotOutcomeZone.OutRightTop, ShotOutcomeZone.OutRight))
             throw ErrorCodes.Penalty.CannotAssignPenaltyOutcomeLocationForOnTargetOrMade
                 .Exception(string.Format(Properties.Resources.Fixture_AssignPenaltyOutcomeLocation_Cannot_assign_outcome_zone__0__for__1__penalty, section, outcome!));
 
         // A miss cannot land in a Goal zone. A null outcome passes both checks, so any zone is
         // accepted before the outcome is known.
-        if(outcome == PenaltyOutcome.Miss && section.In(ShotOutcomeZone.GoalLowCentre, ShotOutcomeZone.GoalHighCentre, ShotOutcomeZone.GoalLowLeft, 
-               ShotOutcomeZone.GoalHighLeft, ShotOutcomeZone.GoalLowRight, ShotOutcomeZone.GoalHighRight))
+        if(outcome == PenaltyOutcome.ShotOff && section.In(ShotOutcomeZone.GoalNetBottomCenter, ShotOutcomeZone.GoalNetTopCenter, ShotOutcomeZone.GoalNetBottomLeft, 
+               ShotOutcomeZone.GoalNetTopLeft, ShotOutcomeZone.GoalNetBottomRight, ShotOutcomeZone.GoalNetTopRight))
             throw ErrorCodes.Penalty.CannotAssignPenaltyOutcomeLocationForOffTarget
                 .Exception(string.Format(Properties.Resources.Fixture_AssignPenaltyOutcomeLocation_Cannot_assign_outcome_zone__0__for__1__penalty, section, outcome!));
     }
@@ -72,7 +72,7 @@ internal class PenaltyResult
     {
         // The zone is kept only when the outcome is unchanged or moves between Goal and Saved,
         // which both use Goal zones; any other change, such as Goal to Miss, clears it.
-        if (Section != null && !(newOutcome is PenaltyOutcome.Goal or PenaltyOutcome.Saved && Outcome.In(PenaltyOutcome.Goal, PenaltyOutcome.Saved) || newOutcome == Outcome))
+        if (Section != null && !(newOutcome is PenaltyOutcome.Goal or PenaltyOutcome.ShotOn && Outcome.In(PenaltyOutcome.Goal, PenaltyOutcome.ShotOn) || newOutcome == Outcome))
             DropGoalNetLocation();
         // Any outcome change, even to Goal, withdraws an earlier goal confirmation.
         IsPenaltyGoalConfirmed = false;
@@ -106,7 +106,7 @@ internal class PenaltyResult
             case PenaltyOutcome.Goal when wasSaved:
                 throw ErrorCodes.Penalty.PenaltyGoalCannotBeSaved.Exception(
                     Properties.Resources.Fixture_AssignPenaltySave_Penalty_goal_cannot_be_saved);
-            case PenaltyOutcome.Saved when !wasSaved:
+            case PenaltyOutcome.ShotOn when !wasSaved:
                 throw ErrorCodes.Penalty.OnTargetPenaltyShotMustBeSaved.Exception(
                     Properties.Resources.Fixture_AssignPenaltySave_On_target_penalty_must_be_saved);
         }

@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Football.Domain.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.PenaltyShootouts;
 using QuadeTra.LiveStats.Football.Shared;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions.PenaltyShootouts
 {

@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.ThrowIn;
 using QuadeTra.LiveStats.Football.Domain.State;
 using System;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions.ThrowIns
 {

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Football.Domain.State;
 using System;
+using GameTime = QuadeTra.LiveStats.Football.Domain.Clocks.GameTime;
 
 namespace QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee
 {
@@ -23,7 +24,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee
         /// <summary>
         /// Only a game-changing outcome counts as overturned. Null or any other outcome does not.
         /// </summary>
-        public bool IsOverturned => Outcome == VarOutcome.GameChanging;
+        public bool IsOverturned => Outcome == VarOutcome.ActionOverturned;
         public bool IsConfirmed { get; set; }
 
         public bool IsOnHold { get; set; }

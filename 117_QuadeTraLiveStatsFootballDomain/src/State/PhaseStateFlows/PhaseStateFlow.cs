@@ -59,7 +59,7 @@ public abstract class PhaseStateFlow
     /// </summary>
     public static PhaseStateFlow CreateForPhase(Phase phase)
     {
-        if (phase.Type == PhaseType.PenaltyTaking)
+        if (phase.Type == PhaseType.Shootout)
         {
             return new EmptyPhaseStateFlow(phase);
         }

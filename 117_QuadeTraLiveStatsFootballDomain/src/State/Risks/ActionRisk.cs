@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Risks;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Domain.State.Risks
 {
@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Football.Domain.State.Risks
         /// </summary>
         public bool IsMutuallyExclusive()
         {
-            return TeamId != TeamId.Neither && IsMutuallyExclusive(RiskType);
+            return TeamId != TeamId.None && IsMutuallyExclusive(RiskType);
         }
 
         private static bool IsMutuallyExclusive(ActionRiskType riskType)
@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Football.Domain.State.Risks
             return new ActionRisk(RiskType, TeamId.Opponent());
         }
 
-        public ActionRisk(ActionRiskType riskType, TeamId teamId = TeamId.Neither)
+        public ActionRisk(ActionRiskType riskType, TeamId teamId = TeamId.None)
         {
             RiskType = riskType;
             TeamId = teamId;

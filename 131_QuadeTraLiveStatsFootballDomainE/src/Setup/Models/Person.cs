@@ -32,6 +32,18 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
 		[DataMember(Name = "isActive")]
 		public bool IsActive { get; set; }
 
+		[DataMember(Name = "internationalName")]
+		public string InternationalName { get; set; }
+
+		[DataMember(Name = "internationalSurname")]
+		public string InternationalSurname { get; set; }
+
+		[DataMember(Name = "nickName")]
+		public string NickName { get; set; }
+
+		[DataMember(Name = "dateOfBirth")]
+		public System.DateTime? DateOfBirth { get; set; }
+
 		/// <summary>
 		/// Parameterless constructor kept for the data contract serializer.
 		/// </summary>
@@ -55,6 +67,17 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
 			ExternalId = externalId;
 			NationalityCodeIoc = nationalityCodeIoc;
 			IsActive = isActive;
+		}
+
+		public Person(int id, int? personId, string name, string surname, string internationalName,
+			string internationalSurname, string nickName, string externalId, string nationalityCodeIoc,
+			bool isActive, System.DateTime? dateOfBirth)
+			: this(id, personId, name, surname, externalId, nationalityCodeIoc, isActive)
+		{
+			InternationalName = internationalName;
+			InternationalSurname = internationalSurname;
+			NickName = nickName;
+			DateOfBirth = dateOfBirth;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Goals;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Domain;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Goals
@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Goals
             if(command.StartedBecauseOfVarId != null)
             {
                 fixture.AssignVar(command.StartedBecauseOfVarId.Value, actionId.Value, command.TimeStampUtc);
-                fixture.AssignVarOutcome(command.StartedBecauseOfVarId.Value, Events.VideoReviews.VarOutcome.GoalIsAwardedWithApologies, command.TimeStampUtc);
+                fixture.AssignVarOutcome(command.StartedBecauseOfVarId.Value, Events.VideoReviews.VarOutcome.NewAction, command.TimeStampUtc);
             }
 
             // Clears only the risk type at its default value, not every open risk.

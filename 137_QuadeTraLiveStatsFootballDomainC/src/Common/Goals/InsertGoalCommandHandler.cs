@@ -3,7 +3,7 @@ using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Goals;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Goals
 {

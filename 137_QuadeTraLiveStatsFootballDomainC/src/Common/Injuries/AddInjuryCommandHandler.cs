@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.ExceptionHandling;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Injuries;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Injuries;
 

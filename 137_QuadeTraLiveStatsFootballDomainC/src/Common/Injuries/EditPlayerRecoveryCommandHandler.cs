@@ -1,7 +1,5 @@
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Injuries.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Injuries;
-using QuadeTra.LiveStats.Football.Domain.Events.Injuries;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Injuries;
 

@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Injuries;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Injuries.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Injuries;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Injuries;

@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Injuries.Extensions;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Recoveries;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Injuries;
 

@@ -1,7 +1,5 @@
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.ExceptionHandling;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.KickOffs;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.KickOffs.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.KickOffs;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.KickOffs;

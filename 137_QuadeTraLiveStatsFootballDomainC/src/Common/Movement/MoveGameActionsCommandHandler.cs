@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Movement;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.ExceptionHandling;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Movement;
 

@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.ExceptionHandling;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Risks;
@@ -41,7 +40,7 @@ internal class AddPenaltyCommandHandler : FootballCommandHandlerBase<AddPenaltyC
 			// The VAR check is linked to the penalty key, then marked as confirming the on-field
 			// decision.
 			fixture.AssignVar(command.StartedBecauseOfVarId.Value, key.Value, command.TimeStampUtc);
-			fixture.AssignVarOutcome(command.StartedBecauseOfVarId.Value, VarOutcome.CheckCompleteOnFieldDecisionConfirmed, command.TimeStampUtc);
+			fixture.AssignVarOutcome(command.StartedBecauseOfVarId.Value, VarOutcome.ActionStands, command.TimeStampUtc);
 		}
 
 		// Any open dangerous-play risk is cleared because the play has now resolved into a

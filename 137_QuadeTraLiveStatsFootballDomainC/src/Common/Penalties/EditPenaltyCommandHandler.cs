@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Penalties;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Penalties.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Penalties;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Penalties;

@@ -1,8 +1,6 @@
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Penalties;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Penalties.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Penalties;
-using QuadeTra.LiveStats.Football.Domain.Events.Penalties.GameActions;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Penalties;
 

@@ -23,7 +23,7 @@ internal class AddPenaltyShootoutCommandHandler : FootballCommandHandlerBase<Add
             // The VAR is linked to the new action id first and then given its outcome, so the
             // outcome belongs to a review that already points at this kick.
             fixture.AssignVar(command.StartedBecauseOfVarId.Value, penaltyShootoutActionId, command.TimeStampUtc);
-            fixture.AssignVarOutcome(command.StartedBecauseOfVarId.Value, VarOutcome.PanaltyOrShootoutAwarded, command.TimeStampUtc);
+            fixture.AssignVarOutcome(command.StartedBecauseOfVarId.Value, VarOutcome.NewAction, command.TimeStampUtc);
         }
     }
 }

@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.VideoAssistantReferee;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
+using Var = QuadeTra.LiveStats.Football.Domain.Commands.Actions.VideoAssistantReferee.Var;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions
 {
@@ -10,7 +11,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions
         /// </summary>
         public static bool IsVarOutcomeOverturned(this Var var)
         {
-            return var?.Outcome == VarOutcome.Overturned;
+            return var?.Outcome == VarOutcome.ActionOverturned;
         }
     }
 }

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Domain.Setup;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
+using Person = QuadeTra.LiveStats.Football.Domain.Setup.Person;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetup
 {

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Football.Domain.State;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
 using System;
 using System.Linq;
+using Phase = QuadeTra.LiveStats.Football.Domain.State.Phase;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State
 {

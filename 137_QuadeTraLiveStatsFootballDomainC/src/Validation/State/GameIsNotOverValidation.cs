@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Core.DataAccess;
 using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;

@@ -108,7 +108,7 @@ public class CoinToss : SignoffGameActionAggregate
     /// </summary>
     public void SetCoinTossWinner(TeamId newWinnerTeamId)
     {
-        if (_winnerTeamId != newWinnerTeamId && _type != CoinTossType.AFAT)
+        if (_winnerTeamId != newWinnerTeamId && _type != CoinTossType.MidGame)
         {
             PublishEvent(new CoinTossWinnerSetEvent(newWinnerTeamId));
         }
@@ -122,7 +122,7 @@ public class CoinToss : SignoffGameActionAggregate
     {
         if (!_winnerTeamId.HasValue)
         {
-            throw Exception(Game.CoinToss_WinnerTeamIsNotSelected, Resources.CoinToss_WinnerTeamIsNotSelected);
+            throw ErrorCodes.Exception(Game.InvalidCoinTossValues, Resources.CoinToss_WinnerTeamIsNotSelected);
         }
 
         switch (teamId)
@@ -191,7 +191,7 @@ public class CoinToss : SignoffGameActionAggregate
     protected override bool IsSignatureAllowed(SignatureType signatureType)
     {
         return GamesetNumber == 1 && 
-               signatureType.In(SignatureType.TeamOne, SignatureType.TeamTwo);
+               signatureType.In(SignatureType.TeamOneCaptain, SignatureType.TeamTwoCaptain);
     }
 
     private void HandleEvent(CoinTossAddedEvent @event)

@@ -1,6 +1,6 @@
 using QuadeTra.eScoresheet.Volleyball.Domain.GameSetup;
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.CoinToss;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 
 namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.CoinToss;
 

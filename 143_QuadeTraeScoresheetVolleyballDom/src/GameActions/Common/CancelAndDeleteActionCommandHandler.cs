@@ -73,18 +73,18 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
             // The protested action is stored again even when nothing on it changes.
             Repository.Store(protestedAction);
 
-            if (protestedAction is Rally.Rally rally && (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.RallyBackToServer || protest.ProtestContainer.ProtestOutcome == ProtestOutcome.DecisionReversed))
+            if (protestedAction is Rally.Rally rally && (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.ReplayRally || protest.ProtestContainer.ProtestOutcome == ProtestOutcome.ReverseDecision))
             {
                 var point = rally.GetPoint(Repository);
 
-                if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.RallyBackToServer)
+                if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.ReplayRally)
                 {
                     // Confirming a RallyBackToServer protest disabled the rally, so cancelling the
                     // protest enables it again.
                     var changed = rally.EnableRallyAndRallyActions(Repository);
                     Repository.Store(changed.ToArray());
                 }
-                else if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.DecisionReversed && point != null)
+                else if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.ReverseDecision && point != null)
                 {
                     // Reversing the point once more undoes the reversal made when the protest was
                     // confirmed; without a point there is nothing to undo.
@@ -122,19 +122,19 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
             // challenged action are stored.
             switch (challenge.ChallengeContainer.PointOutcome)
             {
-                case ChallengePointOutcome.ReplayRally when point == null:
+                case ChallengePointOutcome.ReplayPoint when point == null:
                     changed = rally.EnableRallyAndRallyActions(Repository);
                     break;
-                case ChallengePointOutcome.ReversePoint when point != null:
+                case ChallengePointOutcome.ReverseDecision when point != null:
                     // The Challenge affected the rally and a point was awarded incorrectly.
                     point.Reverse(challenge.Id);
                     changed = new[] { point };
                     break;
-                case ChallengePointOutcome.AwardPointToTeamOne when point != null:
-                case ChallengePointOutcome.AwardPointToTeamTwo when point != null:
+                case ChallengePointOutcome.TeamOne when point != null:
+                case ChallengePointOutcome.TeamTwo when point != null:
                     if (challengedAction is Challenge.Challenge challengedChallenge &&
                         challengedChallenge.ChallengeContainer?.PointOutcome ==
-                        ChallengePointOutcome.BecomeTheFinalAction)
+                        ChallengePointOutcome.Resume)
                     {
                         // in this scenario we have a "Challenge that Challenges a Challenge". The rally stays
                         // disabled, only the winner change made by this challenge is removed.
@@ -149,7 +149,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
                     point.Delete();
                     changed = new[] { point };
                     break;
-                case ChallengePointOutcome.BecomeTheFinalAction:
+                case ChallengePointOutcome.Resume:
                     // enable/revert the entire rally
                     changed = rally.EnableRallyAndRallyActions(Repository);
                     break;

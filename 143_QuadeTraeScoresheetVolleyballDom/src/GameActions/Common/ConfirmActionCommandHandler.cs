@@ -15,7 +15,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Protest;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 
 namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
 {
@@ -55,7 +55,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
                     HandleSanctionCase(command);
                     break;
 
-                case ActionType.InitialCoinToss:
+                case ActionType.CoinToss:
                     HandleCoinTossCase(command);
                     break;
             }
@@ -75,21 +75,21 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
 
             // Only a protest against a rally can change rally or point state; NoInterference
             // changes neither.
-            if (protestedAction is not Rally.Rally rally || protest.ProtestContainer.ProtestOutcome == ProtestOutcome.NoInterference)
+            if (protestedAction is not Rally.Rally rally || protest.ProtestContainer.ProtestOutcome == ProtestOutcome.Resume)
             {
                 return;
             }
 
             var point = rally.GetPoint(Repository);
 
-            if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.RallyBackToServer)
+            if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.ReplayRally)
             {
                 // The rally is disabled under the protest's id so it can be replayed from the
                 // server, and all aggregates changed by that are stored.
                 var changed = rally.DisableRallyAndRallyActions(protest.Id, Repository);
                 Repository.Store(changed.ToArray());
             }
-            else if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.DecisionReversed && point != null)
+            else if (protest.ProtestContainer.ProtestOutcome == ProtestOutcome.ReverseDecision && point != null)
             {
                 point.Reverse(protest.Id);
                 Repository.Store(point);
@@ -122,21 +122,21 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
             // empty.
             switch (challenge.ChallengeContainer.PointOutcome)
             {
-                case ChallengePointOutcome.ReplayRally when point is null:
+                case ChallengePointOutcome.ReplayPoint when point is null:
                     changed = rally.DisableRallyAndRallyActions(challenge.Id, Repository);
                     break;
                 
-                case ChallengePointOutcome.ReversePoint when point != null:
+                case ChallengePointOutcome.ReverseDecision when point != null:
                     // The Challenge affected the rally and a point was awarded incorrectly.
                     point.Reverse(challenge.Id);
                     changed = new[] { point };
                     break;
 
-                case ChallengePointOutcome.BecomeTheFinalAction:
+                case ChallengePointOutcome.Resume:
                     changed = rally.DisableRallyAndRallyActions(challenge.Id, Repository);
                     break;
 
-                case ChallengePointOutcome.AwardPointToTeamTwo when point is null:
+                case ChallengePointOutcome.TeamTwo when point is null:
                     point = Point.Point.AddPoint(
                         command.FixtureId,
                         rally.Id,
@@ -147,7 +147,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
                     changed = new IVolleyballAggregateRoot[] { point, rally };
                     break;
 
-                case ChallengePointOutcome.AwardPointToTeamOne when point is null:
+                case ChallengePointOutcome.TeamOne when point is null:
                     point = Point.Point.AddPoint(
                         command.FixtureId,
                         rally.Id,
@@ -157,13 +157,13 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
                     changed = new IVolleyballAggregateRoot[] { point, rally };
                     break;
 
-                case ChallengePointOutcome.AwardPointToTeamOne when rally.IsDisabled:
+                case ChallengePointOutcome.TeamOne when rally.IsDisabled:
                     changed = rally.EnableRallyAndRallyActions(Repository)
                         .Prepend(point)!;
                     point.ChangeWinner(TeamId.TeamOne, challenge.Id);
                     break;
 
-                case ChallengePointOutcome.AwardPointToTeamTwo when rally.IsDisabled:
+                case ChallengePointOutcome.TeamTwo when rally.IsDisabled:
                     changed = rally.EnableRallyAndRallyActions(Repository)
                         .Prepend(point)!;
                     point.ChangeWinner(TeamId.TeamTwo, challenge.Id);

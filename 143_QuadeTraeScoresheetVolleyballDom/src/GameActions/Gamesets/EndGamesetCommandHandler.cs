@@ -1,7 +1,7 @@
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Gamesets;
 using QuadeTra.eScoresheet.Volleyball.Domain.Extensions;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 
 namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets
 {

@@ -48,7 +48,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets
             if (State != GamesetState.Initialized||
                 GamesetNumber < 0)
             {
-                throw ErrorCodes.Exception(ErrorCodes.Gameset.Exception_CannotBeStarted,
+                throw ErrorCodes.Exception(ErrorCodes.Gameset.GamesetNotInitialized,
                     Resources.Gameset_GamesetCantBeStarted);
             }
 
@@ -79,7 +79,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets
         {
             if (State != GamesetState.Ended)
             {
-                throw ErrorCodes.Exception(ErrorCodes.Gameset.Exception_CannotBeConfirmed, 
+                throw ErrorCodes.Exception(ErrorCodes.Gameset.GamesetNotEnded, 
                     Resources.Gameset_GamesetCantBeConfirmed);
             }
 

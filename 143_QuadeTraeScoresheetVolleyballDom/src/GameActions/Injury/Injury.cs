@@ -13,7 +13,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Injury
     /// </summary>
     public class Injury : GameActionAggregate
     {
-        public override ActionType ActionType => ActionType.InjuryTime;
+        public override ActionType ActionType => ActionType.Injury;
         public List<SubstitutionItem> SubstitutionItems { get; private set; }
 
         public bool AreInjuredPlayersConfirmed { get; private set; }

@@ -4,6 +4,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameSetup;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameSetup;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Signature;
 using QuadeTra.LiveStats.Core;
 using ActionType = QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.ActionType;
 
@@ -15,7 +16,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match
     /// </summary>
     public class Match : SignoffGameActionAggregate, IStaticAggregate
     {
-        public override ActionType ActionType => ActionType.StartGame;
+        public override ActionType ActionType => ActionType.EndMatch;
 
         public GameState GameState { get; set; }
 
@@ -35,7 +36,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match
         /// </summary>
         public void ConfirmGameSetup()
         {
-            if (GameState == GameState.Created)
+            if (GameState == GameState.NotStarted)
             {
                 PublishEvent(new SetupConfirmedEvent());
             }
@@ -47,7 +48,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match
         /// </summary>
         public void StartMatch()
         {
-            if (GameState == GameState.Started)
+            if (GameState == GameState.InProgress)
             {
                 return;
             }
@@ -61,7 +62,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match
         /// </summary>
         public void EndMatch(int currentGameset, TeamId? winner, ReasonOfEnding reason)
         {
-            if (GameState.In(GameState.End, GameState.Confirmed))
+            if (GameState.In(GameState.Finished, GameState.Finalized))
             {
                 return;
             }
@@ -75,32 +76,40 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match
         /// </summary>
         public void ConfirmMatch()
         {
-            if (GameState == GameState.End)
+            if (GameState == GameState.Finished)
             {
                 PublishEvent(new MatchConfirmedEvent(MatchEndId));
             }
         }
 
+        /// <summary>
+        /// The match sheet is signed off by every role, so each signature type is accepted.
+        /// </summary>
+        protected override bool IsSignatureAllowed(SignatureType signatureType)
+        {
+            return true;
+        }
+
         private void HandleEvent(SetupConfirmedEvent @event)
         {
-            GameState = GameState.GameSetup;
+            GameState = GameState.SetupCompleted;
         }
 
         private void HandleEvent(MatchStartedEvent @event)
         {
-            GameState = GameState.Started;
+            GameState = GameState.InProgress;
         }
 
         private void HandleEvent(MatchEndedEvent @event)
         {
             // MatchEndId is kept so that ConfirmMatch can refer back to this end event.
             MatchEndId = @event.MatchEndId;
-            GameState = GameState.End;
+            GameState = GameState.Finished;
         }
 
         private void HandleEvent(MatchConfirmedEvent @event)
         {
-            GameState = GameState.Confirmed;
+            GameState = GameState.Finalized;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point
         {
             // Reversals toggle: one reverse flips the point, a second one from another action
             // flips it back. Two reversals give 2 % 2 = 0, so it is not reversed.
-            get { return _modifiedByActions.Count(x => x.Value == PointModification.Reverse) % 2 != 0; }
+            get { return _modifiedByActions.Count(x => x.Value == PointModification.Reversed) % 2 != 0; }
         }
 
         public IReadOnlyDictionary<Guid, PointModification> ModifiedByActions => _modifiedByActions;
@@ -52,7 +52,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point
             EventDispatcher.Register<PointWinnerChangedByChallengeDeletedEvent>(this, HandleEvent);
         }
 
-        public static Point AddPoint(string fixtureId, Guid? rallyId, TeamId winnerTeamId, Guid? createdByActionId)
+        public static Point AddPoint(string fixtureId, Guid? rallyId, TeamId winnerTeamId, Guid? createdByActionId = null)
         {
             var aggregate = new Point(fixtureId, Guid.NewGuid());
             aggregate.PublishEvent(new PointAddedEvent(rallyId, winnerTeamId, createdByActionId));
@@ -157,7 +157,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point
 
         private void HandleEvent(PointReversedByActionEvent @event)
         {
-            _modifiedByActions.Add(@event.CausedByActionId, PointModification.Reverse);
+            _modifiedByActions.Add(@event.CausedByActionId, PointModification.Reversed);
         }
 
         private void HandleEvent(PointReverseDeletedEvent @event)

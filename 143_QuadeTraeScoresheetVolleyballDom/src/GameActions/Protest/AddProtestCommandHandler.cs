@@ -4,7 +4,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Extensions;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Rally;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Extensions;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 
 namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Protest
 {

@@ -25,7 +25,7 @@ public class AddPointAndCloseRallyCommandHandler : VolleyballCommandHandler<AddP
         // A rally holds at most one point; a second attempt throws instead of replacing the first.
         if(rally.GetPoint(Repository) is not null)
         {
-            throw ErrorCodes.Exception(ErrorCodes.Game.RallyActionAlreadyHasPoint, Resources.Rally_CannotAddPoint);
+            throw ErrorCodes.Exception(ErrorCodes.Game.RallyNotStarted, Resources.Rally_CannotAddPoint);
         }
 
         var point = Point.Point.AddPoint(command.FixtureId, command.RallyId, command.WinnerTeamId);

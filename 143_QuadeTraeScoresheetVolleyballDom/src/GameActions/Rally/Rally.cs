@@ -72,7 +72,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Rally
         {
             // Closing is one-way and only from Open; closed, deleted or never-opened rallies are
             // left as they are.
-            if (Status != RallyStatus.Open)
+            if (Status != RallyStatus.Started)
             {
                 return;
             }
@@ -82,14 +82,14 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Rally
 
         private void HandleEvent(ServedAndRallyStartedEvent @event)
         {
-            Status = RallyStatus.Open;
+            Status = RallyStatus.Started;
             GamesetNumber = @event.GamesetNumber;
             ServingTeam = @event.ServingTeam;
         }
 
         private void HandleEvent(PointAddedAndRallyClosedEvent @event)
         {
-            Status = RallyStatus.Closed;
+            Status = RallyStatus.Completed;
         }
 
         private void HandleEvent(RallyEditedEvent @event)
@@ -116,14 +116,14 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Rally
         {
 
             Deleted = true;
-            Status = RallyStatus.Deleted;
+            Status = RallyStatus.Cancelled;
         }
 
         private void HandleEvent(RallyAddedEvent @event)
         {
             ServingTeam = @event.ServingTeam;
             GamesetNumber = @event.GamesetNumber;
-            Status = RallyStatus.Open;
+            Status = RallyStatus.Started;
         }
 
         private void HandleEvent(RallyEditedEventV2 @event)
@@ -145,7 +145,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Rally
 
         private void HandleEvent(RallyClosedEvent @event)
         {
-            Status = RallyStatus.Closed;
+            Status = RallyStatus.Completed;
         }
     }
 }

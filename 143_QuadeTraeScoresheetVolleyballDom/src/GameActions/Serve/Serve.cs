@@ -10,7 +10,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Serve
     /// </summary>
     public sealed class Serve : DisableableGameActionAggregate, IRallyAction
     {
-        public override ActionType ActionType => ActionType.BallServed;
+        public override ActionType ActionType => ActionType.Serve;
         public long ServerId { get; set; }
         public int ServingPosition { get; set; }
         public Guid RallyId { get; set; }

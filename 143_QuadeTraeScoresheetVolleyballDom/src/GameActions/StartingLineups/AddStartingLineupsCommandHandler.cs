@@ -18,9 +18,9 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.StartingLineups
 
             // Lineups may be added only while the latest set is still NotStarted; once play begins
             // this throws and nothing is stored.
-            if (lastEvent.State != GamesetState.NotStarted)
+            if (lastEvent.State != GamesetState.Initialized)
             {
-                throw ErrorCodes.Exception(ErrorCodes.Game.CantSetLineupForCurrentGameSet,
+                throw ErrorCodes.Exception(ErrorCodes.Game.GamesetAlreadyStarted,
                     Resources.StartingLineups_GamesetAlreadyStarted);
             }
 

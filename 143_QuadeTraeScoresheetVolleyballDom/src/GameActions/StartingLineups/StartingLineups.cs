@@ -14,7 +14,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.StartingLineups
     {
         private StartingLineupContainer StartingLineupContainer { get; set; }
 
-        public override ActionType ActionType => ActionType.StartingLineups;
+        public override ActionType ActionType => ActionType.Lineup;
 
         public StartingLineups(string fixtureId, Guid id)
             : base(fixtureId, id)

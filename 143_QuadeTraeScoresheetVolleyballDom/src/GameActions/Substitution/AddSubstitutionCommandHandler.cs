@@ -12,7 +12,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Substitution
         {
             // New substitutions always go into the last gameset of the fixture.
             var lastGamesetNumber = Repository.GetLastGamesetOrDefault(command.FixtureId).GamesetNumber;
-            var substitution = Domain.Substitution.AddSubstitution(command.FixtureId, lastGamesetNumber);
+            var substitution = Substitution.AddSubstitution(command.FixtureId, lastGamesetNumber);
 
             Repository.Store(substitution);
         }

@@ -11,7 +11,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Substitution
 
         protected override void Execute(EditSubstitutionCommand command)
         {
-            var substitution = Repository.Get<Domain.Substitution>(command.FixtureId, command.ActionId);
+            var substitution = Repository.Get<Substitution>(command.FixtureId, command.ActionId);
 
             // An edit with a null or empty item list deletes the substitution instead of editing
             // it.

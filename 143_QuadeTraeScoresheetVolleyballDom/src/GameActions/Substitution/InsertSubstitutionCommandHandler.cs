@@ -13,7 +13,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Substitution
         /// </summary>
         protected override void Execute(InsertSubstitutionCommand command)
         {
-            var substitution = Domain.Substitution.InsertSubstitution(command.FixtureId, command.AfterActionId, command.GamesetNumber, command.SubstitutionItems, command.IsUserFlagged);
+            var substitution = Substitution.InsertSubstitution(command.FixtureId, command.AfterActionId, command.GamesetNumber, command.SubstitutionItems, command.IsUserFlagged);
 
             Repository.Store(substitution);
         }

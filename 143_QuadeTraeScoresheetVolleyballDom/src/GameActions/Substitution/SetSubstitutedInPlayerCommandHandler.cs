@@ -14,7 +14,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Substitution
         /// </summary>
         protected override void Execute(SetSubstitutedInPlayerCommand command)
         {
-            var substitution = Repository.Get<Domain.Substitution>(command.FixtureId, command.SubstitutionId);
+            var substitution = Repository.Get<Substitution>(command.FixtureId, command.SubstitutionId);
             substitution.SubstitutePlayerIn(command.TeamId, command.SubstitutionItemId, command.PlayerId);
 
             Repository.Store(substitution);

@@ -71,7 +71,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Substitution
             var existingSubstitutionItem = SubstitutionItems.FirstOrDefault(x => x.Id == substitutionItemId);
             if (existingSubstitutionItem == null)
             {
-                throw ErrorCodes.Exception(ErrorCodes.Game.SubstitutionOutPlayerNotSpecified,
+                throw ErrorCodes.Exception(ErrorCodes.Game.SubOutPlayerNotSet,
                     "Player to substitute out not set.");
             }
 

@@ -48,11 +48,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
             if (!this.TeamOneChoice.HasValue || !this.TeamTwoChoice.HasValue)
                 return null;
 
-            var startingTeam = TeamId.Team2;
+            var startingTeam = TeamId.TeamTwo;
 
             if (this.TeamTwoChoice.In(CoinTossOption.Kickoff, CoinTossOption.Defer) ||
                 this.TeamOneChoice.In(CoinTossOption.Receive, CoinTossOption.Defend))
-                startingTeam = TeamId.Team1;
+                startingTeam = TeamId.TeamOne;
 
             return startingTeam;
         }

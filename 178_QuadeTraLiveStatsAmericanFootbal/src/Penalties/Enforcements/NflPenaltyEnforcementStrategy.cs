@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Penalties;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.PenaltyRules;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Extensions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;

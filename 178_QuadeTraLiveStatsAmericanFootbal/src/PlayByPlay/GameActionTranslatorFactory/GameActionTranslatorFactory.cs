@@ -11,10 +11,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
     {
         private readonly IPlayByPlayMessageUtilities _utilities;
         private readonly IActionService _actionService;
-        private readonly IResourceManager<Resources> _resourceManager;
+        private readonly IResourceManager<Properties.Resources> _resourceManager;
         private readonly ILeagueRulesetService _leagueRulesetService;
 
-        public GameActionTranslatorFactory(IPlayByPlayMessageUtilities utilities, IActionService actionService, IResourceManager<Resources> resourceManager, ILeagueRulesetService leagueRulesetService)
+        public GameActionTranslatorFactory(IPlayByPlayMessageUtilities utilities, IActionService actionService, IResourceManager<Properties.Resources> resourceManager, ILeagueRulesetService leagueRulesetService)
         {
             _utilities = utilities;
             _actionService = actionService;

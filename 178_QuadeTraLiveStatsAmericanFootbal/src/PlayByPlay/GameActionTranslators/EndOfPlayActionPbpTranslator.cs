@@ -8,6 +8,8 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     /// <summary>
     /// Describes who carried a recovered ball to the end-of-play spot, or plain end-of-play text
     /// otherwise.

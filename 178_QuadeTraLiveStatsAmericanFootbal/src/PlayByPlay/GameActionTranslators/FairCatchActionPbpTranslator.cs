@@ -5,6 +5,8 @@ using PlayMessage = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayBy
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     /// <summary>
     /// Produces the fair-catch line with the catcher and the spot of the catch.
     /// </summary>

@@ -10,6 +10,8 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     /// <summary>
     /// Builds extra-point or field-goal text from the kick result and the snap details of the same
     /// play.

@@ -5,6 +5,8 @@ using PlayMessage = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayBy
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     /// <summary>
     /// Names the fumbling player from the context's last active player for that team, not from the
     /// action.

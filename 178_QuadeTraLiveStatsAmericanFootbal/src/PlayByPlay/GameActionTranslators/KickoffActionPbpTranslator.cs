@@ -8,6 +8,8 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     /// <summary>
     /// Writes kickoff text; kickoffs not taken give no text.
     /// </summary>

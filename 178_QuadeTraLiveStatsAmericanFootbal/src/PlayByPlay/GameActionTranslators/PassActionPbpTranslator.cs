@@ -20,9 +20,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
     {
         private readonly IPlayByPlayMessageUtilities _utilities;
         private readonly ILeagueRulesetService _leagueRulesetService;
-        private readonly IResourceManager<Resources> _resourceManager;
+        private readonly IResourceManager<Properties.Resources> _resourceManager;
 
-        public PassActionPbpTranslator(IPlayByPlayMessageUtilities utilities, ILeagueRulesetService leagueRulesetService, IResourceManager<Resources> resourceManager)
+        public PassActionPbpTranslator(IPlayByPlayMessageUtilities utilities, ILeagueRulesetService leagueRulesetService, IResourceManager<Properties.Resources> resourceManager)
         {
             _utilities = utilities;
             _leagueRulesetService = leagueRulesetService;

@@ -5,10 +5,11 @@ using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.PlayByPla
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays;
 using System.Linq;
-using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     public class ReturnActionPbpTranslator : IGameActionPbpTranslator
     {
         private readonly IPlayByPlayMessageUtilities _utilities;

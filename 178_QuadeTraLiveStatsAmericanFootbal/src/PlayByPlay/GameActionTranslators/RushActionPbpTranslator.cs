@@ -6,10 +6,11 @@ using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.PlayByPlayMessageUtilities;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays;
-using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     public class RushActionPbpTranslator : IGameActionPbpTranslator
     {
         private readonly IPlayByPlayMessageUtilities _utilities;

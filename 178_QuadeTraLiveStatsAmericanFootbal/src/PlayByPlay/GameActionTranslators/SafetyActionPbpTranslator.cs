@@ -2,10 +2,11 @@ using System;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.PlayByPlayMessageUtilities;
-using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     public class SafetyActionPbpTranslator : IGameActionPbpTranslator
     {
         private readonly IPlayByPlayMessageUtilities _utilities;

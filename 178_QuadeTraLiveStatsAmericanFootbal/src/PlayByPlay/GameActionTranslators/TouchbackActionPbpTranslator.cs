@@ -1,8 +1,9 @@
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
-using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameActionTranslators
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     public class TouchbackActionPbpTranslator :IGameActionPbpTranslator
     {
         public PlayMessage Translate(GameAction action, PlayTranslationContext context)

@@ -6,6 +6,8 @@ using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.PlayByPlayMessageUtilities
 {
+    using Resources = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties.Resources;
+
     public class PlayByPlayMessageUtilities : IPlayByPlayMessageUtilities
     {
         private readonly IGameSetupService _gameSetupService;

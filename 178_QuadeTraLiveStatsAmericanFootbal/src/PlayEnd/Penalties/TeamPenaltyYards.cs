@@ -15,7 +15,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd.Penaltie
         public TeamPenaltyYards AddYards(int yards, TeamId teamId)
         {
             // Any team other than NativeTeamOne is added to TeamTwo.
-            if (teamId == TeamId.NativeTeamOne)
+            if (teamId == TeamId.TeamOne)
             {
                 TeamOne += yards;
             }

@@ -16,6 +16,45 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
     /// </summary>
     abstract class KickReturnStatisticsCalculatorBase
     {
+        /// <summary>
+        /// Walks the play's actions: each return by the receiving team starts a player return at
+        /// its yard line, the next action with a yard line ends it there, and a touchdown by the
+        /// receiving team ends it in the kicking team's end zone. Returns of a blocked punt are not
+        /// kick returns and are left out.
+        /// </summary>
+        internal virtual KickReturnStatistics[] Calculate(Play play, GameAction[] playActions, FieldRules fieldRules)
+        {
+            var context = new CalculationContext(play.TeamId.GetOppositeTeam());
+            foreach (var action in playActions)
+            {
+                switch (action)
+                {
+                    case PuntAction puntAction when puntAction.Blocked:
+                        context.IsBlockedPunt = true;
+                        break;
+                    case ReturnAction returnAction when returnAction.TeamId == context.ReturningTeam:
+                        context.FinishCurrentReturn(returnAction.YardLine);
+                        context.IsBlockedPuntReturn = context.IsBlockedPunt;
+                        if (!context.IsBlockedPuntReturn)
+                        {
+                            context.StartReturn(new PlayerReturn(returnAction.TeamId, returnAction.PlayerOrTeam, returnAction.YardLine, returnAction.Id)
+                            {
+                                NoAttempt = returnAction.NoReturn
+                            });
+                        }
+                        break;
+                    case TouchdownAction touchdownAction when touchdownAction.TeamId == context.ReturningTeam:
+                        context.FinishCurrentReturnWithTouchdown(new YardLine(touchdownAction.EndZone));
+                        break;
+                    case IActionWithYardLine actionWithYardLine:
+                        context.FinishCurrentReturn(actionWithYardLine.YardLine);
+                        break;
+                }
+            }
+
+            return FormatKickReturns(context.ReturningTeam, context.PlayerReturns.ToArray(), fieldRules);
+        }
+
         private KickReturnStatistics[] FormatKickReturns(TeamId returningTeamId, PlayerReturn[] playerReturns, FieldRules fieldRules)
         {
             if (playerReturns.Length == 0)

@@ -7,12 +7,8 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets.Rules;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayLogs;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayStates;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ScoringAggregation;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays;
-using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.TeamStates;
 using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators

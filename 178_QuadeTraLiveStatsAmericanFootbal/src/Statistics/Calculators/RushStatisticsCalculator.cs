@@ -1,5 +1,4 @@
 using System;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Playbyplay.Messages.Game;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets.Rules;

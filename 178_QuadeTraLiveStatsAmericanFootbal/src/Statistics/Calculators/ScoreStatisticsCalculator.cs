@@ -1,5 +1,4 @@
 using System.Linq;
-using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Playbyplay.Messages.Game;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
@@ -29,7 +28,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                    (scoringActionWithDelta.ScoreDelta.TeamOneScore != 0 || scoringActionWithDelta.ScoreDelta.TeamTwoScore != 0)
                 ? new ScoreStatistics(scoringTeam.Value, player)
                 {
-                    ScoreDelta = scoringTeam == TeamId.Team1
+                    ScoreDelta = scoringTeam == TeamId.TeamOne
                         ? scoringActionWithDelta.ScoreDelta.TeamOneScore
                         : scoringActionWithDelta.ScoreDelta.TeamTwoScore,
                     ScoringType = GetScoringType(

@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions
     public class PeriodEndAction : GameAction
     {
         public PeriodEndAction(Guid id, Guid periodId, TimeSpan gameClock, int periodSequenceNumber, int periodNumber, PeriodType periodType, int actionNumber) :
-            base(id, ActionType.TimePeriodEnd, periodId, gameClock, periodSequenceNumber, periodNumber, periodType, actionNumber)
+            base(id, ActionType.PeriodEnd, periodId, gameClock, periodSequenceNumber, periodNumber, periodType, actionNumber)
         {
         }
 

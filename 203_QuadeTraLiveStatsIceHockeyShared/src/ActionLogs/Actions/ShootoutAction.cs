@@ -20,7 +20,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions
 		public List<ShootoutRound> ShootoutRounds { get; set; } = new List<ShootoutRound>();
 		
 		public ShootoutAction(Guid id, Guid periodId, TimeSpan gameClock, int periodSequenceNumber, int periodNumber, PeriodType periodType, int actionNumber) : 
-			base(id, ActionType.ShootoutsEvent, periodId, gameClock, periodSequenceNumber, periodNumber, periodType, actionNumber)
+			base(id, ActionType.Shootout, periodId, gameClock, periodSequenceNumber, periodNumber, periodType, actionNumber)
 		{
 		}
 

@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Validation
 
             // An action changed by several validators is returned once, keeping its first
             // occurrence.
-            return flags.DistinctBy(x => x.Id).ToArray();
+            return IEnumerableExtensions.DistinctBy(flags, x => x.Id).ToArray();
         }
     }
 

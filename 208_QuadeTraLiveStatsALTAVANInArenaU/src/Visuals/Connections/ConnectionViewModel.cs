@@ -81,7 +81,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections
 		}
 
 		/// <summary>
-		/// ScoreboardXml maps to "SB"; every other format, including values added later, maps to
+		/// Serial maps to "SB"; every other format, including values added later, maps to
 		/// "XML".
 		/// </summary>
 		public string FormatShortCode
@@ -90,7 +90,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections
 			{
 				switch (format)
 				{
-					case OutputFormat.ScoreboardXml:
+					case OutputFormat.Serial:
 						return "SB";
 					default:
 						return "XML";

@@ -210,7 +210,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Statuses
 
             // Only Error counts as a feed failure. Stopped clears it, as the tracker's caution
             // notes.
-            applicationErrorStatusTracker.UpdateFeedStatus(FeedStatus == FeedClientStatus.Error);
+            applicationErrorStatusTracker.UpdateFeedStatus(FeedStatus == FeedClientStatus.Failed);
         }
 
         public void OnNavigatedFrom(object parameter)

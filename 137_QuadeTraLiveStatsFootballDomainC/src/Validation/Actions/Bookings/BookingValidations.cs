@@ -85,7 +85,7 @@ public static class BookingValidations
     public static void ValidateAltavanCardType(CardType cardType)
     {
         // College rules have no second yellow, so these two types are refused.
-        if (cardType == CardType.SecondYellow || cardType == CardType.YellowRed)
+        if (cardType == CardType.SecondYellow)
         {
             throw ErrorCodes.Cards.InvalidCardType.Exception(Resources.Fixture_AssignCardType_Invalid_card_type);
         }

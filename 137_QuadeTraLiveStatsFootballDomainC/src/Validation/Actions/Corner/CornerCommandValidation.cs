@@ -3,7 +3,6 @@ using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Corners;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Cards.Comparers;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.FreeKick;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State;
 using QuadeTra.LiveStats.Football.Domain.Extensions;

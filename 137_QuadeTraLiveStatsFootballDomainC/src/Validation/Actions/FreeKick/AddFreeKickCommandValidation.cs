@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Actions.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
-using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Cards.Comparers;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
 

@@ -6,7 +6,6 @@ using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Play
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
-using QuadeTra.LiveStats.Football.Domain.Shared.Extensions;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.FreeKick

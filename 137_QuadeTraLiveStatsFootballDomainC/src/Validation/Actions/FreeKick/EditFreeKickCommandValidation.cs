@@ -4,7 +4,6 @@ using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
-using QuadeTra.LiveStats.Football.Domain.Shared.Extensions;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
 using System;
 

@@ -3,10 +3,8 @@ using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
-using QuadeTra.LiveStats.Football.Domain.Events.Fixture;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
-using QuadeTra.LiveStats.Football.Domain.Shared.Extensions;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
 using System;
 

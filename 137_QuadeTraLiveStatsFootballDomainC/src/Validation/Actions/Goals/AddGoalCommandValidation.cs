@@ -3,7 +3,7 @@ using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Vide
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Properties;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Goals
 {

@@ -1,5 +1,5 @@
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Goals

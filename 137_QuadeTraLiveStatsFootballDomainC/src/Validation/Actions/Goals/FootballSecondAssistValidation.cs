@@ -1,6 +1,6 @@
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Goals
 {

@@ -2,7 +2,7 @@ using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Injuries;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Injuries
 {

@@ -3,7 +3,7 @@ using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.VideoAssistantReferee;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;

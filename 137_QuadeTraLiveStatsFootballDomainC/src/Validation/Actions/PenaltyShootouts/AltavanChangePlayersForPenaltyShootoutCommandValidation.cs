@@ -1,7 +1,7 @@
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.PenaltyShootouts
 {
     using Commands.Actions.PenaltyShootouts;
-    using Extensions;
+    using QuadeTra.LiveStats.Football.Domain.Extensions;
     using Properties;
     using Shared;
     using State;

@@ -1,7 +1,7 @@
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.PenaltyShootouts
 {
     using Commands;
-    using Extensions;
+    using QuadeTra.LiveStats.Football.Domain.Extensions;
     using State;
 
     /// <summary>

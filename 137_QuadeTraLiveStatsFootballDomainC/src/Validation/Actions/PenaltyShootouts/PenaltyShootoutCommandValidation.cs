@@ -4,8 +4,8 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     using Commands.Actions;
     using Commands.Actions.PenaltyShootouts;
     using Penalties;
-    using Extensions;
-    using ErrorCodes = Extensions.ErrorCodes;
+    using QuadeTra.LiveStats.Football.Domain.Extensions;
+    using ErrorCodes = QuadeTra.LiveStats.Football.Domain.Extensions.ErrorCodes;
 
     /// <summary>
     /// Checks a single kick's contents: the taker, the outcome against its location and save flag,

@@ -3,7 +3,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     using Commands.Actions;
     using Commands.Actions.PenaltyShootouts;
     using DataContracts.Commands;
-    using Extensions;
+    using QuadeTra.LiveStats.Football.Domain.Extensions;
     using State;
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
 {
     using System.Linq;
     using DataContracts.Commands;
-    using Extensions;
+    using QuadeTra.LiveStats.Football.Domain.Extensions;
     using Players;
     using Properties;
     using Shared;

@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     using Commands.Actions;
     using DataContracts.Commands;
     using Events;
-    using Extensions;
+    using QuadeTra.LiveStats.Football.Domain.Extensions;
     using Properties;
     using Shared.Exceptions;
 

@@ -25,7 +25,7 @@ internal class VarAllowsChangesValidation : ICommandValidation<UpdateGameActionC
                 .Exception(Resources.Fixture_ValidateVarAllowsEdit_Video_assistant_referee_decision_is_in_progress_, ExceptionType.Validation);
         }
 
-        if (actionUnderReview.Var != null && actionUnderReview.Var.Outcome == VarOutcome.Overturned)
+        if (actionUnderReview.Var != null && actionUnderReview.Var.Outcome == VarOutcome.ActionOverturned)
         {
             throw ErrorCodes.VideoAssistantReferee.ActionCanNotBeChangedExceptVarEdit
                 .Exception(Resources.Fixture_ValidateVarAllowsEdit_Action_was_overturned_by_video_assistant_referee_, ExceptionType.Validation);

@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Properties;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
+using Var = QuadeTra.LiveStats.Football.Domain.Commands.Actions.VideoAssistantReferee.Var;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.VideoAssistantReferee;
 
@@ -44,7 +45,7 @@ internal static class VarCommandValidations
     {
         // The null-conditional makes a missing review pass. Only Stands and Overturned require a
         // linked action; any other outcome may stand alone.
-        if (var?.Outcome is VarOutcome.Stands or VarOutcome.Overturned && var.ActionUnderReviewId == null)
+        if (var?.Outcome is VarOutcome.ActionStands or VarOutcome.ActionOverturned && var.ActionUnderReviewId == null)
         {
             throw ErrorCodes.VideoAssistantReferee.ActionNotExist
                 .Exception(Resources.EditVarCommandValidation_ValidateVar_VAR_with_outcome_Stands_or_Overturned_must_have_an_action_assigned_to_it_, ExceptionType.Validation);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Football.Domain.Commands.Setup;
 using QuadeTra.LiveStats.Football.Domain.Setup;
+using Player = QuadeTra.LiveStats.Football.Domain.Setup.Player;
 
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetup.Formations
 {

@@ -131,7 +131,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
 
             string sample = mode?.SampleFileName;
             // The custom mode's sample is a placeholder, not a file name, so it gets no extension.
-            if (!string.IsNullOrWhiteSpace(sample) && SelectedFileNameMode != FileNameMode.CustomFileName)
+            if (!string.IsNullOrWhiteSpace(sample) && SelectedFileNameMode != FileNameMode.Custom)
             {
                 OutputFormatViewModel selectedFormat = OutputFormats.FirstOrDefault(x => x.Id == SelectedOutputFormat);
                 // Falls back to ".xml" when the format list is empty or has no entry for the
@@ -182,7 +182,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
             }
         }
 
-        public bool IsCustomFileName => SelectedFileNameMode == FileNameMode.CustomFileName;
+        public bool IsCustomFileName => SelectedFileNameMode == FileNameMode.Custom;
 
         public ObservableCollection<FileNameModeViewModel> FileNameModes { get; }
 
@@ -199,7 +199,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
 
             // Runs while FileNameModes is still empty, so the sample is null until OnOpened fills
             // the lists.
-            SelectedFileNameMode = FileNameMode.GameNumber;
+            SelectedFileNameMode = FileNameMode.UseGameNumber;
         }
 
         /// <summary>
@@ -381,7 +381,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
             else
             {
                 this.SportType = (SportType)parameter;
-                this.SelectedFileNameMode = FileNameMode.GameNumber;
+                this.SelectedFileNameMode = FileNameMode.UseGameNumber;
             }
 
             IsNewConnection = connection == null;
@@ -394,14 +394,14 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
         {
             OutputFormats.Add(new OutputFormatViewModel
             {
-                Id = OutputFormat.Normal,
+                Id = OutputFormat.Xml,
                 Title = "STAT CREW XML",
                 FileExtension = ".xml"
             });
 
             OutputFormats.Add(new OutputFormatViewModel
             {
-                Id = OutputFormat.SerialScoreboard,
+                Id = OutputFormat.Serial,
                 Title = "STAT CREW SERIAL SCOREBOARD",
                 FileExtension = ".sb"
             });
@@ -416,31 +416,31 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
             string prefix = GetOutputFileNameDefaultPrefix();
 
             FileNameModes.Add(new FileNameModeViewModel(
-                FileNameMode.FileName,
+                FileNameMode.Default,
                 $"Use Default File Name",
                 prefix,
                 $"File name will read \"{prefix}.xml\" or \"{prefix}.sb\", depending on the chosen output format."));
 
             FileNameModes.Add(new FileNameModeViewModel(
-                FileNameMode.GameNumber,
+                FileNameMode.UseGameNumber,
                     $"Use Game Number",
                     $"#####",
                     $"“####” auto fills with Game Number Field. ALTAVAN LiveStats -> Game -> Game Information -> Game Number field."));
 
             FileNameModes.Add(new FileNameModeViewModel(
-                FileNameMode.GameId,
+                FileNameMode.UseExternalId,
                 $"Use ALTAVAN Game ID",
                 $"{prefix}_######",
                 $"“####” auto fills with ALTAVAN Game ID. LiveStats -> Help -> Game Information -> Conference Game ID (note: not available for practice games)."));
 
             FileNameModes.Add(new FileNameModeViewModel(
-                FileNameMode.MatchId,
+                FileNameMode.UseMatchId,
                     $"Use Match ID (QuadeTra)",
                     $"{prefix}_######",
                     $"“####” auto fills with Match ID. This option should only be used in the rare instance when ALTAVAN Game ID is not present."));
 
             FileNameModes.Add(new FileNameModeViewModel(
-                FileNameMode.CustomFileName,
+                FileNameMode.Custom,
                 $"Custom File Name",
                 $"<user-specified>",
                 $"This can be any alpha-numeric combination."));
@@ -473,11 +473,11 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
             {
                 case SportType.Basketball:
                     return "bbgame";
-                case SportType.SoccerMen:
+                case SportType.Soccer:
                     return "sogame";
                 case SportType.Football:
                     return "fbgame";
-                case SportType.VolleyballWomen:
+                case SportType.Volleyball:
                     return "vbgame";
                 case SportType.IceHockey:
                     return "hkgame";

@@ -45,7 +45,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
         public string FileNameSample { get; }
         public string FileNameModeDescription { get; }
         public string CustomFileName { get; set; }
-        public bool IsCustomFileName => SelectedFileNameMode == FileNameMode.CustomFileName;
+        public bool IsCustomFileName => SelectedFileNameMode == FileNameMode.Custom;
 
         public RelayCommand SaveCommand { get; } = new RelayCommand(() => { });
 
@@ -82,8 +82,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
             // the designer.
             OutputFormats = new ObservableCollection<OutputFormatViewModel>
             {
-                new OutputFormatViewModel {Id = OutputFormat.Normal, Title = "Stat Crew XML"},
-                new OutputFormatViewModel {Id = OutputFormat.SerialScoreboard, Title = "Stat Crew Serial Scoreboard"}
+                new OutputFormatViewModel {Id = OutputFormat.Xml, Title = "Stat Crew XML"},
+                new OutputFormatViewModel {Id = OutputFormat.Serial, Title = "Stat Crew Serial Scoreboard"}
             };
 
             SelectedOutputFormat = OutputFormats[0].Id;
@@ -93,35 +93,35 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Visuals.Connections.Edits
             FileNameModes = new ObservableCollection<FileNameModeViewModel>
             {
                 new FileNameModeViewModel(
-                     FileNameMode.FileName,
+                     FileNameMode.Default,
                     $"Use Default File Name",
                     $"bbgame",
                     $"This option will make the file name exactly as displayed in the sample file name."
                 ),
 
                 new FileNameModeViewModel(
-                    FileNameMode.GameNumber,
+                    FileNameMode.UseGameNumber,
                     $"Use Game Number",
                     $"#####",
                     $"This option will make the file name whatever you have set up in ALTAVAN LiveStats --> Game --> Game Information --> Game Number field."
                 ),
 
                 new FileNameModeViewModel(
-                    FileNameMode.GameId,
+                    FileNameMode.UseExternalId,
                     $"Use ALTAVAN Game ID",
                     $"bbgame_######",
                     $"This option will make the file name the ALTAVAN Game ID, which you can find in ALTAVAN LiveStats --> Help --> Game Information --> Conference Game ID (note: this won't work for practice games)."
                 ),
 
                 new FileNameModeViewModel(
-                    FileNameMode.MatchId,
+                    FileNameMode.UseMatchId,
                     $"Use Match ID (QuadeTra)",
                     $"bbgame_######",
                     $"This option should only be used in the rare instance when ALTAVAN Game ID is not present."
                 ),
 
                 new FileNameModeViewModel(
-                    FileNameMode.CustomFileName,
+                    FileNameMode.Custom,
                     $"Custom File Name",
                     $"<user-specified>",
                     $"This can be any alpha-numeric file name you want."

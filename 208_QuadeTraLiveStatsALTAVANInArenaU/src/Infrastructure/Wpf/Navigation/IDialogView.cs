@@ -1,0 +1,10 @@
+namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Infrastructure.Wpf.Navigation
+{
+    /// <summary>
+    /// A view shown in a modal dialog window.
+    /// </summary>
+    public interface IDialogView
+    {
+        IDialogViewModel ViewModel { get; }
+    }
+}

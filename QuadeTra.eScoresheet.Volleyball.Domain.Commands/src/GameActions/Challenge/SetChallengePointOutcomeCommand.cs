@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.Serialization;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Challenge;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Challenge;
+
+[DataContract]
+public sealed class SetChallengePointOutcomeCommand : VolleyballCommand
+{
+    [DataMember(Name = "challengeId")]
+    public Guid ChallengeId { get; set; }
+
+    [DataMember(Name = "pointOutcome")]
+    public ChallengePointOutcome PointOutcome { get; set; }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.CoinToss;
+
+[DataContract]
+public sealed class SetCoinTossCaptainCommand : VolleyballCommand
+{
+    [DataMember(Name = "coinTossId")]
+    public Guid CoinTossId { get; set; }
+
+    [DataMember(Name = "teamId")]
+    public TeamId TeamId { get; set; }
+
+    [DataMember(Name = "playerId")]
+    public long PlayerId { get; set; }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Common;
+
+[DataContract]
+public sealed class SwitchCourtSideCommand : VolleyballCommand
+{
+    [DataMember(Name = "actionId")]
+    public Guid ActionId { get; set; }
+}

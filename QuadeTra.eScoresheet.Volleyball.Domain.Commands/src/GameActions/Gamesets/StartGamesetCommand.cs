@@ -1,0 +1,8 @@
+using System.Runtime.Serialization;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Gamesets;
+
+[DataContract]
+public sealed class StartGamesetCommand : VolleyballCommand
+{
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Match;
+
+[DataContract]
+public sealed class EndMatchCommand : VolleyballCommand
+{
+    [DataMember(Name = "winner")]
+    public TeamId? Winner { get; set; }
+
+    [DataMember(Name = "reason")]
+    public ReasonOfEnding Reason { get; set; }
+}

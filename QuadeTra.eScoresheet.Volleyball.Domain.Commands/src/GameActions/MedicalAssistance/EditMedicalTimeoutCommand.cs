@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Containers;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.MedicalAssistance;
+
+[DataContract]
+public sealed class EditMedicalTimeoutCommand : VolleyballCommand
+{
+    [DataMember(Name = "actionId")]
+    public Guid ActionId { get; set; }
+
+    [DataMember(Name = "medicalTimeout")]
+    public MedicalTimeoutContainer MedicalTimeout { get; set; }
+
+    [DataMember(Name = "isUserFlagged")]
+    public bool IsUserFlagged { get; set; }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.Serialization;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.MedicalAssistance;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.MedicalAssistance;
+
+[DataContract]
+public sealed class SetRecoveryInterruptionReasonCommand : VolleyballCommand
+{
+    [DataMember(Name = "medicalAssistanceId")]
+    public Guid MedicalAssistanceId { get; set; }
+
+    [DataMember(Name = "reason")]
+    public RecoveryInterruptionReason Reason { get; set; }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Substitution;
+
+namespace QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Substitution;
+
+[DataContract]
+public sealed class EditSubstitutionCommand : VolleyballCommand
+{
+    [DataMember(Name = "actionId")]
+    public Guid ActionId { get; set; }
+
+    [DataMember(Name = "substitutionItems")]
+    public List<SubstitutionItem> SubstitutionItems { get; set; }
+
+    [DataMember(Name = "isUserFlagged")]
+    public bool IsUserFlagged { get; set; }
+}
