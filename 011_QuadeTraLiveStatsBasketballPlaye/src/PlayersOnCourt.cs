@@ -21,12 +21,12 @@ public class PlayersOnCourt
         {
             switch (teamId)
             {
-                case TeamIdDto.team1:
+                case TeamIdDto.Team1:
                     return Team1;
-                case TeamIdDto.team2:
+                case TeamIdDto.Team2:
                     return Team2;
                 default:
-                    // Any TeamIdDto value other than team1 or team2, including an undefined value
+                    // Any TeamIdDto value other than Team1 or Team2, including an undefined value
                     // cast from an integer, ends up here and throws.
                     throw new ArgumentException(@"Team id must be team1 or team2");
             }

@@ -247,8 +247,8 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             GameActionTimeInfoDto gameTime)
         {
             var time = new GameTime(gameTime, GameRules);
-            AddSubstitutions(groupId, team1PlayerSubstitutions, TeamIdDto.One, time, () => new SubstitutionGroup(groupId, time));
-            AddSubstitutions(groupId, team2PlayerSubstitutions, TeamIdDto.Two, time, () => new SubstitutionGroup(groupId, time));
+            AddSubstitutions(groupId, team1PlayerSubstitutions, TeamIdDto.Team1, time, () => new SubstitutionGroup(groupId, time));
+            AddSubstitutions(groupId, team2PlayerSubstitutions, TeamIdDto.Team2, time, () => new SubstitutionGroup(groupId, time));
             SetGroupPlayersOnCourt(groupId, team1PlayersOnCourt, team2PlayersOnCourt);
         }
 
@@ -267,7 +267,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
 
             foreach (var sub in playerSubstitutions)
             {
-                var substitution = new Substitution(sub.SubstitutionId, groupId, gameTime, sub.Type == SubstitutionTypeDto.On, sub.PlayerId, teamId);
+                var substitution = new Substitution(sub.SubstitutionId, groupId, gameTime, sub.Type == SubstitutionTypeDto.In, sub.PlayerId, teamId);
                 _gameActions.Add(substitution);
                 group.AddSubstitution(substitution);
             }
@@ -286,8 +286,8 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             var group = _substitutionGroups[groupId];
             var time = new GameTime(gameTime, GameRules);
             group.GameTime = time;
-            AddSubstitutions(team1AddedSubstitutions, group, time, TeamIdDto.One);
-            AddSubstitutions(team2AddedSubstitutions, group, time, TeamIdDto.Two);
+            AddSubstitutions(team1AddedSubstitutions, group, time, TeamIdDto.Team1);
+            AddSubstitutions(team2AddedSubstitutions, group, time, TeamIdDto.Team2);
             RemoveSubstitutions(team1RemovedSubstitutions, group);
             RemoveSubstitutions(team2RemovedSubstitutions, group);
             SetGroupPlayersOnCourt(groupId, team1PlayersOnCourt, team2PlayersOnCourt);
@@ -328,7 +328,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
                            _gameActions.OfType<Substitution>().Last(s => s.GroupId == group.Id);
             foreach (var sub in subs)
             {
-                var substitution = new Substitution(sub.SubstitutionId, group.Id, time, sub.Type == SubstitutionTypeDto.On, sub.PlayerId, teamId);
+                var substitution = new Substitution(sub.SubstitutionId, group.Id, time, sub.Type == SubstitutionTypeDto.In, sub.PlayerId, teamId);
                 _gameActions.AddAfter(previous.Id, substitution);
                 group.AddSubstitution(substitution);
                 previous = substitution;
@@ -339,7 +339,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
         {
             foreach (var sub in subs)
             {
-                ((Substitution)_gameActions[sub.SubstitutionId]).Edit(sub.PlayerId, sub.Type == SubstitutionTypeDto.On);
+                ((Substitution)_gameActions[sub.SubstitutionId]).Edit(sub.PlayerId, sub.Type == SubstitutionTypeDto.In);
             }
         }
 
@@ -378,7 +378,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             var gameActionRelativePositionDto = new GameActionRelativePositionDto { Order = RelativeOrderDto.After, GameActionId = addAfter.Id};
             var position2 = gameActionRelativePositionDto;
             var position1 = gameActionRelativePositionDto;
-            InsertSubstitutions(team1Subs, group, TeamIdDto.One, position1);
+            InsertSubstitutions(team1Subs, group, TeamIdDto.Team1, position1);
             // Team two's substitutions follow team one's last substitution, so the whole group
             // stays contiguous. If team one has none, team two goes straight after the anchor.
             if (team1Subs.Any())
@@ -386,7 +386,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
                 position2 = new GameActionRelativePositionDto { GameActionId = team1Subs.Last().SubstitutionId, Order = RelativeOrderDto.After };
             }
 
-            InsertSubstitutions(team2Subs, group, TeamIdDto.Two, position2);
+            InsertSubstitutions(team2Subs, group, TeamIdDto.Team2, position2);
             SetGroupPlayersOnCourt(groupId, team1PlayersOnCourt, team2PlayersOnCourt);
 
             Recalculate();
@@ -430,7 +430,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             var previousGameEventId = position.GameActionId;
             foreach (var sub in sorted)
             {
-                var substitution = new Substitution(sub.SubstitutionId, group.Id, group.GameTime, sub.Type == SubstitutionTypeDto.On, sub.PlayerId, teamId);
+                var substitution = new Substitution(sub.SubstitutionId, group.Id, group.GameTime, sub.Type == SubstitutionTypeDto.In, sub.PlayerId, teamId);
                 // For Before the anchor never changes; for After it advances to the newly added
                 // substitution so later items follow in input order.
                 if (position.Order == RelativeOrderDto.Before)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation.Calculators;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation.Models;
 using QuadeTra.LiveStats.Core;

@@ -29,7 +29,7 @@ public sealed class PeriodTime : Equatable, IEquatable<PeriodTime>, IComparable<
     {
         var gameActionTime = new GameActionTimeInfoDto
         {
-            Period = new PeriodControl.PeriodInfoDto()
+            Period = new DataContracts.Events.PeriodControl.PeriodInfoDto()
             {
                 IsOvertime = Period.IsOvertime,
                 Number = Period.Number,

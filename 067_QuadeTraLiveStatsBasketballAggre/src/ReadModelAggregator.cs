@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.Aggregation;
+using AggregatedValueBase = QuadeTra.LiveStats.Aggregation.AggregatedValueBase;
 using QuadeTra.LiveStats.Aggregation.V2;
 
 namespace QuadeTra.LiveStats.Basketball.Aggregators.Common;

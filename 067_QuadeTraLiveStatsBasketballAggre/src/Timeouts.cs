@@ -40,13 +40,13 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			int shortTimeouts = 0;
 			switch (gameRules.TimeoutCountingStyle)
 			{
-			case TimeoutCountingStyleDto.CountHalves:
+			case TimeoutCountingStyleDto.Half:
 				fullTimeouts = gameRules.MaxTimeoutsCountHalf1;
 				// Full and short limits always share one value; the same holds wherever limits are
 				// set below.
 				shortTimeouts = gameRules.MaxTimeoutsCountHalf1;
 				break;
-			case TimeoutCountingStyleDto.CountQuarters:
+			case TimeoutCountingStyleDto.Period:
 				fullTimeouts = gameRules.MaxTimeoutsCountPeriod1;
 				shortTimeouts = gameRules.MaxTimeoutsCountPeriod1;
 				break;
@@ -54,12 +54,12 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			TeamDetails = new Dictionary<TeamIdDto, TeamTimeoutsDetails>
 			{
 				{
-					TeamIdDto.HomeTeam,
-					new TeamTimeoutsDetails(TeamIdDto.HomeTeam, fullTimeouts, shortTimeouts, gameRules.TimeoutCountingStyle != TimeoutCountingStyleDto.NoLimits)
+					TeamIdDto.Team1,
+					new TeamTimeoutsDetails(TeamIdDto.Team1, fullTimeouts, shortTimeouts, gameRules.TimeoutCountingStyle != TimeoutCountingStyleDto.Unlimited)
 				},
 				{
-					TeamIdDto.AwayTeam,
-					new TeamTimeoutsDetails(TeamIdDto.AwayTeam, fullTimeouts, shortTimeouts, gameRules.TimeoutCountingStyle != TimeoutCountingStyleDto.NoLimits)
+					TeamIdDto.Team2,
+					new TeamTimeoutsDetails(TeamIdDto.Team2, fullTimeouts, shortTimeouts, gameRules.TimeoutCountingStyle != TimeoutCountingStyleDto.Unlimited)
 				}
 			};
 		}
@@ -68,16 +68,16 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 		{
 			timeouts.Add(timeout);
 			// Timeouts for neither team are stored but count against no one.
-			if (timeout.TeamId == TeamIdDto.Neither)
+			if (timeout.TeamId == TeamIdDto.Unspecified)
 			{
 				return;
 			}
 			switch (timeout.Type)
 			{
-			case ActionSubtypeDto.TimeoutFull:
+			case ActionSubtypeDto.Full:
 				TeamDetails[timeout.TeamId].FullTimeoutsUsed++;
 				break;
-			case ActionSubtypeDto.TimeoutShort:
+			case ActionSubtypeDto.Short:
 				TeamDetails[timeout.TeamId].ShortTimeoutsUsed++;
 				break;
 			}
@@ -93,14 +93,14 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			// Counts are decremented only when the timeout falls in the current counting range;
 			// counts from earlier ranges were already cleared, so decrementing them would
 			// undercount.
-			if (element.TeamId != TeamIdDto.Neither && SameRangeInTimeoutCounting(element.Period, currentPeriod))
+			if (element.TeamId != TeamIdDto.Unspecified && SameRangeInTimeoutCounting(element.Period, currentPeriod))
 			{
 				switch (element.Type)
 				{
-				case ActionSubtypeDto.TimeoutFull:
+				case ActionSubtypeDto.Full:
 					TeamDetails[element.TeamId].FullTimeoutsUsed--;
 					break;
-				case ActionSubtypeDto.TimeoutShort:
+				case ActionSubtypeDto.Short:
 					TeamDetails[element.TeamId].ShortTimeoutsUsed--;
 					break;
 				}
@@ -136,10 +136,10 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			if (ShouldClearTimeouts(currentPeriod))
 			{
 				int num = GetNumberOfAllowedTimeouts(period);
-				TeamDetails[TeamIdDto.HomeTeam].SetupNewLimits(num, num);
-				TeamDetails[TeamIdDto.HomeTeam].ClearRegistered();
-				TeamDetails[TeamIdDto.AwayTeam].SetupNewLimits(num, num);
-				TeamDetails[TeamIdDto.AwayTeam].ClearRegistered();
+				TeamDetails[TeamIdDto.Team1].SetupNewLimits(num, num);
+				TeamDetails[TeamIdDto.Team1].ClearRegistered();
+				TeamDetails[TeamIdDto.Team2].SetupNewLimits(num, num);
+				TeamDetails[TeamIdDto.Team2].ClearRegistered();
 			}
 		}
 
@@ -148,13 +148,13 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			gameRules = rules;
 			// Only the limits change here; timeouts already used stay counted.
 			int num = GetNumberOfAllowedTimeouts(currentPeriod);
-			TeamDetails[TeamIdDto.HomeTeam].SetupNewLimits(num, num);
-			TeamDetails[TeamIdDto.AwayTeam].SetupNewLimits(num, num);
+			TeamDetails[TeamIdDto.Team1].SetupNewLimits(num, num);
+			TeamDetails[TeamIdDto.Team2].SetupNewLimits(num, num);
 		}
 
 		private bool ShouldClearTimeouts(Period period)
 		{
-			if (gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.NoLimits)
+			if (gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.Unlimited)
 			{
 				return false;
 			}
@@ -164,11 +164,11 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			}
 			switch (gameRules.TimeoutCountingStyle)
 			{
-			case TimeoutCountingStyleDto.CountHalves:
+			case TimeoutCountingStyleDto.Half:
 				// A new half starts at the period right after the midpoint, e.g. 4 periods gives 4
 				// / 2 + 1 = 3; every overtime also resets.
 				return period.Number == gameRules.NumberOfPeriods / 2 + 1;
-			case TimeoutCountingStyleDto.CountQuarters:
+			case TimeoutCountingStyleDto.Period:
 				// Each quarter gets its own allowance, so every new period resets.
 				return true;
 			default:
@@ -180,7 +180,7 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 		{
 			switch (gameRules.TimeoutCountingStyle)
 			{
-			case TimeoutCountingStyleDto.CountHalves:
+			case TimeoutCountingStyleDto.Half:
 			{
 				// Halves are split at NumberOfPeriods / 2; with 4 periods, periods 1-2 form the
 				// first half and 3-4 the second.
@@ -188,11 +188,11 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 				bool flag = b.Number <= gameRules.NumberOfPeriods / 2;
 				return num == flag;
 			}
-			case TimeoutCountingStyleDto.CountQuarters:
+			case TimeoutCountingStyleDto.Period:
 				// Compares the periods as wholes, so an overtime never matches a regular period
 				// with the same number.
 				return a == b;
-			case TimeoutCountingStyleDto.NoLimits:
+			case TimeoutCountingStyleDto.Unlimited:
 				return true;
 			default:
 				throw new NotSupportedException($"Type {gameRules.TimeoutCountingStyle} is not supported for timeout calculations");
@@ -205,7 +205,7 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			{
 				return gameRules.MaxTimeoutsCountOvertime;
 			}
-			if (gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.CountHalves)
+			if (gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.Half)
 			{
 				if (period.Number > gameRules.NumberOfPeriods / 2)
 				{

@@ -45,7 +45,7 @@ public sealed class GameValue : IGameValue
             return latestPeriodTime;
         }
 
-        if (periodInfo.Status == PeriodStatus.Scheduled)
+        if (periodInfo.Status == PeriodStatus.Pending)
         {
             // A scheduled period has not started, so it is reported at its full length, using the
             // overtime length for overtime periods.

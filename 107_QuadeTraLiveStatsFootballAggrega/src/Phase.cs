@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators
             }
 
             // A match has only one penalty shootout phase, so its number must be 1.
-            if (type == PhaseType.PenaltyShootout && number != 1)
+            if (type == PhaseType.Shootout && number != 1)
             {
                 throw new ArgumentOutOfRangeException(nameof(number));
             }
@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators
 
         public static Phase SecondHalfOfExtraTime { get; } = new Phase(2, PhaseType.ExtraTime);
 
-        public static Phase PenaltyShootout { get; } = new Phase(1, PhaseType.PenaltyShootout);
+        public static Phase PenaltyShootout { get; } = new Phase(1, PhaseType.Shootout);
 
         /// <summary>
         /// Value equality by number and type, via the == operator.

@@ -89,10 +89,10 @@ namespace QuadeTra.LiveStats.DesktopBase
                 var applicationExitManager = startup.StartApplicationExitManager();
                 var result = await startup.GetRemoteConfigurationUpdater().UpdateConfigurationAsync();
                 // A configuration change that needs a reload ends startup early with
-                // ConfigurationUpdateReloadRequired, and the web host is not run.
+                // ConfigurationReloadRequired, and the web host is not run.
                 if (result.IsConfigurationReloadRequired)
                 {
-                    applicationExitManager.SetExitCode(ExitCode.ConfigurationUpdateReloadRequired);
+                    applicationExitManager.SetExitCode(ExitCode.ConfigurationReloadRequired);
                     return applicationExitManager.GetExitCode();
                 }
 
@@ -343,7 +343,7 @@ namespace QuadeTra.LiveStats.DesktopBase
                 else
                 {
                     Environment = existingEnvironments.FirstOrDefault() ??
-                                  container.CreateLiveStatsEnvironment(EnvironmentType.Prod, BootstrapperSettings.ProfileFolderPath);
+                                  container.CreateLiveStatsEnvironment(EnvironmentType.Production, BootstrapperSettings.ProfileFolderPath);
                 }
 
                 // The chosen environment is activated before any later step reads Environment.

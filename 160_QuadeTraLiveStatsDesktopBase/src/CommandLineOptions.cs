@@ -24,8 +24,8 @@ namespace QuadeTra.LiveStats.DesktopBase
             return Environment?.ToLowerInvariant() switch
                    {
                        "test" => EnvironmentType.Test,
-                       "uat" => EnvironmentType.UAT,
-                       "prod" => EnvironmentType.Prod,
+                       "uat" => EnvironmentType.Uat,
+                       "prod" => EnvironmentType.Production,
                        _ => null
                    };
         }

@@ -8,7 +8,6 @@ using Autofac.Extensions.DependencyInjection;
 using QuadeTra.DateProviders;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Api;
-using QuadeTra.LiveStats.Authentication.Interfaces;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Environments;

@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.ScoreAggregator.Models;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using GameActionTimeInfoDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.GameActionTimeInfoDto;
 
 namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
@@ -287,7 +286,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
             }
         }
 
-        internal Shots GetShots(MatchTimeRange timeRange, int[] team1PlayerIds, int[] team2PlayerIds, bool includeMade, bool includeMissed, bool include2Pointers, bool include3Pointers, bool shotsByAllPlayersTeam1, bool shotsByAllPlayersTeam2)
+        internal Shots GetShots(MatchTimeRange timeRange, long[] team1PlayerIds, long[] team2PlayerIds, bool includeMade, bool includeMissed, bool include2Pointers, bool include3Pointers, bool shotsByAllPlayersTeam1, bool shotsByAllPlayersTeam2)
         {
             var shots = FilterShots(timeRange).ToArray();
             var team1Shots = FilterShots(shots, TeamIdDto.Team1, team1PlayerIds, includeMade, includeMissed, include2Pointers, include3Pointers, shotsByAllPlayersTeam1);
@@ -295,7 +294,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
             return new Shots(team1Shots.Select(s => s.ToShotInfo()), team2Shots.Select(s => s.ToShotInfo()));
         }
 
-        private static IEnumerable<Shot> FilterShots(IEnumerable<Shot> shotsToFilter, TeamIdDto teamId, int[] playerIds, bool includeMade, bool includeMissed, bool include2Pointers, bool include3Pointers, bool shotsByAllPlayers)
+        private static IEnumerable<Shot> FilterShots(IEnumerable<Shot> shotsToFilter, TeamIdDto teamId, long[] playerIds, bool includeMade, bool includeMissed, bool include2Pointers, bool include3Pointers, bool shotsByAllPlayers)
         {
             var shots = shotsToFilter.Where(s => s.TeamId == teamId);
             if (!shotsByAllPlayers)
@@ -318,11 +317,11 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
             if (!include2Pointers)
             {
                 // Shots without a location always pass the point-type filters.
-                shots = shots.Where(s => s.Location == null || s.Location.Points != ScoringPointsDto.TwoPoint);
+                shots = shots.Where(s => s.Location == null || s.Location.Points != ScoringPointsDto.Two);
             }
             if (!include3Pointers)
             {
-                shots = shots.Where(s => s.Location == null || s.Location.Points != ScoringPointsDto.ThreePoint);
+                shots = shots.Where(s => s.Location == null || s.Location.Points != ScoringPointsDto.Three);
             }
 
             return shots;

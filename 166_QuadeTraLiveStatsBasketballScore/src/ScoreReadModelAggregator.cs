@@ -4,7 +4,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
     using System.Collections.Generic;
     using System.Linq;
 
-    using QuadeTra.LiveStats.Aggregation;
+    using QuadeTra.LiveStats.Aggregation.V2;
     using QuadeTra.LiveStats.Basketball.Aggregators.Common;
     using QuadeTra.LiveStats.Basketball.DataContracts;
     using QuadeTra.LiveStats.Basketball.DataContracts.Events;
@@ -192,8 +192,8 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
         public Shots GetShots(
             string fixtureId,
             MatchTimeRange timeRange,
-            int[] team1PlayerIds,
-            int[] team2PlayerIds,
+            long[] team1PlayerIds,
+            long[] team2PlayerIds,
             bool includeMade,
             bool includeMissed,
             bool include2Pointers,

@@ -204,7 +204,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
         {
             var leadingTeam = score.Team1Score - score.Team2Score;
 
-            var result = TeamIdDto.Tie;
+            var result = TeamIdDto.Unspecified;
             if (leadingTeam > 0)
             {
                 result = TeamIdDto.Team1;

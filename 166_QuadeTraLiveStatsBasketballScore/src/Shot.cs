@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
     internal class Shot : GameAction
     {
         public TeamIdDto TeamId { get; set; }
-        public int? PlayerId { get; set; }
+        public long? PlayerId { get; set; }
         public int Points { get; set; }
         public CourtLocationInfoDto Location { get; set; }
         /// <summary>

@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
         {
             var currentLeader = GetLeadingTeamByScore(score);
             // No lead change is counted while either team is still on zero points.
-            return currentLeader != TeamIdDto.Tie
+            return currentLeader != TeamIdDto.Unspecified
                    && currentLeader != leadingTeam
                    && score.Team1Score != 0
                    && score.Team2Score != 0;

@@ -6,6 +6,11 @@ public static class SchemaNameNormalizer
 {
     public static string NormalizeTopicName(string topic, SchemaNameNormalizationForm form)
     {
+        if (form == SchemaNameNormalizationForm.None)
+        {
+            return topic;
+        }
+
         var separator = GetSeparator(form);
         return topic
             .Replace("persistent://", "")

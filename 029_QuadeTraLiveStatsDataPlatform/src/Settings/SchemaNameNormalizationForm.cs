@@ -6,5 +6,7 @@ namespace QuadeTra.LiveStats.DataPlatform.Settings;
 public enum SchemaNameNormalizationForm
 {
     Underscores,
-    Dots
+    Dots,
+    /// <summary>The topic name is used as it is.</summary>
+    None
 }

@@ -47,7 +47,7 @@ public class AutoUpdaterHub : Hub
         {
             // Set before the update starts so that an exit caused by the updater reports the
             // updating code.
-            _applicationExitManager.SetExitCode(ExitCode.Updating);
+            _applicationExitManager.SetExitCode(ExitCode.UpdateInstalling);
 
             await _autoUpdater.Update(CancellationToken.None).ConfigureAwait(false);
         }

@@ -57,9 +57,9 @@ public class ErrorReportsHub : Hub<Interfaces.IErrorReportsHubClient>
                     image,
                     email);
 
-                // The provider fills in the directory path through ref, and the next steps write
+                // The provider fills in the directory path through out, and the next steps write
                 // into it.
-                _errorReportDataProvider.CreateErrorReportDirectory(ref errorReportDirPath);
+                _errorReportDataProvider.CreateErrorReportDirectory(out errorReportDirPath);
                 _errorReportDataProvider
                     .PutErrorReportDataToDirectory(fixtureId, errorReportData, errorReportDirPath);
                 await _errorReportsUploadService

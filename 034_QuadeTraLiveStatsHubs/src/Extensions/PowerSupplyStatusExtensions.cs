@@ -18,7 +18,7 @@ public static class PowerSupplyStatusExtensions
         {
             HasBattery = status.HasBattery,
             BatteryPercentage = status.RemainingBatteryChargePercent,
-            IsOnMainsPower = status.PowerSource == PowerSource.AC
+            IsOnMainsPower = status.PowerSource == PowerSource.Ac
         };
     }
 }

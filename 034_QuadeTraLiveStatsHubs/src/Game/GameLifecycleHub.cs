@@ -45,9 +45,9 @@ public sealed class GameLifecycleHub(ILogger<GameLifecycleHub> logger,
                     await gameLifecycleGeneralManager.DeleteGameAsync(context, cts.Token);
                     break;
                 // A game completed remotely or not backed up gives the same message to the client.
-                case { ErrorCode: GameDeleteErrorCode.GameRemoteCompleted or GameDeleteErrorCode.GameNotBackedUp }:
+                case { ErrorCode: GameDeleteErrorCode.RemoteDataStoreGameIsNotFinalized or GameDeleteErrorCode.RemoteDataStoreGameDoesNotExist }:
                     throw HubHelper.Failure(Resources.GameLifeCycle_CouldNotDeleteGameWhichNotBackedUp);
-                case { ErrorCode: GameDeleteErrorCode.GameRemoteNotDetermined }:
+                case { ErrorCode: GameDeleteErrorCode.RemoteDataStoreGameIsNotVerified }:
                     throw HubHelper.Failure(Resources.GameLifeCycle_CouldNotVerifyGameStateInTheCloud);
             }
         }

@@ -22,7 +22,7 @@ public class FibaLegacyScoringStatsCalculator : ScoringStatisticsCalculatorBase
 
         // A tie is never a lead change here; otherwise any leader other than the previous one
         // counts, including the first lead of the match.
-        return loadingTeamByScore != TeamIdDto.Invalid && !leadingTeamEquals(loadingTeamByScore);
+        return loadingTeamByScore != TeamIdDto.Unspecified && !leadingTeamEquals(loadingTeamByScore);
 
         bool leadingTeamEquals(TeamIdDto leadingTeamByScore1) => leadingTeamByScore1 == leadingTeam;
     }

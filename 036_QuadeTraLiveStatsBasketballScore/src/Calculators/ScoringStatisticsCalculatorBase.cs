@@ -30,11 +30,11 @@ public abstract class ScoringStatisticsCalculatorBase
         TimeSpan? startOfTeam2Lead = null;
 
         // Despite the name, this tracks the team of the current scoring run, not the leader.
-        TeamIdDto previousLeaderTeamId = TeamIdDto.Invalid;
+        TeamIdDto previousLeaderTeamId = TeamIdDto.Unspecified;
         var currentScoreRunSequenceCount = 0;
 
         //the last team who was leading
-        var previousTeamLeaderTeamId = TeamIdDto.Invalid;
+        var previousTeamLeaderTeamId = TeamIdDto.Unspecified;
 
         //The end time of the match
         PeriodTime gameEndTime = timeRange?.To ?? latestKnownGameTime;
@@ -46,7 +46,7 @@ public abstract class ScoringStatisticsCalculatorBase
             // The leader before this shot; a tie keeps the last real leader, so going from lead to
             // tie to the other team's lead counts as a change.
             TeamIdDto currentTeamLeaderTeamId = GetLeadingTeamByScore(score);
-            if (currentTeamLeaderTeamId != TeamIdDto.Invalid)
+            if (currentTeamLeaderTeamId != TeamIdDto.Unspecified)
             {
                 previousTeamLeaderTeamId = currentTeamLeaderTeamId;
             }
@@ -211,7 +211,7 @@ public abstract class ScoringStatisticsCalculatorBase
         double team2DecimalPartInSeconds = GetDecimalPart(team2Time);
 
         const double epilon = 0.0001;
-        if (team1DecimalPartInSeconds.AreEqual(team2DecimalPartInSeconds, epilon) && team1DecimalPartInSeconds.AreEqual(0.5, epilon))
+        if (DecimalPointHelpers.AreEqual(team1DecimalPartInSeconds, team2DecimalPartInSeconds, epilon) && DecimalPointHelpers.AreEqual(team1DecimalPartInSeconds, 0.5, epilon))
         {
             stats.Team1.TimeWithLeadRounded = TimeSpan.FromSeconds(Math.Round(team1Time, MidpointRounding.AwayFromZero));
             stats.Team2.TimeWithLeadRounded = TimeSpan.FromSeconds(Math.Floor(team2Time));
@@ -231,12 +231,12 @@ public abstract class ScoringStatisticsCalculatorBase
     }
 
     /// <summary>
-    /// Returns Invalid when the score is tied, including 0-0.
+    /// Returns Unspecified when the score is tied, including 0-0.
     /// </summary>
     internal static TeamIdDto GetLeadingTeamByScore(Score score)
     {
         var scoreDifference = score.Team1Score - score.Team2Score;
-        TeamIdDto leadingTeamByScore = TeamIdDto.Invalid;
+        TeamIdDto leadingTeamByScore = TeamIdDto.Unspecified;
         if (scoreDifference > 0)
         {
             leadingTeamByScore = TeamIdDto.Team1;

@@ -23,7 +23,7 @@ public class TieNotAsALeadChangeCalculator : ScoringStatisticsCalculatorBase
 
         // A team's first basket gives a lead while the other team is on zero, so that lead is not
         // counted as a change.
-        return loadingTeamByScore != TeamIdDto.Invalid && matchingLeadingTeam(loadingTeamByScore) && score.Team1Score != 0 && score.Team2Score != 0;
+        return loadingTeamByScore != TeamIdDto.Unspecified && matchingLeadingTeam(loadingTeamByScore) && score.Team1Score != 0 && score.Team2Score != 0;
 
         bool matchingLeadingTeam(TeamIdDto loadingTeamByScore1) => loadingTeamByScore1 != leadingTeam;
     }

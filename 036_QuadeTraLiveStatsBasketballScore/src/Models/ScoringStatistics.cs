@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreCalculation.Models
         /// </summary>
         internal void TryUpdateBiggestScoringRun(TeamIdDto teamId, int scoringRun, Score score, GameTime gameTime)
         {
-            if (teamId == TeamIdDto.NotSupported)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }

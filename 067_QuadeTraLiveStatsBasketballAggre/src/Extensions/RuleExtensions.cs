@@ -7,14 +7,14 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions;
 public static class RuleExtensions
 {
     /// <summary>
-    /// NotApplicable uses the shared Value; any undefined enum value throws
+    /// Unspecified uses the shared Value; any undefined enum value throws
     /// ArgumentOutOfRangeException.
     /// </summary>
     public static T Get<T>(this Rule<T> rule, GenderDto gender)
     {
         return gender switch
         {
-            GenderDto.NotApplicable => rule.Value,
+            GenderDto.Unspecified => rule.Value,
             GenderDto.Male => rule.Men,
             GenderDto.Female => rule.Women,
             _ => throw new ArgumentOutOfRangeException(nameof(gender), gender, null)

@@ -10,12 +10,12 @@ public sealed record DisqualificationResult
     /// </summary>
     public static DisqualificationResult None { get; } = new()
     {
-        Reason = EjectionReason.None,
+        Reason = Rulesets.Rules.Actions.Fouls.EjectionReason.None,
         Notation = FoulNotation.None,
         FoulId = null
     };
 
-    public required EjectionReason Reason { get; init; }
+    public required Rulesets.Rules.Actions.Fouls.EjectionReason Reason { get; init; }
 
     public required FoulNotation Notation { get; init; }
 
@@ -24,5 +24,5 @@ public sealed record DisqualificationResult
     /// <summary>
     /// Derived only from Reason; Notation and FoulId are not considered.
     /// </summary>
-    public bool IsDisqualified => Reason != EjectionReason.None;
+    public bool IsDisqualified => Reason != Rulesets.Rules.Actions.Fouls.EjectionReason.None;
 }

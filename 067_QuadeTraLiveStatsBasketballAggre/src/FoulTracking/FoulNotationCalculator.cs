@@ -4,6 +4,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Rulesets;
+using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Core;
 
@@ -119,9 +120,9 @@ public sealed class FoulNotationCalculator : IFoulNotationCalculator
     {
         var type = FoulNotationType.Unknown;
 
-        // && binds tighter than or, so the credit check applies only to FoulCoach; technical and
+        // && binds tighter than or, so the credit check applies only to CoachTechnical; technical and
         // flagrant fouls by team members are always marked bench disqualifying.
-        if (foul.Type is ActionSubtypeDto.FoulTechnical or ActionSubtypeDto.FoulFlagrant or ActionSubtypeDto.FoulCoach && foul.PersonReference?.PersonId != creditedToId)
+        if (foul.Type is ActionSubtypeDto.Technical or ActionSubtypeDto.Flagrant or ActionSubtypeDto.CoachTechnical && foul.PersonReference?.PersonId != creditedToId)
         {
             type = FoulNotationType.BenchDisqualifying;
         }
@@ -168,10 +169,10 @@ public sealed class FoulNotationCalculator : IFoulNotationCalculator
         if (!disqualification.IsDisqualified || disqualificationFoul == null)
             return Array.Empty<FoulNotationModel>();
 
-        if (disqualification.Notation == DisqualificationNotation.OffendedFighting)
+        if (disqualification.Notation == FoulNotation.GameDisqualification)
             return new[] { new FoulNotationModel(disqualificationFoul.Id, FoulNotationType.GameDisqualification, FoulNotationFreeThrowsCount.None, disqualificationFoul.Period) };
 
-        if (disqualification.Notation == DisqualificationNotation.Fighting)
+        if (disqualification.Notation == FoulNotation.FightingDisqualification)
         {
             // Fills the person's row up to the limit with fighting entries, at least one; e.g.
             // limit 5 with 2 fouls gives 3 entries, and 6 fouls still gives 1.

@@ -52,8 +52,8 @@ public sealed class FoulTracker : IFoulTracker, IPlayerEjectionCalculator
 
         // Fouls whose TeamId is neither home nor away fall out of both arrays and are counted
         // nowhere.
-        Foul[] team1Fouls = fouls.Where(f => f.TeamId == TeamIdDto.HomeTeam).ToArray();
-        Foul[] team2Fouls = fouls.Where(f => f.TeamId == TeamIdDto.AwayTeam).ToArray();
+        Foul[] team1Fouls = fouls.Where(f => f.TeamId == TeamIdDto.Team1).ToArray();
+        Foul[] team2Fouls = fouls.Where(f => f.TeamId == TeamIdDto.Team2).ToArray();
 
         calculatedFouls.Team1FoulsCount = RecalculateTeamFoulsTowardsBonus(team1Fouls, gameRuleset);
         calculatedFouls.Team1TotalFoulsCount = RecalculateTotalTeamFouls(team1Fouls, gameRuleset);
@@ -199,19 +199,14 @@ public sealed class FoulTracker : IFoulTracker, IPlayerEjectionCalculator
         {
             return new DisqualificationResult
             {
-                Reason = RulesEjectionReason.FoulEjection,
-                Notation = FoulNotation.DoNotReturn,
+                Reason = RulesEjectionReason.MaxFoulCount,
+                Notation = FoulNotation.None,
                 FoulId = playerFouls[foulsPerPlayer - 1].Id
             };
         }
 
-        // Not disqualified: the reason is DoNotReturnToPlay with no foul id, so callers must check
-        // IsDisqualified, not only the reason.
-        return new DisqualificationResult
-        {
-            Notation = FoulNotation.DoNotReturn,
-            Reason = RulesEjectionReason.DoNotReturnToPlay
-        };
+        // Not disqualified: the shared None result, with no foul id.
+        return DisqualificationResult.None;
     }
 
     /// <summary>

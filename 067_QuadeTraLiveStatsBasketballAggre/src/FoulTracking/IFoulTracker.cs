@@ -1,6 +1,6 @@
 using System;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Actions.GameActions.Fouls;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using GenderDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.GenderDto;
 
 namespace QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking;

@@ -1,7 +1,7 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions;
-using QuadeTra.LiveStats.Basketball.Rulesets.Models.Game;
+using QuadeTra.LiveStats.Basketball.Rulesets.Models.Games;
 using QuadeTra.LiveStats.Core;
 
 
@@ -42,17 +42,17 @@ using QuadeTra.LiveStats.Core;
             var maxAllowedFullTimeout = 0;
             var maxAllowedShortTimeout = 0;
 
-            // With the Game counting style both limits stay 0, and limiting is switched off for
+            // With the Unlimited counting style both limits stay 0, and limiting is switched off for
             // the teams.
             switch (_gameRuleset.Timeout.TimeoutCountingStyle.Value)
             {
-                case TimeoutCountingStyle.HalfTime:
+                case TimeoutCountingStyle.Half:
                     maxAllowedFullTimeout = _gameRuleset.Timeout.MaxTimeoutsInHalf1.Value;
                     // The short-timeout limit uses the same half-one value as full timeouts; no
                     // separate short limit is read.
                     maxAllowedShortTimeout = _gameRuleset.Timeout.MaxTimeoutsInHalf1.Value;
                     break;
-                case TimeoutCountingStyle.PeriodTime:
+                case TimeoutCountingStyle.Period:
                     maxAllowedFullTimeout = _gameRuleset.Timeout.MaxTimeoutsInPeriod1.Value;
                     maxAllowedShortTimeout = _gameRuleset.Timeout.MaxTimeoutsInPeriod1.Value;
                     break;
@@ -60,8 +60,8 @@ using QuadeTra.LiveStats.Core;
 
             TeamDetails = new()
             {
-                { TeamIdDto.Team1, new TeamTimeoutsDetails(TeamIdDto.Team1, maxAllowedFullTimeout, maxAllowedShortTimeout, gameRuleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Game) },
-                { TeamIdDto.Team2, new TeamTimeoutsDetails(TeamIdDto.Team2, maxAllowedFullTimeout, maxAllowedShortTimeout, gameRuleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Game) },
+                { TeamIdDto.Team1, new TeamTimeoutsDetails(TeamIdDto.Team1, maxAllowedFullTimeout, maxAllowedShortTimeout, gameRuleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Unlimited) },
+                { TeamIdDto.Team2, new TeamTimeoutsDetails(TeamIdDto.Team2, maxAllowedFullTimeout, maxAllowedShortTimeout, gameRuleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Unlimited) },
             };
         }
 
@@ -76,20 +76,20 @@ using QuadeTra.LiveStats.Core;
             // later edits.
             _timeouts.Add(timeout);
 
-            if (timeout.TeamId == TeamIdDto.Neither)
+            if (timeout.TeamId == TeamIdDto.Unspecified)
             {
                 return;
             }
 
             switch (timeout.Type)
             {
-                case ActionSubtypeDto.FullTimeout:
+                case ActionSubtypeDto.Full:
                     // Full timeouts are recounted from the whole list rather than incremented, so
                     // the erased-timeout rule is re-applied on every change.
                     UpdateFullTimeoutsForBothTeams(isInFinalTwoMinutes);
 
                     break;
-                case ActionSubtypeDto.TwentySecondTimeout:
+                case ActionSubtypeDto.Short:
                     TeamDetails[timeout.TeamId].ShortTimeoutsUsed++;
 
                     break;
@@ -112,18 +112,18 @@ using QuadeTra.LiveStats.Core;
 
             // A timeout from another counting range never touched the current counters, so
             // removing it must not change them either.
-            if (timeout.TeamId == TeamIdDto.Neither || !SameRangeInTimeoutCounting(timeout.Period, _currentPeriod))
+            if (timeout.TeamId == TeamIdDto.Unspecified || !SameRangeInTimeoutCounting(timeout.Period, _currentPeriod))
             {
                 return;
             }
 
             switch (timeout.Type)
             {
-                case ActionSubtypeDto.FullTimeout:
+                case ActionSubtypeDto.Full:
                     UpdateFullTimeoutsForBothTeams(isInFinalTwoMinutes);
 
                     break;
-                case ActionSubtypeDto.TwentySecondTimeout:
+                case ActionSubtypeDto.Short:
                     // Short timeouts are plain counters; this decrement is only safe because the
                     // add path incremented the same team.
                     TeamDetails[timeout.TeamId].ShortTimeoutsUsed--;
@@ -192,7 +192,7 @@ using QuadeTra.LiveStats.Core;
         {
             _currentPeriod = period;
 
-            // Under Game counting nothing resets; under HalfTime only the first period of the
+            // Under Unlimited counting nothing resets; under Half only the first period of the
             // second half or overtime resets.
             if (!ShouldClearTimeouts(_currentPeriod))
             {
@@ -226,7 +226,7 @@ using QuadeTra.LiveStats.Core;
 
         private bool ShouldClearTimeouts(Period period)
         {
-            if (_gameRuleset.Timeout.TimeoutCountingStyle.Value == TimeoutCountingStyle.Game)
+            if (_gameRuleset.Timeout.TimeoutCountingStyle.Value == TimeoutCountingStyle.Unlimited)
             {
                 return false;
             }
@@ -239,8 +239,8 @@ using QuadeTra.LiveStats.Core;
             // Example: with 4 periods, 4 / 2 + 1 = 3, so period 3 starts the second half.
             return _gameRuleset.Timeout.TimeoutCountingStyle.Value switch
             {
-                TimeoutCountingStyle.HalfTime => period.Number == _gameRuleset.Game.NumberOfPeriods.Value / 2 + 1,
-                TimeoutCountingStyle.PeriodTime => true,
+                TimeoutCountingStyle.Half => period.Number == _gameRuleset.Game.NumberOfPeriods.Value / 2 + 1,
+                TimeoutCountingStyle.Period => true,
                 _ => throw new NotSupportedException($"Type {_gameRuleset.Timeout.TimeoutCountingStyle.Value} is not supported for timeout calculations")
             };
         }
@@ -250,13 +250,13 @@ using QuadeTra.LiveStats.Core;
         /// </summary>
         private bool SameRangeInTimeoutCounting(Period a, Period b)
         {
-            // Under HalfTime any overtime only matches the identical period; otherwise both sides
+            // Under Half any overtime only matches the identical period; otherwise both sides
             // compare as first half (Number <= periods / 2) or second half.
             return _gameRuleset.Timeout.TimeoutCountingStyle.Value switch
             {
-                TimeoutCountingStyle.HalfTime => a.IsOvertime || b.IsOvertime ? a == b : (a.Number <= (_gameRuleset.Game.NumberOfPeriods.Value / 2) && !a.IsOvertime) == (b.Number <= (_gameRuleset.Game.NumberOfPeriods.Value / 2) && !b.IsOvertime),
-                TimeoutCountingStyle.PeriodTime => a == b,
-                TimeoutCountingStyle.Game => true,
+                TimeoutCountingStyle.Half => a.IsOvertime || b.IsOvertime ? a == b : (a.Number <= (_gameRuleset.Game.NumberOfPeriods.Value / 2) && !a.IsOvertime) == (b.Number <= (_gameRuleset.Game.NumberOfPeriods.Value / 2) && !b.IsOvertime),
+                TimeoutCountingStyle.Period => a == b,
+                TimeoutCountingStyle.Unlimited => true,
                 _ => throw new NotSupportedException($"Type {_gameRuleset.Timeout.TimeoutCountingStyle.Value} is not supported for timeout calculations")
             };
         }
@@ -268,7 +268,7 @@ using QuadeTra.LiveStats.Core;
                 return _gameRuleset.Timeout.MaxTimeoutsInOvertime.Value;
             }
 
-            if (_gameRuleset.Timeout.TimeoutCountingStyle.Value == TimeoutCountingStyle.HalfTime)
+            if (_gameRuleset.Timeout.TimeoutCountingStyle.Value == TimeoutCountingStyle.Half)
             {
                 // With 4 periods, periods 3 and 4 get the second-half limit; an odd count such as
                 // 5 puts period 3 in the second half.
@@ -307,7 +307,7 @@ using QuadeTra.LiveStats.Core;
             {
                 var isTimeoutInCurrentCountingPeriod = SameRangeInTimeoutCounting(timeout.Period, _currentPeriod);
                 if (isTimeoutInCurrentCountingPeriod && 
-                    timeout.Type == ActionSubtypeDto.FullTimeout && 
+                    timeout.Type == ActionSubtypeDto.Full && 
                     timeout.TeamId == team)
                 {
                     counts++;
@@ -357,6 +357,6 @@ using QuadeTra.LiveStats.Core;
 
         private bool ShouldLimitTimeouts()
         {
-            return _gameRuleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Game;
+            return _gameRuleset.Timeout.TimeoutCountingStyle.Value != TimeoutCountingStyle.Unlimited;
         }
     }

@@ -1,6 +1,6 @@
 using System;
-using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
+using BootstrappingStatusEventArgs = QuadeTra.LiveStats.Aggregation.BootstrappingStatusEventArgs;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;

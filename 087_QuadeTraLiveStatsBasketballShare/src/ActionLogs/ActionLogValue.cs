@@ -289,7 +289,7 @@ public sealed class ActionLogValue : AggregatedValueBase
     {
         var homeTeam = new TeamModel(TeamIdDto.Team1);
         var awayTeam = new TeamModel(TeamIdDto.Team2);
-        var noTeam = new TeamModel(TeamIdDto.None);
+        var noTeam = new TeamModel(TeamIdDto.Unspecified);
 
         homeTeam.Opponent = awayTeam;
         awayTeam.Opponent = homeTeam;

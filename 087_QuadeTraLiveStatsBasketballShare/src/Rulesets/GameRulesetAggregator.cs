@@ -8,6 +8,7 @@ using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Extensions;
 
 /// <summary>
 /// Holds one ruleset per fixture, replaced whenever that fixture's game rules are updated, and
@@ -70,13 +71,13 @@ public sealed class GameRulesetAggregator : ReadModelAggregator<GameRulesetValue
     }
 
     /// <summary>
-    /// Only fixtures reported as Version2025 get the legacy foul categories; any other answer,
+    /// Only fixtures reported as FoulTypes2025 get the legacy foul categories; any other answer,
     /// including null, keeps the ruleset as it is.
     /// </summary>
     private IGameRuleset ApplyFoulTypes(IGameRuleset ruleset, string fixtureId)
     {
         var foulTypesVersion = this._foulTypesProvider?.GetFoulTypes(fixtureId);
-        if (foulTypesVersion != FoulTypesVersion.Version2025)
+        if (foulTypesVersion != FoulTypesVersion.FoulTypes2025)
         {
             return ruleset;
         }

@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions;
-using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions.ActionTypes;
 
 namespace QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
 
@@ -22,8 +21,8 @@ internal static class LegacyFoulTypes
         new [] { FoulSubtype.Flagrant2, FoulSubtype.Flagrant2Shooting },            // 60 = Flagrant 2
         new [] { FoulSubtype.Technical, FoulSubtype.TechnicalShooting },            // 24 = Technical
         new [] { FoulSubtype.Flagrant, FoulSubtype.FlagrantShooting },              // 94 = Flagrant
-        new [] { FoulSubtype.Technical1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
-        new [] { FoulSubtype.Technical2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
+        new [] { FoulSubtype.TechnicalCategory1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
+        new [] { FoulSubtype.TechnicalCategory2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
         new [] { FoulSubtype.Disruptive, FoulSubtype.DisruptiveShooting },          // 98 = Disruptive
         new [] { FoulSubtype.ContactDeadBallTechnical },                            // 72 = ContactDeadBallTechnical
     };
@@ -41,8 +40,8 @@ internal static class LegacyFoulTypes
         new [] { FoulSubtype.Flagrant2, FoulSubtype.Flagrant2Shooting },            // 60 = Flagrant 2
         new [] { FoulSubtype.Technical, FoulSubtype.TechnicalShooting },            // 24 = Technical
         new [] { FoulSubtype.Flagrant, FoulSubtype.FlagrantShooting },              // 94 = Flagrant
-        new [] { FoulSubtype.Technical1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
-        new [] { FoulSubtype.Technical2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
+        new [] { FoulSubtype.TechnicalCategory1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
+        new [] { FoulSubtype.TechnicalCategory2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
         new [] { FoulSubtype.Disruptive, FoulSubtype.DisruptiveShooting },          // 98 = Disruptive
         new [] { FoulSubtype.ContactDeadBallTechnical },                            // 72 = ContactDeadBallTechnical
     };
@@ -66,8 +65,8 @@ internal static class LegacyFoulTypes
         new [] { FoulSubtype.AdministrativeTechnical },         // 67 = AdministrativeTechnical
         new [] { FoulSubtype.Technical, FoulSubtype.TechnicalShooting },            // 24 = Technical
         new [] { FoulSubtype.Flagrant, FoulSubtype.FlagrantShooting },              // 94 = Flagrant
-        new [] { FoulSubtype.Technical1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
-        new [] { FoulSubtype.Technical2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
+        new [] { FoulSubtype.TechnicalCategory1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
+        new [] { FoulSubtype.TechnicalCategory2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
         new [] { FoulSubtype.Disruptive, FoulSubtype.DisruptiveShooting },          // 98 = Disruptive
         new [] { FoulSubtype.ContactDeadBallTechnical },                            // 72 = ContactDeadBallTechnical
     };
@@ -91,8 +90,8 @@ internal static class LegacyFoulTypes
         new [] { FoulSubtype.AdministrativeTechnical },         // 67 = AdministrativeTechnical
         new [] { FoulSubtype.Technical, FoulSubtype.TechnicalShooting },            // 24 = Technical
         new [] { FoulSubtype.Flagrant, FoulSubtype.FlagrantShooting },              // 94 = Flagrant
-        new [] { FoulSubtype.Technical1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
-        new [] { FoulSubtype.Technical2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
+        new [] { FoulSubtype.TechnicalCategory1, FoulSubtype.Technical1Shooting },          // 96 = Technical1
+        new [] { FoulSubtype.TechnicalCategory2, FoulSubtype.Technical2Shooting },          // 97 = Technical2
         new [] { FoulSubtype.Disruptive, FoulSubtype.DisruptiveShooting },          // 98 = Disruptive
         new [] { FoulSubtype.ContactDeadBallTechnical },                            // 72 = ContactDeadBallTechnical
     };
@@ -124,8 +123,8 @@ internal static class LegacyFoulTypes
         FoulSubtype.Double,                     // 58 = Double
         FoulSubtype.Technical,                  // 24 = Technical
         FoulSubtype.Flagrant,                   // 94 = Flagrant
-        FoulSubtype.Technical1,                 // 96 = Technical1
-        FoulSubtype.Technical2,                 // 97 = Technical2
+        FoulSubtype.TechnicalCategory1,                 // 96 = Technical1
+        FoulSubtype.TechnicalCategory2,                 // 97 = Technical2
         FoulSubtype.Disruptive,                 // 98 = Disruptive
     };
 

@@ -56,12 +56,12 @@ public sealed class HeadCoachChallengeCountingService(
             // A period without challenges leaves the array null, which the counts below treat as
             // zero.
             challengesByPeriod.TryGetValue(period, out var challengesInPeriod);
-            var takenThisPeriodTeam1 = challengesInPeriod?.Count(hcc => hcc.TeamId == TeamIdDto.TeamOne) ?? 0;
-            var takenThisPeriodTeam2 = challengesInPeriod?.Count(hcc => hcc.TeamId == TeamIdDto.TeamTwo) ?? 0;
+            var takenThisPeriodTeam1 = challengesInPeriod?.Count(hcc => hcc.TeamId == TeamIdDto.Team1) ?? 0;
+            var takenThisPeriodTeam2 = challengesInPeriod?.Count(hcc => hcc.TeamId == TeamIdDto.Team2) ?? 0;
             hccRemainingTeam1 -= takenThisPeriodTeam1;
             hccRemainingTeam2 -= takenThisPeriodTeam2;
-            yield return CreateHeadCoachChallengePeriodInfo(period, TeamIdDto.TeamOne, takenThisPeriodTeam1, hccRemainingTeam1);
-            yield return CreateHeadCoachChallengePeriodInfo(period, TeamIdDto.TeamTwo, takenThisPeriodTeam2, hccRemainingTeam2);
+            yield return CreateHeadCoachChallengePeriodInfo(period, TeamIdDto.Team1, takenThisPeriodTeam1, hccRemainingTeam1);
+            yield return CreateHeadCoachChallengePeriodInfo(period, TeamIdDto.Team2, takenThisPeriodTeam2, hccRemainingTeam2);
         }
     }
 

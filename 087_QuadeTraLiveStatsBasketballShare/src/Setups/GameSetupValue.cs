@@ -37,8 +37,8 @@ public sealed class GameSetupValue : AggregatedValueBase
     {
         return teamId switch
         {
-            TeamIdDto.TeamOne => TeamOne.Members,
-            TeamIdDto.TeamTwo => TeamTwo.Members,
+            TeamIdDto.Team1 => TeamOne.Members,
+            TeamIdDto.Team2 => TeamTwo.Members,
             _ => Array.Empty<TeamMemberInfoDtoV2>()
         };
     }

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;

@@ -23,19 +23,19 @@ public sealed class GameStateValue : AggregatedValueBase
     /// removes it from these results.
     /// </summary>
     public PeriodInfoModel[] AllFinishedPeriods => _periods
-        .Where(p => p.Status is PeriodStatus.Ended or PeriodStatus.Confirmed)
+        .Where(p => p.Status is PeriodStatus.Finished or PeriodStatus.Confirmed)
         .ToArray();
 
-    public PeriodInfoModel? LastStartedPeriod => _periods.LastOrDefault(x => x.Status is PeriodStatus.Started or PeriodStatus.Ended or PeriodStatus.Confirmed);
+    public PeriodInfoModel? LastStartedPeriod => _periods.LastOrDefault(x => x.Status is PeriodStatus.InProgress or PeriodStatus.Finished or PeriodStatus.Confirmed);
 
-    public Period? LastEndedPeriod => _periods.LastOrDefault(x => x.Status is PeriodStatus.Ended or PeriodStatus.Confirmed)?.Period;
+    public Period? LastEndedPeriod => _periods.LastOrDefault(x => x.Status is PeriodStatus.Finished or PeriodStatus.Confirmed)?.Period;
 
     public Period? LastConfirmedPeriod => _periods.LastOrDefault(x => x.Status is PeriodStatus.Confirmed)?.Period;
 
     /// <summary>
     /// Null when no period has finished or when the finishing action was not recorded.
     /// </summary>
-    public DateTime? LastEndedPeriodTimeStampUtc => _periods.LastOrDefault(x => x.Status is PeriodStatus.Ended or PeriodStatus.Confirmed)?.PeriodFinishAction?.Metadata.CreatedUtc;
+    public DateTime? LastEndedPeriodTimeStampUtc => _periods.LastOrDefault(x => x.Status is PeriodStatus.Finished or PeriodStatus.Confirmed)?.PeriodFinishAction?.Metadata.CreatedUtc;
 
     public Period? MatchEndedPeriod { get; private set; }
 

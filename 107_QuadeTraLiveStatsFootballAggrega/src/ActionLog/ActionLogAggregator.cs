@@ -7,7 +7,6 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.Corners;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
-using QuadeTra.LiveStats.Football.Domain.Events.GameClock;
 using QuadeTra.LiveStats.Football.Domain.Events.GoalKeeperChanges;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Movement;
@@ -18,6 +17,7 @@ using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.Substitutions;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
+using Var = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Var;
 
 namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
 {

@@ -14,6 +14,7 @@ using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Football.Shared;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
+using Var = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Var;
 
 namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
 {
@@ -405,7 +406,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
             GetAction<Shot>(shotId).ShotTakenFrom = location;
         }
 
-        public void AssignSaveOnShot(int shotId, bool wasSaved, bool isTeamSave)
+        public void AssignSaveOnShot(int shotId, bool? wasSaved, bool isTeamSave)
         {
             Shot shot = GetAction<Shot>(shotId);
             shot.WasSaved = wasSaved;
@@ -898,7 +899,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
             int? actionUnderReviewId,
             GameTime gameTime,
             GameActionRelativePosition position,
-            VarOutcome outcome,
+            VarOutcome? outcome,
             VarReason? reason,
             TeamId teamId)
         {
@@ -920,7 +921,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
             InsertGameAction(variable, position);
         }
 
-        public void EditVar(int gameActionId, int? actionUnderReviewId, TimeSpan gameTime, VarOutcome outcome, VarReason? reason, TeamId teamId)
+        public void EditVar(int gameActionId, int? actionUnderReviewId, TimeSpan gameTime, VarOutcome? outcome, VarReason? reason, TeamId teamId)
         {
             Var variable = GetAction<Var>(gameActionId);
             variable.Time = gameTime;

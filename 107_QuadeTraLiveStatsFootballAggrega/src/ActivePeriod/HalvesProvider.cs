@@ -29,5 +29,5 @@ public sealed class HalvesProvider
     /// halves.
     /// </summary>
     private int GetMaxNumberOfHalvesOf(PhaseType phaseType)
-        => phaseType == PhaseType.PenaltyShootout ? 1 : NumberOfHalves;
+        => phaseType == PhaseType.Shootout ? 1 : NumberOfHalves;
 }

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Shared;
 using JetBrains.Annotations;
 
@@ -100,7 +99,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActivePeriod
 
             if (!IsKickOffTeamChosen)
             {
-                KickOffTeam = TeamId.Undefined;
+                KickOffTeam = TeamId.None;
             }
         }
 

@@ -6,8 +6,6 @@ using QuadeTra.LiveStats.Football.Aggregators.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup;
-using QuadeTra.LiveStats.Football.Domain.Shared;
-using QuadeTra.LiveStats.Football.Domain.Shared.Translators;
 using QuadeTra.LiveStats.Football.Shared;
 using HalvesProvider = QuadeTra.LiveStats.Football.Aggregators.ActivePeriod.HalvesProvider;
 
@@ -66,7 +64,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActivePeriod
         /// Leaves out the penalty shootout and keeps the order returned by GetPhases.
         /// </summary>
         public Phase[] GetRegularAndExtraTimePhases(string fixtureId)
-            => GetPhases(fixtureId).Where(p => p.Type != PhaseType.PenaltyShootout).ToArray();
+            => GetPhases(fixtureId).Where(p => p.Type != PhaseType.Shootout).ToArray();
 
         public bool HasPenaltyShootout(string fixtureId)
             => GetOrCreateAggregatedValue(fixtureId).HasPenaltyShootout();

@@ -6,7 +6,6 @@ using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Aggregators.ActivePeriod
@@ -38,7 +37,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActivePeriod
 
         public bool IsGameEnded => _finishedAtUtc.HasValue;
 
-        public bool IsGameAbandoned => _gameAbandonType == GameAbandonType.Abandoned;
+        public bool IsGameAbandoned => _gameAbandonType == GameAbandonType.Abandon;
 
         /// <summary>
         /// Returns null when no period is in the Started state, for example between halves or

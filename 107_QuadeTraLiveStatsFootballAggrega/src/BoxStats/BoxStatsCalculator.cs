@@ -11,7 +11,7 @@ using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
 
 namespace QuadeTra.LiveStats.Football.Aggregators.BoxStats;
@@ -106,11 +106,11 @@ public abstract class BoxStatsCalculator
 
         // Play times are filled only after every action has been applied, and only for
         // whole-match, phase and half-time stats; the per-period path never fills them.
-        var homePlayersPlayTimes = playerPlayTimeCalculator.CalculatePlayersPlayTimes(fixtureId, currentPhaseTimeSpan, phase, TeamId.Home);
-        playerPlayTimeCalculator.FillBoxStatsPlayerPlayTimes(fixtureId, phase, currentPhaseTimeSpan, boxStats, TeamId.Home, homePlayersPlayTimes);
+        var homePlayersPlayTimes = playerPlayTimeCalculator.CalculatePlayersPlayTimes(fixtureId, currentPhaseTimeSpan, phase, TeamId.TeamOne);
+        playerPlayTimeCalculator.FillBoxStatsPlayerPlayTimes(fixtureId, phase, currentPhaseTimeSpan, boxStats, TeamId.TeamOne, homePlayersPlayTimes);
 
-        var awayPlayersPlayTimes = playerPlayTimeCalculator.CalculatePlayersPlayTimes(fixtureId, currentPhaseTimeSpan, phase, TeamId.Away);
-        playerPlayTimeCalculator.FillBoxStatsPlayerPlayTimes(fixtureId, phase, currentPhaseTimeSpan, boxStats, TeamId.Away, awayPlayersPlayTimes);
+        var awayPlayersPlayTimes = playerPlayTimeCalculator.CalculatePlayersPlayTimes(fixtureId, currentPhaseTimeSpan, phase, TeamId.TeamTwo);
+        playerPlayTimeCalculator.FillBoxStatsPlayerPlayTimes(fixtureId, phase, currentPhaseTimeSpan, boxStats, TeamId.TeamTwo, awayPlayersPlayTimes);
 
         return boxStats;
     }
@@ -197,7 +197,7 @@ public abstract class BoxStatsCalculator
         var goalScored = penalty.ResultsInGoal ? 1 : 0;
         // Every outcome except Missed counts as on target, so saved penalties count toward shots
         // on goal.
-        var onTarget = penalty.Outcome != PenaltyOutcome.Missed ? 1 : 0;
+        var onTarget = penalty.Outcome != PenaltyOutcome.ShotOff ? 1 : 0;
 
         teamBoxStats.PenaltyKicks++;
         teamBoxStats.PenaltyGoals += goalScored;
@@ -381,7 +381,7 @@ public abstract class BoxStatsCalculator
                 ApplyHandball(freeKick, boxStats);
                 break;
 
-            case FreeKickReason.Offense:
+            case FreeKickReason.Offence:
                 ApplyOffense(freeKick, boxStats);
                 break;
         }
@@ -452,8 +452,8 @@ public abstract class BoxStatsCalculator
     private BoxStats CreateEmptyBoxStats(string fixtureId)
     {
         return new BoxStats(
-            CreateEmptyTeamBoxStats(fixtureId, TeamId.Home),
-            CreateEmptyTeamBoxStats(fixtureId, TeamId.Away));
+            CreateEmptyTeamBoxStats(fixtureId, TeamId.TeamOne),
+            CreateEmptyTeamBoxStats(fixtureId, TeamId.TeamTwo));
     }
 
     /// <summary>

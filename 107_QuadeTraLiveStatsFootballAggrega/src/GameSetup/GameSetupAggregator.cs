@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.V2;
+using ReadModelAggregatorBase = QuadeTra.LiveStats.Aggregation.V2.ReadModelAggregatorBase<QuadeTra.LiveStats.Football.Aggregators.GameSetup.GameSetupValue>;
+using IEventStreamSubscriber = QuadeTra.LiveStats.Aggregation.V2.IEventStreamSubscriber;
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Shared;
 
 namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
@@ -17,7 +18,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
     /// Keeps one GameSetupValue per fixture id and fills it from setup events; the getters read
     /// that value and never lock it.
     /// </summary>
-    public sealed class GameSetupAggregator : ReadModelAggregatorBase<GameSetupValue>
+    public sealed class GameSetupAggregator : ReadModelAggregatorBase
     {
         public GameSetupAggregator(IEventStreamSubscriber eventStreamSubscriber)
             : base(eventStreamSubscriber)
@@ -85,16 +86,16 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
             GetOrCreateAggregatedValue(fixtureId).TeamsPlayers.TeamTwoValue;
 
         public Models.Player[] GetTeamOneActivePlayers(string fixtureId) =>
-            GetActivePlayers(fixtureId, TeamId.One);
+            GetActivePlayers(fixtureId, TeamId.TeamOne);
 
         public Models.Player[] GetTeamTwoActivePlayers(string fixtureId) =>
-            GetActivePlayers(fixtureId, TeamId.Two);
+            GetActivePlayers(fixtureId, TeamId.TeamTwo);
 
         public Models.Player[] GetTeamOneStarters(string fixtureId) =>
-            GetStarters(fixtureId, TeamId.One);
+            GetStarters(fixtureId, TeamId.TeamOne);
 
         public Models.Player[] GetTeamTwoStarters(string fixtureId) =>
-            GetStarters(fixtureId, TeamId.Two);
+            GetStarters(fixtureId, TeamId.TeamTwo);
 
         public Models.Official[] GetOfficials(string fixtureId) =>
             GetOrCreateAggregatedValue(fixtureId).Officials;
@@ -129,9 +130,9 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
         public TeamId GetHomeTeamId(string fixtureId) =>
             GetTeamOne(fixtureId).TeamAdvantage switch
             {
-                TeamAdvantage.Home => TeamId.One,
-                TeamAdvantage.Away => TeamId.One.Opponent(),
-                _ => TeamId.One
+                TeamAdvantage.Home => TeamId.TeamOne,
+                TeamAdvantage.Away => TeamId.TeamOne.Opponent(),
+                _ => TeamId.TeamOne
             };
 
         public TeamId GetAwayTeamId(string fixtureId) =>
@@ -157,9 +158,9 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
             {
                 var rules => phase.Type switch
                 {
-                    PhaseType.RegularPlay => rules.HalfLength,
+                    PhaseType.Regular => rules.HalfLength,
                     PhaseType.ExtraTime => rules.ExtraTimeHalfLength,
-                    PhaseType.PenaltyShootout => TimeSpan.Zero,
+                    PhaseType.Shootout => TimeSpan.Zero,
                     _ => throw new ArgumentOutOfRangeException()
                 }
             };
@@ -272,11 +273,11 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
 
             // Extra time reuses NumberOfHalves; with 2 halves, extra time and shootouts allowed
             // this gives 2 regular, 2 extra-time and 1 shootout phase.
-            var createdPhases = CreatePhases(PhaseType.RegularPlay, rules.NumberOfHalves);
+            var createdPhases = CreatePhases(PhaseType.Regular, rules.NumberOfHalves);
             if (rules.CanGameGoToExtraTime)
                 createdPhases = createdPhases.Concat(CreatePhases(PhaseType.ExtraTime, rules.NumberOfHalves));
             if (rules.CanUsePenaltyShootOuts)
-                createdPhases = createdPhases.Concat(CreatePhases(PhaseType.PenaltyShootout, 1));
+                createdPhases = createdPhases.Concat(CreatePhases(PhaseType.Shootout, 1));
 
             AvailablePhases = createdPhases.ToArray();
         }

@@ -54,7 +54,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
             for (int i = 1; i <= numberOfHalves; i++)
             {
                 elapsed += halveLength;
-                _phaseEndTimes.Add(new Phase(i, PhaseType.RegularPlay), elapsed);
+                _phaseEndTimes.Add(new Phase(i, PhaseType.Regular), elapsed);
             }
 
             if (canGoExtraTime)
@@ -67,7 +67,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
             }
 
             if (canUsePenaltyShootout)
-                _phaseEndTimes.Add(new Phase(1, PhaseType.PenaltyShootout), elapsed);
+                _phaseEndTimes.Add(new Phase(1, PhaseType.Shootout), elapsed);
         }
 
         /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.DataContracts;
-using QuadeTra.LiveStats.Football.Aggregators.Dispatcher;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.BallHandling;
 using QuadeTra.LiveStats.Football.Domain.Events.Clocks;
@@ -90,7 +88,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
         private static void ApplyEvent(PhaseEndedEvent @event, BallMovementValue ballMovementValue)
         {
             // skip penalty shootouts
-            if (@event.GameTime.Phase.Type == PhaseType.PenaltyShootoutPhase)
+            if (@event.GameTime.Phase.Type == PhaseType.Shootout)
             {
                 return;
             }

@@ -94,12 +94,12 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
         private BallPossession currentBallPossession => _allBallPossessions.LastOrDefault();
 
         public IEnumerable<BallPossession> BallPossessions => _allBallPossessions;
-        public DangerZone DangerZone => currentBallPossession?.Zone ?? DangerZone.Unknown;
+        public DangerZone DangerZone => currentBallPossession?.Zone ?? DangerZone.Unspecified;
 
         internal void SetBallPossession(Domain.Events.Location location, TeamId teamId, GameTime gameTime)
         {
             var dangerZone = _dangerZoneCalculator.GetDangerZone(
-                location,
+                location.Translate(),
                 teamId,
                 _attackDirection.GetTeamValueOrDefault(teamId)
             );
@@ -221,7 +221,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
         private DangerZone RecalculateDangerZone(DangerZone oldDangerZone, Location location, TeamId teamId)
         {
             // Unknown zones stay Unknown even if the direction is now known.
-            if (oldDangerZone == DangerZone.Unknown)
+            if (oldDangerZone == DangerZone.Unspecified)
                 return oldDangerZone;
             var attackDirection = _attackDirection.GetTeamValueOrDefault(teamId);
             // A null location marks a possession made through SetOffensiveDangerZone, so it is
@@ -229,7 +229,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
             if (location != null)
             {
                 return _dangerZoneCalculator.GetDangerZone(
-                    location.Translate(),
+                    location,
                     teamId,
                     attackDirection
                 );

@@ -10,23 +10,23 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
     /// </summary>
     public class DangerZoneCalculator
     {
-        private readonly DangerZone[] orderedDangerZones = { DangerZone.Safe, DangerZone.Defence, DangerZone.Midfield, DangerZone.Attack };
+        private readonly DangerZone[] orderedDangerZones = { DangerZone.DefensiveThird, DangerZone.MidfieldLeft, DangerZone.MidfieldRight, DangerZone.AttackingThird };
 
         public DangerZone GetDangerZone(Location location, TeamId teamInPossession, AttackDirection teamsAttackDirection)
         {
-            if (teamInPossession == TeamId.Unknown || location == null || teamsAttackDirection == AttackDirection.None)
-                return DangerZone.Unknown;
+            if (teamInPossession == TeamId.None || location == null || teamsAttackDirection == AttackDirection.Undefined)
+                return DangerZone.Unspecified;
             return GetDangerZone(location, teamsAttackDirection);
         }
 
         public DangerZone GetOffensiveDangerZone(TeamId teamInPossession, AttackDirection teamsAttackDirection)
         {
-            if (teamInPossession == TeamId.Unknown || teamsAttackDirection == AttackDirection.None)
-                return DangerZone.Unknown;
+            if (teamInPossession == TeamId.None || teamsAttackDirection == AttackDirection.Undefined)
+                return DangerZone.Unspecified;
 
             // With no known location, the far end of the attacking direction is used, which always
             // falls in Attack.
-            var location = teamsAttackDirection == AttackDirection.Left ? new Location(0, 0) : new Location(100, 0);
+            var location = teamsAttackDirection == AttackDirection.ToLeft ? new Location(0, 0) : new Location(100, 0);
 
             return GetDangerZone(location, teamsAttackDirection);
         }
@@ -34,7 +34,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
         private DangerZone GetDangerZone(Location location, AttackDirection attackDirection)
         {
             var x = location.X;
-            if (attackDirection == AttackDirection.Left)
+            if (attackDirection == AttackDirection.ToLeft)
             {
                 // Mirrors X so that a larger value always means nearer the opponent's goal.
                 x = 100 - x;

@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PlayByPlay
         /// Upper bound for the half-time view: phase number 1 of the live action type, so anything
         /// compared greater than it is excluded.
         /// </summary>
-        private static readonly Phase _halfTimeHalf = new Phase(1, PhaseType.LiveActionPhase);
+        private static readonly Phase _halfTimeHalf = new Phase(1, PhaseType.Regular);
         private readonly ActionLogAggregator _actionLogAggregator;
 
         
@@ -57,7 +57,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PlayByPlay
             // only the trailing run of shootout actions counts; Reverse then restores
             // chronological order.
             return _actionLogAggregator.ReverseEnumerateActions(fixtureId)
-                .TakeWhile(p => p.Phase.Type == PhaseType.PenaltyShootoutPhase)
+                .TakeWhile(p => p.Phase.Type == PhaseType.Shootout)
                 .OfType<PenaltyShootoutKick>()
                 .Reverse();
         }
@@ -155,8 +155,8 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PlayByPlay
             // team1Actions[1], team 1's second goal, is returned, the goal that put them ahead for
             // good. This assumes the actions are in match order.
             ScoringAction[] successfulActions = GetSuccessfulScoringActions(fixtureId);
-            ScoringAction[] team1Actions = successfulActions.Where(s => s.GoalForTeam == TeamId.Team1).ToArray();
-            ScoringAction[] team2Actions = successfulActions.Where(s => s.GoalForTeam == TeamId.Team2).ToArray();
+            ScoringAction[] team1Actions = successfulActions.Where(s => s.GoalForTeam == TeamId.TeamOne).ToArray();
+            ScoringAction[] team2Actions = successfulActions.Where(s => s.GoalForTeam == TeamId.TeamTwo).ToArray();
 
             // Equals the loser's goal count, which is also the zero-based index of the winner's
             // goal that first broke the final tie.

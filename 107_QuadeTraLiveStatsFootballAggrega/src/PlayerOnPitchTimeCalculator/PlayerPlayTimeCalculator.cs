@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Football.Aggregators.GameSetup;
 using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
 using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
 using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator.Model;
-using QuadeTra.LiveStats.Football.Domain.Shared.PenaltyShootoutTeamGameSheet.Event;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Shared;
 
@@ -319,7 +318,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PlayerOnPitchTimeCalculator
             TeamId teamId,
             Dictionary<int, PlayerPlayTime> playTimes)
         {
-            FillPlayerPlayTimes(fixtureId, phase, currentPhaseTime, playTimes, teamId == TeamId.One ? boxStats.TeamOneBoxStats.PlayersStats : boxStats.TeamTwoBoxStats.PlayersStats);
+            FillPlayerPlayTimes(fixtureId, phase, currentPhaseTime, playTimes, teamId == TeamId.TeamOne ? boxStats.TeamOneBoxStats.PlayersStats : boxStats.TeamTwoBoxStats.PlayersStats);
         }
 
         private void FillPlayerPlayTimes(string fixtureId,

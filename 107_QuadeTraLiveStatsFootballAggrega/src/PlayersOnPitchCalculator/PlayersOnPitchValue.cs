@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.PlayersOnPitchTracking;
+using PlayersOnPitch = QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator.Model.PlayersOnPitch;
 using SubstitutionChange = QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator.Model.SubstitutionChange;
 
 

@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Possession
         /// Only these four zones are counted; the order fixes which key each ZonesPossession
         /// argument reads.
         /// </summary>
-        private static readonly DangerZone[] OrderedZones = { DangerZone.Defensive, DangerZone.DefensiveMidfield, DangerZone.AttackingMidfield, DangerZone.Attacking };
+        private static readonly DangerZone[] OrderedZones = { DangerZone.DefensiveThird, DangerZone.MidfieldLeft, DangerZone.MidfieldRight, DangerZone.AttackingThird };
 
         private readonly BallMovementAggregator ballMovementAggregator;
 
@@ -114,7 +114,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Possession
             var minutesInZones = OrderedZones.ToDictionary(z => z, z => 0.0);
             // Possessions in the Unknown zone are skipped, so they add to neither zone splits nor
             // team totals.
-            foreach (var possession in ballPossessions.Where(p => p.Zone != DangerZone.Unknown))
+            foreach (var possession in ballPossessions.Where(p => p.Zone != DangerZone.Unspecified))
             {
                 // The dictionary holds only the four ordered zones, so a possession in any other
                 // zone would throw here.
@@ -154,10 +154,10 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Possession
         private static ZonesPossession CreatePossessionZones(IReadOnlyDictionary<DangerZone, int> minutesInZones)
         {
             return new ZonesPossession(
-                minutesInZones[DangerZone.Defensive],
-                minutesInZones[DangerZone.DefensiveMidfield],
-                minutesInZones[DangerZone.AttackingMidfield],
-                minutesInZones[DangerZone.Attacking]);
+                minutesInZones[DangerZone.DefensiveThird],
+                minutesInZones[DangerZone.MidfieldLeft],
+                minutesInZones[DangerZone.MidfieldRight],
+                minutesInZones[DangerZone.AttackingThird]);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Possession
         /// </summary>
         private IEnumerable<BallPossession> GetHalfTimeBallPossessions(string fixtureId)
         {
-            return ballMovementAggregator.GetAllBallPossessions(fixtureId).Where(p => p.StartsInPhase(new Phase(1, PhaseType.NormalTime)));
+            return ballMovementAggregator.GetAllBallPossessions(fixtureId).Where(p => p.StartsInPhase(new Phase(1, PhaseType.Regular)));
         }
 
         private IEnumerable<BallPossession> GetPhaseBallPossessions(string fixtureId, Phase phase)

@@ -1,6 +1,6 @@
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Shared;
+using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.Statistics;
 
 namespace QuadeTra.LiveStats.Football.Aggregators.ScoreStats

@@ -107,14 +107,14 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ScoreStats
         /// </summary>
         private static HalvesScores CreateHalvesScore(Dictionary<Phase, Stats> scoresByHalves, HalvesProvider halvesProvider)
         {
-            var firstHalfLastPhase = halvesProvider.GetHalfOf(PhaseType.FirstHalf);
-            var firstExtraTimeHalfLastPhase = halvesProvider.GetHalfOf(PhaseType.FirstHalfOfExtraTime);
+            var firstHalfLastPhase = halvesProvider.GetHalfOf(PhaseType.Regular);
+            var firstExtraTimeHalfLastPhase = halvesProvider.GetHalfOf(PhaseType.ExtraTime);
             var firstHalfScores = GetScoresInPhaseOrEmpty(scoresByHalves, Phase.FirstHalf, firstHalfLastPhase);
             // With a single half there is no second range, so the second half stays empty rather
             // than reading past the first.
-            var secondHalfScores = halvesProvider.NumberOfHalves == 1 ? Array.Empty<Stats>() : GetScoresInPhaseOrEmpty(scoresByHalves, firstHalfLastPhase.NextPhase(), halvesProvider.GetLastHalfOf(PhaseType.FirstHalf));
+            var secondHalfScores = halvesProvider.NumberOfHalves == 1 ? Array.Empty<Stats>() : GetScoresInPhaseOrEmpty(scoresByHalves, firstHalfLastPhase.NextPhase(), halvesProvider.GetLastHalfOf(PhaseType.Regular));
             var extraTimeFirstHalfScores = GetScoresInPhaseOrEmpty(scoresByHalves, Phase.FirstHalfOfExtraTime, firstExtraTimeHalfLastPhase);
-            var extraTimeSecondHalfScores = halvesProvider.NumberOfHalves == 1 ? Array.Empty<Stats>() : GetScoresInPhaseOrEmpty(scoresByHalves, firstExtraTimeHalfLastPhase.NextPhase(), halvesProvider.GetLastHalfOf(PhaseType.FirstHalfOfExtraTime));
+            var extraTimeSecondHalfScores = halvesProvider.NumberOfHalves == 1 ? Array.Empty<Stats>() : GetScoresInPhaseOrEmpty(scoresByHalves, firstExtraTimeHalfLastPhase.NextPhase(), halvesProvider.GetLastHalfOf(PhaseType.ExtraTime));
             var penaltyScore = GetScoreInPhaseOrEmpty(scoresByHalves, Phase.PenaltyShootout);
             return new HalvesScores(firstHalfScores, secondHalfScores, extraTimeFirstHalfScores, extraTimeSecondHalfScores, penaltyScore);
         }
@@ -159,7 +159,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ScoreStats
         private static bool PenaltyShootoutKickResultIsGoal(PenaltyShootoutKick penaltyKick)
         {
             // Only a scored kick that has not been overturned counts towards the shootout score.
-            return penaltyKick.Outcome == Domain.Events.Penalties.PenaltyOutcome.Scored && !penaltyKick.IsOverturned;
+            return penaltyKick.Outcome == Domain.Events.Penalties.PenaltyOutcome.Goal && !penaltyKick.IsOverturned;
         }
 
         private static Stats[] GetScoresInPhaseOrEmpty(Dictionary<Phase, Stats> scores, Phase from, Phase to)

@@ -61,9 +61,14 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Time
             game.SetGameTime(@event.GameTime.Time);
         }
 
-        private static void ApplyEvent(ClockEvent @event, GameTimeValue game)
+        private static void ApplyEvent(StartClockEvent @event, GameTimeValue game)
         {
-            game.SetGameTime(@event.GameTime);
+            game.SetGameTime(@event.GameTime.Time);
+        }
+
+        private static void ApplyEvent(StopClockEvent @event, GameTimeValue game)
+        {
+            game.SetGameTime(@event.GameTime.Time);
         }
 
         private static void ApplyEvent(ClockSetEvent @event, GameTimeValue game)

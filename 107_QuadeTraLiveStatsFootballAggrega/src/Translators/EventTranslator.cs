@@ -8,22 +8,22 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Translators
     /// </summary>
     public static class EventTranslator
     {
-        public static PhaseTime? Translate(GameTime? gameTime)
+        public static PhaseTime? Translate(this GameTime? gameTime)
         {
             return gameTime == null ? null : new PhaseTime(Translate(gameTime.Phase), gameTime.Time);
         }
 
-        public static Phase? Translate(Domain.Events.Phases.Phase? phase)
+        public static Phase? Translate(this Domain.Events.Phases.Phase? phase)
         {
             return phase == null ? null : new Phase(phase.Number, phase.Type);
         }
 
-        public static Location? Translate(Domain.Events.Location? location)
+        public static Location? Translate(this Domain.Events.Location? location)
         {
             return location == null ? null : new Location(location.X, location.Y);
         }
 
-        public static Domain.Events.Location? Translate(Location? location)
+        public static Domain.Events.Location? Translate(this Location? location)
         {
             if (location == null)
             {

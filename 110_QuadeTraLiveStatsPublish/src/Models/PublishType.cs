@@ -8,5 +8,6 @@ public enum PublishType
     RemoteDataPublisher,
     Heartbeat,
     RemoteDataStore,
-    StatsEngine
+    StatsEngine,
+    LiveStream
 }

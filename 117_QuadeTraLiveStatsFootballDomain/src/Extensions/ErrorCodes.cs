@@ -138,7 +138,14 @@ namespace QuadeTra.LiveStats.Football.Domain.Extensions
             Fixture_EditGoal_Scorer_and_scorer_team_must_be_specified,
             GoalValidations_AssistsAreNotSame_One_player_cannot_participate_in_two_assists_for_same_goal,
             InvalidSecondAssist,
-            ScorerMustBeSpecified
+            ScorerMustBeSpecified,
+            AddAssistCommandValidation_ValidateAssistPlayer_Own_goal_cannot_have_any_assists_,
+            AltavanSecondAssistValidation_Validate_Assist_player_must_belong_to_the_same_team_that_scored_the_goal,
+            AltavanSecondAssistValidation_Validate_Cannot_have_second_assist_without_first_one,
+            Fixture_AddAssist_Player_must_be_specified_when_adding_an_assist_to_goal_,
+            Fixture_AddAssist_Team_for_assist_player_must_be_specified,
+            Fixture_EditGoal_Player_assisted_on_goal_should_be_different_player_from_goal_scorer_,
+            FootballGoalCommandValidation_Validate_Own_goal_must_contain_a_scoring_player_
         }
 
         public enum Confirmation
@@ -165,7 +172,8 @@ namespace QuadeTra.LiveStats.Football.Domain.Extensions
             PlayerIsAlreadyOnPitch,
             SamePlayerBelongsToDifferentSubstitutions,
             UpdateStartingLineUpForOtherSportNotAllowed,
-            UpdateStartingLineupTeamIdsContainsDuplicates
+            UpdateStartingLineupTeamIdsContainsDuplicates,
+            Fixture_GoalKeeperChangeWithSamePlayer
         }
 
         public enum Shots

@@ -15,5 +15,18 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Cards
 		Straight,
 		Fighting,
 		RefereeAssault,
+		Spitting,
+		AbusiveLanguage,
+		FailToRespectDistance,
+		ReenterField,
+		LeaveField,
+		DeniedGoalscoringChanceInPenaltyArea,
+		TeamOfficialCaution,
+		EnterRefereeRestrictedArea,
+		ExcessiveVARSignal,
+		DeniedGoalscoringChanceHandball,
+		DeniedGoalscoringChanceOutsidePenaltyArea,
+		TeamOfficialSendOff,
+		EnteringVideoOperationRoom,
 	}
 }

@@ -7,6 +7,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.FreeKicks
 	{
 		Foul,
 		Offence,
-		Offside
+		Offside,
+		Handball
 	}
 }

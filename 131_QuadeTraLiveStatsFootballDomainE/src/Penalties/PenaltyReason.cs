@@ -6,6 +6,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Penalties
 	public enum PenaltyReason
 	{
 		Foul,
-		Offence
+		Offence,
+		Handball
 	}
 }

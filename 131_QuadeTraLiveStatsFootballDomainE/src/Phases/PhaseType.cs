@@ -7,6 +7,8 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 	{
 		Regular,
 		ExtraTime,
-		Shootout
+		Shootout,
+		PreKickOff,
+		GameCompleted
 	}
 }

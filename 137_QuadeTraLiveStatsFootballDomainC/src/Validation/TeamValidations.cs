@@ -13,11 +13,11 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation
         }
 
         /// <summary>
-        /// Only TeamId.NoTeam is rejected here; whether the team exists is checked elsewhere.
+        /// Only TeamId.None is rejected here; whether the team exists is checked elsewhere.
         /// </summary>
         public static void TeamMustBeSpecified(TeamId teamId, string errorMessage)
         {
-            if (teamId == TeamId.NoTeam)
+            if (teamId == TeamId.None)
             {
                 throw ErrorCodes.Game.InvalidTeam.Exception(errorMessage);
             }

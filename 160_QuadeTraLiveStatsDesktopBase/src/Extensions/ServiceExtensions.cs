@@ -1,6 +1,5 @@
 using Autofac;
 using QuadeTra.LiveStats.DesktopBase.Modules;
-using QuadeTra.LiveStats.RemoteDataStore.Client.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using System.Linq;
 

@@ -120,7 +120,7 @@ public sealed class SerilogImplementation : LoggerImplementationBase
     }
 
     /// <summary>
-    /// Status and Info both map to Information. Any value not listed falls to Debug.
+    /// Notice and Info both map to Information. Any value not listed falls to Debug.
     /// </summary>
     private void ConfigureLevel(params LogLevel[] logLevels)
     {
@@ -130,7 +130,7 @@ public sealed class SerilogImplementation : LoggerImplementationBase
                 _config.MinimumLevel.Error();
                 break;
 
-            case LogLevel.Warning:
+            case LogLevel.Warn:
                 _config.MinimumLevel.Warning();
                 break;
 
@@ -138,7 +138,7 @@ public sealed class SerilogImplementation : LoggerImplementationBase
                 _config.MinimumLevel.Information();
                 break;
 
-            case LogLevel.Status:
+            case LogLevel.Notice:
                 _config.MinimumLevel.Information();
                 break;
 
@@ -235,9 +235,9 @@ public sealed class SerilogImplementation : LoggerImplementationBase
         => level switch
         {
             LogLevel.Debug => LogEventLevel.Debug,
-            LogLevel.Status => LogEventLevel.Information,
+            LogLevel.Notice => LogEventLevel.Information,
             LogLevel.Info => LogEventLevel.Information,
-            LogLevel.Warning => LogEventLevel.Warning,
+            LogLevel.Warn => LogEventLevel.Warning,
             LogLevel.Error => LogEventLevel.Error,
             _ => throw new ArgumentOutOfRangeException(nameof(level), level, null)
         };

@@ -37,9 +37,9 @@ public sealed class SerilogLogger : LoggerBase
         => level switch
         {
             LogLevel.Debug => LogEventLevel.Debug,
-            LogLevel.Status => LogEventLevel.Information,
+            LogLevel.Notice => LogEventLevel.Information,
             LogLevel.Info => LogEventLevel.Information,
-            LogLevel.Warning => LogEventLevel.Warning,
+            LogLevel.Warn => LogEventLevel.Warning,
             LogLevel.Error => LogEventLevel.Error,
             _ => throw new ArgumentOutOfRangeException(nameof(level), level, null)
         };

@@ -14,6 +14,9 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
     [ExcludeFromCodeCoverage]
     public sealed class AblyRemoteDataPublisherRegistrationModule : EnvironmentRegistrationModule
     {
+        private static readonly TimeSpan TokenPollingInterval = TimeSpan.FromMinutes(1);
+        private static readonly TimeSpan TokenRefreshBeforeExpiration = TimeSpan.FromMinutes(5);
+
         public AblyRemoteDataPublisherRegistrationModule(ILiveStatsEnvironment environment)
             : base(environment)
         {
@@ -42,27 +45,31 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
 
         private AblyConfig CreateAblyConfig()
         {
+            // The real constructor: the publish timeout of 70 s is the acknowledgement timeout; the
+            // publishing interval, idle time and match mapping of another version have no place here.
             return new AblyConfig(
-                sourceId: Configuration.Source,
-                eventsFeedType: Configuration.EventsFeedType,
+                source: Configuration.Source,
+                feedType: Configuration.EventsFeedType,
                 sportId: Configuration.SportId.ToString(),
                 sportApiVersion: Configuration.SportApiVersion,
-                mapFixturesAndGameMetadataToMatch: false,
-                timeInPublisherWithoutSubscribebers: TimeSpan.FromSeconds(2),
-                publishingInterval: TimeSpan.FromSeconds(5),
-                publishTimeout: TimeSpan.FromSeconds(70)
-                );
+                retryEnabled: true,
+                acknowledgementTimeout: TimeSpan.FromSeconds(70),
+                tokenPollingInterval: TokenPollingInterval,
+                tokenRefreshBeforeExpiration: TokenRefreshBeforeExpiration);
         }
 
 
         private AblyHeartbeatConfig CreateAblyHeartbeatConfig()
         {
             return new AblyHeartbeatConfig(
-                sourceId: Configuration.Source,
+                source: Configuration.Source,
                 feedType: Configuration.HeartbeatFeedType,
                 sportId: Configuration.SportId.ToString(),
                 sportApiVersion: Configuration.SportApiVersion,
-                mapFixturesAndGameMetadataToMatch: true)
+                retryEnabled: true,
+                acknowledgementTimeout: TimeSpan.FromSeconds(70),
+                tokenPollingInterval: TokenPollingInterval,
+                tokenRefreshBeforeExpiration: TokenRefreshBeforeExpiration)
             {
                 Period = Configuration.HeartbeatPeriod,
                 Expiration = Configuration.HeartbeatExpiration,

@@ -5,7 +5,6 @@ using Autofac;
 
 using QuadeTra.LiveStats.Authentication;
 using QuadeTra.LiveStats.Authentication.Settings;
-using QuadeTra.LiveStats.Configuration.Authentication;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Webapi.Client.Authentication;
 

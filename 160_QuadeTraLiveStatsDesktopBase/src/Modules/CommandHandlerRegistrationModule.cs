@@ -7,7 +7,7 @@ using QuadeTra.LiveStats.Infrastructure;
 namespace QuadeTra.LiveStats.DesktopBase.Modules
 {
     [ExcludeFromCodeCoverage]
-    public sealed class CommandHandlerRegistrationModule : Module
+    public sealed class CommandHandlerRegistrationModule : Autofac.Module
     {
         private readonly Assembly[] _assemblies;
 

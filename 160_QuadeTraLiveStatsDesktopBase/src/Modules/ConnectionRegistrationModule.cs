@@ -51,7 +51,7 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
                 // any feed not named here is fully off.
                 switch (value)
                 {
-                    case FeedType.Update:
+                    case FeedType.RemoteDataPublisher:
                         arePublishServicesEnabled.Add(value, Configuration.IsPublisherEnabled);
                         areSubscriberServicesEnabled.Add(value, false);
                         break;
@@ -67,7 +67,7 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
                         areSubscriberServicesEnabled.Add(value, false);
                         break;
 
-                    case FeedType.DataWarehouseLiveStream:
+                    case FeedType.LiveStream:
                         arePublishServicesEnabled.Add(value, Configuration.IsDataWareHouseLiveStreamEnabled);
                         areSubscriberServicesEnabled.Add(value, false);
                         break;

@@ -279,7 +279,7 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
 
             // The tracker follows event streams through IEventStreamSubscriber, which must be
             // registered elsewhere for this to resolve.
-            return new DiagnosticsCommandSenderDecorator(new CommandTracker(context.Resolve<IEventStreamSubscriber>()),
+            return new Infrastructure.Diagnostics.DiagnosticsCommandSenderDecorator(new Infrastructure.Diagnostics.CommandTracker(context.Resolve<IEventStreamSubscriber>()),
                                                          new CommandSender(context.Resolve<IServiceBus>(), sendTimeout, resultTimeout));
         }
 

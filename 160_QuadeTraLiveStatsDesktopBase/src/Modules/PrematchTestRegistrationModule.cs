@@ -8,7 +8,6 @@ using QuadeTra.LiveStats.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.InVenueFeed.Listeners;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Configuration.System;
-using QuadeTra.LiveStats.Constants.Channels;
 using QuadeTra.LiveStats.RemoteData.Heartbeat.Interfaces;
 
 namespace QuadeTra.LiveStats.DesktopBase.Modules

@@ -44,7 +44,7 @@ public sealed class PublishRegistrationModule : AssemblyModule
         {
             switch(publishType)
             {
-                case PublishType.Publisher:
+                case PublishType.RemoteDataPublisher:
                     arePublishServicesEnabled.Add(publishType, Configuration.IsPublisherEnabled);
                     break;
                 case PublishType.Heartbeat:
@@ -53,7 +53,7 @@ public sealed class PublishRegistrationModule : AssemblyModule
                 case PublishType.RemoteDataStore:
                     arePublishServicesEnabled.Add(publishType, Configuration.IsRemoteDataStoreEnabled);
                     break;
-                case PublishType.DataWarehouseLiveStream:
+                case PublishType.LiveStream:
                     arePublishServicesEnabled.Add(publishType, Configuration.IsDataWareHouseLiveStreamEnabled);
                     break;
                 // A PublishType with no case here is registered as disabled rather than skipped.

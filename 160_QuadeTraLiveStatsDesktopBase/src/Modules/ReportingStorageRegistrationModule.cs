@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Autofac;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Configuration.Extensions;
-using QuadeTra.LiveStats.Messaging.ServiceBus.ReportingStorage.Messages;
 using QuadeTra.LiveStats.ReportingStorage;
 using QuadeTra.LiveStats.ReportingStorage.Settings;
 using QuadeTra.LiveStats.Reports.Client.V1;

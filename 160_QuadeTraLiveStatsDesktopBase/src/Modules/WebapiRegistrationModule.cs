@@ -128,6 +128,6 @@ public sealed class WebapiRegistrationModule : EnvironmentRegistrationModule
             BaseUrl = Configuration.WebapiUrl,
             MaxRetries = Configuration.WebapiMaxRetries,
             RetryInterval = Configuration.WebapiRetryInterval,
-            ApiKey = _secretsProvider.Get(SecretKeys.ApiKey, Environment.Details.Type),
+            ApiKey = _secretsProvider.Get(Constants.Secret.WebapiKeyIndex, Environment.Details.Type),
         });
 }

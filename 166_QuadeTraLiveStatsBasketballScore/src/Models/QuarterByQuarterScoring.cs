@@ -10,20 +10,20 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator.Models
     /// </summary>
     public class QuarterByQuarterScoring
     {
-        private readonly Dictionary<int, Dictionary<Period, int>> team1Scorings;
-        private readonly Dictionary<int, Dictionary<Period, int>> team2Scorings;
+        private readonly Dictionary<long, Dictionary<Period, int>> team1Scorings;
+        private readonly Dictionary<long, Dictionary<Period, int>> team2Scorings;
         
         public QuarterByQuarterScoring()
         {
-            team1Scorings = new Dictionary<int, Dictionary<Period, int>>();
-            team2Scorings = new Dictionary<int, Dictionary<Period, int>>();
+            team1Scorings = new Dictionary<long, Dictionary<Period, int>>();
+            team2Scorings = new Dictionary<long, Dictionary<Period, int>>();
         }
 
         /// <summary>
         /// Returns 0 when the player or period has no recorded points; throws for any team id other
         /// than Team1 or Team2.
         /// </summary>
-        public int GetPlayerPeriodScoredPoints(TeamIdDto teamId, int playerId, Period period)
+        public int GetPlayerPeriodScoredPoints(TeamIdDto teamId, long playerId, Period period)
         {
             var teamScorings = GetScorings(teamId);
             var scored = 0;
@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator.Models
         /// <summary>
         /// Creates the player and period entries on first use, then adds to the running total.
         /// </summary>
-        internal void Add(TeamIdDto teamId, int playerId, Period period, int poionts)
+        internal void Add(TeamIdDto teamId, long playerId, Period period, int poionts)
         {
             var dict = GetScorings(teamId);
 
@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator.Models
             periodScorings[period] += poionts;
         }
         
-        private Dictionary<int, Dictionary<Period, int>> GetScorings(TeamIdDto teamId)
+        private Dictionary<long, Dictionary<Period, int>> GetScorings(TeamIdDto teamId)
         {
             switch (teamId)
             {

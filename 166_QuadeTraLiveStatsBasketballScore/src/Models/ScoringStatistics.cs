@@ -37,8 +37,8 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator.Models
         /// </summary>
         internal void TryUpdateBiggestScoringRun(TeamIdDto teamId, int scoringRun, Score score, GameTime gameTime)
         {
-            // Tie is not a scoring team, so it has no run to record.
-            if (teamId == TeamIdDto.Tie)
+            // A tie (Unspecified) is not a scoring team, so it has no run to record.
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }

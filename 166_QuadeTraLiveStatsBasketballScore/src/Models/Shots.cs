@@ -25,7 +25,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator.Models
         public CourtLocationInfoDto Location { get; set; }
         public int Points { get; set; }
         public bool IsMade { get; set; }
-        public int? PlayerId { get; set; }
+        public long? PlayerId { get; set; }
 
         /// <summary>
         /// PlayerId stays null with this constructor.
@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator.Models
             Location = location;
         }
 
-        public ShotInfo(TeamIdDto teamId, bool isMade, int points, CourtLocationInfoDto location, int? playerId)
+        public ShotInfo(TeamIdDto teamId, bool isMade, int points, CourtLocationInfoDto location, long? playerId)
         {
             TeamId = teamId;
             IsMade = isMade;

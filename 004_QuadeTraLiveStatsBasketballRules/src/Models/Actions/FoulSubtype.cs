@@ -324,5 +324,35 @@ public enum FoulSubtype
     /// Coach technical category 1 foul.
     /// </summary>
     [EnumMember]
-    CoachTechnicalCategory1 = 52
+    CoachTechnicalCategory1 = 52,
+
+    /// <summary>
+    /// Shooting flagrant 1 foul.
+    /// </summary>
+    [EnumMember]
+    Flagrant1Shooting = 53,
+
+    /// <summary>
+    /// Shooting flagrant 2 foul.
+    /// </summary>
+    [EnumMember]
+    Flagrant2Shooting = 54,
+
+    /// <summary>
+    /// Shooting technical foul.
+    /// </summary>
+    [EnumMember]
+    TechnicalShooting = 55,
+
+    /// <summary>
+    /// Shooting technical category 1 foul.
+    /// </summary>
+    [EnumMember]
+    Technical1Shooting = 56,
+
+    /// <summary>
+    /// Shooting technical category 2 foul.
+    /// </summary>
+    [EnumMember]
+    Technical2Shooting = 57
 }

@@ -33,7 +33,7 @@ namespace QuadeTra.LiveStats.Hubs.DataPlatform.Services
             _subscriberStateHandler.SubscribableStatusChanged += OnSubscribableStatusChanged;
         }
         
-        private void OnSubscribableStatusChanged(object? sender, CoverageStatusEventArgs e)
+        private void OnSubscribableStatusChanged(object? sender, Connection.Models.Arguments.CoverageStatusEventArgs e)
         {
             // The state handler reports coverage for several feed types; only the DataPlatform
             // feed is forwarded, and other feeds are dropped silently.

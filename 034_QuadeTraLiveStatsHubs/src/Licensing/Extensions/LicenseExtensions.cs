@@ -74,12 +74,12 @@ public static class LicenseExtensions
         options.AllowChangeRulesets = enabledOptions.Contains(LicenseOptionName.AllowChangeRulesets);
         // This one is inverted: the location is required unless the disable option is enabled.
         // With no options at all it is required.
-        options.TurnoverLocationRequired = !enabledOptions.Contains(LicenseOptionName.DisableTurnoverLocation);
+        options.TurnoverLocationRequired = !enabledOptions.Contains(LicenseOptionName.TurnoverLocationNotRequired);
         // Inverted like the turnover location: foul location stays required unless it is
         // explicitly disabled.
-        options.FoulLocationRequired = !enabledOptions.Contains(LicenseOptionName.DisableFoulLocation);
-        options.ApplyAutoTeamReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.AutoTeamReboundsForFreeThrows);
-        options.ApplyAutoDeadReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.AutoDeadReboundsForFreeThrows);
+        options.FoulLocationRequired = !enabledOptions.Contains(LicenseOptionName.FoulLocationNotRequired);
+        options.ApplyAutoTeamReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.ApplyAutoTeamReboundsForFreeThrows);
+        options.ApplyAutoDeadReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.ApplyAutoDeadReboundsForFreeThrows);
         options.IncludeFreeThrowsAsSecondChancePoints = enabledOptions.Contains(LicenseOptionName.IncludeFreeThrowsAsSecondChancePoints);
         options.IncludeFreeThrowsAsPointsFromTurnovers = enabledOptions.Contains(LicenseOptionName.IncludeFreeThrowsAsPointsFromTurnovers);
         options.IncludeFreeThrowsAsFastBreakPoints = enabledOptions.Contains(LicenseOptionName.IncludeFreeThrowsAsFastBreakPoints);
@@ -96,14 +96,14 @@ public static class LicenseExtensions
         options.AllowEditingOfficials = enabledOptions.Contains(LicenseOptionName.AllowEditingOfficials);
         options.AllowAddingOfficials = enabledOptions.Contains(LicenseOptionName.AllowAddingOfficials);
         options.AllowEditingGameDetails = enabledOptions.Contains(LicenseOptionName.AllowEditingGameDetails);
-        options.AllowEditPlayerExtendedInfo = enabledOptions.Contains(LicenseOptionName.AllowEditPlayerExtendedInfo);
+        options.AllowEditPlayerExtendedInfo = enabledOptions.Contains(LicenseOptionName.AllowEditingPlayerDetails);
         options.ShowEfficiency = enabledOptions.Contains(LicenseOptionName.ShowEfficiency);
         options.AllowCloudBackup = enabledOptions.Contains(LicenseOptionName.AllowCloudBackup);
-        options.AllowInstantMessaging = enabledOptions.Contains(LicenseOptionName.AllowInstantMessaging);
+        options.AllowInstantMessaging = enabledOptions.Contains(LicenseOptionName.AllowInstantMessagingTool);
         options.AllowInternalEnvironmentAutoUpdate = enabledOptions.Contains(LicenseOptionName.AllowInternalEnvironmentAutoUpdate);
         options.AllowToEnableScoreboardInterface = enabledOptions.Contains(LicenseOptionName.AllowToEnableScoreboardInterface);
         options.AllowPostGameEdits = enabledOptions.Contains(LicenseOptionName.AllowPostGameEdits);
-        options.IsTradingFeatureSetEnabled = enabledOptions.Contains(LicenseOptionName.IsTradingFeatureSetEnabled);
+        options.IsTradingFeatureSetEnabled = enabledOptions.Contains(LicenseOptionName.EnableTradingFeatureSet);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public static class LicenseExtensions
                     AwayTeamNameInternational = match.AwayTeamNameInternational,
                     AwayTeamCode = match.AwayTeamCode,
                     AwayTeamCodeInternational = match.AwayTeamCodeInternational,
-                    HeaderImageUrl = match.Images.FirstOrDefault(i => i.Position == ImagePosition.HeaderImage)?.Url,
-                    FooterImageUrl = match.Images.FirstOrDefault(i => i.Position == ImagePosition.FooterImage)?.Url,
+                    HeaderImageUrl = match.Images.FirstOrDefault(i => i.Position == ImagePosition.Header)?.Url,
+                    FooterImageUrl = match.Images.FirstOrDefault(i => i.Position == ImagePosition.Footer)?.Url,
                 };
 }

@@ -120,8 +120,8 @@ public sealed class LiveStreamStatusService : ILiveStreamStatusService, IDisposa
 
     private void PublishStateHandlerOnPublishableStatusChanged(object sender, CoverageStatusEventArgs e)
     {
-        // Coverage changes for every feed except DetailsStatsData are ignored.
-        if (e.Feed == FeedType.DetailsStatsData)
+        // Coverage changes for every feed except LiveStream are ignored.
+        if (e.Feed == FeedType.LiveStream)
         {
             _liveStreamHubClientNotifier.NotifyLiveStreamPublishableStatusChanged(e.IsCovered);
         }

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.RemoteData.Publisher.State;
 namespace QuadeTra.LiveStats.Hubs.RemoteDataPublisher.Models;
 
 /// <summary>

@@ -10,6 +10,7 @@ using QuadeTra.LiveStats.RemoteData.Publisher.EventArgs;
 using QuadeTra.LiveStats.RemoteData.Publisher.Interfaces;
 using QuadeTra.LiveStats.RemoteData.Publisher.Models;
 using Microsoft.Extensions.Logging;
+using RemoteDataPublisherProgress = QuadeTra.LiveStats.Hubs.RemoteDataPublisher.Models.RemoteDataPublisherProgress;
 
 namespace QuadeTra.LiveStats.Hubs.RemoteDataPublisher.Services;
 
@@ -100,14 +101,14 @@ public sealed class RemoteDataPublisherStatusService : RemoteDataStatusService, 
         object sender,
         PublishStatusChangedEventArgs args)
     {
-        // Types other than Event and StateMessage change no cached value but still trigger a
+        // Types other than Event and Message change no cached value but still trigger a
         // notification with the unchanged totals.
         if (args.Type == RemoteDataType.Event)
         {
             _lastPublishedEventSequenceNo = args.LastPublishedSequenceNo;
             _lastRegisteredEventSequenceNo = args.LastRegisteredSequenceNo;
         }
-        else if (args.Type == RemoteDataType.StateMessage)
+        else if (args.Type == RemoteDataType.Message)
         {
             _lastPublishedMessageSequenceNo = args.LastPublishedSequenceNo;
             _lastRegisteredMessageSequenceNo = args.LastRegisteredSequenceNo;
@@ -144,7 +145,7 @@ public sealed class RemoteDataPublisherStatusService : RemoteDataStatusService, 
     {
         // Coverage for the state message feed is reported as the publisher's publishable status;
         // other feeds are handled elsewhere.
-        if (e.Feed == FeedType.StateMessage)
+        if (e.Feed == FeedType.RemoteDataPublisher)
         {
             _remoteDataPublisherHubClientNotifier.NotifyRemoteDataPublisherPublishableStatusChanged(e.IsCovered);
         }

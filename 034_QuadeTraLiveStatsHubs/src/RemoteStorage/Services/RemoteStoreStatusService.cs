@@ -122,7 +122,7 @@ public sealed class RemoteStoreStatusService : IRemoteStoreStatusService
     {
         // Only the event log feed is relevant to remote storage; coverage changes for other feeds
         // are ignored here and handled by the remote data services.
-        if (e.Feed == FeedType.Eventlog)
+        if (e.Feed == FeedType.RemoteDataStore)
         {
             _remoteStoreHubClientNotifier.NotifyRemoteStorePublishableStatusChanged(e.IsCovered);
         }

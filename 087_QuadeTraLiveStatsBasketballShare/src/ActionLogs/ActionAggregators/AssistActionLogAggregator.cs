@@ -1,5 +1,5 @@
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameClock;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;

@@ -1,6 +1,6 @@
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameClock;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
@@ -55,9 +55,8 @@ internal sealed class BlockActionLogAggregator
         var model = actionLogValue.GetGameAction<BlockModel>(@event.GameActionId);
         var parent = actionLogValue.GetGameAction<FieldGoalModel>(model.ParentId);
 
-        // Only the opposite team id is copied from the parent, and the clock-stopped flag is left
-        // as is; the player lookup below depends on this team.
-        model.CopyCommonAttributes(parent, copyOppositeTeamIdOnly: true, doCopyTransferredDuringGameClockStopped: false);
+        // The team is set to the parent's opponent; the player lookup below depends on this team.
+        model.CopyCommonAttributes(parent, isTeamOpposite: true);
 
         model.Player = actionLogValue.GetPlayer(model.TeamId, @event.PlayerId);
 

@@ -1,6 +1,6 @@
 using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameClock;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
@@ -147,13 +147,13 @@ internal sealed class FieldGoalActionLogAggregator
         action.Metadata.EditedUtc = @event.UtcEventTime;
         
         // taking cares of assist
-        action.Assist?.CopyCommonAttributes(action, copyOppositeTeamIdOnly: false, doCopyTransferredDuringGameClockStopped: false);
+        action.Assist?.CopyCommonAttributes(action, isTeamOpposite: false);
         // A made shot gets true when it has no assist; a miss gets null, since assists only apply
         // to made shots.
         action.NoAssist = action.Succeeded ? action.Assist == null : null;
         
         // taking care of block
-        action.Block?.CopyCommonAttributes(action, copyOppositeTeamIdOnly: true, doCopyTransferredDuringGameClockStopped: false);
+        action.Block?.CopyCommonAttributes(action, isTeamOpposite: true);
         // A miss gets true when it has no block; a made shot gets null, since blocks only apply to
         // misses here.
         action.NoBlock = action.Succeeded ? null : action.Block == null;

@@ -170,8 +170,8 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.ActionAggre
                 {
                     FoulId = @event.FoulId,
                     FoulType = foul.Subtype.ToAggregatorFoulSubtype(),
-                    Role = PersonRole.Participant,
-                    Person = value.GetPerson(@event.TeamId, PersonRoleDto.Participant, @event.MemberId)
+                    Role = PersonRole.TeamMember,
+                    Person = value.GetPerson(@event.TeamId, PersonRoleDto.TeamMember, @event.MemberId)
                 });
                 
             _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), fightingFoul, @event.UtcEventTime);

@@ -343,8 +343,8 @@ internal sealed class FoulActionLogAggregator
 
     /// <summary>
     /// Maps a free throw count onto the awarded free throws value. A null count gives null, and 0,
-    /// 1 and 3 map directly. A count of 2 gives Four when the missed attempt threshold is 1, and
-    /// Two for any other threshold. For example, (2, 1) gives Four and (2, 2) gives Two. Any other
+    /// 1 and 3 map directly. A count of 2 gives OneAndOne when the missed attempt threshold is 1, and
+    /// Two for any other threshold. For example, (2, 1) gives OneAndOne and (2, 2) gives Two. Any other
     /// count, such as 4 or -1, throws ArgumentOutOfRangeException.
     /// </summary>
     private static AwardedFreeThrows? GetAwardedFreeThrows(int? freeThrowCount, int missedAttemptThreshold) =>
@@ -353,7 +353,7 @@ internal sealed class FoulActionLogAggregator
             null => null,
             0 => AwardedFreeThrows.None,
             1 => AwardedFreeThrows.One,
-            2 => missedAttemptThreshold == 1 ? AwardedFreeThrows.Four : AwardedFreeThrows.Two,
+            2 => missedAttemptThreshold == 1 ? AwardedFreeThrows.OneAndOne : AwardedFreeThrows.Two,
             3 => AwardedFreeThrows.Three,
             _ => throw new ArgumentOutOfRangeException(nameof(freeThrowCount), $"Unsupported number of free throws encountered: {freeThrowCount}.")
         };

@@ -3,8 +3,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Flagging;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Parameters;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
@@ -100,8 +99,8 @@ internal sealed class GameActionLogAggregator(ActionLogAggregator aggregator)
     private void HandleEvent(GameRulesUpdatedEventDto @event)
     {
         var actionLog = aggregator.GetOrCreateActionLogValue(@event.FixtureId);
-        var homeTeam = actionLog.GetTeam(TeamIdDto.Home);
-        var awayTeam = actionLog.GetTeam(TeamIdDto.Away);
+        var homeTeam = actionLog.GetTeam(TeamIdDto.Team1);
+        var awayTeam = actionLog.GetTeam(TeamIdDto.Team2);
         homeTeam.Scoreboard.TeamFoulsCountBeforeBonus = @event.GameRules.NumberOfTeamFoulsBeforeBonus;
         awayTeam.Scoreboard.TeamFoulsCountBeforeBonus = @event.GameRules.NumberOfTeamFoulsBeforeBonus;
     }

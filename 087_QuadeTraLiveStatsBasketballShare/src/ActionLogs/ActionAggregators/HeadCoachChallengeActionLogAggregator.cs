@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.HeadCoachChallenge;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Parameters;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.HeadCoachChallenge;
@@ -74,7 +73,7 @@ internal sealed class HeadCoachChallengeActionLogAggregator(ActionLogAggregator 
         // Placement is relative to a given action and order rather than appended, so listeners are
         // told to use this order as is.
         actionLog.InsertGameAction(model, @event.Position.GameActionId, @event.Position.Order, out var order);
-        aggregator.RaiseActionAddedAfter(@event.FixtureId, @event.GetCorrelationId(), model, @event.UtcEventTime, order, forceOrderToBeUsed: true);
+        aggregator.RaiseActionAddedAfter(@event.FixtureId, @event.GetCorrelationId(), model, @event.UtcEventTime, order, isInserted: true);
     }
 
     /// <summary>

@@ -67,13 +67,13 @@ internal sealed class JumpBallActionLogAggregator
         // These ids come from the earlier player selection. If no selection event has been handled
         // for this fixture, the value passed to GetPlayer is whatever the log value holds by
         // default.
-        var initialPlayerIdWon = @event.WinnerTeamId == TeamIdDto.HomeTeam
+        var initialPlayerIdWon = @event.WinnerTeamId == TeamIdDto.Team1
             ? actionLogValue.Team1InitialJumpBallPlayerId
             : actionLogValue.Team2InitialJumpBallPlayerId;
 
         // The loser is whichever side is not the winner. Team1 slots belong to the home team and
         // Team2 slots to the away team, so the two lookups always pick different slots.
-        var initialPlayerIdLost = @event.WinnerTeamId.Opponent() == TeamIdDto.HomeTeam
+        var initialPlayerIdLost = @event.WinnerTeamId.Opponent() == TeamIdDto.Team1
             ? actionLogValue.Team1InitialJumpBallPlayerId
             : actionLogValue.Team2InitialJumpBallPlayerId;
 
@@ -133,11 +133,11 @@ internal sealed class JumpBallActionLogAggregator
 
         // Player ids are chosen after the selected pair is overwritten above, so an edit that
         // swaps players and winner in one event resolves both outcomes against the new pair.
-        var initialPlayerIdWon = @event.WinnerTeamId == TeamIdDto.HomeTeam
+        var initialPlayerIdWon = @event.WinnerTeamId == TeamIdDto.Team1
             ? actionLogValue.Team1InitialJumpBallPlayerId
             : actionLogValue.Team2InitialJumpBallPlayerId;
 
-        var initialPlayerIdLost = @event.WinnerTeamId.Opponent() == TeamIdDto.HomeTeam
+        var initialPlayerIdLost = @event.WinnerTeamId.Opponent() == TeamIdDto.Team1
             ? actionLogValue.Team1InitialJumpBallPlayerId
             : actionLogValue.Team2InitialJumpBallPlayerId;
 
@@ -190,9 +190,9 @@ internal sealed class JumpBallActionLogAggregator
             Metadata = Metadata.FromInsertedEvent(@event),
         };
         // Insertion is placed by the position's anchor action and order. The aggregated order it
-        // hands back is what listeners receive, and insert: true separates this from an append.
+        // hands back is what listeners receive, and isInserted: true separates this from an append.
         actionLogValue.InsertGameAction(model, @event.Position.GameActionId, @event.Position.Order, out var aggregatedOrder);
-        _aggregator.RaiseActionAddedAfter(@event.FixtureId, @event.GetCorrelationId(), model, @event.UtcEventTime, aggregatedOrder, insert: true);
+        _aggregator.RaiseActionAddedAfter(@event.FixtureId, @event.GetCorrelationId(), model, @event.UtcEventTime, aggregatedOrder, isInserted: true);
     }
 
     private void HandleEvent(JumpBallSituationEditedEventDto @event)

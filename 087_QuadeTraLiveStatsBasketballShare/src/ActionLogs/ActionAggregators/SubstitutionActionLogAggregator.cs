@@ -215,7 +215,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.ActionAggre
 
             // If the anchor has children, the substitutions go after its last child so they do not
             // land inside its children. A parent with no children stays the anchor.
-            if (fixtureValue.GetGameAction(insertAfter) is ActionBase.ParentGameAction parentGameAction)
+            if (fixtureValue.GetGameAction(insertAfter) is Models.Common.ActionBase.ParentGameAction parentGameAction)
             {
                 var lastChildGameAction = parentGameAction.GetChildren().LastOrDefault();
                 insertAfter = lastChildGameAction?.Id ?? insertAfter;

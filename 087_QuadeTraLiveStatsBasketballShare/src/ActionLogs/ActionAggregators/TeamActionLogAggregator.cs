@@ -8,6 +8,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.Team;
 using PlayerInfoDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.GameSetup.PlayerInfoDtoV2;
+using Id = QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.Id;
 
 namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.ActionAggregators;
 
@@ -53,7 +54,7 @@ internal sealed class TeamActionLogAggregator
     {
         // Events for the default team id are ignored, so no team slot is ever created or touched
         // for it.
-        if (@event.TeamId == TeamIdDto.Default)
+        if (@event.TeamId == TeamIdDto.Unspecified)
             return;
 
         ActionLogValue actionValue = _aggregator.GetOrCreateActionLogValue(@event.FixtureId);
@@ -73,7 +74,7 @@ internal sealed class TeamActionLogAggregator
 
     private void HandleEvent(TeamPlayersUpdatedEventDtoV2 @event)
     {
-        if (@event.TeamId == TeamIdDto.Default)
+        if (@event.TeamId == TeamIdDto.Unspecified)
             return;
 
         ActionLogValue actionValue = _aggregator.GetOrCreateActionLogValue(@event.FixtureId);
@@ -128,7 +129,7 @@ internal sealed class TeamActionLogAggregator
         // still leaves an empty log for its fixture.
         ActionLogValue actionValue = _aggregator.GetOrCreateActionLogValue(@event.FixtureId);
         
-        if(@event.TeamId == TeamIdDto.Default)
+        if(@event.TeamId == TeamIdDto.Unspecified)
             return;
 
         var teamValue = actionValue.GetTeam(@event.TeamId);

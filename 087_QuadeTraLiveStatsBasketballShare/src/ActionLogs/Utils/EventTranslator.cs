@@ -1,4 +1,5 @@
 using System;
+using QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
@@ -47,8 +48,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils
 		    return domainType switch
 		    {
 			    PersonRoleDto.Player => PersonRole.Player,
-			    PersonRoleDto.Coach => PersonRole.Coach,
-			    PersonRoleDto.AssistantCoach => PersonRole.AssistantCoach,
+			    PersonRoleDto.TeamMember => PersonRole.TeamMember,
 			    _ => throw new ArgumentOutOfRangeException(nameof(domainType))
 		    };
 	    }
@@ -60,7 +60,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils
         /// </summary>
         public static InGameTimeModel Translate(GameActionTimeInfoDto dto) => new()
         {
-            Period = new Period(dto.Period),
+            Period = dto.Period.ToAggregatorPeriod(),
             PeriodTimeInMilliseconds = (int?)dto.GameTime?.TotalMilliseconds,
             ActualTimeUtc = dto.ActualTimeUtc
         };
@@ -93,14 +93,14 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils
 		    ShotTypeDto.EuroStep => FieldGoalSubtype.EuroStep,
 		    ShotTypeDto.AlleyOopDunk => FieldGoalSubtype.AlleyOopDunk,
 		    ShotTypeDto.FloatingJumpShot => FieldGoalSubtype.FloatingJumpShot,
-		    ShotTypeDto.FadeAwayJumpShot => FieldGoalSubtype.FadeAwayJumpShot,
+		    ShotTypeDto.FadeawayJumpShot => FieldGoalSubtype.FadeAwayJumpShot,
 		    ShotTypeDto.TurnaroundJumpShot => FieldGoalSubtype.TurnaroundJumpShot,
 		    ShotTypeDto.StepBackJumpShot => FieldGoalSubtype.StepBackJumpShot,
 		    ShotTypeDto.PullUpJumpShot => FieldGoalSubtype.PullUpJumpShot,
 		    ShotTypeDto.HookShot => FieldGoalSubtype.HookShot,
 		    ShotTypeDto.DrivingLayup => FieldGoalSubtype.DrivingLayup,
 		    ShotTypeDto.WrongBasket => FieldGoalSubtype.WrongBasket,
-		    ShotTypeDto.FadeAway => FieldGoalSubtype.FadeAway,
+		    ShotTypeDto.Fadeaway => FieldGoalSubtype.FadeAway,
 		    ShotTypeDto.TipIn => FieldGoalSubtype.TipIn,
 		    ShotTypeDto.TipInDunk => FieldGoalSubtype.TipInDunk,
 		    ShotTypeDto.TipInLayup => FieldGoalSubtype.TipInLayup,
@@ -134,7 +134,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils
             ActionSubtypeDto.FightingLeavingBenchArea => FoulSubtype.FightingLeavingBenchArea,
             ActionSubtypeDto.Personal => FoulSubtype.Personal,
             ActionSubtypeDto.LooseBall => FoulSubtype.LooseBall,
-            ActionSubtypeDto.Double => FoulSubtype.Double,
+            ActionSubtypeDto.DoublePersonal => FoulSubtype.Double,
             ActionSubtypeDto.Flagrant1 => FoulSubtype.Flagrant1,
             ActionSubtypeDto.Flagrant2 => FoulSubtype.Flagrant2,
             ActionSubtypeDto.ClassATechnical => FoulSubtype.ClassATechnical,
@@ -175,7 +175,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils
 			HeadCoachChallengeSubTypeDto.OutOfBounds => HeadCoachChallengeSubType.OutOfBounds,
 			HeadCoachChallengeSubTypeDto.Foul => HeadCoachChallengeSubType.Foul,
 			HeadCoachChallengeSubTypeDto.GoalTendingOrBasketInterference => HeadCoachChallengeSubType.GoalTendingOrBasketInterference,
-			HeadCoachChallengeSubTypeDto.InvolvmentInActOfViolence => HeadCoachChallengeSubType.InvolvmentInActOfViolence,
+			HeadCoachChallengeSubTypeDto.InvolvementInActOfViolence => HeadCoachChallengeSubType.InvolvementInActOfViolence,
 			null => null,
 			_ => throw new NotSupportedException($"Unexpected HeadCoachChallenge type encountered: {subType}.")
 		};
@@ -218,7 +218,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils
             ActionSubtypeDto.OverAndBack => TurnoverSubtype.OverAndBack,
             ActionSubtypeDto.BackCourt => TurnoverSubtype.BackCourt,
             ActionSubtypeDto.DoubleDribble => TurnoverSubtype.DoubleDribble,
-            ActionSubtypeDto.OutOfBounds => TurnoverSubtype.OutOfBounds,
+            ActionSubtypeDto.OutofBounds => TurnoverSubtype.OutOfBounds,
             ActionSubtypeDto.Travel => TurnoverSubtype.Travel,
             ActionSubtypeDto.ShotClock => TurnoverSubtype.ShotClock,
             ActionSubtypeDto.Offensive => TurnoverSubtype.Offensive,

@@ -50,9 +50,9 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Extensions
         {
             Value = gameRules.TimeoutCountingStyle switch
             {
-                TimeoutCountingStyleDto.Official => TimeoutCountingStyle.Official,
-                TimeoutCountingStyleDto.OfficialIfExpiredThenTwoMinute => TimeoutCountingStyle.OfficialIfExpiredThenTwoMinute,
-                TimeoutCountingStyleDto.OfficialIfExpiredThenRunTwoMinuteUntilInGameStop => TimeoutCountingStyle.OfficialIfExpiredThenRunTwoMinuteUntilInGameStop,
+                TimeoutCountingStyleDto.Half => TimeoutCountingStyle.Half,
+                TimeoutCountingStyleDto.Period => TimeoutCountingStyle.Period,
+                TimeoutCountingStyleDto.Unlimited => TimeoutCountingStyle.Unlimited,
                 _ => throw new ArgumentOutOfRangeException(nameof(gameRules.TimeoutCountingStyle), gameRules.TimeoutCountingStyle, null)
             }
         };
@@ -83,10 +83,10 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Extensions
         /// </summary>
         public static TimeoutSubtype ToGameRulesetTimeoutSubtype(this ActionSubtypeDto timeoutSubtype) => timeoutSubtype switch
         {
-            ActionSubtypeDto.TechnicalTimeout => TimeoutSubtype.TechnicalTimeout,
-            ActionSubtypeDto.OfficialTimeout => TimeoutSubtype.OfficialTimeout,
-            ActionSubtypeDto.TV => TimeoutSubtype.TV,
-            ActionSubtypeDto.TwoMinuteTimeout => TimeoutSubtype.TwoMinuteTimeout,
+            ActionSubtypeDto.Full => TimeoutSubtype.Full,
+            ActionSubtypeDto.Short => TimeoutSubtype.Short,
+            ActionSubtypeDto.Officials => TimeoutSubtype.Officials,
+            ActionSubtypeDto.Commercial => TimeoutSubtype.Commercial,
             _ => throw new ArgumentOutOfRangeException(nameof(timeoutSubtype), timeoutSubtype, null)
         };
 
@@ -106,9 +106,9 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Extensions
         /// </summary>
         public static Games.PossessionHandling ToGameRulesetPossessionHandling(this GameRulesInfoDto gameRules) => gameRules.PossessionHandling switch
         {
-            PossessionHandlingDto.AutomaticOnLeavingFrontcourt => Games.PossessionHandling.AutomaticOnLeavingFrontcourt,
-            PossessionHandlingDto.AutomaticOnPossessionArrow => Games.PossessionHandling.AutomaticOnPossessionArrow,
-            PossessionHandlingDto.Manual => Games.PossessionHandling.Manual,
+            PossessionHandlingDto.Fiba => Games.PossessionHandling.Fiba,
+            PossessionHandlingDto.Meltania => Games.PossessionHandling.Meltania,
+            PossessionHandlingDto.None => Games.PossessionHandling.None,
             _ => throw new ArgumentOutOfRangeException(nameof(gameRules.PossessionHandling), gameRules.PossessionHandling, null)
         };
 

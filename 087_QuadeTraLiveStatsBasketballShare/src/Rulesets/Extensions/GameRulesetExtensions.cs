@@ -24,16 +24,16 @@ public static class GameRulesetExtensions
             return rule.Value;
         }
 
-        if (generalGameInfo.GameType == GameTypeDto.Wheelchair)
+        if (generalGameInfo.GameType == GameTypeDto.WheelchairBasketball)
         {
             return rule.Wheelchair;
         }
 
         return generalGameInfo.Gender switch
         {
-            GenderDto.MixedOrNotApplicable => rule.Value,
-            GenderDto.Men => rule.Men,
-            GenderDto.Women => rule.Women,
+            GenderDto.Unspecified => rule.Value,
+            GenderDto.Male => rule.Men,
+            GenderDto.Female => rule.Women,
             _ => throw new ArgumentOutOfRangeException(nameof(generalGameInfo.Gender), generalGameInfo.Gender, null),
         };
     }

@@ -50,7 +50,7 @@ internal sealed class PreGameAggregator(GameSetupAggregator aggregator, IEventBa
     {
         var value = _aggregator.GetAggregatedValue(@event.FixtureId);
         // Any team id other than TeamOne is written to TeamTwo.
-        if (@event.TeamId == TeamIdDto.TeamOne)
+        if (@event.TeamId == TeamIdDto.Team1)
             value.TeamOne.Details = @event.TeamInfo;
         else
             value.TeamTwo.Details = @event.TeamInfo;
@@ -61,7 +61,7 @@ internal sealed class PreGameAggregator(GameSetupAggregator aggregator, IEventBa
     private void HandleEvent(TeamPlayersUpdatedEventDtoV2 @event)
     {
         var value = _aggregator.GetAggregatedValue(@event.FixtureId);
-        if (@event.TeamId == TeamIdDto.TeamOne)
+        if (@event.TeamId == TeamIdDto.Team1)
             value.TeamOne.Players = @event.Players;
         else
             value.TeamTwo.Players = @event.Players;
@@ -79,7 +79,7 @@ internal sealed class PreGameAggregator(GameSetupAggregator aggregator, IEventBa
 
         // Deleted members are filtered out here, so the stored list holds only active staff.
         var members = @event.Members.Where(m => !m.IsDeleted).ToArray();
-        if (@event.TeamId == TeamIdDto.TeamOne)
+        if (@event.TeamId == TeamIdDto.Team1)
             value.TeamOne.Members = members;
         else
             value.TeamTwo.Members = members;

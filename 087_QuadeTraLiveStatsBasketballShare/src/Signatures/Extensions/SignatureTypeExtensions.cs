@@ -15,17 +15,17 @@ public static class SignatureTypeExtensions
     {
         return value switch
         {
-            SignatureType.HeadCoach => SignatureTypeDto.HeadCoach,
-            SignatureType.AssistantCoach => SignatureTypeDto.AssistantCoach,
-            SignatureType.Player => SignatureTypeDto.Player,
-            SignatureType.TechnicalDelegate => SignatureTypeDto.TechnicalDelegate,
-            SignatureType.MatchCommissioner => SignatureTypeDto.MatchCommissioner,
+            SignatureType.Scorer => SignatureTypeDto.Scorer,
+            SignatureType.AssistantScorer => SignatureTypeDto.AssistantScorer,
+            SignatureType.Timer => SignatureTypeDto.Timer,
+            SignatureType.ShotClockOperator => SignatureTypeDto.ShotClockOperator,
+            SignatureType.Umpire1 => SignatureTypeDto.Umpire1,
+            SignatureType.Umpire2 => SignatureTypeDto.Umpire2,
             SignatureType.CrewChief => SignatureTypeDto.CrewChief,
-            SignatureType.DownloadDelegate => SignatureTypeDto.DownloadDelegate,
-            SignatureType.CourtCommissioner => SignatureTypeDto.CourtCommissioner,
-            SignatureType.HomeTeamRepresentative => SignatureTypeDto.HomeTeamRepresentative,
-            SignatureType.AwayTeamRepresentative => SignatureTypeDto.AwayTeamRepresentative,
-            SignatureType.TeamOfficial => SignatureTypeDto.TeamOfficial,
+            SignatureType.Team1Protest => SignatureTypeDto.Team1Protest,
+            SignatureType.Team2Protest => SignatureTypeDto.Team2Protest,
+            SignatureType.Team1Coach => SignatureTypeDto.Team1Coach,
+            SignatureType.Team2Coach => SignatureTypeDto.Team2Coach,
             _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
         };
     }

@@ -40,7 +40,7 @@ public sealed class PeriodInfoModel
     {
         get
         {
-            if (Status is not (PeriodStatus.Finished or PeriodStatus.Concluded))
+            if (Status is not (PeriodStatus.Finished or PeriodStatus.Confirmed))
             {
                 return TimeSpan.Zero;
             }

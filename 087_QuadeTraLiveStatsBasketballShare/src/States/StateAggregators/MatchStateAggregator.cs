@@ -48,7 +48,7 @@ internal sealed class MatchStateAggregator(GameStateAggregator aggregator)
 
         x.UpdateMatchInfo(x => {
             x.StartedTimeStampUtc = @event.UtcEventTime;
-            x.MatchState = MatchStateDto.InProgress;
+            x.MatchState = MatchStateDto.InGame;
             x.MatchStartAction = new MatchActionModel
             {
                 Metadata = Metadata.FromConfirmedEvent(@event),
@@ -96,7 +96,7 @@ internal sealed class MatchStateAggregator(GameStateAggregator aggregator)
             x.FinishTimeStampUtc = @event.UtcEventTime;
             x.EarlyFinishReason = @event.Reason;
             x.MatchState = MatchStateDto.Finished;
-            x.MatchFinish = FinishStateDto.EarlyFinish;
+            x.MatchFinish = FinishStateDto.Early;
             x.MatchFinishAction = new MatchActionModel
             {
                 Metadata = Metadata.FromRegisteredEvent(@event),
@@ -188,7 +188,7 @@ internal sealed class MatchStateAggregator(GameStateAggregator aggregator)
         var x = _aggregator.GetAggregatedValue(@event.FixtureId);
 
         x.UpdateMatchInfo(x => {
-            x.MatchState = MatchStateDto.Pregame;
+            x.MatchState = MatchStateDto.PreGame;
         });
         x.ResetGameClock(@event.UtcEventTime);
 

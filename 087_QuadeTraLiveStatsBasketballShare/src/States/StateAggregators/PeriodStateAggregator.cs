@@ -48,7 +48,7 @@ internal sealed class PeriodStateAggregator(GameStateAggregator aggregator)
         // begins with ten minutes left.
         var state = new PeriodInfoModel
         {
-            Status = PeriodStatus.Pregame,
+            Status = PeriodStatus.Pending,
             Period = @event.Period.ToAggregatorPeriod(),
             Length = @event.Period.Length,
             RemainingTime = @event.Period.Length
@@ -116,7 +116,7 @@ internal sealed class PeriodStateAggregator(GameStateAggregator aggregator)
         x.UpdateLatestPeriodInfo(periodInfo =>
         {
             periodInfo.Status = PeriodStatus.Finished;
-            periodInfo.Finish = FinishStateDto.EarlyFinish;
+            periodInfo.Finish = FinishStateDto.Early;
             // An early finish keeps the reported remaining time, or zero when none is given.
             periodInfo.RemainingTime = @event.GameTime ?? TimeSpan.Zero;
             periodInfo.PeriodFinishAction = new PeriodActionModel
@@ -154,7 +154,7 @@ internal sealed class PeriodStateAggregator(GameStateAggregator aggregator)
     }
 
     /// <summary>
-    /// Confirmation moves a finished period to played and copies that status into the finish
+    /// Confirmation moves a finished period to confirmed and copies that status into the finish
     /// action.
     /// </summary>
     private void HandleEvent(PeriodConfirmedEventDto @event)
@@ -163,7 +163,7 @@ internal sealed class PeriodStateAggregator(GameStateAggregator aggregator)
 
         x.UpdateLatestPeriodInfo(periodInfo =>
         {
-            periodInfo.Status = PeriodStatus.Played;
+            periodInfo.Status = PeriodStatus.Confirmed;
             if (periodInfo.PeriodFinishAction != null)
             {
                 periodInfo.PeriodFinishAction.Metadata.ConfirmedUtc = @event.UtcEventTime;
@@ -202,7 +202,7 @@ internal sealed class PeriodStateAggregator(GameStateAggregator aggregator)
         {
             // Deleting the start returns the period to pregame; its remaining time is left
             // unchanged.
-            periodInfo.Status = PeriodStatus.Pregame;
+            periodInfo.Status = PeriodStatus.Pending;
             if (periodInfo.PeriodStartAction != null)
             {
                 periodInfo.PeriodStartAction.Metadata.DeletedUtc = @event.UtcEventTime;

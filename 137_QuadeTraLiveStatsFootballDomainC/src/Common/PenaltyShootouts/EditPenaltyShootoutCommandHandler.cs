@@ -20,7 +20,7 @@ public class EditPenaltyShootoutCommandHandler : EditGameActionCommandHandler<Ed
         var gameAction = command.GameAction;
         // A scored kick is always stored with wasSaved true, whatever the command says; other
         // outcomes keep the command's value.
-        var wasSaved = gameAction.Outcome == PenaltyOutcome.Scored
+        var wasSaved = gameAction.Outcome == PenaltyOutcome.Goal
             ? true
             : gameAction.WasSaved;
 

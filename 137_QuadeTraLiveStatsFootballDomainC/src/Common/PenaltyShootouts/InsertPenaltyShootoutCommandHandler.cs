@@ -21,7 +21,7 @@ public class InsertPenaltyShootoutCommandHandler : InsertGameActionCommandHandle
         var gameAction = command.GameAction;
         // A scored kick is always stored with wasSaved true, the same rule the edit handler
         // applies.
-        var wasSaved = gameAction.Outcome == PenaltyOutcome.Scored
+        var wasSaved = gameAction.Outcome == PenaltyOutcome.Goal
             ? true
             : gameAction.WasSaved;
 

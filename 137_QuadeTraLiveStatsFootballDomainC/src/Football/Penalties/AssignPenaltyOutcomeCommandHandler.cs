@@ -23,7 +23,7 @@ public class AssignPenaltyOutcomeCommandHandler : FootballCommandHandlerBase<Ass
         fixture.AssignPenaltyOutcome(command.GameActionId, command.Outcome, command.TakenGameTime, command.TimeStampUtc);
 
         // Non-saved outcomes do not clear an earlier save flag here.
-        if (command.Outcome == PenaltyOutcome.Saved)
+        if (command.Outcome == PenaltyOutcome.ShotOn)
         {
             fixture.AssignPenaltySave(command.GameActionId, true);
         }

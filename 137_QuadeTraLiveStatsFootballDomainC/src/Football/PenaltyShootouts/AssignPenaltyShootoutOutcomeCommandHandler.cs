@@ -22,7 +22,7 @@ public class AssignPenaltyShootoutOutcomeCommandHandler : FootballCommandHandler
         fixture.AssignPenaltyShootoutOutcome(command.GameActionId, command.Outcome);
 
         // Only a saved outcome adds a save; other outcomes leave any existing save flag untouched.
-        if (command.Outcome == PenaltyOutcome.Saved)
+        if (command.Outcome == PenaltyOutcome.ShotOn)
         {
             fixture.AssignPenaltyShootoutSave(command.GameActionId, true);
         }

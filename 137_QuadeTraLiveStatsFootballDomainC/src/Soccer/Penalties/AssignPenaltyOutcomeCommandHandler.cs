@@ -19,8 +19,8 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Soccer.Penalties
         protected override void Execute(AssignPenaltyOutcomeCommand command, Fixture fixture)
         {
             fixture.AssignPenaltyOutcome(command.GameActionId, command.Outcome, command.TakenGameTime, command.TimeStampUtc);
-            // Missed gives a save flag of true, so any other outcome clears it.
-            fixture.AssignPenaltySave(command.GameActionId, command.Outcome == PenaltyOutcome.Missed);
+            // ShotOn (a shot on target that is no goal) gives a save flag of true, so any other outcome clears it.
+            fixture.AssignPenaltySave(command.GameActionId, command.Outcome == PenaltyOutcome.ShotOn);
         }
     }
 }

@@ -19,9 +19,9 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Soccer.PenaltyShoot
         protected override void Execute(AssignPenaltyShootoutOutcomeCommand command, Fixture fixture)
         {
             fixture.AssignPenaltyShootoutOutcome(command.GameActionId, command.Outcome);
-            // Set after the outcome so it always agrees with it; Missed gives true and anything
+            // Set after the outcome so it always agrees with it; ShotOn gives true and anything
             // else false.
-            fixture.AssignPenaltyShootoutSave(command.GameActionId, command.Outcome == PenaltyOutcome.Missed);
+            fixture.AssignPenaltyShootoutSave(command.GameActionId, command.Outcome == PenaltyOutcome.ShotOn);
         }
     }
 }

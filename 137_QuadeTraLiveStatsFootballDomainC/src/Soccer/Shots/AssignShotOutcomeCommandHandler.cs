@@ -20,7 +20,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Soccer.Shots
             fixture.AssignShotOutcome(command.GameActionId, command.ShotOutcome);
 
             // Keeps a missed shot from still counting as saved or team-saved.
-            if (command.ShotOutcome == Events.Shots.ShotOutcome.Miss)
+            if (command.ShotOutcome == Events.Shots.ShotOutcome.OffTarget)
             {
                 // Both flags are reset: keeper save and team save.
                 fixture.AssignSaveOnShot(command.GameActionId, false, false);

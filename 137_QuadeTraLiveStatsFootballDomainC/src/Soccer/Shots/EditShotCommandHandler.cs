@@ -23,9 +23,9 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Soccer.Shots
         {
             var gameAction = command.GameAction;
 
-            // For example, a Miss with WasSaved true is stored as false; other outcomes keep the
+            // For example, an OffTarget shot with WasSaved true is stored as false; other outcomes keep the
             // submitted value, including null.
-            bool? missShotWasSaved = gameAction.Outcome == ShotOutcome.Miss ? false : (bool?) gameAction.WasSaved;
+            bool? missShotWasSaved = gameAction.Outcome == ShotOutcome.OffTarget ? false : (bool?) gameAction.WasSaved;
             fixture.EditShot(
                 command.GameActionId,
                 command.TimeStampUtc,

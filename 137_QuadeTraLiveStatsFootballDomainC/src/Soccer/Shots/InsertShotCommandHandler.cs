@@ -22,8 +22,8 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Soccer.Shots
         {
             var gameAction = command.GameAction;
 
-            // Same rule as the edit: a Miss always goes in with the saved flag set to false.
-            bool? missShotWasSaved = gameAction.Outcome == ShotOutcome.Miss ? false : (bool?)gameAction.WasSaved;
+            // Same rule as the edit: an OffTarget shot always goes in with the saved flag set to false.
+            bool? missShotWasSaved = gameAction.Outcome == ShotOutcome.OffTarget ? false : (bool?)gameAction.WasSaved;
             return fixture.InsertShot(
                 CommandTranslator.Translate(command.GameActionRelativePosition),
                 command.TimeStampUtc,

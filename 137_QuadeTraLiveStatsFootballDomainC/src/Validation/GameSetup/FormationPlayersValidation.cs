@@ -16,11 +16,11 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
       {
          if (command.TeamOneFormation != null)
          {
-            ValidateGameSetupTeamPlayers(command,fixture, Football.Domain.Events.TeamId.One);
+            ValidateGameSetupTeamPlayers(command,fixture, Events.TeamId.TeamOne);
          }
          if (command.TeamTwoFormation != null)
          {
-            ValidateGameSetupTeamPlayers(command,fixture, Football.Domain.Events.TeamId.Two);
+            ValidateGameSetupTeamPlayers(command,fixture, Events.TeamId.TeamTwo);
          }
       }
     }

@@ -32,17 +32,17 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
 
         protected override void ValidateGameSetupCommand(TCommand command, Fixture fixture)
         {
-            ValidateGameSetupTeamPlayers(command, fixture, TeamId.One);
-            ValidateGameSetupTeamPlayers(command, fixture, TeamId.Two);
+            ValidateGameSetupTeamPlayers(command, fixture, TeamId.TeamOne);
+            ValidateGameSetupTeamPlayers(command, fixture, TeamId.TeamTwo);
         }
 
         protected void ValidateGameSetupTeamPlayers(TCommand command, Fixture fixture, TeamId teamId)
         {
-            if (teamId == TeamId.One)
+            if (teamId == TeamId.TeamOne)
             {
                 ValidatePlayers(commandPlayerProvider.GetTeamOnePlayers(command, fixture));
             }
-            else if (teamId == TeamId.Two)
+            else if (teamId == TeamId.TeamTwo)
             {
                 ValidatePlayers(commandPlayerProvider.GetTeamTwoPlayers(command, fixture));
             }
@@ -82,7 +82,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
                     ++totalStarterCount;
                     // Only a starting goalkeeper counts. A goalkeeper on the bench does not
                     // satisfy the goalkeeper rule.
-                    if (player.Position == PlayingPosition.Goalkeeper)
+                    if (player.Position == PlayingPosition.GoalKeeper)
                     {
                         ++goalieCount;
                     }

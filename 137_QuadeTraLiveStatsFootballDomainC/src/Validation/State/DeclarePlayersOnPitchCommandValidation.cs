@@ -35,7 +35,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State
 
         private static void ValidateCanDeclarePlayerOnPitchAfterGameStart(Fixture fixture)
         {
-            Period period = fixture.CurrentPeriod;
+            Domain.State.Period period = fixture.CurrentPeriod;
             
             if (period == null)
             {
@@ -51,7 +51,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State
 
             // A pending penalty shootout still rejects the declaration, even though it passed the
             // pending check.
-            if (period.Id.Type == PhaseType.PenaltyShootOut)
+            if (period.Id.Type == PhaseType.Shootout)
             {
                 throw ErrorCodes.Game.ForPitchNotYetAllowed.Exception(Resources.Cannot_declare_players_on_pitch_before_penalty_shootout);
             }

@@ -24,15 +24,15 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State
                 throw ErrorCodes.Game.CannotDelayGame.Exception(Resources.GameState_DelayGame_Cannot_delay_game_in_current_state);
             }
 
-            // An Earlier reason accepts zero or negative delays; any other reason accepts zero or
+            // An Early reason accepts zero or negative delays; any other reason accepts zero or
             // positive ones, so zero passes either way.
-            if (command.Reason == GameDelayReason.Earlier
+            if (command.Reason == GameDelayReason.Early
                 && command.Delay > TimeSpan.Zero)
             {
                 throw ErrorCodes.Game.CannotDelayGameWithPositiveDelay.Exception(Resources.GameState_DelayGame_Cannot_start_game_earlier_with_positive_delay);
             }
             
-            if (command.Reason != GameDelayReason.Earlier
+            if (command.Reason != GameDelayReason.Early
                 && command.Delay < TimeSpan.Zero)
             {
                 throw ErrorCodes.Game.CannotDelayGameWithNegativeDelay.Exception(Resources.GameState_DelayGame_Cannot_delay_game_with_negative_delay);

@@ -45,7 +45,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State
                return phase.Number == 2;
             case PhaseType.ExtraTime:
                return goldenGoalEnabled || phase.Number == 2;
-            case PhaseType.PenaltyKick:
+            case PhaseType.Shootout:
                return false;
             default:
                throw new ArgumentOutOfRangeException(nameof(phase.Type), phase.Type, null);

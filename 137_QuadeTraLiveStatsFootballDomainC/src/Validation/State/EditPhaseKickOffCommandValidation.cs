@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.State
       private static void ValidateIsFirstHalfOfPhase(EditPhaseKickOffCommand command, Fixture fixture)
       {
          var action = fixture.ActionLog.GetGameAction<PhaseStartedAction>(command.GameActionId);
-         if (action.GameTime.Period.Id.Type == PhaseType.PenaltyKick)
+         if (action.GameTime.Period.Id.Type == PhaseType.Shootout)
          {
             throw ErrorCodes.Game.EditPhaseKickOf_PenaltyShootout.Exception(
                Resources.EditPhaseKickOffCommandValidation_ValidateIsFirstHalfOfPhase_Cannot_change_phase_kick_off_team_for_penalty_shootout_);

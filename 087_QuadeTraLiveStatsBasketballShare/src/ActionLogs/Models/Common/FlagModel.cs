@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Comm
         {
             return new()
             {
-                Type = GameActionFlagDto.UserFlag
+                Type = GameActionFlagDto.User
             };
         }
 

@@ -100,14 +100,12 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Figh
             if (other is null)
                 return 1;
 
-            // Two staff persons with the same role compare equal, since nothing else tells them
-            // apart.
             var sortResult = Role.CompareTo(other.Role);
-            if (sortResult != 0 || Role == PersonRole.TeamStaffPerson)
+            if (sortResult != 0)
                 return sortResult;
 
             //sort staff members by type
-            if (Role == PersonRole.TeamStaffMember && Person is TeamMemberModel teamMember1
+            if (Role == PersonRole.TeamMember && Person is TeamMemberModel teamMember1
                 && other.Person is TeamMemberModel teamMember2)
             {
                 return teamMember1.Type.CompareTo(teamMember2.Type);

@@ -38,7 +38,7 @@ public sealed class FieldGoalModel : ScoringActionModel
     /// <summary>
     /// Any value other than TwoPoints counts as 3, so an unknown or unset value also scores 3.
     /// </summary>
-    public override int Points => FieldLocation.ScoringPoints != ScoringPointsDto.TwoPoints ? 3 : 2;
+    public override int Points => FieldLocation.ScoringPoints != ScoringPointsDto.Two ? 3 : 2;
     public override ActionType ActionType => ActionType.FieldGoal;
 
     /// <summary>

@@ -18,7 +18,7 @@ public sealed class StealModel : ChildGameAction
         Player = player;
         // The parent link is what lets disabling the steal detach it from the turnover.
         ParentId = turnover.Id;
-        CopyCommonAttributes(turnover, isCopyMetadata: true, isCopySecondaryReasonCode: false);
+        CopyCommonAttributes(turnover, isTeamOpposite: true);
     }
 
     public override ActionType ActionType => ActionType.Steal;

@@ -130,7 +130,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Translators
                 InternationalSurname = dto.InternationalSurname,
                 NickName = dto.NickName,
                 IsCaptain = dto.IsCaptain,
-                IsGoalkeeper = dto.Position == DomainModels.PlayingPosition.Goalkeeper,
+                IsGoalkeeper = dto.Position == DomainModels.PlayingPosition.GoalKeeper,
                 Position = dto.Position,
                 IsStarter = dto.IsStarter,
                 IsActive = dto.IsActive,

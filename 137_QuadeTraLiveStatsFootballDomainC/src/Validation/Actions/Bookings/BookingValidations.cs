@@ -15,34 +15,25 @@ public static class BookingValidations
 {
     private static readonly BookingReason?[] _validInternationalRedCardReasons =
     {
-        BookingReason.PhysicalContactWithReferee, BookingReason.StrikingOpponent,
-        BookingReason.ViolentConductRequiringSendOff, BookingReason.Ungentlemanly,
-        BookingReason.DenyingGoalScoringOpportunity, BookingReason.RecklessChallenge, BookingReason.Spitting,
-        BookingReason.VerbalAbuseOfReferee, BookingReason.OffensiveLanguage, BookingReason.OffensiveGesture
+        BookingReason.RefereeAssault, BookingReason.ViolentConduct, BookingReason.Unsporting, BookingReason.DeniedGoalscoringChance,
+        BookingReason.SeriousFoulPlay, BookingReason.Spitting, BookingReason.AbusiveLanguage
     };
 
     private static readonly BookingReason?[] _validInternationalYellowCardReasons =
     {
-        BookingReason.PersistentOffence, BookingReason.Ungentlemanly, BookingReason.OutOfPlaySeriousMisconduct,
-        BookingReason.Fouling, BookingReason.PersistentInfringement, BookingReason.Dissent,
-        BookingReason.DelayingRestart, BookingReason.RecklessChallenge,
-        BookingReason.FailingToRespectDistance,
-        BookingReason.EnteringFieldWithoutPermission, BookingReason.LeavingFieldWithoutPermission
+        BookingReason.PersistentInfringement, BookingReason.Unsporting, BookingReason.SeriousFoulPlay, BookingReason.Dissent,
+        BookingReason.TimeWasting, BookingReason.FailToRespectDistance, BookingReason.ReenterField, BookingReason.LeaveField
     };
 
     private static readonly BookingReason?[] _validAltavanRedCardReasons =
     {
-        BookingReason.FightingUsingFists, BookingReason.MalicousKick, BookingReason.OtherViolentAction,
-        BookingReason.PersistentOffence, BookingReason.Ungentlemanly, BookingReason.OutOfPlaySeriousMisconduct,
-        BookingReason.Fouling, BookingReason.StrikingOpponent,
-        BookingReason.ViolentConductRequiringSendOff, BookingReason.Headbutting, BookingReason.VerbalAbuseOfReferee,
-        BookingReason.PhysicalContactWithReferee
+        BookingReason.Fighting, BookingReason.ViolentConduct, BookingReason.PersistentInfringement, BookingReason.Unsporting,
+        BookingReason.SeriousFoulPlay, BookingReason.AbusiveLanguage, BookingReason.RefereeAssault
     };
 
     private static readonly BookingReason?[] _validAltavanYellowCardReasons =
     {
-        BookingReason.PersistentOffence, BookingReason.Fouling, BookingReason.OutOfPlaySeriousMisconduct,
-        BookingReason.Ungentlemanly
+        BookingReason.PersistentInfringement, BookingReason.SeriousFoulPlay, BookingReason.Unsporting
     };
 
     /// <summary>

@@ -21,9 +21,9 @@ internal class FootballClockValidation : ICommandValidation<ClockCommand>
 {
     public void Validate(ClockCommand command, Fixture fixture)
     {
-        // The Start phase has no running clock, so every clock command is refused there whatever
+        // The pre-kick-off phase has no running clock, so every clock command is refused there whatever
         // the other state.
-        if (fixture.CurrentPeriod.Id.Type == Domain.Events.Phases.PhaseType.Start)
+        if (fixture.CurrentPeriod.Id.Type == Domain.Events.Phases.PhaseType.PreKickOff)
         {
             throw ErrorCodes.Game.UpdateClockFailed.Exception(Resources.Game_CannotUpdateClock);
         }

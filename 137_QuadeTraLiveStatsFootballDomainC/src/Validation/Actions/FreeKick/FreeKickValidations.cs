@@ -45,8 +45,8 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
                         throw ErrorCodes.FreeKick.FreeKickWithOffsideMustNotContainAnyPlayer.Exception(Resources.Fixture_Free_kick_with_offside_should_not_contain_any_players_related_to_it);
                     }
                     break;
-                // Hand forbids a suffered player, unlike Foul.
-                case FreeKickReason.Hand:
+                // Handball forbids a suffered player, unlike Foul.
+                case FreeKickReason.Handball:
                     if (!committedPlayerId.HasValue || sufferedPlayerId.HasValue)
                     {
                         throw ErrorCodes.FreeKick.HandCancelMustContainPlayerWhoPlayedHand.Exception(Resources.FreeKickValidations_ValidateReason_Free_kick_must_contain_only_player_who_played_the_hand_);

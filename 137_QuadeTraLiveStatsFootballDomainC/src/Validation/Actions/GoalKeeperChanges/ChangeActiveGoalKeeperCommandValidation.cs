@@ -8,7 +8,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
         public ChangeActiveGoalKeeperCommandValidation()
         {
             // The new goalkeeper must be an active player of the team given in the command.
-            AddValidation(PlayerValidation.ForSinglePlayer(c => c.NewGkPlayerId, c => c.TeamId).WithPlayerIsActive());
+            AddValidation(PlayerValidation.ForSinglePlayer<ChangeActiveGoalKeeperCommand>(c => c.NewGkPlayerId, c => c.TeamId).WithPlayerIsActive());
         }
     }
 }

@@ -17,10 +17,10 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
             AddValidation(new InsertActionTimeValidation<GoalKeeperChangeAction>());
             AddValidation(
                 PlayerValidation
-                    .ForSinglePlayer(c => c.GameAction.PlayerEnteringId, c => c.GameAction.TeamId)
+                    .ForSinglePlayer<InsertGoalKeeperChangeCommand>(c => c.GameAction.PlayerEnteringId, c => c.GameAction.TeamId)
                     .WithPlayerIsActive());
             AddValidation(PlayerValidation
-                .ForSinglePlayer(c => c.GameAction.PlayerLeavingId, c => c.GameAction.TeamId)
+                .ForSinglePlayer<InsertGoalKeeperChangeCommand>(c => c.GameAction.PlayerLeavingId, c => c.GameAction.TeamId)
                 .WithPlayerIsActive());
             AddValidation(ValidatePlayers);
         }

@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
                 return;
             }
 
-            if (assistTeamId != TeamId.TeamNone && assistTeamId != scorerTeamId)
+            if (assistTeamId != TeamId.None && assistTeamId != scorerTeamId)
             {
                 throw ErrorCodes.Goals
                     .AltavanSecondAssistValidation_Validate_Assist_player_must_belong_to_the_same_team_that_scored_the_goal
@@ -79,19 +79,19 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
         public static void ValidateAssistPlayer(Fixture fixture, TeamId teamId, int? playerId)
         {
             // assists are optional, but if they are provided both teamId and PlayerId should be provided
-            if (teamId != TeamId.TeamNone && playerId == null)
+            if (teamId != TeamId.None && playerId == null)
             {
                 throw ErrorCodes.Goals
                     .Fixture_AddAssist_Player_must_be_specified_when_adding_an_assist_to_goal_
                     .Exception(Resources.Fixture_AddAssist_Player_must_be_specified_when_adding_an_assist_to_goal_, ExceptionType.BadRequest);
             }
 
-            if (teamId != TeamId.TeamNone && playerId.HasValue)
+            if (teamId != TeamId.None && playerId.HasValue)
             {
                 TeamValidations.PlayerIsActive(fixture, teamId, playerId.Value);
             }
 
-            if (teamId == TeamId.TeamNone && playerId != null)
+            if (teamId == TeamId.None && playerId != null)
             {
                 throw ErrorCodes.Goals
                     .Fixture_AddAssist_Team_for_assist_player_must_be_specified

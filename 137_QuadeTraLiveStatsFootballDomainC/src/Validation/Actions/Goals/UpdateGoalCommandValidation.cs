@@ -13,7 +13,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     {
         public UpdateGoalCommandValidation()
         {
-            AddValidation(new VarAllowsChangesValidation<TCommand>());
+            AddValidation(new VarAllowsChangesValidation());
         }
     }
 }

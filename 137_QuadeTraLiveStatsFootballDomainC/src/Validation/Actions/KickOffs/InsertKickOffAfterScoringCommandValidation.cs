@@ -30,7 +30,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
         /// </summary>
         private static void ValidateScoringActionLink(InsertKickOffAfterScoringCommand command, Fixture fixture)
         {
-            CausedAndEffectLinkValidations.ValidateKickOffLink(fixture, command.GameAction.ScoringActionId);
+            CausedAndEffectLinkValidations.ValidateKickOffLink(fixture, command.GameAction.ScoringActionId, null);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
 
                 // A penalty with no result yet is treated the same as a saved one, since neither
                 // gives a goal to kick off after.
-                if (result == null || result.Outcome == PenaltyOutcome.Saved)
+                if (result == null || result.Outcome == PenaltyOutcome.ShotOn)
                 {
                     throw ErrorCodes.Penalty.CannotKickOffAfterPenaltyMissed.Exception(Resources.Fixture_KickOffAfterPenaltyGoal_Cannot_kick_off_game_after_missed_penalty);
                 }

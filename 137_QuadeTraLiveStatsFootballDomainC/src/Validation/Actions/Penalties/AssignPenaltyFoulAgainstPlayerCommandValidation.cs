@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
             // reported first.
             AddValidation(ValidateCanAssignFoulAgainstPlayer);
 
-            AddValidation(PlayerValidation.ForSinglePlayer(c => c.PlayerId).WithPlayerIsActive());
+            AddValidation(PlayerValidation.ForSinglePlayer<AssignPenaltyFoulAgainstPlayerCommand>(c => c.PlayerId).WithPlayerIsActive());
         }
 
         private static void ValidateCanAssignFoulAgainstPlayer(AssignPenaltyFoulAgainstPlayerCommand command, Fixture fixture)

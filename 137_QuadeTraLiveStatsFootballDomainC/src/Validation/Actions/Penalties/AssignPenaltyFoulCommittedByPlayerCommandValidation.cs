@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
             // The player is looked up in the opponent of the action's team, since the foul comes
             // from the defending side.
             AddValidation(PlayerValidation
-                            .ForSinglePlayer(c => c.PlayerId, a => a.Team.Opponent.Id)
+                            .ForSinglePlayer<AssignPenaltyFoulCommittedByPlayerCommand>(c => c.PlayerId, a => a.Team.Opponent.Id)
                             .WithPlayerIsActive());
 
             // A penalty linked to a cause cannot take a foul-committed player.

@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
 
             // The taker must be on the pitch and not injured; the other player checks only require
             // an active player.
-            AddValidation(PlayerValidation.ForSinglePlayer(c => c.PlayerId).WithPlayerIsActive().WithPlayerIsNotInjured());
+            AddValidation(PlayerValidation.ForSinglePlayer<AssignPenaltyTakerCommand>(c => c.PlayerId).WithPlayerIsActive().WithPlayerIsNotInjured());
         }
     }
 }

@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Extensions;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.VideoAssistantReferee;
+using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Shared.Exceptions;
 using QuadeTra.LiveStats.Football.Domain.Properties;

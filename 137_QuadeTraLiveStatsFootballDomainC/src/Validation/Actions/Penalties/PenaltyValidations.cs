@@ -20,31 +20,31 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
             if (!section.HasValue)
                 throw ErrorCodes.Penalty.OutcomeZoneMustBeSpecified.Exception(Resources.Fixture_AssignPenaltyOutcomeLocation_Outcome_zone_must_be_speficied);
 
-            // Goal and OnTarget refuse the top and bar zones in the first list. OffTarget refuses
-            // the low and middle zones in the second list. Any other outcome, or a null one,
+            // Goal and ShotOn refuse the woodwork and out zones in the first list. ShotOff refuses
+            // the goal net zones in the second list. Any other outcome, or a null one,
             // accepts every zone.
             switch (outcome)
             {
-                case PenaltyOutcome.Goal or PenaltyOutcome.OnTarget when section.In(
-                    ShotOutcomeZone.TopmiddleCorner,
-                    ShotOutcomeZone.TopleftBar,
-                    ShotOutcomeZone.TopleftCorner,
-                    ShotOutcomeZone.Topright,
-                    ShotOutcomeZone.TopmiddleBar,
-                    ShotOutcomeZone.LeftTop,
-                    ShotOutcomeZone.RightTop,
-                    ShotOutcomeZone.ToprightBar
+                case PenaltyOutcome.Goal or PenaltyOutcome.ShotOn when section.In(
+                    ShotOutcomeZone.WoodworkLeft,
+                    ShotOutcomeZone.WoodworkTop,
+                    ShotOutcomeZone.WoodworkRight,
+                    ShotOutcomeZone.OutLeft,
+                    ShotOutcomeZone.OutLeftTop,
+                    ShotOutcomeZone.OutTop,
+                    ShotOutcomeZone.OutRightTop,
+                    ShotOutcomeZone.OutRight
                 ):
                     throw ErrorCodes.Penalty.PenaltyInvalidOutcomeZone.Exception(string.Format(
                         Resources.Fixture_AssignPenaltyOutcomeLocation_Cannot_assign_outcome_zone__0__for__1__penalty,
                         section, outcome));
-                case PenaltyOutcome.OffTarget when section.In(
-                    ShotOutcomeZone.LowrightCorner,
-                    ShotOutcomeZone.LowmiddleCorner,
-                    ShotOutcomeZone.Lowright,
-                    ShotOutcomeZone.Lowleft,
-                    ShotOutcomeZone.RightMiddle,
-                    ShotOutcomeZone.LeftMiddle
+                case PenaltyOutcome.ShotOff when section.In(
+                    ShotOutcomeZone.GoalNetTopLeft,
+                    ShotOutcomeZone.GoalNetTopCenter,
+                    ShotOutcomeZone.GoalNetTopRight,
+                    ShotOutcomeZone.GoalNetBottomLeft,
+                    ShotOutcomeZone.GoalNetBottomCenter,
+                    ShotOutcomeZone.GoalNetBottomRight
                 ):
                     throw ErrorCodes.Penalty.OutcomeZoneMustBeSpecified.Exception(string.Format(
                         Resources.Fixture_AssignPenaltyOutcomeLocation_Cannot_assign_outcome_zone__0__for__1__penalty,
@@ -54,14 +54,14 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
         }
 
         /// <summary>
-        /// OnTarget must be saved and Goal must not be; any other outcome, or null, allows either
+        /// ShotOn must be saved and Goal must not be; any other outcome, or null, allows either
         /// value.
         /// </summary>
         public static void ValidateSave(PenaltyOutcome? outcome, bool wasSaved)
         {
             switch (outcome)
             {
-                case PenaltyOutcome.OnTarget:
+                case PenaltyOutcome.ShotOn:
                     if (!wasSaved) throw ErrorCodes.Penalty.OnTargetPenaltyMustBeSaved.Exception(Resources.Fixture_AssignPenaltySave_On_target_penalty_must_be_saved);
                     break;
                 case PenaltyOutcome.Goal:
@@ -71,12 +71,11 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
         }
 
         /// <summary>
-        /// Only an explicit None passes. A null reason is refused and shown under the None resource
-        /// text.
+        /// Only Foul passes. A null reason is refused and shown under the None resource text.
         /// </summary>
         public static void ValidateCanAssignFoulAgainstPlayer(PenaltyReason? reason)
         {
-            if (reason != PenaltyReason.None)
+            if (reason != PenaltyReason.Foul)
             {
                 string displayReason = reason?.ToString() ?? Resources.None;
                 var message = string.Format(Resources.AssignPenaltyFoulAgainstPlayerCommandValidation_CanAssignFoulAgainstPlayer_Cannot_assign_foul_against_player_then_reason_is__0_, displayReason);

@@ -4,7 +4,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     using QuadeTra.LiveStats.Football.Domain.Extensions;
     using Properties;
     using Shared;
-    using State;
+    using Domain.State;
 
     /// <summary>
     /// Adds to the base lineup checks that the match is in the shootout and that players have not

@@ -2,7 +2,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
 {
     using Commands;
     using QuadeTra.LiveStats.Football.Domain.Extensions;
-    using State;
+    using Domain.State;
 
     /// <summary>
     /// Rejects a command unless the fixture's current period is the penalty shootout, whatever its

@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
             // Any outcome other than Scored needs a non-empty description.
             switch(action.Outcome)
             {
-                case Events.Penalties.PenaltyOutcome.Scored:
+                case Events.Penalties.PenaltyOutcome.Goal:
                     break;
                 default:
                     DescriptionValidations.ValidateIsNotEmpty(action.Description);

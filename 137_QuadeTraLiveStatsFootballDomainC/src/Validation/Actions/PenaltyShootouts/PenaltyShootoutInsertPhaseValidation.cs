@@ -4,7 +4,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     using Commands.Actions.PenaltyShootouts;
     using DataContracts.Commands;
     using QuadeTra.LiveStats.Football.Domain.Extensions;
-    using State;
+    using Domain.State;
 
     /// <summary>
     /// An inserted kick must come right after an action from the penalty shootout period.

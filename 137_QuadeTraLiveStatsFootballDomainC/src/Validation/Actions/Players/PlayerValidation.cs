@@ -1,7 +1,8 @@
 namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Players
 {
     using System.Collections.Generic;
-    using Actions;
+    using Domain.Actions;
+    using Domain.Actions.Injuries;
     using Commands;
     using Commands.Actions;
     using DataContracts.Commands;
@@ -9,6 +10,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     using QuadeTra.LiveStats.Football.Domain.Extensions;
     using Properties;
     using Shared.Exceptions;
+    using GameAction = QuadeTra.LiveStats.Football.Domain.Actions.GameAction;
 
     /// <summary>
     /// Factory entry points that build player validations, each differing only in where the

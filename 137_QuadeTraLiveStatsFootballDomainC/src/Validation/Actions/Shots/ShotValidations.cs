@@ -13,8 +13,8 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
         public static void ValidateOutcomeZone(ShotOutcomeZone? zone, ShotOutcome? outcome)
         {
             // A null zone is not in the list, so a missing zone counts as having no zone.
-            bool isOutcomeWithZone = zone.In(ShotOutcomeZone.Upper, ShotOutcomeZone.UpperLeft,
-                ShotOutcomeZone.UpperRight, ShotOutcomeZone.Middle, ShotOutcomeZone.Lower, ShotOutcomeZone.LowerRight);
+            bool isOutcomeWithZone = zone.In(ShotOutcomeZone.GoalNetTopCenter, ShotOutcomeZone.GoalNetTopLeft,
+                ShotOutcomeZone.GoalNetTopRight, ShotOutcomeZone.GoalNetBottomLeft, ShotOutcomeZone.GoalNetBottomCenter, ShotOutcomeZone.GoalNetBottomRight);
                 switch (outcome)
             {
                 // Off-target shots must not carry a listed zone, and on-target shots must carry

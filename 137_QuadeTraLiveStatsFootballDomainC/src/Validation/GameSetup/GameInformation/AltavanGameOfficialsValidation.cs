@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
             {
                 throw ErrorCodes.
                    Officials.
-                   UnsupportedOfficialType.Exception(
+                   UnsupportedOfficialTypes.Exception(
                        Resources.
                            FootballGameOfficialsValidation_ValidateOfficialTypes_Make_sure_officials_contain_only_supported_official_types_);
             }

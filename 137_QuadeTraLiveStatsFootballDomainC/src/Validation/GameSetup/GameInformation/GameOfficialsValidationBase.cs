@@ -17,6 +17,11 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
     /// </summary>
     internal abstract class GameOfficialsValidationBase : GameSetupDataValidationBase<UpdateGameInformationCommand>
     {
+        /// <summary>
+        /// The official types a game may list: every type the setup model knows.
+        /// </summary>
+        protected static readonly HashSet<OfficialType> SupportedOfficialTypes = new(Enum.GetValues<OfficialType>());
+
         protected abstract void ValidateOfficialTypes(HashSet<OfficialType> officialTypes);
         protected abstract void ValidateOfficialCountry(Person person);
 

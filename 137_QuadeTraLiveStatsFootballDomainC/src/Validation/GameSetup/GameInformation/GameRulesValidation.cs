@@ -57,7 +57,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
             {
                 // Halves cannot change once extra time or shootouts are reached, or when the
                 // current half number exceeds the new count, for example half 2 with one half.
-                if (currentPhase.Id.Type.In(PhaseType.Shootouts, PhaseType.ExtraTime) || currentPhase.Id.Number > newRules.NumberOfHalves)
+                if (currentPhase.Id.Type.In(PhaseType.Shootout, PhaseType.ExtraTime) || currentPhase.Id.Number > newRules.NumberOfHalves)
                 {
                     throw ErrorCodes.Rules.CannotChangeRules.Exception(Resources.GameState_ValidateCanUpdateGameRules_Cannot_change_number_of_game_halves_when_regular_time_has_already_passed);
                 }
@@ -65,13 +65,13 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.GameSetu
 
             // Extra time can still be toggled during regular time but not once extra time or
             // shootouts have begun.
-            if (rules.CanGameGoToExtraTime != newRules.CanGameGoToExtraTime && currentPhase.Id.Type.In(PhaseType.Shootouts, PhaseType.ExtraTime))
+            if (rules.CanGameGoToExtraTime != newRules.CanGameGoToExtraTime && currentPhase.Id.Type.In(PhaseType.Shootout, PhaseType.ExtraTime))
             {
                 throw ErrorCodes.Rules.CannotChangeRules.Exception(Resources.GameState_ValidateCanUpdateGameRules_Cannot_alter_extra_time_in_current_game_state);
             }
 
             // The shootout flag is locked only while the current period is a shootout.
-            if (rules.CanUsePenaltyShootOuts != newRules.CanUsePenaltyShootOuts && currentPhase.Id.Type == PhaseType.Shootouts)
+            if (rules.CanUsePenaltyShootOuts != newRules.CanUsePenaltyShootOuts && currentPhase.Id.Type == PhaseType.Shootout)
             {
                 throw ErrorCodes.Rules.CannotChangeRules.Exception(Resources.GameState_ValidateCanUpdateGameRules_Cannot_cancel_penalty_shootouts_when_they_have_already_started);
             }

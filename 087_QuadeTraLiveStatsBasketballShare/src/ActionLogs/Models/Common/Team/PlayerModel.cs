@@ -43,7 +43,7 @@ public class PlayerModel : PersonModelBase
     public bool IsStarter { get; set; }
 
     [DataMember(Name = "participationRegisteredOn")]
-    public Period? ParticipationRegisteredOn { get; set; }
+    public Aggregators.Common.Period? ParticipationRegisteredOn { get; set; }
 
     /// <summary>
     /// A player has participated only when a period has been recorded.

@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Comm
         public string? License { get; set; }
 
         [DataMember(Name = "role")] 
-        public override PersonRole Role => PersonRole.OTHER;
+        public override PersonRole Role => PersonRole.TeamMember;
 
         /// <summary>
         /// Names go to the base; license is not set here and stays null until Update is called.

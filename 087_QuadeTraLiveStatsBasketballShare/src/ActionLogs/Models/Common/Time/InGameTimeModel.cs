@@ -12,7 +12,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Comm
 public sealed class InGameTimeModel
 {
     [DataMember(IsRequired = true, Name = "period")]
-    public required Period Period { get; init; }
+    public required Aggregators.Common.Period Period { get; init; }
 
     [DataMember(IsRequired = true, Name = "periodTimeInMilliseconds")]
     public int? PeriodTimeInMilliseconds { get; set; }
@@ -30,7 +30,7 @@ public sealed class InGameTimeModel
         return new InGameTimeModel
         {
             ActualTimeUtc = ActualTimeUtc,
-            Period = new Period(Period.Number, Period.IsOvertime),
+            Period = new Aggregators.Common.Period(Period.Number, Period.IsOvertime),
             PeriodTimeInMilliseconds = PeriodTimeInMilliseconds
         };
     }

@@ -1,0 +1,17 @@
+// Read model of the action log, written from the callers of the aggregators (107) and of the
+// services that read the log (023, 037, 148); only the members they use.
+using QuadeTra.LiveStats.Football.Domain.Events;
+
+namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions
+{
+    public sealed class Corner : Action
+    {
+        public Corner(int id, Phase phase, TimeSpan time, TeamId teamId)
+            : base(id, phase, time)
+        {
+            TeamId = teamId;
+        }
+
+        public TeamId TeamId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+// Read model of the action log, written from the callers of the aggregators (107) and of the
+// services that read the log (023, 037, 148); only the members they use.
+namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions
+{
+    /// <summary>
+    /// A placeholder that keeps an id in the log; no view shows it.
+    /// </summary>
+    public sealed class EmptyAction : Action
+    {
+        public EmptyAction(int id, Phase phase, TimeSpan time)
+            : base(id, phase, time)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Read model of the action log, written from the callers of the aggregators (107) and of the
+// services that read the log (023, 037, 148); only the members they use.
+namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions
+{
+    /// <summary>
+    /// An action that another action in the log can have caused, e.g. a free kick after a card.
+    /// </summary>
+    public interface ICausable
+    {
+        Action CausedByAction { get; set; }
+    }
+}

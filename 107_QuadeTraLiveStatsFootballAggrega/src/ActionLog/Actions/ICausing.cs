@@ -1,0 +1,11 @@
+// Read model of the action log, written from the callers of the aggregators (107) and of the
+// services that read the log (023, 037, 148); only the members they use.
+namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions
+{
+    /// <summary>
+    /// An action that can cause another one; deleting it unlinks the action it caused.
+    /// </summary>
+    public interface ICausing
+    {
+    }
+}

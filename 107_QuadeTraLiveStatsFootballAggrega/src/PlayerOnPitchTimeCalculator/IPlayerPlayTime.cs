@@ -1,0 +1,13 @@
+namespace QuadeTra.LiveStats.Football.Aggregators.PlayerOnPitchTimeCalculator
+{
+    public interface IPlayerPlayTime
+    {
+        PhaseTime GetInitialEntryGameTime();
+
+        PlayTimeMark GetTotalTime();
+
+        PlayTimeMark GetTotalTimeAsGoalkeeper();
+
+        PlayTimeMark GetTotalTimeInPhase(Phase phase);
+    }
+}
