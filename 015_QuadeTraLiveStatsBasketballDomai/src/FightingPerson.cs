@@ -33,6 +33,12 @@ internal sealed class FightingPerson
     public required int FoulId { get; set; }
 
     /// <summary>
+    /// Whether the person had already fouled out of the game; such a fighter's foul awards no free
+    /// throws.
+    /// </summary>
+    public FouledOutState State { get; set; }
+
+    /// <summary>
     /// Ordering rules: role first. Team members are then ordered by member type and foul type. Two
     /// players are ordered by sortable shirt number. Everyone else falls back to foul ID. A null
     /// other sorts before this one.

@@ -69,7 +69,7 @@ public sealed partial class Fixture : AggregateRoot<string>
                     reboundTeamId,
                     reboundPlayerId,
                     isDeadBallRebound,
-                    AutomaticallyCreated: false));
+                    isAddedBySystem: false));
         }
         else if (lastRegisteredFreeThrow.Rebound.DoAttributesDiffer(reboundTeamId, reboundTimeInfo.ToDomain(), reboundPlayerId, isDeadBallRebound))
         {
@@ -357,8 +357,8 @@ public sealed partial class Fixture : AggregateRoot<string>
         var movingFreeThrowPosition = _gameActions.GetPreviousForMoving(
             freeThrows[0].Id,
             freeThrows[0].GameTime,
-            movingForward: freeThrows[0].GameTime.InGameTime > originalTime,
-            movingActionsCount: fouls.Length);
+            gameClockIncrease: freeThrows[0].GameTime.InGameTime > originalTime,
+            actionsToSkip: fouls.Length);
 
         // The move is published only when the computed target differs from where the sequence
         // already sits, which avoids no-op move events.
@@ -371,7 +371,7 @@ public sealed partial class Fixture : AggregateRoot<string>
                     Id,
                     movingFreeThrowPosition.Id,
                     fouls,
-                    moveBack: false));
+                    movedByUser: false));
         }
     }
 

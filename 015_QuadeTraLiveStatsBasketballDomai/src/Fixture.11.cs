@@ -18,9 +18,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
         private bool IsPointsFromTurnoverOpportunity(TeamIdDto teamId, Period period, GameAction? actionFrom = null,
             bool freeThrow = false)
         {
-            // Recycled ids are ignored here, so the lookup finds the last possession change
-            // whatever ids it reuses.
-            GameAction? previousAction = GetPreviousPossessionChangingAction(actionFrom, ignoreRecycledId: true);
+            GameAction? previousAction = GetPreviousPossessionChangingAction(actionFrom);
             // A possession change in an earlier period never carries over; a new period resets the
             // opportunity.
             if (previousAction is null || previousAction.Period.Number != period.Number)
@@ -74,7 +72,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
             // Second-chance and points-from-turnover are recomputed as seen from the action just
             // before the shot, so an edited or inserted action upstream can change both flags.
-            bool isSecondChance = IsSecondChanceOpportunity(shot.Team.Id, shot.Period, followingShot,ignoreRecycledId:false);
+            bool isSecondChance = IsSecondChanceOpportunity(shot.Team.Id, shot.Period, followingShot);
             bool isPointsFromTurnover =
                 IsPointsFromTurnoverOpportunity(shot.Team.Id, shot.Period, followingShot);
 
@@ -488,7 +486,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
             // The group records the team's players on court after the substitutions above are
             // applied, so these two steps must stay in this order.
-            GetOrCreateSubstitutionGroup(@event.SubstitutionGroupId, raiseValueEditedEvent: true)
+            GetOrCreateSubstitutionGroup(@event.SubstitutionGroupId, legacy: true)
                 .SetPlayersOnCourt(@event.TeamId, GetTeam(@event.TeamId).PlayersOnCourt.ToArray());
         }
     }

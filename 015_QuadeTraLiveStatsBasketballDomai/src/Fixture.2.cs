@@ -478,7 +478,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain;
         // Nothing is published when the computed target is the action's current previous primary,
         // because the action is already in place.
         if (previousEvent != null && previousEvent != previousPrimaryEvent)
-            PublishEvent(new GameActionsMovedEventDto(Id, previousEvent.Id, gameActionIds));
+            PublishEvent(new GameActionsMovedEventDto(Id, previousEvent.Id, gameActionIds, false));
     }
 
     private void SetBallPossessingTeam(TeamIdDto team, ClockTime clockTime)

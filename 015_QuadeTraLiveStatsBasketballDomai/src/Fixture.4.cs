@@ -290,8 +290,8 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
             // Child fouls never require possession and carry the source foul id, which
             // IsFightingFoul uses to recognise them.
-            PublishEvent(new FoulRegisteredEventDto(Id, actionNo, actionTime, foulType, teamId,
-                possessionRequired: false, sourceFoulId: sourceFoulId));
+            PublishEvent(new FoulRegisteredEventDto(Id, actionNo, actionTime, foulType, teamId, null,
+                offensive: false, sourceFoulId: sourceFoulId));
 
             if (MatchState == MatchState.InGame)
             {
@@ -335,8 +335,9 @@ namespace QuadeTra.LiveStats.Basketball.Domain
         {
             var team = GetTeam(@event.TeamId);
             var foul = new GameActions.Foul(@event.GameActionId, @event.GameTime.ToDomain(), team,
-                @event.Location?.ToDomain(), offensive: @event.Offensive)
+                @event.Location?.ToDomain(), null, isInPossession: @event.Offensive)
             {
+                FoulType = @event.FoulType,
                 SourceFoulId = @event.SourceFoulId
             };
             AddGameAction(foul);
@@ -374,7 +375,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             if (foul.AwardedFreeThrowCount != null)
             {
                 // Reset awarded free throws
-                PublishEvent(new FoulAwardedWithFreeThrowsEventDto(Id, foul.Id));
+                PublishEvent(new FoulAwardedWithFreeThrowsEventDto(Id, foul.Id, null));
             }
 
             // The turnover state depends on the new foul type, so it is updated after the type

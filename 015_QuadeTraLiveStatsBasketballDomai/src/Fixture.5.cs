@@ -111,7 +111,7 @@ public sealed partial class Fixture : AggregateRoot<String>
         // Otherwise the blocker is credited.
         Int64? playerId = _possessionArrow == lastShot.Team.Id ? lastShot.PlayerId : lastShot.Block.PlayerId;
 
-        return new ReboundRegisteredEventDto(Id, NextActionNo(), time, lastShot.Id, _possessionArrow, playerId, isTeamRebound: false, isDeadBall: false);
+        return new ReboundRegisteredEventDto(Id, NextActionNo(), time, lastShot.Id, _possessionArrow, playerId, isDeadBall: false);
     }
 
     private JumpBallSituationResolutionPlayerRequestDto GetContestedPlayerRequest()

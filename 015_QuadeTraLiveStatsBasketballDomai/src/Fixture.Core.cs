@@ -84,7 +84,9 @@ public sealed partial class Fixture
         _gameActions.Clear();
         _substitutionGroups.Clear();
         PeriodAggregate.Clear();
-        MatchState = MatchState.NotStarted;
+        // A new fixture is in pregame: StartPregame, DelayMatch and the pregame registrations all
+        // require that state.
+        MatchState = MatchState.PreGame;
         GameRules = null;
         GameClock = null;
         MatchStateFinishActionNo = null;

@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
@@ -56,5 +57,16 @@ partial class Fixture
         // count.
         ProcessFighters(fightingFoul.Team1Fighters, fightingFoul.Team2TotalFreeThrowsToBeShot);
         ProcessFighters(fightingFoul.Team2Fighters, fightingFoul.Team1TotalFreeThrowsToBeShot);
+    }
+
+    /// <summary>
+    /// Awards the fighter's foul one free throw more than it holds now.
+    /// </summary>
+    private FoulAwardedWithFreeThrowsEventDto CreateAdditionalFreeThrow(int foulId)
+    {
+        var foul = GetGameAction<Foul>(foulId);
+        var freeThrowCount = GetFreeThrowCount(foul.AwardedFreeThrowCount, out _);
+
+        return new FoulAwardedWithFreeThrowsEventDto(Id, foulId, freeThrowCount + 1);
     }
 }

@@ -120,7 +120,7 @@ public sealed partial class Fixture
                             Id, nextFoulOnFreeThrowPersonActionNo,
                             position: new GameActionRelativePositionDto(nextFoulActionNo, RelativeOrderDto.After),
                             insertTime.GetActionTime(), location: location?.ToDto(),
-                            teamId: teamId.Opponent(), playerId: foulOnPlayerId, personRole, foulType,
+                            teamId: teamId.Opponent(), personId: foulOnPlayerId, personRole, foulType,
                             freeThrowCount, missedAttemptThreshold, offensive: false));
 
                     // The mirrored foul's foul-on points back at the original fouling player,
@@ -290,7 +290,7 @@ public sealed partial class Fixture
                 if (foulDetailsDiffer || foulOnPlayerDiffers)
                 {
                     //Just using default value for awarded free throw count, as linked transparent foul does not involve foul and free throw
-                    PublishEvent(new FoulEditedEventDto(Id, foul.LinkedFoul.Id, timeInfo, location?.ToDto(), teamId.Opponent(), foulOnPlayerId, PersonRoleDto.Player, ActionSubtypeDto.TransparentFoul));
+                    PublishEvent(new FoulEditedEventDto(Id, foul.LinkedFoul.Id, timeInfo, location?.ToDto(), teamId.Opponent(), foulOnPlayerId, PersonRoleDto.Player, ActionSubtypeDto.TransparentFoul, 0));
 
                     //Double Foul Edit Scenario 1, Edit Foul on
                     if (personDiffers && personId.HasValue)
@@ -439,14 +439,14 @@ public sealed partial class Fixture
         }
 
         // Register a compensation free throw.
-        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(this.FixtureId, foul.Id));
+        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(this.FixtureId, foul.Id, 0));
 
         // Register the foul action
         var nextActionNo = NextActionNo();
         // The compensation foul is created on the opponent team with the source foul's time and
         // location, and sourceFoulId links it back.
         PublishEvent(
-            new FoulRegisteredEventDto(FixtureId, nextActionNo, foul.GameTime.ToDto(), foul.FoulType, foul.Team.Id.Opponent(), foul.Location?.ToDto(), sourceFoulId: foulId));
+            new FoulRegisteredEventDto(FixtureId, nextActionNo, foul.GameTime.ToDto(), foul.FoulType, foul.Team.Id.Opponent(), foul.Location?.ToDto(), false, sourceFoulId: foulId));
 
         // Register the person that the foul was allocated to
         PublishEvent(new FoulAllocatedToPersonEventDto(FixtureId, nextActionNo, playerId, PersonRoleDto.Player));
@@ -455,7 +455,7 @@ public sealed partial class Fixture
         PublishEvent(new FoulTypeAssignedEventDto(FixtureId, nextActionNo, foulSubtype));
 
         // Compensating foul won't generate more free throws
-        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(FixtureId, nextActionNo));
+        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(FixtureId, nextActionNo, 0));
 
         // Compensation cancels the source foul's turnover.
         if (foul.Turnover != null)
@@ -500,13 +500,13 @@ public sealed partial class Fixture
         }
 
         // Register a compensation free throw.
-        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(this.FixtureId, foul.Id));
+        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(this.FixtureId, foul.Id, 0));
 
         // Register the foul action
         var nextActionNo = NextActionNo();
 
         PublishEvent(
-            new FoulRegisteredEventDto(FixtureId, nextActionNo, foul.GameTime.ToDto(), foul.FoulType, foul.Team.Id.Opponent(), foul.Location?.ToDto(), sourceFoulId: foulId));
+            new FoulRegisteredEventDto(FixtureId, nextActionNo, foul.GameTime.ToDto(), foul.FoulType, foul.Team.Id.Opponent(), foul.Location?.ToDto(), false, sourceFoulId: foulId));
 
         // Register the person that the foul was allocated to
         var nextFoulOnActionNo = NextActionNo();
@@ -521,7 +521,7 @@ public sealed partial class Fixture
         PublishEvent(new FoulOnRegisteredEventDto(FixtureId, nextFoulOnActionNo, nextActionNo, foul.PlayerId.Value));
 
         // Compensating foul won't generate more free throws
-        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(FixtureId, nextActionNo));
+        PublishEvent(new FoulAwardedWithFreeThrowsEventDto(FixtureId, nextActionNo, 0));
 
         if (foul.Turnover != null)
         {

@@ -119,7 +119,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 location: location.ToDto(),
                 playerId,
                 shotType,
-                isSecondChance: IsSecondChanceOpportunity(teamId, insertTime.Period, previousGameAction, false),
+                secondChancePoints: IsSecondChanceOpportunity(teamId, insertTime.Period, previousGameAction, false),
                 isFastBreak: false,
                 pointsFromTurnover: IsPointsFromTurnoverOpportunity(teamId, insertTime.Period, previousGameAction, false));
 

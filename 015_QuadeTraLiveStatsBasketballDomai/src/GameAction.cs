@@ -57,6 +57,7 @@ internal abstract class GameAction : EntityBase<int>
         }
     }
 
+    public PlayerSetPair PlayersOnCourt { get; } = new PlayerSetPair();
     public ReadOnlySet<GameActionFlagDto> Flags { get; set; } = new();
 
     protected GameAction(int id) : base(id)

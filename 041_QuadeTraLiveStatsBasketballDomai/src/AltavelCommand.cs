@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.DataContracts.Commands;
+using QuadeTra.LiveStats.Domain.Commands;
 using System;
 using System.Runtime.Serialization;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-using QuadeTra.LiveStats.DataContracts.Commands;
+using QuadeTra.LiveStats.Domain.Commands;
 
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands
 {

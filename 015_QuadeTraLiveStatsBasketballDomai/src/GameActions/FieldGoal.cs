@@ -154,9 +154,29 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         }
 
         /// <summary>
+        /// Only three-pointers are limited, to None or jump-shot variants; two-pointers accept any
+        /// shot type.
+        /// </summary>
+        public static void ValidateShotType(ActionType actionType, ShotTypeDto shotType)
+        {
+            if (actionType == ActionType.ThreePoints &&
+                shotType.NotIn(
+                    ShotTypeDto.None,
+                    ShotTypeDto.JumpShot,
+                    ShotTypeDto.FloatingJumpShot,
+                    ShotTypeDto.FadeawayJumpShot,
+                    ShotTypeDto.StepBackJumpShot,
+                    ShotTypeDto.PullUpJumpShot,
+                    ShotTypeDto.TurnaroundJumpShot))
+            {
+                ErrorCode.SpecifiedShotTypeIsNotValidForFieldGoalType.Throw(string.Format(Resources.SpecifiedShotTypeIsNotValidForFieldGoalType, shotType, actionType));
+            }
+        }
+
+        /// <summary>
         /// Maps Two to two points and Three to three; any other value throws NotSupportedException.
         /// </summary>
-        public static ActionType PointsToActionType(ScoringPointsDto points) => points switch
+        public static ActionType PointsToActionType(ScoringPointsDto? points) => points switch
         {
             ScoringPointsDto.Two => ActionType.TwoPoints,
             ScoringPointsDto.Three => ActionType.ThreePoints,

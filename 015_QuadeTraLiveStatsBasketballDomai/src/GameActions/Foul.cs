@@ -225,6 +225,21 @@ namespace QuadeTra.LiveStats.Basketball.Domain.GameActions
         }
 
         /// <summary>
+        /// Coach, bench and plain technical fouls have no fouled player.
+        /// </summary>
+        public static void ValidateFoulTypeSupportsFoulOn(ActionSubtypeDto foulType)
+        {
+            if (foulType.In(
+                ActionSubtypeDto.CoachDisqualifying,
+                ActionSubtypeDto.CoachTechnical,
+                ActionSubtypeDto.BenchTechnical,
+                ActionSubtypeDto.Technical))
+            {
+                ErrorCode.CannotRegisterFoulOnForNonPersonalFoul.Throw(Resources.CannotRegisterFoulOnForNonPersonalFoul);
+            }
+        }
+
+        /// <summary>
         /// With no person assigned any foul type passes. A player may take personal, technical or
         /// fighting fouls, and a captain any type; other members only bench, coach, technical, team
         /// technical or fighting fouls.

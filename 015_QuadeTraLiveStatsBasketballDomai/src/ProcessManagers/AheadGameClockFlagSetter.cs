@@ -53,7 +53,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.ProcessManagers
         {
         }
 
-        private void FlagFutureGameEvents(Event @event, ClockState clockState)
+        private void FlagFutureGameEvents(Event @event, Events.Clock.ClockState clockState)
         {
             // A fresh command id each time, while the correlation id and user are carried over so
             // the command can be traced to the event that caused it.
@@ -73,7 +73,6 @@ namespace QuadeTra.LiveStats.Basketball.Domain.ProcessManagers
                 @event.FixtureId,
                 Guid.NewGuid(),
                 @event.Metadata.CorrelationId,
-                @event.Metadata.UserId,
                 new[] { gameEventId });
             QueueCommand(command);
         }
@@ -84,7 +83,6 @@ namespace QuadeTra.LiveStats.Basketball.Domain.ProcessManagers
                 @event.FixtureId,
                 Guid.NewGuid(),
                 @event.Metadata.CorrelationId,
-                @event.Metadata.UserId,
                 @event.SubstitutionGroupId);
             QueueCommand(command);
         }

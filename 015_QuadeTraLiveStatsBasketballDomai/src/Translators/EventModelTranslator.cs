@@ -233,6 +233,15 @@ internal static class EventModelTranslator
             value.RemainingTime,
             value.IsRunning);
 
+    public static Location Translate(Events.Location value) =>
+        value switch
+        {
+            Events.Location.Undefined => Location.Undefined,
+            Events.Location.Left => Location.Left,
+            Events.Location.Right => Location.Right,
+            _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
+        };
+
     public static OperatingMode Translate(OperatingModeInfoDto value) =>
         value == null ? 
             null : 
