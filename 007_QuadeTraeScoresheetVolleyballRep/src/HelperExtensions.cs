@@ -63,10 +63,10 @@ public static class HelperExtensions
     {
         return officialType switch
         {
-            OfficialType.FirstReferee => Domain.Shared.GameActions.Signature.SignatureType.FirstReferee,
+            OfficialType.FirstReferee => Domain.Shared.GameActions.Signature.SignatureType.Referee,
             OfficialType.SecondReferee => Domain.Shared.GameActions.Signature.SignatureType.SecondReferee,
             OfficialType.Scorer => Domain.Shared.GameActions.Signature.SignatureType.Scorer,
-            OfficialType.Assistant => Domain.Shared.GameActions.Signature.SignatureType.Assistant,
+            OfficialType.Assistant => Domain.Shared.GameActions.Signature.SignatureType.SecondScorer,
             _ => null,
         };
     }

@@ -65,7 +65,8 @@ public abstract class ReportGeneratorBase
                 headerHtml,
                 footerHtml,
                 reportHtml,
-                PageOrientation.Portrait);
+                PageOrientation.Portrait,
+                PaperKind.A4);
 
             return new ReportBytes(ReportName, reportBytes);
         }

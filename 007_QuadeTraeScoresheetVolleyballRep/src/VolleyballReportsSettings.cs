@@ -9,7 +9,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Reporting
     {
         public VolleyballReportsSettings(string fixtureId, ImageInfo reportsHeader, ImageInfo reportsFooter,
             PrintSettings defaultPrintSettings, QuickPrintSettings quickPrintSettings) 
-            : base(fixtureId, reportsHeader, reportsFooter, defaultPrintSettings, quickPrintSettings){}
+            : base(fixtureId, reportsHeader, reportsFooter, defaultPrintSettings, quickPrintSettings, null){}
 
         /// <summary>
         /// Parameterless constructor, presumably for deserialization from local storage.

@@ -42,17 +42,17 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
     /// </summary>
     protected bool IsPublishable(string fixtureId)
     {
-        return _publishStateHandler.GetPublishState(fixtureId, FeedType.Header).IsCovered;
+        return _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsCovered;
     }
 
     protected bool IsPostGameEdit(string fixtureId)
     {
-        return _publishStateHandler.GetPublishState(fixtureId, FeedType.Header).IsPostGameEdit;
+        return _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsPostGameEdit;
     }
 
     protected bool IsGameTakeover(string fixtureId)
     {
-        return _publishStateHandler.GetPublishState(fixtureId, FeedType.Header).IsGameTakeover;
+        return _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsGameTakeover;
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
     {
         switch (e.Type)
         {
-            case RemoteDataType.Live:
+            case RemoteDataType.Message:
                 // Only live data is tracked; any other type throws inside the manager's event
                 // raise.
                 StoreLastPublishedSequenceNo(e.FixtureId, x => x.LastPublishedMessageSequenceNo = e.LastPublishedSequenceNo);
@@ -123,7 +123,7 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
 
             // With no publisher progress the sequence starts at 0, as it does when nothing was
             // acknowledged.
-            var publisherProgress = _remoteDataPublishServiceManager.GetRemoteDataPublisherProgress(fixtureId, RemoteDataType.Live);
+            var publisherProgress = _remoteDataPublishServiceManager.GetRemoteDataPublisherProgress(fixtureId, RemoteDataType.Message);
 
             publishStatus = new RemotePublisherPublishStatus
             {

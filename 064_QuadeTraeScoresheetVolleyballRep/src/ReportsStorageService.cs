@@ -66,7 +66,7 @@ public sealed class ReportsStorageService : ReportsStorageServiceBase
         // Fire-and-forget so the finalize event returns without waiting for PDF generation.
         // Exceptions from the task are not observed here, and CancellationToken.None means the
         // work is never cancelled.
-        _ = Task.Run(async () => await GenerateAndStoreReport(@event.FixtureId, ReportType.MatchSummary.ToString(), @event.CorrelationId, CancellationToken.None));
+        _ = Task.Run(async () => await GenerateAndStoreReport(@event.FixtureId, ReportType.Scoresheet.ToString(), @event.CorrelationId, CancellationToken.None));
     }
 
     private void HandleBootstrappingStarted(BootstrappingStatusEventArgs @event)

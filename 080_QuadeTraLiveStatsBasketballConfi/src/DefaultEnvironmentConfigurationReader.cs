@@ -116,7 +116,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
             {
                 case EnvironmentType.Production:
                     return string.Format("http://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", string.Empty);
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                     return string.Format("http://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", ".uat");
                 case EnvironmentType.Test:
                     return string.Format("http://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", ".test");
@@ -133,7 +133,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
                     // Host name only, with no scheme or port; the port comes separately from
                     // "DataWareHouseLiveStreamPort".
                     return string.Format("live{0}.wh.vendorhost.example", string.Empty);
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                     return string.Format("live{0}.wh.vendorhost.example", ".uat");
                 case EnvironmentType.Test:
                     return string.Format("live{0}.wh.vendorhost.example", ".test");
@@ -150,7 +150,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
                     return string.Format("http://license{0}.vendorhost.example/api/license/", string.Empty);
                 // Acceptance and test share the ".test" licensing host; only production has its
                 // own.
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                 case EnvironmentType.Test:
                     return string.Format("http://license{0}.vendorhost.example/api/license/", ".test");
                 default:
@@ -165,7 +165,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
                 case EnvironmentType.Production:
                     return string.Format("http://statisticians{0}.webcasthost.example/", string.Empty);
                 // Acceptance and test share the ".test" statisticians host.
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                 case EnvironmentType.Test:
                     return string.Format("http://statisticians{0}.webcasthost.example/", ".test");
                 default:
@@ -181,7 +181,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
             switch (envType)
             {
                 case EnvironmentType.Production: env = "prod"; break;
-                case EnvironmentType.UserAcceptance: env = "uat"; break;
+                case EnvironmentType.Uat: env = "uat"; break;
                 case EnvironmentType.Test: env = "test"; break;
                 default:
                     throw new NotSupportedException(string.Format("Environment '{0}' is not supported.", envType));
@@ -198,7 +198,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
             switch (envType)
             {
                 case EnvironmentType.Production: env = "prod"; break;
-                case EnvironmentType.UserAcceptance: env = "uat"; break;
+                case EnvironmentType.Uat: env = "uat"; break;
                 case EnvironmentType.Test: env = "test"; break;
                 default:
                     throw new NotSupportedException(string.Format("Environment '{0}' is not supported.", envType));
@@ -216,7 +216,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
                 case EnvironmentType.Production:
                     // Only production uses https; acceptance and test use http.
                     return "https://www.webcasthost.example";
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                     return "http://uat.webcasthost.example";
                 case EnvironmentType.Test:
                     return "http://test.webcasthost.example";
@@ -232,7 +232,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
                 // Acceptance sends logs to the same production Graylog server with the same
                 // credentials.
                 case EnvironmentType.Production:
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                     configStorage["GraylogHostName"] = "https://graylog.prod.vendorhost.example";
                     configStorage["GraylogPort"] = 12202;
                     configStorage["GraylogUserName"] = "admin";

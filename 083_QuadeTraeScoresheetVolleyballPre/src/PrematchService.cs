@@ -11,6 +11,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 
 using TeamStatisticsDto = QuadeTra.LiveStats.Prematch.Contracts.V1.Common.TeamStatisticsDto;
+using PlayerDto = QuadeTra.LiveStats.Prematch.Contracts.V1.Common.PlayerDto;
 
 namespace QuadeTra.eScoresheet.Volleyball.Prematch;
 

@@ -41,12 +41,12 @@ namespace QuadeTra.LiveStats.Basketball.Eula
 
         private string LastAgreedHash
         {
-            get => _applicationSettingsRepository.Get(ApplicationSettingType.EulaHash, "");
+            get => _applicationSettingsRepository.Get(ApplicationSettingType.LastAgreedEulaHash, "");
             set
             {
-                _applicationSettingsRepository.Store(ApplicationSettingType.EulaHash, value);
+                _applicationSettingsRepository.Store(ApplicationSettingType.LastAgreedEulaHash, value);
                 // The timestamp is also rewritten when the hash is cleared on rejection.
-                _applicationSettingsRepository.Store(ApplicationSettingType.EulaHashTimestamp,
+                _applicationSettingsRepository.Store(ApplicationSettingType.LastAgreedEulaDateUtc,
                     DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
             }
         }

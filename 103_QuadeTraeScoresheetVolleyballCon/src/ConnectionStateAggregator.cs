@@ -106,8 +106,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
                 return;
             }
 
-            StartPublishScheduler(@event.FixtureId, FeedType.RemoteStorage);
-            StartPublishScheduler(@event.FixtureId, FeedType.EventsAndMessages);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
         }
 
@@ -124,8 +124,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
                 return;
             }
 
-            StartPublishScheduler(@event.FixtureId, FeedType.RemoteStorage);
-            StartPublishScheduler(@event.FixtureId, FeedType.EventsAndMessages);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
         }
 
@@ -141,8 +141,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
                 return;
             }
 
-            StartPublishScheduler(@event.FixtureId, FeedType.RemoteStorage);
-            StartPublishScheduler(@event.FixtureId, FeedType.EventsAndMessages);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
         }
 
@@ -159,14 +159,14 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
 
             switch (publishType)
             {
-                case FeedType.RemoteStorage:
-                    Schedule(fixtureId, publishType, ConnectionType.Start, () => RaiseRemoteDataStorePublishStarted(fixtureId));
+                case FeedType.RemoteDataStore:
+                    Schedule(fixtureId, publishType, ConnectionType.Publisher, () => RaiseRemoteDataStorePublishStarted(fixtureId));
                     break;
-                case FeedType.EventsAndMessages:
-                    Schedule(fixtureId, publishType, ConnectionType.Start, () => RaisePublishStarted(fixtureId, sportId));
+                case FeedType.RemoteDataPublisher:
+                    Schedule(fixtureId, publishType, ConnectionType.Publisher, () => RaisePublishStarted(fixtureId, sportId));
                     break;
                 case FeedType.Heartbeat:
-                    Schedule(fixtureId, publishType, ConnectionType.Start, () => RaiseHeartbeatStarted(fixtureId, sportId));
+                    Schedule(fixtureId, publishType, ConnectionType.Publisher, () => RaiseHeartbeatStarted(fixtureId, sportId));
                     break;
                 default:
                     // Only the three publish feeds are handled, and any other value is rejected.
@@ -178,16 +178,16 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
         {
             switch (publishType)
             {
-                case FeedType.RemoteStorage:
-                    // Stopping targets the Start connection type, the same one
+                case FeedType.RemoteDataStore:
+                    // Stopping targets the Publisher connection type, the same one
                     // StartPublishScheduler schedules, so it cancels what was started there.
-                    Stop(fixtureId, publishType, ConnectionType.Start, () => RaiseRemoteDataStorePublishStopped(fixtureId));
+                    Stop(fixtureId, publishType, ConnectionType.Publisher, () => RaiseRemoteDataStorePublishStopped(fixtureId));
                     break;
-                case FeedType.EventsAndMessages:
-                    Stop(fixtureId, publishType, ConnectionType.Start, () => RaisePublishStopped(fixtureId));
+                case FeedType.RemoteDataPublisher:
+                    Stop(fixtureId, publishType, ConnectionType.Publisher, () => RaisePublishStopped(fixtureId));
                     break;
                 case FeedType.Heartbeat:
-                    Stop(fixtureId, publishType, ConnectionType.Start, () => RaiseHeartbeatStopped(fixtureId));
+                    Stop(fixtureId, publishType, ConnectionType.Publisher, () => RaiseHeartbeatStopped(fixtureId));
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(publishType), publishType, null);
@@ -200,7 +200,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
 
             // A missing local game gives null here. That compares unequal, so the game is not
             // publishable. Only this one game kind can publish.
-            var isPublishable = localGame?.GameKind == GameKind.ESportVolleyball;
+            var isPublishable = localGame?.GameKind == GameKind.Remote;
             setPublishable.Invoke(isPublishable);
 
             // The change is raised for false as well, so listeners also learn when a fixture
@@ -265,32 +265,32 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
 
         private void OnRemoteDataStorePublishStarted(object sender, RemoteDataStorePublishStateEventArgs e)
         {
-            Enable(e.FixtureId, FeedType.RemoteStorage, ConnectionType.Start);
+            Enable(e.FixtureId, FeedType.RemoteDataStore, ConnectionType.Publisher);
         }
 
         private void OnRemoteDataStorePublishStopped(object sender, RemoteDataStorePublishStateEventArgs e)
         {
-            Disable(e.FixtureId, FeedType.RemoteStorage, ConnectionType.Start);
+            Disable(e.FixtureId, FeedType.RemoteDataStore, ConnectionType.Publisher);
         }
 
         private void OnPublishStarted(object? sender, PublishStartedEventArgs e)
         {
-            Enable(e.FixtureId, FeedType.EventsAndMessages, ConnectionType.Start);
+            Enable(e.FixtureId, FeedType.RemoteDataPublisher, ConnectionType.Publisher);
         }
 
         private void OnPublishStopped(object? sender, PublishStateEventArgs e)
         {
-            Disable(e.FixtureId, FeedType.EventsAndMessages, ConnectionType.Start);
+            Disable(e.FixtureId, FeedType.RemoteDataPublisher, ConnectionType.Publisher);
         }
 
         private void OnHeartbeatPublishStarted(object? sender, HeartbeatPublishStateEventArgs e)
         {
-            Enable(e.FixtureId, FeedType.Heartbeat, ConnectionType.Start);
+            Enable(e.FixtureId, FeedType.Heartbeat, ConnectionType.Publisher);
         }
 
         private void OnHeartbeatPublishStopped(object? sender, HeartbeatPublishStateEventArgs e)
         {
-            Disable(e.FixtureId, FeedType.Heartbeat, ConnectionType.Start);
+            Disable(e.FixtureId, FeedType.Heartbeat, ConnectionType.Publisher);
         }
 
         #endregion
@@ -302,15 +302,15 @@ namespace QuadeTra.eScoresheet.Volleyball.Connection
         /// </summary>
         public override void StartAllPublishSchedulers(string fixtureId)
         {
-            StartPublishScheduler(fixtureId, FeedType.RemoteStorage);
-            StartPublishScheduler(fixtureId, FeedType.EventsAndMessages);
+            StartPublishScheduler(fixtureId, FeedType.RemoteDataStore);
+            StartPublishScheduler(fixtureId, FeedType.RemoteDataPublisher);
             StartPublishScheduler(fixtureId, FeedType.Heartbeat);
         }
 
         public override void StopAllPublishes(string fixtureId)
         {
-            StopPublish(fixtureId, FeedType.RemoteStorage);
-            StopPublish(fixtureId, FeedType.EventsAndMessages);
+            StopPublish(fixtureId, FeedType.RemoteDataStore);
+            StopPublish(fixtureId, FeedType.RemoteDataPublisher);
             StopPublish(fixtureId, FeedType.Heartbeat);
         }
         #endregion

@@ -3,12 +3,14 @@ using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.Models;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.MatchStateControl;
 using QuadeTra.LiveStats.Authentication;
 using QuadeTra.LiveStats.Publish;
 using QuadeTra.LiveStats.Publish.Models;
 using QuadeTra.LiveStats.Publish.Schedulers;
 using QuadeTra.LiveStats.Publish.Settings;
+using QuadeTra.LiveStats.RemoteStorage.Models.Arguments;
 using QuadeTra.LiveStats.RemoteStorage.Services;
 using Microsoft.Extensions.Options;
 using BasketballGeneralGameDetailsUpdatedEventDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.GeneralGameDetailsUpdatedEventDto;
@@ -54,7 +56,7 @@ public sealed class PublishStateAggregator : PublishStateAggregatorBase, IRemote
 
     private void ApplyEvent(MatchStartedEventDto @event)
     {
-        AggregatedValue aggregatedValue = GetOrCreateAggregatedValue(@event.FixtureId);
+        PublishStateValue aggregatedValue = GetOrCreateAggregatedValue(@event.FixtureId);
 
         // Set before scheduling so any scheduler logic that reads the aggregated value already
         // sees the game as started.
@@ -68,7 +70,7 @@ public sealed class PublishStateAggregator : PublishStateAggregatorBase, IRemote
 
     private void ApplyEvent(BasketballGeneralGameDetailsUpdatedEventDto @event)
     {
-        AggregatedValue aggregatedValue = GetOrCreateAggregatedValue(@event.FixtureId);
+        PublishStateValue aggregatedValue = GetOrCreateAggregatedValue(@event.FixtureId);
 
         // Only the scheduled start time is taken from the details update; other game details are
         // ignored here.
@@ -139,9 +141,9 @@ public sealed class PublishStateAggregator : PublishStateAggregatorBase, IRemote
     protected override void SetPublishable(string fixtureId, PublishType publishType, Action<bool> setPublishable)
     {
         var localGame = _localGamesRepository.Get(fixtureId);
-        // Publishable only when the local game exists, is a live game and is not in post-game
+        // Publishable only when the local game exists, is a remote (live) game and is not in post-game
         // edit; a fixture missing from the repository yields false.
-        var newValue = localGame is { GameKind: GameKind.Live, IsPostGameEdit: false };
+        var newValue = localGame is { GameKind: GameKind.Remote, IsPostGameEdit: false };
 
         setPublishable(newValue);
     }

@@ -387,7 +387,7 @@ namespace QuadeTra.LiveStats.Basketball.LocalStorage.Sqlite
                         // licence row has that key, Find returns null and that null is what gets
                         // translated.
                         var activeLicenseKey =
-                            connection.Find<Sqlite.Data.ApplicationSetting>(ApplicationSettingType.LicenseKey
+                            connection.Find<Sqlite.Data.ApplicationSetting>(ApplicationSettingType.ActiveLicenseKey
                                 .ToString());
 
                         if (activeLicenseKey == null)
@@ -439,7 +439,7 @@ namespace QuadeTra.LiveStats.Basketball.LocalStorage.Sqlite
                     connection.InsertOrReplace(new Sqlite.Data.ApplicationSetting
                     {
                         Value = license.LicenseKey,
-                        Key = ApplicationSettingType.LicenseKey.ToString()
+                        Key = ApplicationSettingType.ActiveLicenseKey.ToString()
                     });
                 });
             }

@@ -15,7 +15,6 @@ using QuadeTra.LiveStats.Models;
 using QuadeTra.LiveStats.RemoteData.Publisher.EventArgs;
 using QuadeTra.LiveStats.RemoteStorage.Models.Arguments;
 using QuadeTra.LiveStats.RemoteStorage.Services;
-using QuadeTra.LiveStats.DataContracts.Models;
 using QuadeTra.LiveStats.DataContracts.Events;
 using Microsoft.Extensions.Options;
 using FeedType = QuadeTra.LiveStats.Models.FeedType;
@@ -112,10 +111,10 @@ namespace QuadeTra.LiveStats.Basketball.Connection
                 return;
             }
             
-            StartPublishScheduler(@event.FixtureId, FeedType.Match);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
             StartPublishScheduler(@event.FixtureId, FeedType.LiveStream);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
-            StartPublishScheduler(@event.FixtureId, FeedType.Publishing);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
         }
 
         private void ApplyEvent(GeneralGameDetailsUpdatedEventDto @event)
@@ -130,10 +129,10 @@ namespace QuadeTra.LiveStats.Basketball.Connection
                 return;
             }
             
-            StartPublishScheduler(@event.FixtureId, FeedType.Match);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
             StartPublishScheduler(@event.FixtureId, FeedType.LiveStream);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
-            StartPublishScheduler(@event.FixtureId, FeedType.Publishing);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
         }
         
         private void ApplyEvent(GeneralGameDetailsUpdatedEventDtoV2 @event)
@@ -146,10 +145,10 @@ namespace QuadeTra.LiveStats.Basketball.Connection
                 return;
             }
             
-            StartPublishScheduler(@event.FixtureId, FeedType.Match);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
             StartPublishScheduler(@event.FixtureId, FeedType.LiveStream);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
-            StartPublishScheduler(@event.FixtureId, FeedType.Publishing);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
         }
         
         private void ApplyEvent(PregameStartedEventDto @event)
@@ -164,10 +163,10 @@ namespace QuadeTra.LiveStats.Basketball.Connection
                 return;
             }
             
-            StartPublishScheduler(@event.FixtureId, FeedType.Match);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataStore);
             StartPublishScheduler(@event.FixtureId, FeedType.LiveStream);
             StartPublishScheduler(@event.FixtureId, FeedType.Heartbeat);
-            StartPublishScheduler(@event.FixtureId, FeedType.Publishing);
+            StartPublishScheduler(@event.FixtureId, FeedType.RemoteDataPublisher);
         }
         
         /// <summary>
@@ -178,20 +177,20 @@ namespace QuadeTra.LiveStats.Basketball.Connection
         {
             switch (publishType)
             {
-                case FeedType.Match:
-                    Schedule(fixtureId, publishType, ConnectionType.Publish, () => RaisePublishStarted(fixtureId));
+                case FeedType.RemoteDataStore:
+                    Schedule(fixtureId, publishType, ConnectionType.Publishing, () => RaisePublishStarted(fixtureId));
                     break;
 
                 case FeedType.LiveStream:
-                    Schedule(fixtureId, publishType, ConnectionType.Publish, () => RaiseLiveStreamPublishStarted(fixtureId));
+                    Schedule(fixtureId, publishType, ConnectionType.Publishing, () => RaiseLiveStreamPublishStarted(fixtureId));
                     break;
 
                 case FeedType.Heartbeat:
-                    Schedule(fixtureId, publishType, ConnectionType.Publish, () => RaiseHeartbeatPublishStarted(fixtureId));
+                    Schedule(fixtureId, publishType, ConnectionType.Publishing, () => RaiseHeartbeatPublishStarted(fixtureId));
                     break;
                 
-                case FeedType.Publishing:
-                    Schedule(fixtureId, publishType, ConnectionType.Publish, () => RaiseRemoteDataPublisherPublishStarted(fixtureId));
+                case FeedType.RemoteDataPublisher:
+                    Schedule(fixtureId, publishType, ConnectionType.Publishing, () => RaiseRemoteDataPublisherPublishStarted(fixtureId));
                     break;
 
                 default:
@@ -203,20 +202,20 @@ namespace QuadeTra.LiveStats.Basketball.Connection
         {
             switch (publishType)
             {
-                case FeedType.Match:
-                    Stop(fixtureId, publishType, ConnectionType.Publish, () => RaisePublishStopped(fixtureId));
+                case FeedType.RemoteDataStore:
+                    Stop(fixtureId, publishType, ConnectionType.Publishing, () => RaisePublishStopped(fixtureId));
                     break;
 
                 case FeedType.LiveStream:
-                    Stop(fixtureId, publishType, ConnectionType.Publish, () => RaiseLiveStreamPublishStopped(fixtureId));
+                    Stop(fixtureId, publishType, ConnectionType.Publishing, () => RaiseLiveStreamPublishStopped(fixtureId));
                     break;
 
                 case FeedType.Heartbeat:
-                    Stop(fixtureId, publishType, ConnectionType.Publish, () => RaiseHeartbeatPublishStopped(fixtureId));
+                    Stop(fixtureId, publishType, ConnectionType.Publishing, () => RaiseHeartbeatPublishStopped(fixtureId));
                     break;
 
-                case FeedType.Publishing:
-                    Stop(fixtureId, publishType, ConnectionType.Publish, () => RaiseRemoteDataPublisherPublishStopped(fixtureId));
+                case FeedType.RemoteDataPublisher:
+                    Stop(fixtureId, publishType, ConnectionType.Publishing, () => RaiseRemoteDataPublisherPublishStopped(fixtureId));
                     break;
                 
                 default:
@@ -226,18 +225,28 @@ namespace QuadeTra.LiveStats.Basketball.Connection
 
         public override void StartAllPublishSchedulers(string fixtureId)
         {
-            StartPublishScheduler(fixtureId, FeedType.Match);
+            StartPublishScheduler(fixtureId, FeedType.RemoteDataStore);
             StartPublishScheduler(fixtureId, FeedType.LiveStream);
             StartPublishScheduler(fixtureId, FeedType.Heartbeat);
-            StartPublishScheduler(fixtureId, FeedType.Publishing);
+            StartPublishScheduler(fixtureId, FeedType.RemoteDataPublisher);
         }
 
         public override void StopAllPublishes(string fixtureId)
         {
-            StopPublish(fixtureId, FeedType.Match);
+            StopPublish(fixtureId, FeedType.RemoteDataStore);
             StopPublish(fixtureId, FeedType.LiveStream);
             StopPublish(fixtureId, FeedType.Heartbeat);
-            StopPublish(fixtureId, FeedType.Publishing);
+            StopPublish(fixtureId, FeedType.RemoteDataPublisher);
+        }
+
+        /// <summary>
+        /// The same rule as the basketball publish aggregator: only a remote game that is not being
+        /// edited after the game publishes; a fixture missing from the local repository does not.
+        /// </summary>
+        protected override void SetPublishable(string fixtureId, FeedType feed, Action<bool> setPublishable)
+        {
+            var localGame = _localGamesRepository.Get(fixtureId);
+            setPublishable(localGame is { GameKind: GameKind.Remote, IsPostGameEdit: false });
         }
 
         /// <summary>
@@ -298,14 +307,14 @@ namespace QuadeTra.LiveStats.Basketball.Connection
 
         private void OnRemoteDataStorePublishStarted(object? sender, RemoteDataStorePublishStateEventArgs e)
         {
-            // RemoteDataStore events belong to FeedType.Match, not FeedType.Publishing; the names
-            // do not line up one to one.
-            Enable(e.FixtureId, FeedType.Match, ConnectionType.Publish);
+            // RemoteDataStore events belong to FeedType.RemoteDataStore, not
+            // FeedType.RemoteDataPublisher.
+            Enable(e.FixtureId, FeedType.RemoteDataStore, ConnectionType.Publishing);
         }
 
         private void OnRemoteDataStorePublishStopped(object? sender, RemoteDataStorePublishStateEventArgs e)
         {
-            Disable(e.FixtureId, FeedType.Match, ConnectionType.Publish);
+            Disable(e.FixtureId, FeedType.RemoteDataStore, ConnectionType.Publishing);
         }
 
         /// <summary>
@@ -314,12 +323,12 @@ namespace QuadeTra.LiveStats.Basketball.Connection
         /// </summary>
         private void OnLiveStreamPublishStarted(object? sender, DataWarehouse.LiveStream.LiveStreamPublishStateEventArgs e)
         {
-            Enable(e.FixtureId, FeedType.LiveStream, ConnectionType.Publish);
+            Enable(e.FixtureId, FeedType.LiveStream, ConnectionType.Publishing);
         }
 
         private void OnLiveStreamPublishStopped(object? sender, DataWarehouse.LiveStream.LiveStreamPublishStateEventArgs e)
         {
-            Disable(e.FixtureId, FeedType.LiveStream, ConnectionType.Publish);
+            Disable(e.FixtureId, FeedType.LiveStream, ConnectionType.Publishing);
         }
 
         private void OnHeartbeatPublishStarted(object? sender, RemoteData.Heartbeat.Models.HeartbeatPublishStateEventArgs e)
@@ -328,25 +337,25 @@ namespace QuadeTra.LiveStats.Basketball.Connection
             // RaiseHeartbeatPublishStarted), so it is mapped back before updating state kept under
             // the local id.
             var originalFixtureId = _publishingFixtureIdHelper.GetOriginalFixtureId(e.FixtureId);
-            Enable(originalFixtureId, FeedType.Heartbeat, ConnectionType.Publish);
+            Enable(originalFixtureId, FeedType.Heartbeat, ConnectionType.Publishing);
         }
 
         private void OnHeartbeatPublishStopped(object? sender, RemoteData.Heartbeat.Models.HeartbeatPublishStateEventArgs e)
         {
             var originalFixtureId = _publishingFixtureIdHelper.GetOriginalFixtureId(e.FixtureId);
-            Disable(originalFixtureId, FeedType.Heartbeat, ConnectionType.Publish);
+            Disable(originalFixtureId, FeedType.Heartbeat, ConnectionType.Publishing);
         }
 
         private void OnPublishStarted(object? sender, PublishStateEventArgs e)
         {
             var originalFixtureId = _publishingFixtureIdHelper.GetOriginalFixtureId(e.FixtureId);
-            Enable(originalFixtureId, FeedType.Publishing, ConnectionType.Publish);
+            Enable(originalFixtureId, FeedType.RemoteDataPublisher, ConnectionType.Publishing);
         }
 
         private void OnPublishStopped(object? sender, PublishStateEventArgs e)
         {
             var originalFixtureId = _publishingFixtureIdHelper.GetOriginalFixtureId(e.FixtureId);
-            Disable(originalFixtureId, FeedType.Publishing, ConnectionType.Publish);
+            Disable(originalFixtureId, FeedType.RemoteDataPublisher, ConnectionType.Publishing);
         }
         
         /// <summary>

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.LocalStorage.ReportsSettings;
+using ReportsSettings = QuadeTra.LiveStats.LocalStorage.ReportsSettings;
 using QuadeTra.LiveStats.Models;
 using QuadeTra.LiveStats.Synchronization.Time;
 using Newtonsoft.Json;

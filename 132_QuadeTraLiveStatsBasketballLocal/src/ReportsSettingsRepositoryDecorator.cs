@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.LocalStorage.ReportsSettings;
+using ReportsSettings = QuadeTra.LiveStats.LocalStorage.ReportsSettings;
 using System;
 
 namespace QuadeTra.LiveStats.Basketball.LocalStorage

@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.LocalStorage.ReportsSettings;
+using ReportsSettings = QuadeTra.LiveStats.LocalStorage.ReportsSettings;
 using QuadeTra.LiveStats.Models;
 using QuadeTra.LiveStats.Synchronization.Time;
 using System;

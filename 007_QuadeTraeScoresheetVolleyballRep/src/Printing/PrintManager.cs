@@ -47,7 +47,7 @@ public class PrintManager : IPrintManager
     {
         // Values go to both the constructor and the initializer, so the initializer's values are
         // the ones left in place.
-        var printSetting = new PrintSettings(printerName, numberOfCopies, twoSided)
+        var printSetting = new PrintSettings(printerName, numberOfCopies, twoSided, null)
         {
             PrinterName = printerName,
             NumberOfCopies = numberOfCopies,

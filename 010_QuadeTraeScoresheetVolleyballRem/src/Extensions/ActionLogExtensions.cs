@@ -24,12 +24,12 @@ namespace QuadeTra.eScoresheet.Volleyball.RemoteDataPublisher.Extensions
 
             // Rally and match-end actions are anchored by an inner entry (the serve or the match
             // end), not by their own id.
-            if (nextAction.Type == ActionType.RallyStatus)
+            if (nextAction.Type == ActionType.Rally)
             {
                 return (nextAction as RallyAction)?.Serve?.Id;
             }
 
-            if (nextAction.Type == ActionType.MatchStatus)
+            if (nextAction.Type == ActionType.EndMatch)
             {
                 return (nextAction as EndMatchAction)?.MatchEndId;
             }

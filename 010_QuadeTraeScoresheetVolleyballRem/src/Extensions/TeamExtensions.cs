@@ -25,21 +25,21 @@ namespace QuadeTra.eScoresheet.Volleyball.RemoteDataPublisher.Extensions
         {
             // When team one holds the right-hand advantage, the home/visiting mapping is swapped
             // for both teams.
-            var reverse = value.Setup.TeamOneDetails.TeamAdvantage == TeamAdvantage.Right;
+            var reverse = value.Setup.TeamOneDetails.TeamAdvantage == TeamAdvantage.Away;
 
-            if (teamId == TeamId.One)
+            if (teamId == TeamId.TeamOne)
             {
                 if (!reverse)
                 {
                     return Team.Home;
                 }
 
-                return Team.Visiting;
+                return Team.Away;
             }
 
             if (!reverse)
             {
-                return Team.Visiting;
+                return Team.Away;
             }
 
             return Team.Home;

@@ -215,8 +215,7 @@ public sealed class MessageTranslator : IMessageTranslator
 
         // Only point-related deletions move the serving team or court, so every other action type
         // ends here without a court-state update.
-        if (actionType is not (ActionType.Point or ActionType.PointReverseAdded
-            or ActionType.PointReverseDeleted))
+        if (actionType is not ActionType.Point)
         {
             yield break;
         }
@@ -312,8 +311,9 @@ public sealed class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// Maps the ending reason and the winner's side to the feed's set end type. Example: Completed
-    /// with a Home winner gives Winner, but with an Away winner gives Forfeited. Any combination
+    /// Maps the ending reason and the winner's side to the feed's set end type. Example: RegularEnd
+    /// with a Home winner gives WinnerHome, Forfeit with an Away winner gives
+    /// WinnerAwayByRetirementOrDefault. Any combination
     /// not listed, including a null team, gives null.
     /// </summary>
     private static SetEndType? GetSetEndType(EndGamesetAction endGamesetAction, Team team)
@@ -321,20 +321,20 @@ public sealed class MessageTranslator : IMessageTranslator
         return endGamesetAction switch
         {
             {
-                Reason: ReasonOfEnding.Completed
-            } when team == Team.Home => SetEndType.Winner,
+                Reason: ReasonOfEnding.RegularEnd
+            } when team == Team.Home => SetEndType.WinnerHome,
             {
-                Reason: ReasonOfEnding.Completed
-            } when team == Team.Away => SetEndType.Forfeited,
+                Reason: ReasonOfEnding.RegularEnd
+            } when team == Team.Away => SetEndType.WinnerAway,
             {
-                Reason: ReasonOfEnding.Retired or ReasonOfEnding.Disqualified
-            } when team == Team.Home => SetEndType.Disqualified,
+                Reason: ReasonOfEnding.Forfeit or ReasonOfEnding.IncompleteTeam
+            } when team == Team.Home => SetEndType.WinnerHomeByRetirementOrDefault,
             {
-                Reason: ReasonOfEnding.Retired or ReasonOfEnding.Disqualified
-            } when team == Team.Away => SetEndType.Abandoned,
+                Reason: ReasonOfEnding.Forfeit or ReasonOfEnding.IncompleteTeam
+            } when team == Team.Away => SetEndType.WinnerAwayByRetirementOrDefault,
             {
-                Reason: ReasonOfEnding.Abandoned
-            } => SetEndType.NotCompleted,
+                Reason: ReasonOfEnding.Interrupted
+            } => SetEndType.Draw,
             _ => null
         };
     }
@@ -408,12 +408,12 @@ public sealed class MessageTranslator : IMessageTranslator
     {
         return position switch
         {
-            1 => PlayerCourtPosition.I,
-            2 => PlayerCourtPosition.II,
-            3 => PlayerCourtPosition.III,
-            4 => PlayerCourtPosition.IV,
-            5 => PlayerCourtPosition.V,
-            6 => PlayerCourtPosition.VI,
+            1 => PlayerCourtPosition.Zone1,
+            2 => PlayerCourtPosition.Zone2,
+            3 => PlayerCourtPosition.Zone3,
+            4 => PlayerCourtPosition.Zone4,
+            5 => PlayerCourtPosition.Zone5,
+            6 => PlayerCourtPosition.Zone6,
             _ => null
         };
     }
@@ -496,9 +496,9 @@ public sealed class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// Example: Completed with a Home winner gives VictoryForTeamOne, Retired with an Away winner
-    /// gives DefeatForTeamTwo. Abandoned, and any case without a matching side, such as a null
-    /// team, gives Draw.
+    /// Example: RegularEnd with a Home winner gives WinnerHome, Forfeit with an Away winner
+    /// gives WinnerAwayByRetirementOrDefault. Interrupted gives Abandoned; any case without a
+    /// matching side, such as a null team, gives NoWinnerDueToRetirementOrDefault.
     /// </summary>
     private static MatchEndOutcome GetMatchEndOutcome(
         EndMatchAction endMatchAction,
@@ -506,21 +506,21 @@ public sealed class MessageTranslator : IMessageTranslator
         endMatchAction switch
         {
             {
-                Reason: ReasonOfEnding.Completed
-            } when team == Team.Home => MatchEndOutcome.VictoryForTeamOne,
+                Reason: ReasonOfEnding.RegularEnd
+            } when team == Team.Home => MatchEndOutcome.WinnerHome,
             {
-                Reason: ReasonOfEnding.Completed
-            } when team == Team.Away => MatchEndOutcome.VictoryForTeamTwo,
+                Reason: ReasonOfEnding.RegularEnd
+            } when team == Team.Away => MatchEndOutcome.WinnerAway,
             {
-                Reason: ReasonOfEnding.Retired or ReasonOfEnding.Disqualified
-            } when team == Team.Home => MatchEndOutcome.DefeatForTeamOne,
+                Reason: ReasonOfEnding.Forfeit or ReasonOfEnding.IncompleteTeam
+            } when team == Team.Home => MatchEndOutcome.WinnerHomeByRetirementOrDefault,
             {
-                Reason: ReasonOfEnding.Retired or ReasonOfEnding.Disqualified
-            } when team == Team.Away => MatchEndOutcome.DefeatForTeamTwo,
+                Reason: ReasonOfEnding.Forfeit or ReasonOfEnding.IncompleteTeam
+            } when team == Team.Away => MatchEndOutcome.WinnerAwayByRetirementOrDefault,
             {
-                Reason: ReasonOfEnding.Abandoned
-            } => MatchEndOutcome.Draw,
-            _ => MatchEndOutcome.Draw
+                Reason: ReasonOfEnding.Interrupted
+            } => MatchEndOutcome.Abandoned,
+            _ => MatchEndOutcome.NoWinnerDueToRetirementOrDefault
         };
 
     private static IEnumerable<IMessage> Create(MedicalAssistanceCancelledAndDeletedEvent @event, ISharedActionValue value)
@@ -584,7 +584,7 @@ public sealed class MessageTranslator : IMessageTranslator
             Team = team,
             PlayerOutId = playerOut?.Id.QuadeTraId,
             PlayerInId = playerIn?.Id.QuadeTraId,
-            SubstitutionType = SubstitutionType.Tactical,
+            SubstitutionType = SubstitutionType.Regular,
             SetNumber = medicalTimeoutAction.GamesetNumber,
             IsConfirmed = medicalTimeoutAction.IsConfirmed,
             Id = substitution.Id,
@@ -734,7 +734,7 @@ public sealed class MessageTranslator : IMessageTranslator
             ChallengeAction => PointReason.Challenge,
             ProtestAction => PointReason.Protest,
             SanctionAction => PointReason.Sanction,
-            _ => PointReason.Point
+            _ => PointReason.Rally
         };
 
     private static PointAction GetPointAction(Guid actionId, ISharedActionValue value)
@@ -789,16 +789,16 @@ public sealed class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// Awarded maps to Confirmed, Dismissed to Canceled and Reset to Pending; null or any other
+    /// Each protest outcome maps to the point outcome of the same name; null or any other
     /// value gives null.
     /// </summary>
     private static PointOutcome? TranslateProtestPointOutcome(ProtestOutcome? protestOutcome)
     {
         return protestOutcome switch
         {
-            ProtestOutcome.Awarded => PointOutcome.Confirmed,
-            ProtestOutcome.Dismissed => PointOutcome.Canceled,
-            ProtestOutcome.Reset => PointOutcome.Pending,
+            ProtestOutcome.ReverseDecision => PointOutcome.ReverseDecision,
+            ProtestOutcome.Resume => PointOutcome.Resume,
+            ProtestOutcome.ReplayRally => PointOutcome.ReplayRally,
             _ => null
         };
     }
@@ -829,12 +829,12 @@ public sealed class MessageTranslator : IMessageTranslator
         // state applies; the other list is empty. Unknown states give null.
         return eventScoreReliabilityType switch
         {
-            ScoreReliabilityType.Reliable => new Reasons
+            ScoreReliabilityType.Correct => new Reasons
             {
                 Reliable = new[] { "Unreliable score" },
                 Unreliable = Array.Empty<string>()
             },
-            ScoreReliabilityType.Unreliable => new Reasons
+            ScoreReliabilityType.Incorrect => new Reasons
             {
                 Reliable = Array.Empty<string>(),
                 Unreliable = new[] { "Unreliable score" }
@@ -911,30 +911,30 @@ public sealed class MessageTranslator : IMessageTranslator
                 ChallengeOutcome.Successful,
             Domain.Shared.GameActions.Challenge.ChallengeOutcome.Unsuccessful => 
                 ChallengeOutcome.Unsuccessful,
-            Domain.Shared.GameActions.Challenge.ChallengeOutcome.Lost => 
-                ChallengeOutcome.Lost,
+            Domain.Shared.GameActions.Challenge.ChallengeOutcome.PictureUnavailable => 
+                ChallengeOutcome.PictureUnavailable,
             _ => null
         };
     }
 
     /// <summary>
-    /// Awarded goes to the home side when team one is home, Revoked to the other side. Example:
-    /// with team one away, Awarded gives AwayAwarded and Revoked gives HomeAwarded.
+    /// TeamOne goes to the home side when team one is home, TeamTwo to the other side. Example:
+    /// with team one away, TeamOne gives PointAway and TeamTwo gives PointHome.
     /// </summary>
     private static ChallengePointOutcome? TranslateChallengePointOutcome(Domain.Shared.GameActions.Challenge.ChallengePointOutcome? challengePointOutcome, bool isTeamOneHome)
     {
         return challengePointOutcome switch
         {
-            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.Pending => 
-                ChallengePointOutcome.Pending,
-            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.Awarded => 
-                isTeamOneHome ? ChallengePointOutcome.HomeAwarded : ChallengePointOutcome.AwayAwarded,
-            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.Revoked => 
-                isTeamOneHome ? ChallengePointOutcome.AwayAwarded : ChallengePointOutcome.HomeAwarded,
-            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.Canceled => 
-                ChallengePointOutcome.Canceled,
-            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.Replay => 
-                ChallengePointOutcome.Replay,
+            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.Resume => 
+                ChallengePointOutcome.Resume,
+            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.TeamOne => 
+                isTeamOneHome ? ChallengePointOutcome.PointHome : ChallengePointOutcome.PointAway,
+            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.TeamTwo => 
+                isTeamOneHome ? ChallengePointOutcome.PointAway : ChallengePointOutcome.PointHome,
+            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.ReverseDecision => 
+                ChallengePointOutcome.ReverseDecision,
+            Domain.Shared.GameActions.Challenge.ChallengePointOutcome.ReplayPoint => 
+                ChallengePointOutcome.ReplayRally,
             _ => null
         };
     }
@@ -946,9 +946,9 @@ public sealed class MessageTranslator : IMessageTranslator
         // nullable.
         return challengeCaller switch
             {
-                ChallengeCaller.Home => isTeamOneHome ? ChallengeRequestor.HomeTeam : ChallengeRequestor.AwayTeam,
-                ChallengeCaller.Away => isTeamOneHome ? ChallengeRequestor.AwayTeam : ChallengeRequestor.HomeTeam,
-                _ => ChallengeRequestor.Undefined
+                ChallengeCaller.TeamOne => isTeamOneHome ? ChallengeRequestor.Home : ChallengeRequestor.Away,
+                ChallengeCaller.TeamTwo => isTeamOneHome ? ChallengeRequestor.Away : ChallengeRequestor.Home,
+                _ => ChallengeRequestor.Referee
             };
     }
 
@@ -1035,8 +1035,8 @@ public sealed class MessageTranslator : IMessageTranslator
         {
             CoinTossOption.Serve => CoinTossChoice.Serve,
             CoinTossOption.Receive => CoinTossChoice.Receive,
-            CoinTossOption.CourtLeft => CoinTossChoice.CourtLeft,
-            CoinTossOption.CourtRight => CoinTossChoice.CourtRight,
+            CoinTossOption.LeftSide => CoinTossChoice.LeftSide,
+            CoinTossOption.RightSide => CoinTossChoice.RightSide,
             _ => null
         };
     }
@@ -1206,7 +1206,7 @@ public sealed class MessageTranslator : IMessageTranslator
             Team = team,
             PlayerInId = playerIn?.Id.QuadeTraId,
             PlayerOutId = playerOut?.Id.QuadeTraId,
-            SubstitutionType = SubstitutionType.Tactical,
+            SubstitutionType = SubstitutionType.Regular,
             SetNumber = substitutionAction.GamesetNumber,
             IsConfirmed = substitutionAction.IsConfirmed,
             InsertBeforeActionId = insertBeforeActionId,
@@ -1257,20 +1257,20 @@ public sealed class MessageTranslator : IMessageTranslator
     }
     
     /// <summary>
-    /// OutOfGame is sent as Medical and Unknown as Team; a null type gives null.
+    /// Team is sent as Facultative and Media as Technical; a null type gives null.
     /// </summary>
     private static TimeOutType? TranslateTimeOutType(Domain.Shared.GameActions.Timeout.TimeoutType? timeOutType)
     {
         return timeOutType switch
         {
             Domain.Shared.GameActions.Timeout.TimeoutType.Team => 
-                TimeOutType.Team,
-            Domain.Shared.GameActions.Timeout.TimeoutType.OutOfGame => 
+                TimeOutType.Facultative,
+            Domain.Shared.GameActions.Timeout.TimeoutType.Medical => 
                 TimeOutType.Medical,
             Domain.Shared.GameActions.Timeout.TimeoutType.Technical => 
                 TimeOutType.Technical,
-            Domain.Shared.GameActions.Timeout.TimeoutType.Unknown => 
-                TimeOutType.Team,
+            Domain.Shared.GameActions.Timeout.TimeoutType.Media => 
+                TimeOutType.Technical,
             _ => null
         };
     }
@@ -1361,25 +1361,23 @@ public sealed class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// Confirmed with no type is an official warning, Delay a delay warning, Penalty a penalty.
-    /// Pending has no delay variant, so a pending Delay, and any other unlisted type, gives null.
-    /// Rejections ignore the type.
+    /// An improper request is sent as such whatever the outcome; a Delay warning or penalty is a
+    /// delay warning or delay sanction; otherwise the outcome gives the type.
     /// </summary>
     private static SanctionType? GetSanctionType(SanctionAction sanctionAction)
     {
         return sanctionAction.SanctionOutcome switch
         {
-            Domain.Shared.GameActions.Sanction.SanctionOutcome.Confirmed => 
-                sanctionAction.SanctionType is null ? SanctionType.OfficialWarning :
-                sanctionAction.SanctionType is Domain.Shared.GameActions.Sanction.SanctionType.Delay ? SanctionType.DelayWarning :
-                sanctionAction.SanctionType is Domain.Shared.GameActions.Sanction.SanctionType.Penalty ? SanctionType.Penalty : null,
-            Domain.Shared.GameActions.Sanction.SanctionOutcome.ConfirmationPending =>
-                sanctionAction.SanctionType is null ? SanctionType.OfficialWarningPending :
-                sanctionAction.SanctionType is Domain.Shared.GameActions.Sanction.SanctionType.Penalty ? SanctionType.PenaltyPending : null,
-            Domain.Shared.GameActions.Sanction.SanctionOutcome.Rejected => 
-                SanctionType.OfficialWarningRejection,
-            Domain.Shared.GameActions.Sanction.SanctionOutcome.RejectionPending => 
-                SanctionType.OfficialWarningRejectionPending,
+            _ when sanctionAction.SanctionType is Domain.Shared.GameActions.Sanction.SanctionType.ImproperRequest =>
+                SanctionType.ImproperRequest,
+            Domain.Shared.GameActions.Sanction.SanctionOutcome.Warning => 
+                sanctionAction.SanctionType is Domain.Shared.GameActions.Sanction.SanctionType.Delay ? SanctionType.DelayWarning : SanctionType.Warning,
+            Domain.Shared.GameActions.Sanction.SanctionOutcome.Penalty =>
+                sanctionAction.SanctionType is Domain.Shared.GameActions.Sanction.SanctionType.Delay ? SanctionType.DelaySanction : SanctionType.Penalty,
+            Domain.Shared.GameActions.Sanction.SanctionOutcome.Expulsion => 
+                SanctionType.Expulsion,
+            Domain.Shared.GameActions.Sanction.SanctionOutcome.Disqualification => 
+                SanctionType.Disqualification,
             _ => null
         };
     }
@@ -1400,7 +1398,7 @@ public sealed class MessageTranslator : IMessageTranslator
             Team = team,
             PlayerOutId = playerOut?.Id.QuadeTraId,
             PlayerInId = playerIn?.Id.QuadeTraId,
-            SubstitutionType = SubstitutionType.Tactical,
+            SubstitutionType = SubstitutionType.Regular,
             SetNumber = sanctionAction.GamesetNumber,
             IsConfirmed = isConfirmed,
             LinkedActionId = sanctionAction.Id,

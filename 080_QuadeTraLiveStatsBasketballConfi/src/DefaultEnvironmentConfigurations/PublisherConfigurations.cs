@@ -13,7 +13,7 @@ internal static class PublisherConfigurations
     {
         // Outside Prod the source gets the suffix "Test", so "GeniusLiveStats" becomes
         // "GeniusLiveStatsTest" and test data is kept apart from live data.
-        var source = environmentType == EnvironmentType.Prod ?
+        var source = environmentType == EnvironmentType.Production ?
             applicationSource :
             applicationSource + TestSourcePostfix;
 

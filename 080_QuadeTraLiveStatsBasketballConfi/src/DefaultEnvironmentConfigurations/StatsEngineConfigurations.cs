@@ -42,11 +42,11 @@ internal static class StatsEngineConfigurations
         // ".test" gives api.test.wh.
         return envType switch
         {
-            EnvironmentType.Prod => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
+            EnvironmentType.Production => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
                 string.Empty),
-            EnvironmentType.Spc => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
+            EnvironmentType.Uat => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
                 ".uat"),
-            EnvironmentType.Ci => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
+            EnvironmentType.Test => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
                 ".test"),
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported."),
         };
@@ -56,9 +56,9 @@ internal static class StatsEngineConfigurations
     {
         return envType switch
         {
-            EnvironmentType.Prod => string.Format("live{0}.wh.quadetra.com", string.Empty),
-            EnvironmentType.Spc => string.Format("live{0}.wh.quadetra.com", ".uat"),
-            EnvironmentType.Ci => string.Format("live{0}.wh.quadetra.com", ".test"),
+            EnvironmentType.Production => string.Format("live{0}.wh.quadetra.com", string.Empty),
+            EnvironmentType.Uat => string.Format("live{0}.wh.quadetra.com", ".uat"),
+            EnvironmentType.Test => string.Format("live{0}.wh.quadetra.com", ".test"),
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported."),
         };
     }
@@ -70,8 +70,8 @@ internal static class StatsEngineConfigurations
     {
         return envType switch
         {
-            EnvironmentType.Prod => string.Format("https://statisticians{0}.scorers-network.example/", string.Empty),
-            EnvironmentType.Spc or EnvironmentType.Ci => string.Format("https://statisticians{0}.scorers-network.example/", ".test"),
+            EnvironmentType.Production => string.Format("https://statisticians{0}.scorers-network.example/", string.Empty),
+            EnvironmentType.Uat or EnvironmentType.Test => string.Format("https://statisticians{0}.scorers-network.example/", ".test"),
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported."),
         };
     }

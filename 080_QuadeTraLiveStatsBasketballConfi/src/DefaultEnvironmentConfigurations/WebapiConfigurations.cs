@@ -16,7 +16,7 @@ internal static class WebapiConfigurations
     private static string GetDefaultWebApiUrl(EnvironmentType envType) =>
         envType switch
         {
-            EnvironmentType.Prod => "https://collection.playbyplay.api.statsfeed.example/",
+            EnvironmentType.Production => "https://collection.playbyplay.api.statsfeed.example/",
             EnvironmentType.Uat => "https://uat.collection.playbyplay.api.statsfeed.example/",
             EnvironmentType.Test => "https://ci.collection.playbyplay.api.statsfeed.example/",
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported.")

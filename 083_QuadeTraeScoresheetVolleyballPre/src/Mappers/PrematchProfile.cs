@@ -288,9 +288,9 @@ public sealed class PrematchProfile : Profile
     {
         return discipline switch
         {
-            "Beach Volleyball" => Discipline.BeachVolleyball,
-            "Snow Volleyball" => Discipline.SnowVolleyball,
-            "Volleyball" => Discipline.Volleyball,
+            "Beach Volleyball" => Discipline.Beach,
+            "Snow Volleyball" => Discipline.Snow,
+            "Volleyball" => Discipline.Indoor,
             _ => throw new ArgumentOutOfRangeException(nameof(discipline), discipline, "Wrong discipline in Prematch.")
         };
     }
@@ -305,13 +305,13 @@ public sealed class PrematchProfile : Profile
         {
             "1st Referee" => OfficialType.FirstReferee,
             "2nd Referee" => OfficialType.SecondReferee,
-            "Challenge Referee" => OfficialType.ReplayReferee,
-            "Assistant scorer" => OfficialType.Statistician,
+            "Challenge Referee" => OfficialType.Challenge,
+            "Assistant scorer" => OfficialType.Assistant,
             "Scorer" => OfficialType.Scorer,
-            "Line judge 1" => OfficialType.LineJudgeOne,
-            "Line judge 2" => OfficialType.LineJudgeTwo,
-            "Line judge 3" => OfficialType.LineJudgeThree,
-            "Line judge 4" => OfficialType.LineJudgeFour,
+            "Line judge 1" => OfficialType.FirstLineJudge,
+            "Line judge 2" => OfficialType.SecondLineJudge,
+            "Line judge 3" => OfficialType.ThirdLineJudge,
+            "Line judge 4" => OfficialType.FourthLineJudge,
             "Referee coach" => null,
             "Supervisor" => null,
             _ => null

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using QuadeTra.LiveStats.LocalStorage;
 using QuadeTra.LiveStats.LocalStorage.LiteDB;
 
 namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.License

@@ -10,5 +10,5 @@ public interface ISetupDataProvider
 {
     GameSetup Get(string fixtureId);
 
-    GameSetup Get(LocalGame localGame);
+    GameSetup Get(LiveStats.LocalStorage.LocalGames.LocalGame localGame);
 }

@@ -23,7 +23,7 @@ public class SetupDataProvider : ISetupDataProvider
         return null;
     }
 
-    public virtual pre.GameSetup Get(LocalGame localGame)
+    public virtual pre.GameSetup Get(LiveStats.LocalStorage.LocalGames.LocalGame localGame)
     {
 
         pre.GameSetup result = null;

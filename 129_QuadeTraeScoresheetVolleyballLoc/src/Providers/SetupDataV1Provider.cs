@@ -14,7 +14,7 @@ public sealed class SetupDataV1Provider : SetupDataProvider
     /// A "v2" setup is returned as stored. Anything else is read as a version-one setup and
     /// converted.
     /// </summary>
-    public override pre.V2.GameSetup Get(LocalGame localGame)
+    public override pre.V2.GameSetup Get(LiveStats.LocalStorage.LocalGames.LocalGame localGame)
     {
 
         pre.V2.GameSetup result = null;

@@ -87,7 +87,7 @@ public static class CompetitionTranslator
             case "ZONE_CHAMPIONSHIPS":
                 return CompetitionStandard.ZoneChampionships;
             case "NONCONTINENTAL_CHAMPIONSHIPS":
-                return CompetitionStandard.NonContinentalChampionships;
+                return CompetitionStandard.NoncontinentalChampionships;
             case "FRIENDLIES":
                 return CompetitionStandard.Friendlies;
             case "INTERNATIONAL":

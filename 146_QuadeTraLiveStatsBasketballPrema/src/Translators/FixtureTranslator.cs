@@ -2,6 +2,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V2;
 using QuadeTra.LiveStats.Prematch.Contracts.V1.Basketball;
 using QuadeTra.LiveStats.Prematch.Contracts.V1.Common;
+using FixtureDto = QuadeTra.LiveStats.Prematch.Contracts.V1.Basketball.FixtureDto;
 
 namespace QuadeTra.LiveStats.Basketball.Prematch.Translators
 {

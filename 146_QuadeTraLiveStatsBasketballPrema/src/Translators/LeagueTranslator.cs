@@ -33,9 +33,9 @@ public static class LeagueTranslator
         switch(geoRegion)
         {
             case "LOCAL":
-                // "LOCAL" maps to the member named LocalG; keep this pairing when renaming either
+                // "LOCAL" maps to the member named Local; keep this pairing when renaming either
                 // side.
-                return LocalStorage.Models.V2.GeographicRegion.LocalG;
+                return LocalStorage.Models.V2.GeographicRegion.Local;
             case "STATE":
                 return LocalStorage.Models.V2.GeographicRegion.State;
             case "NATIONAL":

@@ -2,6 +2,8 @@ using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V2;
 using QuadeTra.LiveStats.Basketball.Prematch.Translators;
 using QuadeTra.LiveStats.Prematch.Contracts.V1.Basketball;
 using QuadeTra.LiveStats.Prematch.Contracts.V1.Common;
+using FixtureDto = QuadeTra.LiveStats.Prematch.Contracts.V1.Basketball.FixtureDto;
+using PlayerStatisticsDto = QuadeTra.LiveStats.Prematch.Contracts.V1.Basketball.PlayerStatisticsDto;
 
 namespace QuadeTra.LiveStats.Basketball.Prematch.Translators;
 

@@ -135,16 +135,16 @@ public static class TeamTranslator
 
     /// <summary>
     /// Unlike the other lookups this match is case-sensitive, and both "AssistantCoach" and
-    /// "Assistant Coach" map to the same type. "Team" maps to Conference.
+    /// "Assistant Coach" map to the same type. "Team" maps to Team.
     /// </summary>
     private static StaffType? ToTeamStaffType(this string? role) =>
         role switch
         {
             "Captain" => StaffType.Captain,
-            "ViceCaptain" => StaffType.Vicecaptain,
+            "ViceCaptain" => StaffType.ViceCaptain,
             "HeadCoach" => StaffType.HeadCoach,
             "AssistantCoach" => StaffType.AssistantCoach,
-            "Team" => StaffType.Conference,
+            "Team" => StaffType.Team,
             "MedicalStaff" => StaffType.MedicalStaff,
             "Assistant Coach" => StaffType.AssistantCoach,
             "Coach" => StaffType.Coach,

@@ -130,7 +130,7 @@ public class ScoresheetReportGenerator : ReportGeneratorBase
                     // nothing to the report.
                     switch (medicalAssistance.MedicalAssistanceType)
                     {
-                        case MedicalAssistanceType.Timeout:
+                        case MedicalAssistanceType.MedicalTimeout:
                             // Injury entries without an incoming player are skipped, like plain
                             // substitutions.
                             HandleMedicalTimeoutAction(gameAction as MedicalTimeoutAction, gamesetDetails, sharedActionValue);
@@ -311,7 +311,7 @@ public class ScoresheetReportGenerator : ReportGeneratorBase
         });
 
         // Improper-request sanctions are also counted per team.
-        if (action.SanctionType == Domain.Shared.GameActions.Sanction.SanctionType.Improper)
+        if (action.SanctionType == Domain.Shared.GameActions.Sanction.SanctionType.ImproperRequest)
         {
             details.GetTeamDetails(action.SanctionedTeamId).ImproperRequestCount++;
         }

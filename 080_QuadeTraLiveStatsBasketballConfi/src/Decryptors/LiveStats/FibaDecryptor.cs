@@ -12,7 +12,7 @@ internal static class FibaDecryptor
         {
             EnvironmentType.Test => DecryptTest(index),
             EnvironmentType.Uat => DecryptUat(index),
-            EnvironmentType.Prod => DecryptProd(index),
+            EnvironmentType.Production => DecryptProd(index),
             _ => throw new ArgumentOutOfRangeException(nameof(environmentType), environmentType, null)
         };
     }

@@ -61,11 +61,11 @@ public class AltavanDefaultEnvironmentConfigReader : DefaultEnvironmentConfigura
         // back to a default URL.
         return envType switch
         {
-            EnvironmentType.Prod =>
+            EnvironmentType.Production =>
                 "https://collection.playbyplay.api.quadetra.com/api/v1/applications/livestats/sports/basketball/leagues/altavan/",
-            EnvironmentType.Spc =>
+            EnvironmentType.Uat =>
                 "https://uat.collection.playbyplay.api.quadetra.com/api/v1/applications/livestats/sports/basketball/leagues/altavan/",
-            EnvironmentType.Ci =>
+            EnvironmentType.Test =>
                 "https://ci.collection.playbyplay.api.quadetra.com/api/v1/applications/livestats/sports/basketball/leagues/altavan/",
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported.")
         };
@@ -205,8 +205,8 @@ public class AltavanDefaultEnvironmentConfigReader : DefaultEnvironmentConfigura
     {
         return envType switch
         {
-            EnvironmentType.Prod => false,
-            EnvironmentType.Spc or EnvironmentType.Ci => true,
+            EnvironmentType.Production => false,
+            EnvironmentType.Uat or EnvironmentType.Test => true,
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported."),
         };
     }

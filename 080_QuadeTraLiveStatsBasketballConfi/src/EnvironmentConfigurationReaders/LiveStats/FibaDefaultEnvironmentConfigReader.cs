@@ -62,9 +62,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "https://collection.api.example/api/v1/applications/livestats/sports/basketball/leagues/fiba/";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "https://uat.collection.api.example/api/v1/applications/livestats/sports/basketball/leagues/fiba/";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "https://ci.collection.api.example/api/v1/applications/livestats/sports/basketball/leagues/fiba/";
                 default:
                     throw new NotSupportedException($"Environment '{envType}' is not supported.");
@@ -158,9 +158,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "https://www.livestats-webcast.example";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "http://uat.livestats-webcast.example";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "http://test.livestats-webcast.example";
                 default:
                     throw new NotSupportedException($"Environment '{envType}' is not supported.");
@@ -212,9 +212,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return false;
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return true;
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return true;
                 default:
                     throw new NotSupportedException($"Environment '{envType}' is not supported.");

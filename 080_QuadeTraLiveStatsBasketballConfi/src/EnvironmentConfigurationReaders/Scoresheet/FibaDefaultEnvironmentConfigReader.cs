@@ -62,9 +62,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "https://collection.api.example/api/v1/applications/scoresheet/sports/basketball/leagues/fiba/";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "https://uat.collection.api.example/api/v1/applications/scoresheet/sports/basketball/leagues/fiba/";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "https://ci.collection.api.example/api/v1/applications/scoresheet/sports/basketball/leagues/fiba/";
                 default:
                     throw new NotSupportedException($"Environment '{envType}' is not supported.");
@@ -111,9 +111,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "<auth-client-id-production>";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "<auth-client-id-uat>";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "<auth-client-id-ci>";
                 default:
                     throw new NotSupportedException($"Environment '{environment}' is not supported.");
@@ -126,9 +126,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "tenant.login.example";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "tenant-uat.login.example";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "tenant-ci.login.example";
                 default:
                     throw new NotSupportedException($"Environment '{environment}' is not supported.");
@@ -141,9 +141,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "https://token-exchange.example";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "https://token-exchange.uat.example";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "https://token-exchange.ci.example";
                 default:
                     throw new NotSupportedException($"Environment '{environment}' is not supported.");
@@ -156,9 +156,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return "https://collection.app.example/login/outcome";
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return "https://uat.collection.app.example/login/outcome";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "https://ci.collection.app.example/login/outcome";
                 default:
                     throw new NotSupportedException($"Environment '{environment}' is not supported.");
@@ -243,9 +243,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationRe
             {
                 case EnvironmentType.Production:
                     return false;
-                case EnvironmentType.UserAcceptanceTest:
+                case EnvironmentType.Uat:
                     return true;
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return true;
                 default:
                     throw new NotSupportedException($"Environment '{envType}' is not supported.");

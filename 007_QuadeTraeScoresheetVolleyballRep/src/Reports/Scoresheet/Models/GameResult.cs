@@ -25,8 +25,8 @@ public class GameResult
 
     public TeamResult GetTeamResult(TeamId teamId)
     {
-        // Any id other than Team1 selects team two, so a TeamId outside the two teams silently
+        // Any id other than TeamOne selects team two, so a TeamId outside the two teams silently
         // reads team two's result.
-        return teamId == TeamId.Team1 ? TeamOneResult : TeamTwoResult;
+        return teamId == TeamId.TeamOne ? TeamOneResult : TeamTwoResult;
     }
 }

@@ -50,12 +50,12 @@ public class GamesetDetails
 
     public int GetTeamScore(TeamId teamId)
     {
-        return teamId == TeamId.Team1 ? Score.TeamOneScore : Score.TeamTwoScore;
+        return teamId == TeamId.TeamOne ? Score.TeamOneScore : Score.TeamTwoScore;
     }
 
     public GamesetTeamDetails GetTeamDetails(TeamId teamId)
     {
-        return teamId == TeamId.Team1 ? TeamOne : TeamTwo;
+        return teamId == TeamId.TeamOne ? TeamOne : TeamTwo;
     }
 
     /// <summary>
@@ -80,13 +80,13 @@ public class GamesetDetails
             {
                 Timeouts = TeamOne.Timeouts.Count,
                 Substitutions = TeamOne.SubstitutionCount,
-                Wins = WinnerTeamId == TeamId.Team1 ? 1 : 0,
+                Wins = WinnerTeamId == TeamId.TeamOne ? 1 : 0,
             },
             TeamTwoResult = new TeamResult
             {
                 Timeouts = TeamTwo.Timeouts.Count,
                 Substitutions = TeamTwo.SubstitutionCount,
-                Wins = WinnerTeamId == TeamId.Team2 ? 1 : 0,
+                Wins = WinnerTeamId == TeamId.TeamTwo ? 1 : 0,
             },
             Score = Score.Clone(),
             DurationInMinutes = GetGamesetDurationInMinutes(),

@@ -100,7 +100,7 @@ public class ScoresheetReport
 
         return nonNullReason switch
         {
-            RecoveryInterruptionReason.NormalBonafide => "Toilet Break",
+            RecoveryInterruptionReason.ToiletBreak => "Toilet Break",
             RecoveryInterruptionReason.Illness => "Illness",
             RecoveryInterruptionReason.TraumaticInjury => "Traumatic Injury",
             _ => "",
