@@ -83,9 +83,9 @@ public class RunnerTests
     }
 
     [Theory]
-    [InlineData(0, true)]
-    [InlineData(3010, false)] // installed, a restart is needed
-    public async Task InstallsTheDownloadedPackage(int exitCode, bool clearDown)
+    [InlineData(0, true, ProgressStatus.Finished)]
+    [InlineData(67, false, ProgressStatus.Failed)] // the installer failed
+    public async Task InstallsTheDownloadedPackage(int exitCode, bool clearDown, ProgressStatus expected)
     {
         var work = Directory.CreateTempSubdirectory().FullName;
         var data = Directory.CreateDirectory(Path.Combine(work, "data")).FullName;
@@ -109,6 +109,6 @@ public class RunnerTests
         Assert.Equal(
             new[] { ProgressStep.WaitingForOwnerToStop, ProgressStep.Downloading, ProgressStep.Installing, ProgressStep.CleaningUpData },
             updates.Select(u => u.Step).Distinct());
-        Assert.Equal(ProgressStatus.Finished, updates.Last().Status);
+        Assert.Equal(expected, updates.Last().Status);
     }
 }

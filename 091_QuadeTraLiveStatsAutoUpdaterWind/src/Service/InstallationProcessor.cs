@@ -136,7 +136,11 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
                     Logger.Info("Deleting users data folder: {0}",installationOptions.ApplicationDataFolder);
                     this.fileSystemAccessor.DeleteDirectory(installationOptions.ApplicationDataFolder);
                 }
-                Status = ProgressStatus.Finished;
+
+                if (Status != ProgressStatus.Failed)
+                {
+                    Status = ProgressStatus.Finished;
+                }
 
             }
             catch (Exception e)
