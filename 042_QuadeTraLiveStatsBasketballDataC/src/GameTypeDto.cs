@@ -9,5 +9,9 @@ namespace QuadeTra.LiveStats.Basketball.DataContracts;
 public enum GameTypeDto
 {
     [EnumMember(Value = "basketball")] Basketball,
-    [EnumMember(Value = "wheelchairBasketball")] WheelchairBasketball
+    [EnumMember(Value = "wheelchairBasketball")] WheelchairBasketball,
+    /// <summary>
+    /// A practice game; the play-by-play words its jump balls as tap-offs.
+    /// </summary>
+    [EnumMember(Value = "practice")] Practice
 }

@@ -17,7 +17,9 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators.States.Models;
 using Microsoft.Extensions.Logging;
 using Foul = QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions.Foul;
 using FreeThrow = QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions.FreeThrow;
+using GameAction = QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions.GameAction;
 using JumpBall = QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions.JumpBall;
+using Timeout = QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions.Timeout;
 using PlayerModel = QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.Team.PlayerModel;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay;
@@ -114,8 +116,8 @@ public sealed class PlayByPlayService
                         _playersOnCourtAggregator.GetPeriodStarters(fixtureId,
                             new Period(currentPeriod.Number, currentPeriod.IsOvertime));
 
-                    var playersA = GetPlayers(starters[TeamIdDto.A], TeamIdDto.A);
-                    var playersB = GetPlayers(starters[TeamIdDto.B], TeamIdDto.B);
+                    var playersA = GetPlayers(starters[TeamIdDto.Team1], TeamIdDto.Team1);
+                    var playersB = GetPlayers(starters[TeamIdDto.Team2], TeamIdDto.Team2);
 
                     // The period's start time in match time, computed from the game rules.
                     var periodOffsetTime = new PeriodTime(currentPeriod.Number, currentPeriod.IsOvertime, TimeSpan.Zero)

@@ -89,7 +89,7 @@ namespace QuadeTra.LiveStats.Basketball.BoxScore.Model
             {
                 return TeamIdDto.Team2;
             }
-            return TeamIdDto.None;
+            return TeamIdDto.Unspecified;
         }
     }
 }

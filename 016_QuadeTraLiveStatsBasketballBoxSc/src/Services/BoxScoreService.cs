@@ -316,7 +316,7 @@ namespace QuadeTra.LiveStats.Basketball.BoxScore.Services
             try
             {
                 // The minutes check runs only at full time, when every period's length is final.
-                if (eventArgs.MatchState != MatchStateDto.MatchFinished)
+                if (eventArgs.MatchState != MatchStateDto.Finished)
                     return;
 
                 var gameItem = _gameAggregator.GetAggregatedValue(eventArgs.FixtureId);

@@ -79,11 +79,11 @@ public sealed class StatisticsService : IStatisticsService
         foreach (FieldGoalModel item in actionLog.GetGameActions<FieldGoalModel>())
         {
             FieldGoalStatistic fieldGoalStatistic = new FieldGoalStatistic(item.Id, item.TeamId,
-                new GameTime(item.InGameTime.PeriodTime, gameRules), item.FieldLocation.ScoringPoints == ScoringPointsDto.ThreePoints,
-                item.Succeeded, item.FieldLocation.Area.In(CourtAreaDto.Paint, CourtAreaDto.In),
+                new GameTime(item.InGameTime.PeriodTime, gameRules), item.FieldLocation.ScoringPoints == ScoringPointsDto.Three,
+                item.Succeeded, item.FieldLocation.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.UnderBasket),
                 item.SecondChancePoints, item.PointsFromTurnover, item.Player?.Id.LiveStatsId, item.Subtype == FieldGoalSubtype.Dunk)
             {
-                IsOwnBasket = item.Subtype == FieldGoalSubtype.BuzzerOwnBasket,
+                IsOwnBasket = item.Subtype == FieldGoalSubtype.WrongBasket,
                 IsFastBreak = item.IsFastBreak
             };
             _statistics.Add(fieldGoalStatistic);

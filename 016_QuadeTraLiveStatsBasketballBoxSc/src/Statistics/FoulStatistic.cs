@@ -8,8 +8,8 @@ namespace QuadeTra.LiveStats.Basketball.BoxScore.Statistics;
 internal sealed partial class FoulStatistic : BoxScoreStatistic
 {
     public ActionSubtypeDto FoulType { get; private set; }
-    public bool IsOffensiveFoul => FoulType is ActionSubtypeDto.ChargingFoul;
-    public bool IsMajorFoul => FoulType.In(ActionSubtypeDto.UnsportsmanlikeFoul, ActionSubtypeDto.Disqualifying)
+    public bool IsOffensiveFoul => FoulType is ActionSubtypeDto.Offensive;
+    public bool IsMajorFoul => FoulType.In(ActionSubtypeDto.Unsportsmanlike, ActionSubtypeDto.Disqualifying)
                                 || IsTechnicalFoul
                                 || IsTeamFoul
                                 || ShouldNotAggregate;

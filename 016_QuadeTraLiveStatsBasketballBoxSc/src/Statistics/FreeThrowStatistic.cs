@@ -91,27 +91,28 @@ internal class FreeThrowStatistic : ShotStatistic
     {
         // A null offensive flag counts as false. The foul subtype must also be one in this list,
         // and a null subtype fails the check.
+        // The comment on each line names the older subtype the line stood for.
         return IsCausedByOffensiveFoul.GetValueOrDefault() && CausedByFoulType.In(
-                ActionSubtypeDto.OffensiveTechnicalFoul,
-                ActionSubtypeDto.FlagrantOffensive1stFreeThrow,
-                ActionSubtypeDto.FlagrantOffensive2ndFreeThrow,
-                ActionSubtypeDto.Undisputed,
-                ActionSubtypeDto.OfficialsError,
-                ActionSubtypeDto.AssistantCoaches,
-                ActionSubtypeDto.TechnicalOffensiveCoachFoulONfDisputedCalls,
-                ActionSubtypeDto.TechnicalOffensiveCoachFoulAONUndisputedCalls,
-                ActionSubtypeDto.TechnicalOffensiveCoachFoulPreventingWarmupONfDispute,
-                ActionSubtypeDto.TechnicalOffensiveCoachFoulPreventingWarmupAONUndisp,
-                ActionSubtypeDto.TechnicalOffensiveAssistantCoachFoulONfDispute,
-                ActionSubtypeDto.TechnicalOffensiveAssistantCoachFoulAONUndisputed,
-                ActionSubtypeDto.TechnicalOffensiveAssistantCoachFoulInterference,
-                ActionSubtypeDto.TechnicalOffensiveAssistantCoachFoulObscene,
-                ActionSubtypeDto.TechnicalOffensiveBenchFoul,
-                ActionSubtypeDto.TechnicalOffensiveCoachFlagrant1TFSubstitute,
-                ActionSubtypeDto.TechnicalOffensiveTimeoutFlagrant,
-                ActionSubtypeDto.TechnicalOffensiveBailOutFlagrant,
-                ActionSubtypeDto.TechnicalOffensiveOutOfBoundAssistantCoachFlagrant,
-                ActionSubtypeDto.TechnicalOffensiveOutOfBoundAssistantCoach,
-                ActionSubtypeDto.TechnicalOffensiveOutOfBoundHeadCoach);
+                ActionSubtypeDto.Technical, // OffensiveTechnicalFoul
+                ActionSubtypeDto.Flagrant1, // FlagrantOffensive1stFreeThrow
+                ActionSubtypeDto.Flagrant2, // FlagrantOffensive2ndFreeThrow
+                ActionSubtypeDto.ClassBTechnical, // Undisputed
+                ActionSubtypeDto.AdministrativeTechnical, // OfficialsError
+                ActionSubtypeDto.CoachTechnical, // AssistantCoaches
+                ActionSubtypeDto.ClassACoachTechnical, // TechnicalOffensiveCoachFoulONfDisputedCalls
+                ActionSubtypeDto.ClassBCoachTechnical, // TechnicalOffensiveCoachFoulAONUndisputedCalls
+                ActionSubtypeDto.DirectCoachTechnical, // TechnicalOffensiveCoachFoulPreventingWarmupONfDispute
+                ActionSubtypeDto.IndirectCoachTechnical, // TechnicalOffensiveCoachFoulPreventingWarmupAONUndisp
+                ActionSubtypeDto.ClassABenchTechnical, // TechnicalOffensiveAssistantCoachFoulONfDispute
+                ActionSubtypeDto.ClassBBenchTechnical, // TechnicalOffensiveAssistantCoachFoulAONUndisputed
+                ActionSubtypeDto.DelayInterferingWithBallBenchTechnical, // TechnicalOffensiveAssistantCoachFoulInterference
+                ActionSubtypeDto.BenchTechnicalCategory1, // TechnicalOffensiveAssistantCoachFoulObscene
+                ActionSubtypeDto.BenchTechnical, // TechnicalOffensiveBenchFoul
+                ActionSubtypeDto.CoachTechnicalCategory1, // TechnicalOffensiveCoachFlagrant1TFSubstitute
+                ActionSubtypeDto.ExcessiveTimeoutTechnical, // TechnicalOffensiveTimeoutFlagrant
+                ActionSubtypeDto.Flagrant2Technical, // TechnicalOffensiveBailOutFlagrant
+                ActionSubtypeDto.DoubleBenchTechnical, // TechnicalOffensiveOutOfBoundAssistantCoachFlagrant
+                ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical, // TechnicalOffensiveOutOfBoundAssistantCoach
+                ActionSubtypeDto.DoubleCoachTechnical); // TechnicalOffensiveOutOfBoundHeadCoach
     }
 }

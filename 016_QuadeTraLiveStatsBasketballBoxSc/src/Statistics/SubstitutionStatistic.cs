@@ -21,7 +21,7 @@ internal class SubstitutionStatistic : BoxScoreStatistic
     public override void Apply(Model.BoxScore boxScore)
     {
         // Other substitution types leave the box score unchanged.
-        if (Substitution.Type == SubstitutionTypeDto.SubOn)
+        if (Substitution.Type == SubstitutionTypeDto.In)
         {
             // A player with no entry for this team is skipped without error; only the period clock
             // time is recorded.

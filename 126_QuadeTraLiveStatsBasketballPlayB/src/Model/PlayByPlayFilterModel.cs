@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
+using Timeout = QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions.Timeout;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model;
 

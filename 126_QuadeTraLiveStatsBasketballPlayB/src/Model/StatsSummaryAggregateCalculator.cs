@@ -28,7 +28,7 @@ internal class StatsSummaryAggregateCalculator
     {
         // Actions with no team, or a team that is neither T1 nor T2, change no totals and get no
         // snapshot or score.
-        if (gameAction is null || gameAction.TeamId.NotIn(TeamIdDto.T1, TeamIdDto.T2))
+        if (gameAction is null || gameAction.TeamId.NotIn(TeamIdDto.Team1, TeamIdDto.Team2))
         {
             return;
         }
@@ -51,7 +51,7 @@ internal class StatsSummaryAggregateCalculator
 
         var statsSummary = gameAction.ConvertToStatsSummary();
 
-        var teamSummary = gameAction.TeamId == TeamIdDto.T1 ? _team1Summary : _team2Summary;
+        var teamSummary = gameAction.TeamId == TeamIdDto.Team1 ? _team1Summary : _team2Summary;
 
         // The team total is updated even when the action has no player.
         teamSummary.TeamSummary.AddFrom(statsSummary);

@@ -16,7 +16,7 @@ public class Assist : GameAction
         _shot = shot;
     }
 
-    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Standard)
+    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
     {
         return Resources.Assist;
     }

@@ -18,7 +18,7 @@ public class Block : GameAction
         _fieldGoal = fieldGoal;
     }
 
-    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Standard)
+    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
     {
         return Resources.Block;
     }

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
 using QuadeTra.LiveStats.Core;
+using SharedFieldGoalSubtype = QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot.FieldGoalSubtype;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -30,7 +31,7 @@ public sealed class FieldGoal : Shot
         }
     }
 
-    public FieldGoalSubtype GoalSubtype { get; }
+    public SharedFieldGoalSubtype GoalSubtype { get; }
 
     /// <summary>
     /// A miss scores 0; a make scores 2 or 3.
@@ -73,9 +74,9 @@ public sealed class FieldGoal : Shot
             ? FieldGoalType.TwoPoints
             : FieldGoalType.ThreePoints;
         GoalSubtype = fieldGoal.Subtype;
-        // The InThePaint and InTheKey areas both count as in the paint. The field is set directly,
+        // The InThePaint and UnderBasket areas both count as in the paint. The field is set directly,
         // bypassing the setter's two-pointer check.
-        _inThePaint = fieldGoal.FieldLocation.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.InTheKey);
+        _inThePaint = fieldGoal.FieldLocation.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.UnderBasket);
         IsFastBreak = fieldGoal.IsFastBreak;
         IsBlocked = fieldGoal.Block is not null;
 
@@ -96,7 +97,7 @@ public sealed class FieldGoal : Shot
         }
     }
 
-    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Standard)
+    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
     {
         var subtype = GetSubtypeDisplayString();
         var descriptors = new List<string>();
@@ -149,25 +150,25 @@ public sealed class FieldGoal : Shot
         // display text.
         return GoalSubtype switch
         {
-            FieldGoalSubtype.AlleyOop => Resources.FieldGoalTypeAlleyOop,
-            FieldGoalSubtype.Dunk => Resources.FieldGoalTypeDunk,
-            FieldGoalSubtype.ReverseLayup => Resources.FieldGoalTypeReverseLayup,
-            FieldGoalSubtype.EuroStep => Resources.FieldGoalTypeEuroStep,
-            FieldGoalSubtype.AlleyOopDunk => Resources.FieldGoalTypeAlleyOopDunk,
-            FieldGoalSubtype.FadeawayJumpShot => Resources.FieldGoalTypeFadeaway,
-            FieldGoalSubtype.JumpShot => Resources.JumpShot,
-            FieldGoalSubtype.Layup => Resources.FieldGoalTypeLayup,
-            FieldGoalSubtype.TipIn => Resources.FieldGoalTypeTipIn,
-            FieldGoalSubtype.Tip_InDunk => Resources.FieldGoalTypeTipInDunk,
-            FieldGoalSubtype.Tip_InLayup => Resources.FieldGoalTypeTipInLayup,
-            FieldGoalSubtype.WrongBasket => Resources.FieldGoalTypeWrongBasket,
-            FieldGoalSubtype.FloatingJumpShot => Resources.FieldGoalTypeFloatingJumpShot,
-            FieldGoalSubtype.FadeAwayJumpShot => Resources.FieldGoalTypeFadeAwayJumpShot,
-            FieldGoalSubtype.TurnaroundJumpShot => Resources.FieldGoalTypeTurnaroundJumpShot,
-            FieldGoalSubtype.Step_BackJumpShot => Resources.FieldGoalTypeStepBackJumpShot,
-            FieldGoalSubtype.Pull_UpJUmpShot => Resources.FieldGoalTypePullUpJUmpShot,
-            FieldGoalSubtype.HookShot => Resources.FieldGoalTypeHookShot,
-            FieldGoalSubtype.DrivingLayup => Resources.FieldGoalTypeDrivingLayup,
+            SharedFieldGoalSubtype.AlleyOop => Resources.FieldGoalTypeAlleyOop,
+            SharedFieldGoalSubtype.Dunk => Resources.FieldGoalTypeDunk,
+            SharedFieldGoalSubtype.ReverseLayup => Resources.FieldGoalTypeReverseLayup,
+            SharedFieldGoalSubtype.EuroStep => Resources.FieldGoalTypeEuroStep,
+            SharedFieldGoalSubtype.AlleyOopDunk => Resources.FieldGoalTypeAlleyOopDunk,
+            SharedFieldGoalSubtype.FadeAway => Resources.FieldGoalTypeFadeaway,
+            SharedFieldGoalSubtype.JumpShot => Resources.JumpShot,
+            SharedFieldGoalSubtype.Layup => Resources.FieldGoalTypeLayup,
+            SharedFieldGoalSubtype.TipIn => Resources.FieldGoalTypeTipIn,
+            SharedFieldGoalSubtype.TipInDunk => Resources.FieldGoalTypeTipInDunk,
+            SharedFieldGoalSubtype.TipInLayup => Resources.FieldGoalTypeTipInLayup,
+            SharedFieldGoalSubtype.WrongBasket => Resources.FieldGoalTypeWrongBasket,
+            SharedFieldGoalSubtype.FloatingJumpShot => Resources.FieldGoalTypeFloatingJumpShot,
+            SharedFieldGoalSubtype.FadeAwayJumpShot => Resources.FieldGoalTypeFadeAwayJumpShot,
+            SharedFieldGoalSubtype.TurnaroundJumpShot => Resources.FieldGoalTypeTurnaroundJumpShot,
+            SharedFieldGoalSubtype.StepBackJumpShot => Resources.FieldGoalTypeStepBackJumpShot,
+            SharedFieldGoalSubtype.PullUpJumpShot => Resources.FieldGoalTypePullUpJUmpShot,
+            SharedFieldGoalSubtype.HookShot => Resources.FieldGoalTypeHookShot,
+            SharedFieldGoalSubtype.DrivingLayup => Resources.FieldGoalTypeDrivingLayup,
             _ => string.Empty
         };
     }

@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.A
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.Team;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
@@ -21,7 +22,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
 
         public Foul(FoulModel foulModel) : base(foulModel)
         {
-            Type = foulModel.Subtype;
+            Type = foulModel.Subtype.ToFoulType();
             // Only a one-and-one award gives a threshold of 1; every other award, including none,
             // gives 0.
             FreeThrowsThreshold = foulModel.AwardedFreeThrowsCount == AwardedFreeThrows.OneAndOne ? 1 : 0;
@@ -42,7 +43,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
         /// <summary>
         /// The game type is not used here; the text depends only on the foul subtype.
         /// </summary>
-        public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Unknown)
+        public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
         {
             string foulDescription;
             // Most subtypes render as the foul word followed by the subtype label, so a new
@@ -64,9 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
                 case FoulSubtype.CoachTechnicalCategory1:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeCoachTechnicalCategory1;
                     break;
-                // The offensive disqualifying subtype reuses the disqualifying-shooting label
-                // rather than a label of its own.
-                case FoulSubtype.DisqualifyingOffensive:
+                case FoulSubtype.DisqualifyingShooting:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeDisqualifyingShooting;
                     break;
                 case FoulSubtype.Offensive:
@@ -93,72 +92,72 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
                 case FoulSubtype.UnsportsmanlikeShooting:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeUnsportsmanlikeShooting;
                     break;
-                case FoulSubtype.FederationClassATechnical:
+                case FoulSubtype.ClassATechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeClassATechnical;
                     break;
-                case FoulSubtype.FederationClassBTechnical:
+                case FoulSubtype.ClassBTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeClassBTechnical;
                     break;
-                case FoulSubtype.FederationAdministrativeTechnical:
+                case FoulSubtype.AdministrativeTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeAdministrativeTechnical;
                     break;
-                case FoulSubtype.FederationDoubleTechnical:
+                case FoulSubtype.DoubleTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeDoubleTechnical;
                     break;
-                case FoulSubtype.FederationFlagrant2Technical:
+                case FoulSubtype.Flagrant2Technical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeFlagrant2Technical;
                     break;
-                case FoulSubtype.FederationContactDeadBallTechnical:
+                case FoulSubtype.ContactDeadBallTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeContactDeadBallTechnical;
                     break;
-                case FoulSubtype.FederationIndirectTechnical:
+                case FoulSubtype.IndirectCoachTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeIndirectTechnical;
                     break;
-                case FoulSubtype.FederationDirectTechnical:
+                case FoulSubtype.DirectCoachTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeDirectTechnical;
                     break;
-                case FoulSubtype.FederationPlayerTechnical:
+                case FoulSubtype.PlayerTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypePlayerTechnical;
                     break;
-                case FoulSubtype.FederationClassACoachTechnical:
+                case FoulSubtype.ClassACoachTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeClassACoachTechnical;
                     break;
-                case FoulSubtype.FederationClassABenchTechnical:
+                case FoulSubtype.ClassABenchTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeClassABenchTechnical;
                     break;
-                case FoulSubtype.FederationClassBCoachTechnical:
+                case FoulSubtype.ClassBCoachTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeClassBCoachTechnical;
                     break;
-                case FoulSubtype.FederationClassBBenchTechnical:
+                case FoulSubtype.ClassBBenchTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeClassBBenchTechnical;
                     break;
-                case FoulSubtype.FederationDoubleCoachTechnical:
+                case FoulSubtype.DoubleCoachTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeDoubleCoachTechnical;
                     break;
-                case FoulSubtype.FederationDoubleBenchTechnical:
+                case FoulSubtype.DoubleBenchTechnical:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeDoubleBenchTechnical;
                     break;
                 // The federation delay, faking, timeout and too-many-players technicals put the
                 // technical word first, then the foul word, then the subtype label.
-                case FoulSubtype.FederationDelayHuddlesBenchTechnical:
+                case FoulSubtype.DelayHuddlesBenchTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeDelayHuddlesBenchTechnical}";
                     break;
-                case FoulSubtype.FederationDelayCourtNotReadyBenchTechnical:
+                case FoulSubtype.DelayCourtNotReadyBenchTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeDelayCourtNotReadyBenchTechnical}";
                     break;
-                case FoulSubtype.FederationDelayBoundaryPlaneBenchTechnical:
+                case FoulSubtype.DelayBoundaryPlaneBenchTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeDelayBoundaryPlaneBenchTechnical}";
                     break;
-                case FoulSubtype.FederationDelayInterferingWithBallBenchTechnical:
+                case FoulSubtype.DelayInterferingWithBallBenchTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeDelayInterferingWithBallBenchTechnical}";
                     break;
-                case FoulSubtype.FederationFakingBeingFouledBenchTechnical:
+                case FoulSubtype.FakingBeingFouledBenchTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeFakingBeingFouledBenchTechnical}";
                     break;
-                case FoulSubtype.FederationExcessiveTimeoutTechnical:
+                case FoulSubtype.ExcessiveTimeoutTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeExcessiveTimeoutTechnical}";
                     break;
-                case FoulSubtype.FederationTooManyPlayersParticipatingTechnical:
+                case FoulSubtype.TooManyPlayersParticipatingTechnical:
                     foulDescription = $"{Resources.FoulTypeTechnical} {Resources.Foul} {Resources.FoulTypeTooManyPlayersParticipatingTechnical}";
                     break;
                 // Personal fouls use the general Personal resource, not a FoulType label.
@@ -174,7 +173,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
                 case FoulSubtype.Flagrant2:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeFlagrant2;
                     break;
-                case FoulSubtype.DoublePersonal:
+                case FoulSubtype.Double:
                     foulDescription = Resources.Foul + " " + Resources.FoulTypeDoublePersonal;
                     break;
                 case FoulSubtype.Intentional:
@@ -244,7 +243,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
             _foul = foul;
         }
 
-        public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Unknown)
+        public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
         {
             return Resources.FoulOn;
         }

@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
             }
         }
 
-        public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Unknown)
+        public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
         {
             // One-and-one throws show only their sequence number, with no sequence length or
             // fast-break marker.

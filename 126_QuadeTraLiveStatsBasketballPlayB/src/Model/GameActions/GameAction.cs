@@ -48,7 +48,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions
             _childActions = new KeyedList<int, GameAction>();
         }
 
-        public virtual string GetDisplayString(GameTypeDto gameType = GameTypeDto.Unknown)
+        public virtual string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
         {
             return string.Empty;
         }

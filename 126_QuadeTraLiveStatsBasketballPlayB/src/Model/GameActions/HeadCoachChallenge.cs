@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.HeadCoachChallenge;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -22,22 +21,22 @@ public sealed class HeadCoachChallenge : GameAction
 
     public HeadCoachChallengeSubType? SubType { get; set; }
 
-    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Game)
+    public override string GetDisplayString(GameTypeDto gameType = GameTypeDto.Basketball)
     {
         // Any subtype not listed, or a null one, gives an empty label, so the line still renders
         // as "Head Coach's Challenge for  is ..." with a double space.
         var subType = SubType switch
         {
-            HeadCoachChallengeSubType.AfterFreeThrow => Resources.FreeThrow,
-            HeadCoachChallengeSubType.BasedOnFoul => Resources.HeadCoachChallengeTypeFoul,
-            HeadCoachChallengeSubType.HorizontalTwoPointJumper => Resources.HeadCoachChallengeTypeTwoPoints,
+            HeadCoachChallengeSubType.FreeThrowShooter => Resources.FreeThrow,
+            HeadCoachChallengeSubType.Foul => Resources.HeadCoachChallengeTypeFoul,
+            HeadCoachChallengeSubType.TwoPoints => Resources.HeadCoachChallengeTypeTwoPoints,
             HeadCoachChallengeSubType.OutOfBounds => Resources.HeadCoachChallengeTypeOutOfBounds,
-            HeadCoachChallengeSubType.HorizontalThreePointJumper=> Resources.HeadCoachChallengeTypeThreePoints,
-            HeadCoachChallengeSubType.DidShotClockExpireBeforeShotWasTaken=> Resources.HeadCoachChallengeTypeGameOrShotClock,
-            HeadCoachChallengeSubType.WasAPlayerInvolvedInOrWitnessedActOfViolence => Resources.HeadCoachChallengeTypeInvolvementInActOfViolence,
+            HeadCoachChallengeSubType.ThreePoints => Resources.HeadCoachChallengeTypeThreePoints,
+            HeadCoachChallengeSubType.GameOrShotClock => Resources.HeadCoachChallengeTypeGameOrShotClock,
+            HeadCoachChallengeSubType.InvolvementInActOfViolence => Resources.HeadCoachChallengeTypeInvolvementInActOfViolence,
             HeadCoachChallengeSubType.GoalTendingOrBasketInterference => Resources.HeadCoachChallengeTypeGoalTendingOrBasketInterference,
-            HeadCoachChallengeSubType.DidARedOrYellowCardExistPriorToFoulBeingCalled => Resources.HeadCoachChallengeTypePossessionBeforeFoul,
-            HeadCoachChallengeSubType.DidInBoundsPassReachBackCourtBeforeTouchingGround => Resources.HeadCoachChallengeTypeBackcourtViolation,
+            HeadCoachChallengeSubType.Possession => Resources.HeadCoachChallengeTypePossessionBeforeFoul,
+            HeadCoachChallengeSubType.BackcourtViolation => Resources.HeadCoachChallengeTypeBackcourtViolation,
             _ => string.Empty,
         };
 
@@ -45,8 +44,8 @@ public sealed class HeadCoachChallenge : GameAction
         // the line with "is ".
         var outcome = Outcome switch
         {
-            HeadCoachChallengeOutcome.WasNotSuccessful => Resources.HeadCoachChallengeOutcomeUnsuccessful,
-            HeadCoachChallengeOutcome.WasSuccessful => Resources.HeadCoachChallengeOutcomeSuccessful,
+            HeadCoachChallengeOutcome.Unsuccessful => Resources.HeadCoachChallengeOutcomeUnsuccessful,
+            HeadCoachChallengeOutcome.Successful => Resources.HeadCoachChallengeOutcomeSuccessful,
             _ => string.Empty,
         };
 

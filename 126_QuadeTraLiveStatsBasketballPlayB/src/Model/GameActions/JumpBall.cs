@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.InitialJumpBall;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -34,8 +33,8 @@ public sealed class JumpBallResult : GameAction
          : base(model)
     {
         _jumpBall = jumpBall;
-        // Any subtype other than WonByTeam counts as lost.
-        IsWon = model.Subtype == InitialJumpBallSubtype.WonByTeam;
+        // Any subtype other than Won counts as lost.
+        IsWon = model.Subtype == InitialJumpBallSubtype.Won;
     }
 
     public bool IsWon { get; }
@@ -53,7 +52,7 @@ public sealed class JumpBallResult : GameAction
         return _jumpBall!;
     }
 
-    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Game)
+    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Basketball)
     {
         // Practice games show the tap-off wording instead of jump ball wording.
         if (gameType == DataContracts.GameTypeDto.Practice)

@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.JumpBallSituation;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -15,7 +14,7 @@ public sealed class JumpBallSituation : GameAction
     }
     public JumpBallSituationReason Type { get; }
 
-    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Game)
+    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Basketball)
     {
         // Practice games show the tap-off text.
         if (gameType == DataContracts.GameTypeDto.Practice)

@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 

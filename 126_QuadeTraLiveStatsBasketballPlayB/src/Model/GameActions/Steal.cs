@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Turnover;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -17,7 +16,7 @@ public class Steal : GameAction
         _turnover = turnover;
     }
 
-    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Game)
+    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Basketball)
     {
         return Resources.Steal;
     }

@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Substitution;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -15,7 +14,7 @@ public sealed class Substitution : GameAction
         IsOut = model.IsOut;
     }
 
-    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Game)
+    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Basketball)
     {
         return IsOut ? Resources.SubstitutionOut : Resources.SubstitutionIn;
     }

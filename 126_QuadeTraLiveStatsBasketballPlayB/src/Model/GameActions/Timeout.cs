@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TimeOut;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -17,24 +16,24 @@ public sealed class Timeout : GameAction
 
     public TimeOutSubtype Type { get; set; }
 
-    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Game)
+    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Basketball)
     {
         // Subtypes not mapped below leave this empty, so the line ends with a trailing space after
         // the timeout word.
         var timeoutType = string.Empty;
-        if (Type == TimeOutSubtype.TeamCommercialTov)
+        if (Type == TimeOutSubtype.Commercial)
         {
             timeoutType = Resources.TimeoutTypeCommercial;
         }
-        else if (Type == TimeOutSubtype.TeamTotal)
+        else if (Type == TimeOutSubtype.Full)
         {
             timeoutType = Resources.TimeoutTypeFull;
         }
-        else if (Type == TimeOutSubtype.TeamOfficialsTov)
+        else if (Type == TimeOutSubtype.Officials)
         {
             timeoutType = Resources.TimeoutTypeOfficials;
         }
-        else if (Type == TimeOutSubtype.TeamShortTov)
+        else if (Type == TimeOutSubtype.Short)
         {
             timeoutType = Resources.TimeoutTypeShort;
         }

@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Properties;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Turnover;
-using QuadeTra.LiveStats.Core.Models.GamePlayByPlay;
 
 namespace QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 
@@ -31,13 +30,13 @@ public sealed class Turnover : GameAction
     public Turnover(OffensiveFoulTurnoverModel turnoverModel, Foul foul)
         : base(turnoverModel)
     {
-        Type = TurnoverSubtype.OffensiveFoul;
+        Type = TurnoverSubtype.Offensive;
         Foul = foul;
     }
 
     public TurnoverSubtype Type { get; internal set; }
 
-    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Game)
+    public override string GetDisplayString(DataContracts.GameTypeDto gameType = DataContracts.GameTypeDto.Basketball)
     {
         // The subtype-to-resource pairing is listed as it stands, so check each pair when you
         // change it; unknown subtypes show only the word for turnover.
@@ -47,19 +46,19 @@ public sealed class Turnover : GameAction
             TurnoverSubtype.BadPass => Resources.Turnover + " " + Resources.TurnoverTypeBadPass,
             TurnoverSubtype.BallHandling => Resources.Turnover + " " + Resources.TurnoverTypeBallHandling,
             TurnoverSubtype.DoubleDribble => Resources.Turnover + " " + Resources.TurnoverTypeDoubleDribble,
-            TurnoverSubtype.OffensiveFoul => Resources.Turnover + " " + Resources.TurnoverTypeOffensive,
+            TurnoverSubtype.Offensive => Resources.Turnover + " " + Resources.TurnoverTypeOffensive,
             TurnoverSubtype.OffensiveGoalTending => Resources.Turnover + " " + Resources.TurnoverTypeOffensiveGoalTending,
             TurnoverSubtype.OutOfBounds => Resources.Turnover + " " + Resources.TurnoverTypeOutofBounds,
             TurnoverSubtype.OverAndBack => Resources.Turnover + " " + Resources.TurnoverTypeOverAndBack,
             TurnoverSubtype.ShotClock => Resources.Turnover + " " + Resources.TurnoverTypeShotClock,
             TurnoverSubtype.Travel => Resources.Turnover + " " + Resources.TurnoverTypeTravel,
-            TurnoverSubtype.ViolationsCalledOutOfSecondPlay => Resources.Turnover + " " + Resources.TurnoverTypeSec3,
-            TurnoverSubtype.ViolationsCalledOutOfTenSecondPlay => Resources.Turnover + " " + Resources.TurnoverTypeSec5,
-            TurnoverSubtype.ViolationsCalledOutOfTwentyFourSecondPlay => Resources.Turnover + " " + Resources.TurnoverTypeSec8,
-            TurnoverSubtype.ViolationsCalledOutOfFifthSecondPlay => Resources.Turnover + " " + Resources.TurnoverTypeSec24,
+            TurnoverSubtype.Sec3 => Resources.Turnover + " " + Resources.TurnoverTypeSec3,
+            TurnoverSubtype.Sec5 => Resources.Turnover + " " + Resources.TurnoverTypeSec5,
+            TurnoverSubtype.Sec8 => Resources.Turnover + " " + Resources.TurnoverTypeSec8,
+            TurnoverSubtype.Sec24 => Resources.Turnover + " " + Resources.TurnoverTypeSec24,
             TurnoverSubtype.LostBall => Resources.Turnover + " " + Resources.TurnoverTypeLostBall,
             TurnoverSubtype.Dribbling => Resources.Turnover + " " + Resources.TurnoverTypeDribbling,
-            TurnoverSubtype.TenSecondBackcourtPlayer => Resources.Turnover + " " + Resources.TurnoverType10SecBackCourt,
+            TurnoverSubtype.Sec10BackCourt => Resources.Turnover + " " + Resources.TurnoverType10SecBackCourt,
             TurnoverSubtype.LaneViolation => Resources.Turnover + " " + Resources.TurnoverTypeLaneViolation,
             _ => Resources.Turnover,
         };
