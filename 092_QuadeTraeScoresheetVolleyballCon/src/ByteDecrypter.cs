@@ -24,7 +24,7 @@ public static class ByteDecrypter
     {
         EnvironmentType.Test => DecryptTest(key),
         EnvironmentType.Uat => DecryptUat(key),
-        EnvironmentType.Prod => DecryptProd(key),
+        EnvironmentType.Production => DecryptProd(key),
         _ => throw new ArgumentOutOfRangeException(nameof(environmentType), environmentType, null)
     };
 

@@ -19,7 +19,7 @@ public static class ConfigurationExtensions
     public static string GetShortName(this EnvironmentType environmentType, bool isTestMappedToCi = false)
         => environmentType switch
         {
-            EnvironmentType.Prod => "prod",
+            EnvironmentType.Production => "prod",
             EnvironmentType.Uat => "uat",
             EnvironmentType.Test => isTestMappedToCi ? "ci" : "test",
             _ => throw new NotSupportedException($"Environment '{environmentType}' is not supported.")
@@ -36,7 +36,7 @@ public static class ConfigurationExtensions
     public static string GetHostNameInfix(this EnvironmentType environmentType, bool isTestMappedToCi = true) =>
         environmentType switch
         {
-            EnvironmentType.Prod => string.Empty,
+            EnvironmentType.Production => string.Empty,
             EnvironmentType.Uat => "uat.",
             EnvironmentType.Test => isTestMappedToCi ? "ci." : "test.",
             _ => throw new NotSupportedException($"Environment '{environmentType}' is not supported.")

@@ -101,7 +101,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Configuration
                 },
                 {
                     nameof(EnvironmentConfiguration.FeatureToggle),
-                    new FeatureToggle()
+                    FeatureToggle.Default()
                 },
                 {
                     nameof(EnvironmentConfiguration.LicensingBaseUrl),
@@ -188,9 +188,9 @@ namespace QuadeTra.eScoresheet.Volleyball.Configuration
         private static string GetRemoteDataStoreAppKey(EnvironmentType envType)
             => envType switch
                {
-                   DEV => ByteDecrypter.Decrypt(Key.RemoteDataStore_CI),
-                   UAT => ByteDecrypter.Decrypt(Key.RemoteDataStore_UAT),
-                   PROD => ByteDecrypter.Decrypt(Key.RemoteDataStore_PROD),
+                   Test => ByteDecrypter.Decrypt(Key.RemoteDataStore_CI),
+                   Uat => ByteDecrypter.Decrypt(Key.RemoteDataStore_UAT),
+                   Production => ByteDecrypter.Decrypt(Key.RemoteDataStore_PROD),
                    _ => "Remote data store app key not founded"
                };
 
@@ -205,9 +205,9 @@ namespace QuadeTra.eScoresheet.Volleyball.Configuration
         private static string GetReportStorageServiceApiKey(EnvironmentType envType)
             => envType switch
                {
-                   DEV => ByteDecrypter.Decrypt(Key.ReportStorage_CI),
-                   UAT => ByteDecrypter.Decrypt(Key.ReportStorage_UAT),
-                   PROD => ByteDecrypter.Decrypt(Key.ReportStorage_PROD),
+                   Test => ByteDecrypter.Decrypt(Key.ReportStorage_CI),
+                   Uat => ByteDecrypter.Decrypt(Key.ReportStorage_UAT),
+                   Production => ByteDecrypter.Decrypt(Key.ReportStorage_PROD),
                    _ => throw new NotSupportedException($"Environment '{envType}' is not supported.")
                };
 

@@ -10,7 +10,6 @@ using QuadeTra.eScoresheet.Volleyball.UiAggregation.Resources;
 using QuadeTra.LiveStats.Api.Exceptions;
 using QuadeTra.LiveStats.Authentication;
 using QuadeTra.LiveStats.Authentication.Exceptions;
-using QuadeTra.LiveStats.Common;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Hubs.RemoteStorage.Exceptions;

@@ -380,8 +380,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.Games
 
                 _gameChangesNotifier.NotifyPrematchPlayersUpdated(
                     new NotifierContext(fixtureId, requestMetadata.CorrelationId, false),
-                    LocalStorageTranslator.TranslatePlayers(prematchData.Setup?.TeamOne?.Players, TeamId.One),
-                    LocalStorageTranslator.TranslatePlayers(prematchData.Setup?.TeamTwo?.Players, TeamId.Two));
+                    LocalStorageTranslator.TranslatePlayers(prematchData.Setup?.TeamOne?.Players, TeamId.TeamOne),
+                    LocalStorageTranslator.TranslatePlayers(prematchData.Setup?.TeamTwo?.Players, TeamId.TeamTwo));
             }
             catch (GameLifecycleException ex)
             {

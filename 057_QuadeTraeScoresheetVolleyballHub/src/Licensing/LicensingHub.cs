@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using QuadeTra.eScoresheet.Volleyball.Licensing.Services;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Resources;
-using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using Microsoft.AspNetCore.SignalR;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.Licensing

@@ -1,6 +1,6 @@
 using QuadeTra.eScoresheet.Volleyball.Licensing.Models;
 using QuadeTra.eScoresheet.Volleyball.Licensing.Notifiers;
-using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using Microsoft.AspNetCore.SignalR;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.Licensing

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Hubs.LiveStream;
+using QuadeTra.LiveStats.Hubs.LiveStream.Models;
+using ConnectionState = QuadeTra.LiveStats.Hubs.LiveStream.Models.LiveStreamConnectionState;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream
 {

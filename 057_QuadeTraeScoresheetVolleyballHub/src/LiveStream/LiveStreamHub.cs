@@ -5,10 +5,10 @@ using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Resources;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Hubs.LiveStream;
-using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.Logging;
 using Microsoft.AspNetCore.SignalR;
-using ProgressState = QuadeTra.LiveStats.Hubs.LiveStream.ProgressState;
+using ProgressState = QuadeTra.LiveStats.Hubs.LiveStream.Models.ProgressState;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream
 {

@@ -2,10 +2,12 @@ using System;
 using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Hubs.LiveStream;
-using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.Logging;
 using Microsoft.AspNetCore.SignalR;
-using ProgressState = QuadeTra.LiveStats.Hubs.LiveStream.ProgressState;
+using ProgressState = QuadeTra.LiveStats.Hubs.LiveStream.Models.ProgressState;
+using ConnectionState = QuadeTra.LiveStats.Hubs.LiveStream.Models.LiveStreamConnectionState;
+using ILiveStreamController = QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.ILiveStreamController;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream
 {
@@ -48,10 +50,10 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream
 				case LiveStreamStatus.Disconnected:
 				case LiveStreamStatus.Connected:
 				case LiveStreamStatus.Connecting:
-					connectionStateViewModel.Status = status;
+					connectionStateViewModel.Status = (QuadeTra.LiveStats.Hubs.LiveStream.Models.LiveStreamStatus)status;
 					break;
-				case LiveStreamStatus.OnError:
-					connectionStateViewModel.Status = status;
+				case LiveStreamStatus.ConnectionFailure:
+					connectionStateViewModel.Status = (QuadeTra.LiveStats.Hubs.LiveStream.Models.LiveStreamStatus)status;
 					// Only the error state carries a message. For the other states it stays unset.
 					connectionStateViewModel.Message = liveStreamStatusChangedEventArgs.Message;
 					break;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.RemoteDataStore;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.RemoteDataStore.Models;
 using QuadeTra.LiveStats.Hubs.RemoteStorage;
-using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.RemoteStorage.Services;
 using QuadeTra.Logging;
 using Microsoft.AspNetCore.SignalR;
@@ -49,7 +49,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore
 			{
 				// The await keeps a faulted task inside this try block, so asynchronous failures
 				// are logged and wrapped too.
-				return await _remoteDataStoreHandler.GetRemoteGameStatus(fixtureId);
+				return await _remoteDataStoreHandler.GetRemoteGameStatus(fixtureId, requestMetadata.CorrelationId);
 			}
 			catch (Exception e)
 			{
@@ -64,7 +64,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore
 			{
 				// Any failure to take control surfaces to the caller as the localized take-over
 				// message.
-				await _remoteDataStoreHandler.TakeGameControl(fixtureId);
+				await _remoteDataStoreHandler.TakeGameControl(fixtureId, requestMetadata.CorrelationId);
 			}
 			catch (Exception e)
 			{

@@ -1,8 +1,9 @@
 using System;
 using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services;
 using QuadeTra.LiveStats.Hubs.RemoteStorage;
-using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.RemoteStorage.Services;
+using IRemoteDataStoreSendingService = QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services.IRemoteDataStoreSendingService;
 using Microsoft.AspNetCore.SignalR;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore

@@ -218,16 +218,16 @@ public abstract class DefaultEnvironmentConfigurationReaderBase : IConfiguration
         configStorage["IsInstrumentationLoggingEnabled"] = false;
 
         configStorage["IsConsoleLoggingEnabled"] = false;
-        configStorage["ConsoleLogLevel"] = LogLevel.Information;
+        configStorage["ConsoleLogLevel"] = LogLevel.Info;
 
         configStorage["IsFileLoggingEnabled"] = true;
         configStorage["FileLogLevel"] = LogLevel.Debug;
 
-        configStorage["InfrastructureLogLevel"] = LogLevel.Information;
+        configStorage["InfrastructureLogLevel"] = LogLevel.Info;
 
         configStorage["MicrosoftLogLevel"] = LogLevel.Error;
 
-        configStorage["GraylogLogLevel"] = LogLevel.Information;
+        configStorage["GraylogLogLevel"] = LogLevel.Info;
     }
 
     private void AddStatsEngine(EnvironmentType envType, IDictionary<string, object> configStorage)
@@ -483,7 +483,7 @@ public abstract class DefaultEnvironmentConfigurationReaderBase : IConfiguration
     /// </summary>
     private static string GetPublisherSourceId(EnvironmentType envType) => envType switch
     {
-        EnvironmentType.Prod => "GeniusScoresheet",
+        EnvironmentType.Production => "GeniusScoresheet",
         EnvironmentType.Uat => "GeniusScoresheetTest",
         EnvironmentType.Test => "GeniusScoresheetTest",
         _ => throw new NotSupportedException($"Environment '{envType}' is not supported.")
@@ -500,7 +500,7 @@ public abstract class DefaultEnvironmentConfigurationReaderBase : IConfiguration
     private static string GetWebapiUrl(EnvironmentType environmentType) =>
         environmentType switch
         {
-            EnvironmentType.Prod => "https://api.collection.example/",
+            EnvironmentType.Production => "https://api.collection.example/",
             EnvironmentType.Uat => "https://uat.api.collection.example/",
             EnvironmentType.Test => "https://ci.api.collection.example/",
             _ => throw new ArgumentOutOfRangeException(nameof(environmentType), environmentType, null)

@@ -44,7 +44,7 @@ public class InternationalEnvironmentConfigurationReader : DefaultEnvironmentCon
     protected override string GetEulaContentUrl(EnvironmentType envType) =>
         envType switch
         {
-            EnvironmentType.Prod =>
+            EnvironmentType.Production =>
                 "https://api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/international/eula",
             EnvironmentType.Uat =>
                 "https://uat.api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/international/eula",
@@ -57,7 +57,7 @@ public class InternationalEnvironmentConfigurationReader : DefaultEnvironmentCon
     protected override string GetEulaHashUrl(EnvironmentType envType) =>
         envType switch
         {
-            EnvironmentType.Prod =>
+            EnvironmentType.Production =>
                 "https://api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/international/eula/hash",
             EnvironmentType.Uat =>
                 "https://uat.api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/international/eula/hash",
