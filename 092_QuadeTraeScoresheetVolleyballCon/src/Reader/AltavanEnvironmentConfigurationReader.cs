@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics.CodeAnalysis;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Configuration.Persistence;
@@ -10,7 +9,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Configuration.Reader;
 /// ALTAVAN paths (no part held this reader, EnvironmentConfigurationReaderFactory creates it).
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class AltavanEnvironmentConfigurationReader : DefaultEnvironmentConfigurationReaderBase
+public class AltavanEnvironmentConfigurationReader : InternationalEnvironmentConfigurationReader
 {
     /// <summary>
     /// Constructor of <see cref="AltavanEnvironmentConfigurationReader"/>
@@ -22,51 +21,13 @@ public class AltavanEnvironmentConfigurationReader : DefaultEnvironmentConfigura
     }
 
     /// <inheritdoc />
-    protected override bool GetPublishingEnabled() => true;
+    protected override string GetAutoUpdaterServiceBaseUrl() => ForAltavan(base.GetAutoUpdaterServiceBaseUrl());
 
     /// <inheritdoc />
-    protected override bool GetStatsEngineEnabled() => false;
+    protected override string GetEulaContentUrl(EnvironmentType envType) => ForAltavan(base.GetEulaContentUrl(envType));
 
     /// <inheritdoc />
-    protected override string GetSupportEmail() => "volleysupport@scoresheet.example";
+    protected override string GetEulaHashUrl(EnvironmentType envType) => ForAltavan(base.GetEulaHashUrl(envType));
 
-    /// <inheritdoc />
-    protected override bool GetReportsStoreEnabled() => true;
-
-    /// <inheritdoc />
-    protected override string GetAutoUpdaterServiceBaseUrl() =>
-        "https://installers.example/volleyball/altavan/{0}.release.json";
-
-    /// <inheritdoc />
-    protected override string GetRemoteDataStoreApplicationKey(EnvironmentType environmentType) =>
-        "YOUR_APPLICATION_KEY";
-
-    /// <inheritdoc />
-    protected override string GetEulaContentUrl(EnvironmentType envType) =>
-        envType switch
-        {
-            EnvironmentType.Production =>
-                "https://api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/altavan/eula",
-            EnvironmentType.Uat =>
-                "https://uat.api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/altavan/eula",
-            EnvironmentType.Test =>
-                "https://ci.api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/altavan/eula",
-            _ => throw new ArgumentOutOfRangeException(nameof(envType), envType, null)
-        };
-
-    /// <inheritdoc />
-    protected override string GetEulaHashUrl(EnvironmentType envType) =>
-        envType switch
-        {
-            EnvironmentType.Production =>
-                "https://api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/altavan/eula/hash",
-            EnvironmentType.Uat =>
-                "https://uat.api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/altavan/eula/hash",
-            EnvironmentType.Test =>
-                "https://ci.api.collection.example/api/v1/applications/scoresheet/sports/volleyball/leagues/altavan/eula/hash",
-            _ => throw new ArgumentOutOfRangeException(nameof(envType), envType, null)
-        };
-
-    /// <inheritdoc />
-    protected override bool IsPrematchRefreshEnabled() => true;
+    private static string ForAltavan(string url) => url.Replace("/international/", "/altavan/");
 }
