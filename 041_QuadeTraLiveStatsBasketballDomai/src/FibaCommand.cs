@@ -11,8 +11,6 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands;
 // deserializing it as FibaCommand fails. Many command types in these files are not listed, such as
 // the edit, insert, fighting and foul-on commands. They deserialize only when the exact type is
 // known.
-// The KnownType entries of commands that no part declares (start/end fixture, timeouts,
-// possessions, sheets and others of another version) are left out, as they cannot compile.
 [KnownType(typeof(ChangePossessionArrowCommand))]
 [KnownType(typeof(RegisterFreeThrowCommand))]
 [KnownType(typeof(RegisterCompensationFoulCommand))]

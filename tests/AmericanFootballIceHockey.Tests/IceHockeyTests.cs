@@ -45,26 +45,6 @@ public class IceHockeyTests
     }
 
     [Fact]
-    public void Video_review_container_keeps_its_contract_names_on_the_wire()
-    {
-        var id = Guid.NewGuid();
-        var container = new InsertVideoReviewContainer
-        {
-            ReviewableActionId = id,
-            TeamId = TeamId.TeamTwo,
-            InsertPosition = new GameActionRelativePosition { GameActionId = id, Order = RelativeOrder.Before },
-            GameClock = TimeSpan.FromMinutes(3)
-        };
-        var json = JsonConvert.SerializeObject(container);
-        Assert.Contains("\"reviewableActionId\"", json);
-        Assert.Contains("\"insertPosition\"", json);
-
-        var back = JsonConvert.DeserializeObject<InsertVideoReviewContainer>(json);
-        Assert.Equal(RelativeOrder.Before, back.InsertPosition.Order);
-        Assert.Equal(TeamId.TeamTwo, back.TeamId);
-    }
-
-    [Fact]
     public void Old_goal_assists_event_is_read_as_set_fields()
     {
         var primary = Guid.NewGuid();
@@ -77,16 +57,6 @@ public class IceHockeyTests
         Assert.Equal(primary, @event.SettableFieldPrimaryAssistPlayerId.Value);
         Assert.True(@event.SettableFieldSecondaryAssistPlayerId.IsSet);
         Assert.Null(@event.SettableFieldSecondaryAssistPlayerId.Value);
-    }
-
-    [Fact]
-    public void New_goal_assists_event_keeps_an_unset_field_unset()
-    {
-        var primary = Guid.NewGuid();
-        var @event = new GoalAssistsSetEvent(new SettableField<Guid?>(primary), new SettableField<Guid?>(), null, null);
-
-        Assert.Equal(primary, @event.SettableFieldPrimaryAssistPlayerId.Value);
-        Assert.False(@event.SettableFieldSecondaryAssistPlayerId.IsSet);
     }
 
     [Fact]

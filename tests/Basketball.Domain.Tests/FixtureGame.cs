@@ -9,6 +9,7 @@ using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.CommandHandlers;
+using QuadeTra.LiveStats.EventStore;
 using Fiba = QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Fiba;
 
 namespace Basketball.Domain.Tests;
@@ -23,7 +24,7 @@ public sealed class FixtureGame
     public static readonly long[] Team2 = [21, 22, 23, 24, 25, 26];
     public static readonly DateTime Start = new(2026, 1, 1, 18, 0, 0, DateTimeKind.Utc);
 
-    public MemoryEventStore Store { get; } = new();
+    public InMemoryEventStore Store { get; } = new();
     public FixtureRepository Repository { get; }
 
     public FixtureGame()
@@ -104,26 +105,4 @@ public sealed class FixtureGame
         IsFoulCourtLocationSupported = true, IsShotCourtLocationSupported = true, IsTurnoverEnabled = true,
         IsBallPossessionEnabled = true, IsShootingDirectionEnabled = true, IsTeamBenchLocationEnabled = true
     };
-}
-
-public sealed class MemoryEventStore : IEventStore
-{
-    private readonly Dictionary<string, List<Event>> streams = [];
-
-    public event EventsStoredHandler EventsStored;
-
-    public void Store(string fixtureId, Event[] events)
-    {
-        Stream(fixtureId).AddRange(events);
-        EventsStored?.Invoke(fixtureId, events);
-    }
-
-    public void Replace(string fixtureId, Event[] events) => streams[fixtureId] = [.. events];
-    public Event[] Load(string fixtureId) => [.. Stream(fixtureId)];
-    public int GetLastSequenceNo(string fixtureId) => Stream(fixtureId).Count;
-    public void Delete(string fixtureId) => streams.Remove(fixtureId);
-    public void ClearCache(string fixtureId) { }
-
-    private List<Event> Stream(string fixtureId) =>
-        streams.TryGetValue(fixtureId, out var list) ? list : streams[fixtureId] = [];
 }

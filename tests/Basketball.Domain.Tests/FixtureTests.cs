@@ -14,6 +14,7 @@ using Xunit;
 using ActionSubtype = QuadeTra.LiveStats.Basketball.Domain.Commands.ActionSubtype;
 using CourtArea = QuadeTra.LiveStats.Basketball.Domain.Commands.CourtArea;
 using CourtLocationInfo = QuadeTra.LiveStats.Basketball.Domain.Commands.CourtLocationInfo;
+using PersonRole = QuadeTra.LiveStats.Basketball.Domain.Commands.PersonRole;
 using ScoringPoints = QuadeTra.LiveStats.Basketball.Domain.Commands.ScoringPoints;
 using ShotType = QuadeTra.LiveStats.Basketball.Domain.Commands.ShotType;
 using TeamId = QuadeTra.LiveStats.Basketball.Domain.Commands.TeamId;
@@ -103,6 +104,21 @@ public class FixtureTests
             FoulOn();
         else
             Assert.Equal((int)ErrorCode.CannotRegisterFoulOnForNonPersonalFoul, Code(FoulOn));
+    }
+
+    [Fact]
+    public void A_foul_allocated_to_a_player_takes_a_technical_type_under_the_fiba_ruleset()
+    {
+        var foul = Foul(TeamId.Team1);
+        game.Send<AllocateFoulCommandHandler>(new AllocateFoulCommand
+        {
+            FoulId = foul.GameActionId, PersonId = FixtureGame.Team1[0], PersonRole = PersonRole.Player
+        });
+
+        var events = game.Events<AssignFoulTypeCommandHandler>(
+            new AssignFoulTypeCommand { FoulId = foul.GameActionId, FoulType = ActionSubtype.TechnicalCategory1 });
+
+        Assert.Equal(ActionSubtypeDto.TechnicalCategory1, Assert.Single(events.OfType<FoulTypeAssignedEventDto>()).FoulType);
     }
 
     [Fact]

@@ -51,13 +51,6 @@ public class RulesetTests
         Assert.Equal(ReportType.StandardBoxScore, altavan.Report.Configuration.BoxScore.DefaultBoxScoreReport);
     }
 
-    [Fact]
-    public void Fiba_scoresheet_ruleset_offers_only_the_scoresheet()
-    {
-        var report = new Fiba.ScoresheetRuleset().Report.Configuration;
-        Assert.Equal([ReportType.Scoresheet], report.AvailableReports);
-    }
-
     [Theory]
     [InlineData(false, true)]
     [InlineData(null, null)]

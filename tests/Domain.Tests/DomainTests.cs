@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
@@ -8,7 +9,7 @@ namespace Domain.Tests;
 
 public class DomainTests
 {
-    private readonly MemoryEventStore store = new();
+    private readonly InMemoryEventStore store = new();
 
     private ICommandHandler Handler() => new ScoreCommandHandler(new TeamRepository(store));
 

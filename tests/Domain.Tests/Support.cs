@@ -5,30 +5,8 @@ using QuadeTra.LiveStats.Domain.CommandHandlers;
 
 namespace Domain.Tests;
 
-// Test doubles: an event store in memory, and a small scoring aggregate with its command, event,
-// repository and handler, built on 074's base types the way a sport's domain uses them.
-public sealed class MemoryEventStore : IEventStore
-{
-    private readonly Dictionary<string, List<Event>> streams = [];
-
-    public event EventsStoredHandler EventsStored;
-
-    public void Store(string fixtureId, Event[] events)
-    {
-        Stream(fixtureId).AddRange(events);
-        EventsStored?.Invoke(fixtureId, events);
-    }
-
-    public void Replace(string fixtureId, Event[] events) => streams[fixtureId] = [.. events];
-    public Event[] Load(string fixtureId) => [.. Stream(fixtureId)];
-    public int GetLastSequenceNo(string fixtureId) => Stream(fixtureId).Count;
-    public void Delete(string fixtureId) => streams.Remove(fixtureId);
-    public void ClearCache(string fixtureId) { }
-
-    private List<Event> Stream(string fixtureId) =>
-        streams.TryGetValue(fixtureId, out var list) ? list : streams[fixtureId] = [];
-}
-
+// Test doubles: a small scoring aggregate with its command, event, repository and handler, built on
+// 074's base types the way a sport's domain uses them.
 [System.Runtime.Serialization.DataContract]
 public sealed class ScoreCommand : Command
 {

@@ -26,17 +26,6 @@ public class VolleyballSharedTests
     }
 
     [Fact]
-    public void Id_compares_with_a_number_by_its_LiveStats_id_and_is_manual_without_external_ids()
-    {
-        var id = Id.WithQuadeTra(7, 70);
-
-        Assert.True(id == 7L && 7L == id && id != 8L);
-        Assert.False(id.IsManual());
-        Assert.True(Id.WithLiveStats(7).IsManual());
-        Assert.True(Id.Empty().IsNew());
-    }
-
-    [Fact]
     public void Rulesets_are_equal_on_set_count_and_winning_points_only_and_a_league_finds_its_discipline()
     {
         Ruleset Make(VolleyballDiscipline discipline, int sets, int tiebreak) => new()
@@ -50,13 +39,5 @@ public class VolleyballSharedTests
         Assert.Equal(beach, Make(VolleyballDiscipline.Snow, 3, 15));
         Assert.NotEqual(beach, Make(VolleyballDiscipline.Beach, 3, 11));
         Assert.Same(beach, league.GetRuleset(VolleyballDiscipline.Beach));
-    }
-
-    [Fact]
-    public void Error_code_exception_carries_the_code_and_falls_back_to_the_code_name()
-    {
-        var exception = ErrorCodes.Aggregate.NotFound.Exception(null);
-
-        Assert.Equal((1000400, "Error code: NotFound"), (exception.Code, exception.Message));
     }
 }

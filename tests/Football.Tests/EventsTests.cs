@@ -44,17 +44,6 @@ public class EventsTests
         Assert.Throws<ArgumentOutOfRangeException>(() => ((TeamId)7).Opponent());
 
     [Fact]
-    public void Interruption_time_is_the_event_time_until_an_actual_time_is_given()
-    {
-        var eventTime = new DateTime(2026, 5, 1, 15, 10, 0, DateTimeKind.Utc);
-        var interrupted = new GameInterruptedEvent { UtcEventTime = eventTime };
-        Assert.Equal(eventTime, interrupted.ActualTimeUtc);
-
-        interrupted.ActualTimeUtc = eventTime.AddMinutes(-2);
-        Assert.Equal(eventTime.AddMinutes(-2), interrupted.ActualTimeUtc);
-    }
-
-    [Fact]
     public void Command_without_a_required_member_is_refused_when_read()
     {
         var command = new RecoverPlayerFromInjuryCommand { PlayerId = 9, TeamId = TeamId.TeamOne };

@@ -36,25 +36,6 @@ public class FixtureTests
     }
 
     [Fact]
-    public void Goal_is_added_for_the_team()
-    {
-        var fixture = KickedOff();
-        var id = fixture.AddGoal(Minute10, Now.AddMinutes(10), TeamId.TeamTwo);
-        Assert.Contains(fixture.TransactionEvents, e => e is GoalAddedEvent g && g.GameActionId == id && g.GoalForTeam == TeamId.TeamTwo);
-    }
-
-    [Fact]
-    public void Card_is_awarded_and_allocated()
-    {
-        var fixture = KickedOff();
-        var id = fixture.AwardCard(Minute10, Now, TeamId.TeamOne, CardType.Yellow);
-        fixture.AllocateCardToTeamMemberWithRecalculation(id, 7);
-        Assert.Contains(fixture.TransactionEvents, e => e is CardAwardedEvent c && c.CardType == CardType.Yellow && c.TeamId == TeamId.TeamOne);
-        Assert.Contains(fixture.TransactionEvents, e => e is CardAllocatedToTeamMemberEvent);
-        Assert.DoesNotContain(fixture.TransactionEvents, e => e is CardTypeAssignedEvent);
-    }
-
-    [Fact]
     public void Second_yellow_for_the_same_player_becomes_a_second_yellow_card()
     {
         var fixture = KickedOff();

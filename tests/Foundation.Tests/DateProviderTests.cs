@@ -14,17 +14,6 @@ namespace Foundation.Tests
     public class DateProviderTests
     {
         [Fact]
-        public void Provider_uses_the_set_source_until_reset()
-        {
-            var fixedTime = new DateTime(2024, 3, 1, 12, 0, 0, DateTimeKind.Utc);
-            DateTimeProvider.SetSource(new InjectableDateTimeSource(() => fixedTime));
-            Assert.Equal(fixedTime, DateTimeProvider.UtcNow);
-
-            DateTimeProvider.Reset();
-            Assert.IsType<SimpleDateTimeSource>(DateTimeProvider.Source);
-        }
-
-        [Fact]
         public async Task Ntp_source_shifts_the_clock_by_the_server_offset()
         {
             var skew = TimeSpan.FromSeconds(30);

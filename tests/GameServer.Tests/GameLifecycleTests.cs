@@ -2,9 +2,11 @@ using System.Reflection;
 using QuadeTra.LiveStats.Api;
 using QuadeTra.LiveStats.Api.Models;
 using QuadeTra.LiveStats.Authentication;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.GameLifecycle.Models;
 using QuadeTra.LiveStats.Domain;
+using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.GameLifecycle;
 using QuadeTra.LiveStats.GameLifecycle.ErrorCodes;
 using QuadeTra.LiveStats.GameLifecycle.Remote;
@@ -127,8 +129,8 @@ public sealed class GameLifecycleTests : IDisposable
     [Fact]
     public async Task An_open_game_is_closed_then_deleted_from_the_event_store_and_the_local_tables()
     {
-        var events = new MemoryEventStore();
-        events.Store("F1", [new ScoredEvent { FixtureId = "F1", Points = 2 }]);
+        var events = new InMemoryEventStore();
+        events.Store("F1", [new CommentsUpdatedEventDto { FixtureId = "F1", Comments = ["a"] }]);
         var games = Games();
         games.Store(Game("F1", GameKind.Remote, GameState.InProgress));
         games.Store(Game("F2", GameKind.Manual, GameState.InProgress));
@@ -164,7 +166,7 @@ public sealed class GameLifecycleTests : IDisposable
         var client = RemoteStore.Create(out var store);
         store.Fixture = remote == "missing" ? null : new FixtureDto { FixtureId = "F1", IsGameFinalized = remote == "finalized" };
         store.Down = remote == "down";
-        var events = new MemoryEventStore();
+        var events = new InMemoryEventStore();
 
         var result = await DeleteService(restricted, remoteCheck, events, Fixtures(client, events))
             .CheckIsGameDeletableAsync(new() { FixtureId = "F1", CorrelationId = Guid.NewGuid() }, default);
@@ -178,10 +180,10 @@ public sealed class GameLifecycleTests : IDisposable
         var client = RemoteStore.Create(out var store);
         store.Fixture = new FixtureDto { FixtureId = "F1", IsFixtureLocked = true, EventCount = 2, LastUpdatedTimeUtc = DateTime.UtcNow };
         store.Events = new EventDataMapper().GetAppendEventRequest("F1",
-            [new ScoredEvent { FixtureId = "F1", SequenceNo = 1, Points = 2 }, new ScoredEvent { FixtureId = "F1", SequenceNo = 2, Points = 3 }], "other").Events;
+            [new CommentsUpdatedEventDto { FixtureId = "F1", SequenceNo = 1, Comments = ["a"] }, new CommentsUpdatedEventDto { FixtureId = "F1", SequenceNo = 2, Comments = ["b"] }], "other").Events;
         var publishStatus = new SQLiteRemotePublisherPublishStatusRepository(db);
         publishStatus.Store(new RemotePublisherPublishStatus { FixtureId = "F1", LastPublishedEventSequenceNo = 9 });
-        var events = new MemoryEventStore();
+        var events = new InMemoryEventStore();
         var fixtures = Fixtures(client, events);
         var status = new GameLifecycleStatusService(NullLogger<GameLifecycleDeleteService>.Instance,
             Options.Create(new GameStatusSettings { IsGameTakeoverEnabled = true }), fixtures, Games());
@@ -196,7 +198,7 @@ public sealed class GameLifecycleTests : IDisposable
         Assert.True(((LockRequest)store.Calls.Single(c => c.Method == "Lock").Request).Force);
         var game = Games().Get("F1");
         Assert.Equal((GameKind.Remote, "key-1", true), (game.GameKind, game.StreamKey, game.IsGameTakeover));
-        Assert.Equal([2, 3], events.Load("F1").Select(e => ((ScoredEvent)e).Points));
+        Assert.Equal(["a", "b"], events.Load("F1").SelectMany(e => ((CommentsUpdatedEventDto)e).Comments));
         Assert.Null(publishStatus.Get("F1"));
         Assert.Equal("F1", takenOver);
     }
@@ -214,7 +216,7 @@ public sealed class GameLifecycleTests : IDisposable
         store.Fixture = exists
             ? new FixtureDto { FixtureId = "F1", IsGameFinalized = finalized, IsFixtureLocked = locked, IsFixtureLockedByGivenKey = lockedHere }
             : null;
-        var manager = TakeoverManager(enabled, Fixtures(client, new MemoryEventStore()));
+        var manager = TakeoverManager(enabled, Fixtures(client, new InMemoryEventStore()));
         var takenOver = false;
         manager.GameTakenOver += (_, _) => takenOver = true;
 

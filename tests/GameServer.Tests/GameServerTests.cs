@@ -1,8 +1,15 @@
-using QuadeTra.LiveStats.Aggregation;
+using EventStreamSequenceException = QuadeTra.LiveStats.Aggregation.EventStreamSequenceException;
+using QuadeTra.LiveStats.Aggregation.V2;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
+using QuadeTra.LiveStats.Basketball.Domain.Commands;
+using QuadeTra.LiveStats.Basketball.Domain.Commands.Shots;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.Setups;
 using QuadeTra.LiveStats.Connection.Models;
 using QuadeTra.LiveStats.Connection.Services;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.DataContracts.InfrastructureCommands;
+using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.GameServer;
 using QuadeTra.LiveStats.GameServer.Commanding;
 using QuadeTra.LiveStats.GameServer.Communication;
@@ -18,45 +25,52 @@ namespace GameServer.Tests;
 
 public class GameServerTests
 {
+    private const string FieldGoalBeforeTheGame = "Not in game state.";
+
     private readonly IServiceBus bus = InMemoryServiceBusFactory.New().CreateServiceBus();
-    private readonly MemoryEventStore store = new();
+    private readonly InMemoryEventStore store = new();
 
     [Fact]
-    public async Task Command_sent_to_the_game_host_is_handled_by_the_aggregate_and_its_event_reaches_the_read_model()
+    public async Task Command_sent_to_the_game_host_is_handled_by_the_fixture_and_its_event_reaches_the_read_model()
     {
-        var factory = new GameControllerFactory(id => new GameController(id, new CommandExecutor(new ScoreHandlerFactory(store)), store, new ServiceBusEventPublisher(bus)));
+        var factory = new GameControllerFactory(id => Basketball.Controller(id, store, bus));
         using var host = new GameHost("host-1", "eq", bus, new SubscriptionConfigurator(), factory, store, TimeProvider.System,
             TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1), TimeSpan.FromMilliseconds(300));
         host.Start();
         var subscriber = new EventStreamSubscriber(bus, "Live");
-        var aggregator = new ScoreAggregator(subscriber);
-        var changed = new TaskCompletionSource<int>();
-        aggregator.StateChanged += (_, e) => changed.TrySetResult(e.ReadModel.Total);
+        var setup = new GameSetupAggregator(subscriber, new EventV1BackwardsResolver());
         subscriber.Start();
         var sender = new CommandSender(bus);
         sender.Start("conn-1");
 
         var started = await sender.SendAndWait(new StartGameCommandDto { FixtureId = "F1" });
-        var result = await sender.SendAndWait(new ScoreCommand("F1", 2));
+        var result = await sender.SendAndWait(Basketball.Teams("Home", "Away"));
 
         Assert.True(started.WasSuccessful, started.ErrorMessage);
         Assert.True(result.WasSuccessful, result.ErrorMessage);
-        Assert.Equal(2, await changed.Task.WaitAsync(TimeSpan.FromSeconds(10)));
-        Assert.Equal(1, Assert.Single(store.Load("F1")).SequenceNo);
+        for (var i = 0; i < 200 && setup.GetAggregatedValue("F1").TeamTwo.Details == null; i++)
+            await Task.Delay(50);
+        Assert.Equal("Away", setup.GetAggregatedValue("F1").TeamTwo.Details?.Name);
+        Assert.Equal(1, store.Load("F1").First().SequenceNo);
         Assert.True(host.Controllers.Get("F1").GameController.IsMaster);
     }
 
     [Fact]
     public void Controller_turns_a_domain_error_into_a_failed_result_and_a_stopped_controller_refuses_commands()
     {
-        var controller = new GameController("F1", new CommandExecutor(new ScoreHandlerFactory(store)), store, new ServiceBusEventPublisher(bus));
+        var controller = Basketball.Controller("F1", store, bus);
+        var fieldGoal = Basketball.For(new RegisterFieldGoalCommand
+        {
+            TeamId = TeamId.Team1, WasMade = true, ClockTime = new ClockTime(TimeSpan.FromMinutes(9), DateTime.UtcNow),
+            Location = new CourtLocationInfo(20, 40, CourtArea.OutsideCenter, ScoringPoints.Three)
+        });
 
-        Assert.Throws<InvalidOperationException>(() => controller.ProcessCommand(new ScoreCommand("F1", 1)));
+        Assert.Throws<InvalidOperationException>(() => controller.ProcessCommand(fieldGoal));
         controller.Start(ControllerMode.Master);
-        var result = controller.ProcessCommand(new ScoreCommand("F1", 0));
+        var result = controller.ProcessCommand(fieldGoal);
 
         Assert.False(result.WasSuccessful);
-        Assert.Equal("Points must be positive.", result.ErrorMessage);
+        Assert.Equal(FieldGoalBeforeTheGame, result.ErrorMessage);
         Assert.Empty(store.Load("F1"));
     }
 
@@ -66,50 +80,29 @@ public class GameServerTests
         var sender = new CommandSender(bus, TimeSpan.FromMilliseconds(200), TimeSpan.FromMilliseconds(200));
         sender.Start("conn-1");
 
-        var result = await sender.SendAndWait(new ScoreCommand("F1", 1));
+        var result = await sender.SendAndWait(Basketball.Teams("Home", "Away"));
 
         Assert.False(result.WasSuccessful);
         Assert.StartsWith("Command timed out", result.ErrorMessage);
     }
 
-    private static ScoredEvent Scored(int sequenceNo, int points) => new() { FixtureId = "F1", SequenceNo = sequenceNo, Points = points };
+    private static CommentsUpdatedEventDto Comments(int sequenceNo, string comment) =>
+        new() { FixtureId = "F1", SequenceNo = sequenceNo, Comments = [comment] };
 
     [Fact]
     public void Read_model_applies_events_in_sequence_drops_repeats_and_throws_on_a_gap()
     {
         var subscriber = new InMemoryEventStreamSubscriber();
-        var aggregator = new ScoreAggregator(subscriber);
+        var setup = new GameSetupAggregator(subscriber, new EventV1BackwardsResolver());
 
-        subscriber.Bootstrap("F1", [Scored(1, 2), Scored(2, 3)]);
-        subscriber.PublishEvent(Scored(3, 1));
-        subscriber.PublishEvent(Scored(3, 1));
+        subscriber.Bootstrap("F1", [Comments(1, "a"), Comments(2, "b")]);
+        subscriber.PublishEvent(Comments(3, "c"));
+        subscriber.PublishEvent(Comments(3, "repeat"));
 
-        Assert.Equal((6, 3), (aggregator.Get("F1").Total, aggregator.Get("F1").LastEventSequenceNo));
-        Assert.Throws<EventStreamSequenceException>(() => subscriber.PublishEvent(Scored(5, 1)));
-    }
-
-    private sealed class TypedScoreAggregator : ReadModelAggregatorBase<ScoredEvent, ScoreValue>
-    {
-        public TypedScoreAggregator(IEventStreamSubscriber<ScoredEvent> subscriber) : base(subscriber) =>
-            Dispatcher.Register<ScoredEvent>(this, e => Get(e.FixtureId).Total += e.Points);
-
-        public ScoreValue Get(string fixtureId) => GetOrCreateAggregatedValue(fixtureId);
-        protected override ScoreValue CreateAggregatedValue(string fixtureId) => new();
-        protected override void AfterRebootstrap(string fixtureId, ScoreValue aggregatedValue) { }
-    }
-
-    [Fact]
-    public void Typed_subscriber_feeds_both_the_typed_and_the_untyped_read_model()
-    {
-        var subscriber = new InMemoryEventStreamSubscriber<ScoredEvent>();
-        var typed = new TypedScoreAggregator(subscriber);
-        var untyped = new ScoreAggregator(subscriber);
-
-        subscriber.Bootstrap("F1", [Scored(1, 2)]);
-        subscriber.PublishEvent(Scored(2, 3));
-
-        Assert.Equal((5, 2), (typed.Get("F1").Total, typed.Get("F1").LastEventSequenceNo));
-        Assert.Equal(5, untyped.Get("F1").Total);
+        var value = setup.GetAggregatedValue("F1");
+        Assert.Equal(["c"], value.GameComments);
+        Assert.Equal(3, value.LastEventSequenceNo);
+        Assert.Throws<EventStreamSequenceException>(() => subscriber.PublishEvent(Comments(5, "d")));
     }
 
     [Fact]

@@ -10,6 +10,7 @@ using QuadeTra.LiveStats.RemoteStorage.Models.Arguments;
 using QuadeTra.LiveStats.RemoteStorage.Services;
 using Microsoft.Extensions.Logging.Abstractions;
 using Xunit;
+using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 
 namespace GameServer.Tests;
 
@@ -79,7 +80,7 @@ public class RemoteStorageTests
     public void Queued_events_are_appended_under_the_lock_in_order_and_the_finalized_game_is_closed_remotely()
     {
         var data = new FixtureData();
-        data.Add(new ScoredEvent { FixtureId = "F1", SequenceNo = 1, Points = 2 });
+        data.Add(new CommentsUpdatedEventDto { FixtureId = "F1", SequenceNo = 1, Comments = ["a"] });
         var client = Recorder.Create<IResilientRemoteDataStoreClient>(out var recorder);
         var service = new SendingService(data, client);
         var finalizedPublished = new TaskCompletionSource<bool>();
@@ -89,13 +90,13 @@ public class RemoteStorageTests
         Assert.Equal(["GetFixture", "CreateFixture", "Lock"], [Next(recorder).Method, Next(recorder).Method, Next(recorder).Method]);
         var first = (AppendEventsRequest)Next(recorder).Request;
         data.Finalized = true;
-        data.Add(new ScoredEvent { FixtureId = "F1", SequenceNo = 2, Points = 3 });
+        data.Add(new CommentsUpdatedEventDto { FixtureId = "F1", SequenceNo = 2, Comments = ["b"] });
         var second = (AppendEventsRequest)Next(recorder).Request;
         var finalize = Next(recorder);
 
         Assert.Equal(("F1", "machine-1", 1), (first.FixtureId, first.LockKey, Assert.Single(first.Events!).SequenceNo));
         Assert.Equal(2, Assert.Single(second.Events!).SequenceNo);
-        Assert.Contains("\"Points\":3", second.Events![0].Data);
+        Assert.Contains("\"comments\":[\"b\"]", second.Events![0].Data);
         Assert.Equal(("FinalizeGame", 2), (finalize.Method, ((FinalizeGameRequest)finalize.Request).EventCount));
         Assert.True(finalizedPublished.Task.Wait(TimeSpan.FromSeconds(5)));
         service.StopProcessing("F1");

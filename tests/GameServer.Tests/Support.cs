@@ -1,116 +1,49 @@
-using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Aggregation;
+using Autofac;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
+using QuadeTra.LiveStats.Basketball.Domain;
+using Id = QuadeTra.LiveStats.Basketball.Domain.Commands.Id;
+using QuadeTra.LiveStats.Basketball.Domain.Commands.GameSetup;
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.DataContracts.Commands;
-using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Domain.CommandHandlers;
-using QuadeTra.LiveStats.GameServer.Translators;
+using QuadeTra.LiveStats.GameServer;
+using QuadeTra.LiveStats.GameServer.EventPublishing;
+using QuadeTra.LiveStats.Infrastructure;
+using QuadeTra.LiveStats.Messaging.ServiceBus;
+using Fiba = QuadeTra.LiveStats.Basketball.Rulesets.Defaults.Fiba;
 
 namespace GameServer.Tests;
 
-// Test doubles: an in-memory event store that numbers the events it stores, a scoring aggregate
-// with its command, event, repository and handler, and a read model that sums the scores.
-public sealed class MemoryEventStore : IEventStore
+// The basketball domain as the desktop program joins it to the game server: its command handlers
+// registered from the domain assembly and run by the Autofac command executor, over a fixture
+// repository on the given event store with the FIBA live-stats ruleset.
+public static class Basketball
 {
-    private readonly Dictionary<string, List<Event>> streams = [];
-
-    public event EventsStoredHandler EventsStored;
-
-    public void Store(string fixtureId, Event[] events)
+    public static GameController Controller(string fixtureId, IEventStore store, IServiceBus bus)
     {
-        lock (streams)
-        {
-            foreach (var e in events)
-                e.SequenceNo = Stream(fixtureId).Count + 1 + Array.IndexOf(events, e);
-            Stream(fixtureId).AddRange(events);
-        }
-        EventsStored?.Invoke(fixtureId, events);
+        var builder = new ContainerBuilder();
+        builder.RegisterInstance(new FixtureRepository(store, new DefaultGameRulesetProvider(new Fiba.LiveStatsRuleset(), null, null),
+            new EventV1BackwardsResolver())).As<IAggregateRepository<Fixture, string>>();
+        AutofacCommandExecutor.RegisterCommandHandlers(builder).From(typeof(FixtureRepository).Assembly);
+        return new GameController(fixtureId, new AutofacCommandExecutor(builder.Build()), store, new ServiceBusEventPublisher(bus));
     }
 
-    public void Replace(string fixtureId, Event[] events) { lock (streams) streams[fixtureId] = [.. events]; }
-    public Event[] Load(string fixtureId) { lock (streams) return [.. Stream(fixtureId)]; }
-    public int GetLastSequenceNo(string fixtureId) { lock (streams) return Stream(fixtureId).Count; }
-    public void Delete(string fixtureId) { lock (streams) streams.Remove(fixtureId); }
-    public void ClearCache(string fixtureId) { }
-
-    private List<Event> Stream(string fixtureId) =>
-        streams.TryGetValue(fixtureId, out var list) ? list : streams[fixtureId] = [];
-}
-
-[DataContract]
-public sealed class ScoreCommand : Command
-{
-    public ScoreCommand(string fixtureId, int points) : base(fixtureId, Guid.NewGuid(), Guid.NewGuid(), "user-1", "test")
+    public static T For<T>(T command, string fixtureId = "F1") where T : Command
     {
-        Points = points;
+        command.FixtureId = fixtureId;
+        command.Id = Guid.NewGuid();
+        command.CorrelationId = Guid.NewGuid();
+        return command;
     }
 
-    [DataMember] public int Points { get; set; }
-}
-
-[DataContract]
-public sealed class ScoredEvent : Event<string>
-{
-    [DataMember] public int Points { get; set; }
-}
-
-public sealed class Team(string fixtureId, string id) : AggregateRoot<string>(fixtureId, id)
-{
-    public void AddPoints(int points)
+    public static UpdateTeamsCommand Teams(string home, string away) => For(new UpdateTeamsCommand
     {
-        if (points <= 0)
-            throw new DomainException(42, "Points must be positive.");
+        Team1Details = Team(1, home, "FFFFFF"), Team2Details = Team(2, away, "000000"), Team1Members = [], Team2Members = []
+    });
 
-        var context = CommandExecutionContext.Current;
-        EventDispatcher.Send(this, new ScoredEvent
-        {
-            FixtureId = FixtureId,
-            AggregateId = Id,
-            Points = points,
-            Metadata = new EventMetadata { CommandId = context.CommandId, CorrelationId = context.CorrelationId, UserId = context.UserId }
-        });
-    }
-}
-
-public sealed class TeamRepository(IEventStore eventStore) : AggregateRepository<Team, string>(eventStore)
-{
-    protected override Team CreateAggregate(string fixtureId, string aggregateId) => new(fixtureId, aggregateId);
-}
-
-public sealed class ScoreCommandHandler(IAggregateRepository<Team, string> repository) : CommandHandlerBase<ScoreCommand>
-{
-    protected override void Execute(ScoreCommand command)
+    private static TeamGeneralInfo Team(long id, string name, string color) => new()
     {
-        var team = repository.Get(command.FixtureId, "home");
-        team.AddPoints(command.Points);
-        repository.Store(team);
-    }
-}
-
-public sealed class ScoreHandlerFactory : CommandHandlerFactoryBase
-{
-    public ScoreHandlerFactory(IEventStore store) => RegisterCreator<ScoreCommand>(() => new ScoreCommandHandler(new TeamRepository(store)));
-}
-
-public sealed class ScoreValue : AggregatedValueBase
-{
-    public int Total { get; set; }
-}
-
-public sealed class ScoreAggregator : ReadModelAggregatorBase<ScoreValue>
-{
-    public ScoreAggregator(IEventStreamSubscriber subscriber) : base(subscriber)
-    {
-        Dispatcher.Register<ScoredEvent>(this, e =>
-        {
-            GetOrCreateAggregatedValue(e.FixtureId).Total += e.Points;
-            RaiseStateChanged(e.FixtureId);
-        });
-    }
-
-    public ScoreValue Get(string fixtureId) => GetOrCreateAggregatedValue(fixtureId);
-
-    protected override ScoreValue CreateAggregatedValue(string fixtureId) => new() { FixtureId = fixtureId };
-
-    protected override void AfterRebootstrap(string fixtureId, ScoreValue aggregatedValue) { }
+        TeamId = Id.WithQuadeTra(id, id * 100), Name = name, ShortName = name, ShortCode = name[..3], LongCode = name[..3],
+        PrimaryColor = color, SecondaryColor = color
+    };
 }

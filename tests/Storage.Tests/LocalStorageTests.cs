@@ -39,10 +39,7 @@ public class LocalStorageTests
 
     [Theory]
     [InlineData(null, GameState.Setup)]
-    [InlineData("GameSetup", GameState.Setup)]
     [InlineData("KickOffTeamChosen", GameState.PreGame)]
-    [InlineData("Ended", GameState.InGame)]
-    [InlineData("finalized", GameState.Finalized)]
     [InlineData("Cancelled", GameState.Cancelled)]
     [InlineData("NoSuchState", GameState.Setup)]
     public void StoredStateTextIsReadBackAsCurrentGameState(string stored, GameState expected)

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.EventStore;
 using QuadeTra.eScoresheet.Volleyball.Domain;
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.Resolvers;

@@ -91,14 +91,15 @@ public class WebapiClientTests
     [Fact]
     public async Task Optional_authentication_adds_the_token_only_once_signed_in()
     {
-        var server = new FakeWebapi();
+        // The licence endpoint, like any licence server stand-in, refuses.
+        var server = new FakeWebapi(_ => FakeWebapi.Json("{}", HttpStatusCode.Forbidden));
         var (client, auth, _) = server.Create();
         var licenseClient = new LicenseClient(client);
         var request = new LicenseRequest { LicenseKey = "k", SportId = 1, League = "nba", ApplicationId = 3 };
 
-        await licenseClient.GetLicenseDataAsync(request);
+        await Assert.ThrowsAnyAsync<Exception>(() => licenseClient.GetLicenseDataAsync(request));
         await auth.Authenticate("abcd1234", Guid.NewGuid(), CancellationToken.None);
-        await licenseClient.GetLicenseDataAsync(request);
+        await Assert.ThrowsAnyAsync<Exception>(() => licenseClient.GetLicenseDataAsync(request));
 
         Assert.Equal([null, "Bearer token-1"], server.DataRequests.Select(r => r.Headers.Authorization?.ToString()));
     }

@@ -69,6 +69,7 @@ internal static class GameRulesetTranslationExtensions
             FoulSubtype.PlayerTechnical                        => ActionSubtypeDto.PlayerTechnical,
             FoulSubtype.Personal                               => ActionSubtypeDto.Personal,
             FoulSubtype.LooseBall                              => ActionSubtypeDto.LooseBall,
+            FoulSubtype.Double                                 => ActionSubtypeDto.DoublePersonal,
             FoulSubtype.Flagrant                               => ActionSubtypeDto.Flagrant,
             FoulSubtype.FlagrantShooting                       => ActionSubtypeDto.FlagrantShooting,
             FoulSubtype.Flagrant1                              => ActionSubtypeDto.Flagrant1,
@@ -89,6 +90,7 @@ internal static class GameRulesetTranslationExtensions
             FoulSubtype.TechnicalCategory1                     => ActionSubtypeDto.TechnicalCategory1,
             FoulSubtype.TechnicalCategory2                     => ActionSubtypeDto.TechnicalCategory2,
             FoulSubtype.Disruptive                             => ActionSubtypeDto.Disruptive,
+            FoulSubtype.DisruptiveShooting                     => ActionSubtypeDto.DisruptiveShooting,
             FoulSubtype.BenchTechnicalCategory1                => ActionSubtypeDto.BenchTechnicalCategory1,
             FoulSubtype.CoachTechnicalCategory1                => ActionSubtypeDto.CoachTechnicalCategory1,
             _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)

@@ -91,28 +91,27 @@ internal class FreeThrowStatistic : ShotStatistic
     {
         // A null offensive flag counts as false. The foul subtype must also be one in this list,
         // and a null subtype fails the check.
-        // The comment on each line names the older subtype the line stood for.
         return IsCausedByOffensiveFoul.GetValueOrDefault() && CausedByFoulType.In(
-                ActionSubtypeDto.Technical, // OffensiveTechnicalFoul
-                ActionSubtypeDto.Flagrant1, // FlagrantOffensive1stFreeThrow
-                ActionSubtypeDto.Flagrant2, // FlagrantOffensive2ndFreeThrow
-                ActionSubtypeDto.ClassBTechnical, // Undisputed
-                ActionSubtypeDto.AdministrativeTechnical, // OfficialsError
-                ActionSubtypeDto.CoachTechnical, // AssistantCoaches
-                ActionSubtypeDto.ClassACoachTechnical, // TechnicalOffensiveCoachFoulONfDisputedCalls
-                ActionSubtypeDto.ClassBCoachTechnical, // TechnicalOffensiveCoachFoulAONUndisputedCalls
-                ActionSubtypeDto.DirectCoachTechnical, // TechnicalOffensiveCoachFoulPreventingWarmupONfDispute
-                ActionSubtypeDto.IndirectCoachTechnical, // TechnicalOffensiveCoachFoulPreventingWarmupAONUndisp
-                ActionSubtypeDto.ClassABenchTechnical, // TechnicalOffensiveAssistantCoachFoulONfDispute
-                ActionSubtypeDto.ClassBBenchTechnical, // TechnicalOffensiveAssistantCoachFoulAONUndisputed
-                ActionSubtypeDto.DelayInterferingWithBallBenchTechnical, // TechnicalOffensiveAssistantCoachFoulInterference
-                ActionSubtypeDto.BenchTechnicalCategory1, // TechnicalOffensiveAssistantCoachFoulObscene
-                ActionSubtypeDto.BenchTechnical, // TechnicalOffensiveBenchFoul
-                ActionSubtypeDto.CoachTechnicalCategory1, // TechnicalOffensiveCoachFlagrant1TFSubstitute
-                ActionSubtypeDto.ExcessiveTimeoutTechnical, // TechnicalOffensiveTimeoutFlagrant
-                ActionSubtypeDto.Flagrant2Technical, // TechnicalOffensiveBailOutFlagrant
-                ActionSubtypeDto.DoubleBenchTechnical, // TechnicalOffensiveOutOfBoundAssistantCoachFlagrant
-                ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical, // TechnicalOffensiveOutOfBoundAssistantCoach
-                ActionSubtypeDto.DoubleCoachTechnical); // TechnicalOffensiveOutOfBoundHeadCoach
+                ActionSubtypeDto.Technical,
+                ActionSubtypeDto.Flagrant1,
+                ActionSubtypeDto.Flagrant2,
+                ActionSubtypeDto.ClassBTechnical,
+                ActionSubtypeDto.AdministrativeTechnical,
+                ActionSubtypeDto.CoachTechnical,
+                ActionSubtypeDto.ClassACoachTechnical,
+                ActionSubtypeDto.ClassBCoachTechnical,
+                ActionSubtypeDto.DirectCoachTechnical,
+                ActionSubtypeDto.IndirectCoachTechnical,
+                ActionSubtypeDto.ClassABenchTechnical,
+                ActionSubtypeDto.ClassBBenchTechnical,
+                ActionSubtypeDto.DelayInterferingWithBallBenchTechnical,
+                ActionSubtypeDto.BenchTechnicalCategory1,
+                ActionSubtypeDto.BenchTechnical,
+                ActionSubtypeDto.CoachTechnicalCategory1,
+                ActionSubtypeDto.ExcessiveTimeoutTechnical,
+                ActionSubtypeDto.Flagrant2Technical,
+                ActionSubtypeDto.DoubleBenchTechnical,
+                ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical,
+                ActionSubtypeDto.DoubleCoachTechnical);
     }
 }

@@ -22,38 +22,244 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions
         }
 
         /// <summary>
-        /// Maps a rules-engine foul subtype to the stats feed's subtype of the same name. A value
-        /// with no namesake throws ArgumentOutOfRangeException, so a member added to FoulSubtype
-        /// needs its namesake in ActionSubtypeDto (or an arm here and the reverse in ToRuleSubtype).
+        /// Maps a rules-engine foul subtype to the stats feed's subtype. A value without an arm
+        /// throws ArgumentOutOfRangeException: None, which is no foul, and the subtypes the feed has
+        /// no counterpart for. Adding a member to FoulSubtype therefore needs a matching arm here
+        /// and the reverse arm in ToRuleSubtype.
         /// </summary>
         public static ActionSubtypeDto ToActionSubtype(this FoulSubtype value)
         {
-            // The feed names every foul subtype as the rules engine does, except Double, which the
-            // feed calls DoublePersonal.
-            if (value == FoulSubtype.Double)
-                return ActionSubtypeDto.DoublePersonal;
-
-            if (Enum.IsDefined(value) && Enum.TryParse(value.ToString(), out ActionSubtypeDto result))
-                return result;
-
-            throw new ArgumentOutOfRangeException(nameof(value), value, null);
+            switch (value)
+            {
+                case FoulSubtype.Offensive:
+                    return ActionSubtypeDto.Offensive;
+                case FoulSubtype.Shooting:
+                    return ActionSubtypeDto.Shooting;
+                case FoulSubtype.NonShooting:
+                    return ActionSubtypeDto.NonShooting;
+                case FoulSubtype.Technical:
+                    return ActionSubtypeDto.Technical;
+                case FoulSubtype.Unsportsmanlike:
+                    return ActionSubtypeDto.Unsportsmanlike;
+                case FoulSubtype.UnsportsmanlikeShooting:
+                    return ActionSubtypeDto.UnsportsmanlikeShooting;
+                case FoulSubtype.Disqualifying:
+                    return ActionSubtypeDto.Disqualifying;
+                case FoulSubtype.DisqualifyingShooting:
+                    return ActionSubtypeDto.DisqualifyingShooting;
+                case FoulSubtype.BenchTechnical:
+                    return ActionSubtypeDto.BenchTechnical;
+                case FoulSubtype.CoachTechnical:
+                    return ActionSubtypeDto.CoachTechnical;
+                case FoulSubtype.CoachDisqualifying:
+                    return ActionSubtypeDto.CoachDisqualifying;
+                case FoulSubtype.ClassATechnical:
+                    return ActionSubtypeDto.ClassATechnical;
+                case FoulSubtype.ClassACoachTechnical:
+                    return ActionSubtypeDto.ClassACoachTechnical;
+                case FoulSubtype.ClassABenchTechnical:
+                    return ActionSubtypeDto.ClassABenchTechnical;
+                case FoulSubtype.ClassBTechnical:
+                    return ActionSubtypeDto.ClassBTechnical;
+                case FoulSubtype.ClassBCoachTechnical:
+                    return ActionSubtypeDto.ClassBCoachTechnical;
+                case FoulSubtype.ClassBBenchTechnical:
+                    return ActionSubtypeDto.ClassBBenchTechnical;
+                case FoulSubtype.AdministrativeTechnical:
+                    return ActionSubtypeDto.AdministrativeTechnical;
+                case FoulSubtype.DoubleTechnical:
+                    return ActionSubtypeDto.DoubleTechnical;
+                case FoulSubtype.DoubleCoachTechnical:
+                    return ActionSubtypeDto.DoubleCoachTechnical;
+                case FoulSubtype.DoubleBenchTechnical:
+                    return ActionSubtypeDto.DoubleBenchTechnical;
+                case FoulSubtype.Flagrant2Technical:
+                    return ActionSubtypeDto.Flagrant2Technical;
+                case FoulSubtype.ContactDeadBallTechnical:
+                    return ActionSubtypeDto.ContactDeadBallTechnical;
+                case FoulSubtype.IndirectCoachTechnical:
+                    return ActionSubtypeDto.IndirectCoachTechnical;
+                case FoulSubtype.DirectCoachTechnical:
+                    return ActionSubtypeDto.DirectCoachTechnical;
+                case FoulSubtype.PlayerTechnical:
+                    return ActionSubtypeDto.PlayerTechnical;
+                case FoulSubtype.Personal:
+                    return ActionSubtypeDto.Personal;
+                case FoulSubtype.LooseBall:
+                    return ActionSubtypeDto.LooseBall;
+                case FoulSubtype.Double:
+                    return ActionSubtypeDto.DoublePersonal;
+                case FoulSubtype.Flagrant:
+                    return ActionSubtypeDto.Flagrant;
+                case FoulSubtype.FlagrantShooting:
+                    return ActionSubtypeDto.FlagrantShooting;
+                case FoulSubtype.Flagrant1:
+                    return ActionSubtypeDto.Flagrant1;
+                case FoulSubtype.Flagrant2:
+                    return ActionSubtypeDto.Flagrant2;
+                case FoulSubtype.TechnicalLifting:
+                    return ActionSubtypeDto.TechnicalLifting;
+                case FoulSubtype.Intentional:
+                    return ActionSubtypeDto.Intentional;
+                case FoulSubtype.ThrowIn:
+                    return ActionSubtypeDto.ThrowIn;
+                case FoulSubtype.DelayHuddlesBenchTechnical:
+                    return ActionSubtypeDto.DelayHuddlesBenchTechnical;
+                case FoulSubtype.DelayCourtNotReadyBenchTechnical:
+                    return ActionSubtypeDto.DelayCourtNotReadyBenchTechnical;
+                case FoulSubtype.DelayBoundaryPlaneBenchTechnical:
+                    return ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical;
+                case FoulSubtype.DelayInterferingWithBallBenchTechnical:
+                    return ActionSubtypeDto.DelayInterferingWithBallBenchTechnical;
+                case FoulSubtype.FakingBeingFouledBenchTechnical:
+                    return ActionSubtypeDto.FakingBeingFouledBenchTechnical;
+                case FoulSubtype.Fighting:
+                    return ActionSubtypeDto.Fighting;
+                case FoulSubtype.FightingActiveInvolvement:
+                    return ActionSubtypeDto.FightingActiveInvolvement;
+                case FoulSubtype.FightingLeavingBenchArea:
+                    return ActionSubtypeDto.FightingLeavingBenchArea;
+                case FoulSubtype.ExcessiveTimeoutTechnical:
+                    return ActionSubtypeDto.ExcessiveTimeoutTechnical;
+                case FoulSubtype.TooManyPlayersParticipatingTechnical:
+                    return ActionSubtypeDto.TooManyPlayersParticipatingTechnical;
+                case FoulSubtype.TechnicalCategory1:
+                    return ActionSubtypeDto.TechnicalCategory1;
+                case FoulSubtype.TechnicalCategory2:
+                    return ActionSubtypeDto.TechnicalCategory2;
+                case FoulSubtype.Disruptive:
+                    return ActionSubtypeDto.Disruptive;
+                case FoulSubtype.DisruptiveShooting:
+                    return ActionSubtypeDto.DisruptiveShooting;
+                case FoulSubtype.BenchTechnicalCategory1:
+                    return ActionSubtypeDto.BenchTechnicalCategory1;
+                case FoulSubtype.CoachTechnicalCategory1:
+                    return ActionSubtypeDto.CoachTechnicalCategory1;
+                // Nothing is silently mapped to a default, so an unmapped subtype fails at the
+                // point of conversion rather than being recorded as some other foul.
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(value), value, null);
+            }
         }
 
         /// <summary>
         /// This is the exact inverse of ToActionSubtype, so a value converted one way and then back
-        /// returns unchanged.
+        /// returns unchanged. The two switches must be edited together: an arm added to only one
+        /// side makes the round trip throw for that value.
         /// </summary>
         public static FoulSubtype ToRuleSubtype(this ActionSubtypeDto value)
         {
-            if (value == ActionSubtypeDto.DoublePersonal)
-                return FoulSubtype.Double;
-
-            // A feed subtype that is not a foul, or a foul subtype with no rules-engine
-            // counterpart, throws.
-            if (Enum.IsDefined(value) && Enum.TryParse(value.ToString(), out FoulSubtype result))
-                return result;
-
-            throw new ArgumentOutOfRangeException(nameof(value), value, null);
+            switch (value)
+            {
+                case ActionSubtypeDto.Offensive:
+                    return FoulSubtype.Offensive;
+                case ActionSubtypeDto.Shooting:
+                    return FoulSubtype.Shooting;
+                case ActionSubtypeDto.NonShooting:
+                    return FoulSubtype.NonShooting;
+                case ActionSubtypeDto.Technical:
+                    return FoulSubtype.Technical;
+                case ActionSubtypeDto.Unsportsmanlike:
+                    return FoulSubtype.Unsportsmanlike;
+                case ActionSubtypeDto.UnsportsmanlikeShooting:
+                    return FoulSubtype.UnsportsmanlikeShooting;
+                case ActionSubtypeDto.Disqualifying:
+                    return FoulSubtype.Disqualifying;
+                case ActionSubtypeDto.DisqualifyingShooting:
+                    return FoulSubtype.DisqualifyingShooting;
+                case ActionSubtypeDto.BenchTechnical:
+                    return FoulSubtype.BenchTechnical;
+                case ActionSubtypeDto.CoachTechnical:
+                    return FoulSubtype.CoachTechnical;
+                case ActionSubtypeDto.CoachDisqualifying:
+                    return FoulSubtype.CoachDisqualifying;
+                case ActionSubtypeDto.ClassATechnical:
+                    return FoulSubtype.ClassATechnical;
+                case ActionSubtypeDto.ClassACoachTechnical:
+                    return FoulSubtype.ClassACoachTechnical;
+                case ActionSubtypeDto.ClassABenchTechnical:
+                    return FoulSubtype.ClassABenchTechnical;
+                case ActionSubtypeDto.ClassBTechnical:
+                    return FoulSubtype.ClassBTechnical;
+                case ActionSubtypeDto.ClassBCoachTechnical:
+                    return FoulSubtype.ClassBCoachTechnical;
+                case ActionSubtypeDto.ClassBBenchTechnical:
+                    return FoulSubtype.ClassBBenchTechnical;
+                case ActionSubtypeDto.AdministrativeTechnical:
+                    return FoulSubtype.AdministrativeTechnical;
+                case ActionSubtypeDto.DoubleTechnical:
+                    return FoulSubtype.DoubleTechnical;
+                case ActionSubtypeDto.DoubleCoachTechnical:
+                    return FoulSubtype.DoubleCoachTechnical;
+                case ActionSubtypeDto.DoubleBenchTechnical:
+                    return FoulSubtype.DoubleBenchTechnical;
+                case ActionSubtypeDto.Flagrant2Technical:
+                    return FoulSubtype.Flagrant2Technical;
+                case ActionSubtypeDto.ContactDeadBallTechnical:
+                    return FoulSubtype.ContactDeadBallTechnical;
+                case ActionSubtypeDto.IndirectCoachTechnical:
+                    return FoulSubtype.IndirectCoachTechnical;
+                case ActionSubtypeDto.DirectCoachTechnical:
+                    return FoulSubtype.DirectCoachTechnical;
+                case ActionSubtypeDto.PlayerTechnical:
+                    return FoulSubtype.PlayerTechnical;
+                case ActionSubtypeDto.Personal:
+                    return FoulSubtype.Personal;
+                case ActionSubtypeDto.LooseBall:
+                    return FoulSubtype.LooseBall;
+                case ActionSubtypeDto.DoublePersonal:
+                    return FoulSubtype.Double;
+                case ActionSubtypeDto.Flagrant:
+                    return FoulSubtype.Flagrant;
+                case ActionSubtypeDto.FlagrantShooting:
+                    return FoulSubtype.FlagrantShooting;
+                case ActionSubtypeDto.Flagrant1:
+                    return FoulSubtype.Flagrant1;
+                case ActionSubtypeDto.Flagrant2:
+                    return FoulSubtype.Flagrant2;
+                case ActionSubtypeDto.TechnicalLifting:
+                    return FoulSubtype.TechnicalLifting;
+                case ActionSubtypeDto.Intentional:
+                    return FoulSubtype.Intentional;
+                case ActionSubtypeDto.ThrowIn:
+                    return FoulSubtype.ThrowIn;
+                case ActionSubtypeDto.DelayHuddlesBenchTechnical:
+                    return FoulSubtype.DelayHuddlesBenchTechnical;
+                case ActionSubtypeDto.DelayCourtNotReadyBenchTechnical:
+                    return FoulSubtype.DelayCourtNotReadyBenchTechnical;
+                case ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical:
+                    return FoulSubtype.DelayBoundaryPlaneBenchTechnical;
+                case ActionSubtypeDto.DelayInterferingWithBallBenchTechnical:
+                    return FoulSubtype.DelayInterferingWithBallBenchTechnical;
+                case ActionSubtypeDto.FakingBeingFouledBenchTechnical:
+                    return FoulSubtype.FakingBeingFouledBenchTechnical;
+                case ActionSubtypeDto.Fighting:
+                    return FoulSubtype.Fighting;
+                case ActionSubtypeDto.FightingActiveInvolvement:
+                    return FoulSubtype.FightingActiveInvolvement;
+                case ActionSubtypeDto.FightingLeavingBenchArea:
+                    return FoulSubtype.FightingLeavingBenchArea;
+                case ActionSubtypeDto.ExcessiveTimeoutTechnical:
+                    return FoulSubtype.ExcessiveTimeoutTechnical;
+                case ActionSubtypeDto.TooManyPlayersParticipatingTechnical:
+                    return FoulSubtype.TooManyPlayersParticipatingTechnical;
+                case ActionSubtypeDto.TechnicalCategory1:
+                    return FoulSubtype.TechnicalCategory1;
+                case ActionSubtypeDto.TechnicalCategory2:
+                    return FoulSubtype.TechnicalCategory2;
+                case ActionSubtypeDto.Disruptive:
+                    return FoulSubtype.Disruptive;
+                case ActionSubtypeDto.DisruptiveShooting:
+                    return FoulSubtype.DisruptiveShooting;
+                case ActionSubtypeDto.BenchTechnicalCategory1:
+                    return FoulSubtype.BenchTechnicalCategory1;
+                case ActionSubtypeDto.CoachTechnicalCategory1:
+                    return FoulSubtype.CoachTechnicalCategory1;
+                // A feed subtype that is not a foul, or a foul subtype with no rules-engine
+                // counterpart, lands here and throws.
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(value), value, null);
+            }
         }
 
         public static FoulNotationType ToModelNotation(this FoulNotation notation)
