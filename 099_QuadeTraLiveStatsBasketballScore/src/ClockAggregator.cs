@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.V2;
+using IEventStreamSubscriber = QuadeTra.LiveStats.Aggregation.V2.IEventStreamSubscriber;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
@@ -228,7 +229,7 @@ public sealed partial class ClockAggregator : ReadModelAggregator<ClockAggregate
         // events.
         var value = GetOrCreateAggregatedValue(@event.FixtureId);
         lock (value)
-            value.MatchState = MatchStateDto.Started;
+            value.MatchState = MatchStateDto.InGame;
 
         if (value.IsRebootstrapping)
             return;
@@ -246,7 +247,7 @@ public sealed partial class ClockAggregator : ReadModelAggregator<ClockAggregate
 
     private void OnPregameStarted(PregameStartedEventDto @event)
     {
-        OnDomainEvent(@event, value => { value.MatchState = MatchStateDto.Pregame; });
+        OnDomainEvent(@event, value => { value.MatchState = MatchStateDto.PreGame; });
     }
 
     private void OnGameRulesUpdated(GameRulesUpdatedEventDto @event)

@@ -197,7 +197,7 @@ namespace QuadeTra.LiveStats.Basketball.ScoreboardInterface
                 case ConnectionStatus.Connected:
                     StartScoreCheckBackgroundAction();
                     break;
-                case ConnectionStatus.Learning:
+                case ConnectionStatus.Connecting:
                     break;
             }
         }

@@ -1,4 +1,4 @@
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
 
 namespace QuadeTra.LiveStats.Basketball.ScoreboardInterface.Model
 {

@@ -1,4 +1,4 @@
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
 
 namespace QuadeTra.LiveStats.Basketball.ScoreboardInterface.Model
 {
@@ -16,6 +16,6 @@ namespace QuadeTra.LiveStats.Basketball.ScoreboardInterface.Model
         /// <summary>
         /// Always reports the ZalviMex network reader type.
         /// </summary>
-        public override ScoreboardInterfaceType ScoreboardInterfaceType => ScoreboardInterfaceType.ZalviMexNetworkReader;
+        public override ScoreboardInterfaceType ScoreboardInterfaceType => ScoreboardInterfaceType.ZalviMexNetwork;
     }
 }

@@ -45,15 +45,15 @@ public sealed class ScoreboardStateService : IScoreboardStateService, IDisposabl
     {
       // Only a stored settings record with a type and a bot number leads to a connection; a
       // missing record, a null bot number or any other type is logged and skipped.
-      if (settings?.Type == (int)ClockType.LightPole && settings?.BotNumber is not null)
+      if (settings?.Type == (int)ClockType.Cloud && settings?.BotNumber is not null)
       {
         // The stored external address is ignored for the cloud; the cloud URL comes from
         // configuration.
-        SetAndConnect(fixtureId, ScoreboardInterfaceType.ZalvimexCloud, (int)settings.BotNumber);
+        SetAndConnect(fixtureId, ScoreboardInterfaceType.ZalviMexCloud, (int)settings.BotNumber);
       }
-      else if (settings?.Type == (int)ClockType.Bot && settings?.BotNumber is not null)
+      else if (settings?.Type == (int)ClockType.Local && settings?.BotNumber is not null)
       {
-        SetAndConnect(fixtureId, ScoreboardInterfaceType.ZalvimexLan, (int)settings.BotNumber, externalIpAddress);
+        SetAndConnect(fixtureId, ScoreboardInterfaceType.ZalviMexNetwork, (int)settings.BotNumber, externalIpAddress);
       }
       else
       {
@@ -104,7 +104,7 @@ public sealed class ScoreboardStateService : IScoreboardStateService, IDisposabl
   {
     try
     {
-      _scoreboardInterfaceController.Disconnect();
+      _scoreboardInterfaceController.Disconnect(DisconnectingReason.UserForced);
     }
     catch (Exception ex)
     {
@@ -119,7 +119,7 @@ public sealed class ScoreboardStateService : IScoreboardStateService, IDisposabl
   public void DisconnectAndReset(string fixtureId)
   {
     Disconnect(fixtureId);
-    UpdateRepository(fixtureId, ClockType.NoClock, null);
+    UpdateRepository(fixtureId, ClockType.Manual, null);
   }
 
   public LiveScoreboardSettings? GetScoreboardSettings(string fixtureId)
@@ -164,30 +164,30 @@ public sealed class ScoreboardStateService : IScoreboardStateService, IDisposabl
   }
 
   /// <summary>
-  /// Every type other than the cloud, including the LAN and old types, uses the given address,
+  /// Every type other than the cloud, including the network and USB types, uses the given address,
   /// falling back to the configured local URL when it is null or empty.
   /// </summary>
   private string GetServerUrl(ScoreboardInterfaceType type, string? externalIpAddress = null)
   {
     var serverUrl = type switch
     {
-      ScoreboardInterfaceType.ZalvimexCloud => _config.ZalvimexCloudUrl,
+      ScoreboardInterfaceType.ZalviMexCloud => _config.ZalvimexCloudUrl,
       _ => string.IsNullOrEmpty(externalIpAddress) ? _config.ZalvimexLocalUrl : externalIpAddress
     };
     return serverUrl;
   }
 
   /// <summary>
-  /// Both LAN types map to Bot, so an old-type connection is reconnected later as the LAN type.
+  /// The network and USB types both map to Local, so a USB connection is reconnected later as the network type.
   /// </summary>
   private static ClockType Translate(ScoreboardInterfaceType type)
   {
     var result = type switch
     {
-      ScoreboardInterfaceType.ZalvimexCloud => ClockType.LightPole,
-      ScoreboardInterfaceType.ZalvimexLan => ClockType.Bot,
-      ScoreboardInterfaceType.OldZalvimex => ClockType.Bot,
-      _ => ClockType.NoClock
+      ScoreboardInterfaceType.ZalviMexCloud => ClockType.Cloud,
+      ScoreboardInterfaceType.ZalviMexNetwork => ClockType.Local,
+      ScoreboardInterfaceType.ZalviMexUsb => ClockType.Local,
+      _ => ClockType.Manual
     };
     return result;
   }
