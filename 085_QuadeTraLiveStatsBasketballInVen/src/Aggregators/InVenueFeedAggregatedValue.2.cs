@@ -4,6 +4,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts;
+using TimeoutsCalculator = QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts.TimeoutsCalculator;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameSetup;
@@ -131,7 +132,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
                 if (actionMessage.ActionType.In(ActionType.TwoPoints, ActionType.ThreePoints))
                 {
                     // Any location that is not worth two points is treated as three points.
-                    var actionType = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? ActionType.TwoPoints : ActionType.ThreePoints;
+                    var actionType = eventDto.Location.Points == ScoringPointsDto.Two ? ActionType.TwoPoints : ActionType.ThreePoints;
 
                     if (actionType != actionMessage.ActionType)
                     {
@@ -321,9 +322,9 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
                     select o)
                 {
                     OfficialsMessageOfficial officialsMessageOfficial = official.ToOfficialsMessageOfficial(countryRegistry);
-                    // First and second referee types fill the three referee slots in the order
+                    // Referee and umpire types fill the three referee slots in the order
                     // they arrive; a fourth referee is ignored.
-                    if (official.OfficialType.In(OfficialTypeDto.FirstReferee, OfficialTypeDto.SecondReferee))
+                    if (official.OfficialType.In(OfficialTypeDto.Referee, OfficialTypeDto.Umpire))
                     {
                         switch (refereeCount)
                         {

@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
                 actionMessages.Add(_actionMessageLog.GetCloneMessageByTvFeedActionId(i));
             }
 
-            var freshMessages = _actionMessageLog.GetCloneMessages();
+            var freshMessages = _actionMessageLog.GetCloneMessages(0);
             // Deleted actions are dropped before ordering; the remaining ones are sorted by match
             // time, not by id, so an action inserted later still lands at its game-time position.
             var playByPlayActions = actionMessages
@@ -169,9 +169,9 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
         {
             var gameClockTime = TimeSpan.Zero;
 
-            // Outside an in-progress period or break, or once the match has ended, the clock is
+            // Outside a started or pending period, or once the match has ended, the clock is
             // taken as zero; otherwise the full period length is used.
-            if (_lastStatusMessage?.PeriodStatus is PeriodStatus.InProgress or PeriodStatus.Break &&
+            if (_lastStatusMessage?.PeriodStatus is PeriodStatus.Started or PeriodStatus.Pending &&
                 _lastStatusMessage?.Status is not (MatchStatus.Complete or MatchStatus.Cancelled or MatchStatus.Finished or MatchStatus.Protested))
                 gameClockTime = _currentPeriodInfoDto.Length;
 
@@ -341,7 +341,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
                 fieldGoalMsg.RemoveQualifier(ActionQualifier.FromTurnover);
 
             // Points in the paint applies only to standard-value shots from the paint area.
-            if (courtLocation.Points == ScoringPointsDto.Standard && courtLocation.Area == CourtAreaDto.Paint)
+            if (courtLocation.Points == ScoringPointsDto.Two && courtLocation.Area == CourtAreaDto.InThePaint)
                 fieldGoalMsg.AddQualifier(ActionQualifier.PointsInThePaint);
             else
                 fieldGoalMsg.RemoveQualifier(ActionQualifier.PointsInThePaint);

@@ -39,6 +39,7 @@ using QuadeTra.LiveStats.LocalStorage.InVenueFeedSettings;
 using QuadeTra.Logging;
 using ISetupDataProvider = QuadeTra.LiveStats.Basketball.LocalStorage.Providers.ISetupDataProvider;
 using MatchStatus = QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts.MatchStatus;
+using PeriodStatus = QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts.PeriodStatus;
 using ClockStoppedEventDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock.ClockStoppedEventDto;
 using ClockStartedEventDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock.ClockStartedEventDto;
 using ClockAdjustedEventDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock.ClockAdjustedEventDto;
@@ -570,7 +571,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
             // Whether the match finished early is read from the game state aggregator, not from
             // this value, before the completion is applied.
             var gameValue = _gameStateAggregator.GetAggregatedValue(eventDto.FixtureId);
-            var isEarlyEnded = gameValue.MatchInfo.MatchFinish == FinishStateDto.EarlyFinishState;
+            var isEarlyEnded = gameValue.MatchInfo.MatchFinish == FinishStateDto.Early;
 
             OnGameEvent(eventDto.FixtureId, value =>
             {
@@ -629,7 +630,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
         private void ApplyEvent(MatchDelayCanceledEventDto eventDto)
             => OnGameEvent(eventDto.FixtureId, value =>
             {
-                value.ApplyMatchDelay(eventDto.UtcEventTime, TimeSpan.Zero, MatchStartDelayReasonDto.EmptyDelayReasonState);
+                value.ApplyMatchDelay(eventDto.UtcEventTime, TimeSpan.Zero, MatchStartDelayReasonDto.Unspecified);
             }, MessageType.st, MessageType.ac);
 
         private void ApplyEvent(PregameStartedEventDto eventDto)
@@ -1191,7 +1192,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
         {
             // Box score, scoring statistics and challenge counts are all fetched for the same
             // fixture and applied together in one call.
-            var boxScore = _boxScoreProvider.GetBoxScoreWithPeriodBoxScores(value.FixtureId);
+            var boxScore = _boxScoreProvider.GetBoxScoreWithPeriodBoxScores(value.FixtureId, null, false);
             var scoringStatistics = _scoreProvider.GetScoringStatistics(value.FixtureId);
 
             // Challenge counts are turned into an array before being handed to the value.

@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         public ActionType ActionType { get; set; }
 
         [DataMember(Name = "success")]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Number)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool Success { get; set; }
 
         [DataMember(Name = "subType")]
@@ -271,7 +271,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         {
             if (gameTime.Period != null)
             {
-                PeriodType = gameTime.Period.IsOvertime ? PeriodType.Overtime : PeriodType.Normal;
+                PeriodType = gameTime.Period.IsOvertime ? PeriodType.Overtime : PeriodType.Regular;
                 Period = gameTime.Period.Number;
 
                 if (gameRules != null)

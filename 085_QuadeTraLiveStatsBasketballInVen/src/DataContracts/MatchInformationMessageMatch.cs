@@ -57,7 +57,7 @@ public class MatchInformationMessageMatch
 	/// With EmitDefaultValue off, false is left out of the output, so only true is written.
 	/// </summary>
 	[DataMember(Name = "inConference", EmitDefaultValue = false)]
-	[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.LowerCase)]
+	[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 	public bool InConference { get; set; }
 
 	public MatchInformationMessageMatch()

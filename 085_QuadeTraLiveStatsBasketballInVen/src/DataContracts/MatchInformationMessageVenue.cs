@@ -68,7 +68,7 @@ public class MatchInformationMessageVenue
 	/// written.
 	/// </summary>
 	[DataMember(Name = "isNeutralVenue", EmitDefaultValue = false)]
-	[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.LowerCase)]
+	[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 	public bool? IsNeutralVenue { get; set; }
 
 	public MatchInformationMessageVenue()

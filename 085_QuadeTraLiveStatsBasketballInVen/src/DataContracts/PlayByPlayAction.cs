@@ -70,7 +70,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         /// <summary>
         /// Written as a number, so true appears as 1 and false as 0 rather than as JSON booleans.
         /// </summary>
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.AlwaysNumeric)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         [DataMember(Name = "success")]
         public bool Success { get; set; }
 

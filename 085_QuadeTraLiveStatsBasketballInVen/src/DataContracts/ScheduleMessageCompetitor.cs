@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         /// Read from JSON as a boolean but written as a number, 1 for a draw and 0 otherwise.
         /// </summary>
         [DataMember(Name = "isDrawn")]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.AlwaysNumeric)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool IsDrawn { get; set; }
 
         [DataMember(Name = "teamName")]

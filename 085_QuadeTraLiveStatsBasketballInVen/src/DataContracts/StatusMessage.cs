@@ -37,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         /// Written as 0 or 1 rather than true or false.
         /// </summary>
         [DataMember(Name = "clockRunning")]
-        [JsonConverter(typeof (BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Int)]
+        [JsonConverter(typeof (BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool ClockRunning { get; set; }
 
         [DataMember(Name = "possession")]

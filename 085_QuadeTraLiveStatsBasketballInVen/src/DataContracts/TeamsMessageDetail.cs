@@ -56,7 +56,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         /// Written as 0 or 1, and left out entirely while null.
         /// </summary>
         [DataMember(Name = "isHomeCompetitor", EmitDefaultValue = false)]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Int)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool? IsHomeCompetitor { get; set; }
 
         [DataMember(Name = "logo")]

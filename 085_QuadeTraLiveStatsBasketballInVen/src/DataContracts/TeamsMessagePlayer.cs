@@ -72,18 +72,18 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
 
 
         [DataMember(Name = "starter")]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Int)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool IsStarter { get; set; }
 
         [DataMember(Name = "captain")]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Int)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool IsCaptain { get; set; }
 
         /// <summary>
         /// Serialized as "active" and written as 0 or 1; it means the player is on court.
         /// </summary>
         [DataMember(Name = "active")]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Int)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
         public bool IsOnCourt { get; set; }
 
         [DataMember(Name = "nationalityCode")]

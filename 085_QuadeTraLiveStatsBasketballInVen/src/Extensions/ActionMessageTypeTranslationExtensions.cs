@@ -13,12 +13,12 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Extensions;
 public static class ActionMessageTypeTranslationExtensions
 {
     /// <summary>
-    /// HomeTeam is always drawn on the left and AwayTeam on the right. Any LocationDto not listed
+    /// Left is always drawn on the left and Right on the right. Any LocationDto not listed
     /// here becomes Unspecified through ToActionSide.
     /// </summary>
     internal static readonly Dictionary<LocationDto, ActionSide>
        LocationToActionSideDictionary
-            = new() { { LocationDto.Unspecified, ActionSide.Unspecified }, { LocationDto.HomeTeam, ActionSide.Left }, { LocationDto.AwayTeam, ActionSide.Right } };
+            = new() { { LocationDto.Undefined, ActionSide.Unspecified }, { LocationDto.Left, ActionSide.Left }, { LocationDto.Right, ActionSide.Right } };
 
     /// <summary>
     /// Administrative subtypes mirror each PeriodStatus one to one, unlike the game table further
@@ -83,7 +83,7 @@ public static class ActionMessageTypeTranslationExtensions
     internal static readonly Dictionary<CourtAreaDto, ActionArea>
         CourtAreaToActionAreaDictionary = new()
         {
-            { CourtAreaDto.Unspecified, ActionArea.Unspecified },
+            { CourtAreaDto.Undefined, ActionArea.Unspecified },
             { CourtAreaDto.UnderBasket, ActionArea.UnderBasket },
             { CourtAreaDto.InThePaint, ActionArea.InThePaint },
             { CourtAreaDto.InsideRightWing, ActionArea.InsideRightWing },
@@ -100,8 +100,8 @@ public static class ActionMessageTypeTranslationExtensions
         };
 
     /// <summary>
-    /// Many-to-one table: several source subtypes collapse onto one feed subtype (all Personal*
-    /// fouls become Personal, the AdministrativeTechnicalFoul variants become
+    /// Many-to-one table: several source subtypes collapse onto one feed subtype (the personal
+    /// fouls become Personal, the class B technical variants become
     /// AdministrativeTechnical), so the reverse direction cannot be rebuilt from this map. Whatever
     /// detail is lost here is carried, where it exists, by ActionQualifierMappings, and the two
     /// tables should be edited together.
@@ -113,37 +113,37 @@ public static class ActionMessageTypeTranslationExtensions
         { ActionSubtypeDto.ReverseLayup, ActionSubType.ReverseLayup },
         { ActionSubtypeDto.EuroStep, ActionSubType.EuroStep },
         { ActionSubtypeDto.AlleyOopDunk, ActionSubType.AlleyOopDunk },
-        { ActionSubtypeDto.FadeAway, ActionSubType.FadeAway },
-        { ActionSubtypeDto.TipIn, ActionSubType.TipIn },
+        { ActionSubtypeDto.Fadeaway, ActionSubType.FadeAway },
+        { ActionSubtypeDto.Tipin, ActionSubType.TipIn },
         { ActionSubtypeDto.TipInLayup, ActionSubType.TipInLayup },
         { ActionSubtypeDto.TipInDunk, ActionSubType.TipInDunk },
-        { ActionSubtypeDto.JumpShot, ActionSubType.JumpShot },
-        { ActionSubtypeDto.AlleyOop, ActionSubType.AlleyOop },
+        { ActionSubtypeDto.Jumpshot, ActionSubType.JumpShot },
+        { ActionSubtypeDto.Alleyoop, ActionSubType.AlleyOop },
         { ActionSubtypeDto.OffensiveGoalTending, ActionSubType.OffensiveGoalTending },
         { ActionSubtypeDto.BallHandling, ActionSubType.BallHandling },
         { ActionSubtypeDto.BadPass, ActionSubType.BadPass },
         { ActionSubtypeDto.OverAndBack, ActionSubType.OverAndBack },
         { ActionSubtypeDto.BackCourt, ActionSubType.BackCourt },
         { ActionSubtypeDto.DoubleDribble, ActionSubType.DoubleDribble },
-        { ActionSubtypeDto.OutOfBounds, ActionSubType.OutOfBounds },
+        { ActionSubtypeDto.OutofBounds, ActionSubType.OutOfBounds },
         { ActionSubtypeDto.Travel, ActionSubType.Travel },
         { ActionSubtypeDto.ShotClock, ActionSubType.ShotClock },
         { ActionSubtypeDto.Defensive, ActionSubType.Defensive },
         { ActionSubtypeDto.Offensive, ActionSubType.Offensive },
-        { ActionSubtypeDto.ThreeSecond, ActionSubType.ThreeSecond },
-        { ActionSubtypeDto.FiveSecond, ActionSubType.FiveSecond },
-        { ActionSubtypeDto.EightSecond, ActionSubType.EightSecond },
-        { ActionSubtypeDto.TwentyFourSecond, ActionSubType.TwentyFourSecond },
+        { ActionSubtypeDto.Sec3, ActionSubType.ThreeSecond },
+        { ActionSubtypeDto.Sec5, ActionSubType.FiveSecond },
+        { ActionSubtypeDto.Sec8, ActionSubType.EightSecond },
+        { ActionSubtypeDto.Sec24, ActionSubType.TwentyFourSecond },
         { ActionSubtypeDto.Other, ActionSubType.Other },
-        { ActionSubtypeDto.PersonalBlock,  ActionSubType.Personal },
-        { ActionSubtypeDto.PersonalCharge,  ActionSubType.Personal },
-        { ActionSubtypeDto.PersonalSideLineFoul,  ActionSubType.Personal },
+        { ActionSubtypeDto.Personal,  ActionSubType.Personal },
+        { ActionSubtypeDto.NonShooting,  ActionSubType.Personal },
+        { ActionSubtypeDto.LooseBall,  ActionSubType.Personal },
         { ActionSubtypeDto.Technical, ActionSubType.Technical },
         { ActionSubtypeDto.TechnicalLifting, ActionSubType.TechnicalLifting },
         { ActionSubtypeDto.Unsportsmanlike, ActionSubType.Unsportsmanlike },
-        { ActionSubtypeDto.UnsportsmanlikeHandGesture, ActionSubType.Unsportsmanlike },
+        { ActionSubtypeDto.UnsportsmanlikeShooting, ActionSubType.Unsportsmanlike },
         { ActionSubtypeDto.Disqualifying, ActionSubType.Disqualifying },
-        { ActionSubtypeDto.DisqualifyingBlow, ActionSubType.Disqualifying },
+        { ActionSubtypeDto.DisqualifyingShooting, ActionSubType.Disqualifying },
         { ActionSubtypeDto.BenchTechnical, ActionSubType.BenchTechnical },
         { ActionSubtypeDto.CoachTechnical, ActionSubType.CoachTechnical },
         { ActionSubtypeDto.CoachDisqualifying, ActionSubType.CoachDisqualifying },
@@ -152,13 +152,13 @@ public static class ActionMessageTypeTranslationExtensions
         { ActionSubtypeDto.Won, ActionSubType.Won },
         { ActionSubtypeDto.Lost, ActionSubType.Lost },
         { ActionSubtypeDto.HeldBall, ActionSubType.HeldBall },
-        { ActionSubtypeDto.PossessionArrowWon, ActionSubType.HeldBall },
+        { ActionSubtypeDto.ContestedRebound, ActionSubType.HeldBall },
         { ActionSubtypeDto.LodgedBall, ActionSubType.LodgedBall },
         { ActionSubtypeDto.OutOfBoundsRebound, ActionSubType.OutOfBoundsRebound },
-        { ActionSubtypeDto.OutOfBoundsOff, ActionSubType.OutOfBounds },
-        { ActionSubtypeDto.JumpBallNonCompete, ActionSubType.BlockTieUp },
-        { ActionSubtypeDto.Substitute, ActionSubType.In },
-        { ActionSubtypeDto.Replaced, ActionSubType.Out },
+        { ActionSubtypeDto.OutOfBoundsLooseBall, ActionSubType.OutOfBounds },
+        { ActionSubtypeDto.BlockTieUp, ActionSubType.BlockTieUp },
+        { ActionSubtypeDto.In, ActionSubType.In },
+        { ActionSubtypeDto.Out, ActionSubType.Out },
         { ActionSubtypeDto.Full, ActionSubType.Full },
         { ActionSubtypeDto.Short, ActionSubType.Short },
         { ActionSubtypeDto.Officials, ActionSubType.Officials },
@@ -166,98 +166,98 @@ public static class ActionMessageTypeTranslationExtensions
         { ActionSubtypeDto.LostBall, ActionSubType.LostBall },
         { ActionSubtypeDto.Dribbling, ActionSubType.Dribbling },
         { ActionSubtypeDto.Sec10BackCourt, ActionSubType.Sec10BackCourt },
-        { ActionSubtypeDto.KeyViolation, ActionSubType.LaneViolation },
-        { ActionSubtypeDto.PersonalFlagrant1,  ActionSubType.Personal },
-        { ActionSubtypeDto.PersonalFlagrant2,  ActionSubType.Personal },
-        { ActionSubtypeDto.PersonalFlagrant,  ActionSubType.Personal },
-        { ActionSubtypeDto.PersonalTakeFoul,  ActionSubType.Personal },
-        { ActionSubtypeDto.TechnicalFoul, ActionSubType.Technical },
-        { ActionSubtypeDto.TechnicalFoulCoach, ActionSubType.CoachTechnical },
-        { ActionSubtypeDto.TechnicalFoulBenchPersonnel, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.AdministrativeTechnicalFoul, ActionSubType.AdministrativeTechnical },
-        { ActionSubtypeDto.AdministrativeTechnicalFoulCoach, ActionSubType.AdministrativeTechnical },
-        { ActionSubtypeDto.AdministrativeTechnicalFoulPlayer, ActionSubType.AdministrativeTechnical },
-        { ActionSubtypeDto.AdministrativeTechnicalFoulBench, ActionSubType.AdministrativeTechnical },
-        { ActionSubtypeDto.UnsportsTechnicalFoul, ActionSubType.Technical },
-        { ActionSubtypeDto.UnsportsTechnicalFoulCoach, ActionSubType.CoachTechnical },
-        { ActionSubtypeDto.UnsportsTechnicalFoulBenchPersonnel, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.DisqualifyingHandGesture, ActionSubType.Technical },
-        { ActionSubtypeDto.DisqualifyingFoulCoach, ActionSubType.CoachTechnical },
-        { ActionSubtypeDto.DisqualifyingFoulBench, ActionSubType.Technical },
-        { ActionSubtypeDto.DisqualifyingFoulPlayer, ActionSubType.AdministrativeTechnical},
-        { ActionSubtypeDto.PersonalFlagrantHarderImprobable, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.PersonalFlagrantHarderProbable, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.PersonalContinuation, ActionSubType.Technical },
-        { ActionSubtypeDto.PersonalUpperBodyContinuation, ActionSubType.Intentional },
-        { ActionSubtypeDto.BenchTechnicalFoulReplacedStaff, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.BenchTechnicalFoulReplacedCoach, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.BenchTechnicalFoulReplacedSwitchPlayers, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.BenchClassCPersonnel, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.BenchClassCCoach, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.PersonalFlagrant1FirstFoul, ActionSubType.Flagrant },
-        { ActionSubtypeDto.PersonalFlagrant2FirstFoul, ActionSubType.Technical },
-        { ActionSubtypeDto.BenchUnsporting, ActionSubType.Technical },
-        { ActionSubtypeDto.BenchDisruptive, ActionSubType.Disruptive },
-        { ActionSubtypeDto.PersonalFlagrant1SameGame, ActionSubType.Flagrant },
+        { ActionSubtypeDto.LaneViolation, ActionSubType.LaneViolation },
+        { ActionSubtypeDto.Flagrant1,  ActionSubType.Personal },
+        { ActionSubtypeDto.Flagrant2,  ActionSubType.Personal },
+        { ActionSubtypeDto.DoublePersonal,  ActionSubType.Personal },
+        { ActionSubtypeDto.Shooting,  ActionSubType.Personal },
+        { ActionSubtypeDto.ClassATechnical, ActionSubType.Technical },
+        { ActionSubtypeDto.ClassACoachTechnical, ActionSubType.CoachTechnical },
+        { ActionSubtypeDto.ClassABenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.ClassBTechnical, ActionSubType.AdministrativeTechnical },
+        { ActionSubtypeDto.ClassBCoachTechnical, ActionSubType.AdministrativeTechnical },
+        { ActionSubtypeDto.AdministrativeTechnical, ActionSubType.AdministrativeTechnical },
+        { ActionSubtypeDto.ClassBBenchTechnical, ActionSubType.AdministrativeTechnical },
+        { ActionSubtypeDto.DoubleTechnical, ActionSubType.Technical },
+        { ActionSubtypeDto.DoubleCoachTechnical, ActionSubType.CoachTechnical },
+        { ActionSubtypeDto.DoubleBenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.Flagrant2Technical, ActionSubType.Technical },
+        { ActionSubtypeDto.DirectCoachTechnical, ActionSubType.CoachTechnical },
+        { ActionSubtypeDto.ContactDeadBallTechnical, ActionSubType.Technical },
+        { ActionSubtypeDto.IndirectCoachTechnical, ActionSubType.AdministrativeTechnical},
+        { ActionSubtypeDto.TooManyPlayersParticipatingTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.ExcessiveTimeoutTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.PlayerTechnical, ActionSubType.Technical },
+        { ActionSubtypeDto.Intentional, ActionSubType.Intentional },
+        { ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.DelayCourtNotReadyBenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.DelayHuddlesBenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.DelayInterferingWithBallBenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.FakingBeingFouledBenchTechnical, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.Flagrant, ActionSubType.Flagrant },
+        { ActionSubtypeDto.TechnicalCategory1, ActionSubType.Technical },
+        { ActionSubtypeDto.TechnicalCategory2, ActionSubType.Technical },
         { ActionSubtypeDto.Disruptive, ActionSubType.Disruptive },
-        { ActionSubtypeDto.TechFoulOldUnspecifiedPlayer, ActionSubType.BenchTechnical },
-        { ActionSubtypeDto.TechFoulOldUnspecifiedCoach, ActionSubType.CoachTechnical },
+        { ActionSubtypeDto.FlagrantShooting, ActionSubType.Flagrant },
+        { ActionSubtypeDto.DisruptiveShooting, ActionSubType.Disruptive },
+        { ActionSubtypeDto.BenchTechnicalCategory1, ActionSubType.BenchTechnical },
+        { ActionSubtypeDto.CoachTechnicalCategory1, ActionSubType.CoachTechnical },
     };
 
     /// <summary>
     /// Sparse by design: a subtype absent here gets ActionQualifier.Unspecified from
     /// ToActionQualifier, so only subtypes whose feed code needs extra detail beyond
     /// ToActionSubType are listed. Several entries pair with a broad subtype in the main table, for
-    /// example PersonalFlagrant1 becomes Personal plus Flagrant1, so both lookups are needed to
+    /// example Flagrant1 becomes Personal plus Flagrant1, so both lookups are needed to
     /// carry the full meaning.
     /// </summary>
     internal static readonly Dictionary<ActionSubtypeDto, ActionQualifier> ActionQualifierMappings = new()
     {
-        { ActionSubtypeDto.PersonalTakeFoul, ActionQualifier.Shooting },
-        { ActionSubtypeDto.TechnicalFoul, ActionQualifier.ClassA },
-        { ActionSubtypeDto.TechnicalFoulCoach, ActionQualifier.ClassA },
-        { ActionSubtypeDto.TechnicalFoulBenchPersonnel, ActionQualifier.ClassA },
-        { ActionSubtypeDto.AdministrativeTechnicalFoul, ActionQualifier.ClassB },
-        { ActionSubtypeDto.AdministrativeTechnicalFoulCoach, ActionQualifier.CoachClassB },
-        { ActionSubtypeDto.AdministrativeTechnicalFoulBench, ActionQualifier.BenchClassB },
-        { ActionSubtypeDto.AdministrativeTechnicalFoulPlayer, ActionQualifier.Administrative },
-        { ActionSubtypeDto.UnsportsTechnicalFoul, ActionQualifier.Double },
-        { ActionSubtypeDto.UnsportsTechnicalFoulCoach, ActionQualifier.Double },
-        { ActionSubtypeDto.UnsportsTechnicalFoulBenchPersonnel, ActionQualifier.Double },
-        { ActionSubtypeDto.DisqualifyingHandGesture, ActionQualifier.Flagrant2 },
-        { ActionSubtypeDto.DisqualifyingFoulBench, ActionQualifier.ContactDeadBall },
-        { ActionSubtypeDto.DisqualifyingFoulPlayer, ActionQualifier.CoachIndirect },
-        { ActionSubtypeDto.DisqualifyingFoulCoach, ActionQualifier.Direct },
-        { ActionSubtypeDto.PersonalSideLineFoul, ActionQualifier.LooseBall },
-        { ActionSubtypeDto.PersonalFlagrant1, ActionQualifier.Flagrant1 },
-        { ActionSubtypeDto.PersonalFlagrant2, ActionQualifier.Flagrant2 },
-        { ActionSubtypeDto.PersonalFlagrant, ActionQualifier.Double },
-        { ActionSubtypeDto.BenchTechnicalFoulReplacedSwitchPlayers, ActionQualifier.DelayHuddles},
-        { ActionSubtypeDto.BenchTechnicalFoulReplacedStaff, ActionQualifier.DelayBoundaryPlane},
-        { ActionSubtypeDto.BenchTechnicalFoulReplacedCoach, ActionQualifier.DelayCourtNotReady},
-        { ActionSubtypeDto.BenchClassCPersonnel, ActionQualifier.DelayInterferingWithBall},
-        { ActionSubtypeDto.BenchClassCCoach, ActionQualifier.FakingBeingFouled},
-        { ActionSubtypeDto.PersonalFlagrantHarderProbable, ActionQualifier.ExcessiveTimeout},
-        { ActionSubtypeDto.PersonalFlagrantHarderImprobable, ActionQualifier.TooManyPlayersParticipating},
-        { ActionSubtypeDto.PersonalFlagrant2FirstFoul, ActionQualifier.Category1},
-        { ActionSubtypeDto.BenchUnsporting, ActionQualifier.Category2},
-        { ActionSubtypeDto.PersonalFlagrant1SameGame, ActionQualifier.Shooting},
-        { ActionSubtypeDto.Disruptive, ActionQualifier.Shooting},
-        { ActionSubtypeDto.TechFoulOldUnspecifiedPlayer, ActionQualifier.Category1},
-        { ActionSubtypeDto.TechFoulOldUnspecifiedCoach, ActionQualifier.Category1}
+        { ActionSubtypeDto.Shooting, ActionQualifier.Shooting },
+        { ActionSubtypeDto.ClassATechnical, ActionQualifier.ClassA },
+        { ActionSubtypeDto.ClassACoachTechnical, ActionQualifier.ClassA },
+        { ActionSubtypeDto.ClassABenchTechnical, ActionQualifier.ClassA },
+        { ActionSubtypeDto.ClassBTechnical, ActionQualifier.ClassB },
+        { ActionSubtypeDto.ClassBCoachTechnical, ActionQualifier.CoachClassB },
+        { ActionSubtypeDto.ClassBBenchTechnical, ActionQualifier.BenchClassB },
+        { ActionSubtypeDto.AdministrativeTechnical, ActionQualifier.Administrative },
+        { ActionSubtypeDto.DoubleTechnical, ActionQualifier.Double },
+        { ActionSubtypeDto.DoubleCoachTechnical, ActionQualifier.Double },
+        { ActionSubtypeDto.DoubleBenchTechnical, ActionQualifier.Double },
+        { ActionSubtypeDto.Flagrant2Technical, ActionQualifier.Flagrant2 },
+        { ActionSubtypeDto.ContactDeadBallTechnical, ActionQualifier.ContactDeadBall },
+        { ActionSubtypeDto.IndirectCoachTechnical, ActionQualifier.CoachIndirect },
+        { ActionSubtypeDto.DirectCoachTechnical, ActionQualifier.Direct },
+        { ActionSubtypeDto.LooseBall, ActionQualifier.LooseBall },
+        { ActionSubtypeDto.Flagrant1, ActionQualifier.Flagrant1 },
+        { ActionSubtypeDto.Flagrant2, ActionQualifier.Flagrant2 },
+        { ActionSubtypeDto.DoublePersonal, ActionQualifier.Double },
+        { ActionSubtypeDto.DelayHuddlesBenchTechnical, ActionQualifier.DelayHuddles},
+        { ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical, ActionQualifier.DelayBoundaryPlane},
+        { ActionSubtypeDto.DelayCourtNotReadyBenchTechnical, ActionQualifier.DelayCourtNotReady},
+        { ActionSubtypeDto.DelayInterferingWithBallBenchTechnical, ActionQualifier.DelayInterferingWithBall},
+        { ActionSubtypeDto.FakingBeingFouledBenchTechnical, ActionQualifier.FakingBeingFouled},
+        { ActionSubtypeDto.ExcessiveTimeoutTechnical, ActionQualifier.ExcessiveTimeout},
+        { ActionSubtypeDto.TooManyPlayersParticipatingTechnical, ActionQualifier.TooManyPlayersParticipating},
+        { ActionSubtypeDto.TechnicalCategory1, ActionQualifier.Category1},
+        { ActionSubtypeDto.TechnicalCategory2, ActionQualifier.Category2},
+        { ActionSubtypeDto.FlagrantShooting, ActionQualifier.Shooting},
+        { ActionSubtypeDto.DisruptiveShooting, ActionQualifier.Shooting},
+        { ActionSubtypeDto.BenchTechnicalCategory1, ActionQualifier.Category1},
+        { ActionSubtypeDto.CoachTechnicalCategory1, ActionQualifier.Category1}
     };
 
     /// <summary>
-    /// TripleThreat, RunAndGun, TurnAround, StepBack and PullUpShot have no feed subtype of the
+    /// FloatingJumpShot and FadeawayJumpShot have no feed subtype of the
     /// same name and are folded into the closest one listed. A shot type with no entry becomes
     /// Unspecified.
     /// </summary>
     internal static readonly Dictionary<ShotTypeDto, ActionSubType> ShotTypeDtoToActionSubTypeDictionary = new()
     {
-        { ShotTypeDto.Undefined, ActionSubType.Unspecified },
+        { ShotTypeDto.None, ActionSubType.Unspecified },
         { ShotTypeDto.Dunk, ActionSubType.Dunk },
         { ShotTypeDto.Layup, ActionSubType.Layup },
-        { ShotTypeDto.FadeAway, ActionSubType.FadeAway },
+        { ShotTypeDto.Fadeaway, ActionSubType.FadeAway },
         { ShotTypeDto.TipIn, ActionSubType.TipIn },
         { ShotTypeDto.TipInLayup, ActionSubType.TipInLayup },
         { ShotTypeDto.TipInDunk, ActionSubType.TipInDunk },
@@ -266,11 +266,11 @@ public static class ActionMessageTypeTranslationExtensions
         { ShotTypeDto.ReverseLayup, ActionSubType.ReverseLayup },
         { ShotTypeDto.EuroStep, ActionSubType.EuroStep },
         { ShotTypeDto.AlleyOopDunk, ActionSubType.AlleyOopDunk },
-        { ShotTypeDto.TripleThreat, ActionSubType.JumpShot },
-        { ShotTypeDto.RunAndGun, ActionSubType.FadeAway },
-        { ShotTypeDto.TurnAround, ActionSubType.TurnaroundJumpShot },
-        { ShotTypeDto.StepBack, ActionSubType.StepBackJumpShot },
-        { ShotTypeDto.PullUpShot, ActionSubType.PullUpJumpShot },
+        { ShotTypeDto.FloatingJumpShot, ActionSubType.JumpShot },
+        { ShotTypeDto.FadeawayJumpShot, ActionSubType.FadeAway },
+        { ShotTypeDto.TurnaroundJumpShot, ActionSubType.TurnaroundJumpShot },
+        { ShotTypeDto.StepBackJumpShot, ActionSubType.StepBackJumpShot },
+        { ShotTypeDto.PullUpJumpShot, ActionSubType.PullUpJumpShot },
         { ShotTypeDto.HookShot, ActionSubType.HookShot },
         { ShotTypeDto.DrivingLayup, ActionSubType.DrivingLayup },
         { ShotTypeDto.WrongBasket, ActionSubType.WrongBasket }

@@ -20,8 +20,8 @@ internal static class EventTranslator
         return teamAdvantage switch
         {
             TeamAdvantageDto.Unknown => null,
-            TeamAdvantageDto.AwayCompetitor => false,
-            TeamAdvantageDto.HomeCompetitor => true,
+            TeamAdvantageDto.Away => false,
+            TeamAdvantageDto.Home => true,
             _ => throw new ArgumentOutOfRangeException(
                 paramName: $"Unknown {nameof(TeamAdvantageDto)} value: {teamAdvantage}"
             )
@@ -53,14 +53,14 @@ internal static class EventTranslator
         return dto switch
         {
             null => ActionSubType.Unspecified,
-            HeadCoachChallengeSubTypeDto.FreeThrow => ActionSubType.FreeThrow,
+            HeadCoachChallengeSubTypeDto.FreeThrowShooter => ActionSubType.FreeThrow,
             HeadCoachChallengeSubTypeDto.GameOrShotClock => ActionSubType.GameOrShotClock,
             HeadCoachChallengeSubTypeDto.TwoPoints => ActionSubType.TwoPoints,
             HeadCoachChallengeSubTypeDto.ThreePoints => ActionSubType.ThreePoints,
             HeadCoachChallengeSubTypeDto.OutOfBounds => ActionSubType.OutOfBounds,
-            HeadCoachChallengeSubTypeDto.Fouls => ActionSubType.Foul,
-            HeadCoachChallengeSubTypeDto.GoalInterferenceOrRunningClock => ActionSubType.GoalOrInterference,
-            HeadCoachChallengeSubTypeDto.Violence => ActionSubType.Violence,
+            HeadCoachChallengeSubTypeDto.Foul => ActionSubType.Foul,
+            HeadCoachChallengeSubTypeDto.GoalTendingOrBasketInterference => ActionSubType.GoalOrInterference,
+            HeadCoachChallengeSubTypeDto.InvolvementInActOfViolence => ActionSubType.Violence,
             HeadCoachChallengeSubTypeDto.Possession => ActionSubType.Possession,
             HeadCoachChallengeSubTypeDto.BackcourtViolation => ActionSubType.BackcourtViolation,
             _ => throw new ArgumentOutOfRangeException(nameof(dto), dto, message: null)
@@ -68,14 +68,14 @@ internal static class EventTranslator
     }
 
     /// <summary>
-    /// Unknown maps to null rather than throwing; values outside the declared members throw
+    /// NotSpecified maps to null rather than throwing; values outside the declared members throw
     /// ArgumentOutOfRangeException, with the message text passed as the parameter name.
     /// </summary>
     public static PlayerEnrollmentYear? Translate(PlayerYear value)
     {
         return value switch
         {
-            PlayerYear.Unknown => null,
+            PlayerYear.NotSpecified => null,
             PlayerYear.Freshman => PlayerEnrollmentYear.Freshman,
             PlayerYear.Sophomore => PlayerEnrollmentYear.Sophomore,
             PlayerYear.Junior => PlayerEnrollmentYear.Junior,

@@ -23,11 +23,11 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Translators
         {
             if (status == null) return ScheduleMessageMatchStatus.Unspecified;
 
-            // Started is sent as InProgress. Every other status keeps its name.
+            // Every status keeps its name.
             return status switch
             {
                 MatchStatus.Scheduled => ScheduleMessageMatchStatus.Scheduled,
-                MatchStatus.Started => ScheduleMessageMatchStatus.InProgress,
+                MatchStatus.InProgress => ScheduleMessageMatchStatus.InProgress,
                 MatchStatus.Finished => ScheduleMessageMatchStatus.Finished,
                 MatchStatus.Complete => ScheduleMessageMatchStatus.Complete,
                 MatchStatus.Postponed => ScheduleMessageMatchStatus.Postponed,
@@ -182,7 +182,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Translators
                 StatisticsModels.CompetitionStandard.Olympics => InVenueFeed.DataContracts.CompetitionStandard.Olympics,
                 StatisticsModels.CompetitionStandard.WorldChampionships => InVenueFeed.DataContracts.CompetitionStandard.WorldChampionships,
                 StatisticsModels.CompetitionStandard.ZoneChampionships => InVenueFeed.DataContracts.CompetitionStandard.ZoneChampionships,
-                StatisticsModels.CompetitionStandard.NonContinentalChampionships => InVenueFeed.DataContracts.CompetitionStandard.NonContinentalChampionships,
+                StatisticsModels.CompetitionStandard.NoncontinentalChampionships => InVenueFeed.DataContracts.CompetitionStandard.NonContinentalChampionships,
                 StatisticsModels.CompetitionStandard.Friendlies => InVenueFeed.DataContracts.CompetitionStandard.Friendlies,
                 StatisticsModels.CompetitionStandard.International => InVenueFeed.DataContracts.CompetitionStandard.International,
                 StatisticsModels.CompetitionStandard.Region => InVenueFeed.DataContracts.CompetitionStandard.Region,
