@@ -309,7 +309,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
                 else if (Environment == null)
                 {
                     Environment = currentEnvironments.FirstOrDefault() ??
-                                  environmentFactory.CreateLiveStatsEnvironment(EnvironmentType.Prod, ProfileFolderPath);
+                                  environmentFactory.CreateLiveStatsEnvironment(EnvironmentType.Production, ProfileFolderPath);
                 }
 
                 Environment.Use();

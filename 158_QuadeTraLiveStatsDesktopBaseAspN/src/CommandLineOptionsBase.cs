@@ -32,18 +32,18 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
         public abstract T GetStartup();
         public abstract T GetStartup(int webHostPort);
 
-        protected void Parse(string[] args, object options)
+        protected void Parse<TOptions>(string[] args, TOptions options) where TOptions : class
         {
             if (args == null || args.Length == 0) return;
 
-            Parser.Default.ParseArguments(args, options);
+            Parser.Default.ParseArguments(() => options, args);
         }
 
         protected EnvironmentType? GetEnvironmentType()
         {
             if (TestEnvironment) return EnvironmentType.Test;
             if (UatEnvironment) return EnvironmentType.Uat;
-            if (ProdEnvironment) return EnvironmentType.Prod;
+            if (ProdEnvironment) return EnvironmentType.Production;
 
             return null;
         }

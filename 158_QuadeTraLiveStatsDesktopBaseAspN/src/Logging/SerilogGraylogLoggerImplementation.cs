@@ -93,18 +93,17 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet.Logging
         }
 
         /// <summary>
-        /// Levels map one step down: Fatal becomes Error, Error becomes Warning. Any value outside
-        /// the listed ones throws.
+        /// Levels map one step down: Error becomes Warning; Warn, Notice and Info become
+        /// Information. Any value outside the listed ones throws.
         /// </summary>
         private static LogEventLevel MapConfigurationLevel(LogLevel level)
         {
             switch (level)
             {
-                case LogLevel.Fatal:
-                    return LogEventLevel.Error;
                 case LogLevel.Error:
                     return LogEventLevel.Warning;
                 case LogLevel.Warn:
+                case LogLevel.Notice:
                 case LogLevel.Info:
                     return LogEventLevel.Information;
                 case LogLevel.Debug:

@@ -33,11 +33,10 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet.Logging
         {
             switch (level)
             {
-                case LogLevel.Fatal:
-                    return LogEventLevel.Error;
                 case LogLevel.Error:
                     return LogEventLevel.Warning;
                 case LogLevel.Warn:
+                case LogLevel.Notice:
                 case LogLevel.Info:
                     return LogEventLevel.Information;
                 case LogLevel.Debug:
