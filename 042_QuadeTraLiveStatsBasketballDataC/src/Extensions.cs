@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
+using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts.Events;
 using System;
 using System.Reflection;
@@ -152,4 +153,10 @@ public static class Extensions
         var prop = dto.GetType().GetRuntimeProperty(propertyName);
         return (bool)prop!.GetValue(dto)!;
     }
+
+    /// <summary>
+    /// True for a fixture key issued by the data warehouse (the live-stream key format); games
+    /// created locally have other ids.
+    /// </summary>
+    public static bool IsDwhFixtureKey(this string fixtureId) => FixtureKeyHelper.MatchesLiveStreamKeyFormat(fixtureId);
 }

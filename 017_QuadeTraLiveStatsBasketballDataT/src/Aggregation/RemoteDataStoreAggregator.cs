@@ -111,12 +111,12 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
         /// </summary>
         private bool IsPublishEnabled(string fixtureId)
         {
-            return _publishStateHandler.GetPublishState(fixtureId, FeedType.Date).IsEnabled;
+            return _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataStore).IsEnabled;
         }
         
         private bool IsPublishable(Event @event)
         {
-            return _publishStateHandler.GetPublishState(@event.FixtureId, FeedType.Date).IsCovered;
+            return _publishStateHandler.GetPublishState(@event.FixtureId, FeedType.RemoteDataStore).IsCovered;
         }
 
         private void ApplyEvent(MatchCompletedEventDto @event)
@@ -124,7 +124,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
             var value = GetOrCreateAggregatedValue(@event.FixtureId);
 
             value.SetGameFinalizationEventSequenceNo(@event.SequenceNo);
-            value.SetGameState(MatchStateDto.Finalized);
+            value.SetGameState(MatchStateDto.Completed);
         }
 
         private void ApplyEvent(MatchStartedEventDto @event)
@@ -132,14 +132,14 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
             var value = GetOrCreateAggregatedValue(@event.FixtureId);
 
             value.SetGameStartEventSequenceNo(@event.SequenceNo);
-            value.SetGameState(MatchStateDto.InProgress);
+            value.SetGameState(MatchStateDto.InGame);
         }
 
         private void ApplyEvent(StatisticiansUpdatedEventDto @event)
         {
             // Prefers the main statistician and otherwise falls back to the first one listed; an
             // empty list makes First throw.
-            var mainStatistician = @event.Statisticians.FirstOrDefault(x => x.Role == StatisticianRoleDto.Main)
+            var mainStatistician = @event.Statisticians.FirstOrDefault(x => x.Role == StatisticianRoleDto.Opertator)
                                    ?? @event.Statisticians.First();
 
             var value = GetOrCreateAggregatedValue(@event.FixtureId);
@@ -170,8 +170,8 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
         {
             var value = GetOrCreateAggregatedValue(@event.FixtureId);
 
-            // Any team id other than First is treated as the second team.
-            if (@event.TeamId == TeamIdDto.First)
+            // Any team id other than Team1 is treated as the second team.
+            if (@event.TeamId == TeamIdDto.Team1)
             {
                 value.SetTeam1Name(@event.TeamInfo.Name);
             }
@@ -199,7 +199,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
         {
             UpdateValue(@event.FixtureId, value =>
             {
-                value.SetGameState(MatchStateDto.Pregame);
+                value.SetGameState(MatchStateDto.PreGame);
             });
         }
 
@@ -216,7 +216,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
             UpdateValue(@event.FixtureId, value =>
             {
                 value.SetGameState(MatchStateDto.Finished);
-                value.SetGameFinishType(FinishStateDto.Ended);
+                value.SetGameFinishType(FinishStateDto.Regular);
             });
         }
 
@@ -225,7 +225,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
             UpdateValue(@event.FixtureId, value =>
             {
                 value.SetGameState(MatchStateDto.Finished);
-                value.SetGameFinishType(FinishStateDto.Abandoned);
+                value.SetGameFinishType(FinishStateDto.Early);
             });
         }
         

@@ -13,29 +13,23 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
         /// </summary>
         public static GLS.GameState ToLocalGameState(this GDTO.MatchStateDto value, GDTO.FinishStateDto? type)
         {
-            // Any unmatched state, including Finalised with an unknown finish type, falls through
+            // Any unmatched state, including Completed with an unknown finish type, falls through
             // to InProgress.
             switch (value)
             {
-                case GDTO.MatchStateDto.Unknown:
-                    return GLS.GameState.Unknown;
                 case GDTO.MatchStateDto.NotStarted:
                     return GLS.GameState.NotStarted;
-                case GDTO.MatchStateDto.InProgress:
+                case GDTO.MatchStateDto.InGame:
                     return GLS.GameState.InProgress;
-                case GDTO.MatchStateDto.Suspended:
-                    return GLS.GameState.Suspended;
-                case GDTO.MatchStateDto.Paused:
-                    return GLS.GameState.Paused;
-                case GDTO.MatchStateDto.Finalised:
+                case GDTO.MatchStateDto.Completed:
                     switch (type)
                     {
                         // A finalised game with no finish type is treated as complete.
                         case null:
-                        case GDTO.FinishStateDto.Complete:
-                            return GLS.GameState.Final;
-                        case GDTO.FinishStateDto.Incomplete:
-                            return GLS.GameState.Incomplete;
+                        case GDTO.FinishStateDto.Regular:
+                            return GLS.GameState.Completed;
+                        case GDTO.FinishStateDto.Early:
+                            return GLS.GameState.EndedEarly;
                     }
                     break;
             }
@@ -48,23 +42,17 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
         /// </summary>
         public static GDTO.MatchStateDto ToGameFileState(this GLS.GameState value)
         {
-            // Final and Incomplete both map to Finalised; the distinction travels separately
+            // Completed and EndedEarly both map to Completed; the distinction travels separately
             // through ToGameFileFinishType.
             switch (value)
             {
-                case GLS.GameState.Unknown:
-                    return GDTO.MatchStateDto.Unknown;
                 case GLS.GameState.NotStarted:
                     return GDTO.MatchStateDto.NotStarted;
                 case GLS.GameState.InProgress:
-                    return GDTO.MatchStateDto.InProgress;
-                case GLS.GameState.Suspended:
-                    return GDTO.MatchStateDto.Suspended;
-                case GLS.GameState.Paused:
-                    return GDTO.MatchStateDto.Paused;
-                case GLS.GameState.Final:
-                case GLS.GameState.Incomplete:
-                    return GDTO.MatchStateDto.Finalised;
+                    return GDTO.MatchStateDto.InGame;
+                case GLS.GameState.Completed:
+                case GLS.GameState.EndedEarly:
+                    return GDTO.MatchStateDto.Completed;
             }
 
             // States not listed above throw instead of being mapped.
@@ -79,16 +67,13 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
             // Only finished states carry a finish type; all the others give null.
             switch (value)
             {
-                case GLS.GameState.Unknown:
                 case GLS.GameState.NotStarted:
                 case GLS.GameState.InProgress:
-                case GLS.GameState.Suspended:
-                case GLS.GameState.Paused:
                     return null;
-                case GLS.GameState.Incomplete:
-                    return GDTO.FinishStateDto.Incomplete;
-                case GLS.GameState.Final:
-                    return GDTO.FinishStateDto.Complete;
+                case GLS.GameState.EndedEarly:
+                    return GDTO.FinishStateDto.Early;
+                case GLS.GameState.Completed:
+                    return GDTO.FinishStateDto.Regular;
             }
 
             throw new ArgumentOutOfRangeException(nameof(value), value, null);

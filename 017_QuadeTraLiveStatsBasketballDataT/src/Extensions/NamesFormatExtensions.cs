@@ -17,13 +17,13 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
         {
             switch (value)
             {
-                case GDTO.NamesFormat.Package:
-                    return LS.NamesFormat.Package;
-                case GDTO.NamesFormat.Unpackaged:
-                    return LS.NamesFormat.Unpackaged;
+                case GDTO.NamesFormat.Local:
+                    return LS.NamesFormat.Local;
+                case GDTO.NamesFormat.International:
+                    return LS.NamesFormat.International;
             }
 
-            // Values other than Package and Unpackaged throw.
+            // Values other than Local and International throw.
             throw new ArgumentOutOfRangeException(nameof(value), value, null);
         }
 
@@ -34,13 +34,13 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
         {
             switch (value)
             {
-                case LS.NamesFormat.Package:
-                    return GDTO.NamesFormat.Package;
-                case LS.NamesFormat.Unpackaged:
-                    return GDTO.NamesFormat.Unpackaged;
+                case LS.NamesFormat.Local:
+                    return GDTO.NamesFormat.Local;
+                case LS.NamesFormat.International:
+                    return GDTO.NamesFormat.International;
             }
 
-            // Values other than Package and Unpackaged throw.
+            // Values other than Local and International throw.
             throw new ArgumentOutOfRangeException(nameof(value), value, null);
         }
     }

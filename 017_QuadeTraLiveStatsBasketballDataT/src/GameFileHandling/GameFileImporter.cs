@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling
         /// </summary>
         public void ImportRemoteGame(GameFile gameFile, DateTime remoteGameFileLastModificationTimeStampUtc)
         {
-            if (gameFile.Mode != DataContracts.MatchStateDto.Finalised)
+            if (gameFile.Mode != DataContracts.MatchStateDto.Completed)
             {
                 throw new InvalidOperationException($"Cannot import game {gameFile.FixtureId} for post editing. Game is not finalized.");
             }
@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling
                 {
                     FixtureId = gameFile.FixtureId,
                     StreamKey = gameFile.FixtureId,
-                    GameKind = gameFile.GameKind ?? GameKind.Undefined,
+                    GameKind = gameFile.GameKind ?? GameKind.Manual,
                     GameId = gameFile.GameId,
                     CompetitionName = gameFile.CompetitionName,
                     ScheduledDate = gameFile.ScheduledDateUtc.ChangeKindToUtc(),
@@ -90,8 +90,8 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling
 
             if (gameFile.PrintSettings != null)
             {
-                // Imported print settings are applied as non-primary.
-                _printManager.ApplySettings(gameFile.FixtureId, gameFile.PrintSettings, isPrimary: false);
+                // Imported print settings do not update the online images.
+                _printManager.ApplySettings(gameFile.FixtureId, gameFile.PrintSettings, updateOnlineImages: false);
             }
         }
     }

@@ -1,12 +1,12 @@
 using System.Linq;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.RemoteDataStore.DataContracts.Common;
-using QuadeTra.LiveStats.RemoteDataStore.DataContracts.Requests;
+using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common;
+using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Requests;
 using QuadeTra.LiveStats.RemoteStorage.Clients;
 using Newtonsoft.Json;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
-using EventDto = QuadeTra.LiveStats.RemoteDataStore.DataContracts.Common.EventDto;
+using EventDto = QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common.EventDto;
 
 namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication
 {
@@ -62,9 +62,9 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
         /// Each payload is deserialized, then results are sorted by SequenceNo, so the order the
         /// store returns them in does not matter.
         /// </summary>
-        public List <QuadeTra.LiveStats.DataContracts.Events.EventDto>MapEventDtos(IEnumerable<EventDto> remoteEvents)
+        public List <Event>MapEventDto(IEnumerable<EventDto> remoteEvents)
         {
-           return remoteEvents.Select(x=>x.Data).Select(e => JsonConvert.DeserializeObject<QuadeTra.LiveStats.DataContracts.Events.EventDto>(e,CommonSerializerSettings.DefaultSerializerSettings)).OrderBy(x=>x.SequenceNo).ToList();
+           return remoteEvents.Select(x=>x.Data).Select(e => JsonConvert.DeserializeObject<QuadeTra.LiveStats.DataContracts.Events.EventDto>(e,CommonSerializerSettings.DefaultSerializerSettings)).OrderBy(x=>x.SequenceNo).ToList<Event>();
         }
 
         public FixtureData MapFixtureData(string printSettings)

@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.StatisticianDataSupport;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.RemoteStorage.Extensions;
 using QuadeTra.LiveStats.RemoteStorage.Utils;

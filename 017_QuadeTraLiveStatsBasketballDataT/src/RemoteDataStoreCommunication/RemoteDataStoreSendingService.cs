@@ -52,7 +52,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
 
             if (FixtureExistsRemotely)
             {
-                SaveFixtureData(GetFixtureData(args.PrintSettings));
+                SaveFixtureData(GetFixtureData(args.PrintSettings), FixtureDataToken.Token);
             }
         }
 
@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
 
             if (FixtureExistsRemotely)
             {
-                SaveFixtureFile(args.Image, args.ImageId);
+                SaveFixtureFile(args.Image, args.ImageId, FixtureDataToken.Token);
             }
         }
 
@@ -81,7 +81,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
 
             if (FixtureExistsRemotely)
             {
-                SaveFixtureData(GetFixtureData(args.PrintSettings));
+                SaveFixtureData(GetFixtureData(args.PrintSettings), FixtureDataToken.Token);
             }
         }
 
@@ -119,19 +119,19 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
             var reportFooter = _printerSettings.GetReportFooter(FixtureId);
 
             // These ids must match the names StoreFixtureFiles looks up when importing.
-            SaveFixtureFile(reportHeader, "ReportHeader");
-            SaveFixtureFile(reportFooter, "ReportFooter");
+            SaveFixtureFile(reportHeader, "ReportHeader", cancellationToken);
+            SaveFixtureFile(reportFooter, "ReportFooter", cancellationToken);
         }
 
-        private void SaveFixtureFile(ImageInfo image, string imageId)
+        private void SaveFixtureFile(ImageInfo image, string imageId, CancellationToken cancellationToken)
         {
             if (image == null)
             {
-                DeleteFixtureFile(imageId);
+                DeleteFixtureFile(imageId, cancellationToken);
                 return;
             }
 
-            SaveFixtureFile(imageId, image.Base64);
+            SaveFixtureFile(imageId, image.Base64, null, cancellationToken);
         }
 
         public void Dispose()

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameSetup;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
 using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using QuadeTra.LiveStats.Basketball.DataTransfer.Extensions;
-using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.StatisticianDataSupport;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V2;
 using QuadeTra.LiveStats.Basketball.Prematch;
@@ -16,6 +16,7 @@ using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.Models;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Responses;
 using QuadeTra.LiveStats.RemoteStorage.Clients;
@@ -25,6 +26,7 @@ using QuadeTra.LiveStats.RemoteStorage.Services;
 using Microsoft.Extensions.Logging;
 using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
 using NamesFormat = QuadeTra.LiveStats.LocalStorage.NamesFormat;
+using ImageInfo = QuadeTra.LiveStats.Basketball.DataContracts.Printing.ImageInfo;
 
 namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication
 {
@@ -140,8 +142,8 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
                 .Concat(remoteEvents.OfType<TeamGeneralInfoUpdatedEventDtoV2>())
                 .ToList();
 
-            var homeTeam = teams.Last(x => x.TeamId == TeamIdDto.HomeTeam);
-            var awayTeam = teams.Last(x => x.TeamId == TeamIdDto.AwayTeam);
+            var homeTeam = teams.Last(x => x.TeamId == TeamIdDto.Team1);
+            var awayTeam = teams.Last(x => x.TeamId == TeamIdDto.Team2);
 
             // Throws on an empty event list; the last event's time becomes the local update time.
             var lastRemoteEvent = remoteEvents.Last();
@@ -162,8 +164,8 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
                 TeamOneName = homeTeam.TeamInfo.Name,
                 TeamTwoName = awayTeam.TeamInfo.Name,
                 TeamTwoCode = awayTeam.TeamInfo.ShortCode,
-                UiNamesFormat = metadata?.NamesFormat.ToLocalGameNamesFormat() ?? NamesFormat.Default,
-                GameKind = GameKind.Live,
+                UiNamesFormat = metadata?.NamesFormat.ToLocalGameNamesFormat() ?? NamesFormat.Local,
+                GameKind = GameKind.Remote,
                 IsPostGameEdit = settings.IsPostGameEdit,
                 IsGameTakeover = settings.IsGameTakeover,
                 IsReStreaming = settings.IsReStreaming
@@ -203,22 +205,22 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
         }
 
         /// <summary>
-        /// A finalized fixture ends as BreakdownFinal when the finish was extraordinary, otherwise
-        /// as Ended. Unfinalized fixtures map from metadata, or NotStarted when there is none.
+        /// A finalized fixture ends as EndedEarly when the finish was early, otherwise
+        /// as Completed. Unfinalized fixtures map from metadata, or NotStarted when there is none.
         /// </summary>
         private static GameState GetGameState(Metadata metadata, bool isGameFinalized)
         {
             if (isGameFinalized && metadata != null)
             {
-                if (metadata.MatchFinish == FinishStateDto.ExtraordinaryFinished)
+                if (metadata.MatchFinish == FinishStateDto.Early)
                 {
-                    return GameState.BreakdownFinal;
+                    return GameState.EndedEarly;
                 }
             }
 
             if (isGameFinalized)
             {
-                return GameState.Ended;
+                return GameState.Completed;
             }
 
             return metadata?.MatchState.ToLocalGameState(metadata.MatchFinish) ?? GameState.NotStarted;

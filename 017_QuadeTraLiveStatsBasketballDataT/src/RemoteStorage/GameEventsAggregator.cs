@@ -2,6 +2,7 @@ using System;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
+using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.MatchStateControl;
 using QuadeTra.LiveStats.DataContracts.Events;
@@ -21,7 +22,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteStorage
         private readonly IGameFileExporter gameExporter;
         
         public GameEventsAggregator(
-            IEventStreamSubscriber<EventDto> eventStreamSubscriber, IRemoteGamesStorage remoteGamesStorage, IGameFileExporter gameExporter) : base(eventStreamSubscriber)
+            QuadeTra.LiveStats.Aggregation.V2.IEventStreamSubscriber eventStreamSubscriber, IRemoteGamesStorage remoteGamesStorage, IGameFileExporter gameExporter) : base(eventStreamSubscriber)
         {
             this.remoteGamesStorage = remoteGamesStorage;
             this.gameExporter = gameExporter;
