@@ -23,7 +23,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // Delay and the interruption reason are carried only on this event; the reason goes
             // through its own ToModel overload, so a null reason stays null instead of failing
             // here.
-            var result = new MatchInterruptedEvent(dto.FixtureId, dto.UtcEventTime, dto.PeriodClockTime, dto.Delay, ToModel(dto.InterruptionReason))
+            var result = new MatchInterruptedEvent(dto.FixtureId, dto.UtcEventTime, dto.PeriodClockTime.GetValueOrDefault(), dto.Delay, ToModel(dto.InterruptionReason))
             {
                 SequenceNo = dto.SequenceNo
             };
@@ -113,6 +113,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             var result = new DC.PeriodControl.PeriodConfirmedEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -131,6 +132,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             var result = new DC.PeriodControl.PeriodFinishedEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -147,6 +149,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             var result = new DC.PeriodControl.PeriodSetupEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -163,6 +166,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             var result = new DC.PeriodControl.PeriodStartedEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,

@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Basketball.Domain.Events.Shots;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Translators
 {
@@ -33,13 +34,10 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                           SecondChancePoints = model.SecondChancePoints,
                           PointsFromTurnover = model.PointsFromTurnover
                       };
-            // Location and FastBreakSuggested are set after the initializer. The result is the
-            // same as setting them inside it, because nothing reads the dto in between.
+            // Location is set after the initializer. The result is the same as setting it inside
+            // it, because nothing reads the dto in between. The dto has no field for the model's
+            // FastBreakSuggested.
             dto.Location = ToDto(model.Location);
-            // The model's FastBreakSuggested maps to the dto field of the same name, not to
-            // IsFastBreak. ToModel reads it back the same way, so a round trip keeps the
-            // suggestion separate from a confirmed fast break.
-            dto.FastBreakSuggested = model.FastBreakSuggested;
 
             // Metadata is copied only after every event-specific field is set, so the returned dto
             // is complete when it leaves this method.
@@ -297,7 +295,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // SequenceNo is not a constructor argument, so it is assigned afterwards. Without that
             // assignment the model would keep its default sequence number.
-            var model = new AssistEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+            var model = new AssistEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int)dto.PlayerId)
                         {
                             SequenceNo = dto.SequenceNo
                         };
@@ -317,7 +315,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // The ShotId comes before PlayerId here, and the order matters because both are
             // positional.
-            var model = new AssistRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.ShotId, dto.PlayerId)
+            var model = new AssistRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.ShotId, (int)dto.PlayerId)
                         {
                             SequenceNo = dto.SequenceNo
                         };
@@ -333,7 +331,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 return null;
             }
 
-            var model = new BlockEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+            var model = new BlockEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int)dto.PlayerId)
                         {
                             SequenceNo = dto.SequenceNo
                         };
@@ -350,7 +348,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
 
             // FieldGoalId, the blocked shot, comes before the blocker's PlayerId.
-            var model = new BlockRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FieldGoalId, dto.PlayerId)
+            var model = new BlockRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FieldGoalId, (int)dto.PlayerId)
                         {
                             SequenceNo = dto.SequenceNo
                         };
@@ -366,7 +364,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 return null;
             }
 
-            var model = new FieldGoalAllocatedToPlayerEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+            var model = new FieldGoalAllocatedToPlayerEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int)dto.PlayerId)
                         {
                             SequenceNo = dto.SequenceNo
                         };
@@ -390,7 +388,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                                                  dto.GameActionId,
                                                  ToModel(dto.GameTime),
                                                  ToModel(dto.TeamId),
-                                                 dto.PlayerId,
+                                                 (int?)dto.PlayerId,
                                                  dto.Succeeded,
                                                  dto.IsFastBreak,
                                                  ToModel(dto.Location),
@@ -423,7 +421,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                                                    ToModel(dto.TeamId),
                                                    dto.Succeeded,
                                                    ToModel(dto.Location),
-                                                   dto.PlayerId,
+                                                   (int?)dto.PlayerId,
                                                    ToModel(dto.ShotType),
                                                    dto.SecondChancePoints,
                                                    dto.IsFastBreak,
@@ -444,8 +442,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
 
             // The registered event takes no player or shot type. FastBreakSuggested sits between
-            // SecondChancePoints and PointsFromTurnover, so it must stay in that slot to line up
-            // with the constructor.
+            // SecondChancePoints and PointsFromTurnover; the dto carries none, so it is false.
             var model = new FieldGoalRegisteredEvent(dto.FixtureId,
                                                      dto.UtcEventTime,
                                                      dto.GameActionId,
@@ -454,7 +451,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                                                      dto.Succeeded,
                                                      ToModel(dto.Location),
                                                      dto.SecondChancePoints,
-                                                     dto.FastBreakSuggested,
+                                                     false,
                                                      dto.PointsFromTurnover)
                         {
                             SequenceNo = dto.SequenceNo

@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Basketball.Domain.Events.Substitutions;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Translators
 {
@@ -45,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             if (dto == null) return null;
 
             var result = new QuadeTra.LiveStats.Basketball.Domain.Events.Shots.FreeThrowEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId,
-                ToModel(dto.GameTime), dto.FoulId, dto.SequenceLength, dto.ShotSequenceNo, ToModel(dto.TeamId), dto.PlayerId, dto.Succeeded, dto.SetId,
+                ToModel(dto.GameTime), dto.FoulId, dto.SequenceLength, dto.ShotSequenceNo, ToModel(dto.TeamId), (int)dto.PlayerId, dto.Succeeded, dto.SetId,
                 dto.SecondChancePoints, dto.PointsFromTurnover, dto.IsFastBreak);
             result.SequenceNo = dto.SequenceNo;
 
@@ -63,7 +64,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // first, and SetId and PointsFromTurnover follow IsFastBreak. Match constructor
             // parameters by position with care.
             var result = new QuadeTra.LiveStats.Basketball.Domain.Events.Shots.FreeThrowInsertedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId,
-                ToModel(dto.Position), ToModel(dto.GameTime), dto.FoulId, dto.SequenceLength, dto.ShotSequenceNo, ToModel(dto.TeamId), dto.PlayerId,
+                ToModel(dto.Position), ToModel(dto.GameTime), dto.FoulId, dto.SequenceLength, dto.ShotSequenceNo, ToModel(dto.TeamId), (int?)dto.PlayerId,
                 dto.Succeeded, dto.SecondChancePoints, dto.IsFastBreak, dto.SetId, dto.PointsFromTurnover);
             result.SequenceNo = dto.SequenceNo;
 
@@ -78,7 +79,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // SetId comes before SecondChancePoints here, unlike in the inserted variant.
             var result = new QuadeTra.LiveStats.Basketball.Domain.Events.Shots.FreeThrowRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId,
-                ToModel(dto.GameTime), dto.FoulId, dto.SequenceLength, dto.ShotSequenceNo, ToModel(dto.TeamId), dto.PlayerId,
+                ToModel(dto.GameTime), dto.FoulId, dto.SequenceLength, dto.ShotSequenceNo, ToModel(dto.TeamId), (int)dto.PlayerId,
                 dto.Succeeded, dto.SetId, dto.SecondChancePoints, dto.PointsFromTurnover, dto.IsFastBreak);
             result.SequenceNo = dto.SequenceNo;
 
@@ -107,7 +108,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             if (dto == null) return null;
 
             var result = new QuadeTra.LiveStats.Basketball.Domain.Events.Shots.ReboundEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, ToModel(dto.GameTime),
-                dto.ShotId, ToModel(dto.TeamId), dto.PlayerId, dto.IsDeadBall);
+                dto.ShotId, ToModel(dto.TeamId), (int?)dto.PlayerId, dto.IsDeadBall);
             result.SequenceNo = dto.SequenceNo;
 
             SetEventMetadata(dto, result);
@@ -122,7 +123,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // Only the registered rebound carries IsAddedBySystem. The edited rebound has no such
             // flag.
             var result = new QuadeTra.LiveStats.Basketball.Domain.Events.Shots.ReboundRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, ToModel(dto.GameTime),
-                dto.ShotId, ToModel(dto.TeamId), dto.PlayerId, dto.IsDeadBall, dto.IsAddedBySystem);
+                dto.ShotId, ToModel(dto.TeamId), (int?)dto.PlayerId, dto.IsDeadBall, dto.IsAddedBySystem);
             result.SequenceNo = dto.SequenceNo;
 
             SetEventMetadata(dto, result);
@@ -220,7 +221,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         /// substitution lists without null elements.
         /// </summary>
         private static QuadeTra.LiveStats.Basketball.Domain.Events.Substitutions.PlayerSubstitution ToModel(PlayerSubstitutionDto dto) {
-            return new QuadeTra.LiveStats.Basketball.Domain.Events.Substitutions.PlayerSubstitution(dto.SubstitutionId, ToModel(dto.Type), dto.PlayerId);
+            return new QuadeTra.LiveStats.Basketball.Domain.Events.Substitutions.PlayerSubstitution(dto.SubstitutionId, ToModel(dto.Type), (int)dto.PlayerId);
         }
 
         private static QuadeTra.LiveStats.Basketball.Domain.Events.Substitutions.SubstitutionGroupEditedEvent ToModel(SubstitutionGroupEditedEventDto dto) {

@@ -379,7 +379,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             if (dto == null)
                 return null;
 
-            var model = new Domain.Events.Turnovers.StealEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+            var model = new Domain.Events.Turnovers.StealEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int)dto.PlayerId)
                 {
                     SequenceNo = dto.SequenceNo,
                 };
@@ -393,7 +393,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // TurnoverId must come before PlayerId to match the constructor. Both have the same
             // type, so swapping them would still compile.
-            var model = new Domain.Events.Turnovers.StealRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.TurnoverId, dto.PlayerId)
+            var model = new Domain.Events.Turnovers.StealRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.TurnoverId, (int)dto.PlayerId)
                 {
                     SequenceNo = dto.SequenceNo,
                 };

@@ -16,7 +16,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // Allocation carries only the player; game clock, team, location and turnover type are
             // not copied for this event.
-            var model = new TurnoverAllocatedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+            var model = new TurnoverAllocatedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int?)dto.PlayerId)
             {
                 SequenceNo = dto.SequenceNo
             };
@@ -32,7 +32,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 return null;
 
             var model = new TurnoverEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId,
-                ToModel(dto.GameTime), ToModel(dto.TeamId), dto.PlayerId,
+                ToModel(dto.GameTime), ToModel(dto.TeamId), (int?)dto.PlayerId,
                 ToModel(dto.Location), ToModel(dto.TurnoverType))
             {
                 SequenceNo = dto.SequenceNo
@@ -50,7 +50,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // constructor's argument order.
             var model = new TurnoverInsertedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId,
                 ToModel(dto.Position),
-                ToModel(dto.GameTime), ToModel(dto.TeamId), dto.PlayerId, ToModel(dto.Location), ToModel(dto.TurnoverType))
+                ToModel(dto.GameTime), ToModel(dto.TeamId), (int?)dto.PlayerId, ToModel(dto.Location), ToModel(dto.TurnoverType))
             {
                 SequenceNo = dto.SequenceNo
             };

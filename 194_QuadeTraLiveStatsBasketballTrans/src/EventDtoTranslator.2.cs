@@ -57,154 +57,154 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// without breaking the translation.
 			switch (model)
 			{
-				case BasketballDomain.ActionSubtype.NotApplicable:
-					return BasketballDto.ActionSubtypeDto.NotApplicable;
-				case BasketballDomain.ActionSubtype.Layup:
-					return BasketballDto.ActionSubtypeDto.Layup;
-				case BasketballDomain.ActionSubtype.DunkreverseDunk:
-					return BasketballDto.ActionSubtypeDto.DunkreverseDunk;
-				case BasketballDomain.ActionSubtype.Standard:
-					return BasketballDto.ActionSubtypeDto.Standard;
-				case BasketballDomain.ActionSubtype.Catchandshoot:
-					return BasketballDto.ActionSubtypeDto.Catchandshoot;
-				case BasketballDomain.ActionSubtype.Flip:
-					return BasketballDto.ActionSubtypeDto.Flip;
-				case BasketballDomain.ActionSubtype.HookFadeaway:
-					return BasketballDto.ActionSubtypeDto.HookFadeaway;
-				case BasketballDomain.ActionSubtype.Finger:
-					return BasketballDto.ActionSubtypeDto.Finger;
-				case BasketballDomain.ActionSubtype.Behindthehead:
-					return BasketballDto.ActionSubtypeDto.Behindthehead;
-				case BasketballDomain.ActionSubtype.Stepback:
-					return BasketballDto.ActionSubtypeDto.Stepback;
-				case BasketballDomain.ActionSubtype.Powerdive:
-					return BasketballDto.ActionSubtypeDto.Powerdive;
-				case BasketballDomain.ActionSubtype.Fadeaway:
-					return BasketballDto.ActionSubtypeDto.Fadeaway;
-				case BasketballDomain.ActionSubtype.JumpSideWay:
-					return BasketballDto.ActionSubtypeDto.JumpSideWay;
-				case BasketballDomain.ActionSubtype.Pullup:
-					return BasketballDto.ActionSubtypeDto.Pullup;
-				case BasketballDomain.ActionSubtype.Reverselayup:
-					return BasketballDto.ActionSubtypeDto.Reverselayup;
-				case BasketballDomain.ActionSubtype.Runningshot:
-					return BasketballDto.ActionSubtypeDto.Runningshot;
-				case BasketballDomain.ActionSubtype.Tipin:
-					return BasketballDto.ActionSubtypeDto.Tipin;
-				case BasketballDomain.ActionSubtype.Alleyoop:
-					return BasketballDto.ActionSubtypeDto.Alleyoop;
-				case BasketballDomain.ActionSubtype.Jumpballairball:
-					return BasketballDto.ActionSubtypeDto.Jumpballairball;
+				case BasketballDomain.ActionSubtype.None:
+					return BasketballDto.ActionSubtypeDto.None;
 				case BasketballDomain.ActionSubtype.Dunk:
 					return BasketballDto.ActionSubtypeDto.Dunk;
-				case BasketballDomain.ActionSubtype.Hookshot:
-					return BasketballDto.ActionSubtypeDto.Hookshot;
-				case BasketballDomain.ActionSubtype.Step:
-					return BasketballDto.ActionSubtypeDto.Step;
-				case BasketballDomain.ActionSubtype.Dribble:
-					return BasketballDto.ActionSubtypeDto.Dribble;
-				case BasketballDomain.ActionSubtype.Reboundoffensive:
-					return BasketballDto.ActionSubtypeDto.Reboundoffensive;
-				case BasketballDomain.ActionSubtype.Rebounddefensive:
-					return BasketballDto.ActionSubtypeDto.Rebounddefensive;
-				case BasketballDomain.ActionSubtype.Reboundprimary:
-					return BasketballDto.ActionSubtypeDto.Reboundprimary;
-				case BasketballDomain.ActionSubtype.Reboundtipin:
-					return BasketballDto.ActionSubtypeDto.Reboundtipin;
-				case BasketballDomain.ActionSubtype.Overthebackball:
-					return BasketballDto.ActionSubtypeDto.Overthebackball;
-				case BasketballDomain.ActionSubtype.Shotclockviolation:
-					return BasketballDto.ActionSubtypeDto.Shotclockviolation;
-				case BasketballDomain.ActionSubtype.Aggregated:
-					return BasketballDto.ActionSubtypeDto.Aggregated;
-				case BasketballDomain.ActionSubtype.Backcourt:
-					return BasketballDto.ActionSubtypeDto.Backcourt;
-				case BasketballDomain.ActionSubtype.LaneBasketinterference:
-					return BasketballDto.ActionSubtypeDto.LaneBasketinterference;
-				case BasketballDomain.ActionSubtype.Jumpballplays:
-					return BasketballDto.ActionSubtypeDto.Jumpballplays;
-				case BasketballDomain.ActionSubtype.Nowhistle:
-					return BasketballDto.ActionSubtypeDto.Nowhistle;
-				case BasketballDomain.ActionSubtype.InbTenseconds:
-					return BasketballDto.ActionSubtypeDto.InbTenseconds;
-				case BasketballDomain.ActionSubtype.Illegaldefense:
-					return BasketballDto.ActionSubtypeDto.Illegaldefense;
-				case BasketballDomain.ActionSubtype.Illegalscreen:
-					return BasketballDto.ActionSubtypeDto.Illegalscreen;
-				case BasketballDomain.ActionSubtype.Excessesoftime:
-					return BasketballDto.ActionSubtypeDto.Excessesoftime;
-				case BasketballDomain.ActionSubtype.DefensiveGoaltending:
-					return BasketballDto.ActionSubtypeDto.DefensiveGoaltending;
-				case BasketballDomain.ActionSubtype.Guarding:
-					return BasketballDto.ActionSubtypeDto.Guarding;
-				case BasketballDomain.ActionSubtype.Falsecontact:
-					return BasketballDto.ActionSubtypeDto.Falsecontact;
-				case BasketballDomain.ActionSubtype.Travelingonball:
-					return BasketballDto.ActionSubtypeDto.Travelingonball;
-				case BasketballDomain.ActionSubtype.Doubledribble:
-					return BasketballDto.ActionSubtypeDto.Doubledribble;
-				case BasketballDomain.ActionSubtype.Pickorscreenoffensive:
-					return BasketballDto.ActionSubtypeDto.Pickorscreenoffensive;
-				case BasketballDomain.ActionSubtype.OutofboundsonClock:
-					return BasketballDto.ActionSubtypeDto.OutofboundsonClock;
-				case BasketballDomain.ActionSubtype.OutofboundsoffClock:
-					return BasketballDto.ActionSubtypeDto.OutofboundsoffClock;
-				case BasketballDomain.ActionSubtype.Jumpballovertime:
-					return BasketballDto.ActionSubtypeDto.Jumpballovertime;
-				case BasketballDomain.ActionSubtype.Kicked:
-					return BasketballDto.ActionSubtypeDto.Kicked;
-				case BasketballDomain.ActionSubtype.Fingerroll:
-					return BasketballDto.ActionSubtypeDto.Fingerroll;
-				case BasketballDomain.ActionSubtype.Loose:
-					return BasketballDto.ActionSubtypeDto.Loose;
-				case BasketballDomain.ActionSubtype.Lost:
-					return BasketballDto.ActionSubtypeDto.Lost;
-				case BasketballDomain.ActionSubtype.General:
-					return BasketballDto.ActionSubtypeDto.General;
-				case BasketballDomain.ActionSubtype.Hasty:
-					return BasketballDto.ActionSubtypeDto.Hasty;
-				case BasketballDomain.ActionSubtype.Physical:
-					return BasketballDto.ActionSubtypeDto.Physical;
-				case BasketballDomain.ActionSubtype.Backcourtsteal:
-					return BasketballDto.ActionSubtypeDto.Backcourtsteal;
-				case BasketballDomain.ActionSubtype.Regular:
-					return BasketballDto.ActionSubtypeDto.Regular;
-				case BasketballDomain.ActionSubtype.Coachrequest:
-					return BasketballDto.ActionSubtypeDto.Coachrequest;
-				case BasketballDomain.ActionSubtype.Dead:
-					return BasketballDto.ActionSubtypeDto.Dead;
-				case BasketballDomain.ActionSubtype.Technicalexcludingcoachrequest:
-					return BasketballDto.ActionSubtypeDto.Technicalexcludingcoachrequest;
-				case BasketballDomain.ActionSubtype.JumpballATbasket:
-					return BasketballDto.ActionSubtypeDto.JumpballATbasket;
-				case BasketballDomain.ActionSubtype.JumpballorPossession:
-					return BasketballDto.ActionSubtypeDto.JumpballorPossession;
-				case BasketballDomain.ActionSubtype.Backcourtviolation:
-					return BasketballDto.ActionSubtypeDto.Backcourtviolation;
-				case BasketballDomain.ActionSubtype.Threeseconds:
-					return BasketballDto.ActionSubtypeDto.Threeseconds;
-				case BasketballDomain.ActionSubtype.Spinmoveonpostup:
-					return BasketballDto.ActionSubtypeDto.Spinmoveonpostup;
-				case BasketballDomain.ActionSubtype.BackdownOnpostup:
-					return BasketballDto.ActionSubtypeDto.BackdownOnpostup;
-				case BasketballDomain.ActionSubtype.Heldball:
-					return BasketballDto.ActionSubtypeDto.Heldball;
-				case BasketballDomain.ActionSubtype.Loosefouls:
-					return BasketballDto.ActionSubtypeDto.Loosefouls;
-				case BasketballDomain.ActionSubtype.Benchtechnical:
-					return BasketballDto.ActionSubtypeDto.Benchtechnical;
-				case BasketballDomain.ActionSubtype.Coachtechnical:
-					return BasketballDto.ActionSubtypeDto.Coachtechnical;
-				case BasketballDomain.ActionSubtype.Personal:
-					return BasketballDto.ActionSubtypeDto.Personal;
-				case BasketballDomain.ActionSubtype.Laneviolation:
-					return BasketballDto.ActionSubtypeDto.Laneviolation;
+				case BasketballDomain.ActionSubtype.Layup:
+					return BasketballDto.ActionSubtypeDto.Layup;
+				case BasketballDomain.ActionSubtype.Fadeaway:
+					return BasketballDto.ActionSubtypeDto.Fadeaway;
+				case BasketballDomain.ActionSubtype.Tipin:
+					return BasketballDto.ActionSubtypeDto.Tipin;
+				case BasketballDomain.ActionSubtype.Jumpshot:
+					return BasketballDto.ActionSubtypeDto.Jumpshot;
+				case BasketballDomain.ActionSubtype.Alleyoop:
+					return BasketballDto.ActionSubtypeDto.Alleyoop;
+				case BasketballDomain.ActionSubtype.OffensiveGoalTending:
+					return BasketballDto.ActionSubtypeDto.OffensiveGoalTending;
+				case BasketballDomain.ActionSubtype.BallHandling:
+					return BasketballDto.ActionSubtypeDto.BallHandling;
+				case BasketballDomain.ActionSubtype.BadPass:
+					return BasketballDto.ActionSubtypeDto.BadPass;
+				case BasketballDomain.ActionSubtype.OverAndBack:
+					return BasketballDto.ActionSubtypeDto.OverAndBack;
+				case BasketballDomain.ActionSubtype.BackCourt:
+					return BasketballDto.ActionSubtypeDto.BackCourt;
+				case BasketballDomain.ActionSubtype.DoubleDribble:
+					return BasketballDto.ActionSubtypeDto.DoubleDribble;
+				case BasketballDomain.ActionSubtype.OutofBounds:
+					return BasketballDto.ActionSubtypeDto.OutofBounds;
+				case BasketballDomain.ActionSubtype.Travel:
+					return BasketballDto.ActionSubtypeDto.Travel;
+				case BasketballDomain.ActionSubtype.ShotClock:
+					return BasketballDto.ActionSubtypeDto.ShotClock;
+				case BasketballDomain.ActionSubtype.Defensive:
+					return BasketballDto.ActionSubtypeDto.Defensive;
+				case BasketballDomain.ActionSubtype.Offensive:
+					return BasketballDto.ActionSubtypeDto.Offensive;
+				case BasketballDomain.ActionSubtype.Sec3:
+					return BasketballDto.ActionSubtypeDto.Sec3;
+				case BasketballDomain.ActionSubtype.Sec5:
+					return BasketballDto.ActionSubtypeDto.Sec5;
+				case BasketballDomain.ActionSubtype.Sec8:
+					return BasketballDto.ActionSubtypeDto.Sec8;
+				case BasketballDomain.ActionSubtype.Sec24:
+					return BasketballDto.ActionSubtypeDto.Sec24;
+				case BasketballDomain.ActionSubtype.Shooting:
+					return BasketballDto.ActionSubtypeDto.Shooting;
+				case BasketballDomain.ActionSubtype.NonShooting:
+					return BasketballDto.ActionSubtypeDto.NonShooting;
+				case BasketballDomain.ActionSubtype.Technical:
+					return BasketballDto.ActionSubtypeDto.Technical;
 				case BasketballDomain.ActionSubtype.Unsportsmanlike:
 					return BasketballDto.ActionSubtypeDto.Unsportsmanlike;
+				case BasketballDomain.ActionSubtype.UnsportsmanlikeShooting:
+					return BasketballDto.ActionSubtypeDto.UnsportsmanlikeShooting;
 				case BasketballDomain.ActionSubtype.Disqualifying:
 					return BasketballDto.ActionSubtypeDto.Disqualifying;
-				case BasketballDomain.ActionSubtype.Overtimeperiodbeginning:
-					return BasketballDto.ActionSubtypeDto.Overtimeperiodbeginning;
+				case BasketballDomain.ActionSubtype.DisqualifyingShooting:
+					return BasketballDto.ActionSubtypeDto.DisqualifyingShooting;
+				case BasketballDomain.ActionSubtype.BenchTechnical:
+					return BasketballDto.ActionSubtypeDto.BenchTechnical;
+				case BasketballDomain.ActionSubtype.CoachTechnical:
+					return BasketballDto.ActionSubtypeDto.CoachTechnical;
+				case BasketballDomain.ActionSubtype.CoachDisqualifying:
+					return BasketballDto.ActionSubtypeDto.CoachDisqualifying;
+				case BasketballDomain.ActionSubtype.StartPeriod:
+					return BasketballDto.ActionSubtypeDto.StartPeriod;
+				case BasketballDomain.ActionSubtype.Won:
+					return BasketballDto.ActionSubtypeDto.Won;
+				case BasketballDomain.ActionSubtype.Lost:
+					return BasketballDto.ActionSubtypeDto.Lost;
+				case BasketballDomain.ActionSubtype.HeldBall:
+					return BasketballDto.ActionSubtypeDto.HeldBall;
+				case BasketballDomain.ActionSubtype.LodgedBall:
+					return BasketballDto.ActionSubtypeDto.LodgedBall;
+				case BasketballDomain.ActionSubtype.ContestedRebound:
+					return BasketballDto.ActionSubtypeDto.ContestedRebound;
+				case BasketballDomain.ActionSubtype.OutOfBoundsRebound:
+					return BasketballDto.ActionSubtypeDto.OutOfBoundsRebound;
+				case BasketballDomain.ActionSubtype.OutOfBoundsLooseBall:
+					return BasketballDto.ActionSubtypeDto.OutOfBoundsLooseBall;
+				case BasketballDomain.ActionSubtype.In:
+					return BasketballDto.ActionSubtypeDto.In;
+				case BasketballDomain.ActionSubtype.Out:
+					return BasketballDto.ActionSubtypeDto.Out;
+				case BasketballDomain.ActionSubtype.Full:
+					return BasketballDto.ActionSubtypeDto.Full;
+				case BasketballDomain.ActionSubtype.Short:
+					return BasketballDto.ActionSubtypeDto.Short;
+				case BasketballDomain.ActionSubtype.Officials:
+					return BasketballDto.ActionSubtypeDto.Officials;
+				case BasketballDomain.ActionSubtype.Commercial:
+					return BasketballDto.ActionSubtypeDto.Commercial;
+				case BasketballDomain.ActionSubtype.Other:
+					return BasketballDto.ActionSubtypeDto.Other;
+				case BasketballDomain.ActionSubtype.LostBall:
+					return BasketballDto.ActionSubtypeDto.LostBall;
+				case BasketballDomain.ActionSubtype.Sec10BackCourt:
+					return BasketballDto.ActionSubtypeDto.Sec10BackCourt;
+				case BasketballDomain.ActionSubtype.LaneViolation:
+					return BasketballDto.ActionSubtypeDto.LaneViolation;
+				case BasketballDomain.ActionSubtype.Dribbling:
+					return BasketballDto.ActionSubtypeDto.Dribbling;
+				case BasketballDomain.ActionSubtype.PlayerOutOfBounds:
+					return BasketballDto.ActionSubtypeDto.PlayerOutOfBounds;
+				case BasketballDomain.ActionSubtype.JumpBall:
+					return BasketballDto.ActionSubtypeDto.JumpBall;
+				case BasketballDomain.ActionSubtype.Personal:
+					return BasketballDto.ActionSubtypeDto.Personal;
+				case BasketballDomain.ActionSubtype.LooseBall:
+					return BasketballDto.ActionSubtypeDto.LooseBall;
+				case BasketballDomain.ActionSubtype.DoublePersonal:
+					return BasketballDto.ActionSubtypeDto.DoublePersonal;
+				case BasketballDomain.ActionSubtype.Flagrant1:
+					return BasketballDto.ActionSubtypeDto.Flagrant1;
+				case BasketballDomain.ActionSubtype.Flagrant2:
+					return BasketballDto.ActionSubtypeDto.Flagrant2;
+				case BasketballDomain.ActionSubtype.ClassATechnical:
+					return BasketballDto.ActionSubtypeDto.ClassATechnical;
+				case BasketballDomain.ActionSubtype.ClassACoachTechnical:
+					return BasketballDto.ActionSubtypeDto.ClassACoachTechnical;
+				case BasketballDomain.ActionSubtype.ClassABenchTechnical:
+					return BasketballDto.ActionSubtypeDto.ClassABenchTechnical;
+				case BasketballDomain.ActionSubtype.ClassBTechnical:
+					return BasketballDto.ActionSubtypeDto.ClassBTechnical;
+				case BasketballDomain.ActionSubtype.ClassBCoachTechnical:
+					return BasketballDto.ActionSubtypeDto.ClassBCoachTechnical;
+				case BasketballDomain.ActionSubtype.ClassBBenchTechnical:
+					return BasketballDto.ActionSubtypeDto.ClassBBenchTechnical;
+				case BasketballDomain.ActionSubtype.AdministrativeTechnical:
+					return BasketballDto.ActionSubtypeDto.AdministrativeTechnical;
+				case BasketballDomain.ActionSubtype.DoubleTechnical:
+					return BasketballDto.ActionSubtypeDto.DoubleTechnical;
+				case BasketballDomain.ActionSubtype.DoubleCoachTechnical:
+					return BasketballDto.ActionSubtypeDto.DoubleCoachTechnical;
+				case BasketballDomain.ActionSubtype.DoubleBenchTechnical:
+					return BasketballDto.ActionSubtypeDto.DoubleBenchTechnical;
+				case BasketballDomain.ActionSubtype.Flagrant2Technical:
+					return BasketballDto.ActionSubtypeDto.Flagrant2Technical;
+				case BasketballDomain.ActionSubtype.ContactDeadBallTechnical:
+					return BasketballDto.ActionSubtypeDto.ContactDeadBallTechnical;
+				case BasketballDomain.ActionSubtype.IndirectCoachTechnical:
+					return BasketballDto.ActionSubtypeDto.IndirectCoachTechnical;
+				case BasketballDomain.ActionSubtype.DirectCoachTechnical:
+					return BasketballDto.ActionSubtypeDto.DirectCoachTechnical;
+				case BasketballDomain.ActionSubtype.PlayerTechnical:
+					return BasketballDto.ActionSubtypeDto.PlayerTechnical;
+				case BasketballDomain.ActionSubtype.BlockTieUp:
+					return BasketballDto.ActionSubtypeDto.BlockTieUp;
 				// A subtype added to the domain enum without a case here reaches this default.
 				// Translating an event with it then throws instead of sending a wrong or default
 				// subtype. When extending the enum, add the case here and in the reverse
@@ -219,40 +219,38 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		 */
 		private static BasketballDto.CourtAreaDto ToDto(BasketballDomain.CourtArea model)
 		{
-			// Court areas map one to one by name. NotApplicable is an explicit member and is not
+			// Court areas map one to one by name. Undefined is an explicit member and is not
 			// the fallback for unknown values.
 			switch (model)
 			{
-				case BasketballDomain.CourtArea.NotApplicable:
-					return BasketballDto.CourtAreaDto.NotApplicable;
-				case BasketballDomain.CourtArea.Restrictedarea:
-					return BasketballDto.CourtAreaDto.Restrictedarea;
-				case BasketballDomain.CourtArea.Paint:
-					return BasketballDto.CourtAreaDto.Paint;
-				case BasketballDomain.CourtArea.Lane:
-					return BasketballDto.CourtAreaDto.Lane;
-				case BasketballDomain.CourtArea.Twopoint:
-					return BasketballDto.CourtAreaDto.Twopoint;
-				case BasketballDomain.CourtArea.Threepointarc:
-					return BasketballDto.CourtAreaDto.Threepointarc;
-				case BasketballDomain.CourtArea.Elbow:
-					return BasketballDto.CourtAreaDto.Elbow;
-				case BasketballDomain.CourtArea.Threepointcornerleft:
-					return BasketballDto.CourtAreaDto.Threepointcornerleft;
-				case BasketballDomain.CourtArea.Threepointcornerright:
-					return BasketballDto.CourtAreaDto.Threepointcornerright;
-				case BasketballDomain.CourtArea.Freethrowline:
-					return BasketballDto.CourtAreaDto.Freethrowline;
-				case BasketballDomain.CourtArea.Backcourt:
-					return BasketballDto.CourtAreaDto.Backcourt;
-				case BasketballDomain.CourtArea.Beyondhalfway:
-					return BasketballDto.CourtAreaDto.Beyondhalfway;
-				case BasketballDomain.CourtArea.Fullcourt:
-					return BasketballDto.CourtAreaDto.Fullcourt;
-				case BasketballDomain.CourtArea.Halfcourt:
-					return BasketballDto.CourtAreaDto.Halfcourt;
-				// An unmapped or out-of-range CourtArea, such as a value cast from an integer,
-				// throws NotSupportedException rather than being coerced to NotApplicable.
+				case BasketballDomain.CourtArea.Undefined:
+					return BasketballDto.CourtAreaDto.Undefined;
+				case BasketballDomain.CourtArea.UnderBasket:
+					return BasketballDto.CourtAreaDto.UnderBasket;
+				case BasketballDomain.CourtArea.InThePaint:
+					return BasketballDto.CourtAreaDto.InThePaint;
+				case BasketballDomain.CourtArea.InsideRightWing:
+					return BasketballDto.CourtAreaDto.InsideRightWing;
+				case BasketballDomain.CourtArea.InsideRight:
+					return BasketballDto.CourtAreaDto.InsideRight;
+				case BasketballDomain.CourtArea.InsideCenter:
+					return BasketballDto.CourtAreaDto.InsideCenter;
+				case BasketballDomain.CourtArea.InsideLeft:
+					return BasketballDto.CourtAreaDto.InsideLeft;
+				case BasketballDomain.CourtArea.InsideLeftWing:
+					return BasketballDto.CourtAreaDto.InsideLeftWing;
+				case BasketballDomain.CourtArea.OutsideRightWing:
+					return BasketballDto.CourtAreaDto.OutsideRightWing;
+				case BasketballDomain.CourtArea.OutsideRight:
+					return BasketballDto.CourtAreaDto.OutsideRight;
+				case BasketballDomain.CourtArea.OutsideCenter:
+					return BasketballDto.CourtAreaDto.OutsideCenter;
+				case BasketballDomain.CourtArea.OutsideLeft:
+					return BasketballDto.CourtAreaDto.OutsideLeft;
+				case BasketballDomain.CourtArea.OutsideLeftWing:
+					return BasketballDto.CourtAreaDto.OutsideLeftWing;
+				case BasketballDomain.CourtArea.BackCourt:
+					return BasketballDto.CourtAreaDto.BackCourt;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.CourtArea)} value is not supported: {model}." );
 			}
@@ -267,24 +265,24 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// members bitwise matches no case and falls through to the exception.
 			switch (model)
 			{
-				case BasketballDomain.GameActionFlag.Fromturnover:
-					return BasketballDto.GameActionFlagDto.Fromturnover;
-				case BasketballDomain.GameActionFlag.Timerstopped:
-					return BasketballDto.GameActionFlagDto.Timerstopped;
-				case BasketballDomain.GameActionFlag.Fastbreak:
-					return BasketballDto.GameActionFlagDto.Fastbreak;
-				case BasketballDomain.GameActionFlag.NotApplicable:
-					return BasketballDto.GameActionFlagDto.NotApplicable;
-				case BasketballDomain.GameActionFlag.Secondchance:
-					return BasketballDto.GameActionFlagDto.Secondchance;
-				case BasketballDomain.GameActionFlag.Timerrestarted:
-					return BasketballDto.GameActionFlagDto.Timerrestarted;
-				case BasketballDomain.GameActionFlag.Lefthanded:
-					return BasketballDto.GameActionFlagDto.Lefthanded;
-				case BasketballDomain.GameActionFlag.Shotclockstartedstopped:
-					return BasketballDto.GameActionFlagDto.Shotclockstartedstopped;
-				case BasketballDomain.GameActionFlag.Righthanded:
-					return BasketballDto.GameActionFlagDto.Righthanded;
+				case BasketballDomain.GameActionFlag.User:
+					return BasketballDto.GameActionFlagDto.User;
+				case BasketballDomain.GameActionFlag.PlayerNotOnCourt:
+					return BasketballDto.GameActionFlagDto.PlayerNotOnCourt;
+				case BasketballDomain.GameActionFlag.MissingRebound:
+					return BasketballDto.GameActionFlagDto.MissingRebound;
+				case BasketballDomain.GameActionFlag.InvalidFreeThrowTeam:
+					return BasketballDto.GameActionFlagDto.InvalidFreeThrowTeam;
+				case BasketballDomain.GameActionFlag.FreeThrowNotLinkedToFoul:
+					return BasketballDto.GameActionFlagDto.FreeThrowNotLinkedToFoul;
+				case BasketballDomain.GameActionFlag.PlayerAlreadyOnCourt:
+					return BasketballDto.GameActionFlagDto.PlayerAlreadyOnCourt;
+				case BasketballDomain.GameActionFlag.RegisteredAheadGameClock:
+					return BasketballDto.GameActionFlagDto.RegisteredAheadGameClock;
+				case BasketballDomain.GameActionFlag.InvalidBallPossessionForGivenAction:
+					return BasketballDto.GameActionFlagDto.InvalidBallPossessionForGivenAction;
+				case BasketballDomain.GameActionFlag.EjectedPlayer:
+					return BasketballDto.GameActionFlagDto.EjectedPlayer;
 				// Any flag without an explicit case, including combined values, fails the whole
 				// translation here.
 				default:
@@ -297,24 +295,24 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		 */
 		private static BasketballDto.MatchInterruptionReasonDto ToDto(BasketballDomain.MatchInterruptionReason model)
 		{
-			// The interruption reasons map by name. Other is a real member and is not used as a
+			// The interruption reasons map by name. Unspecified is a real member and is not used as a
 			// catch-all for values without a case.
 			switch (model)
 			{
-				case BasketballDomain.MatchInterruptionReason.Weather:
-					return BasketballDto.MatchInterruptionReasonDto.Weather;
-				case BasketballDomain.MatchInterruptionReason.Injury:
-					return BasketballDto.MatchInterruptionReasonDto.Injury;
-				case BasketballDomain.MatchInterruptionReason.Technical:
-					return BasketballDto.MatchInterruptionReasonDto.Technical;
-				case BasketballDomain.MatchInterruptionReason.CrowdTrouble:
-					return BasketballDto.MatchInterruptionReasonDto.CrowdTrouble;
+				case BasketballDomain.MatchInterruptionReason.Unspecified:
+					return BasketballDto.MatchInterruptionReasonDto.Unspecified;
 				case BasketballDomain.MatchInterruptionReason.Equipment:
 					return BasketballDto.MatchInterruptionReasonDto.Equipment;
-				case BasketballDomain.MatchInterruptionReason.Lighting:
-					return BasketballDto.MatchInterruptionReasonDto.Lighting;
-				case BasketballDomain.MatchInterruptionReason.Other:
-					return BasketballDto.MatchInterruptionReasonDto.Other;
+				case BasketballDomain.MatchInterruptionReason.Venue:
+					return BasketballDto.MatchInterruptionReasonDto.Venue;
+				case BasketballDomain.MatchInterruptionReason.Weather:
+					return BasketballDto.MatchInterruptionReasonDto.Weather;
+				case BasketballDomain.MatchInterruptionReason.Spectator:
+					return BasketballDto.MatchInterruptionReasonDto.Spectator;
+				case BasketballDomain.MatchInterruptionReason.Medical:
+					return BasketballDto.MatchInterruptionReasonDto.Medical;
+				case BasketballDomain.MatchInterruptionReason.PlayUnderReview:
+					return BasketballDto.MatchInterruptionReasonDto.PlayUnderReview;
 				// The default applies only to values that are not among the seven members listed
 				// here.
 				default:
@@ -328,29 +326,28 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		private static BasketballDto.MatchStartDelayReasonDto ToDto(BasketballDomain.MatchStartDelayReason model)
 		{
 			// Start-delay reasons are a separate enum from interruption reasons, even though some
-			// names such as Weather, Technical, Equipment and Other appear in both. A value must
+			// names such as Weather, Equipment and Venue appear in both. A value must
 			// be converted through its own method.
 			switch (model)
 			{
-				case BasketballDomain.MatchStartDelayReason.Weather:
-					return BasketballDto.MatchStartDelayReasonDto.Weather;
+				case BasketballDomain.MatchStartDelayReason.Unspecified:
+					return BasketballDto.MatchStartDelayReasonDto.Unspecified;
+				case BasketballDomain.MatchStartDelayReason.PreviousGame:
+					return BasketballDto.MatchStartDelayReasonDto.PreviousGame;
 				case BasketballDomain.MatchStartDelayReason.TeamLate:
 					return BasketballDto.MatchStartDelayReasonDto.TeamLate;
-				case BasketballDomain.MatchStartDelayReason.OfficialsLate:
-					return BasketballDto.MatchStartDelayReasonDto.OfficialsLate;
-				case BasketballDomain.MatchStartDelayReason.Technical:
-					return BasketballDto.MatchStartDelayReasonDto.Technical;
+				case BasketballDomain.MatchStartDelayReason.Early:
+					return BasketballDto.MatchStartDelayReasonDto.Early;
 				case BasketballDomain.MatchStartDelayReason.Equipment:
 					return BasketballDto.MatchStartDelayReasonDto.Equipment;
-				case BasketballDomain.MatchStartDelayReason.CourtCondition:
-					return BasketballDto.MatchStartDelayReasonDto.CourtCondition;
-				case BasketballDomain.MatchStartDelayReason.Security:
-					return BasketballDto.MatchStartDelayReasonDto.Security;
-				case BasketballDomain.MatchStartDelayReason.Broadcast:
-					return BasketballDto.MatchStartDelayReasonDto.Broadcast;
-				case BasketballDomain.MatchStartDelayReason.Other:
-					return BasketballDto.MatchStartDelayReasonDto.Other;
-				// A start-delay reason with no case here throws instead of being mapped to Other.
+				case BasketballDomain.MatchStartDelayReason.Venue:
+					return BasketballDto.MatchStartDelayReasonDto.Venue;
+				case BasketballDomain.MatchStartDelayReason.Weather:
+					return BasketballDto.MatchStartDelayReasonDto.Weather;
+				case BasketballDomain.MatchStartDelayReason.Spectator:
+					return BasketballDto.MatchStartDelayReasonDto.Spectator;
+				case BasketballDomain.MatchStartDelayReason.Medical:
+					return BasketballDto.MatchStartDelayReasonDto.Medical;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.MatchStartDelayReason)} value is not supported: {model}." );
 			}
@@ -365,20 +362,20 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// explicit case here.
 			switch (model)
 			{
-				case BasketballDomain.OfficialType.FirstReferee:
-					return BasketballDto.OfficialTypeDto.FirstReferee;
-				case BasketballDomain.OfficialType.SecondReferee:
-					return BasketballDto.OfficialTypeDto.SecondReferee;
-				case BasketballDomain.OfficialType.Timekeeper:
-					return BasketballDto.OfficialTypeDto.Timekeeper;
-				case BasketballDomain.OfficialType.Scorer:
-					return BasketballDto.OfficialTypeDto.Scorer;
-				case BasketballDomain.OfficialType.Shotclockoperator:
-					return BasketballDto.OfficialTypeDto.Shotclockoperator;
-				case BasketballDomain.OfficialType.AssistantScorer:
-					return BasketballDto.OfficialTypeDto.AssistantScorer;
+				case BasketballDomain.OfficialType.Referee:
+					return BasketballDto.OfficialTypeDto.Referee;
+				case BasketballDomain.OfficialType.Umpire:
+					return BasketballDto.OfficialTypeDto.Umpire;
 				case BasketballDomain.OfficialType.Commissioner:
 					return BasketballDto.OfficialTypeDto.Commissioner;
+				case BasketballDomain.OfficialType.Scorekeeper:
+					return BasketballDto.OfficialTypeDto.Scorekeeper;
+				case BasketballDomain.OfficialType.AsstScorekeeper:
+					return BasketballDto.OfficialTypeDto.AsstScorekeeper;
+				case BasketballDomain.OfficialType.Timekeeper:
+					return BasketballDto.OfficialTypeDto.Timekeeper;
+				case BasketballDomain.OfficialType.TechnicalDelegate:
+					return BasketballDto.OfficialTypeDto.TechnicalDelegate;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.OfficialType)} value is not supported: {model}." );
 			}
@@ -393,10 +390,10 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// of an unset field if it falls outside them, throws.
 			switch (model)
 			{
-				case BasketballDomain.ScoreStatus.Unconfirmed:
-					return BasketballDto.ScoreStatusDto.Unconfirmed;
-				case BasketballDomain.ScoreStatus.Confirmed:
-					return BasketballDto.ScoreStatusDto.Confirmed;
+				case BasketballDomain.ScoreStatus.Reliable:
+					return BasketballDto.ScoreStatusDto.Reliable;
+				case BasketballDomain.ScoreStatus.Unreliable:
+					return BasketballDto.ScoreStatusDto.Unreliable;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.ScoreStatus)} value is not supported: {model}." );
 			}
@@ -407,14 +404,14 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		 */
 		private static BasketballDto.ScoringPointsDto ToDto(BasketballDomain.ScoringPoints model)
 		{
-			// ScoringPoints carries only the made or missed outcome and no point value. Any other
+			// ScoringPoints carries only the two- or three-point value. Any other
 			// value throws.
 			switch (model)
 			{
-				case BasketballDomain.ScoringPoints.Made:
-					return BasketballDto.ScoringPointsDto.Made;
-				case BasketballDomain.ScoringPoints.Missed:
-					return BasketballDto.ScoringPointsDto.Missed;
+				case BasketballDomain.ScoringPoints.Two:
+					return BasketballDto.ScoringPointsDto.Two;
+				case BasketballDomain.ScoringPoints.Three:
+					return BasketballDto.ScoringPointsDto.Three;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.ScoringPoints)} value is not supported: {model}." );
 			}
@@ -426,40 +423,40 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		private static BasketballDto.ShotTypeDto ToDto(BasketballDomain.ShotType model)
 		{
 			// Shot types map one to one by name. Names shared with ActionSubtype, such as Layup,
-			// Dunk, Hookshot, Tipin, Alleyoop and Fadeaway, belong to a different enum and are
+			// Dunk and Fadeaway, belong to a different enum and are
 			// converted through that enum's own overload.
 			switch (model)
 			{
-				case BasketballDomain.ShotType.Threepointshot:
-					return BasketballDto.ShotTypeDto.Threepointshot;
-				case BasketballDomain.ShotType.Freethrow:
-					return BasketballDto.ShotTypeDto.Freethrow;
-				case BasketballDomain.ShotType.Jumpshot:
-					return BasketballDto.ShotTypeDto.Jumpshot;
-				case BasketballDomain.ShotType.Layup:
-					return BasketballDto.ShotTypeDto.Layup;
+				case BasketballDomain.ShotType.None:
+					return BasketballDto.ShotTypeDto.None;
 				case BasketballDomain.ShotType.Dunk:
 					return BasketballDto.ShotTypeDto.Dunk;
-				case BasketballDomain.ShotType.Goaltending:
-					return BasketballDto.ShotTypeDto.Goaltending;
-				case BasketballDomain.ShotType.Hookshot:
-					return BasketballDto.ShotTypeDto.Hookshot;
-				case BasketballDomain.ShotType.Tipin:
-					return BasketballDto.ShotTypeDto.Tipin;
-				case BasketballDomain.ShotType.Twopointshot:
-					return BasketballDto.ShotTypeDto.Twopointshot;
+				case BasketballDomain.ShotType.Layup:
+					return BasketballDto.ShotTypeDto.Layup;
 				case BasketballDomain.ShotType.Fadeaway:
 					return BasketballDto.ShotTypeDto.Fadeaway;
-				case BasketballDomain.ShotType.Floater:
-					return BasketballDto.ShotTypeDto.Floater;
-				case BasketballDomain.ShotType.Alleyoop:
-					return BasketballDto.ShotTypeDto.Alleyoop;
-				case BasketballDomain.ShotType.Putback:
-					return BasketballDto.ShotTypeDto.Putback;
-				case BasketballDomain.ShotType.Bankshot:
-					return BasketballDto.ShotTypeDto.Bankshot;
-				case BasketballDomain.ShotType.Heave:
-					return BasketballDto.ShotTypeDto.Heave;
+				case BasketballDomain.ShotType.TipIn:
+					return BasketballDto.ShotTypeDto.TipIn;
+				case BasketballDomain.ShotType.JumpShot:
+					return BasketballDto.ShotTypeDto.JumpShot;
+				case BasketballDomain.ShotType.AlleyOop:
+					return BasketballDto.ShotTypeDto.AlleyOop;
+				case BasketballDomain.ShotType.FloatingJumpShot:
+					return BasketballDto.ShotTypeDto.FloatingJumpShot;
+				case BasketballDomain.ShotType.FadeawayJumpShot:
+					return BasketballDto.ShotTypeDto.FadeawayJumpShot;
+				case BasketballDomain.ShotType.TurnaroundJumpShot:
+					return BasketballDto.ShotTypeDto.TurnaroundJumpShot;
+				case BasketballDomain.ShotType.StepBackJumpShot:
+					return BasketballDto.ShotTypeDto.StepBackJumpShot;
+				case BasketballDomain.ShotType.PullUpJumpShot:
+					return BasketballDto.ShotTypeDto.PullUpJumpShot;
+				case BasketballDomain.ShotType.HookShot:
+					return BasketballDto.ShotTypeDto.HookShot;
+				case BasketballDomain.ShotType.DrivingLayup:
+					return BasketballDto.ShotTypeDto.DrivingLayup;
+				case BasketballDomain.ShotType.WrongBasket:
+					return BasketballDto.ShotTypeDto.WrongBasket;
 				// An unmapped shot type throws NotSupportedException, which aborts translation of
 				// the whole event rather than dropping just the shot type.
 				default:
@@ -472,13 +469,13 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		 */
 		private static BasketballDto.SubstitutionTypeDto ToDto(BasketballDomain.SubstitutionType model)
 		{
-			// Substitutions distinguish a player from an official. No other kind is accepted.
+			// Substitutions distinguish a player coming in from one going out. No other kind is accepted.
 			switch (model)
 			{
-				case BasketballDomain.SubstitutionType.Player:
-					return BasketballDto.SubstitutionTypeDto.Player;
-				case BasketballDomain.SubstitutionType.Official:
-					return BasketballDto.SubstitutionTypeDto.Official;
+				case BasketballDomain.SubstitutionType.In:
+					return BasketballDto.SubstitutionTypeDto.In;
+				case BasketballDomain.SubstitutionType.Out:
+					return BasketballDto.SubstitutionTypeDto.Out;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.SubstitutionType)} value is not supported: {model}." );
 			}
@@ -489,16 +486,16 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 		 */
 		private static BasketballDto.TeamIdDto ToDto(BasketballDomain.TeamId model)
 		{
-			// Unknown is a mapped member that passes through as is. Only values outside HomeTeam,
-			// AwayTeam and Unknown reach the exception.
+			// Unspecified is a mapped member that passes through as is. Only values outside Team1,
+			// Team2 and Unspecified reach the exception.
 			switch (model)
 			{
-				case BasketballDomain.TeamId.HomeTeam:
-					return BasketballDto.TeamIdDto.HomeTeam;
-				case BasketballDomain.TeamId.AwayTeam:
-					return BasketballDto.TeamIdDto.AwayTeam;
-				case BasketballDomain.TeamId.Unknown:
-					return BasketballDto.TeamIdDto.Unknown;
+				case BasketballDomain.TeamId.Unspecified:
+					return BasketballDto.TeamIdDto.Unspecified;
+				case BasketballDomain.TeamId.Team1:
+					return BasketballDto.TeamIdDto.Team1;
+				case BasketballDomain.TeamId.Team2:
+					return BasketballDto.TeamIdDto.Team2;
 				default:
 					throw new NotSupportedException( $"Specified {nameof(BasketballDomain.TeamId)} value is not supported: {model}." );
 			}

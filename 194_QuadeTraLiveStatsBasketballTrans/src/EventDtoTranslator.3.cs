@@ -17,14 +17,14 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         private static TeamMemberTypeDto ToDto(TeamMemberType model)
         {
             // Mapping is by member name, so the numeric values of TeamMemberType and
-            // TeamMemberTypeDto do not need to line up. Any value outside Player and Official
+            // TeamMemberTypeDto do not need to line up. Any value outside Coach and AssistantCoach
             // throws.
             switch (model)
             {
-                case TeamMemberType.Player:
-                    return TeamMemberTypeDto.Player;
-                case TeamMemberType.Official:
-                    return TeamMemberTypeDto.Official;
+                case TeamMemberType.Coach:
+                    return TeamMemberTypeDto.Coach;
+                case TeamMemberType.AssistantCoach:
+                    return TeamMemberTypeDto.AssistantCoach;
                 default:
                     // The message names the enum type and the offending value. For example, an
                     // out-of-range value of 7 produces "Specified TeamMemberType value is not
@@ -34,16 +34,16 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         }
         private static TimeoutCountingStyleDto ToDto(TimeoutCountingStyle model)
         {
-            // None is a real member with its own case, not a fallback. Only values outside the
+            // Unlimited is a real member with its own case, not a fallback. Only values outside the
             // three named styles reach the default branch and throw.
             switch (model)
             {
-                case TimeoutCountingStyle.Library:
-                    return TimeoutCountingStyleDto.Library;
-                case TimeoutCountingStyle.Description:
-                    return TimeoutCountingStyleDto.Description;
-                case TimeoutCountingStyle.None:
-                    return TimeoutCountingStyleDto.None;
+                case TimeoutCountingStyle.Half:
+                    return TimeoutCountingStyleDto.Half;
+                case TimeoutCountingStyle.Period:
+                    return TimeoutCountingStyleDto.Period;
+                case TimeoutCountingStyle.Unlimited:
+                    return TimeoutCountingStyleDto.Unlimited;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(TimeoutCountingStyle), model));
             }
@@ -64,7 +64,6 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 FoulLocationRequired = model.FoulLocationRequired,
                 ApplyAutoTeamReboundsForFreeThrows = model.ApplyAutoTeamReboundsForFreeThrows,
                 ApplyAutoDeadReboundsForFreeThrows = model.ApplyAutoDeadReboundsForFreeThrows,
-                ApplyAutoReboundsForFreeThrows = model.ApplyAutoReboundsForFreeThrows,
                 IncludeFreeThrowsAsSecondChancePoints = model.IncludeFreeThrowsAsSecondChancePoints,
                 IncludeFreeThrowsAsPointsFromTurnovers = model.IncludeFreeThrowsAsPointsFromTurnovers,
                 IncludeFreeThrowsAsFastBreakPoints = model.IncludeFreeThrowsAsFastBreakPoints,
@@ -84,8 +83,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 AllowEditingOfficials = model.AllowEditingOfficials,
                 AllowAddingOfficials = model.AllowAddingOfficials,
                 AllowEditingGameDetails = model.AllowEditingGameDetails,
-                AllowEditingPlayerDetails = model.AllowEditingPlayerDetails,
-                AllowPostGameEdits = model.AllowPostGameEdits
+                AllowEditingPlayerDetails = model.AllowEditingPlayerDetails
             };
         }
         #endregion
@@ -102,157 +100,154 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // but every new DTO member needs its own case here or it will throw.
             switch (dto)
             {
-                case ActionSubtypeDto.JumpShot:
-                    return ActionSubtype.JumpShot;
-                case ActionSubtypeDto.LayUp:
-                    return ActionSubtype.LayUp;
-                case ActionSubtypeDto.DunkShot:
-                    return ActionSubtype.DunkShot;
-                case ActionSubtypeDto.BankShot:
-                    return ActionSubtype.BankShot;
-                case ActionSubtypeDto.FadeAwayShot:
-                    return ActionSubtype.FadeAwayShot;
-                case ActionSubtypeDto.Hook:
-                    return ActionSubtype.Hook;
-                case ActionSubtypeDto.TipIn:
-                    return ActionSubtype.TipIn;
-                case ActionSubtypeDto.Driving:
-                    return ActionSubtype.Driving;
-                case ActionSubtypeDto.PullUp:
-                    return ActionSubtype.PullUp;
-                case ActionSubtypeDto.MidRange:
-                    return ActionSubtype.MidRange;
-                case ActionSubtypeDto.ReverseLayUp:
-                    return ActionSubtype.ReverseLayUp;
-                case ActionSubtypeDto.AlleyOopLayUp:
-                    return ActionSubtype.AlleyOopLayUp;
-                case ActionSubtypeDto.ReverseDunk:
-                    return ActionSubtype.ReverseDunk;
-                case ActionSubtypeDto.TreyShot:
-                    return ActionSubtype.TreyShot;
-                case ActionSubtypeDto.OneFree:
-                    return ActionSubtype.OneFree;
-                case ActionSubtypeDto.Tieup:
-                    return ActionSubtype.Tieup;
-                case ActionSubtypeDto.FlagrantOne:
-                    return ActionSubtype.FlagrantOne;
-                case ActionSubtypeDto.Charge:
-                    return ActionSubtype.Charge;
-                case ActionSubtypeDto.DoubleFoul:
-                    return ActionSubtype.DoubleFoul;
-                case ActionSubtypeDto.Turnover:
-                    return ActionSubtype.Turnover;
-                case ActionSubtypeDto.Traveling:
-                    return ActionSubtype.Traveling;
-                case ActionSubtypeDto.OutOfBounds:
-                    return ActionSubtype.OutOfBounds;
+                case ActionSubtypeDto.None:
+                    return ActionSubtype.None;
+                case ActionSubtypeDto.Dunk:
+                    return ActionSubtype.Dunk;
+                case ActionSubtypeDto.Layup:
+                    return ActionSubtype.Layup;
+                case ActionSubtypeDto.Fadeaway:
+                    return ActionSubtype.Fadeaway;
+                case ActionSubtypeDto.Tipin:
+                    return ActionSubtype.Tipin;
+                case ActionSubtypeDto.Jumpshot:
+                    return ActionSubtype.Jumpshot;
+                case ActionSubtypeDto.Alleyoop:
+                    return ActionSubtype.Alleyoop;
+                case ActionSubtypeDto.OffensiveGoalTending:
+                    return ActionSubtype.OffensiveGoalTending;
+                case ActionSubtypeDto.BallHandling:
+                    return ActionSubtype.BallHandling;
+                case ActionSubtypeDto.BadPass:
+                    return ActionSubtype.BadPass;
+                case ActionSubtypeDto.OverAndBack:
+                    return ActionSubtype.OverAndBack;
+                case ActionSubtypeDto.BackCourt:
+                    return ActionSubtype.BackCourt;
                 case ActionSubtypeDto.DoubleDribble:
                     return ActionSubtype.DoubleDribble;
-                case ActionSubtypeDto.BackcourtViolation:
-                    return ActionSubtype.BackcourtViolation;
-                case ActionSubtypeDto.TwentyFourSecond:
-                    return ActionSubtype.TwentyFourSecond;
-                case ActionSubtypeDto.EightSecond:
-                    return ActionSubtype.EightSecond;
-                case ActionSubtypeDto.FiveSecond:
-                    return ActionSubtype.FiveSecond;
-                case ActionSubtypeDto.RuleOfFour:
-                    return ActionSubtype.RuleOfFour;
-                case ActionSubtypeDto.PhysicalViolation:
-                    return ActionSubtype.PhysicalViolation;
-                case ActionSubtypeDto.HomeTeamUniform:
-                    return ActionSubtype.HomeTeamUniform;
-                case ActionSubtypeDto.ReverseAlleyOopDunk:
-                    return ActionSubtype.ReverseAlleyOopDunk;
-                case ActionSubtypeDto.CornerThree:
-                    return ActionSubtype.CornerThree;
-                case ActionSubtypeDto.AlleyOopDunk:
-                    return ActionSubtype.AlleyOopDunk;
-                case ActionSubtypeDto.PassOut:
-                    return ActionSubtype.PassOut;
-                case ActionSubtypeDto.Elbow:
-                    return ActionSubtype.Elbow;
-                case ActionSubtypeDto.Paint:
-                    return ActionSubtype.Paint;
-                case ActionSubtypeDto.FlagrantTwo:
-                    return ActionSubtype.FlagrantTwo;
-                case ActionSubtypeDto.AttemtedBlock:
-                    return ActionSubtype.AttemtedBlock;
-                case ActionSubtypeDto.DelayOfGame:
-                    return ActionSubtype.DelayOfGame;
-                case ActionSubtypeDto.GoaltendingTwo:
-                    return ActionSubtype.GoaltendingTwo;
-                case ActionSubtypeDto.GoaltendingOne:
-                    return ActionSubtype.GoaltendingOne;
-                case ActionSubtypeDto.Illegal:
-                    return ActionSubtype.Illegal;
-                case ActionSubtypeDto.Touch:
-                    return ActionSubtype.Touch;
-                case ActionSubtypeDto.ThrowIn:
-                    return ActionSubtype.ThrowIn;
-                case ActionSubtypeDto.BenchFoul:
-                    return ActionSubtype.BenchFoul;
-                case ActionSubtypeDto.AwayTeamUniform:
-                    return ActionSubtype.AwayTeamUniform;
-                case ActionSubtypeDto.InboundsFoul:
-                    return ActionSubtype.InboundsFoul;
-                case ActionSubtypeDto.Elbows:
-                    return ActionSubtype.Elbows;
-                case ActionSubtypeDto.Illegalscreen:
-                    return ActionSubtype.Illegalscreen;
-                case ActionSubtypeDto.Undetermined:
-                    return ActionSubtype.Undetermined;
-                case ActionSubtypeDto.OffensiveCharge:
-                    return ActionSubtype.OffensiveCharge;
-                case ActionSubtypeDto.OffensiveFoul:
-                    return ActionSubtype.OffensiveFoul;
-                case ActionSubtypeDto.DefensiveFoul:
-                    return ActionSubtype.DefensiveFoul;
-                case ActionSubtypeDto.PersonalFoul:
-                    return ActionSubtype.PersonalFoul;
-                case ActionSubtypeDto.Illegalcontact:
-                    return ActionSubtype.Illegalcontact;
+                case ActionSubtypeDto.OutofBounds:
+                    return ActionSubtype.OutofBounds;
+                case ActionSubtypeDto.Travel:
+                    return ActionSubtype.Travel;
+                case ActionSubtypeDto.ShotClock:
+                    return ActionSubtype.ShotClock;
+                case ActionSubtypeDto.Defensive:
+                    return ActionSubtype.Defensive;
+                case ActionSubtypeDto.Offensive:
+                    return ActionSubtype.Offensive;
+                case ActionSubtypeDto.Sec3:
+                    return ActionSubtype.Sec3;
+                case ActionSubtypeDto.Sec5:
+                    return ActionSubtype.Sec5;
+                case ActionSubtypeDto.Sec8:
+                    return ActionSubtype.Sec8;
+                case ActionSubtypeDto.Sec24:
+                    return ActionSubtype.Sec24;
+                case ActionSubtypeDto.Shooting:
+                    return ActionSubtype.Shooting;
+                case ActionSubtypeDto.NonShooting:
+                    return ActionSubtype.NonShooting;
+                case ActionSubtypeDto.Technical:
+                    return ActionSubtype.Technical;
+                case ActionSubtypeDto.Unsportsmanlike:
+                    return ActionSubtype.Unsportsmanlike;
+                case ActionSubtypeDto.UnsportsmanlikeShooting:
+                    return ActionSubtype.UnsportsmanlikeShooting;
+                case ActionSubtypeDto.Disqualifying:
+                    return ActionSubtype.Disqualifying;
+                case ActionSubtypeDto.DisqualifyingShooting:
+                    return ActionSubtype.DisqualifyingShooting;
+                case ActionSubtypeDto.BenchTechnical:
+                    return ActionSubtype.BenchTechnical;
+                case ActionSubtypeDto.CoachTechnical:
+                    return ActionSubtype.CoachTechnical;
+                case ActionSubtypeDto.CoachDisqualifying:
+                    return ActionSubtype.CoachDisqualifying;
+                case ActionSubtypeDto.StartPeriod:
+                    return ActionSubtype.StartPeriod;
+                case ActionSubtypeDto.Won:
+                    return ActionSubtype.Won;
+                case ActionSubtypeDto.Lost:
+                    return ActionSubtype.Lost;
+                case ActionSubtypeDto.HeldBall:
+                    return ActionSubtype.HeldBall;
+                case ActionSubtypeDto.LodgedBall:
+                    return ActionSubtype.LodgedBall;
+                case ActionSubtypeDto.ContestedRebound:
+                    return ActionSubtype.ContestedRebound;
+                case ActionSubtypeDto.OutOfBoundsRebound:
+                    return ActionSubtype.OutOfBoundsRebound;
+                case ActionSubtypeDto.OutOfBoundsLooseBall:
+                    return ActionSubtype.OutOfBoundsLooseBall;
+                case ActionSubtypeDto.In:
+                    return ActionSubtype.In;
+                case ActionSubtypeDto.Out:
+                    return ActionSubtype.Out;
+                case ActionSubtypeDto.Full:
+                    return ActionSubtype.Full;
+                case ActionSubtypeDto.Short:
+                    return ActionSubtype.Short;
+                case ActionSubtypeDto.Officials:
+                    return ActionSubtype.Officials;
+                case ActionSubtypeDto.Commercial:
+                    return ActionSubtype.Commercial;
+                case ActionSubtypeDto.Other:
+                    return ActionSubtype.Other;
+                case ActionSubtypeDto.LostBall:
+                    return ActionSubtype.LostBall;
+                case ActionSubtypeDto.Sec10BackCourt:
+                    return ActionSubtype.Sec10BackCourt;
+                case ActionSubtypeDto.LaneViolation:
+                    return ActionSubtype.LaneViolation;
+                case ActionSubtypeDto.Dribbling:
+                    return ActionSubtype.Dribbling;
+                case ActionSubtypeDto.PlayerOutOfBounds:
+                    return ActionSubtype.PlayerOutOfBounds;
+                case ActionSubtypeDto.JumpBall:
+                    return ActionSubtype.JumpBall;
+                case ActionSubtypeDto.Personal:
+                    return ActionSubtype.Personal;
                 case ActionSubtypeDto.LooseBall:
                     return ActionSubtype.LooseBall;
-                case ActionSubtypeDto.RebStart:
-                    return ActionSubtype.RebStart;
-                case ActionSubtypeDto.RebEnd:
-                    return ActionSubtype.RebEnd;
-                case ActionSubtypeDto.JumpBallGained:
-                    return ActionSubtype.JumpBallGained;
-                case ActionSubtypeDto.JumpBallLost:
-                    return ActionSubtype.JumpBallLost;
-                case ActionSubtypeDto.Blocked:
-                    return ActionSubtype.Blocked;
-                case ActionSubtypeDto.SteelTechnical:
-                    return ActionSubtype.SteelTechnical;
-                case ActionSubtypeDto.Undercutting:
-                    return ActionSubtype.Undercutting;
-                case ActionSubtypeDto.MutualTechnical:
-                    return ActionSubtype.MutualTechnical;
-                case ActionSubtypeDto.Elam:
-                    return ActionSubtype.Elam;
-                case ActionSubtypeDto.ThroatSlash:
-                    return ActionSubtype.ThroatSlash;
-                // The auto/manual rebound and make/miss variants, for field goals and free throws,
-                // are separate members that are never merged. Each of the eight pairs maps one to
-                // one.
-                case ActionSubtypeDto.AutoReboundedMake:
-                    return ActionSubtype.AutoReboundedMake;
-                case ActionSubtypeDto.AutoReboundedMiss:
-                    return ActionSubtype.AutoReboundedMiss;
-                case ActionSubtypeDto.ManualReboundedMake:
-                    return ActionSubtype.ManualReboundedMake;
-                case ActionSubtypeDto.ManualReboundedMiss:
-                    return ActionSubtype.ManualReboundedMiss;
-                case ActionSubtypeDto.AutoReboundedFtMake:
-                    return ActionSubtype.AutoReboundedFtMake;
-                case ActionSubtypeDto.AutoReboundedFtMiss:
-                    return ActionSubtype.AutoReboundedFtMiss;
-                case ActionSubtypeDto.ManualReboundedFtMake:
-                    return ActionSubtype.ManualReboundedFtMake;
-                case ActionSubtypeDto.ManualReboundedFtMiss:
-                    return ActionSubtype.ManualReboundedFtMiss;
+                case ActionSubtypeDto.DoublePersonal:
+                    return ActionSubtype.DoublePersonal;
+                case ActionSubtypeDto.Flagrant1:
+                    return ActionSubtype.Flagrant1;
+                case ActionSubtypeDto.Flagrant2:
+                    return ActionSubtype.Flagrant2;
+                case ActionSubtypeDto.ClassATechnical:
+                    return ActionSubtype.ClassATechnical;
+                case ActionSubtypeDto.ClassACoachTechnical:
+                    return ActionSubtype.ClassACoachTechnical;
+                case ActionSubtypeDto.ClassABenchTechnical:
+                    return ActionSubtype.ClassABenchTechnical;
+                case ActionSubtypeDto.ClassBTechnical:
+                    return ActionSubtype.ClassBTechnical;
+                case ActionSubtypeDto.ClassBCoachTechnical:
+                    return ActionSubtype.ClassBCoachTechnical;
+                case ActionSubtypeDto.ClassBBenchTechnical:
+                    return ActionSubtype.ClassBBenchTechnical;
+                case ActionSubtypeDto.AdministrativeTechnical:
+                    return ActionSubtype.AdministrativeTechnical;
+                case ActionSubtypeDto.DoubleTechnical:
+                    return ActionSubtype.DoubleTechnical;
+                case ActionSubtypeDto.DoubleCoachTechnical:
+                    return ActionSubtype.DoubleCoachTechnical;
+                case ActionSubtypeDto.DoubleBenchTechnical:
+                    return ActionSubtype.DoubleBenchTechnical;
+                case ActionSubtypeDto.Flagrant2Technical:
+                    return ActionSubtype.Flagrant2Technical;
+                case ActionSubtypeDto.ContactDeadBallTechnical:
+                    return ActionSubtype.ContactDeadBallTechnical;
+                case ActionSubtypeDto.IndirectCoachTechnical:
+                    return ActionSubtype.IndirectCoachTechnical;
+                case ActionSubtypeDto.DirectCoachTechnical:
+                    return ActionSubtype.DirectCoachTechnical;
+                case ActionSubtypeDto.PlayerTechnical:
+                    return ActionSubtype.PlayerTechnical;
+                case ActionSubtypeDto.BlockTieUp:
+                    return ActionSubtype.BlockTieUp;
                 // This also catches integers cast to ActionSubtypeDto that name no member, so
                 // malformed input fails loudly here instead of becoming a wrong subtype in the
                 // model.
@@ -270,63 +265,60 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // throws on the first event that uses it.
             switch (dto)
             {
-                case CourtAreaDto.FreeThrow:
-                    return CourtArea.FreeThrow;
-                case CourtAreaDto.RightElbowMid:
-                    return CourtArea.RightElbowMid;
-                case CourtAreaDto.RightElbowThree:
-                    return CourtArea.RightElbowThree;
-                case CourtAreaDto.MidRight:
-                    return CourtArea.MidRight;
-                case CourtAreaDto.LongRight:
-                    return CourtArea.LongRight;
-                case CourtAreaDto.RightCorner:
-                    return CourtArea.RightCorner;
-                case CourtAreaDto.RightBaseline:
-                    return CourtArea.RightBaseline;
-                case CourtAreaDto.Center:
-                    return CourtArea.Center;
-                case CourtAreaDto.MidLeft:
-                    return CourtArea.MidLeft;
-                case CourtAreaDto.LeftElbowMid:
-                    return CourtArea.LeftElbowMid;
-                case CourtAreaDto.LeftElbowThree:
-                    return CourtArea.LeftElbowThree;
-                case CourtAreaDto.LongLeft:
-                    return CourtArea.LongLeft;
-                case CourtAreaDto.LeftCorner:
-                    return CourtArea.LeftCorner;
-                case CourtAreaDto.LeftBaseline:
-                    return CourtArea.LeftBaseline;
+                case CourtAreaDto.Undefined:
+                    return CourtArea.Undefined;
+                case CourtAreaDto.UnderBasket:
+                    return CourtArea.UnderBasket;
+                case CourtAreaDto.InThePaint:
+                    return CourtArea.InThePaint;
+                case CourtAreaDto.InsideRightWing:
+                    return CourtArea.InsideRightWing;
+                case CourtAreaDto.InsideRight:
+                    return CourtArea.InsideRight;
+                case CourtAreaDto.InsideCenter:
+                    return CourtArea.InsideCenter;
+                case CourtAreaDto.InsideLeft:
+                    return CourtArea.InsideLeft;
+                case CourtAreaDto.InsideLeftWing:
+                    return CourtArea.InsideLeftWing;
+                case CourtAreaDto.OutsideRightWing:
+                    return CourtArea.OutsideRightWing;
+                case CourtAreaDto.OutsideRight:
+                    return CourtArea.OutsideRight;
+                case CourtAreaDto.OutsideCenter:
+                    return CourtArea.OutsideCenter;
+                case CourtAreaDto.OutsideLeft:
+                    return CourtArea.OutsideLeft;
+                case CourtAreaDto.OutsideLeftWing:
+                    return CourtArea.OutsideLeftWing;
+                case CourtAreaDto.BackCourt:
+                    return CourtArea.BackCourt;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(CourtAreaDto), dto));
             }
         }
         private static GameActionFlag ToModel(GameActionFlagDto dto)
         {
-            // Pause flags and their continuation counterparts are distinct members. Each keeps its
-            // own identity through translation, so a continuation is never folded back into the
-            // pause that started it.
             switch (dto)
             {
-                case GameActionFlagDto.Continuation:
-                    return GameActionFlag.Continuation;
-                case GameActionFlagDto.GameStart:
-                    return GameActionFlag.GameStart;
-                case GameActionFlagDto.PeriodStart:
-                    return GameActionFlag.PeriodStart;
-                case GameActionFlagDto.PeriodEnd:
-                    return GameActionFlag.PeriodEnd;
-                case GameActionFlagDto.GameEnd:
-                    return GameActionFlag.GameEnd;
-                case GameActionFlagDto.SixtySecondPause:
-                    return GameActionFlag.SixtySecondPause;
-                case GameActionFlagDto.SixtySecondPauseContinuation:
-                    return GameActionFlag.SixtySecondPauseContinuation;
-                case GameActionFlagDto.TenSecondPause:
-                    return GameActionFlag.TenSecondPause;
-                case GameActionFlagDto.TenSecondPauseContinuation:
-                    return GameActionFlag.TenSecondPauseContinuation;
+                case GameActionFlagDto.User:
+                    return GameActionFlag.User;
+                case GameActionFlagDto.PlayerNotOnCourt:
+                    return GameActionFlag.PlayerNotOnCourt;
+                case GameActionFlagDto.MissingRebound:
+                    return GameActionFlag.MissingRebound;
+                case GameActionFlagDto.InvalidFreeThrowTeam:
+                    return GameActionFlag.InvalidFreeThrowTeam;
+                case GameActionFlagDto.FreeThrowNotLinkedToFoul:
+                    return GameActionFlag.FreeThrowNotLinkedToFoul;
+                case GameActionFlagDto.PlayerAlreadyOnCourt:
+                    return GameActionFlag.PlayerAlreadyOnCourt;
+                case GameActionFlagDto.RegisteredAheadGameClock:
+                    return GameActionFlag.RegisteredAheadGameClock;
+                case GameActionFlagDto.InvalidBallPossessionForGivenAction:
+                    return GameActionFlag.InvalidBallPossessionForGivenAction;
+                case GameActionFlagDto.EjectedPlayer:
+                    return GameActionFlag.EjectedPlayer;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(GameActionFlagDto), dto));
             }
@@ -339,18 +331,18 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             {
                 case MatchInterruptionReasonDto.Unspecified:
                     return MatchInterruptionReason.Unspecified;
-                case MatchInterruptionReasonDto.Protest:
-                    return MatchInterruptionReason.Protest;
-                case MatchInterruptionReasonDto.Injury:
-                    return MatchInterruptionReason.Injury;
-                case MatchInterruptionReasonDto.LocalEmergency:
-                    return MatchInterruptionReason.LocalEmergency;
-                case MatchInterruptionReasonDto.Riot:
-                    return MatchInterruptionReason.Riot;
-                case MatchInterruptionReasonDto.Etr:
-                    return MatchInterruptionReason.Etr;
-                case MatchInterruptionReasonDto.ExcessiveNoise:
-                    return MatchInterruptionReason.ExcessiveNoise;
+                case MatchInterruptionReasonDto.Equipment:
+                    return MatchInterruptionReason.Equipment;
+                case MatchInterruptionReasonDto.Venue:
+                    return MatchInterruptionReason.Venue;
+                case MatchInterruptionReasonDto.Weather:
+                    return MatchInterruptionReason.Weather;
+                case MatchInterruptionReasonDto.Spectator:
+                    return MatchInterruptionReason.Spectator;
+                case MatchInterruptionReasonDto.Medical:
+                    return MatchInterruptionReason.Medical;
+                case MatchInterruptionReasonDto.PlayUnderReview:
+                    return MatchInterruptionReason.PlayUnderReview;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(MatchInterruptionReasonDto), dto));
             }
@@ -363,46 +355,44 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             {
                 case MatchStartDelayReasonDto.Unspecified:
                     return MatchStartDelayReason.Unspecified;
-                case MatchStartDelayReasonDto.DelayOfGame:
-                    return MatchStartDelayReason.DelayOfGame;
-                case MatchStartDelayReasonDto.PreviousGameOvertime:
-                    return MatchStartDelayReason.PreviousGameOvertime;
-                case MatchStartDelayReasonDto.Approval:
-                    return MatchStartDelayReason.Approval;
-                case MatchStartDelayReasonDto.ExcessiveNoise:
-                    return MatchStartDelayReason.ExcessiveNoise;
-                case MatchStartDelayReasonDto.DeepReview:
-                    return MatchStartDelayReason.DeepReview;
-                case MatchStartDelayReasonDto.AwaitingScheduledReview:
-                    return MatchStartDelayReason.AwaitingScheduledReview;
-                case MatchStartDelayReasonDto.ApprovingOutcomeOfReview:
-                    return MatchStartDelayReason.ApprovingOutcomeOfReview;
-                case MatchStartDelayReasonDto.DeepReviewRipples:
-                    return MatchStartDelayReason.DeepReviewRipples;
+                case MatchStartDelayReasonDto.PreviousGame:
+                    return MatchStartDelayReason.PreviousGame;
+                case MatchStartDelayReasonDto.TeamLate:
+                    return MatchStartDelayReason.TeamLate;
+                case MatchStartDelayReasonDto.Early:
+                    return MatchStartDelayReason.Early;
+                case MatchStartDelayReasonDto.Equipment:
+                    return MatchStartDelayReason.Equipment;
+                case MatchStartDelayReasonDto.Venue:
+                    return MatchStartDelayReason.Venue;
+                case MatchStartDelayReasonDto.Weather:
+                    return MatchStartDelayReason.Weather;
+                case MatchStartDelayReasonDto.Spectator:
+                    return MatchStartDelayReason.Spectator;
+                case MatchStartDelayReasonDto.Medical:
+                    return MatchStartDelayReason.Medical;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(MatchStartDelayReasonDto), dto));
             }
         }
         private static OfficialType ToModel(OfficialTypeDto dto)
         {
-            // The DTO's Official role maps to OfficialType.Official. That is separate from
-            // TeamMemberType.Official, which is translated by the team-member method above.
             switch (dto)
             {
-                case OfficialTypeDto.HeadCoach:
-                    return OfficialType.HeadCoach;
-                case OfficialTypeDto.HeadCoachAssistant:
-                    return OfficialType.HeadCoachAssistant;
-                case OfficialTypeDto.Official:
-                    return OfficialType.Official;
-                case OfficialTypeDto.ReplayAssistant:
-                    return OfficialType.ReplayAssistant;
-                case OfficialTypeDto.Statistician:
-                    return OfficialType.Statistician;
-                case OfficialTypeDto.Trainer:
-                    return OfficialType.Trainer;
-                case OfficialTypeDto.PressRepresentative:
-                    return OfficialType.PressRepresentative;
+                case OfficialTypeDto.Referee:
+                    return OfficialType.Referee;
+                case OfficialTypeDto.Umpire:
+                    return OfficialType.Umpire;
+                case OfficialTypeDto.Commissioner:
+                    return OfficialType.Commissioner;
+                case OfficialTypeDto.Scorekeeper:
+                    return OfficialType.Scorekeeper;
+                case OfficialTypeDto.AsstScorekeeper:
+                    return OfficialType.AsstScorekeeper;
+                case OfficialTypeDto.Timekeeper:
+                    return OfficialType.Timekeeper;
+                case OfficialTypeDto.TechnicalDelegate:
+                    return OfficialType.TechnicalDelegate;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(OfficialTypeDto), dto));
             }
@@ -415,12 +405,12 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (dto)
             {
-                // Only two outcomes are accepted. An unset or out-of-range status value throws
-                // rather than being read as a miss.
-                case ScoreStatusDto.Made:
-                    return ScoreStatus.Made;
-                case ScoreStatusDto.Missed:
-                    return ScoreStatus.Missed;
+                // Only two outcomes are accepted. An out-of-range status value throws
+                // rather than being read as unreliable.
+                case ScoreStatusDto.Reliable:
+                    return ScoreStatus.Reliable;
+                case ScoreStatusDto.Unreliable:
+                    return ScoreStatus.Unreliable;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(ScoreStatusDto), dto));
             }

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Basketball.Domain.Events;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Translators
 {
@@ -15,72 +16,70 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         /// <summary>
         /// Maps the exchanged shot kind to the model value one-to-one by name. Any value not
         /// listed, including an undefined numeric value cast into the enum, throws
-        /// NotSupportedException rather than falling back to Default or Unknown, so adding a member
+        /// NotSupportedException rather than falling back to None, so adding a member
         /// to ShotTypeDto requires a new case here or translation of that record fails.
         /// </summary>
         private static ShotType ToModel(ShotTypeDto dto)
         {
             switch (dto)
             {
-                case ShotTypeDto.Default: return ShotType.Default;
-                case ShotTypeDto.Unknown: return ShotType.Unknown;
-                case ShotTypeDto.SimpleJumper: return ShotType.SimpleJumper;
-                case ShotTypeDto.BanksJumpShot: return ShotType.BanksJumpShot;
-                case ShotTypeDto.FloatingJumpShot: return ShotType.FloatingJumpShot;
-                case ShotTypeDto.JumpHook: return ShotType.JumpHook;
-                case ShotTypeDto.FadeAway: return ShotType.FadeAway;
-                case ShotTypeDto.FadeAwayBanksJumper: return ShotType.FadeAwayBanksJumper;
-                case ShotTypeDto.FadeAwayFloatingJumpShot: return ShotType.FadeAwayFloatingJumpShot;
+                case ShotTypeDto.None: return ShotType.None;
                 case ShotTypeDto.Dunk: return ShotType.Dunk;
-                case ShotTypeDto.TipIn: return ShotType.TipIn;
                 case ShotTypeDto.Layup: return ShotType.Layup;
-                case ShotTypeDto.FloatingLayup: return ShotType.FloatingLayup;
-                case ShotTypeDto.ReverseLayup: return ShotType.ReverseLayup;
+                case ShotTypeDto.Fadeaway: return ShotType.Fadeaway;
+                case ShotTypeDto.TipIn: return ShotType.TipIn;
+                case ShotTypeDto.JumpShot: return ShotType.JumpShot;
+                case ShotTypeDto.AlleyOop: return ShotType.AlleyOop;
+                case ShotTypeDto.FloatingJumpShot: return ShotType.FloatingJumpShot;
+                case ShotTypeDto.FadeawayJumpShot: return ShotType.FadeawayJumpShot;
+                case ShotTypeDto.TurnaroundJumpShot: return ShotType.TurnaroundJumpShot;
+                case ShotTypeDto.StepBackJumpShot: return ShotType.StepBackJumpShot;
+                case ShotTypeDto.PullUpJumpShot: return ShotType.PullUpJumpShot;
+                case ShotTypeDto.HookShot: return ShotType.HookShot;
                 case ShotTypeDto.DrivingLayup: return ShotType.DrivingLayup;
-                // Default and Unknown are distinct members mapped separately above, so an
-                // unrecognised number never silently becomes either of them.
+                case ShotTypeDto.WrongBasket: return ShotType.WrongBasket;
                 default: throw new NotSupportedException($"Specified {nameof(ShotTypeDto)} value is not supported: {dto}.");
             }
         }
         
         /// <summary>
-        /// Only On and Off are accepted; any other value throws, so a substitution record with an
+        /// Only In and Out are accepted; any other value throws, so a substitution record with an
         /// unset or out-of-range type aborts translation instead of being guessed.
         /// </summary>
         private static SubstitutionType ToModel(SubstitutionTypeDto dto)
         {
             switch (dto)
             {
-                case SubstitutionTypeDto.On: return SubstitutionType.On;
-                case SubstitutionTypeDto.Off: return SubstitutionType.Off;
+                case SubstitutionTypeDto.In: return SubstitutionType.In;
+                case SubstitutionTypeDto.Out: return SubstitutionType.Out;
                 default: throw new NotSupportedException($"Specified {nameof(SubstitutionTypeDto)} value is not supported: {dto}.");
             }
         }
         
         /// <summary>
-        /// TeamId3 is carried through as its own member alongside Home and Away; it is not folded
+        /// Unspecified is carried through as its own member alongside Team1 and Team2; it is not folded
         /// into either side.
         /// </summary>
         private static TeamId ToModel(TeamIdDto dto)
         {
             switch (dto)
             {
-                case TeamIdDto.Home: return TeamId.Home;
-                case TeamIdDto.Away: return TeamId.Away;
-                case TeamIdDto.TeamId3: return TeamId.TeamId3;
+                case TeamIdDto.Unspecified: return TeamId.Unspecified;
+                case TeamIdDto.Team1: return TeamId.Team1;
+                case TeamIdDto.Team2: return TeamId.Team2;
                 default: throw new NotSupportedException($"Specified {nameof(TeamIdDto)} value is not supported: {dto}.");
             }
         }
         
         /// <summary>
-        /// Only players and coaches can be translated; any other member kind throws.
+        /// Only coaches and assistant coaches can be translated; any other member kind throws.
         /// </summary>
         private static TeamMemberType ToModel(TeamMemberTypeDto dto)
         {
             switch (dto)
             {
-                case TeamMemberTypeDto.Player: return TeamMemberType.Player;
                 case TeamMemberTypeDto.Coach: return TeamMemberType.Coach;
+                case TeamMemberTypeDto.AssistantCoach: return TeamMemberType.AssistantCoach;
                 default: throw new NotSupportedException($"Specified {nameof(TeamMemberTypeDto)} value is not supported: {dto}.");
             }
         }
@@ -93,9 +92,9 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (dto)
             {
-                case TimeoutCountingStyleDto.PerGameHalf: return TimeoutCountingStyle.PerGameHalf;
-                case TimeoutCountingStyleDto.PerGamePeriod: return TimeoutCountingStyle.PerGamePeriod;
-                case TimeoutCountingStyleDto.PerGameTotal: return TimeoutCountingStyle.PerGameTotal;
+                case TimeoutCountingStyleDto.Half: return TimeoutCountingStyle.Half;
+                case TimeoutCountingStyleDto.Period: return TimeoutCountingStyle.Period;
+                case TimeoutCountingStyleDto.Unlimited: return TimeoutCountingStyle.Unlimited;
                 default: throw new NotSupportedException($"Specified {nameof(TimeoutCountingStyleDto)} value is not supported: {dto}.");
             }
         }
@@ -138,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 dto.AllowEditingGameDetails,
                 dto.AllowEditingPlayerDetails,
                 dto.ShowEfficiency,
-                dto.AllowPostGameEdits);
+                false); // allowPostGameEdits: the dto has no such option
         }
         
         /// <summary>
@@ -149,9 +148,9 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (model)
             {
+                case Gender.Unspecified: return GenderDto.Unspecified;
                 case Gender.Male: return GenderDto.Male;
                 case Gender.Female: return GenderDto.Female;
-                case Gender.Undefined: return GenderDto.Undefined;
                 default: throw new NotSupportedException($"Specified {nameof(Gender)} value is not supported: {model}.");
             }
         }
@@ -163,9 +162,9 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (model)
             {
-                case Location.Default: return LocationDto.Default;
-                case Location.Court: return LocationDto.Court;
-                case Location.BelowBasket: return LocationDto.BelowBasket;
+                case Location.Undefined: return LocationDto.Undefined;
+                case Location.Left: return LocationDto.Left;
+                case Location.Right: return LocationDto.Right;
                 default: throw new NotSupportedException($"Specified {nameof(Location)} value is not supported: {model}.");
             }
         }
@@ -177,11 +176,11 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (model)
             {
-                case PlayerYear.Undefined: return PlayerYearDto.Undefined;
-                case PlayerYear.Graduated: return PlayerYearDto.Graduated;
-                case PlayerYear.Senior: return PlayerYearDto.Senior;
-                case PlayerYear.Junior: return PlayerYearDto.Junior;
+                case PlayerYear.NotSpecified: return PlayerYearDto.NotSpecified;
+                case PlayerYear.Freshman: return PlayerYearDto.Freshman;
                 case PlayerYear.Sophomore: return PlayerYearDto.Sophomore;
+                case PlayerYear.Junior: return PlayerYearDto.Junior;
+                case PlayerYear.Senior: return PlayerYearDto.Senior;
                 default: throw new NotSupportedException($"Specified {nameof(PlayerYear)} value is not supported: {model}.");
             }
         }
@@ -204,9 +203,9 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (model)
             {
-                case ShirtSet.ScoreboardAndDefault: return ShirtSetDto.ScoreboardAndDefault;
-                case ShirtSet.Default: return ShirtSetDto.Default;
-                case ShirtSet.Scoreboard: return ShirtSetDto.Scoreboard;
+                case ShirtSet.Unknown: return ShirtSetDto.Unknown;
+                case ShirtSet.Home: return ShirtSetDto.Home;
+                case ShirtSet.Away: return ShirtSetDto.Away;
                 default: throw new NotSupportedException($"Specified {nameof(ShirtSet)} value is not supported: {model}.");
             }
         }
@@ -215,8 +214,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (model)
             {
-                case StatisticianRole.Statistician: return StatisticianRoleDto.Statistician;
-                case StatisticianRole.Official: return StatisticianRoleDto.Official;
+                case StatisticianRole.Opertator: return StatisticianRoleDto.Opertator;
+                case StatisticianRole.Caller: return StatisticianRoleDto.Caller;
                 default: throw new NotSupportedException($"Specified {nameof(StatisticianRole)} value is not supported: {model}.");
             }
         }
@@ -225,9 +224,9 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (model)
             {
-                case TeamAdvantage.None: return TeamAdvantageDto.None;
-                case TeamAdvantage.SuggestedByStats: return TeamAdvantageDto.SuggestedByStats;
-                case TeamAdvantage.SetByUser: return TeamAdvantageDto.SetByUser;
+                case TeamAdvantage.Unknown: return TeamAdvantageDto.Unknown;
+                case TeamAdvantage.Home: return TeamAdvantageDto.Home;
+                case TeamAdvantage.Away: return TeamAdvantageDto.Away;
                 default: throw new NotSupportedException($"Specified {nameof(TeamAdvantage)} value is not supported: {model}.");
             }
         }
@@ -311,14 +310,23 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 MaxTimeoutsCountHalf1 = model.MaxTimeoutsCountHalf1,
                 MaxTimeoutsCountHalf2 = model.MaxTimeoutsCountHalf2,
                 MaxTimeoutsCountOvertime = model.MaxTimeoutsCountOvertime,
-                AvailableTimeoutTypes = model.AvailableTimeoutTypes?.Select(ToDto).ToArray()
+                AvailableTimeoutTypes = model.AvailableTimeoutTypes?.Select(ToDto).ToArray(),
+                IsDeadBallRegistrationEnabled = model.IsDeadBallRegistrationEnabled,
+                JumpBallStartsOvertimePeriods = model.JumpBallStartsOvertimePeriods,
+                RegisterReboundForShotClockViolation = model.RegisterReboundForShotClockViolation,
+                // The model carries none of the following; they take the values the DTO declares
+                // as defaults.
+                IsCourtLocationForTurnoverSupported = true,
+                IsCourtLocationForFoulSupported = true,
+                IsCourtLocationForShotSupported = true,
+                IsTurnoverEnabled = true,
+                IsBallPossessionEnabled = true,
+                IsShootingDirectionEnabled = true,
+                IsTeamBenchLocationEnabled = true,
+                PossessionHandling = default,
+                IsDeadBallAfterJumpBallTeamRebound = false,
+                IsDeadBallReboundAfterShotClockViolation = false
             };
-            
-            // These three flags are set after the initializer rather than inside it; the result is
-            // the same, as nothing in between reads the object.
-            gameRulesInfoDto.IsDeadBallRegistrationEnabled = model.IsDeadBallRegistrationEnabled;
-            gameRulesInfoDto.JumpBallStartsOvertimePeriods = model.JumpBallStartsOvertimePeriods;
-            gameRulesInfoDto.RegisterReboundForShotClockViolation = model.RegisterReboundForShotClockViolation;
 
             return gameRulesInfoDto;
         }

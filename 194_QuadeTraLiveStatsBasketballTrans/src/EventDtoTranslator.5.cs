@@ -126,7 +126,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
                 TeamId = ToDto(model.TeamId),
-                PlayerOnCourtIds = model.PlayerOnCourtIds?.ToArray(),
+                PlayerOnCourtIds = model.PlayerOnCourtIds?.Select(x => (long)x).ToArray(),
             };
             SetEventDtoMetadata(model, dto);
             return dto;
@@ -173,8 +173,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
-                Team1StartingFive  = model.Team1StartingFive?.ToArray(),
-                Team2StartingFive  = model.Team2StartingFive?.ToArray()
+                Team1StartingFive  = model.Team1StartingFive?.Select(x => (long)x).ToArray(),
+                Team2StartingFive  = model.Team2StartingFive?.Select(x => (long)x).ToArray()
             };
             
             SetEventDtoMetadata(model, dto);
@@ -190,8 +190,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
-                Team1StartingFive  = model.Team1StartingFive?.ToArray(),
-                Team2StartingFive  = model.Team2StartingFive?.ToArray()
+                Team1StartingFive  = model.Team1StartingFive?.Select(x => (long)x).ToArray(),
+                Team2StartingFive  = model.Team2StartingFive?.Select(x => (long)x).ToArray()
             };
             
             SetEventDtoMetadata(model, dto);
@@ -292,21 +292,18 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         /// <summary>
         /// Maps a gender transfer value back to the domain. Each named GenderDto member has its own
         /// case; any other value, such as an undefined number cast to the enum, throws instead of
-        /// falling back to Unknown.
+        /// falling back to Unspecified.
         /// </summary>
         private static B.Events.Gender ToModel(DataContracts.Events.GenderDto dto)
         {
             switch (dto)
             {
-                case DataContracts.Events.GenderDto.Unknown:
-                    return B.Events.Gender.Unknown;
-
-                case DataContracts.Events.GenderDto.Female:
-                    return B.Events.Gender.Female;
-
+                case DataContracts.Events.GenderDto.Unspecified:
+                    return B.Events.Gender.Unspecified;
                 case DataContracts.Events.GenderDto.Male:
                     return B.Events.Gender.Male;
-
+                case DataContracts.Events.GenderDto.Female:
+                    return B.Events.Gender.Female;
                 // Reached when a GenderDto member is added without a case here, or when an
                 // out-of-range integer is cast to the enum. The message includes the raw value so
                 // the unmapped input can be identified.

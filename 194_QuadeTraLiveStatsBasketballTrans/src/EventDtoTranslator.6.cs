@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
 
 using DomainLocation = QuadeTra.LiveStats.Basketball.Domain.Events.Location;
 using DomainPlayerYear = QuadeTra.LiveStats.Basketball.Domain.Events.PlayerYear;
@@ -46,7 +47,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             // Nested Area and Points are converted by their own overloads. An unsupported enum
             // value there throws, even though the outer DTO is non-null.
-            return (dto is null) ? null : new DomainCourtLocationInfo(dto.X, dto.Y, ToModel(dto.Area), ToModel(dto.Points));
+            return (dto is null) ? null : new DomainCourtLocationInfo((int)dto.X.GetValueOrDefault(), (int)dto.Y.GetValueOrDefault(), ToModel(dto.Area), ToModel(dto.Points));
         }
 
         /// <summary>
@@ -62,7 +63,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             // Period goes through its enum converter. GameTime and ActualTimeUtc are passed
             // unchanged, and no time zone adjustment is made.
-            return (dto is null) ? null : new DomainGameActionTimeInfo(ToModel(dto.Period), dto.GameTime, dto.ActualTimeUtc);
+            return (dto is null) ? null : new DomainGameActionTimeInfo(ToModel(dto.Period), dto.GameTime.GetValueOrDefault(), dto.ActualTimeUtc);
         }
 
         private static DomainGameRulesInfo ToModel(GameRulesInfoDto dto)
@@ -77,7 +78,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             // Gender is the only field here that is converted. The other values, including
             // ScheduledOn and SpectatorsCount, are passed as they are.
-            return (dto is null) ? null : new DomainGeneralGameInfo(dto.Number, dto.CompetitionName, dto.ScheduledOn, dto.Country, dto.City, dto.Venue, dto.Court, dto.SpectatorsCount, dto.VenueNameInternational, dto.CompetitionNameInternational, dto.ExternalId, dto.LeagueAbbreviation, dto.MatchId, dto.IsConferenceGame, ToModel(dto.Gender), dto.IsNeutralVenue);
+            return (dto is null) ? null : new DomainGeneralGameInfo(dto.Number, dto.CompetitionName, dto.ScheduledOn, dto.Country, dto.City, dto.Venue, dto.Court, dto.SpectatorsCount, dto.VenueNameInternational, dto.CompetitionNameInternational, dto.ExternalId, dto.LeagueAbbreviation, dto.MatchId, dto.IsConferenceGame.GetValueOrDefault(), ToModel(dto.Gender), dto.IsNeutralVenue);
         }
 
         private static DomainOfficialInfo ToModel(OfficialInfoDto dto)
@@ -131,7 +132,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // SequenceNo is set in the object initializer, so it is already on the event before
             // SetEventMetadata runs. The same order is used in every event converter below.
-            var domainEvent = new DomainBallPossessionChangedEvent(dto.FixtureId, dto.UtcEventTime, dto.TimeActualUtc, dto.GameTime, ToModel(dto.BallPossession))
+            var domainEvent = new DomainBallPossessionChangedEvent(dto.FixtureId, dto.UtcEventTime, dto.TimeActualUtc, dto.GameTime.GetValueOrDefault(), ToModel(dto.BallPossession))
             {
                 SequenceNo = dto.SequenceNo
             };
@@ -331,7 +332,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // TeamId goes through its enum converter. PlayerOnCourtIds is handed over as the DTO
             // supplied it.
-            var domainEvent = new DomainPlayersOnCourtChangedEvent(dto.FixtureId, dto.UtcEventTime, ToModel(dto.TeamId), dto.PlayerOnCourtIds)
+            var domainEvent = new DomainPlayersOnCourtChangedEvent(dto.FixtureId, dto.UtcEventTime, ToModel(dto.TeamId), dto.PlayerOnCourtIds?.Select(x => (int)x))
             {
                 SequenceNo = dto.SequenceNo
             };
@@ -348,7 +349,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
             // PossessionArrow goes through its enum converter. TimeActualUtc and GameTime are
             // passed through as given.
-            var domainEvent = new DomainPossessionArrowChangedEvent(dto.FixtureId, dto.UtcEventTime, dto.TimeActualUtc, dto.GameTime, ToModel(dto.PossessionArrow))
+            var domainEvent = new DomainPossessionArrowChangedEvent(dto.FixtureId, dto.UtcEventTime, dto.TimeActualUtc, dto.GameTime.GetValueOrDefault(), ToModel(dto.PossessionArrow))
             {
                 SequenceNo = dto.SequenceNo
             };
@@ -363,14 +364,12 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // integer with no named member throws instead of slipping through.
             switch (dto)
             {
-                case LocationDto.Foreground:
-                    return DomainLocation.Foreground;
-                case LocationDto.Background:
-                    return DomainLocation.Background;
-                // Undefined is a valid, explicitly mapped value, not an error. Only values outside
-                // the named members reach the default branch.
                 case LocationDto.Undefined:
                     return DomainLocation.Undefined;
+                case LocationDto.Left:
+                    return DomainLocation.Left;
+                case LocationDto.Right:
+                    return DomainLocation.Right;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(LocationDto), dto));
             }
@@ -380,6 +379,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
         {
             switch (dto)
             {
+                case PlayerYearDto.NotSpecified:
+                    return DomainPlayerYear.NotSpecified;
                 case PlayerYearDto.Freshman:
                     return DomainPlayerYear.Freshman;
                 case PlayerYearDto.Sophomore:
@@ -388,10 +389,6 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                     return DomainPlayerYear.Junior;
                 case PlayerYearDto.Senior:
                     return DomainPlayerYear.Senior;
-                // NotDefined is a supported value and maps to its domain counterpart. A player
-                // with no year set does not make the translation fail.
-                case PlayerYearDto.NotDefined:
-                    return DomainPlayerYear.NotDefined;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(PlayerYearDto), dto));
             }
@@ -403,10 +400,10 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // is not one of these members, throws.
             switch (dto)
             {
-                case RelativeOrderDto.AfterNextBall:
-                    return DomainRelativeOrder.AfterNextBall;
-                case RelativeOrderDto.BeforeNextBall:
-                    return DomainRelativeOrder.BeforeNextBall;
+                case RelativeOrderDto.Before:
+                    return DomainRelativeOrder.Before;
+                case RelativeOrderDto.After:
+                    return DomainRelativeOrder.After;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(RelativeOrderDto), dto));
             }
@@ -414,16 +411,16 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
         private static DomainShirtSet ToModel(ShirtSetDto dto)
         {
-            // Pads is a third shirt set beside Light and Dark. Adding a DTO member without a case
+            // Unknown is a third shirt set beside Home and Away. Adding a DTO member without a case
             // here makes every message carrying it throw.
             switch (dto)
             {
-                case ShirtSetDto.Light:
-                    return DomainShirtSet.Light;
-                case ShirtSetDto.Dark:
-                    return DomainShirtSet.Dark;
-                case ShirtSetDto.Pads:
-                    return DomainShirtSet.Pads;
+                case ShirtSetDto.Unknown:
+                    return DomainShirtSet.Unknown;
+                case ShirtSetDto.Home:
+                    return DomainShirtSet.Home;
+                case ShirtSetDto.Away:
+                    return DomainShirtSet.Away;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(ShirtSetDto), dto));
             }
@@ -435,10 +432,10 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             // StatisticianInfo conversion throw.
             switch (dto)
             {
-                case StatisticianRoleDto.Scorer:
-                    return DomainStatisticianRole.Scorer;
-                case StatisticianRoleDto.Statistician:
-                    return DomainStatisticianRole.Statistician;
+                case StatisticianRoleDto.Opertator:
+                    return DomainStatisticianRole.Opertator;
+                case StatisticianRoleDto.Caller:
+                    return DomainStatisticianRole.Caller;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(StatisticianRoleDto), dto));
             }
@@ -446,16 +443,14 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
         private static DomainTeamAdvantage ToModel(TeamAdvantageDto dto)
         {
-            // Neither is an explicit member, so a neutral setup is expressed by that value and not
-            // by a missing one.
             switch (dto)
             {
+                case TeamAdvantageDto.Unknown:
+                    return DomainTeamAdvantage.Unknown;
                 case TeamAdvantageDto.Home:
                     return DomainTeamAdvantage.Home;
                 case TeamAdvantageDto.Away:
                     return DomainTeamAdvantage.Away;
-                case TeamAdvantageDto.Neither:
-                    return DomainTeamAdvantage.Neither;
                 default:
                     throw new NotSupportedException(string.Format("Specified {0} value is not supported: {1}.", nameof(TeamAdvantageDto), dto));
             }

@@ -14,6 +14,7 @@ using QuadeTra.LiveStats.Basketball.Domain.Events.Fouls;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
 using ClockStateDto = QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock.ClockStateDto;
 using EventDto = QuadeTra.LiveStats.DataContracts.Events.EventDto;
 
@@ -48,8 +49,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             if (dto == null) return null;
             // Copying both line-ups into arrays keeps later changes to the DTO lists out of the
             // event. A missing team line-up becomes null, not an empty array.
-            var result = new StartingFiveEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.Team1StartingFive?.ToArray(),
-                dto.Team2StartingFive?.ToArray()) {SequenceNo = dto.SequenceNo};
+            var result = new StartingFiveEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.Team1StartingFive?.Select(x => (int)x).ToArray(),
+                dto.Team2StartingFive?.Select(x => (int)x).ToArray()) {SequenceNo = dto.SequenceNo};
             SetEventMetadata(dto, result);
             return result;
         }
@@ -60,8 +61,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             if (dto == null) return null;
             // This mirrors the edited-event conversion, so both line-up events carry the same
             // shape.
-            var result = new StartingFiveUpdatedEvent(dto.FixtureId, dto.UtcEventTime, dto.Team1StartingFive?.ToArray(),
-                dto.Team2StartingFive?.ToArray()) {SequenceNo = dto.SequenceNo};
+            var result = new StartingFiveUpdatedEvent(dto.FixtureId, dto.UtcEventTime, dto.Team1StartingFive?.Select(x => (int)x).ToArray(),
+                dto.Team2StartingFive?.Select(x => (int)x).ToArray()) {SequenceNo = dto.SequenceNo};
             SetEventMetadata(dto, result);
             return result;
         }

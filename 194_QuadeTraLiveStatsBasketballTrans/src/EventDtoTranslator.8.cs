@@ -194,7 +194,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 
 			// SetEventMetadata runs only after the constructor and initializer have finished, so
 			// it sees the model with SequenceNo already set.
-			return new FoulAllocatedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+			return new FoulAllocatedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int?)dto.PlayerId)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));
@@ -211,7 +211,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 				return null;
 			}
 
-			return new FoulAwardedWithFreeThrowsEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FreeThrowCount, dto.MissedAttemptThreshold, dto.RaisedByFreeThrowEdit)
+			return new FoulAwardedWithFreeThrowsEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FreeThrowCount.GetValueOrDefault(), dto.MissedAttemptThreshold, dto.RaisedByFreeThrowEdit)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));
@@ -224,7 +224,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 				return null;
 			}
 
-			return new FoulDoubleRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FirstFoulId, dto.PersonId)
+			return new FoulDoubleRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FirstFoulId, (int)dto.PersonId)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));
@@ -240,7 +240,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// Constructor argument order must follow FoulEditedEvent's parameter list; GameTime,
 			// Location, TeamId and FoulType go through their own ToModel overloads while the rest
 			// are copied as they are.
-			return new FoulEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, ToModel(dto.GameTime), ToModel(dto.Location), ToModel(dto.TeamId), dto.PlayerId, ToModel(dto.FoulType), dto.AwardedFreeThrowCount, dto.MissedAttemptThreshold)
+			return new FoulEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, ToModel(dto.GameTime), ToModel(dto.Location), ToModel(dto.TeamId), (int?)dto.PlayerId, ToModel(dto.FoulType), dto.AwardedFreeThrowCount, dto.MissedAttemptThreshold)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));
@@ -256,7 +256,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// Position comes first here, ahead of GameTime, which is the one ordering difference
 			// from the edited-foul constructor; swapping the two would still compile only if their
 			// types matched, so check the signature when editing.
-			return new FoulInsertedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, ToModel(dto.Position), ToModel(dto.GameTime), ToModel(dto.Location), ToModel(dto.TeamId), dto.PlayerId, ToModel(dto.FoulType), dto.AwardedFreeThrowCount, dto.MissedAttemptThreshold)
+			return new FoulInsertedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, ToModel(dto.Position), ToModel(dto.GameTime), ToModel(dto.Location), ToModel(dto.TeamId), (int?)dto.PlayerId, ToModel(dto.FoulType), dto.AwardedFreeThrowCount, dto.MissedAttemptThreshold)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));
@@ -269,7 +269,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 				return null;
 			}
 
-			return new FoulOnEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.PlayerId)
+			return new FoulOnEditedEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, (int)dto.PlayerId)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));
@@ -282,7 +282,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 				return null;
 			}
 
-			return new FoulOnRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FoulId, dto.PlayerId)
+			return new FoulOnRegisteredEvent(dto.FixtureId, dto.UtcEventTime, dto.GameActionId, dto.FoulId, (int)dto.PlayerId)
 			{
 				SequenceNo = dto.SequenceNo,
 			}.Apply(vo => SetEventMetadata(dto, vo));

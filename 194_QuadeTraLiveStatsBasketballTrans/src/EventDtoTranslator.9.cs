@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Basketball.Domain.Events.MatchStateControl;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Translators
 {
@@ -107,8 +108,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
                 fixtureId: dto.FixtureId,
                 utcEventTime: dto.UtcEventTime,
                 gameActionId: dto.GameActionId,
-                team1PlayerId: dto.Team1PlayerId,
-                team2PlayerId: dto.Team2PlayerId,
+                team1PlayerId: (int)dto.Team1PlayerId,
+                team2PlayerId: (int)dto.Team2PlayerId,
                 winnerTeamId: ToModel(dto.WinnerTeamId)
             )
             {
@@ -211,8 +212,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             PlayersForJumpBallSelectedEvent model = new PlayersForJumpBallSelectedEvent(
                 fixtureId: dto.FixtureId,
                 utcEventTime: dto.UtcEventTime,
-                team1PlayerId: dto.Team1PlayerId,
-                team2PlayerId: dto.Team2PlayerId
+                team1PlayerId: (int)dto.Team1PlayerId,
+                team2PlayerId: (int)dto.Team2PlayerId
             )
             {
                 SequenceNo = dto.SequenceNo,
@@ -232,6 +233,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
             MatchCancelledEventDto dto = new MatchCancelledEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -247,6 +249,8 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
             MatchCompletedEventDto dto = new MatchCompletedEventDto
             {
+                ActionId = null,
+                FlaggedActionsCount = 0,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -298,6 +302,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
             MatchFinishedEventDto dto = new MatchFinishedEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -317,6 +322,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
             MatchInterruptedEventDto dto = new MatchInterruptedEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
@@ -365,6 +371,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
             }
             MatchStartedEventDto dto = new MatchStartedEventDto
             {
+                ActionId = null,
                 FixtureId = model.FixtureId,
                 SequenceNo = model.SequenceNo,
                 UtcEventTime = model.UtcEventTime,
