@@ -162,7 +162,7 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
             }
             
             Logger.Info("Starting heart beat service for Fixture Id " + fixtureId);
-            _heartbeatSource.StartPulse(gameId.Value);
+            _heartbeatSource.StartPulse(gameId.Value.ToString());
             // Recorded after StartPulse, so if StartPulse throws, the fixture is not marked as
             // started.
             _heartbeatFixtures.Add(fixtureId);
@@ -196,7 +196,7 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
 
             Logger.Info("Stopping heart beat service for Fixture Id " + fixtureId);
             // Waits synchronously for the pulse to stop.
-            _heartbeatSource.StopPulseAsync(gameId.Value).GetAwaiter().GetResult();
+            _heartbeatSource.StopPulseAsync(gameId.Value.ToString()).GetAwaiter().GetResult();
             if (!isDisposing)
             {
                 _heartbeatFixtures.Remove(fixtureId);

@@ -40,7 +40,7 @@ namespace QuadeTra.LiveStats.Basketball.Translators
 			// Metadata is always built, even when all three DTO fields are unset. So after
 			// translation the model never lacks metadata, unlike the other direction, which
 			// tolerates a null Metadata.
-			var metadata = new EventMetadata(dto.CommandId, dto.CorrelationId, dto.UserId );
+			var metadata = new EventMetadata(dto.Metadata?.CommandId ?? Guid.Empty, dto.Metadata?.CorrelationId ?? Guid.Empty, dto.Metadata?.UserId);
 
 			// This replaces any metadata the model already carries with the values taken from the
 			// DTO.
