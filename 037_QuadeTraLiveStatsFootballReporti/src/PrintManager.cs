@@ -14,6 +14,8 @@ using QuadeTra.Logging;
 using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
 using System.Collections.Generic;
 using System.Drawing.Printing;
+using ImageInfo = QuadeTra.LiveStats.Football.ReportingService.DataContracts.ImageInfo;
+using QuickPrintSettings = QuadeTra.LiveStats.Football.ReportingService.DataContracts.QuickPrintSettings;
 
 namespace QuadeTra.LiveStats.Football.ReportingService
 {

@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
                 : $"{rawTimeInMinutes}'";
         }
 
-        public static string FormatIfNotNull<T>(T value, Func<T, string> format)
+        public static string FormatIfNotNull<T>(this T value, Func<T, string> format)
         {
             return value != null ? format(value) : string.Empty;
         }

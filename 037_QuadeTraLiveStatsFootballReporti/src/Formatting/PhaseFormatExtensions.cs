@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.ReportingService.Properties;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
 {
@@ -19,13 +20,13 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
             string result;
             switch (phase.Type)
             {
-                case PhaseType.RegularTime:
+                case PhaseType.Regular:
                     result = string.Format(Resources.NumberedHalf, ModelTranslator.GetOrdinalNumber(phase.Number));
                     break;
                 case PhaseType.ExtraTime:
                     result = string.Format(Resources.NumberedETHalf, ModelTranslator.GetOrdinalNumber(phase.Number));
                     break;
-                case PhaseType.PenaltyShootOut:
+                case PhaseType.Shootout:
                 default:
                     result = Resources.PenaltyShootOutShort;
                     break;
@@ -41,12 +42,12 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
         {
             switch (phase.Type)
             {
-                case PhaseType.RegularTime:
+                case PhaseType.Regular:
                     return ModelTranslator.GetOrdinalNumber(phase.Number) + " period";
                 case PhaseType.ExtraTime:
                     var eTNumber = phase.Number == 1 ? string.Empty : phase.Number.ToString();
                     return "OT" + eTNumber + " period";
-                case PhaseType.PenaltyShootOut:
+                case PhaseType.Shootout:
                     return "Penalty Shootout";
                 default:
                     throw new InvalidEnumArgumentException(nameof(phase.Type), (int)phase.Type, typeof(PhaseType));
@@ -63,14 +64,14 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
 
             switch (phase.Type)
             {
-                case PhaseType.RegularTime:
+                case PhaseType.Regular:
                     // Any number other than 1 is labeled Second.
                     return (phase.Number == 1 ? "First" : "Second") + " Half";
                 case PhaseType.ExtraTime:
                     // First overtime gives a leading space, " Overtime Half", because the empty
                     // prefix is still joined with the spaced suffix.
                     return (phase.Number == 1 ? string.Empty : "Second") + " Overtime Half";
-                case PhaseType.PenaltyShootOut:
+                case PhaseType.Shootout:
                     return "Penalty Shootout Half";
                 default:
                     throw new InvalidEnumArgumentException(nameof(phase.Type), (int)phase.Type, typeof(PhaseType));
@@ -86,7 +87,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
             string result;
             switch (phase.Type)
             {
-                case PhaseType.RegularTime:
+                case PhaseType.Regular:
                     result = phase.Number.ToString();
                     break;
                 case PhaseType.ExtraTime:
@@ -94,7 +95,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
                         ? string.Format(Resources.AltavanOvertimePhaseShort, phase.Number)
                         : Resources.AltavanFirstOvertimePhaseShort;
                     break;
-                case PhaseType.PenaltyShootOut:
+                case PhaseType.Shootout:
                     result = Resources.PenaltyShootOutShort;
                     break;
                 default:

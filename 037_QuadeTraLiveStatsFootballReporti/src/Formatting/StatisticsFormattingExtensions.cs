@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Stats;
+using Statistics = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Stats.Statistics;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
 {

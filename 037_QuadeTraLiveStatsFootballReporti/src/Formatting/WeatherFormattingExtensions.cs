@@ -1,6 +1,7 @@
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Properties;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup;
+using GameDetails = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup.GameDetails;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
 {
@@ -22,9 +23,9 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
             // values print as empty until they are given a case here.
             switch (weather)
             {
-                case WeatherCondition.Sunny:
+                case WeatherCondition.Sun:
                     return Resources.Sunny;
-                case WeatherCondition.Cloudy:
+                case WeatherCondition.Clouds:
                     return Resources.Cloudy;
                 case WeatherCondition.Rain:
                     return Resources.Rainy;
@@ -36,7 +37,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
                     return Resources.PartlyCloudy;
                 case WeatherCondition.Wind:
                     return Resources.Windy;
-                case WeatherCondition.Indoor:
+                case WeatherCondition.Roof:
                     return Resources.Indoor;
                 default:
                     return string.Empty;

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Football.Aggregators.Possession;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Clocks;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
+using QuadeTra.LiveStats.Football.Aggregators.Translators;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
 

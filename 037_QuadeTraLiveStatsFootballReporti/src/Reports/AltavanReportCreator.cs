@@ -214,7 +214,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
         {
             var taskList = _phaseAggregator
                 .GetPhases(fixtureId)
-                .Where(p => p.Type != Domain.Events.Phases.PhaseType.Penalty)
+                .Where(p => p.Type != Domain.Events.Phases.PhaseType.Shootout)
                 .ToList()
                 .Select(phase => ReportSettings.PlayByPlay(reportName, headerTemplateKey, phase))
                 .Select(
@@ -241,7 +241,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             string headerTemplateKey)
         {
             var phases = _phaseAggregator.GetPhases(fixtureId)
-                                         .Where(p => p.Type != Domain.Events.Phases.PhaseType.Penalty).ToList();
+                                         .Where(p => p.Type != Domain.Events.Phases.PhaseType.Shootout).ToList();
             var taskList = new List<Task<Report>>();
 
             foreach (var phase in phases)
@@ -293,8 +293,8 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             yield return _generatorFactory.CreateShotChartReportGenerator();
             yield return _generatorFactory.CreatePlayerTeamStatisticsReportGenerator(TimeSpan.Zero, GetAvailableOfficials());
             yield return _generatorFactory.CreateTacticalLineUpReportGenerator(GetAvailableOfficials());
-            yield return _generatorFactory.CreateGameRosterReportGenerator(FootballTeamId.Team2);
-            yield return _generatorFactory.CreateSquadListReportGenerator(FootballTeamId.Team2);
+            yield return _generatorFactory.CreateGameRosterReportGenerator(FootballTeamId.TeamTwo);
+            yield return _generatorFactory.CreateSquadListReportGenerator(FootballTeamId.TeamTwo);
         }
 
         /// <summary>
@@ -312,20 +312,20 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var currentPeriod = _phaseAggregator.GetCurrentPeriod(fixtureId);
             // A later period still in configuration has not started, so the previous period is
             // reported instead; the first half has no previous one and stays as it is.
-            var periodState = currentPeriod.State == PeriodState.InConfiguration && currentPeriod.Id != Phase.FirstHalf
+            var periodState = currentPeriod.State == PeriodState.Setuped && currentPeriod.Id != Phase.FirstHalf
                                 ? _phaseAggregator.GetPreviousPeriod(fixtureId, currentPeriod.Id)
                                 : currentPeriod;
 
             var isPeriodState = periodState.State == PeriodState.InProgress;
             var period = PhaseExtensions.ToNumberedFormat(periodState.Id);
-            if (Equals(periodState.Id.Type, Domain.Events.Phases.PhaseType.Penalty) && isPeriodState)
+            if (Equals(periodState.Id.Type, Domain.Events.Phases.PhaseType.Shootout) && isPeriodState)
             {
                 return period;
             }
 
             // The first half shows a clock even before kick-off, e.g. gameTime 0 gives "period at
             // 00:00" rather than "End of".
-            if (Equals(periodState.Id, Phase.FirstHalf) && periodState.State.In(PeriodState.InConfiguration, PeriodState.InProgress))
+            if (Equals(periodState.Id, Phase.FirstHalf) && periodState.State.In(PeriodState.Setuped, PeriodState.InProgress))
             {
                 return period + " at " + Formatter.ToMinutesAndSeconds("{0:00}:{1:00}", gameTime);
             }

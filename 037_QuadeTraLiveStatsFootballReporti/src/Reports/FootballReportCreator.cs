@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Football.ReportingService.DataContracts;
 using QuadeTra.LiveStats.Football.ReportingService.Properties;
 using QuadeTra.LiveStats.Reporting;
 using FootballTeamId = QuadeTra.LiveStats.Football.Domain.Events.TeamId;
+using PaperKind = QuadeTra.LiveStats.Reporting.PaperKind;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports
 {
@@ -38,7 +39,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var fullTimeReportGenerator = _generatorFactory.CreateFullTimeReportGenerator(gameTime, GetAvailableOfficials());
             return CreateReport(
                 fixtureId,
-                ReportType.FullTime,
+                ReportType.FullTimeReport,
                 Resources.FullTimeReport,
                 fullTimeReportGenerator);
         }
@@ -48,7 +49,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var halfTimeReportGenerator = _generatorFactory.CreateHalfTimeReportGenerator(gameTime, GetAvailableOfficials());
             return CreateReport(
                 fixtureId,
-                ReportType.HalfTime,
+                ReportType.HalfTimeReport,
                 Resources.HalfTimeReport,
                 halfTimeReportGenerator);
         }
@@ -58,7 +59,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var playerTeamStatisticsReportGenerator = _generatorFactory.CreatePlayerTeamStatisticsReportGenerator(gameTime, GetAvailableOfficials());
             return CreateReport(
                 fixtureId,
-                ReportType.PlayerTeamStatistics,
+                ReportType.PlayerTeamStatisticsReport,
                 Resources.PlayerTeamStatisticsReport,
                 playerTeamStatisticsReportGenerator);
         }
@@ -78,7 +79,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var squadListReportGenerator = _generatorFactory.CreateSquadListReportGenerator(teamId);
             return CreateReport(
                 fixtureId,
-                ReportType.SquadList,
+                ReportType.SquadListReport,
                 Resources.SquadListReport,
                 squadListReportGenerator);
         }
@@ -105,7 +106,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var altavanGameRosterReportGenerator = _generatorFactory.CreateGameRosterReportGenerator(teamId);
             return CreateReport(
                 fixtureId,
-                ReportType.AltavanGameRosterReport,
+                ReportType.GameRosterReport,
                 Resources.AltavanGameRosterReport,
                 altavanGameRosterReportGenerator);
         }
@@ -130,7 +131,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var refereeReportGenerator = _generatorFactory.CreateRefereeReportGenerator(gameTime, GetAvailableOfficials());
             return CreateReport(
                 fixtureId,
-                ReportType.RefereeReport,
+                ReportType.Referee,
                 Resources.RefereeReport,
                 refereeReportGenerator);
         }
@@ -181,7 +182,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             yield return _generatorFactory.CreateShotChartReportGenerator();
             yield return _generatorFactory.CreatePlayerTeamStatisticsReportGenerator(TimeSpan.Zero, GetAvailableOfficials());
             yield return _generatorFactory.CreateTacticalLineUpReportGenerator(GetAvailableOfficials());
-            yield return _generatorFactory.CreateSquadListReportGenerator(FootballTeamId.Team2);
+            yield return _generatorFactory.CreateSquadListReportGenerator(FootballTeamId.TeamTwo);
             yield return _generatorFactory.CreateRefereeReportGenerator(TimeSpan.Zero, GetAvailableOfficials());
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Core.Utils.Extensions;
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions;
 using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
 using QuadeTra.LiveStats.Football.Aggregators.BoxStats;
@@ -129,7 +128,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
         {
             model.Commissioner =
                 Translators.ModelTranslator.Translate(
-                    GameSetupAggregator.GetOfficialByType(fixtureId, Domain.Events.Setup.Models.OfficialType.Commissioner));
+                    GameSetupAggregator.GetOfficialByType(fixtureId, Domain.Events.Setup.Models.OfficialType.MatchCommissioner));
 
             model.Referee =
                 Translators.ModelTranslator.Translate(
@@ -137,11 +136,11 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
 
             model.AssistantRefereeOne =
                 Translators.ModelTranslator.Translate(
-                    GameSetupAggregator.GetOfficialByType(fixtureId, Domain.Events.Setup.Models.OfficialType.AssistantRefereeOne));
+                    GameSetupAggregator.GetOfficialByType(fixtureId, Domain.Events.Setup.Models.OfficialType.AssistantReferee1));
 
             model.AssistantRefereeTwo =
                 Translators.ModelTranslator.Translate(
-                    GameSetupAggregator.GetOfficialByType(fixtureId, Domain.Events.Setup.Models.OfficialType.AssistantRefereeTwo));
+                    GameSetupAggregator.GetOfficialByType(fixtureId, Domain.Events.Setup.Models.OfficialType.AssistantReferee2));
 
             model.FourthOfficial =
                 Translators.ModelTranslator.Translate(

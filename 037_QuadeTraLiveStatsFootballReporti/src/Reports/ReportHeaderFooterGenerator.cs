@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Core.Utils.Extensions;
 using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
@@ -9,7 +8,6 @@ using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.ReportingService.DataContracts;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.ReportFooter;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.ReportHeader;
-using QuadeTra.LiveStats.Football.ReportingService.Reports.ReportHeader.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.Logging;
 using RazorLight;
@@ -122,10 +120,10 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
                 ModelTranslator.Translate(_gameSetupAggregator.GetTeamTwo(fixtureId)));
             model.SetHomeAwayTeams(homeTeamId, awayTeamId);
             model.SetGameDuration(gameDuration);
-            model.SetCommissioner(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.Commissioner)));
+            model.SetCommissioner(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.MatchCommissioner)));
             model.SetReferee(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.Referee)));
-            model.SetAssistantRefereeOne(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.AssistantRefereeOne)));
-            model.SetAssistantRefereeTwo(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.AssistantRefereeTwo)));
+            model.SetAssistantRefereeOne(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.AssistantReferee1)));
+            model.SetAssistantRefereeTwo(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.AssistantReferee2)));
             model.SetAlternateOfficial(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.AlternateOfficial)));
             model.SetFourthOfficial(ModelTranslator.Translate(_gameSetupAggregator.GetOfficialByType(fixtureId, OfficialType.FourthOfficial)));     
 
@@ -136,7 +134,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
             var halvesScores = _scoreCalculator.GetHalvesScores(fixtureId);
             // For half-time reports the scores are reduced to the first-half view before anything
             // is set on the model, so the full-time score shown is the score at half time.
-            if (type == DataContracts.ReportType.Hth)
+            if (type == DataContracts.ReportType.HalfTimeReport)
             {
                 halvesScores = halvesScores.ToHalfTimeScores();
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
+using Person = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Person;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports
 {

@@ -76,32 +76,32 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
         /// </summary>
         public static ReportSettings FullTime(string name, string header, string time)
         {
-            return new ReportSettings(ReportType.FullTime, name, header, time);
+            return new ReportSettings(ReportType.FullTimeReport, name, header, time);
         }
 
         public static ReportSettings HalfTime(string name, string header, string time)
         {
-            return new ReportSettings(ReportType.HalfTime, name, header, time);
+            return new ReportSettings(ReportType.HalfTimeReport, name, header, time);
         }
   
         public static ReportSettings PlayerTeamStatistics(string name,  string header, string time)
         {
-            return new ReportSettings(ReportType.PlayerTeamStatistics, name, header, time);
+            return new ReportSettings(ReportType.PlayerTeamStatisticsReport, name, header, time);
         }
 
         public static ReportSettings PlayerTeamStatistics(string name,  string header)
         {
-            return new ReportSettings(ReportType.TeamStatistics, name, header);
+            return new ReportSettings(ReportType.PlayerTeamStatisticsReport, name, header);
         }
 
         public static ReportSettings GameRoster(string name, string header)
         {
-            return new ReportSettings(ReportType.GameRoster, name, header);
+            return new ReportSettings(ReportType.GameRosterReport, name, header);
         }
 
         public static ReportSettings BoxScore(string name, string header)
         {
-            return new ReportSettings(ReportType.BoxScore, name, header);
+            return new ReportSettings(ReportType.BoxScoreReport, name, header);
         }
 
         /// <summary>
@@ -110,12 +110,12 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
         /// </summary>
         public static ReportSettings BoxScore(string name, string header, TimeSpan currentGameTime)
         {
-            return new ReportSettings(ReportType.BoxScore, name, header, currentGameTime);
+            return new ReportSettings(ReportType.BoxScoreReport, name, header, currentGameTime);
         }
 
         public static ReportSettings BoxScore(string name, string header, string time, TimeSpan currentGameTime)
         {
-            return new ReportSettings(ReportType.BoxScore, name, header, time, currentGameTime);
+            return new ReportSettings(ReportType.BoxScoreReport, name, header, time, currentGameTime);
         }
         
         /// <summary>
@@ -123,7 +123,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
         /// </summary>
         public static ReportSettings BoxScore(string name, string header, string time, TimeSpan currentGameTime, Phase phase)
         {
-            return new ReportSettings(ReportType.BoxScore, name, header, time, currentGameTime, phase);
+            return new ReportSettings(ReportType.BoxScoreReport, name, header, time, currentGameTime, phase);
         }
 
         public static ReportSettings GameBook(string name, string header)
@@ -148,7 +148,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
 
         public static ReportSettings PlayByPlay(string name, string header)
         {
-            return new ReportSettings(ReportType.PlayByPlay, name, header);
+            return new ReportSettings(ReportType.PlayByPlayReport, name, header);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports
         /// </summary>
         public static ReportSettings PlayByPlay(string name, string header, Phase phase)
         {
-            return new ReportSettings(ReportType.PlayByPlay, name, header, phase);
+            return new ReportSettings(ReportType.PlayByPlayReport, name, header, phase);
         }
     }
 }

@@ -10,7 +10,6 @@ using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
 using QuadeTra.LiveStats.Football.Aggregators.PlayerOnPitchTimeCalculator;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.ReportingService.Formatting;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameResults;
@@ -21,6 +20,7 @@ using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.Statistics;
 using RazorLight;
+using PlayerStats = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Stats.PlayerStats;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanBoxScoreReport
 {
@@ -167,7 +167,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanBoxScoreRe
                 Venue = gameDetails?.Venue ?? string.Empty,
                 GameEnded = isGameEnded,
                 IsPenaltyShootoutEnded =
-                    isPenaltyShootResult && currentPeriod.State is PeriodState.FinalFull or PeriodState.Finished,
+                    isPenaltyShootResult && currentPeriod.State is PeriodState.Ended or PeriodState.Confirmed,
                 GameResultFormatter = GetGameResult(
                     homeTeamId,
                     awayTeamId,

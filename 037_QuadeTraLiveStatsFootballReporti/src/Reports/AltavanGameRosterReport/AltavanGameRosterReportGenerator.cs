@@ -5,14 +5,11 @@ using QuadeTra.LiveStats.Football.Aggregators.GameSetup;
 using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Shared.Enums;
-using QuadeTra.LiveStats.Football.Domain.Shared.Extensions;
 using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Stats;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
-using QuadeTra.LiveStats.Reporting.Contracts.Rendering;
 using RazorLight;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanGameRosterReport;

@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Football.Aggregators;
 using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
-using QuadeTra.LiveStats.Football.Aggregators.ActiveTime;
 using QuadeTra.LiveStats.Football.Aggregators.BoxStats;
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup;
 using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
@@ -8,9 +7,7 @@ using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
-using QuadeTra.LiveStats.Football.ReportingService.Reports.GameSummaryReport.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup;
-using QuadeTra.LiveStats.Football.ReportingService.Reports.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.LiveStats.Football.Shared;
 using RazorLight;
@@ -53,7 +50,7 @@ public sealed class AltavanPlayByPlayReportGenerator : ReportGeneratorBase
         // The last phase that is not a penalty shootout marks where normal play ended. Last throws
         // if there are no such phases, so a fixture with no phases or only a shootout cannot be
         // reported.
-        var gameEndPhase = PhaseAggregator.GetPhases(FixtureId).Last(p => p is not Phase.PenaltyShootout);
+        var gameEndPhase = PhaseAggregator.GetPhases(FixtureId).Last(p => p != Phase.PenaltyShootout);
 
         var reportedPhases = new List<Phase>
         {

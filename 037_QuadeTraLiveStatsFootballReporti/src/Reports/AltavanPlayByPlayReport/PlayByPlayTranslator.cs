@@ -9,12 +9,12 @@ using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanPlayByPlayReport.Actions;
 using QuadeTra.LiveStats.Football.Shared;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanPlayByPlayReport
 {
@@ -65,9 +65,9 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanPlayByPlay
 
         public void AddPlayByPlayAction(PhaseEnd phaseEnd, PlayByPlayContext playByPlayContext)
         {
-            // Break phases end without a period-end line; only playing periods and the shootout
+            // Pre-kick-off phases end without a period-end line; only playing periods and the shootout
             // close a period.
-            if (phaseEnd.Phase.Type == PhaseType.Break)
+            if (phaseEnd.Phase.Type == PhaseType.PreKickOff)
             {
                 return;
             }
@@ -85,7 +85,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanPlayByPlay
                 playByPlayContext.AddAction(CreateStartingGoalkeeperAction(playByPlayContext.FixtureId, _awayTeamId));
                 playByPlayContext.AddAction(CreateStartingGoalkeeperAction(playByPlayContext.FixtureId, _homeTeamId));
             }
-            else if (phaseStart.Phase.Type == PhaseType.Live)
+            else if (phaseStart.Phase.Type is PhaseType.Regular or PhaseType.ExtraTime)
             {
                 // Players are read after the phase start, so ejections before the period are
                 // reflected and the listed lineup is the one actually on the pitch.
@@ -100,7 +100,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanPlayByPlay
                 playByPlayContext.AddAction(new PeriodStartersAction(awayTeam, GetStarters(_awayTeamId), phaseStart.Time));
                 playByPlayContext.AddAction(new PeriodStartersAction(homeTeam, GetStarters(_homeTeamId), phaseStart.Time));
             }
-            else if (phaseStart.Phase.Type == PhaseType.PenaltyShootout)
+            else if (phaseStart.Phase.Type == PhaseType.Shootout)
             {
                 playByPlayContext.AddAction(new PeriodStartAction(phaseStart.Phase, phaseStart.Time));
             }
@@ -183,9 +183,9 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanPlayByPlay
 
         public void AddPlayByPlayAction(FreeKick freeKick, PlayByPlayContext playByPlayContext)
         {
-            // Throw-ins are reported as fouls, the same as ordinary fouls. Any other free-kick
+            // Fouls are reported as fouls. Any other free-kick
             // reason besides offside produces no line.
-            if (freeKick.Reason.In(FreeKickReason.Foul, FreeKickReason.Throwin))
+            if (freeKick.Reason.In(FreeKickReason.Foul))
             {
                 playByPlayContext.AddAction(CreateFoulAction(freeKick));
             }

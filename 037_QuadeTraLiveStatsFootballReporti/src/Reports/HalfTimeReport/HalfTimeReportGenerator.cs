@@ -13,6 +13,7 @@ using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.LiveStats.Football.Shared;
 using OfficialType = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType;
 using RazorLight;
+using Substitution = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Substitution;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.HalfTimeReport;
 

@@ -42,7 +42,7 @@ public sealed class BookingEvent
     }
 
     /// <summary>
-    /// SecondYellow counts as an ejection even though it is not CardType.Red; YellowRed and any
+    /// SecondYellow counts as an ejection even though it is not CardType.Red; any
     /// unknown value do not.
     /// </summary>
     public bool IsEjection() 
@@ -51,7 +51,6 @@ public sealed class BookingEvent
             CardType.Yellow => false,
             CardType.Red => true,
             CardType.SecondYellow => true,
-            CardType.YellowRed => false,
             _ => false
         };
 
@@ -71,7 +70,7 @@ public sealed class BookingEvent
     #region FormatHelpers
     
     /// <summary>
-    /// SecondYellow is labelled like a red card and YellowRed like a yellow, which matches
+    /// SecondYellow is labelled like a red card, which matches
     /// IsEjection.
     /// </summary>
     private string GetFormattedCardType() =>
@@ -79,7 +78,6 @@ public sealed class BookingEvent
             CardType.Yellow => Properties.Resources.YC,
             CardType.SecondYellow => Properties.Resources.RC,
             CardType.Red => Properties.Resources.RC,
-            CardType.YellowRed => Properties.Resources.YC,
             _ => string.Empty
         };
 
@@ -100,18 +98,18 @@ public sealed class BookingEvent
         {
             BookingReason.RefereeAssault => Properties.Resources.RefereeAssault ?? string.Empty,
             BookingReason.Straight => Properties.Resources.Straight ?? string.Empty,
-            BookingReason.FightingOrViolentBehavior => Properties.Resources.FightingOrViolentBehavior ?? string.Empty,
-            BookingReason.SeriousFoulPLay => Properties.Resources.SeriousFoulPLay ?? string.Empty,
-            BookingReason.ViolentBehavior => Properties.Resources.ViolentBehavior ?? string.Empty,
+            BookingReason.Fighting => Properties.Resources.FightingOrViolentBehavior ?? string.Empty,
+            BookingReason.SeriousFoulPlay => Properties.Resources.SeriousFoulPLay ?? string.Empty,
+            BookingReason.ViolentConduct => Properties.Resources.ViolentBehavior ?? string.Empty,
             BookingReason.Dissent => Properties.Resources.Dissent ?? string.Empty,
-            BookingReason.DeniedGoalScoringOpportunity => Properties.Resources.DeniedGoalScoringOpportunity ??
+            BookingReason.DeniedGoalscoringChance => Properties.Resources.DeniedGoalScoringOpportunity ??
                                                           string.Empty,
-            BookingReason.UnsportingBehavior => Properties.Resources.UnsportingBehavior ?? string.Empty,
+            BookingReason.Unsporting => Properties.Resources.UnsportingBehavior ?? string.Empty,
             BookingReason.PersistentInfringement => Properties.Resources.PersistentInfringement ?? string.Empty,
             BookingReason.TimeWasting => Properties.Resources.TimeWasting ?? string.Empty,
-            BookingReason.AbusiveLanguageOrHarassment => Properties.Resources.AbusiveLanguageOrHarassment ??
+            BookingReason.AbusiveLanguage => Properties.Resources.AbusiveLanguageOrHarassment ??
                                                          string.Empty,
-            BookingReason.SpittingOrBiting => Properties.Resources.SpittingOrBiting ?? string.Empty,
+            BookingReason.Spitting => Properties.Resources.SpittingOrBiting ?? string.Empty,
             BookingReason.FailToRespectDistance => Properties.Resources.FailToRespectDistance ?? string.Empty,
             BookingReason.ReenterField => Properties.Resources.ReenterField ?? string.Empty,
             BookingReason.LeaveField => Properties.Resources.LeaveField ?? string.Empty,

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using QuadeTra.LiveStats.Football.Aggregators;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Models;
 

@@ -13,7 +13,6 @@ using QuadeTra.LiveStats.Football.ReportingService.Reports.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
-using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation.BoxScore;
 using QuadeTra.LiveStats.Football.Shared;
 using RazorLight;
 using Player = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Player;

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Football.Shared.Images;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ReportFooter
 {

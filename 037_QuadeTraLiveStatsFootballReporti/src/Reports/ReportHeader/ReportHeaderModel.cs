@@ -9,6 +9,8 @@ using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.Statistics;
 using QuadeTra.LiveStats.Football.ReportingService.Properties;
+using GameDetails = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup.GameDetails;
+using Official = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Official;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ReportHeader
 {
@@ -48,8 +50,8 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ReportHeader
         /// <summary>
         /// Home and away default to team one and team two until SetHomeAwayTeams overrides them.
         /// </summary>
-        public TeamId HomeTeamId { get; private set; } = TeamId.One;
-        public TeamId AwayTeamId { get; private set; } = TeamId.Two;
+        public TeamId HomeTeamId { get; private set; } = TeamId.TeamOne;
+        public TeamId AwayTeamId { get; private set; } = TeamId.TeamTwo;
 
         public DateTime ScheduledOnLocal { get; private set; }
         public string City { get; private set; }
@@ -76,12 +78,28 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ReportHeader
             SetEmptyPeriodScore();
 
             // Only final half-time and final summary reports show the half-time score.
-            if (halfTimeStats == null || ReportType.NotIn(DataContracts.ReportType.FinalHalfTimeSummary, DataContracts.ReportType.FinalSummary))
+            if (halfTimeStats == null || ReportType.NotIn(DataContracts.ReportType.HalfTimeReport, DataContracts.ReportType.FullTimeReport))
             {
                 return;
             }
 
             PeriodScores = $"{Resources.HalfTimeScore} {FormatScore(halfTimeStats)}";
+        }
+
+        /// <summary>
+        /// Regular time, extra time and shootout scores in one line, e.g. "1-1, ET 2-2, PSO 4-3";
+        /// a missing part is left out.
+        /// </summary>
+        public void SetFullTimePeriodScore(Stats regularTimeScore, Stats extraTimeScore, Stats penaltyShootoutScore)
+        {
+            SetEmptyPeriodScore();
+
+            PeriodScores = string.Join(", ", new[]
+            {
+                FormatScore(regularTimeScore),
+                extraTimeScore == null ? null : $"{Resources.ExtraTimeShort} {FormatScore(extraTimeScore)}",
+                penaltyShootoutScore == null ? null : $"{Resources.PenaltyShootOutShort} {FormatScore(penaltyShootoutScore)}"
+            }.Where(s => !string.IsNullOrEmpty(s)));
         }
 
         public void SetTeams(Team teamOne, Team teamTwo)

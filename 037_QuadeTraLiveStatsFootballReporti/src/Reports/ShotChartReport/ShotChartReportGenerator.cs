@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ShotChartReport
                 .Map(shots => shots.Select((IInGameShot shot, int i) => new ShotReportModel(
                     number: shotsNumbers[shot.Id],
                     attackDirection: attackDirectionsInPhase[shot.Phase].GetTeamValue(shot.TeamId),
-                    shooter: teamPlayers.GetPersonOrDefault(shot.Shooter?.TeamId, shot.Shooter?.PlayerId),
+                    player: teamPlayers.GetPersonOrDefault(shot.Shooter?.TeamId, shot.Shooter?.PlayerId),
                     shot: shot
                 )))
                 .Map(shots => shots.ToArray());

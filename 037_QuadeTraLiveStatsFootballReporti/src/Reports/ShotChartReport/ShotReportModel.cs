@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Properties;
+using Location = QuadeTra.LiveStats.Football.Aggregators.Location;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ShotChartReport
 {
@@ -125,7 +126,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ShotChartReport
 
             // Attacking right is mirrored on both axes so every shot is drawn toward the same
             // goal; e.g. (80, 30) becomes (20, 70).
-            if (attackDirection == AttackDirection.Right)
+            if (attackDirection == AttackDirection.ToRight)
             {
                 translatedLocation = new Location(100 - location.X, 100 - location.Y);
             }
@@ -139,10 +140,10 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.ShotChartReport
         {
             switch (attackDirection)
             {
-                case AttackDirection.Left:
+                case AttackDirection.ToLeft:
                     return new Location(10, 50);
 
-                case AttackDirection.Right:
+                case AttackDirection.ToRight:
                     return new Location(90, 50);
 
                 default:

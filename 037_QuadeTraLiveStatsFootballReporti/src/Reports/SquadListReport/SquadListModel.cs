@@ -6,12 +6,14 @@ using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
-using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Core;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
 using RazorLight;
+using Person = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Person;
+using Player = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Player;
+using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.SquadListReport
 {

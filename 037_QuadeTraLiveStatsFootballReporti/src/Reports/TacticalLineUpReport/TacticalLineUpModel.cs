@@ -11,6 +11,7 @@ using QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using RazorLight;
+using TeamDetails = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup.TeamDetails;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.TacticalLineUpReport
 {

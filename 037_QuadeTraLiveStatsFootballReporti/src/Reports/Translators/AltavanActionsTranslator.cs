@@ -1,15 +1,16 @@
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models;
-using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.EntityDictionaries;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameEvents;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.AltavanGameEvents;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Stats;
 using QuadeTra.LiveStats.Football.Shared;
+using QuadeTra.LiveStats.Football.Domain.Events;
+using Goal = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Goal;
+using Penalty = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Penalty;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Translators
 {

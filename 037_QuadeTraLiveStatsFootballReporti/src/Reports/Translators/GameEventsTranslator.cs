@@ -1,7 +1,7 @@
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions;
-using QuadeTra.LiveStats.Football.Aggregators.Cards;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models;
+using Substitution = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Substitution;
+using QuadeTra.LiveStats.Football.Domain.Events;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Translators
 {
@@ -131,7 +131,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Translators
                     CardType = s.CardType,
                     Reason = s.Reason,
                     Time = s.Time,
-                    Team = s.TeamId == Domain.Events.TeamId.One ? teamOne : teamTwo,
+                    Team = s.TeamId == Domain.Events.TeamId.TeamOne ? teamOne : teamTwo,
                     Player = teamsPlayers.GetPersonOrDefault(s.TeamId, s.TeamMemberId)
                 }).ToArray();
         }

@@ -26,6 +26,9 @@ using Player = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Perso
 using PlayerStats = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Stats.PlayerStats;
 using Staff = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Staff;
 using TeamBoxStats = QuadeTra.LiveStats.Football.Aggregators.BoxStats.TeamBoxStats;
+using TeamDetails = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup.TeamDetails;
+using TeamFormation = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.TeamFormation;
+using PlayerFormationLocation = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.PlayerFormationLocation;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Translators;
 
@@ -60,7 +63,7 @@ public static partial class ModelTranslator
     /// not starters. Coach is the first active staff member of type Coach, or null.
     /// </summary>
     public static TeamDetails Translate(
-        Aggregators.GameSetup.Models.Team team,
+        this Aggregators.GameSetup.Models.Team team,
         TeamFormation formation,
         KeyedList<int, Player> players)
     {
@@ -74,7 +77,7 @@ public static partial class ModelTranslator
         };
     }
 
-    public static Reports.Models.Stats.TeamBoxStats Translate(TeamBoxStats teamBoxStats, IEnumerable<Player> starters, IEnumerable<Player> substitutes)
+    public static Reports.Models.Stats.TeamBoxStats Translate(this TeamBoxStats teamBoxStats, IEnumerable<Player> starters, IEnumerable<Player> substitutes)
     {
         return new Reports.Models.Stats.TeamBoxStats
         {
@@ -262,7 +265,7 @@ public static partial class ModelTranslator
         return new SubstitutionPlayer(teamId, player, isOut);
     }
 
-    public static StatsByHalves Translate(HalvesScores halvesScores)
+    public static StatsByHalves Translate(this HalvesScores halvesScores)
     {
         // Halves are numbered from 1 within each group, so regular time and extra time both start
         // at "1st". Regular halves come before extra-time halves.
@@ -277,7 +280,7 @@ public static partial class ModelTranslator
         return new StatsByHalves(regularTimeStats.Concat(extraTimeStats).ToArray());
     }
 
-    public static PenaltyShootoutScoring Translate(PairedPenaltyShootoutKicks[] penaltyShootoutKicks, TeamsPlayers teamsPlayers)
+    public static PenaltyShootoutScoring Translate(this PairedPenaltyShootoutKicks[] penaltyShootoutKicks, TeamsPlayers teamsPlayers)
     {
         if (penaltyShootoutKicks == null)
         {
@@ -315,20 +318,23 @@ public static partial class ModelTranslator
     {
         switch (outcome)
         {
-            case PenaltyOutcome.Scored:
+            case PenaltyOutcome.Goal:
                 return PenaltyResult.Scored;
-            case PenaltyOutcome.Saved:
+            case PenaltyOutcome.ShotOn:
                 return PenaltyResult.Saved;
-            case PenaltyOutcome.Missed:
+            case PenaltyOutcome.ShotOff:
                 // A missed penalty whose recorded section is a post zone is reported as hitting
                 // the post. With no section it counts as a plain miss.
                 return section != null && IsPostSection(section.Value) ? PenaltyResult.RebondPost : PenaltyResult.Missed;
             default:
-                // Any outcome besides Scored, Saved and Missed throws, so a new PenaltyOutcome
+                // Any outcome besides Goal, ShotOn and ShotOff throws, so a new PenaltyOutcome
                 // member must be mapped here first.
                 throw new ArgumentException(nameof(outcome));
         }
     }
+
+    private static bool IsPostSection(ShotOutcomeZone section)
+        => section is ShotOutcomeZone.WoodworkLeft or ShotOutcomeZone.WoodworkTop or ShotOutcomeZone.WoodworkRight;
 
     /// <summary>
     /// Each action is cast to dynamic so GameEventsTranslator picks its overload from the runtime
@@ -336,7 +342,7 @@ public static partial class ModelTranslator
     /// GameEvent.
     /// </summary>
     public static GameEvent[] Translate(
-        IEnumerable<Aggregators.ActionLog.Actions.Action> events,
+        this IEnumerable<Aggregators.ActionLog.Actions.Action> events,
         TeamsPlayers teamsPlayers,
         TeamsStaff teamsStaff)
     {
@@ -381,7 +387,7 @@ public static partial class ModelTranslator
         return new StatsByHalves(halvesOfMatch.ToArray());
     }
 
-    public static QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup.Team Translate(Aggregators.GameSetup.Models.Team dto)
+    public static QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup.Team Translate(this Aggregators.GameSetup.Models.Team dto)
     {
         if (dto == null) return null;
 

@@ -4,6 +4,8 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions
 {
     public interface IAction
     {
+        int Id { get; }
+
         Phase Phase { get; }
 
         TimeSpan Time { get; }

@@ -24,6 +24,10 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
 		[EnumMember]
 		Roof,
 		[EnumMember]
-		Night
+		Night,
+		[EnumMember]
+		Wind,
+		[EnumMember]
+		PartlyCloudy
 	}
 }

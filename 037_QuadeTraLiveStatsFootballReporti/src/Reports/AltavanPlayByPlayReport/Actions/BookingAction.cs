@@ -48,14 +48,13 @@ public sealed class BookingAction : PlayByPlayAction
 
     private string FormatCardType()
     {
-        // Yellow2 prints as "Yellow" and StraightRed as "Red"; an undefined value throws rather
+        // SecondYellow prints as "Yellow"; an undefined value throws rather
         // than printing a blank card type.
         return cardType switch
         {
             CardType.Yellow => "Yellow",
-            CardType.Yellow2 => "Yellow",
+            CardType.SecondYellow => "Yellow",
             CardType.Red => "Red",
-            CardType.StraightRed => "Red",
             _ => throw new InvalidEnumArgumentException(nameof(cardType), (int)cardType, typeof(CardType))
         };
     }
@@ -67,17 +66,17 @@ public sealed class BookingAction : PlayByPlayAction
         return bookingReason switch
         {
             BookingReason.SeriousFoulPlay => $"({Resources.SeriousFoulPLay})",
-            BookingReason.ViolentBehaviour => $"({Resources.ViolentBehavior})",
+            BookingReason.ViolentConduct => $"({Resources.ViolentBehavior})",
             BookingReason.Dissent => $"({Resources.Dissent})",
-            BookingReason.DeliberateHandBall => $"({Resources.DeniedGoalScoringOpportunity})",
-            BookingReason.UnsportingBehaviour => $"({Resources.UnsportingBehavior})",
-            BookingReason.PersistentInfringements => $"({Resources.PersistentInfringement})",
+            BookingReason.DeniedGoalscoringChanceHandball => $"({Resources.DeniedGoalScoringOpportunity})",
+            BookingReason.Unsporting => $"({Resources.UnsportingBehavior})",
+            BookingReason.PersistentInfringement => $"({Resources.PersistentInfringement})",
             BookingReason.TimeWasting => $"({Resources.TimeWasting})",
-            BookingReason.StraightRed => $"({Resources.Straight})",
-            BookingReason.FightingOrViolentBehaviour => $"({Resources.FightingOrViolentBehavior})",
+            BookingReason.Straight => $"({Resources.Straight})",
+            BookingReason.Fighting => $"({Resources.FightingOrViolentBehavior})",
             BookingReason.RefereeAssault => $"({Resources.RefereeAssault})",
-            BookingReason.SpittingOrBiting => $"({Resources.SpittingOrBiting})",
-            BookingReason.AbusiveLanguageOrHarassment => $"({Resources.AbusiveLanguageOrHarassment})",
+            BookingReason.Spitting => $"({Resources.SpittingOrBiting})",
+            BookingReason.AbusiveLanguage => $"({Resources.AbusiveLanguageOrHarassment})",
             _ => string.Empty
         };
     }

@@ -39,9 +39,9 @@ public abstract class PlayByPlayAction
     /// </summary>
     public string FormatOutcome(PenaltyOutcome outcome) => outcome switch
     {
-        PenaltyOutcome.MissedOver => "Missed",
-        PenaltyOutcome.MissedInside => "Missed",
-        PenaltyOutcome.Scored => "Made",
+        PenaltyOutcome.ShotOff => "Missed",
+        PenaltyOutcome.ShotOn => "Missed",
+        PenaltyOutcome.Goal => "Made",
         _ => string.Empty,
     };
 }

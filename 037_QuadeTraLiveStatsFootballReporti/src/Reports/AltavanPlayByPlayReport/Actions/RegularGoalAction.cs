@@ -48,7 +48,7 @@ public sealed class RegularGoalAction : GoalAction
         var firstGoal = GetFormattedFirstGoal().WithPrefixIfNotEmpty(" ");
 
         // Null when the season count is unknown, so no "goal number" part is printed.
-        var goalsScoredPerSeasonString = Formatter.FormatIfNotNull(goalsScoredPerSeason, g => $", goal number {g} for season");
+        var goalsScoredPerSeasonString = Formatter.FormatIfNotNull<int>(goalsScoredPerSeason, g => $", goal number {g} for season");
 
         return $"GOAL by {Team.ShortName}{playerName}{firstGoal}{assistText}{secondAssistText}{goalsScoredPerSeasonString}.";
     }

@@ -48,24 +48,24 @@ public sealed class ShotAction : PlayByPlayAction
 
     private string FormatOutcome()
     {
-        // Only Blocked and Miss give detail text; every other outcome leaves the line ending after
+        // Only Blocked and OffTarget give detail text; every other outcome leaves the line ending after
         // the shooter.
         if (outcome == ShotOutcome.Blocked)
         {
             return "BLOCKED";
         }
 
-        return outcome == ShotOutcome.Miss ? FormatOutcomeZone() : string.Empty;
+        return outcome == ShotOutcome.OffTarget ? FormatOutcomeZone() : string.Empty;
     }
 
     /// <summary>
-    /// Blocked-side zones share the miss wording, and any other or null zone falls back to "WIDE".
+    /// Out-left, out-right and out-top zones get their wording, and any other or null zone falls back to "WIDE".
     /// </summary>
     private string FormatOutcomeZone() => outcomeZone switch
     {
-        ShotOutcomeZone.BlockedToLeft or ShotOutcomeZone.MissedToLeft => "WIDE LEFT",
-        ShotOutcomeZone.BlockedToRight or ShotOutcomeZone.MissedToRight => "WIDE RIGHT",
-        ShotOutcomeZone.MissedHigh => "HIGH",
+        ShotOutcomeZone.OutLeft => "WIDE LEFT",
+        ShotOutcomeZone.OutRight => "WIDE RIGHT",
+        ShotOutcomeZone.OutTop => "HIGH",
         _ => "WIDE",
     };
 

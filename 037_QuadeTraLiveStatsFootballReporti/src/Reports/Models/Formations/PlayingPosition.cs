@@ -3,7 +3,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Formations
     /// <summary>
     /// An immutable pair of a role and a display name.
     /// </summary>
-    public struct PlayingPosition
+    public sealed class PlayingPosition
     {
         public PlayingRole Role { get; }
         public string Name { get; }

@@ -7,6 +7,10 @@ using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Properties;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
+using Person = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Person;
+using Player = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Player;
+using Staff = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Staff;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameEvents
 {

@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models;
 using QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons;
+using Staff = QuadeTra.LiveStats.Football.ReportingService.Reports.Models.Persons.Staff;
 
 namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameSetup;
 

@@ -15,8 +15,8 @@ public class TeamsPersons<T>
 
     public TeamsPersons(IEnumerable<T> teamOnePlayers, IEnumerable<T> teamTwoPlayers)
     {
-        _teamsPersons = new TeamsValue<KeyedList<int, T>>(teamOnePlayers.ToKeyedList(),
-            teamTwoPlayers.ToKeyedList());
+        _teamsPersons = new TeamsValue<KeyedList<int, T>>(teamOnePlayers.ToKeyedList<int, T>(),
+            teamTwoPlayers.ToKeyedList<int, T>());
     }
 
     public KeyedList<int, T> TeamOnePersons => _teamsPersons.TeamOneValue;
