@@ -119,7 +119,7 @@ public abstract class BoxStatsCalculator
     /// Catch-all for actions with no specific overload. Removing it would make the dynamic dispatch
     /// throw at runtime for any unhandled action type.
     /// </summary>
-    private static void ApplyPlayByPlayEvent(string fixtureId, Action @event, BoxStats boxStats)
+    private void ApplyPlayByPlayEvent(string fixtureId, Action @event, BoxStats boxStats)
     {
         // This method is called when there are events without a specific overload in this class. These events can be safely ignored.
     }
@@ -271,7 +271,7 @@ public abstract class BoxStatsCalculator
         }
     }
 
-    private static void ApplyPlayByPlayEvent(string fixtureId, Booking booking, BoxStats boxStats)
+    private void ApplyPlayByPlayEvent(string fixtureId, Booking booking, BoxStats boxStats)
     {
         var teamBoxStats = boxStats.GetTeamBoxStats(booking.TeamId);
         // Bookings may name a team member with no player stats, for example staff; then only the
@@ -352,7 +352,7 @@ public abstract class BoxStatsCalculator
         }
     }
 
-    private static void ApplyPlayByPlayEvent(string fixtureId, Corner corner, BoxStats boxStats)
+    private void ApplyPlayByPlayEvent(string fixtureId, Corner corner, BoxStats boxStats)
     {
         var teamBoxStats = boxStats.GetTeamBoxStats(corner.TeamId);
 
