@@ -375,7 +375,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream
             this ActionType type,
             GameTime gameTime,
             DateTime actualTimeUtc,
-            TeamId? teamId)
+            TeamId? teamId = null)
             => new()
             {
                 ActionType = type,
@@ -392,7 +392,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream
             ActionSubtype subtype,
             ActionMessage gameTimeOfMessage,
             DateTime actualTimeUtc,
-            TeamId? teamId)
+            TeamId? teamId = null)
             => new()
             {
                 ActionType = type,
@@ -434,7 +434,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream
             return message;
         }
 
-        public static ActionMessage CreateChildAction(this ActionMessage actionMessage, ActionType type, ActionSubtype subtype)
+        public static ActionMessage CreateChildAction(this ActionMessage actionMessage, ActionType type, ActionSubtype subtype = ActionSubtype.None)
         {
             // Clone keeps the parent's team, player, game time, location and inserted/deleted
             // stamps; only identity, ordering, edit stamp, type and qualifiers are reset so the

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Core.Serialization;
 using QuadeTra.LiveStats.DataWarehouse.Serialization;
 using Newtonsoft.Json;
 

@@ -133,7 +133,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             return linkedMessage?.Clone();
         }
 
-        public IEnumerable<ActionMessage> GetActionsFromActionMessage(int messageId, ActionType[] actionTypes)
+        public IEnumerable<ActionMessage> GetActionsFromActionMessage(int messageId, params ActionType[] actionTypes)
         {
             return
                 GetActionsFromActionMessage(messageId)
@@ -141,7 +141,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     .Select(m => m.Clone());
         }
 
-        public IEnumerable<ActionMessage> GetActions(ActionType[] actionTypes)
+        public IEnumerable<ActionMessage> GetActions(params ActionType[] actionTypes)
         {
             return
                 _actionMessages

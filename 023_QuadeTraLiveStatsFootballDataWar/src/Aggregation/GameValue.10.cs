@@ -1,31 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
-using QuadeTra.LiveStats.Football.Aggregators.PlayerStats;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Events.Dismissals.OutOfGame;
-using QuadeTra.LiveStats.Football.Domain.Events.Pass;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
-using QuadeTra.LiveStats.Football.Domain.Events.Possession;
 using QuadeTra.LiveStats.Football.Domain.Events.Risks;
-using QuadeTra.LiveStats.Football.Domain.Events.Save;
-using QuadeTra.LiveStats.Football.Domain.Events.Shot;
-using QuadeTra.LiveStats.Football.Domain.Events.Substitution;
-using Action = QuadeTra.LiveStats.Football.Domain.Events.Action;
 using System;
-using QuadeTra.LiveStats.Football.Domain.Events.Card;
-using QuadeTra.LiveStats.Football.Domain.Events.Defense;
-using QuadeTra.LiveStats.Football.Domain.BusinessObjects.Competitions;
-using QuadeTra.LiveStats.Football.Domain.BusinessObjects.Footballers;
-using QuadeTra.LiveStats.Football.Domain.Events.Dismissals.InGame;
-using QuadeTra.LiveStats.Football.Domain.Events.Foul;
-using QuadeTra.LiveStats.Football.Domain.Events.Offside;
-using QuadeTra.LiveStats.Football.Domain.Events.PenaltyShootout;
 using QuadeTra.LiveStats.Football.Shared.Statistics;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
+using Phase = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Phase;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation;
 
@@ -126,7 +113,7 @@ public sealed partial class GameValue : AggregatedValueBase
             
         // Only actions in the given period and period type are flipped. Each one's area is
         // mirrored and its side re-read from the new directions, then logged as an edit.
-        foreach (ActionMessage actionMessage in _gameActionMessages.Where(m => m.Period == phase.Period && m.PeriodType == phase.PeriodType))
+        foreach (ActionMessage actionMessage in _gameActionMessages.Where(m => m.Period == phase.Number && m.PeriodType == phase.Type))
         {
             actionMessage.Area = actionMessage.Area.Opposite();
             SetCurrentSide(actionMessage);
@@ -177,7 +164,7 @@ public sealed partial class GameValue : AggregatedValueBase
     public void UpdateRiskState(RiskStatus updatedStatus, GameTime gameTime, DateTime actualTimeUtc)
     {
         // TeamId.None is included so that risks not tied to either team are tracked too.
-        foreach (TeamId teamId in new[] { TeamId.None, TeamId.One, TeamId.Two })
+        foreach (TeamId teamId in new[] { TeamId.None, TeamId.TeamOne, TeamId.TeamTwo })
         {
             UpdateRisks(teamId);
         }
@@ -519,8 +506,8 @@ public sealed partial class GameValue : AggregatedValueBase
     {
         return teamId switch
         {
-            TeamId.One => _teamOneAttackDirection,
-            TeamId.Two => _teamTwoAttackDirection,
+            TeamId.TeamOne => _teamOneAttackDirection,
+            TeamId.TeamTwo => _teamTwoAttackDirection,
             _ => Side.None
         };
     }

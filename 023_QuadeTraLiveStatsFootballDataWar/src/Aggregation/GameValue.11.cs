@@ -8,31 +8,14 @@ using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
 using QuadeTra.LiveStats.Football.Aggregators.PitchState;
 using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Events.Fouls;
-using QuadeTra.LiveStats.Football.Domain.Events.Kickoffs;
-using QuadeTra.LiveStats.Football.Domain.Events.Passes;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Events.Tackles;
-using QuadeTra.LiveStats.Football.Domain.Events.Turnovers;
-using QuadeTra.LiveStats.Football.Domain.Events.VideoControl;
-using QuadeTra.LiveStats.Football.Domain.Events.VideoControl.Models;
-using QuadeTra.LiveStats.Football.Domain.Events.Xg;
-using QuadeTra.LiveStats.Football.Domain.Events.Xg.Models;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
-using Foul = QuadeTra.LiveStats.Football.Domain.Events.Fouls.Foul;
-using Goal = QuadeTra.LiveStats.Football.Domain.Events.Shots.Goal;
-using GoalKickPass = QuadeTra.LiveStats.Football.Domain.Events.Passes.GoalKickPass;
-using LineupChanged = QuadeTra.LiveStats.Football.Domain.Events.Lineup.LineupChanged;
 using Location = QuadeTra.LiveStats.Football.Domain.Events.Location;
 using QuadeTra.Logging;
-using OffBall = QuadeTra.LiveStats.Football.Domain.Events.Events.OffBall;
-using Own = QuadeTra.LiveStats.Football.Domain.Events.Shots.Own;
-using PassInterception = QuadeTra.LiveStats.Football.Domain.Events.Passes.PassInterception;
 using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 using Setup = QuadeTra.LiveStats.Football.Domain.Events.Setup;
-using TeamOff = QuadeTra.LiveStats.Football.Domain.Events.Shots.TeamOff;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
@@ -79,14 +62,14 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         {
             var side = GetTeamSide(teamId);
 
-            return EventTranslator.Translate(_dangerZoneCalculator.GetDangerZone(location, teamId, EventTranslator.Translate(side)));
+            return EventTranslator.Translate(_dangerZoneCalculator.GetDangerZone(Aggregators.Translators.EventTranslator.Translate(location), teamId, EventTranslator.Translate(side)));
         }
 
         private DataContracts.ActionArea GetActionArea(int? teamId, int periodNumber, DataContracts.PeriodType periodType, Location location)
         {
             var side = GetTeamSide(teamId, periodNumber, periodType);
 
-            return EventTranslator.Translate(_dangerZoneCalculator.GetDangerZone(location, EventTranslator.Translate(teamId), EventTranslator.Translate(side)));
+            return EventTranslator.Translate(_dangerZoneCalculator.GetDangerZone(Aggregators.Translators.EventTranslator.Translate(location), EventTranslator.Translate(teamId), EventTranslator.Translate(side)));
         }
 
         private DataContracts.ActionArea GetOffensiveActionArea(TeamId teamId)
@@ -135,7 +118,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 // With trading on, a penalty is marked possible only when its outcome is a direct
                 // goal; with trading off the flag is left as it was.
-                message.IsPossible = outcome == PenaltyOutcome.DirectGoal;
+                message.IsPossible = outcome == PenaltyOutcome.Goal;
             }
         }
 
@@ -179,7 +162,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
                 // Only a save made by an individual gets the goalkeeper who was active at that
                 // event; a team save or an action that was not saved has its player cleared.
-                if (action.WasSaved && !action.IsTeamSave)
+                if (action.WasSaved && action is not Shot { IsTeamSave: true })
                 {
                     var playerId = _playersOnPitchCalculator.GetActiveGoalKeeper(FixtureId, EventTranslator.Translate(message.TeamNumber), eventId);
 

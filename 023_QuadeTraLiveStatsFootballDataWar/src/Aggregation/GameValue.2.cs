@@ -9,6 +9,8 @@ using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
+
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
     public sealed partial class GameValue : AggregatedValueBase
@@ -20,8 +22,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             State = GameStateDto.InProgress;
             var mappingKey = new DomainToDwhMappingKey(domainActionId);
 
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Period, ActionSubtype.Start, gameTime, utcEventTime, null), mappingKey);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Started, gameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Period, ActionSubtype.Start, gameTime, utcEventTime, null), mappingKey);
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Started, gameTime, utcEventTime, TeamId.None));
             // Order of messages: period start, period status, kick-off, optional clock change,
             // then game status.
             LogCurrentPhaseStartKickOffIfNotShootout(domainActionId, gameTime, utcEventTime);
@@ -30,10 +32,10 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             if (isClockRunning != null)
             {
                 var actionSubtype = (isClockRunning.Value ? ActionSubtype.Start : ActionSubtype.Stop);
-                LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Clock, actionSubtype, gameTime, utcEventTime, TeamId.Main));
+                LogCreatedMessage(Extensions.CreateMessage(ActionType.Clock, actionSubtype, gameTime, utcEventTime, TeamId.None));
             }
 
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.InProgress, gameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.InProgress, gameTime, utcEventTime, TeamId.None));
         }
 
         /// <summary>
@@ -47,8 +49,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             if (currentPeriod.IsPenaltyShootout)
                 return;
 
-            var kickOffActionMessage = ActionMessage.CreateMessage(ActionType.KickOff, ActionSubtype.None, gameTime, eventTimeUtc, currentPeriod.KickOffTeam);
-            kickOffActionMessage.SetPitchLocation(Location.Center());
+            var kickOffActionMessage = Extensions.CreateMessage(ActionType.KickOff, ActionSubtype.None, gameTime, eventTimeUtc, currentPeriod.KickOffTeam);
+            kickOffActionMessage.SetPitchLocation(new Location(50, 50));
             LogCreatedMessage(kickOffActionMessage, DomainToDwhMappingKey.CreateKickOffKey(domainId));
         }
 
@@ -78,11 +80,11 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             LogDeletedMessage(periodActionToDelete, utcDeleteTime);
             // There is no kick-off message for a penalty shootout, so its deletion is optional.
             LogDeletedMessageIfExists(DomainToDwhMappingKey.CreateKickOffKey(domainActionId), utcDeleteTime);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Clock, ActionSubtype.Stop, periodActionToDelete, utcDeleteTime, TeamId.Main));
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Pending, periodActionToDelete, utcDeleteTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Clock, ActionSubtype.Stop, periodActionToDelete, utcDeleteTime, TeamId.None));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Pending, periodActionToDelete, utcDeleteTime, TeamId.None));
             // A deleted shootout start falls back to Shootout status; any other deleted start
             // falls back to PreGame.
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, currentPeriod.IsPenaltyShootout ? ActionSubtype.Shootout : ActionSubtype.PreGame, periodActionToDelete, utcDeleteTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, currentPeriod.IsPenaltyShootout ? ActionSubtype.Shootout : ActionSubtype.PreGame, periodActionToDelete, utcDeleteTime, TeamId.None));
         }
 
         public void EndPhase(DateTime utcEventTime, int domainActionId, GameTime gameTime, bool? isClockRunning)
@@ -98,12 +100,12 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             if (isClockRunning != null)
             {
                 var actionSubtype = (isClockRunning.Value ? ActionSubtype.Start : ActionSubtype.Stop);
-                LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Clock, actionSubtype, gameTime, utcEventTime, TeamId.Main));
+                LogCreatedMessage(Extensions.CreateMessage(ActionType.Clock, actionSubtype, gameTime, utcEventTime, TeamId.None));
             }
             var mappingKey = new DomainToDwhMappingKey(domainActionId);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Period, ActionSubtype.End, gameTime, utcEventTime, TeamId.Main), mappingKey);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Ended, gameTime, utcEventTime, TeamId.Main));
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.PeriodBreak, gameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Period, ActionSubtype.End, gameTime, utcEventTime, TeamId.None), mappingKey);
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Ended, gameTime, utcEventTime, TeamId.None));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.PeriodBreak, gameTime, utcEventTime, TeamId.None));
         }
 
         /// <summary>
@@ -131,7 +133,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             var confirmPeriodMappingKey = _gameActionMessages.GetDomainIdMappings(confirmPeriodKey).FirstOrDefault();
             if (confirmPeriodMappingKey != null)
             {
-                var confirmPeriodAction = base.GetActionMessage(confirmPeriodMappingKey);
+                var confirmPeriodAction = GetActionMessage(confirmPeriodMappingKey);
                 if (confirmPeriodAction != null)
                     _gameActionMessages.Remove(confirmPeriodAction.Id);
             }
@@ -143,9 +145,9 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             LogDeletedMessage(periodToDelete, utcDeleteTime);
             // Undoing a period end puts the period back in play: status Started, clock running and
             // game InProgress, each stamped with the deleted message's game time.
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Started, periodToDelete, utcDeleteTime, TeamId.Main));
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Clock, ActionSubtype.Start, periodToDelete, utcDeleteTime, TeamId.Main));
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.InProgress, periodToDelete, utcDeleteTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Started, periodToDelete, utcDeleteTime, TeamId.None));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Clock, ActionSubtype.Start, periodToDelete, utcDeleteTime, TeamId.None));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.InProgress, periodToDelete, utcDeleteTime, TeamId.None));
         }
 
         public void ConfirmPhase(DateTime utcEventTime, int domainActionId, GameTime gameTime)
@@ -155,7 +157,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             var messageToUpdate = _gameActionMessages.GetLastAction(ActionType.Period, ActionSubtype.End);
             messageToUpdate.AddQualifier(ActionQualifierName.Confirmed);
             LogUpdatedMessage(messageToUpdate, utcEventTime);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Confirmed, gameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.PeriodStatus, ActionSubtype.Confirmed, gameTime, utcEventTime, TeamId.None));
             // The confirmation is stored under a key built from the last phase end's type and
             // number, so DeletePeriodEnd can find it from the period message alone. This throws if
             // no phase end has been recorded.
@@ -166,7 +168,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     _lastPhaseEndGameTime.Phase.Number);
             // This placeholder ActionType.None message only carries the mapping; it is added
             // directly and not logged, so it is never published.
-            _gameActionMessages.Add(ActionMessage.CreateMessage(ActionType.None, ActionSubtype.None, gameTime, utcEventTime, TeamId.Main), phaseConfirmKey);
+            _gameActionMessages.Add(Extensions.CreateMessage(ActionType.None, ActionSubtype.None, gameTime, utcEventTime, TeamId.None), phaseConfirmKey);
         }
 
         public void StartMatch(DateTime utcEventTime, int domainActionId)
@@ -176,7 +178,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             GameTime gameTime = GameTime.GameStart;
             var periodMappingKey = new DomainToDwhMappingKey(domainActionId, ActionSubtype.Start);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Game, ActionSubtype.Start, gameTime, utcEventTime), periodMappingKey);
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Game, ActionSubtype.Start, gameTime, utcEventTime), periodMappingKey);
         }
 
         public void AbandonMatch(int domainActionId, GameAbandonType type, string reason, DateTime utcEventTime, GameTime gameTime)
@@ -185,7 +187,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             _gameEndTimeUtc = utcEventTime;
 
             // Any other abandon type only updates State and the end time and sends no messages.
-            if (type == GameAbandonType.End)
+            if (type == GameAbandonType.EarlyEnd)
             {
                 HandleEarlyEndGame(domainActionId, reason, utcEventTime, gameTime);
             }
@@ -197,7 +199,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
         private void HandleAbandonGame(int domainActionId, string reason, DateTime utcEventTime, GameTime gameTime)
         {
-            var gameActionMessage = ActionMessage.CreateMessage(ActionType.Game, ActionSubtype.Abandon, gameTime, utcEventTime, TeamId.Main);
+            var gameActionMessage = Extensions.CreateMessage(ActionType.Game, ActionSubtype.Abandon, gameTime, utcEventTime, TeamId.None);
             gameActionMessage.AddQualifier(ActionQualifierName.Confirmed);
             gameActionMessage.Value = reason;
 
@@ -209,16 +211,16 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             PublishSummaryMessage();
 
             // The final status carries the last phase-end clock, not the abandonment's game time.
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.Abandoned, _lastPhaseEndGameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.Abandoned, _lastPhaseEndGameTime, utcEventTime, TeamId.None));
         }
 
         private void HandleEarlyEndGame(int domainActionId, string reason, DateTime utcEventTime, GameTime gameTime)
         {
             // When a game ends early, Finished status comes before the game-end message and
             // Complete status after the summary.
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.Finished, _lastPhaseEndGameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.Finished, _lastPhaseEndGameTime, utcEventTime, TeamId.None));
 
-            var gameEndActionMessage = ActionMessage.CreateMessage(ActionType.Game, ActionSubtype.End, gameTime, utcEventTime, TeamId.Main);
+            var gameEndActionMessage = Extensions.CreateMessage(ActionType.Game, ActionSubtype.End, gameTime, utcEventTime, TeamId.None);
             gameEndActionMessage.AddQualifier(ActionQualifierName.Confirmed);
             gameEndActionMessage.AddQualifier(ActionQualifierName.EndEarly);
             gameEndActionMessage.Value = reason;
@@ -228,7 +230,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             PublishSummaryMessage();
 
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.Complete, _lastPhaseEndGameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.Complete, _lastPhaseEndGameTime, utcEventTime, TeamId.None));
         }
 
         public void ChangePotentialInjuryTime(DateTime actualTimeUtc, GameTime gameTime, TimeSpan injuryTime)
@@ -245,7 +247,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 if (injuryTime.Minutes == 0) 
                     return;
 
-                injuryTimeActionMessage = ActionMessage.CreateMessage(ActionType.InjuryTime, gameTime, actualTimeUtc, TeamId.Main);
+                injuryTimeActionMessage = Extensions.CreateMessage(ActionType.InjuryTime, gameTime, actualTimeUtc, TeamId.None);
                 // The value is TotalMinutes in invariant culture, so a fraction can appear: 4 min
                 // 30 s gives "4.5".
                 injuryTimeActionMessage.Value = injuryTime.TotalMinutes.ToString(CultureInfo.InvariantCulture);
@@ -273,7 +275,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             var mappingKey = new DomainToDwhMappingKey(domainActionId);
             if (injuryTimeActionMessage == null)
             {
-                injuryTimeActionMessage = ActionMessage.CreateMessage(ActionType.InjuryTime, gameTime, actualTimeUtc, TeamId.Main);
+                injuryTimeActionMessage = Extensions.CreateMessage(ActionType.InjuryTime, gameTime, actualTimeUtc, TeamId.None);
                 injuryTimeActionMessage.Value =
                     injuryTime
                         .TotalMinutes
@@ -330,7 +332,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // position. Otherwise the existing one is moved there and confirmed.
             if (actionMessage == null)
             {
-                actionMessage = ActionMessage.CreateMessage(ActionType.InjuryTime, gameTime, insertedTimeUtc, TeamId.Main);
+                actionMessage = Extensions.CreateMessage(ActionType.InjuryTime, gameTime, insertedTimeUtc, TeamId.None);
                 actionMessage.Value = injuryTime.TotalMinutes.ToString(CultureInfo.InvariantCulture);
                 LogInsertedMessage(actionMessage, insertedTimeUtc, mappingKey, position.GameActionId, position.Order);
                 return;
@@ -363,8 +365,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         {
             // The adjustment is stamped with the old clock value in the current phase.
             GameTime gameTime = new GameTime(GetCurrentPhase(), oldTime);
-            ActionMessage message = ActionMessage.CreateMessage(ActionType.Clock, ActionSubtype.Adjustment, gameTime,
-                utcEventTime, TeamId.Main);
+            ActionMessage message = Extensions.CreateMessage(ActionType.Clock, ActionSubtype.Adjustment, gameTime,
+                utcEventTime, TeamId.None);
             // The value is the signed change in whole seconds, truncated. For example, 45:00 to
             // 44:30 gives "-30".
             message.Value = ((int)(newTime - oldTime).TotalSeconds).ToString();
@@ -374,16 +376,16 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         public void StartClock(TimeSpan gameTime, DateTime actualTimeUtc)
         {
             GameTime dwhGameTime = new GameTime(GetCurrentPhase(), gameTime);
-            ActionMessage message = ActionMessage.CreateMessage(ActionType.Clock, ActionSubtype.Start, dwhGameTime,
-                actualTimeUtc, TeamId.Main);
+            ActionMessage message = Extensions.CreateMessage(ActionType.Clock, ActionSubtype.Start, dwhGameTime,
+                actualTimeUtc, TeamId.None);
             LogCreatedMessage(message);
         }
 
         public void StopClock(TimeSpan gameTime, DateTime actualTimeUtc)
         {
             GameTime dwhGameTime = new GameTime(GetCurrentPhase(), gameTime);
-            ActionMessage message = ActionMessage.CreateMessage(ActionType.Clock, ActionSubtype.Stop, dwhGameTime,
-                actualTimeUtc, TeamId.Main);
+            ActionMessage message = Extensions.CreateMessage(ActionType.Clock, ActionSubtype.Stop, dwhGameTime,
+                actualTimeUtc, TeamId.None);
             LogCreatedMessage(message);
         }
 
@@ -393,8 +395,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             _gameEndTimeUtc = utcEventTime;
             var mappingKey = new DomainToDwhMappingKey(domainActionId);
             // Full time uses the clock of the last phase end, not the time of the event.
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Game, ActionSubtype.End, _lastPhaseEndGameTime, utcEventTime, TeamId.Main), mappingKey);
-            LogCreatedMessage(ActionMessage.CreateMessage(ActionType.Status, ActionSubtype.Finished, _lastPhaseEndGameTime, utcEventTime, TeamId.Main));
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Game, ActionSubtype.End, _lastPhaseEndGameTime, utcEventTime, TeamId.None), mappingKey);
+            LogCreatedMessage(Extensions.CreateMessage(ActionType.Status, ActionSubtype.Finished, _lastPhaseEndGameTime, utcEventTime, TeamId.None));
         }
 
         public void EditGameFinish(int domainActionId, DateTime editTimeUtc, TimeSpan gameTime)

@@ -9,9 +9,10 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.Logging;
 using Newtonsoft.Json.Converters;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
@@ -201,11 +202,11 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 // Cancelled and scored shots drop the blocked qualifier; a blocked shot drops the
                 // goal mouth qualifier, since the two are kept exclusive here.
-                case ShotOutcome.Cancelled:
+                case ShotOutcome.OffTarget:
                     message.Success = false;
                     message.RemoveQualifier(ActionQualifierName.Blocked);
                     break;
-                case ShotOutcome.Scored:
+                case ShotOutcome.OnTarget:
                     message.Success = true;
                     message.RemoveQualifier(ActionQualifierName.Blocked);
                     break;
@@ -292,7 +293,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 saveMessage.X = null;
                 saveMessage.Y = null;
                 saveMessage.Area = ActionArea.Undefined;
-                LogCreatedLinkedMessage(saveMessage, linkLevel: 1);
+                LogCreatedLinkedMessage(saveMessage, orderNumberOffset: 1);
             }
             else if (saveMessage != null)
             {
@@ -440,7 +441,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             // Inserts the resulting shot if it is missing, then reads it back to relink the goal;
             // the parent id becomes 0 when there is still no shot.
-            HandleShotResultingGoal(goalMessage, eventTimeUtc, goalKey, insertLinkedMessageIfMissing: true);
+            HandleShotResultingGoal(goalMessage, eventTimeUtc, goalKey, isSystemEdit: true);
 
             var shotMessage = _gameActionMessages.GetByDomainId(goalKey);
 

@@ -3,25 +3,20 @@ using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts;
-using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.LocalStorage;
-using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Messages;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Events.Aggregators;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
-using QuadeTra.LiveStats.Football.Domain.Events.GameEvents;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Events.Substitution;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.LocalStorage;
 using QuadeTra.LiveStats.Utils;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
     public sealed partial class GameValue : AggregatedValueBase
     {
-        private readonly ActionMessageLog _gameActionMessages;
 
         /// <summary>
         /// Creates, retypes or removes the reason message (foul, offside, handball) that is the
@@ -192,7 +187,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 var foulMessage = HandleFoulOrOffsideMessage(
                     domainActionId, editTimeUtc, awardedFreeKickGameTime, freeKickAwardedTeam,
                     committedPlayerId, freeKickReason!.Value,
-                    message => LogInsertedMessage(message, editTimeUtc, freeKickReasonMappingKey, domainActionId, RelativeOrder.Child),
+                    message => LogInsertedMessage(message, editTimeUtc, freeKickReasonMappingKey, domainActionId, RelativeOrder.Before),
                     message => LogEditedMessage(message, editTimeUtc)
                 );
 
@@ -505,7 +500,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     penaltyAwardedMessage,
                     penaltyTakenMessage,
                     !editedByUser,
-                    outcomeZone
+                    outcomeZone,
+                    false
                 );
             }
             else
@@ -536,7 +532,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
                         // A goal turned into a save also gets a save record. A goal turned into a
                         // miss gets only the goal deletion.
-                        if (outcome == PenaltyOutcome.Save)
+                        if (outcome == PenaltyOutcome.ShotOn)
                         {
                             HandlePenaltySave(domainPenaltyId, actualTime, true, !editedByUser);
                         }
@@ -558,7 +554,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     }
                     else
                     {
-                        CreatePenaltyGoal(domainPenaltyId, penaltyTakenMessage, outcomeZone, !editedByUser);
+                        CreatePenaltyGoal(domainPenaltyId, penaltyTakenMessage, outcomeZone, !editedByUser, false);
                     }
                 }
             }

@@ -7,12 +7,11 @@ using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Events.Board;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using DomainId = System.Int32;
-using Period = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Period;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
@@ -27,9 +26,9 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 null => message.ContainsQualifier(ActionQualifierName.OffTarget) ||
                         message.ContainsQualifier(ActionQualifierName.OnTarget),
-                PenaltyOutcome.Wide => !message.ContainsQualifier(ActionQualifierName
+                PenaltyOutcome.ShotOff => !message.ContainsQualifier(ActionQualifierName
                     .OffTarget),
-                PenaltyOutcome.Goal or PenaltyOutcome.Saved => !message.ContainsQualifier(ActionQualifierName
+                PenaltyOutcome.Goal or PenaltyOutcome.ShotOn => !message.ContainsQualifier(ActionQualifierName
                     .OnTarget),
                 _ => true
             };
@@ -195,7 +194,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 var penaltyFoul = HandlePenaltyFoul(domainPenaltyId, editTimeUtc, penaltyAwardedGameTime, penaltyAwardedToTeamId,
                     foulLocation, foulCommitterId, penaltyReason,
-                    insert: message => LogInsertedMessage(message, editTimeUtc, penaltyFoulKey, parentActionKey: penaltyAwardedKey),
+                    insert: message => LogInsertedMessage(message, editTimeUtc, penaltyFoulKey, penaltyAwardedKey, RelativeOrder.Before),
                     edit: message => LogEditedMessage(message, editTimeUtc));
 
                 HandlePenaltyFoulWon(domainPenaltyId, penaltyAwarded, penaltyFoul, editTimeUtc, penaltyFoulAgainstPlayerId, LogEditedMessage);
@@ -357,8 +356,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 // differs from the requested outcome.
                 bool retakeWasGoal = penaltyRetakesMessages[retakeNumber].Success == true;
                 EditPenaltyTakeOrRetake(penaltyRetakesMessages[retakeNumber], gameTime, penaltyAwardedMessage,
-                    wasGoalTransition: retakeWasGoal != penaltyGoal, isGoal: penaltyGoal, actualTimeUtc,
-                    editOutcome: true, penaltyOutcome, outcomeZone);
+                    outcomeChanged: retakeWasGoal != penaltyGoal, resultsInGoalNow: penaltyGoal, actualTimeUtc,
+                    editedByUser: true, penaltyOutcome, outcomeZone);
             }
         }
 

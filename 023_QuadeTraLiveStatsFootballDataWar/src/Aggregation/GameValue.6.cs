@@ -9,9 +9,9 @@ using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Utils;
-using QuadeTra.Logging.Tools;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
@@ -54,7 +54,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                                                       foulLocation,
                                                       foulCommitterId,
                                                       penaltyReason,
-                                                      message => LogInsertedMessage(message, insertTimeUtc, penaltyFoulDomainKey, position.GameActionId, position.Order));
+                                                      message => LogInsertedMessage(message, insertTimeUtc, penaltyFoulDomainKey, position.GameActionId, position.Order),
+                                                      message => LogEditedMessage(message, insertTimeUtc));
                 // The parent id must be set before the awarded message is logged, so the link is
                 // stored with it.
                 penaltyAwardedMessage.ParentMessageId = parentMessage.Id;
@@ -90,7 +91,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // The outcome None with a save is the off-target path; a Saved outcome already
             // recorded its save inside CreatePenaltyOutcome, so this branch only adds the save
             // that outcome cannot express.
-            if (outcome == PenaltyOutcome.None && wasSaved)
+            if (outcome == PenaltyOutcome.ShotOff && wasSaved)
             {
                 HandlePenaltySave(domainPenaltyId, insertTimeUtc, true, true);
             }
@@ -108,8 +109,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             penaltyRetaken.Success = false;
             penaltyRetaken.IsSystemEdit = false;
             LogCreatedLinkedMessage(penaltyRetaken,
-                                    DomainToDwhMappingKey.CreatePenaltyRetakeKey(domainPenaltyId, retakesCount),
-                                    allowOverwrite: true);
+                                    DomainToDwhMappingKey.CreatePenaltyRetakeKey(domainPenaltyId, retakesCount));
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 UpdateScore();
                 CreatePenaltyGoal(domainPenaltyId, penaltyTakenMessage, outcomeZone, isSystemEdit, isInserted);
             }
-            else if (outcome == PenaltyOutcome.Saved)
+            else if (outcome == PenaltyOutcome.ShotOn)
             {
                 // The save is flagged as a user edit only when the outcome is not a system edit.
                 HandlePenaltySave(domainPenaltyId, actualTime, true, !isSystemEdit);
@@ -285,7 +285,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 HandlePenaltyShootoutSave(domainPenaltyShootoutId, updatedTime, false, false);
             }
-            else if (outcome == PenaltyOutcome.Saved)
+            else if (outcome == PenaltyOutcome.ShotOn)
             {
                 HandlePenaltyShootoutSave(domainPenaltyShootoutId, updatedTime, true, false);
             }
@@ -303,12 +303,12 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 switch (penaltyOutcome.Value)
                 {
-                    case PenaltyOutcome.None:
+                    case PenaltyOutcome.ShotOff:
                         message.RemoveQualifier(ActionQualifierName.OnTarget);
                         message.AddQualifier(ActionQualifierName.OffTarget);
                         break;
                     case PenaltyOutcome.Goal:
-                    case PenaltyOutcome.Saved:
+                    case PenaltyOutcome.ShotOn:
                         message.RemoveQualifier(ActionQualifierName.OffTarget);
                         message.AddQualifier(ActionQualifierName.OnTarget);
                         break;
@@ -408,9 +408,9 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 // The saving team is the kicking team's opponent, and its goalkeeper is looked up
                 // as active at this shootout kick.
-                var shootoutOpponentTeamId = penaltyShootoutMessage.TeamNumber.Translate().Opponent(); ;
+                var shootoutOpponentTeamId = EventTranslator.Translate(penaltyShootoutMessage.TeamNumber).Opponent(); ;
                 saveMessage = penaltyShootoutMessage.CreateChildAction(ActionType.ShootoutSave, ActionSubtype.None);
-                saveMessage.TeamNumber = shootoutOpponentTeamId.Translate();
+                saveMessage.TeamNumber = EventTranslator.Translate(shootoutOpponentTeamId);
                 saveMessage.PlayerId = _playersOnPitchCalculator.GetActiveGoalKeeper(FixtureId, shootoutOpponentTeamId, domainPenaltyShootoutId);
                 saveMessage.Success = true;
 
@@ -422,8 +422,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             }
             else if (wasSaved && forceUpdate)
             {
-                var shootoutOpponentTeamId = penaltyShootoutMessage.TeamNumber.Translate().Opponent(); ;
-                saveMessage.TeamNumber = shootoutOpponentTeamId.Translate();
+                var shootoutOpponentTeamId = EventTranslator.Translate(penaltyShootoutMessage.TeamNumber).Opponent(); ;
+                saveMessage.TeamNumber = EventTranslator.Translate(shootoutOpponentTeamId);
                 saveMessage.PlayerId = _playersOnPitchCalculator.GetActiveGoalKeeper(FixtureId, shootoutOpponentTeamId, domainPenaltyShootoutId);
                 LogEditedMessage(saveMessage, updatedTime);
             }
@@ -504,7 +504,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             var kickMessage = GetActionMessage(domainPenaltyShootoutId);
             // Only ConfirmOriginalDecision maps to the overturned subtype. Any other VAR outcome,
             // or null, gives None.
-            var subType = varOutcome == VarOutcome.ConfirmOriginalDecision ? ActionSubtype.TakenVarOverturned : ActionSubtype.None;
+            var subType = varOutcome == VarOutcome.ActionStands ? ActionSubtype.TakenVarOverturned : ActionSubtype.None;
 
             // Any VAR outcome marks the kick as complete, and a null outcome removes the VAR
             // qualifier.

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
-using QuadeTra.LiveStats.Football.Aggregators.EventContextProvider;
-using QuadeTra.LiveStats.Football.Aggregators.EventPersonProvider;
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup;
-using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Replication;
-using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators.Extensions;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
-using QuadeTra.LiveStats.Football.Domain.Events.Passes;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
@@ -316,9 +311,10 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             LogInsertedMessage(
                 retake,
                 actualTimeUtc,
-                domainKey: DomainToDwhMappingKey.CreatePenaltyShootoutKickRetakeKey(domainPenaltyShootoutKickId,
+                DomainToDwhMappingKey.CreatePenaltyShootoutKickRetakeKey(domainPenaltyShootoutKickId,
                     retakesCount + 1),
-                parentDomainKey: new DomainToDwhMappingKey(domainPenaltyShootoutKickId));
+                new DomainToDwhMappingKey(domainPenaltyShootoutKickId),
+                RelativeOrder.Before);
         }
 
         private void EditPenaltyShootoutRetake(
@@ -518,7 +514,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             // CancelledOverturnedOriginal maps straight to VarOverturned. Any other outcome uses
             // the booking reason.
-            var subtype = varOutcome == VarOutcome.CancelledOverturnedOriginal
+            var subtype = varOutcome == VarOutcome.ActionOverturned
                 ? DataContracts.ActionSubtype.VarOverturned
                 : EventTranslator.Translate(reason);
 
@@ -638,7 +634,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         {
             if (cardType == CardType.SecondYellow)
             {
-                action.AddOrChangeQualifierValue(DataContracts.ActionQualifierName.SecondYellow);
+                action.AddQualifier(DataContracts.ActionQualifierName.SecondYellow);
             }
             else
             {

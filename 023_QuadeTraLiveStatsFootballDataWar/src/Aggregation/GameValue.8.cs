@@ -9,9 +9,10 @@ using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
 using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator.Model;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts;
-using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.GameActionUpdaters;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
 using Phase = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Phase;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {

@@ -1,22 +1,14 @@
 using System;
 using QuadeTra.LiveStats.Aggregation;
-using QuadeTra.LiveStats.Aggregation.Extensions;
-using QuadeTra.LiveStats.Football.Aggregators.Constants;
-using QuadeTra.LiveStats.Football.Aggregators.PlatoonAggregation;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
-using QuadeTra.LiveStats.Football.Domain.Shared;
-using QuadeTra.LiveStats.Football.Domain.Shared.Model;
-using QuadeTra.LiveStats.Football.Shared.DataContracts;
-using static QuadeTra.LiveStats.Football.Aggregators.Constants.FootballPeriodTypeNumbers;
-using static QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation.Extensions;
 using ActionSubtype = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.ActionSubtype;
 using ActionType = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.ActionType;
-using PeriodStatus = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PeriodStatus;
-using FootballDomainExtensions = QuadeTra.LiveStats.Football.Domain.Shared.Extensions;
-using DwhPeriod = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Period;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
+
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
@@ -95,7 +87,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             bool isConfirmed)
         {
             var actionMessage =
-                CreateMessage(ActionType.KeeperChange, actionSubtype, gameTime, actualTimeUtc, teamId);
+                Extensions.CreateMessage(ActionType.KeeperChange, actionSubtype, gameTime, actualTimeUtc, teamId);
 
             actionMessage.PlayerId = playerId;
             // Confirmed changes are logged as not possible. Every current caller passes true.
@@ -113,7 +105,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             GameActionRelativePosition position,
             DomainToDwhMappingKey mappingKey)
         {
-            var actionMessage = CreateMessage(ActionType.KeeperChange, actionSubtype, gameTime, insertedTimeUtc, teamId);
+            var actionMessage = Extensions.CreateMessage(ActionType.KeeperChange, actionSubtype, gameTime, insertedTimeUtc, teamId);
 
             actionMessage.PlayerId = playerId;
             // Inserted keeper changes are always logged as confirmed.
@@ -130,7 +122,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             // The conceded message is attributed to the opponent of teamId, so teamId is the team
             // that takes the corner. The same rule applies to throw-ins and goal kicks.
-            var cornerMessage = CreateMessage(ActionType.Corner, ActionSubtype.Conceded,
+            var cornerMessage = Extensions.CreateMessage(ActionType.Corner, ActionSubtype.Conceded,
                 gameTime, actualTimeUtc, teamId.Opponent());
 
             SetDefaultPossibleFlag(cornerMessage);
@@ -170,7 +162,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             GameTime gameTime, TeamId teamId, Location takenLocation, TimeSpan takenGameTime, 
             GameActionRelativePosition gameActionRelativePosition)
         {
-            var cornerMessage = CreateMessage(ActionType.Corner, ActionSubtype.Conceded, gameTime,
+            var cornerMessage = Extensions.CreateMessage(ActionType.Corner, ActionSubtype.Conceded, gameTime,
                 insertTimeUtc, teamId.Opponent());
             cornerMessage.SetPitchLocation(concededLocation);
             cornerMessage.Area = ActionArea.Defensive;
@@ -198,7 +190,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // As with corners, the restart resumes an interrupted game first.
             ResumeInterruptedGame(gameTime.Time, actualTimeUtc);
 
-            var throwInMessage = CreateMessage(ActionType.ThrowIn, ActionSubtype.Conceded,
+            var throwInMessage = Extensions.CreateMessage(ActionType.ThrowIn, ActionSubtype.Conceded,
                 gameTime, actualTimeUtc, teamId.Opponent());
 
             LogCreatedMessage(throwInMessage, DomainToDwhMappingKey.CreateConcededOrAwardedActionKey(domainThrowInId));
@@ -235,7 +227,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             TeamId teamId, GameTime concededTime, TimeSpan takenTime, Location takenLocation,
             Location pitchLocation, GameActionRelativePosition position)
         {
-            var throwInMessage = CreateMessage(ActionType.ThrowIn,ActionSubtype.Conceded, concededTime, insertTimeUtc, teamId.Opponent());
+            var throwInMessage = Extensions.CreateMessage(ActionType.ThrowIn,ActionSubtype.Conceded, concededTime, insertTimeUtc, teamId.Opponent());
             throwInMessage.SetPitchLocation(pitchLocation);
             throwInMessage.Area = GetActionArea(throwInMessage.TeamNumber, throwInMessage.Period, throwInMessage.PeriodType, pitchLocation);
             LogInsertedMessage(throwInMessage, insertTimeUtc,  DomainToDwhMappingKey.CreateConcededOrAwardedActionKey(domainThrowInId), position.GameActionId, position.Order);
@@ -258,7 +250,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // As with corners, the restart resumes an interrupted game first.
             ResumeInterruptedGame(gameTime.Time, actualTimeUtc);
 
-            var goalKickMessage = CreateMessage(ActionType.GoalKick, ActionSubtype.Conceded,
+            var goalKickMessage = Extensions.CreateMessage(ActionType.GoalKick, ActionSubtype.Conceded,
                 gameTime, actualTimeUtc, teamId.Opponent());
 
             // A goal kick is conceded by the attacking side, so from the conceding team's view it
@@ -298,7 +290,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         public void InsertGoalKick(int domainActionId, TeamId teamId, Location takenLocation,
             TimeSpan takenTime, GameTime gameTime, DateTime insertedTimeUtc, Location pitchLocation, GameActionRelativePosition position)
         { 
-            var goalKickMessage = CreateMessage(ActionType.GoalKick, ActionSubtype.Conceded, gameTime, insertedTimeUtc, teamId.Opponent());
+            var goalKickMessage = Extensions.CreateMessage(ActionType.GoalKick, ActionSubtype.Conceded, gameTime, insertedTimeUtc, teamId.Opponent());
             goalKickMessage.TeamNumber = EventTranslator.Translate(teamId.Opponent());
             goalKickMessage.SetPitchLocation(pitchLocation);
             goalKickMessage.Area = ActionArea.Offensive;
@@ -333,7 +325,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 // The taken half uses the conceded message's period and period type with the taken
                 // clock. The taken time is assumed to fall in the same phase.
                 var phase = new Phase(concededActionMessage.Period, concededActionMessage.PeriodType);
-                takenMessage = CreateMessage(concededActionMessage.ActionType, ActionSubtype.Taken,
+                takenMessage = Extensions.CreateMessage(concededActionMessage.ActionType, ActionSubtype.Taken,
                     new GameTime(phase, takenTime), editTimeUtc, teamId);
 
                 // The taken message is a child of the conceded message, which must already have an
@@ -374,7 +366,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
                 var takenTranslatedTeamId = EventTranslator.Translate(teamId!);
 
-                actionToTake = CreateMessage(actionToTakenFrom.ActionType, ActionSubtype.Taken, gameTime, actualTimeUtc, takenTranslatedTeamId);
+                actionToTake = Extensions.CreateMessage(actionToTakenFrom.ActionType, ActionSubtype.Taken, gameTime, actualTimeUtc, takenTranslatedTeamId);
                 actionToTake.SetPitchLocationWhereCompleted(location);
                 actionToTake.Area = GetActionArea(takenTranslatedTeamId, location);
                 actionToTake.ParentMessageId = actionToTakenFrom.Id;
@@ -458,7 +450,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         public void AddVar(int domainActionId, GameTime gameTime, DateTime actualTimeUtc)
         {
             // A VAR review starts with no team. AssignVarTeam sets it later.
-            var actionMessage = CreateMessage(ActionType.VarReview, ActionSubtype.Start, gameTime, actualTimeUtc, (TeamId) default!);
+            var actionMessage = Extensions.CreateMessage(ActionType.VarReview, ActionSubtype.Start, gameTime, actualTimeUtc, (TeamId) default!);
             // The review start is always logged as successful. The outcome is recorded separately
             // by AssignVarOutcome.
             actionMessage.Success = true;

@@ -5,8 +5,10 @@ using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using System;
+
+using GameTime = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.GameTime;
+
 
 namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 {
@@ -109,7 +111,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             // A video review that disallows the goal takes precedence over the own-goal subtype.
             // Any other video-review outcome leaves the subtype decided by the teams alone.
-            var goalSubtype = varOutcome == VarOutcome.GoalDisallowed
+            var goalSubtype = varOutcome == VarOutcome.ActionOverturned
                 ? ActionSubtype.GoalDisallowed
                 : isOwnGoal ? ActionSubtype.OwnGoal : ActionSubtype.None;
 
@@ -284,7 +286,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // removed. It is created with no team and then filled from the goal fields below.
             var isInsertEdit = shootMessage == null;
 
-            shootMessage ??= CreateMessage(ActionType.Shot, goalMessage.GetGameTime(), goalMessage.TimeActual, TeamId.None);
+            shootMessage ??= Extensions.CreateMessage(ActionType.Shot, goalMessage.GetGameTime(), goalMessage.TimeActual, TeamId.None);
             shootMessage.Clock = goalMessage.Clock;
             shootMessage.X = goalMessage.X;
             shootMessage.Y = goalMessage.Y;
@@ -369,8 +371,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
             UpdateScore();
 
-            var goalMessage = CreateMessage(ActionType.Goal, gameTime, insertTimeUtc, goalActionTeamId);
-            var shotMessage = CreateMessage(ActionType.Shot, gameTime, insertTimeUtc, goalActionTeamId);
+            var goalMessage = Extensions.CreateMessage(ActionType.Goal, gameTime, insertTimeUtc, goalActionTeamId);
+            var shotMessage = Extensions.CreateMessage(ActionType.Shot, gameTime, insertTimeUtc, goalActionTeamId);
 
             goalMessage.SetPitchLocation(pitchLocation);
             shotMessage.SetPitchLocation(pitchLocation);
@@ -499,7 +501,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
         private static ActionMessage CreateKickOffAfterScoringMessage(int scoringMessageId, DateTime eventTimeUtc, GameTime gameTime, TeamId kickOffTeamId)
         {
-            var message = CreateMessage(ActionType.KickOff, ActionSubtype.None, gameTime, eventTimeUtc, kickOffTeamId);
+            var message = Extensions.CreateMessage(ActionType.KickOff, ActionSubtype.None, gameTime, eventTimeUtc, kickOffTeamId);
             // A kick-off after a score is always placed at 50, 50.
             message.SetPitchLocation(new Location(50, 50));
             message.ParentMessageId = scoringMessageId;
@@ -533,7 +535,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // kick's game time first.
             ResumeInterruptedGame(gameTime.Time, actualTime);
 
-            var kickOffMessage = CreateMessage(ActionType.FreeKick, ActionSubtype.Awarded, gameTime, actualTime, awardedToTeamId);
+            var kickOffMessage = Extensions.CreateMessage(ActionType.FreeKick, ActionSubtype.Awarded, gameTime, actualTime, awardedToTeamId);
 
             LogCreatedMessage(kickOffMessage, DomainToDwhMappingKey.CreateConcededOrAwardedActionKey(domainActionId));
         }

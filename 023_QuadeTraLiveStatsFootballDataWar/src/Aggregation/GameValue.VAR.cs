@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions;
 using QuadeTra.LiveStats.Football.Domain.Events;
-using QuadeTra.LiveStats.Football.Domain.Events.AddGameEvent;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators;
@@ -73,11 +72,11 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 {
                     var goalAction = _actionLogAggregator.GetAction<Goal>(FixtureId, actionId);
                     EditGoal(actionId, updateTimeUtc, goalAction.Time,
-                        goalGoalForTeam: goalAction.GoalForTeam,
-                        scorerTeamId: goalAction.Scorer?.TeamId, scorerId: goalAction.Scorer?.PlayerId,
-                        goalZone: EventTranslator.Translate(goalAction.ShotTakenFrom), goalNetsSection: goalAction.GoalNetSection,
+                        goalForTeamId: goalAction.GoalForTeam,
+                        scorerTeamId: goalAction.Scorer?.TeamId, scorerPlayerId: goalAction.Scorer?.PlayerId,
+                        pitchLocation: EventTranslator.Translate(goalAction.ShotTakenFrom), goalNetSection: goalAction.GoalNetSection,
                         scoringBodyPart: goalAction.ScoringBodyPart,
-                        assistTeamId: goalAction.Assist?.TeamId, assistPlayerId: goalAction.Assist?.PlayerId,
+                        assistedByTeamId: goalAction.Assist?.TeamId, assistedByPlayerId: goalAction.Assist?.PlayerId,
                         secondAssistPlayerId: goalAction.SecondAssist?.PlayerId, description: goalAction.Description,
                         varOutcome: varOutcome);
                     break;
@@ -88,7 +87,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     // Unlike the other cases, this call passes no VAR outcome. The taken time
                     // falls back to the award time when no taken time is stored.
                     EditPenalty(actionId, updateTimeUtc, penaltyAwardedAction.Time, penaltyAwardedAction.PenaltyAwardedTeam,
-                        location: EventTranslator.Translate(penaltyAwardedAction.Location), penaltyAwardedAction.FoulCommitterId,
+                        foulLocation: EventTranslator.Translate(penaltyAwardedAction.Location), penaltyAwardedAction.FoulCommitterId,
                         penaltyAwardedAction.Reason, penaltyAwardedAction.FoulAgainstPlayerId,
                         penaltyAwardedAction.PenaltyTakerId, penaltyAwardedAction.TakenGameTime ?? penaltyAwardedAction.Time,
                         penaltyAwardedAction.Outcome, penaltyAwardedAction.WasSaved, penaltyAwardedAction.OutcomeZone,
@@ -137,7 +136,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                 LogUpdatedMessage(actionUnderReviewMessage, insertTime);
                 // Linked actions such as assists or a derived red card are removed only when the
                 // decision is overturned.
-                if (outcome == VarOutcome.Overturned)
+                if (outcome == VarOutcome.ActionOverturned)
                     DeleteLinkedActionsAfterVar(actionUnderReviewDomainId.Value, outcome, actionUnderReviewMessage, insertTime);
             }
         }
@@ -264,17 +263,17 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         }
 
         /// <summary>
-        /// The outcomes OnField and UnderReview both leave the action standing. Any other outcome
-        /// apart from Overturned only sets the "complete" marking.
+        /// ActionStands leaves the action standing. Any other outcome
+        /// apart from ActionOverturned only sets the "complete" marking.
         /// </summary>
         private void UpdateActionWithVarComplete(int varActionDomainId, ActionMessage actionMessage, VarOutcome varOutcome)
         {
             actionMessage.AddOrChangeQualifierValue(ActionQualifierName.Var, "complete");
 
-            if (varOutcome == VarOutcome.Overturned)
+            if (varOutcome == VarOutcome.ActionOverturned)
                 UpdateActionVarOverturned(varActionDomainId, actionMessage);
 
-            if (varOutcome == VarOutcome.OnField || varOutcome == VarOutcome.UnderReview)
+            if (varOutcome == VarOutcome.ActionStands)
                 UpdateActionVarStands(varActionDomainId, actionMessage);
         }
 
@@ -291,7 +290,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         /// </summary>
         private void DeleteLinkedActionsAfterVar(int domainActionId, VarOutcome varOutcome, ActionMessage actionMessage, DateTime actualTimeUtc)
         {
-            if (varOutcome != VarOutcome.Overturned)
+            if (varOutcome != VarOutcome.ActionOverturned)
                 return;
 
             if (actionMessage.IsSecondYellow())

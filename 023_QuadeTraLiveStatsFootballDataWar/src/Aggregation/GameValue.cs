@@ -4,7 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataContracts;
-using Extensions;
+using GameTime = DataContracts.GameTime;
+using Player = DataContracts.Player;
+using Statistician = DataContracts.Statistician;
+using IdMessageBase = QuadeTra.LiveStats.DataWarehouse.LiveStream.DataContracts.IdMessageBase;
+using Extensions = QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Extensions;
+using PlayingPosition = DataContracts.PlayingPosition;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog;
@@ -234,7 +239,7 @@ public sealed partial class GameValue : AggregatedValueBase
         if (needUpdateGoalKeepersChanges)
         {
             // The existing goalkeeper-change message is replaced rather than a second one added.
-            UpdateGoalKeeperChanges(utcEventTime, replaceCurrentMessage: true);
+            UpdateGoalKeeperChanges(utcEventTime, isConfirmed: true);
             RecalculateGoalKeeperStatistics(null, utcEventTime);
         }
     }
@@ -436,9 +441,9 @@ public sealed partial class GameValue : AggregatedValueBase
             GameTime.GameStart, utcEventTime);
         
         // NotSet gives a pitch message with no qualifier, not a translated value.
-        if(pitchCondition != PitchCondition.NotSet)
+        if(pitchCondition != PitchCondition.None)
         {
-            pitchConditionMessage.AddQualifier(pitchCondition.Translate());
+            pitchConditionMessage.AddQualifier(EventTranslator.Translate(pitchCondition));
         }
         
         LogCreatedMessage(pitchConditionMessage);
@@ -450,9 +455,9 @@ public sealed partial class GameValue : AggregatedValueBase
             GameTime.GameStart, utcEventTime);
         
         // NotSet gives a weather message with no qualifier.
-        if (weatherCondition != WeatherCondition.NotSet)
+        if (weatherCondition != WeatherCondition.None)
         {
-            weatherConditionMessage.AddQualifier(weatherCondition.Translate());
+            weatherConditionMessage.AddQualifier(EventTranslator.Translate(weatherCondition));
         }
         
         LogCreatedMessage(weatherConditionMessage);
@@ -473,7 +478,7 @@ public sealed partial class GameValue : AggregatedValueBase
         Period lastPhase = _phaseAggregator.GetCurrentPeriod(FixtureId);
         
         // This assumes the current period has already ended; a null end time throws here.
-        _lastPhaseEndGameTime = new GameTime(lastPhase.Id.Number, lastPhase.Id.Type.Translate(), lastPhase.EndedTime!.Value);
+        _lastPhaseEndGameTime = new GameTime(lastPhase.Id.Number, EventTranslator.Translate(lastPhase.Id.Type), lastPhase.EndedTime!.Value);
 
         // Deleting a phase setup confirms the previous period's end at its recorded end time.
         LogCreatedMessage(Extensions.CreateMessage(

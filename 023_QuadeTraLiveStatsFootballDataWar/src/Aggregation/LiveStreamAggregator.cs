@@ -35,7 +35,6 @@ using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.Substitutions;
 using QuadeTra.LiveStats.Football.Domain.Events.ThrowIn;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
-using QuadeTra.LiveStats.Football.Domain.Shared.Risks;
 using QuadeTra.LiveStats.LocalStorage.Streaming;
 using QuadeTra.LiveStats.Publish.Interfaces;
 using QuadeTra.LiveStats.Publish.Models;
@@ -106,7 +105,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         #endregion
 
         private bool IsPublishEnabled(string fixtureId) =>
-            _publishStateHandler.GetPublishState(fixtureId, PublishType.WebcastConnection).IsEnabled;
+            _publishStateHandler.GetPublishState(fixtureId, PublishType.LiveStream).IsEnabled;
 
         private void PublishStatusStarted(object sender, LiveStreamPublishStateEventArgs e)
         {
@@ -513,7 +512,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
         private static void ApplyEvent(ShotSaveAssignedEvent @event, GameValue game)
         {
-            game.HandleShotSave(@event.GameActionId, @event.WasSaved, @event.IsTeamSave, @event.UtcEventTime);
+            game.HandleShotSave(@event.GameActionId, @event.WasSaved == true, @event.IsTeamSave, @event.UtcEventTime);
         }
 
         private static void ApplyEvent(ShotEditedEvent @event, GameValue game)
@@ -1052,12 +1051,12 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
         private static void ApplyEvent(StartClockEvent @event, GameValue game)
         {
-            game.StartClock(@event.GameTime, @event.ActualTimeUtc);
+            game.StartClock(@event.GameTime.Time, @event.ActualTimeUtc);
         }
 
         private static void ApplyEvent(StopClockEvent @event, GameValue game)
         {
-            game.StopClock(@event.GameTime, @event.ActualTimeUtc);
+            game.StopClock(@event.GameTime.Time, @event.ActualTimeUtc);
         }
 
         #endregion
@@ -1194,12 +1193,12 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
         private static void ApplyEvent(VarInsertedEvent @event, GameValue game)
         {
-            game.InsertVar(@event.GameActionId, @event.ActionUnderReviewId, EventTranslator.Translate(@event.GameTime), @event.TeamId, @event.Outcome, @event.Reason, @event.GameActionRelativePosition, @event.InsertTimeUtc);
+            game.InsertVar(@event.GameActionId, @event.ActionUnderReviewId, EventTranslator.Translate(@event.GameTime), @event.TeamId, @event.Outcome.Value, @event.Reason, @event.GameActionRelativePosition, @event.InsertTimeUtc);
         }
 
         private static void ApplyEvent(VarEditedEvent @event, GameValue game)
         {
-            game.EditVar(@event.GameActionId, @event.ActionUnderReviewId, @event.Outcome, @event.Reason, @event.PhaseTime, @event.EditTimeUtc);
+            game.EditVar(@event.GameActionId, @event.ActionUnderReviewId, @event.Outcome.Value, @event.Reason, @event.PhaseTime, @event.EditTimeUtc);
         }
         #endregion
 
@@ -1557,7 +1556,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         private void LiveStreamClientDisconnected(object sender, DisconnectEventArgs e)
         {
             LiveStreamStatus status = e.IsError
-                ? LiveStreamStatus.ConnectionFailed
+                ? LiveStreamStatus.ConnectionFailure
                 : LiveStreamStatus.Disconnected;
 
             LiveStreamStatusChanged?.Invoke(this, new LiveStreamStatusChangedEventArgs(status, e.Message));

@@ -96,14 +96,14 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.OfficialType Translate(QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType officialType) =>
             officialType switch
             {
-                QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.SecondReferee or
-                QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.AssistantReferee =>
+                QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.AssistantReferee1 or
+                QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.AssistantReferee2 =>
                     QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.OfficialType.AssistantReferee,
                 QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.FourthOfficial =>
                     QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.OfficialType.FourthOfficial,
                 QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.Referee =>
                     QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.OfficialType.Referee,
-                QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.Commissioner =>
+                QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.MatchCommissioner =>
                     QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.OfficialType.Commissioner,
                 QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType.AlternateOfficial =>
                     QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.OfficialType.AlternateOfficial,
@@ -136,7 +136,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
                     {
                         teamDto.Coach = Translate(s);
                     }
-                    else if (s.Type == StaffType.Assistant)
+                    else if (s.Type == StaffType.AssistantCoach)
                     {
                         // Only the first two active assistants are kept, in input order; any
                         // further assistants are dropped without a log entry.
@@ -174,7 +174,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static bool? Translate(TeamAdvantage teamAdvantage) =>
             teamAdvantage switch
             {
-                TeamAdvantage.Unspecified => null,
+                TeamAdvantage.None => null,
                 TeamAdvantage.Home => new bool?(true),
                 TeamAdvantage.Away => new bool?(false),
                 _ => throw new ArgumentOutOfRangeException($"Unknown {nameof(teamAdvantage)} value: {teamAdvantage}")
@@ -237,17 +237,17 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.RightWinger: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.RightWinger;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.LeftForward: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.LeftForward;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.RightForward: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.RightForward;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterAttackingMidfielder: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterAttackingMidfield;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterDefensiveMidfielder: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterDefensiveMidfield;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.LeftMidfielder: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.LeftMidfield;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.RightMidfielder: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.RightMidfield;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterMidfielder: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterMidfield;
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterAttackingMidfield: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterAttackingMidfield;
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterDefensiveMidfield: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterDefensiveMidfield;
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.LeftMidfield: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.LeftMidfield;
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.RightMidfield: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.RightMidfield;
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterMidfield: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterMidfield;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.LeftBack: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.LeftBack;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.RightBack: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.RightBack;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.RightWingBack: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.RightWingBack;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.LeftWingBack: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.LeftWingBack;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.CenterBack: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.CenterBack;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.Goalkeeper: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.GoalKeeper;
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.GoalKeeper: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.GoalKeeper;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.Forward: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.Forward;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.Defender: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.Defender;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition.Midfielder: return QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.PlayingPosition.Midfielder;
@@ -272,22 +272,22 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
             };
 
         /// <summary>
-        /// A missing team and TeamId.Unassigned both give null, so the feed cannot distinguish
+        /// A missing team and TeamId.None both give null, so the feed cannot distinguish
         /// them.
         /// </summary>
         public static int? Translate(TeamId? teamId) =>
             teamId.HasValue ? Translate(teamId.Value) : null;
 
         /// <summary>
-        /// Home is team number 1 and Away is 2; the reverse mapping below relies on the same
+        /// TeamOne is team number 1 and TeamTwo is 2; the reverse mapping below relies on the same
         /// numbering.
         /// </summary>
         public static int? Translate(TeamId teamId) =>
             teamId switch
             {
-                TeamId.Unassigned => null,
-                TeamId.Home => new int?(1),
-                TeamId.Away => new int?(2),
+                TeamId.None => null,
+                TeamId.TeamOne => new int?(1),
+                TeamId.TeamTwo => new int?(2),
                 _ => throw new ArgumentOutOfRangeException("teamId", teamId, null)
             };
 
@@ -296,18 +296,18 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
             {
                 PhaseType.Regular => PeriodType.Regular,
                 PhaseType.ExtraTime => PeriodType.ExtraTime,
-                PhaseType.PenaltyShootOut => PeriodType.PenaltyShootOut,
+                PhaseType.Shootout => PeriodType.PenaltyShootOut,
                 _ => throw new ArgumentOutOfRangeException("value", value, $"Unexpected phase type: {value}.")
             };
 
         public static ActionArea Translate(DangerZone value) =>
             value switch
             {
-                DangerZone.Undefined => ActionArea.Undefined,
-                DangerZone.Attacking => ActionArea.Offensive,
-                DangerZone.AttackingMidfield => ActionArea.OffensiveMidfield,
-                DangerZone.Defending => ActionArea.Defensive,
-                DangerZone.DefendingMidfield => ActionArea.DefensiveMidfield,
+                DangerZone.Unspecified => ActionArea.Undefined,
+                DangerZone.AttackingThird => ActionArea.Offensive,
+                DangerZone.MidfieldRight => ActionArea.OffensiveMidfield,
+                DangerZone.DefensiveThird => ActionArea.Defensive,
+                DangerZone.MidfieldLeft => ActionArea.DefensiveMidfield,
                 _ => throw new ArgumentOutOfRangeException("value", value, $"Unexpected danger zone type: {value}.")
             };
 
@@ -338,8 +338,6 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
                 GameInterruptReason.Spectator => ActionQualifierName.Spectator,
                 GameInterruptReason.Weather => ActionQualifierName.Weather,
                 GameInterruptReason.Medical => ActionQualifierName.Medical,
-                GameInterruptReason.Violence => ActionQualifierName.Violence,
-                GameInterruptReason.DrinksBreak => ActionQualifierName.DrinksBreak,
                 _ => throw new InvalidOperationException($"Game interruption reason {reason} cannot be converted to dwh qualifier.")
             };
 
@@ -350,12 +348,12 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static string Translate(GoalNetSection goalNetSection) =>
             goalNetSection switch
             {
-                GoalNetSection.UpperLeft => "highleft",
-                GoalNetSection.UpperCenter => "highcenter",
-                GoalNetSection.UpperRight => "highright",
-                GoalNetSection.LowerLeft => "lowleft",
-                GoalNetSection.LowerCenter => "lowcenter",
-                GoalNetSection.LowerRight => "lowright",
+                GoalNetSection.TopLeft => "highleft",
+                GoalNetSection.TopCenter => "highcenter",
+                GoalNetSection.TopRight => "highright",
+                GoalNetSection.BottomLeft => "lowleft",
+                GoalNetSection.BottomCenter => "lowcenter",
+                GoalNetSection.BottomRight => "lowright",
                 _ => throw new ArgumentOutOfRangeException("goalNetSection", goalNetSection, null)
             };
 
@@ -371,20 +369,20 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static string Translate(ShotOutcomeZone shotOutcomeZone) =>
             shotOutcomeZone switch
             {
-                ShotOutcomeZone.UpperLeft => "highleft",
-                ShotOutcomeZone.UpperCenter => "highcenter",
-                ShotOutcomeZone.UpperRight => "highright",
-                ShotOutcomeZone.LowerLeft => "lowleft",
-                ShotOutcomeZone.LowerCenter => "lowcenter",
-                ShotOutcomeZone.LowerRight => "lowright",
-                ShotOutcomeZone.LeftPost => "woodworkleft",
-                ShotOutcomeZone.UnderCrossBar => "woodworkhigh",
-                ShotOutcomeZone.RightPost => "woodworkright",
-                ShotOutcomeZone.WideLeft => "outleft",
-                ShotOutcomeZone.TopLeft => "outhighleft",
-                ShotOutcomeZone.Over => "outhigh",
-                ShotOutcomeZone.TopRight => "outhighright",
-                ShotOutcomeZone.WideRight => "outright",
+                ShotOutcomeZone.GoalNetTopLeft => "highleft",
+                ShotOutcomeZone.GoalNetTopCenter => "highcenter",
+                ShotOutcomeZone.GoalNetTopRight => "highright",
+                ShotOutcomeZone.GoalNetBottomLeft => "lowleft",
+                ShotOutcomeZone.GoalNetBottomCenter => "lowcenter",
+                ShotOutcomeZone.GoalNetBottomRight => "lowright",
+                ShotOutcomeZone.WoodworkLeft => "woodworkleft",
+                ShotOutcomeZone.WoodworkTop => "woodworkhigh",
+                ShotOutcomeZone.WoodworkRight => "woodworkright",
+                ShotOutcomeZone.OutLeft => "outleft",
+                ShotOutcomeZone.OutLeftTop => "outhighleft",
+                ShotOutcomeZone.OutTop => "outhigh",
+                ShotOutcomeZone.OutRightTop => "outhighright",
+                ShotOutcomeZone.OutRight => "outright",
                 _ => throw new ArgumentOutOfRangeException("shotOutcomeZone", shotOutcomeZone, null)
             };
 
@@ -403,8 +401,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
             {
                 CardType.Red => ActionType.CardRed,
                 CardType.Yellow => ActionType.CardYellow,
-                CardType.Green => ActionType.CardYellow,
-                CardType.Blue => ActionType.CardYellow,
+                CardType.SecondYellow => ActionType.CardYellow,
+                CardType.SinBin => ActionType.CardYellow,
                 _ => throw new ArgumentOutOfRangeException("cardType", cardType, null)
             };
 
@@ -415,22 +413,22 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side Translate(AttackDirection attackDirection) =>
             attackDirection switch
             {
-                AttackDirection.Left => QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side.Left,
-                AttackDirection.Right => QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side.Right,
+                AttackDirection.ToLeft => QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side.Left,
+                AttackDirection.ToRight => QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side.Right,
                 _ => QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side.None
             };
 
         /// <summary>
-        /// The reverse mapping sends Side.None and any other side to AttackDirection.Unknown, so a
+        /// The reverse mapping sends Side.None and any other side to AttackDirection.Undefined, so a
         /// direction that was not Left or Right comes back as Unknown rather than as its original
         /// value.
         /// </summary>
         public static AttackDirection Translate(QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.DataContracts.Side side) =>
             side switch
             {
-                DataContracts.Side.Left => AttackDirection.Left,
-                DataContracts.Side.Right => AttackDirection.Right,
-                _ => AttackDirection.Unknown
+                DataContracts.Side.Left => AttackDirection.ToLeft,
+                DataContracts.Side.Right => AttackDirection.ToRight,
+                _ => AttackDirection.Undefined
             };
 
         /// <summary>
@@ -458,24 +456,24 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
                 BookingReason.TimeWasting => ActionSubtype.TimeWasting,
                 BookingReason.DeniedGoalscoringChance => ActionSubtype.DeniedGoalscoringChance,
                 BookingReason.SeriousFoulPlay => ActionSubtype.SeriousFoulPlay,
-                BookingReason.ViolentAnticipation => ActionSubtype.ViolentConduct,
+                BookingReason.ViolentConduct => ActionSubtype.ViolentConduct,
                 BookingReason.Unsporting => ActionSubtype.Unsporting,
-                BookingReason.JoiningInAFight => ActionSubtype.Fighting,
-                BookingReason.FieldParticipantStraightBooking => ActionSubtype.Straight,
-                BookingReason.Assault => ActionSubtype.RefereeAssault,
-                BookingReason.AbusiveConduct => ActionSubtype.AbusiveConduct,
+                BookingReason.Fighting => ActionSubtype.Fighting,
+                BookingReason.Straight => ActionSubtype.Straight,
+                BookingReason.RefereeAssault => ActionSubtype.RefereeAssault,
+                BookingReason.AbusiveLanguage => ActionSubtype.AbusiveConduct,
                 BookingReason.Spitting => ActionSubtype.Spitting,
-                BookingReason.Distance => ActionSubtype.FailToRespectDistance,
+                BookingReason.FailToRespectDistance => ActionSubtype.FailToRespectDistance,
                 BookingReason.ReenterField => ActionSubtype.ReenterField,
                 BookingReason.LeaveField => ActionSubtype.LeaveField,
-                BookingReason.DenyingOfGoalScoringOpportunityInsidePenaltyArea => ActionSubtype.DOGSOInsidePA,
+                BookingReason.DeniedGoalscoringChanceInPenaltyArea => ActionSubtype.DOGSOInsidePA,
                 BookingReason.TeamOfficialCaution => ActionSubtype.TeamOfficialCaution,
-                BookingReason.EnteringReviewAreaCaution => ActionSubtype.EnterRRA,
-                BookingReason.ExcessiveVarSignal => ActionSubtype.ExcessiveVARSignal,
-                BookingReason.DenyingOfGoalScoringOpportunityByHandballInsidePenaltyArea => ActionSubtype.DOGSOHandball,
-                BookingReason.DenyingOfGoalScoringOpportunityOutsidePenaltyArea => ActionSubtype.DOGSOOutsidePA,
+                BookingReason.EnterRefereeRestrictedArea => ActionSubtype.EnterRRA,
+                BookingReason.ExcessiveVARSignal => ActionSubtype.ExcessiveVARSignal,
+                BookingReason.DeniedGoalscoringChanceHandball => ActionSubtype.DOGSOHandball,
+                BookingReason.DeniedGoalscoringChanceOutsidePenaltyArea => ActionSubtype.DOGSOOutsidePA,
                 BookingReason.TeamOfficialSendOff => ActionSubtype.TeamOfficialSendOff,
-                BookingReason.EnteringReviewAreaSendOff => ActionSubtype.EnteringVOR,
+                BookingReason.EnteringVideoOperationRoom => ActionSubtype.EnteringVOR,
                 _ => throw new ArgumentOutOfRangeException("bookingReason", bookingReason, null)
             };
 
@@ -485,8 +483,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static ActionSubtype Translate(PenaltyReason penaltyReason) =>
             penaltyReason switch
             {
-                PenaltyReason.None => ActionSubtype.None,
-                PenaltyReason.Technical => ActionSubtype.Other,
+                PenaltyReason.Foul => ActionSubtype.None,
+                PenaltyReason.Offence => ActionSubtype.Other,
                 PenaltyReason.Handball => ActionSubtype.Handball,
                 _ => throw new ArgumentOutOfRangeException("penaltyReason", penaltyReason, null)
             };
@@ -495,7 +493,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
             reason switch
             {
                 FreeKickReason.Foul => new MessageType(ActionType.Foul, ActionSubtype.None),
-                FreeKickReason.Technical => new MessageType(ActionType.Foul, ActionSubtype.Other),
+                FreeKickReason.Offence => new MessageType(ActionType.Foul, ActionSubtype.Other),
                 FreeKickReason.Offside => new MessageType(ActionType.Offside, ActionSubtype.None),
                 FreeKickReason.Handball => new MessageType(ActionType.Foul, ActionSubtype.Handball),
                 _ => throw new ArgumentOutOfRangeException("reason", reason, null)
@@ -504,16 +502,14 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static ActionQualifierName Translate(GameDelayReason reason) =>
             reason switch
             {
-                GameDelayReason.PreviousMatch => ActionQualifierName.PrevGame,
+                GameDelayReason.PreviousGame => ActionQualifierName.PrevGame,
                 GameDelayReason.Early => ActionQualifierName.Early,
-                GameDelayReason.Team => ActionQualifierName.TeamLate,
+                GameDelayReason.TeamLate => ActionQualifierName.TeamLate,
                 GameDelayReason.Equipment => ActionQualifierName.Equipment,
                 GameDelayReason.Medical => ActionQualifierName.Medical,
                 GameDelayReason.Spectator => ActionQualifierName.Spectator,
                 GameDelayReason.Venue => ActionQualifierName.Venue,
                 GameDelayReason.Weather => ActionQualifierName.Weather,
-                GameDelayReason.Officials => ActionQualifierName.OfficialsLate,
-                GameDelayReason.Violence => ActionQualifierName.Violence,
                 _ => throw new ArgumentOutOfRangeException("reason", reason, null)
             };
 
@@ -529,7 +525,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
             {
                 PeriodType.Regular => PhaseType.Regular,
                 PeriodType.ExtraTime => PhaseType.ExtraTime,
-                PeriodType.PenaltyShootOut => PhaseType.PenaltyShootOut,
+                PeriodType.PenaltyShootOut => PhaseType.Shootout,
                 _ => throw new ArgumentOutOfRangeException("value", value, $"Unexpected period type: {value}.")
             };
 
@@ -537,18 +533,18 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
             new QuadeTra.LiveStats.Football.Domain.Events.Phases.Phase(phase.Number, Translate(phase.Type));
 
         /// <summary>
-        /// Reverse of the team mapping: null gives Unassigned, 1 gives Home, 2 gives Away, and any
+        /// Reverse of the team mapping: null gives None, 1 gives TeamOne, 2 gives TeamTwo, and any
         /// other number such as 0 or 3 throws.
         /// </summary>
         public static TeamId Translate(int? teamNumber)
         {
-            if (!teamNumber.HasValue) return TeamId.Unassigned;
+            if (!teamNumber.HasValue) return TeamId.None;
             // The value is known to be present here, so GetValueOrDefault returns the real number
             // and never the default 0.
             return teamNumber.GetValueOrDefault() switch
             {
-                1 => TeamId.Home,
-                2 => TeamId.Away,
+                1 => TeamId.TeamOne,
+                2 => TeamId.TeamTwo,
                 _ => throw new ArgumentOutOfRangeException("teamNumber", teamNumber, null)
             };
         }
@@ -574,7 +570,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
                 VarReason.Unknown => "unknown",
                 VarReason.Goal => "goal",
                 VarReason.Penalty => "penalty",
-                VarReason.Red => "redCard",
+                VarReason.RedCard => "redCard",
                 VarReason.MistakenIdentity => "mistakenidentity",
                 _ => throw new ArgumentOutOfRangeException("varReason", varReason, $"Unexpected Var Reason type: {varReason}.")
             };
@@ -582,8 +578,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
         public static string Translate(VarOutcome varOutcome) =>
             varOutcome switch
             {
-                VarOutcome.OverTurn => "overturned",
-                VarOutcome.Pass => "pass",
+                VarOutcome.ActionOverturned => "overturned",
+                VarOutcome.ActionStands => "pass",
                 VarOutcome.NewAction => "newaction",
                 VarOutcome.NoAction => "noaction",
                 _ => throw new ArgumentOutOfRangeException("varOutcome", varOutcome, $"Unexpected var outcome type: {varOutcome}.")
@@ -610,9 +606,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Translators
                 WeatherCondition.Rain => ActionQualifierName.Rain,
                 WeatherCondition.Snow => ActionQualifierName.Snow,
                 WeatherCondition.Fog => ActionQualifierName.Fog,
-                WeatherCondition.PartlyCloudy => ActionQualifierName.PartlyCloudy,
-                WeatherCondition.Windy => ActionQualifierName.Windy,
-                WeatherCondition.Indoor => ActionQualifierName.Indoor,
+                WeatherCondition.Roof => ActionQualifierName.Indoor,
                 _ => throw new ArgumentOutOfRangeException("weatherCondition", weatherCondition, $"Unexpected weather condition type: {weatherCondition}.")
             };
 

@@ -20,7 +20,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse
         /// Returns null for a null fixture. Each section of the setup is null when its source part
         /// is missing, so a fixture without teams still yields a GameSetup.
         /// </summary>
-        public static GameSetup Translate(Fixture fixture)
+        public static GameSetup Translate(this Fixture fixture)
         {
             if (fixture == null)
             {
@@ -79,7 +79,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse
 
             var result = new QuadeTra.LiveStats.Football.LocalStorage.PreGameData.Team
             {
-                Players = source.Players?.Select(Translate).OrderByDescending(p => p.PlayingPosition == PlayingPosition.Goalkeeper).ThenBy(p => string.IsNullOrEmpty(p.ShirtNumber)).ThenBy(p =>
+                Players = source.Players?.Select(Translate).OrderByDescending(p => p.PlayingPosition == PlayingPosition.GoalKeeper).ThenBy(p => string.IsNullOrEmpty(p.ShirtNumber)).ThenBy(p =>
                 {
                     int.TryParse(p.ShirtNumber, out var result);
                     return result;
@@ -180,46 +180,43 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse
             switch (source)
             {
                 case PreMatch.DataContracts.PlayingPosition.Goalkeeper:
-                    return PlayingPosition.Goalkeeper;
+                    return PlayingPosition.GoalKeeper;
                 case PreMatch.DataContracts.PlayingPosition.CenterBack:
-                    return PlayingPosition.CenterDefender;
+                    return PlayingPosition.CenterBack;
                 case PreMatch.DataContracts.PlayingPosition.LeftBack:
-                    return PlayingPosition.LeftFullBack;
-                case PreMatch.DataContracts.PlayingPosition.RightBack:
-                    return PlayingPosition.RightFullBack;
-                // The local position names do not mirror the source names. LeftHalf and RightHalf
-                // map to the local LeftBack and RightBack, while the source backs map to the
-                // full-back values. Keep the pairs aligned when editing.
-                case PreMatch.DataContracts.PlayingPosition.LeftHalf:
                     return PlayingPosition.LeftBack;
-                case PreMatch.DataContracts.PlayingPosition.RightHalf:
+                case PreMatch.DataContracts.PlayingPosition.RightBack:
                     return PlayingPosition.RightBack;
+                case PreMatch.DataContracts.PlayingPosition.LeftHalf:
+                    return PlayingPosition.LeftWingBack;
+                case PreMatch.DataContracts.PlayingPosition.RightHalf:
+                    return PlayingPosition.RightWingBack;
                 case PreMatch.DataContracts.PlayingPosition.Sweeper:
-                    return PlayingPosition.LibroFlatDefense;
+                    return PlayingPosition.CenterBack;
                 case PreMatch.DataContracts.PlayingPosition.WingBack:
-                    return PlayingPosition.WingBack;
+                    return PlayingPosition.Defender;
                 case PreMatch.DataContracts.PlayingPosition.DefensiveMidfielder:
-                    return PlayingPosition.DefenceMidfielder;
+                    return PlayingPosition.CenterDefensiveMidfield;
                 case PreMatch.DataContracts.PlayingPosition.CentralMidfielder:
-                    return PlayingPosition.InnerMidfielder;
+                    return PlayingPosition.CenterMidfield;
                 case PreMatch.DataContracts.PlayingPosition.LeftMidfielder:
-                    return PlayingPosition.WingerOutsideLeft;
+                    return PlayingPosition.LeftMidfield;
                 case PreMatch.DataContracts.PlayingPosition.RightMidfielder:
-                    return PlayingPosition.WingerOutsideRight;
+                    return PlayingPosition.RightMidfield;
                 case PreMatch.DataContracts.PlayingPosition.AttackingMidfielder:
-                    return PlayingPosition.AttackingMidfielder;
+                    return PlayingPosition.CenterAttackingMidfield;
                 case PreMatch.DataContracts.PlayingPosition.LeftWingForward:
-                    return PlayingPosition.WingerInsideLeft;
+                    return PlayingPosition.LeftWinger;
                 case PreMatch.DataContracts.PlayingPosition.RightWingForward:
-                    return PlayingPosition.WingerInsideRight;
+                    return PlayingPosition.RightWinger;
                 case PreMatch.DataContracts.PlayingPosition.SecondStriker:
-                    return PlayingPosition.SecondStriker;
+                    return PlayingPosition.Forward;
                 case PreMatch.DataContracts.PlayingPosition.CenterForward:
-                    return PlayingPosition.CenterForward;
+                    return PlayingPosition.Striker;
                 case PreMatch.DataContracts.PlayingPosition.Striker:
                     return PlayingPosition.Striker;
                 case PreMatch.DataContracts.PlayingPosition.Substitute:
-                    return PlayingPosition.Substitute;
+                    return null;
                 // An Unknown position is stored as no position, the same as a missing one.
                 case PreMatch.DataContracts.PlayingPosition.Unknown:
                     return null;
