@@ -24,9 +24,9 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         public static bool ?Translate(TeamAdvantage teamAdvantage) =>
             teamAdvantage switch
             {
-                TeamAdvantage.IsNeutral => null,
-                TeamAdvantage.IsHome => true,
-                TeamAdvantage.IsAway => false,
+                TeamAdvantage.None => null,
+                TeamAdvantage.Home => true,
+                TeamAdvantage.Away => false,
                 _ => throw new ArgumentOutOfRangeException($"Unknown {nameof(teamAdvantage)} value: {teamAdvantage}")
             };
 
@@ -34,13 +34,13 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Inverse of the PeriodType overload below; adding a phase or period needs a case in both
         /// so round trips keep working.
         /// </summary>
-        public static PeriodType Translate(PhaseType phaseType)
+        public static PeriodType Translate(this PhaseType phaseType)
         {
             switch (phaseType)
             {
-                case PhaseType.RegularTime: return PeriodType.Regular;
-                case PhaseType.Overtime: return PeriodType.Overtime;
-                case PhaseType.PenaltyShootout: return PeriodType.PenaltyShootout;
+                case PhaseType.Regular: return PeriodType.Regular;
+                case PhaseType.ExtraTime: return PeriodType.Overtime;
+                case PhaseType.Shootout: return PeriodType.PenaltyShootout;
             }
             throw new ArgumentOutOfRangeException(nameof(phaseType), phaseType, null);
         }
@@ -49,16 +49,16 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         {
             switch (periodType)
             {
-                case PeriodType.Regular: return PhaseType.RegularTime;
-                case PeriodType.Overtime: return PhaseType.Overtime;
-                case PeriodType.PenaltyShootout: return PhaseType.PenaltyShootout;
+                case PeriodType.Regular: return PhaseType.Regular;
+                case PeriodType.Overtime: return PhaseType.ExtraTime;
+                case PeriodType.PenaltyShootout: return PhaseType.Shootout;
             }
             throw new ArgumentOutOfRangeException(nameof(periodType), periodType, null);
         }
         /// <summary>
         /// A missing team and TeamId.None both become null in the feed.
         /// </summary>
-        public static int? Translate(TeamId? teamId)
+        public static int? Translate(this TeamId? teamId)
         {
             if (teamId == null)
             {
@@ -70,15 +70,15 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// <summary>
         /// Home is always 1 and Away always 2; None has no number.
         /// </summary>
-        public static int? Translate(TeamId teamId)
+        public static int? Translate(this TeamId teamId)
         {
             switch (teamId)
             {
                 case TeamId.None:
                     return null;
-                case TeamId.Home:
+                case TeamId.TeamOne:
                     return 1;
-                case TeamId.Away:
+                case TeamId.TeamTwo:
                     return 2;
             }
             throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);
@@ -88,16 +88,16 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Inverse of the TeamId overload: null gives TeamId.None, and any number other than 1 or 2
         /// throws, so 0 or 3 is rejected.
         /// </summary>
-        public static TeamId Translate(int? teamNumber)
+        public static TeamId Translate(this int? teamNumber)
         {
             switch (teamNumber)
             {
                 case null:
                     return TeamId.None;
                 case 1:
-                    return TeamId.Home;
+                    return TeamId.TeamOne;
                 case 2:
-                    return TeamId.Away;
+                    return TeamId.TeamTwo;
             }
             throw new ArgumentOutOfRangeException(nameof(teamNumber), teamNumber, null);
         }
@@ -106,11 +106,11 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// PreGame, Early and TeamLate exist only as delay reasons; the remaining names are shared
         /// with interrupt reasons and map to the same QualifierName.
         /// </summary>
-        public static QualifierName Translate(GameDelayReason gameDelayReason)
+        public static QualifierName Translate(this GameDelayReason gameDelayReason)
         {
             switch (gameDelayReason)
             {
-                case GameDelayReason.PreGame:
+                case GameDelayReason.PreviousGame:
                     return QualifierName.PreGame;
                 case GameDelayReason.Early:
                     return QualifierName.Early;
@@ -135,7 +135,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Violence and DrinksBreak exist only as interrupt reasons; the other cases share their
         /// QualifierName with delay reasons.
         /// </summary>
-        public static QualifierName Translate(GameInterruptReason gameInterruptReason)
+        public static QualifierName Translate(this GameInterruptReason gameInterruptReason)
         {
             switch (gameInterruptReason)
             {
@@ -149,10 +149,6 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
                     return QualifierName.Venue;
                 case GameInterruptReason.Weather:
                     return QualifierName.Weather;
-                case GameInterruptReason.Violence:
-                    return QualifierName.Violence;
-                case GameInterruptReason.DrinksBreak:
-                    return QualifierName.DrinksBreak;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(gameInterruptReason), gameInterruptReason, null);
             }
@@ -162,35 +158,35 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Covers on-target, woodwork and off-target zones; the six on-target zones share
         /// QualifierValue members with GoalNetSection.
         /// </summary>
-        public static QualifierValue Translate(ShotOutcomeZone shotOutcomeZone)
+        public static QualifierValue Translate(this ShotOutcomeZone shotOutcomeZone)
         {
             switch (shotOutcomeZone)
             {
-                case ShotOutcomeZone.HighLeft:
+                case ShotOutcomeZone.GoalNetTopLeft:
                     return QualifierValue.HighLeft;
-                case ShotOutcomeZone.HighCenter:
+                case ShotOutcomeZone.GoalNetTopCenter:
                     return QualifierValue.HighCenter;
-                case ShotOutcomeZone.HighRight:
+                case ShotOutcomeZone.GoalNetTopRight:
                     return QualifierValue.HighRight;
-                case ShotOutcomeZone.LowLeft:
+                case ShotOutcomeZone.GoalNetBottomLeft:
                     return QualifierValue.LowLeft;
-                case ShotOutcomeZone.LowCenter:
+                case ShotOutcomeZone.GoalNetBottomCenter:
                     return QualifierValue.LowCenter;
-                case ShotOutcomeZone.LowRight:
+                case ShotOutcomeZone.GoalNetBottomRight:
                     return QualifierValue.LowRight;
-                case ShotOutcomeZone.WoodWorkLeft:
+                case ShotOutcomeZone.WoodworkLeft:
                     return QualifierValue.WoodWorkLeft;
-                case ShotOutcomeZone.WoodWorkHigh:
+                case ShotOutcomeZone.WoodworkTop:
                     return QualifierValue.WoodWorkHigh;
-                case ShotOutcomeZone.WoodWorkRight:
+                case ShotOutcomeZone.WoodworkRight:
                     return QualifierValue.WoodWorkRight;
                 case ShotOutcomeZone.OutLeft:
                     return QualifierValue.OutLeft;
-                case ShotOutcomeZone.OutHighLeft:
+                case ShotOutcomeZone.OutLeftTop:
                     return QualifierValue.OutHighLeft;
-                case ShotOutcomeZone.OutHigh:
+                case ShotOutcomeZone.OutTop:
                     return QualifierValue.OutHigh;
-                case ShotOutcomeZone.OutHighRight:
+                case ShotOutcomeZone.OutRightTop:
                     return QualifierValue.OutHighRight;
                 case ShotOutcomeZone.OutRight:
                     return QualifierValue.OutRight;
@@ -204,11 +200,11 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Left. Unlike the other enum mappings, any unlisted value gives Unspecified rather than
         /// throwing.
         /// </summary>
-        public static ActionSide Translate(AttackDirection attackDirection) =>
+        public static ActionSide Translate(this AttackDirection attackDirection) =>
             attackDirection switch
             {
-                AttackDirection.RightToLeft => ActionSide.Left,
-                AttackDirection.LeftToRight => ActionSide.Right,
+                AttackDirection.ToLeft => ActionSide.Left,
+                AttackDirection.ToRight => ActionSide.Right,
                 _ => ActionSide.Unspecified
             };
 
@@ -216,21 +212,21 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Only the six in-goal sections are valid here; they reuse the same QualifierValue members
         /// as the matching ShotOutcomeZone values.
         /// </summary>
-        public static QualifierValue Translate(GoalNetSection goalNetSection)
+        public static QualifierValue Translate(this GoalNetSection goalNetSection)
         {
             switch (goalNetSection)
             {
-                case GoalNetSection.HighLeft:
+                case GoalNetSection.TopLeft:
                     return QualifierValue.HighLeft;
-                case GoalNetSection.HighCenter:
+                case GoalNetSection.TopCenter:
                     return QualifierValue.HighCenter;
-                case GoalNetSection.HighRight:
+                case GoalNetSection.TopRight:
                     return QualifierValue.HighRight;
-                case GoalNetSection.LowLeft:
+                case GoalNetSection.BottomLeft:
                     return QualifierValue.LowLeft;
-                case GoalNetSection.LowCenter:
+                case GoalNetSection.BottomCenter:
                     return QualifierValue.LowCenter;
-                case GoalNetSection.LowRight:
+                case GoalNetSection.BottomRight:
                     return QualifierValue.LowRight;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(goalNetSection), goalNetSection, null);
@@ -238,7 +234,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         }
        
 
-        public static QualifierValue Translate(GoalScoringBodyPart bodyPart)
+        public static QualifierValue Translate(this GoalScoringBodyPart bodyPart)
         {
             switch (bodyPart)
             {
@@ -282,7 +278,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         /// Null in gives null out. IsHomeCompetitor comes from TeamAdvantage, so a neutral team
         /// gets null, and an unknown advantage value throws.
         /// </summary>
-        public static TeamDetail ?Translate(TeamDetails teamDetails)
+        public static TeamDetail ?Translate(this TeamDetails teamDetails)
         {
             
             if (teamDetails == null)

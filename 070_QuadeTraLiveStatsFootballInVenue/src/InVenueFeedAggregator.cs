@@ -16,6 +16,7 @@ using QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Teams;
 using QuadeTra.LiveStats.InVenueFeed.Clients;
 using QuadeTra.LiveStats.InVenueFeed.Listeners;
 using QuadeTra.LiveStats.LocalStorage.InVenueFeedSettings;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Football.InVenueFeed
 {
@@ -430,7 +431,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             game.AddShotOutcomeLocation(@event.UtcEventTime, @event.GameActionId, @event.Zone);
 
         private static MessageType[] ApplyEvent(ShotSaveAssignedEvent @event, InVenueFeedValue game) =>
-            game.AddShotSave(@event.UtcEventTime, @event.GameActionId, @event.WasSaved);
+            game.AddShotSave(@event.UtcEventTime, @event.GameActionId, @event.WasSaved == true);
 
         private static MessageType[] ApplyEvent(ShotEditedEvent @event, InVenueFeedValue game) =>
             game.EditShot(@event.EditTimeUtc, @event.GameActionId, @event.PhaseTime, @event.TeamId, @event.PlayerId,

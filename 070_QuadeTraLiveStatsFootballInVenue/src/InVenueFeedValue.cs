@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.Substitutions;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.InVenueFeed.DataContracts;
 using QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Action;
 using QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Officials;
@@ -1140,11 +1139,11 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             // away from Blocked clears it.
             switch (shotOutcome)
             {
-                case ShotOutcome.Miss:
+                case ShotOutcome.OffTarget:
                     message.Success = false;
                     message.RemoveQualifier(QualifierName.Blocked);
                     break;
-                case ShotOutcome.Goal:
+                case ShotOutcome.OnTarget:
                     message.Success = true;
                     message.RemoveQualifier(QualifierName.Blocked);
                     break;

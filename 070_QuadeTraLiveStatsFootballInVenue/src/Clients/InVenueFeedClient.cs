@@ -80,6 +80,12 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.Clients
       }
     }
 
+    /// <summary>
+    /// Starts reading the socket; the factory calls it once the behaviours are registered, so no
+    /// message arrives before its handler.
+    /// </summary>
+    internal void StartListening() => StartReceiveTask(string.Empty);
+
     public bool PlayByPlayOnConnectPending { get; set; }
     public bool DomainEventsOnly { get; set; }
   }

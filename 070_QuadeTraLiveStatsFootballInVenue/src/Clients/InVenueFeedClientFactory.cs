@@ -32,6 +32,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.Clients
       // (timer, received flag).
       new InVenueFeedParametersBehaviour().RegisterBehaviourHandlers((IInVenueFeedClient) newClient);
       new InVenueFeedPingBehaviour(pollInterval, pingInterval).RegisterBehaviourHandlers((IInVenueFeedClient)newClient);
+      newClient.StartListening();
       return newClient;
     }
   }

@@ -18,14 +18,14 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.Clients.Behaviours
     /// <summary>
     /// The default message types subscribed for when a user does not request any.
     /// </summary>
-    public static readonly ReadOnlySet<MessageType> DefaultParameters = new ReadOnlySet<MessageType>(
+    public static readonly ReadOnlySet<MessageType> DefaultParameters = new ReadOnlySet<MessageType>(new[] {
       MessageType.Setup,
       MessageType.MatchInformation,
       MessageType.Teams,
       MessageType.Action,
       MessageType.BoxScore,
       MessageType.PlayByPlay
-    );
+    });
     private static readonly ILogger Logger = LoggerManager.GetLogger(typeof(InVenueFeedParametersBehaviour));
     private IFootballInVenueFeedClient client;
     private readonly TimeSpan maximumTimespanForParameters;

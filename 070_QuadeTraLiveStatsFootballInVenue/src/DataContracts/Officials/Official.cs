@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using OfficialType = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType;
 
 namespace QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Officials
 {

@@ -27,7 +27,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Setup
     /// The game cannot end in a draw. 
     /// Extra time is a U shape competition.Extra time consists of two six - minute periods followed by the golden goal extra time until a goal is scored.
     /// </summary>
-    [DataMember(Name = "extraTime", EmitDefaultValue = false), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Numeric)]
+    [DataMember(Name = "extraTime", EmitDefaultValue = false), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
     public bool CanGameGoToExtraTime { get; set; }
 
     /// <summary>

@@ -26,19 +26,19 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Teams
     /// <summary>
     /// Flag indicating whether or not this player is known to be in the starting lineup for the team. 
     /// </summary>
-    [DataMember(Name = "starter"), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Numeric)]
+    [DataMember(Name = "starter"), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
     public bool Starter { get; set; }
 
     /// <summary>
     /// Flag indicating if this player is a team captain.
     /// </summary>
-    [DataMember(Name = "captain"), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Numeric)]
+    [DataMember(Name = "captain"), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
     public bool Captain { get; set; }
 
     /// <summary>
     /// Flag indicating that this person is an active member of the squad. A player may be deactivated before the result of a game has been posted and the box score updated. (professional leagues only)
     /// </summary>
-    [DataMember(Name = "active"), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Numeric)]
+    [DataMember(Name = "active"), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
     public bool Active { get; set; }
 
     /// <summary>

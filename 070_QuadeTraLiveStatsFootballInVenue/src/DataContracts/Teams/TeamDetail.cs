@@ -104,13 +104,13 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Teams
     /// <summary>
     /// Indicates that the game will not affect the league statistics.
     /// </summary>
-    [DataMember(Name = "isExhibition", EmitDefaultValue = false), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Numeric)]
+    [DataMember(Name = "isExhibition", EmitDefaultValue = false), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
     public bool IsExhibition { get; set; }
 
     /// <summary>
     /// The detail part of match information message should contain the property" isHomeCompetitor", which indicates whether it is at home. If it is home (true), the clock always counts up; if it is away(false) the clock always counts down. If the property is not present (null value), the clock countdowns and count-ups are determined by “isQuarterScoring”.
     /// </summary>
-    [DataMember(Name = "isHomeCompetitor", EmitDefaultValue = false), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Numeric)]
+    [DataMember(Name = "isHomeCompetitor", EmitDefaultValue = false), JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Integer)]
     public bool? IsHomeCompetitor { get; set; }
 
     /// <summary>
