@@ -1,4 +1,5 @@
 using System;
+using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Configuration.Persistence;
 using QuadeTra.LiveStats.Football.Configuration.ConfigurationReader;
@@ -16,7 +17,7 @@ public sealed class EnvironmentConfigurationReaderFactory: IEnvironmentConfigura
     /// The exception carries the offending league value, so an unmapped league is visible in the
     /// message.
     /// </summary>
-    public IConfigurationReader Create(League league, LiveStatsEnvironmentBase environment) =>
+    public IConfigurationReader Create(League league, LiveStatsEnvironmentBase environment, IApplicationMetadata applicationMetadata) =>
         league switch
         {
             League.Altavan => new AltavanDefaultEnvironmentConfigurationReader(environment),

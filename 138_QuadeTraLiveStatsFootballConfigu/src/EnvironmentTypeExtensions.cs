@@ -17,7 +17,7 @@ public static class EnvironmentTypeExtensions
     public static string GetShortName(this EnvironmentType environmentType) =>
         environmentType switch
         {
-            EnvironmentType.Prod => "prod",
+            EnvironmentType.Production => "prod",
             EnvironmentType.Uat => "uat",
             EnvironmentType.Test => "test",
             _ => throw new NotSupportedException($"Environment '{environmentType}' is not supported."),
@@ -29,7 +29,7 @@ public static class EnvironmentTypeExtensions
     public static string GetHostnameInfixForFootballAccount(this EnvironmentType environmentType)
         => environmentType switch
         {
-            EnvironmentType.Prod => "",
+            EnvironmentType.Production => "",
             EnvironmentType.Uat => "uat.",
             EnvironmentType.Test => "ci.",
             _ => throw new NotSupportedException($"Environment '{environmentType}' is not supported."),
@@ -41,7 +41,7 @@ public static class EnvironmentTypeExtensions
     public static string GetHostNameInfix(this EnvironmentType environmentType)
         => environmentType switch
         {
-            EnvironmentType.Prod => "",
+            EnvironmentType.Production => "",
             EnvironmentType.Uat => "uat.",
             EnvironmentType.Test => "test.",
             _ => throw new NotSupportedException($"Environment '{environmentType}' is not supported."),
