@@ -1,0 +1,91 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using QuadeTra.LiveStats.Aggregation.V2;
+using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
+using QuadeTra.LiveStats.Football.Aggregators.ActionLog;
+using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
+using QuadeTra.LiveStats.Football.Aggregators.PlayersOnPitchCalculator;
+using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
+using QuadeTra.LiveStats.Football.Domain.Events;
+using QuadeTra.LiveStats.Football.Domain.Events.Goals;
+using QuadeTra.LiveStats.Football.Domain.Events.Phases;
+using QuadeTra.LiveStats.Football.InVenueFeed;
+using QuadeTra.LiveStats.Football.InVenueFeed.Clients;
+using QuadeTra.LiveStats.Football.InVenueFeed.Serialization;
+using QuadeTra.LiveStats.InVenueFeed.Clients;
+using QuadeTra.LiveStats.InVenueFeed.Listeners;
+using QuadeTra.LiveStats.LocalStorage.InVenueFeedSettings;
+using Xunit;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
+
+namespace Football.Tests;
+
+/// <summary>
+/// The in-venue feed job (070 on 168): a screen connects to this machine, asks for the domain
+/// events, and is sent the recorded actions of the open game.
+/// </summary>
+public class InVenueFeedTests
+{
+    private const string Fixture = "F1";
+
+    private sealed class Settings(int port) : IInVenueFeedSettingsRepository, IInVenueFeedStateService
+    {
+        public InVenueFeedSettings? Get(string fixtureId) => new() { FixtureId = fixtureId, IsOn = true, PortNumber = port };
+        public void Store(InVenueFeedSettings inVenueFeedSettings) { }
+        public void Delete(string fixtureId) { }
+        public event EventHandler<InVenueFeedStateEventArgs>? InVenueFeedStopped { add { } remove { } }
+    }
+
+    [Fact]
+    public async Task A_client_asking_for_events_is_sent_the_recorded_actions()
+    {
+        var events = new Event[]
+        {
+            new GoalAddedEvent { GameActionId = 1, GameTime = new GameTime(new Phase(1, PhaseType.Regular), TimeSpan.FromMinutes(12)), GoalForTeam = TeamId.TeamOne },
+            new GoalAllocatedToPlayerEvent { GameActionId = 1, ScorerTeamId = TeamId.TeamTwo, ScorerPlayerId = 9 },
+        };
+        foreach (var e in events)
+        {
+            e.FixtureId = Fixture;
+        }
+
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+
+        var settings = new Settings(port);
+        var subscriber = new InMemoryEventStreamSubscriber(events);
+        var log = new ActionLogAggregator(subscriber);
+        var phases = new PhaseAggregator(subscriber);
+        var listener = new InVenueFeedListener(new InVenueFeedClientFactory(new FootballMessageSerializer()), 10);
+        using var clients = new InVenueFeedClientManager(listener, settings);
+        _ = new InVenueFeedAggregator(subscriber, listener, clients, settings, new PlayersOnPitchAggregator(subscriber),
+            new ScoreCalculator(new PlayByPlayCalculator(log), phases));
+        subscriber.Bootstrap(Fixture);
+
+        try
+        {
+            using var screen = new TcpClient();
+            for (var i = 0; !listener.IsListening && i < 50; i++)
+            {
+                await Task.Delay(100);
+            }
+            await screen.ConnectAsync(IPAddress.Loopback, port);
+            var stream = screen.GetStream();
+            await stream.WriteAsync(Encoding.UTF8.GetBytes("{\"type\":\"parameters\",\"types\":[\"events\"],\"fromMessageId\":1}\n"));
+
+            using var reader = new StreamReader(stream);
+            var line = await reader.ReadLineAsync().WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.Contains("\"type\":\"events\"", line);
+            Assert.Contains(nameof(GoalAddedEvent), line);
+            Assert.Contains(nameof(GoalAllocatedToPlayerEvent), line);
+        }
+        finally
+        {
+            listener.StopListener();
+        }
+    }
+}
