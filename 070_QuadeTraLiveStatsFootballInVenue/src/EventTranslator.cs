@@ -68,7 +68,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
         }
 
         /// <summary>
-        /// Home is always 1 and Away always 2; None has no number.
+        /// TeamOne is always 1 and TeamTwo always 2; None has no number.
         /// </summary>
         public static int? Translate(this TeamId teamId)
         {

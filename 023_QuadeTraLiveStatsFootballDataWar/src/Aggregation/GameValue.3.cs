@@ -200,7 +200,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         {
             switch (shotOutcome)
             {
-                // Cancelled and scored shots drop the blocked qualifier; a blocked shot drops the
+                // Off- and on-target shots drop the blocked qualifier; a blocked shot drops the
                 // goal mouth qualifier, since the two are kept exclusive here.
                 case ShotOutcome.OffTarget:
                     message.Success = false;

@@ -20,8 +20,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         static private bool PenaltyOutcomeChanged(ActionMessage message, PenaltyOutcome? outcome)
         {
             // This reports whether the stored on/off target qualifiers disagree with the new
-            // outcome. No outcome expects neither qualifier, Wide expects OffTarget, and Goal or
-            // Saved expects OnTarget. Any other outcome always counts as changed.
+            // outcome. No outcome expects neither qualifier, ShotOff expects OffTarget, and Goal or
+            // ShotOn expects OnTarget. Any other outcome always counts as changed.
             return outcome switch
             {
                 null => message.ContainsQualifier(ActionQualifierName.OffTarget) ||

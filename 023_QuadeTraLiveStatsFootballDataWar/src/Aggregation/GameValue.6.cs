@@ -88,7 +88,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                                  false,
                                  outcomeSection,
                                  true);
-            // The outcome None with a save is the off-target path; a Saved outcome already
+            // The outcome ShotOff with a save is the off-target path; a ShotOn outcome already
             // recorded its save inside CreatePenaltyOutcome, so this branch only adds the save
             // that outcome cannot express.
             if (outcome == PenaltyOutcome.ShotOff && wasSaved)
@@ -292,7 +292,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         }
 
         /// <summary>
-        /// Null clears both target qualifiers. None means off target, Goal and Saved mean on
+        /// Null clears both target qualifiers. ShotOff means off target, Goal and ShotOn mean on
         /// target. Any other value throws.
         /// </summary>
         private void SetPenaltyOutcome(ActionMessage message, PenaltyOutcome? penaltyOutcome)
@@ -502,7 +502,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                                          VarOutcome? varOutcome)
         {
             var kickMessage = GetActionMessage(domainPenaltyShootoutId);
-            // Only ConfirmOriginalDecision maps to the overturned subtype. Any other VAR outcome,
+            // Only ActionStands maps to the overturned subtype. Any other VAR outcome,
             // or null, gives None.
             var subType = varOutcome == VarOutcome.ActionStands ? ActionSubtype.TakenVarOverturned : ActionSubtype.None;
 

@@ -512,7 +512,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         {
             var cardMessage = GetActionMessage(domainBookingId);
 
-            // CancelledOverturnedOriginal maps straight to VarOverturned. Any other outcome uses
+            // ActionOverturned maps straight to VarOverturned. Any other outcome uses
             // the booking reason.
             var subtype = varOutcome == VarOutcome.ActionOverturned
                 ? DataContracts.ActionSubtype.VarOverturned

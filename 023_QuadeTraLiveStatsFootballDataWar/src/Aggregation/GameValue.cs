@@ -440,7 +440,7 @@ public sealed partial class GameValue : AggregatedValueBase
         ActionMessage pitchConditionMessage = Extensions.CreateMessage(ActionType.EnvironmentCondition, ActionSubtype.Pitch,
             GameTime.GameStart, utcEventTime);
         
-        // NotSet gives a pitch message with no qualifier, not a translated value.
+        // None gives a pitch message with no qualifier, not a translated value.
         if(pitchCondition != PitchCondition.None)
         {
             pitchConditionMessage.AddQualifier(EventTranslator.Translate(pitchCondition));
@@ -454,7 +454,7 @@ public sealed partial class GameValue : AggregatedValueBase
         ActionMessage weatherConditionMessage = Extensions.CreateMessage(ActionType.EnvironmentCondition, ActionSubtype.Weather, 
             GameTime.GameStart, utcEventTime);
         
-        // NotSet gives a weather message with no qualifier.
+        // None gives a weather message with no qualifier.
         if (weatherCondition != WeatherCondition.None)
         {
             weatherConditionMessage.AddQualifier(EventTranslator.Translate(weatherCondition));
