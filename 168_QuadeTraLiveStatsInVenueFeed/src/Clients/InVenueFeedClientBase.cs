@@ -27,7 +27,7 @@ namespace QuadeTra.LiveStats.InVenueFeed.Clients
         /// </summary>
         private static readonly string[] _messagesDelimiters = { "\r", "\n" };
 
-        private static readonly ILogger _logger = LoggerManager.GetLogger(typeof(global::QuadeTra.LiveStats.InVenueFeed.Clients.InVenueFeedClientBase));
+        private static readonly ILogger _logger = LoggerManager.GetLogger(typeof(InVenueFeedClientBase));
         
         /// <summary>
         /// Handlers are looked up by message.GetType(), so a handler registered for a base type is
