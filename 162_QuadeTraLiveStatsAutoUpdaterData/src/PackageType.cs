@@ -48,6 +48,12 @@ namespace QuadeTra.LiveStats.AutoUpdater.DataContracts
         /// The bootstrapper that installs the application
         /// </summary>
         [EnumMember]
-        BoostrapperForApp = 6
+        BoostrapperForApp = 6,
+
+        /// <summary>
+        /// ClickOnce deployment
+        /// </summary>
+        [EnumMember]
+        Clickonce = 7
     }
 }

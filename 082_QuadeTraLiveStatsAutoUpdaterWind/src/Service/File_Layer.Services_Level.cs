@@ -51,7 +51,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Client.Service
                     packages = versionDetailsAccessor.LoadVersionContents(reader);
                 }
 
-                var platform = Environment.Is64BitOperatingSystem ? PackagePlatform.Amd64 : PackagePlatform.x86;
+                var platform = Environment.Is64BitOperatingSystem ? PackagePlatform.X64 : PackagePlatform.X86;
                 var package = FindPackage(packages, platform, PackageType.Clickonce);
 
                 if (package == null)
