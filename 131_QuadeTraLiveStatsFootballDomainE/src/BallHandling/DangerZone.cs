@@ -10,6 +10,12 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.BallHandling
         DefensiveThird,
         MidfieldLeft,
         MidfieldRight,
-        AttackingThird
+        AttackingThird,
+
+        None = Unspecified,
+        Defensive = DefensiveThird,
+        DefensiveMidfield = MidfieldLeft,
+        OffensiveMidfield = MidfieldRight,
+        Offensive = AttackingThird
     }
 }

@@ -1,7 +1,8 @@
 namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 {
 	/// <summary>
-	/// Reasons a start is delayed; shares some names with interrupt reasons.
+	/// Reasons a start is delayed; shares some names with interrupt reasons. OfficialsLate is
+	/// another name of Officials.
 	/// </summary>
 	public enum GameDelayReason
 	{
@@ -12,6 +13,10 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 		Venue,
 		Weather,
 		Spectator,
-		Medical
+		Medical,
+		Officials,
+		Violence,
+
+		OfficialsLate = Officials
 	}
 }

@@ -1,7 +1,8 @@
 namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 {
 	/// <summary>
-	/// A subset of the delay reasons, for stoppages during play.
+	/// A subset of the delay reasons, for stoppages during play, with the drinks break that only
+	/// play knows. DrinkBreak is another name of DrinksBreak.
 	/// </summary>
 	public enum GameInterruptReason
 	{
@@ -9,6 +10,10 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Phases
 		Venue,
 		Weather,
 		Spectator,
-		Medical
+		Medical,
+		Violence,
+		DrinksBreak,
+
+		DrinkBreak = DrinksBreak
 	}
 }

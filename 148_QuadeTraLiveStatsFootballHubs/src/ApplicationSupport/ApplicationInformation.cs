@@ -6,8 +6,6 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
     [DataContract]
     public sealed class ApplicationInformation : QuadeTra.LiveStats.Hubs.ApplicationSupport.ApplicationInformation
     {
-        [DataMember(Name = "isSupportMode")] public bool IsSupportMode { get; set; }
-
         [DataMember(Name = "isStatisticianNetworkEnabled")]
         public bool IsStatisticianNetworkEnabled { get; set; }
 

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services.ReleaseNotes;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Application;
@@ -11,7 +12,6 @@ using QuadeTra.LiveStats.Football.Configuration.FixtureConfiguration;
 using QuadeTra.LiveStats.Football.Hubs.Extensions;
 using QuadeTra.LiveStats.Football.Hubs.Games;
 using QuadeTra.LiveStats.Football.LocalStorage.PreGameData;
-using QuadeTra.LiveStats.Football.Publisher;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Football.Hubs.Properties;
 using QuadeTra.LiveStats.Hubs;
@@ -29,6 +29,8 @@ using QuadeTra.LiveStats.AutoUpdater.Client.Services;
 using DotNetCultureName = System.String;
 
 using Microsoft.AspNetCore.SignalR;
+using League = QuadeTra.LiveStats.Football.Configuration.League;
+using PowerSupplyStatus = QuadeTra.LiveStats.Hubs.ApplicationSupport.PowerSupplyStatus;
 
 namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
 {
@@ -107,7 +109,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
                     IsSupportMode = _applicationMetadata.IsSupport,
                     FixtureConfiguration = _fixtureConfiguration,
                     IsStatisticianNetworkEnabled = _currentEnvironment.Configuration.IsStatisticianNetworkEnabled,
-                    IsPostGameEditEnabledByDefault = _currentEnvironment.Configuration.IsPostGameEditsEnabled
+                    IsPostGameEditEnabledByDefault = _currentEnvironment.Configuration.IsPostGameEditsEnabled,
+                    Language = null,
+                    UserAuthenticationConfiguration = LiveStats.Hubs.Extensions.EnvironmentConfigurationExtensions.ToAuthenticationConfigurationHubModel(_currentEnvironment.Configuration)
                 };
                 applicationInformation.Language = applicationInformation.LanguageSettings.UserInterfaceLanguage.ToDotNetCultureName();
                 return applicationInformation;
@@ -143,18 +147,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
         public Test[] GetSystemChecks(RequestMetadata requestMetadata, string fixtureId)
         {
             var testsSettings = new PreMatchTestsSettings(
-                isLogInEnabled: true,
-                isGameFlowEnabled: true,
-                isInVenueFeedEnabled: _currentEnvironment.Configuration.IsInVenueFeedEnabled,
-                isStatisticianNetworkEnabled: true,
-                isApplicationValidityEnabled: true,
-                isCameraEnabled: true,
-                isStatisticianModeEnabled: true,
-                isInternetBandwidthEnabled: true,
-                isInternetConnectionEnabled: true,
-                isInVenueConnectionEnabled: true,
-                isDataCollectionServerEnabled: true
-                // Skip FTP check by default
+                RunInVenueFeedConnectivityTest: _currentEnvironment.Configuration.IsInVenueFeedEnabled
             );
 
             return _preMatchTestsRunner.GetOrCreateTests(fixtureId, testsSettings);
@@ -179,14 +172,14 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
                  * submits what we see on UI which is tests that are Passed. If we want to send all tests we need to implement properly
                  * Pre-Match Tests service.
                  */
-                if (fixtureId.IsStatsEngineFixtureKey())
+                if (FixtureKeyHelper.MatchesLiveStreamKeyFormat(fixtureId))
                 {
                     GameSetup? gameSetup = _gamesRepository.Get(fixtureId)?.GetSetupData<GameSetup>();
 
                     if (gameSetup != null)
                     {
                         var testsToSend = _preMatchTestsRunner.GetOrCreateTests(fixtureId)
-                            .Where(t => t.State == TestState.Passed)
+                            .Where(t => t.Passed)
                             .ToArray();
 
                         var systemInformation = _systemInformationProvider.GetSystemInformation();
@@ -221,16 +214,10 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
         {
             try
             {
-                var screenshotInfo = screenshot.Translate();
-                var license = _activeLicenseProvider.GetActiveLicense().Translate();
-                var fixtureIds = _gameLifecycleManager.GetOpenedGamesFixtureIds();
-                var allGameCreatedWithCurrentSdkVersion = fixtureIds.Count > 0;
-                var localGames = (allGameCreatedWithCurrentSdkVersion
-                        ? fixtureIds.Select(fixtureId => _gamesRepository.Get(fixtureId)).ToArray()
-                        : _gamesRepository.GetAll())
-                    .Translate(allGameCreatedWithCurrentSdkVersion);
+                var screenshotInfo = ModelTranslator.Translate(screenshot);
+                var fixtureId = _gameLifecycleManager.GetOpenedGamesFixtureIds().FirstOrDefault();
                 var errorReportData =
-                    _errorReportDataProvider.GetErrorReportData(errorDescription, screenshotInfo, localGames, userEmail, license);
+                    _errorReportDataProvider.GetErrorReportData(fixtureId, errorDescription, screenshotInfo, userEmail);
                 _errorReportDataProvider.CreateErrorReportDirectory(out var resultDirectory);
                 await _applicationErrorReporter
                     .ReportApplicationError(errorReportData, resultDirectory).ConfigureAwait(false);

@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 
 using Microsoft.AspNetCore.SignalR;
+using PowerSupplyStatus = QuadeTra.LiveStats.Hubs.ApplicationSupport.PowerSupplyStatus;
 
 namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
 {
@@ -49,7 +50,6 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
 
         private static Test UpdateTestMessage(Test test)
         {
-            test.Data = test.Type != TestType.Announcer ? test.Data : null;
             return test;
         }
     }

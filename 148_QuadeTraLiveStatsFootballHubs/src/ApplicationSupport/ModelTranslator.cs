@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.ErrorReporting.DataContracts;
 using LocalGames = QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.LocalStorage.LocalGames.Extensions;
 using QuadeTra.LiveStats.PreMatchTests;
 using LicensingContracts = QuadeTra.LiveStats.Licensing.DataContracts;
 using LocalFootballStorage = QuadeTra.LiveStats.Football.LocalStorage;
@@ -24,16 +25,16 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
             };
         }
 
-        private static StatisticianRole Translate(Games.Models.StatisticianRole model)
+        private static StatisticianRole Translate(Football.Domain.Events.Setup.Models.StatisticianRole model)
         {
             // Only the two known roles map across; any other value throws rather than being sent
             // with a guessed role.
             switch (model)
             {
-                case Games.Models.StatisticianRole.Operator:
+                case Football.Domain.Events.Setup.Models.StatisticianRole.Operator:
                     return StatisticianRole.Operator;
 
-                case Games.Models.StatisticianRole.Caller:
+                case Football.Domain.Events.Setup.Models.StatisticianRole.Caller:
                     return StatisticianRole.Caller;
 
                 default:
@@ -68,7 +69,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
                 {
                     FixtureId = game.FixtureId,
                     IsOpen = isGameOpened,
-                    IsPostGameEdit = game.IsRemoteGame,
+                    IsPostGameEdit = game.IsRemoteKind(),
                     ScheduledDate = game.ScheduledDate,
                     MatchId = game.GetSetupData<LocalFootballStorage.PreGameData.GameSetup>()?.Match?.MatchId?.Id.ToString() ?? string.Empty,
                     StatisticianData = Translate(game.StatisticianData)

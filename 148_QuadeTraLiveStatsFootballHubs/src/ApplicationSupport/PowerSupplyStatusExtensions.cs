@@ -14,7 +14,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ApplicationSupport
             {
                 HasBattery          = status.HasBattery,
                 BatteryPercentage   = status.RemainingBatteryChargePercent,
-                IsOnMainsPower      = status.PowerSource == PowerManagement.PowerSource.MainPower
+                IsOnMainsPower      = status.PowerSource == PowerManagement.PowerSource.Ac
             };
         }
     }

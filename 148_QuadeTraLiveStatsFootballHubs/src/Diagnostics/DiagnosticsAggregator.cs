@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Diagnostics
 
         public DiagnosticsAggregator(IEventStreamSubscriber eventStreamSubscriber)
         {
-            eventStreamSubscriber.SubscribeToIndividualEvents(OnEventReceived);
+            eventStreamSubscriber.SubscribeToIndividualEvents(OnEventReceived, 0);
         }
 
         private void OnEventReceived(DataContracts.Events.Event @event)

@@ -1,7 +1,7 @@
+using QuadeTra.LiveStats.Core;
 using System;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Phases;
-using static QuadeTra.LiveStats.Football.Publisher.Extensions;
 
 namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames;
 
@@ -16,7 +16,7 @@ public class ExistingGame
     /// taken from input.
     /// </summary>
     [DataMember(Name = "isRemote")]
-    public bool IsRemote => IsStatsEngineFixtureKey(FixtureId);
+    public bool IsRemote => FixtureKeyHelper.MatchesLiveStreamKeyFormat(FixtureId);
 
     /// <summary>
     /// Marks a game opened to edit after the match has ended.

@@ -6,8 +6,8 @@ using QuadeTra.LiveStats.Football.Aggregators;
 using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup;
-using QuadeTra.LiveStats.Football.LocalStorage;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using GameState = QuadeTra.LiveStats.Models.GameState;
 
 namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames;
 
@@ -31,7 +31,7 @@ public sealed class ExistingGamesAggregator : ReadModelAggregatorBase<EmptyAggre
         ILocalGameRepository localGamesRepository,
         IExistingGamesHubBroadcaster? existingGamesHubBroadcaster,
         PhaseAggregator phaseAggregator)
-        : base(eventStreamSubscriber, playOrder: 0)
+        : base(eventStreamSubscriber, invocationPriority: 0)
     {
         Guard.ArgumentNotNull(localGamesRepository, nameof(localGamesRepository));
         _localGamesRepository = localGamesRepository;
@@ -105,27 +105,27 @@ public sealed class ExistingGamesAggregator : ReadModelAggregatorBase<EmptyAggre
 
     private void HandleEvent(SetupConfirmedEvent @event)
     {
-        UpdateGame(@event.FixtureId, @event.UtcEventTime, (LocalGame localGame) => localGame.GameState = MatchState.Ready.ToString());
+        UpdateGame(@event.FixtureId, @event.UtcEventTime, (LocalGame localGame) => localGame.GameState = GameState.SetupCompleted);
     }
 
     private void HandleEvent(GameStartedEvent @event)
     {
-        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = MatchState.Started.ToString());
+        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = GameState.InProgress);
     }
 
     private void HandleEvent(GameAbandonedEvent @event)
     {
-        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = MatchState.Abandoned.ToString());
+        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = GameState.Abandoned);
     }
 
     private void HandleEvent(GameFinishedEvent @event)
     {
-        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = MatchState.Finished.ToString());
+        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = GameState.Finished);
     }
 
     private void HandleEvent(GameFinalizedEvent @event)
     {
-        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = MatchState.Finalized.ToString());
+        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = GameState.Completed);
     }
 
     /// <summary>
@@ -133,7 +133,7 @@ public sealed class ExistingGamesAggregator : ReadModelAggregatorBase<EmptyAggre
     /// </summary>
     private void HandleEvent(GameFinishDeletedEvent @event)
     {
-        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = MatchState.Started.ToString());
+        UpdateGame(@event.FixtureId, @event.UtcEventTime, (localGame) => localGame.GameState = GameState.InProgress);
     }
 
     private void HandleEvent(PeriodStartDeletedEvent @event)
@@ -141,12 +141,12 @@ public sealed class ExistingGamesAggregator : ReadModelAggregatorBase<EmptyAggre
         var period = _phaseAggregator.GetCurrentPeriod(@event.FixtureId);
         // Back to Ready only when the deleted start leaves the first half, number 1, as the
         // current period; deleting any later period start leaves the state as it is.
-        if (period.Id.Type == PhaseType.FirstHalf && period.Id.Number == 1)
+        if (period.Id.Type == PhaseType.Regular && period.Id.Number == 1)
         {
             UpdateGame(
                 @event.FixtureId, 
                 @event.UtcEventTime,
-                (localGame) => localGame.GameState = MatchState.Ready.ToString());
+                (localGame) => localGame.GameState = GameState.SetupCompleted);
         }
     }
 

@@ -8,7 +8,6 @@ using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Hubs.Extensions;
 using QuadeTra.LiveStats.Football.Hubs.Games;
 using QuadeTra.LiveStats.Football.Hubs.Properties;
-using QuadeTra.LiveStats.Frontend.SignalR;
 using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Licensing.DataContracts;
 using QuadeTra.LiveStats.Licensing.Services;
@@ -129,7 +128,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
 
                 // Give a large finite timespan. If larger timespan is required, we are overfetching games from remote repo
                 var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromMinutes(20));
-                await _postGameEditsService.SubmitPostGameEdit(fixtureId, cancellationTokenSource.Token).ConfigureAwait(false);
+                await _postGameEditsService.SubmitPostGameEdit(fixtureId, cancellationToken: cancellationTokenSource.Token).ConfigureAwait(false);
                 
                 _logger.Info("Game {0} submitted events to remote data store after post-game editing.", fixtureId);
 
@@ -181,7 +180,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
             var license = _activeLicenseProvider.GetActiveLicense();
             // Throwing a HubException here lets OpenGameForPostGameEdits rethrow it unchanged
             // instead of reporting a cloud connection failure.
-            if (!license.LicenseOptions.Enabled(LicenseOptionName.PostGameEditor))
+            if (!license.LicenseOptions.Enabled(Licensing.Contracts.LicenseOptionName.AllowPostGameEdits))
                 throw HubHelper.Failure(Resources.Active_license_does_not_allow_post_game_edits);
         }
     }

@@ -2,6 +2,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.LocalStorage.LocalGames.Extensions;
 using Microsoft.AspNetCore.SignalR;
 
 namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
@@ -62,9 +63,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
     {
         public static ExistingGame Translate(LocalGame localGame)
         {
-            // The return value is ignored; if no state is stored, matchState keeps its default
-            // value and is translated as that value.
-            localGame.TryGetGameState<LocalStorage.MatchState>(out var matchState);
+            var matchState = localGame.GameState;
             return new ExistingGame
             {
                 FixtureId = localGame.FixtureId,
@@ -74,7 +73,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
                 TeamOneName = localGame.TeamOneName,
                 TeamTwoName = localGame.TeamTwoName,
                 GameState = Translate(matchState),
-                IsLoadedForPostGameEdits = localGame.IsRemoteGame
+                IsLoadedForPostGameEdits = localGame.IsRemoteKind()
             };
         }
 
@@ -83,10 +82,10 @@ namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
         {
             switch (statisticianRole)
             {
-                case Domain.Events.Setup.Models.StatisticianRole.Primary:
-                    return StatisticianRole.Primary;
-                case Domain.Events.Setup.Models.StatisticianRole.Backup:
-                    return StatisticianRole.Backup;
+                case Domain.Events.Setup.Models.StatisticianRole.Operator:
+                    return StatisticianRole.Operator;
+                case Domain.Events.Setup.Models.StatisticianRole.Caller:
+                    return StatisticianRole.Caller;
                 default:
                     // Any role added to the domain enum must be added here, or the translation
                     // throws.
@@ -94,29 +93,21 @@ namespace QuadeTra.LiveStats.Football.Hubs.ExistingGames
             }
         }
 
-        private static Games.Models.Phases.GameState Translate(LocalStorage.MatchState matchState)
+        private static Games.Models.Phases.GameState Translate(LiveStats.Models.GameState matchState)
         {
             switch (matchState)
             {
-                case LocalStorage.MatchState.NotStarted:
+                case LiveStats.Models.GameState.NotStarted:
                     return Games.Models.Phases.GameState.NotStarted;
-                case LocalStorage.MatchState.SetupCompleted:
+                case LiveStats.Models.GameState.SetupCompleted:
                     return Games.Models.Phases.GameState.SetupCompleted;
-                case LocalStorage.MatchState.PlayersOnPitch:
-                    return Games.Models.Phases.GameState.PlayersOnPitch;
-                case LocalStorage.MatchState.AttackDirectionSet:
-                    return Games.Models.Phases.GameState.AttackDirectionSet;
-                case LocalStorage.MatchState.ReadyForKickOff:
-                    return Games.Models.Phases.GameState.ReadyForKickOff;
-                case LocalStorage.MatchState.KickOffTeamChosen:
-                    return Games.Models.Phases.GameState.KickOffTeamChosen;
-                case LocalStorage.MatchState.InProgress:
+                case LiveStats.Models.GameState.InProgress:
                     return Games.Models.Phases.GameState.InProgress;
-                case LocalStorage.MatchState.Abandoned:
+                case LiveStats.Models.GameState.Abandoned:
                     return Games.Models.Phases.GameState.Abandoned;
-                case LocalStorage.MatchState.Finished:
+                case LiveStats.Models.GameState.Finished:
                     return Games.Models.Phases.GameState.Finished;
-                case LocalStorage.MatchState.Completed:
+                case LiveStats.Models.GameState.Completed:
                     return Games.Models.Phases.GameState.Completed;
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(matchState), matchState, null);

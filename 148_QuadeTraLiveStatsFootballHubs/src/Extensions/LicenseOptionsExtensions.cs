@@ -1,5 +1,6 @@
 using System.Linq;
-using QuadeTra.LiveStats.Licensing.DataContracts;
+using QuadeTra.LiveStats.Licensing.Contracts;
+using QuadeTra.LiveStats.Licensing.Models;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Extensions;
 

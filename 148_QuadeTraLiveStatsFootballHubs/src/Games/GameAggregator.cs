@@ -19,7 +19,6 @@ using QuadeTra.LiveStats.Football.Domain.Events.GoalKeeperChanges;
 using QuadeTra.LiveStats.Football.Domain.Events.GoalKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Injury;
 using QuadeTra.LiveStats.Football.Domain.Events.KickOffs;
-using QuadeTra.LiveStats.Football.Domain.Events.ManualOffside;
 using QuadeTra.LiveStats.Football.Domain.Events.Movement;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
@@ -45,6 +44,9 @@ using QuadeTra.LiveStats.Football.ReportingService;
 using QuadeTra.LiveStats.Licensing.Services;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.LocalStorage.ReportsSettings;
+using Player = QuadeTra.LiveStats.Football.Hubs.Games.Models.Player;
+using GameTime = QuadeTra.LiveStats.Football.Hubs.Games.Models.Clocks.GameTime;
+using Phase = QuadeTra.LiveStats.Football.Hubs.Games.Models.Phases.Phase;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {
@@ -413,12 +415,12 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
         private static void ApplyEvent(StopClockEvent @event, GameValue game)
         {
-            game.UpdateClock(@event.ActualTimeUtc, @event.GameTime, isClockRunning: false);
+            game.UpdateClock(@event.ActualTimeUtc, @event.GameTime.Time, isClockRunning: false);
         }
 
         private static void ApplyEvent(StartClockEvent @event, GameValue game)
         {
-            game.UpdateClock(@event.ActualTimeUtc, @event.GameTime, isClockRunning: true);
+            game.UpdateClock(@event.ActualTimeUtc, @event.GameTime.Time, isClockRunning: true);
         }
 
         private static void ApplyEvent(PotentialInjuryTimeChangedEvent @event, GameValue game)
@@ -1017,13 +1019,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
         private static void ApplyEvent(VarEditedEvent @event, GameValue game)
         {
-            game.EditVar(@event.GameActionId, @event.ActionUnderReviewId, EventTranslator.Translate(@event.Outcome),
+            game.EditVar(@event.GameActionId, @event.ActionUnderReviewId, @event.Outcome,
                 EventTranslator.Translate(@event.Reason), EventTranslator.Translate(@event.TeamId), @event.PhaseTime);
         }
 
         private static void ApplyEvent(VarInsertedEvent @event, GameValue game)
         {
-            game.InsertVar(@event.GameActionId, @event.ActionUnderReviewId, EventTranslator.Translate(@event.Outcome),
+            game.InsertVar(@event.GameActionId, @event.ActionUnderReviewId, @event.Outcome,
                 EventTranslator.Translate(@event.Reason), EventTranslator.Translate(@event.TeamId),
                 EventTranslator.Translate(@event.GameTime, @event.InsertTimeUtc), 
                 EventTranslator.Translate(@event.GameActionRelativePosition));

@@ -47,10 +47,15 @@ using QuadeTra.LiveStats.Utils;
 using QuadeTra.LiveStats.Utils.Extensions;
 using QuadeTra.Logging;
 using Microsoft.AspNetCore.SignalR;
-using ActionOutcome=QuadeTra.LiveStats.Football.Domain.Events.ActionOutcome;
 using CardType = QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType;
-using FootballGameActionRelativePosition = QuadeTra.LiveStats.Football.Shared.GameActionRelativePosition;
 using Official = QuadeTra.LiveStats.Football.Hubs.Games.Models.Official;
+using Location = QuadeTra.LiveStats.Football.Hubs.Games.Models.Location;
+using GameActionRelativePosition = QuadeTra.LiveStats.Football.Hubs.Games.Models.GameActionRelativePosition;
+using Person = QuadeTra.LiveStats.Football.Hubs.Games.Models.Person;
+using GameDetails = QuadeTra.LiveStats.Football.Hubs.Games.Models.GameDetails;
+using Rules = QuadeTra.LiveStats.Football.Hubs.Games.Models.Rules;
+using TeamFormation = QuadeTra.LiveStats.Football.Hubs.Games.Models.Formations.TeamFormation;
+using BookingReason = QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions.BookingReason;
 using Player = QuadeTra.LiveStats.Football.Hubs.Games.Models.Player;
 using TeamsAttackDirection = QuadeTra.LiveStats.Football.Hubs.Games.Models.TeamsAttackDirection;
 
@@ -179,7 +184,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 		    }
 		    catch (Exception ex)
 		    {
-		        _logger.Error(ex, "Failed to open game: {0}.", leagueGame.FixtureId);
+		        _logger.Error(ex, "Failed to open game: {0}.", leagueGame.StreamKey);
 		        throw HubHelper.Failure(Resources.Couldn_t_open_the_game, ex);
 		    }
 		}
@@ -2201,7 +2206,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 		    }
         }
 
-		public async Task AssignVideoAssistantRefereeOutcome(RequestMetadata requestMetadata, string fixtureId, int gameActionId, Games.Models.VarOutcome outcome)
+		public async Task AssignVideoAssistantRefereeOutcome(RequestMetadata requestMetadata, string fixtureId, int gameActionId, VarOutcome outcome)
 		{
 		    try
 		    {
@@ -2218,7 +2223,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 		    }
 		}
 
-		public async Task AssignVideoAssistantRefereeReason(RequestMetadata requestMetadata, string fixtureId, int gameActionId, Games.Models.VarReason reason)
+		public async Task AssignVideoAssistantRefereeReason(RequestMetadata requestMetadata, string fixtureId, int gameActionId, VarReason reason)
 		{
 		    try
 		    {

@@ -17,7 +17,6 @@ using QuadeTra.LiveStats.Football.Hubs.Games.Printing;
 using QuadeTra.LiveStats.Football.Hubs.Games.Training;
 using QuadeTra.LiveStats.Football.Hubs.Instrumentation;
 using QuadeTra.LiveStats.Football.LocalStorage.PreGameData;
-using QuadeTra.LiveStats.Football.Publisher;
 using QuadeTra.LiveStats.Football.ReportingService;
 using QuadeTra.LiveStats.Football.ReportingService.DataContracts;
 using QuadeTra.LiveStats.InVenueFeed.Clients;
@@ -25,6 +24,7 @@ using QuadeTra.LiveStats.InVenueFeed.Listeners;
 using QuadeTra.LiveStats.Instrumentation;
 using QuadeTra.LiveStats.Licensing.Clients;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.LocalStorage.LocalGames.Extensions;
 using QuadeTra.LiveStats.LocalStorage.ReportsSettings;
 using QuadeTra.LiveStats.LocalStorage.Streaming;
 using QuadeTra.LiveStats.Hubs;
@@ -36,6 +36,7 @@ using QuadeTra.Logging;
 using QuadeTra.LiveStats.Utils.Extensions;
 using Serilog.Context;
 using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
+using ImageInfo = QuadeTra.LiveStats.Football.ReportingService.DataContracts.ImageInfo;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {
@@ -108,7 +109,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
                 {
                     FixtureId = fixtureId,
                     StreamKey = fixtureId,
-                    GameKind = GameKind.ManualEntry,
+                    GameKind = LiveStats.Models.GameKind.Manual,
                     LastUpdatedAtUtc = DateTime.UtcNow
                 };
 
@@ -164,7 +165,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
                 {
                     FixtureId = newFixtureId,
                     StreamKey = newFixtureId,
-                    GameKind = GameKind.ManualEntry,
+                    GameKind = LiveStats.Models.GameKind.Manual,
                     LastUpdatedAtUtc = DateTime.UtcNow
                 };
                 localGame.SetSetupData(gameSetup);
@@ -193,7 +194,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
                 {
                     FixtureId = newFixtureId,
                     StreamKey = newFixtureId,
-                    GameKind = GameKind.ManualEntry,
+                    GameKind = LiveStats.Models.GameKind.Manual,
                     LastUpdatedAtUtc = DateTime.UtcNow
                 };
 
@@ -229,7 +230,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
                     {
                         FixtureId = fixtureId,
                         StreamKey = fixtureId,
-                        GameKind = GameKind.Api,
+                        GameKind = LiveStats.Models.GameKind.Remote,
                         LastUpdatedAtUtc = DateTime.UtcNow
                     };
 
@@ -251,7 +252,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
                 var game = GetGame(fixtureId);
                 // Remote games are flagged so the client treats them as post-game edits.
-                game.IsLoadedForPostGameEdits = localGame.IsRemoteGame;
+                game.IsLoadedForPostGameEdits = localGame.IsRemoteKind();
 
                 return game;
             }
@@ -269,7 +270,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             {
                 _logger.Debug("Creating league game...");
                 
-                var fixtureId = leagueGame.FixtureId;
+                var fixtureId = leagueGame.StreamKey;
 
                 // A league game may only be created once. Both an opened game and a stored local
                 // game block it.
@@ -293,7 +294,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
                 {
                     FixtureId = fixtureId,
                     StreamKey = fixtureId,
-                    GameKind = GameKind.Api,
+                    GameKind = LiveStats.Models.GameKind.Remote,
                     LastUpdatedAtUtc = DateTime.UtcNow
                 };
 
@@ -314,7 +315,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             // Pre-match data is only looked up for stats-engine fixture keys and when a client is
             // configured. In every other case the result is null, and callers treat that as "not
             // found".
-            if (fixtureId.IsStatsEngineFixtureKey() && _preMatchDataClient != null)
+            if (FixtureKeyHelper.MatchesLiveStreamKeyFormat(fixtureId) && _preMatchDataClient != null)
             {
                 // Blocks on the async call. A null fixture throws here rather than returning null,
                 // so callers' null checks cover only the non-stats-engine case.

@@ -4,24 +4,20 @@ using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Football.Aggregators;
 using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
-using QuadeTra.LiveStats.Football.Aggregators.GameData;
-using QuadeTra.LiveStats.Football.Aggregators.PlayerData;
-using QuadeTra.LiveStats.Football.Domain.Events.Fixtures;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Hubs.Extensions;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Clocks;
-using QuadeTra.LiveStats.Football.Hubs.Games.Models.Flags;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Phases;
 using QuadeTra.LiveStats.Football.Hubs.Games.Translators;
 using QuadeTra.LiveStats.Instrumentation;
 using QuadeTra.LiveStats.Instrumentation.Model;
 using QuadeTra.LiveStats.Utils.Extensions;
-using QuadeTra.LiveStats.Utils.Interfaces;
 using EventPhaseType = QuadeTra.LiveStats.Football.Domain.Events.Phases.PhaseType;
+using Phase = QuadeTra.LiveStats.Football.Hubs.Games.Models.Phases.Phase;
+using Location = QuadeTra.LiveStats.Football.Hubs.Games.Models.Location;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {
@@ -60,8 +56,8 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             // Deleting the start of the first period goes back to HalfTime; any other period goes
             // back to QuarterTime. Only the first overtime period returns its phase to
             // ReadyForKickOff; all others return it to Finished.
-            var isFirstPeriod = period.Id.Type == EventPhaseType.FirstPeriod && period.Id.Number == 1;
-            var isFirstOvertimePeriod = period.Id.Type == EventPhaseType.NormalOvertime && period.Id.Number == 1;
+            var isFirstPeriod = period.Id.Type == EventPhaseType.Regular && period.Id.Number == 1;
+            var isFirstOvertimePeriod = period.Id.Type == EventPhaseType.ExtraTime && period.Id.Number == 1;
 
             UpdateGameState(isFirstPeriod ? GameState.HalfTime : GameState.QuarterTime);
             UpdatePhaseState(isFirstOvertimePeriod ? PhaseState.ReadyForKickOff : PhaseState.Finished);
@@ -328,7 +324,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             _gameChangesNotifier.NotifyInjuryTimeUpdated(_gameClock.InjuryTimeMilliseconds.Value, _gameClock.IsInjuryTimeConfirmed);
         }
 
-        internal void UpdateClock(DateTime updateTimeUtc, TimeSpan? newGameTime, bool? isClockRunning)
+        internal void UpdateClock(DateTime updateTimeUtc, TimeSpan? newGameTime, bool? isClockRunning = null)
         {
             var hasClockChanged = false;
 

@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.Events.Game;
 using QuadeTra.LiveStats.Football.Hubs.Extensions;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
@@ -196,7 +195,7 @@ public sealed partial class GameValue : AggregatedValueBase
     {
         // A container counts only when its workflow is finished, so half-entered substitutions are
         // not counted. Example: three containers for a team with two finished gives 2.
-        var substituteCount = _actionLog.GetContainers<SubstitutionContainer>().Where(c => c.TeamId == teamId)
+        var substituteCount = _actionLog.GetContainers<SubstitutionContainer>().Where(c => c.Substitution?.TeamId == teamId)
             .Aggregate(0, (i, container) => (container.IsWorkflowFinished ? 1 : 0) + i);
 
         var team = GetTeam(teamId);

@@ -308,20 +308,20 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             // VAR-overturned bookings left out; the list is reused to look for matching first
             // yellows.
             var bookingContainers = _actionLog.GetContainers<BookingContainer>().Where(p =>
-                (p.Booking.CardType == CardType.YellowCard || p.Booking.CardType == CardType.SecondYellow) &&
+                (p.Booking.CardType == CardType.Yellow || p.Booking.CardType == CardType.SecondYellow) &&
                 p.Booking.TeamId == team.Id && (p.Booking.Var == null || p.Booking.Var.ActionStands)).ToList();
 
             int yellowCardsCount = 0;
             foreach (var container in bookingContainers)
             {
-                if (container.Booking.CardType == CardType.YellowCard)
+                if (container.Booking.CardType == CardType.Yellow)
                 {
                     yellowCardsCount += 1;
                 }
                 else if (container.Booking.CardType == CardType.SecondYellow)
                 {
                     // Only count as 1 if there's a corresponding YellowCard Action
-                    yellowCardsCount += bookingContainers.Any(c => c.Booking.CardType == CardType.YellowCard && c.Booking.TeamMemberId == container.Booking.TeamMemberId) ? 1 : 2;
+                    yellowCardsCount += bookingContainers.Any(c => c.Booking.CardType == CardType.Yellow && c.Booking.TeamMemberId == container.Booking.TeamMemberId) ? 1 : 2;
                 }
             }
 

@@ -17,6 +17,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using GameActionRelativePosition = QuadeTra.LiveStats.Football.Hubs.Games.Models.GameActionRelativePosition;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {
@@ -394,13 +395,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             // start again from zero.
             statisticians = Array.Empty<Statistician>();
 
-            // Trading is on only when the active license lists the Trading option. A missing
+            // Trading is on only when the active license lists the trading feature set option. A missing
             // provider, license or option list leaves it off.
             _tradingFeaturesEnabled =
                 _activeLicenseProvider
                     ?.GetActiveLicense()
                     ?.LicenseOptions
-                    ?.FirstOrDefault(l => l.Name == Licensing.DataContracts.LicenseOptionName.Trading) != null;
+                    ?.FirstOrDefault(l => l.Name == Licensing.Contracts.LicenseOptionName.EnableTradingFeatureSet) != null;
         }
 
         private void DetectLastPersonId()
@@ -457,12 +458,12 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
         }
 
         /// <summary>
-        /// Grant adds one goal and any other action removes one. The change goes to every scoring
+        /// Add adds one goal and any other action removes one. The change goes to every scoring
         /// container from fromContainer onward, so the running scores after it stay consistent.
         /// </summary>
         private void ChangeScoreOnScoringContainers(TeamId teamId, GoalHandlingAction scoreChange, ActionContainer fromContainer)
         {
-            var point = scoreChange == GoalHandlingAction.Grant ? 1 : -1;
+            var point = scoreChange == GoalHandlingAction.Add ? 1 : -1;
 
             foreach (var container in _actionLog.EnumerateScoringContainersFrom(fromContainer))
             {

@@ -81,7 +81,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             var teamId = deletedGoalAction.TeamId;
             // A goal credited to neither team changes no score and no scoring containers, but the
             // player totals are still corrected.
-            if (teamId != TeamId.Neither)
+            if (teamId != TeamId.None)
             {
                 _currentScore.ChangeScore(teamId, -1);
                 _gameChangesNotifier.NotifyScoreChanged(_currentScore);
@@ -208,9 +208,14 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
         public ActionContainer[] GetVarableContainersInSamePhase(int actionId, bool includeLinkedToSelf)
         {
-            var phase = _actionLog.GetAction(actionId).Container.GameTime.Phase;
+            var filter = new PhaseActionFilter
+            {
+                phase = _actionLog.GetAction(actionId).Container.GameTime.Phase,
+                actionId = actionId,
+                includeLinkedToSelf = includeLinkedToSelf
+            };
             return _actionLog.GetContainers()
-                             .Where(c => c.GameTime?.Phase == phase && c.IsActionOfType(ContainerType.Event))
+                             .Where(filter.IsUnlinkedInPhase)
                              .Select(c => c.ToModel()).ToArray();
         }
 

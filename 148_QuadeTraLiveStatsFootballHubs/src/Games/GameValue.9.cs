@@ -17,6 +17,10 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
         private sealed partial class PhaseActionFilter
         {
+            public Phase phase;
+            public int actionId;
+            public bool includeLinkedToSelf;
+
             /// <summary>
             /// True for a penalty, booking, goal or shootout kick in the filter's phase with no VAR
             /// link; with includeLinkedToSelf, one linked to the review actionId also counts.

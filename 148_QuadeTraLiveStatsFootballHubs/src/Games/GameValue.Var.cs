@@ -61,7 +61,7 @@ public sealed partial class GameValue
         UpdateReviewableAction(varActionId, RecalculateReviewableActionStatistics);
     }
 
-    internal void EditVar(int varActionId, int? actionUnderReviewId, VarOutcome outcome, VarReason? reason, TeamId teamId, TimeSpan phaseTime)
+    internal void EditVar(int varActionId, int? actionUnderReviewId, VarOutcome? outcome, VarReason? reason, TeamId teamId, TimeSpan phaseTime)
     {
         UpdateGameAction<Var>(varActionId, v =>
         {
@@ -110,7 +110,7 @@ public sealed partial class GameValue
     internal void InsertVar(
         int varActionId,
         int? actionUnderReviewId,
-        VarOutcome outcome,
+        VarOutcome? outcome,
         VarReason? reason, 
         TeamId teamId,
         GameTime gameTime,

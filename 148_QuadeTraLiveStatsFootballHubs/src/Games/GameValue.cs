@@ -22,6 +22,11 @@ using QuadeTra.LiveStats.Licensing.Services;
 using System;
 using System.Linq;
 using System.Threading;
+using Team = QuadeTra.LiveStats.Football.Hubs.Games.Models.Team;
+using Player = QuadeTra.LiveStats.Football.Hubs.Games.Models.Player;
+using Rules = QuadeTra.LiveStats.Football.Hubs.Games.Models.Rules;
+using Official = QuadeTra.LiveStats.Football.Hubs.Games.Models.Official;
+using PhaseEndContainer = QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers.PhaseEndContainer;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {
@@ -48,7 +53,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
         private Official[] _officials;
         private TeamId _teamInPossession;
-        private Models.DangerZone _dangerZone;
+        private DangerZone _dangerZone;
 
         private TeamId _currentPhaseTeamKickingOffGame;
         private TeamId _regularPhaseKickingOffTeam;
@@ -516,8 +521,8 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
         {
             var currentPeriod = _phaseAggregator.GetCurrentPeriod(FixtureId);
 
-            var state = currentPeriod.State.Translate();
-            var phase = currentPeriod.Id.Translate();
+            var state = EventTranslator.Translate(currentPeriod.State);
+            var phase = EventTranslator.Translate(currentPeriod.Id);
             UpdatePhaseAndNotify(state, phase);
             UpdateClock(deleteTimeUtc, currentPeriod.EndedTime, false);
 

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Football.Hubs.Games.Models.Formations;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Phases;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging;
 using QuadeTra.LiveStats.Football.Shared.Notifications;
+using QuadeTra.LiveStats.Hubs.Notifications.Models;
 using QuadeTra.LiveStats.Football.ReportingService.DataContracts;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games

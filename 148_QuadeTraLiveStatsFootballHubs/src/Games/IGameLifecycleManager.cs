@@ -6,7 +6,6 @@ using QuadeTra.LiveStats.Football.Domain.Commands;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Hubs.Licensing.Models;
-using QuadeTra.LiveStats.Football.Domain.Shared.ValueTypes;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {

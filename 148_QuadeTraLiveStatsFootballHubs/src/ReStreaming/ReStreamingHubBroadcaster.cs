@@ -1,5 +1,4 @@
 using System;
-using QuadeTra.LiveStats.Aggregation.Games;
 using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Publish;
 using Microsoft.AspNetCore.SignalR;

@@ -1,6 +1,7 @@
 namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
 {
-    using System;
+    using QuadeTra.LiveStats.Core;
+using System;
     using System.Text;
     using System.Threading;
     using System.Threading.Tasks;
@@ -11,11 +12,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
     using QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation;
     using QuadeTra.LiveStats.Football.DataWarehouse.PreMatch;
     using QuadeTra.LiveStats.Football.Hubs.Games;
-    using QuadeTra.LiveStats.Football.Publisher;
-    using QuadeTra.LiveStats.Football.RemoteStorage.Services;
     using QuadeTra.LiveStats.Publish;
-    using QuadeTra.LiveStats.RemoteStorage.Enums;
     using QuadeTra.LiveStats.RemoteStorage.Models;
+    using QuadeTra.LiveStats.RemoteStorage.Services;
     using QuadeTra.Logging;
 
     /// <summary>
@@ -28,7 +27,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
         static readonly ILogger _logger = LoggerManager.GetLogger<ReStreamingService>();
 
         private readonly LiveStreamAggregator _liveStreamAggregator;
-        private readonly RemoteDataStoreService _remoteDataStoreService;
+        private readonly IRemoteFixtureService _remoteDataStoreService;
         private readonly ILiveStatsEnvironment _environment;
         private readonly IAutoUpdaterService _autoUpdater;
         private readonly GameLifecycleManager _gameLifecycleManager;
@@ -37,7 +36,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
         public event EventHandler<ReStreamStatusChangedEventArgs> ReStreamStatusChanged;
 
         public ReStreamingService(LiveStreamAggregator liveStreamAggregator, 
-            RemoteDataStoreService remoteDataStoreService, 
+            IRemoteFixtureService remoteDataStoreService, 
             ILiveStatsEnvironment environment,
             IAutoUpdaterService autoUpdater,
             GameLifecycleManager gameLifecycleManager,
@@ -97,7 +96,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
 
                     // Keys that are not Stats Engine fixture keys are reported and counted as
                     // failures without any remote call.
-                    if (!fixtureKey.IsStatsEngineFixtureKey())
+                    if (!FixtureKeyHelper.MatchesLiveStreamKeyFormat(fixtureKey))
                     {
                         InvokeReStreamStatusChange(ReStreamState.GameChecksFailed, fixtureKey, message: "Given fixture is not dwh fixture key.");
                         _logger.Warn($"Given key '{fixtureKey}' is not dwh key.");
@@ -139,7 +138,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
             bool reStreamSuccess = false;
             try
             {
-                FixtureStatus<QuadeTra.LiveStats.Football.RemoteStorage.DataContracts.FixtureMetadata> fixtureStatus = await _remoteDataStoreService.GetFixtureStatus(fixtureId, CancellationToken.None);
+                FixtureStatus fixtureStatus = await _remoteDataStoreService.GetFixtureStatus(fixtureId, cancellationToken: CancellationToken.None);
 
                 // Only games that are finalized and not locked may be re-streamed.
                 var canBeReStreamed = fixtureStatus.IsFinalized && !fixtureStatus.IsLocked ;
@@ -150,7 +149,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
                     InvokeGameReStreamState(fixtureId, "Importing game from cloud...");
                     // The game must be imported and opened locally before it is reset remotely and
                     // its edits are resubmitted.
-                    await _remoteDataStoreService.ImportFixture(fixtureId, fixtureId, true, CancellationToken.None);
+                    await _remoteDataStoreService.ImportFixture(fixtureId, fixtureId, new ImportFixtureSettings { IsReStreaming = true }, cancellationToken: CancellationToken.None);
                     _gameLifecycleManager.OpenExistingGame(fixtureId);
 
                     InvokeGameReStreamState(fixtureId, "Resetting game in Stats Engine...");

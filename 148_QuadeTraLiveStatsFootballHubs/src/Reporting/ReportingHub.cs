@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Football.Configuration.FixtureConfiguration;
 using QuadeTra.LiveStats.Football.Hubs.Games.Translators;
 using QuadeTra.LiveStats.Football.ReportingService;
 using QuadeTra.LiveStats.Football.ReportingService.DataContracts;
-using QuadeTra.LiveStats.Football.ReportingService.Queue.Monitor.Monitors;
 using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Reporting;
 using QuadeTra.LiveStats.Utils.Extensions;

@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.StatisticianNetwork
             : this()
         {
             StatisticianRequestIdentification = statistitianRequestId;
-            if (opResult.ResultType == StatsNetworkOperationResultType.Ok)
+            if (opResult.ResultType == StatsNetworkOperationResultType.Success)
             {
                 WasSuccessful = true;
                 StatisticianId = opResult.StatisticianId;
@@ -55,13 +55,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.StatisticianNetwork
                 // just the operation's own description.
                 switch (opResult.ResultType)
                 {
-                    case StatsNetworkOperationResultType.StatsNetworkUpdateDetailsFailed:
+                    case StatsNetworkOperationResultType.StatisticianIsNotFoundOnNetwork:
                         ErrorMessage = Resources.Couldn_t_update_team_details;
                         break;
-                    case StatsNetworkOperationResultType.StatisticianRegistrationFailed:
+                    case StatsNetworkOperationResultType.UnableToRegister:
                         ErrorMessage = Resources.StatsNetwork_StatistitianRegistrationFailed;
                         break;
-                    case StatsNetworkOperationResultType.StatsNetworkIsUnavailable:
+                    case StatsNetworkOperationResultType.ServiceIsNotReachable:
                         ErrorMessage = Resources.StatsNetwork_ServiceIsUnavailable;
                         break;
                     default:

@@ -3,7 +3,8 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
 {
 	/// <summary>
-	/// None is the default; Roof and Night sit among the weather values.
+	/// None is the default; Roof and Night sit among the weather values. Sunny, Cloudy, Rainy,
+	/// Snowy, Foggy, Windy and Indoor are other names of Sun, Clouds, Rain, Snow, Fog, Wind and Roof.
 	/// </summary>
 	public enum WeatherCondition
 	{
@@ -28,6 +29,14 @@ namespace QuadeTra.LiveStats.Football.Domain.Events.Setup.Models
 		[EnumMember]
 		Wind,
 		[EnumMember]
-		PartlyCloudy
+		PartlyCloudy,
+
+		Sunny = Sun,
+		Cloudy = Clouds,
+		Rainy = Rain,
+		Snowy = Snow,
+		Foggy = Fog,
+		Windy = Wind,
+		Indoor = Roof
 	}
 }

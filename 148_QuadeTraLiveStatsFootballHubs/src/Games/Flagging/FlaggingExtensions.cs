@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;
-using QuadeTra.LiveStats.Hubs.Games.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +19,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
         public override ICollection<int> UpdateContainerFlags(GameContext gameContext)
         {
             var containersWithUpdatedFlags = new HashSet<int>();
-            var containers               = gameContext.ActionLog.GetContainers(getConfirmed: false);
+            var containers               = gameContext.ActionLog.GetContainers();
             var teamMemberCards          = new Dictionary<int, Cards>(31);
 
             // A change to a booking, VAR review or substitution can shift who is ejected anywhere
@@ -89,7 +88,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
                 var goalKeeperChange = goalKeeperChangeContainer.GoalKeeperChange;
                 if (goalKeeperChange is not null)
                 {
-                    var keeperToFlag = TeamMemberRef.Player(id: goalKeeperChange.PlayerEnteringId,
+                    var keeperToFlag = TeamMemberRef.Player(playerId: goalKeeperChange.PlayerEnteringId,
                                                             teamId: goalKeeperChange.TeamId);
                     if (IsEjected(keeperToFlag))
                     {
@@ -195,7 +194,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
 
             var teamMemberCards = new Dictionary<int, Cards>(31);
 
-            foreach (var container in gameContext.ActionLog.GetContainers(getConfirmed: false).OfType<BookingContainer>())
+            foreach (var container in gameContext.ActionLog.GetContainers().OfType<BookingContainer>())
             {
                 // Must run before the container's own card is counted, otherwise every first
                 // yellow would flag itself.

@@ -34,7 +34,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
                 return containersWithUpdatedFlags;
             }
 
-            foreach (var container in gameContext.ActionLog.GetContainers(getConfirmed: false).OfType<GoalKeeperChangeContainer>())
+            foreach (var container in gameContext.ActionLog.GetContainers().OfType<GoalKeeperChangeContainer>())
             {
                 HandleContainer(container);
             }
@@ -69,7 +69,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
                 else
                 {
                     // Always reported as updated, even when the same flag was already present.
-                    OverwriteFlagContainer(container, GetFlagMessage(TeamMemberRef.Player(action.PlayerLeavingId, action.TeamId)));
+                    OverwriteFlagContainer(container, new[] { GetFlagMessage(TeamMemberRef.Player(action.PlayerLeavingId, action.TeamId)) });
                     containersWithUpdatedFlags.Add(container.Id);
                 }
             }

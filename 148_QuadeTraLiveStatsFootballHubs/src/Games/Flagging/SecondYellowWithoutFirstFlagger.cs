@@ -25,7 +25,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
                     case CardType.Yellow:
                         yellowCards++; 
                         break;
-                    case CardType.None:
+                    case CardType.SinBin:
                     case CardType.Red:
                     case CardType.SecondYellow:
                         break;
@@ -49,7 +49,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
 
             // Deleted bookings are excluded so that a removed first yellow makes a later second
             // yellow flaggable again.
-            foreach (var container in gameContext.ActionLog.GetContainers(includeDeleted: false).OfType<BookingContainer>())
+            foreach (var container in gameContext.ActionLog.GetContainers().OfType<BookingContainer>())
             {
                 // The check runs before this booking's card is counted, so only earlier bookings
                 // can supply the first yellow.

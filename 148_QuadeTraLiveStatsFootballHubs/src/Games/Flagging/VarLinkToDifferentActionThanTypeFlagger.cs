@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
 
             // The same list is reused to look up linked containers, so deleted containers cannot
             // supply a link.
-            var containers = gameContext.ActionLog.GetContainers(includeDeleted: false);
+            var containers = gameContext.ActionLog.GetContainers();
             foreach (var container in containers)
             {
                 if (container is VarContainer varContainer)

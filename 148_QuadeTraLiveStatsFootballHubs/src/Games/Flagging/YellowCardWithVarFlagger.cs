@@ -22,7 +22,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Flagging
                 return containersWithUpdatedFlags;
             }
 
-            foreach (var container in gameContext.ActionLog.GetContainers(includeDeleted: false).OfType<BookingContainer>())
+            foreach (var container in gameContext.ActionLog.GetContainers().OfType<BookingContainer>())
             {
                 HandleContainer(container);
             }

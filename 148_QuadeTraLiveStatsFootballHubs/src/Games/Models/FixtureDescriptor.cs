@@ -1,5 +1,5 @@
+using QuadeTra.LiveStats.Core;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Football.Publisher;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
 {
@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
         /// serialised.
         /// </summary>
         [DataMember(Name = "isSetupAutomatically", IsRequired = true)]
-        public bool IsSetupAutomatically => Id.IsStatsEngineFixtureKey();
+        public bool IsSetupAutomatically => FixtureKeyHelper.MatchesLiveStreamKeyFormat(Id);
 
         /// <summary>
         /// Null when no game is linked to the fixture.

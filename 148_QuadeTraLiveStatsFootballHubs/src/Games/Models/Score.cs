@@ -1,9 +1,8 @@
+using JetBrains.Annotations;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Football.Domain.Shared;
-using QuadeTra.LiveStats.Football.Hubs.Games.Logging;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
 {

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using StatisticianRole = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.StatisticianRole;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
 {

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Clocks;

@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Printing
         /// Copies a reporting-library image into the data-contract image type; a null input gives
         /// null rather than an empty image.
         /// </summary>
-        private static ImageInfo Translate(Reporting.ImageInfo image)
+        private static ImageInfo Translate(LiveStats.Reporting.ImageInfo image)
         {
             if (image == null)
             {

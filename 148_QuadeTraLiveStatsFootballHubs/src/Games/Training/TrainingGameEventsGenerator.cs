@@ -12,7 +12,6 @@ using CountryRegistry = QuadeTra.LiveStats.Countries.CountryRegistry;
 using Event = QuadeTra.LiveStats.Football.Domain.Events.Event;
 using Person = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.Person;
 using Phase = QuadeTra.LiveStats.Football.Domain.Events.Phases.Phase;
-using PhaseType = QuadeTra.LiveStats.Football.Domain.Events.Phases.PhaseType;
 using Player = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.Player;
 using TeamFormation = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.TeamFormation;
 using Thread = System.Threading.Thread;
@@ -55,7 +54,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
                 CompetitionName = gameDetailsUpdatedEvent.GameDetails.CompetitionName,
                 TeamOneName = teamDetailsUpdated.TeamOne.Name,
                 TeamTwoName = teamDetailsUpdated.TeamTwo.Name,
-                GameKind = GameKind.Test,
+                GameKind = LiveStats.Models.GameKind.Manual,
                 StreamKey = fixtureId,
                 LastUpdatedAtUtc = DateTime.UtcNow
             };
@@ -109,7 +108,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
                 Pitch = "Pitch",
                 Attendance = 5000,
                 WeatherCondition = WeatherCondition.Snow,
-                PitchCondition = PitchCondition.Snow,
+                PitchCondition = PitchCondition.Frozen,
                 Temperature = 13,
                 TemperatureUnit = _fixtureConfiguration.DefaultTemperatureUnit
             };
@@ -165,11 +164,11 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
                 EfficiencyFormula = string.Empty,
                 AvailablePeriods = new[]
                 {
-                    new Domain.Events.Phases.Period(new Phase(1, PhaseType.Generic), 0.Minutes(), 45.Minutes()),
-                    new Domain.Events.Phases.Period(new Phase(2, PhaseType.Generic), 45.Minutes(), 45.Minutes()),
-                    new Domain.Events.Phases.Period(new Phase(1, PhaseType.Extra), 90.Minutes(), extratimeHalfLength),
-                    new Domain.Events.Phases.Period(new Phase(2, PhaseType.Extra), extra1Start, extratimeHalfLength),
-                    new Domain.Events.Phases.Period(new Phase(1, PhaseType.Penalty), extra2Start, 0.Minutes())
+                    new Domain.Events.Phases.Period(new Phase(1, PhaseType.Regular), 0.Minutes(), 45.Minutes()),
+                    new Domain.Events.Phases.Period(new Phase(2, PhaseType.Regular), 45.Minutes(), 45.Minutes()),
+                    new Domain.Events.Phases.Period(new Phase(1, PhaseType.ExtraTime), 90.Minutes(), extratimeHalfLength),
+                    new Domain.Events.Phases.Period(new Phase(2, PhaseType.ExtraTime), extra1Start, extratimeHalfLength),
+                    new Domain.Events.Phases.Period(new Phase(1, PhaseType.Shootout), extra2Start, 0.Minutes())
                 },
                 IsClockRunningDownwards = _fixtureConfiguration.IsReverseClockOptionEnabled,
                 IsGoldenGoalEnabled = _fixtureConfiguration.IsGoldenGoalEnabled
@@ -262,7 +261,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
             return new[]
             {
                 GenerateStaff(StaffType.Coach),
-                GenerateStaff(StaffType.Captain)
+                GenerateStaff(StaffType.AssistantCoach)
             };
         }
 
@@ -273,14 +272,14 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
             Guard.ArgumentWithinRange(randomNumbers.Count, 10, 12, nameof(randomNumbers));
             return new[]
             {
-                GeneratePlayer(randomNumbers[0], PlayingPosition.Goalkeeper, false, true, true),
-                GeneratePlayer(randomNumbers[1], PlayingPosition.FullBackOnTheRight, true, true, true),
-                GeneratePlayer(randomNumbers[2], PlayingPosition.FullBackInTheMiddle, false, true, true),
-                GeneratePlayer(randomNumbers[3], PlayingPosition.FullBackInTheMiddle, false, true, true),
-                GeneratePlayer(randomNumbers[4], PlayingPosition.FullBackOnTheLeft, false, true, true),
+                GeneratePlayer(randomNumbers[0], PlayingPosition.GoalKeeper, false, true, true),
+                GeneratePlayer(randomNumbers[1], PlayingPosition.RightBack, true, true, true),
+                GeneratePlayer(randomNumbers[2], PlayingPosition.CenterBack, false, true, true),
+                GeneratePlayer(randomNumbers[3], PlayingPosition.CenterBack, false, true, true),
+                GeneratePlayer(randomNumbers[4], PlayingPosition.LeftBack, false, true, true),
                 GeneratePlayer(randomNumbers[5], PlayingPosition.RightMidfield, false, true, true),
-                GeneratePlayer(randomNumbers[6], PlayingPosition.CentralMidfield, false, true, true),
-                GeneratePlayer(randomNumbers[7], PlayingPosition.CentralMidfield, false, true, true),
+                GeneratePlayer(randomNumbers[6], PlayingPosition.CenterMidfield, false, true, true),
+                GeneratePlayer(randomNumbers[7], PlayingPosition.CenterMidfield, false, true, true),
                 GeneratePlayer(randomNumbers[8], PlayingPosition.LeftMidfield, false, true, true),
                 GeneratePlayer(randomNumbers[9], PlayingPosition.Striker, false, true, true),
                 GeneratePlayer(randomNumbers[10], PlayingPosition.Striker, false, true, true)
@@ -294,12 +293,12 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
             Guard.ArgumentWithinRange(randomNumbers.Count, 5, 7, nameof(randomNumbers));
             return new[]
             {
-                GeneratePlayer(randomNumbers[0], PlayingPosition.Goalkeeper, false, true, false),
-                GeneratePlayer(randomNumbers[1], PlayingPosition.FullBackOnTheRight, false, true, false),
-                GeneratePlayer(randomNumbers[2], PlayingPosition.FullBackInTheMiddle, false, true, false),
-                GeneratePlayer(randomNumbers[3], PlayingPosition.AttackingMidfield, false, true, false),
-                GeneratePlayer(randomNumbers[4], PlayingPosition.CentreForward, false, true, false),
-                GeneratePlayer(randomNumbers[5], PlayingPosition.Winger, false, true, false)
+                GeneratePlayer(randomNumbers[0], PlayingPosition.GoalKeeper, false, true, false),
+                GeneratePlayer(randomNumbers[1], PlayingPosition.RightBack, false, true, false),
+                GeneratePlayer(randomNumbers[2], PlayingPosition.CenterBack, false, true, false),
+                GeneratePlayer(randomNumbers[3], PlayingPosition.CenterAttackingMidfield, false, true, false),
+                GeneratePlayer(randomNumbers[4], PlayingPosition.Forward, false, true, false),
+                GeneratePlayer(randomNumbers[5], PlayingPosition.RightWinger, false, true, false)
             };
         }
 
@@ -310,12 +309,12 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
         {
             return new[]
             {
-                GeneratePlayer(null, PlayingPosition.Goalkeeper, false, false, false),
-                GeneratePlayer(null, PlayingPosition.Goalkeeper1, false, false, false),
-                GeneratePlayer(null, PlayingPosition.Goalkeeper2, false, false, false),
-                GeneratePlayer(null, PlayingPosition.Goalkeeper0, false, false, false),
-                GeneratePlayer(null, PlayingPosition.CentralMidfield, false, false, false),
-                GeneratePlayer(null, PlayingPosition.DefensiveMidfield, false, false, false)
+                GeneratePlayer(null, PlayingPosition.GoalKeeper, false, false, false),
+                GeneratePlayer(null, PlayingPosition.GoalKeeper, false, false, false),
+                GeneratePlayer(null, PlayingPosition.GoalKeeper, false, false, false),
+                GeneratePlayer(null, PlayingPosition.GoalKeeper, false, false, false),
+                GeneratePlayer(null, PlayingPosition.CenterMidfield, false, false, false),
+                GeneratePlayer(null, PlayingPosition.CenterDefensiveMidfield, false, false, false)
             };
         }
 
@@ -469,7 +468,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
                 IsCaptain = player.IsCaptain,
                 IsActive = player.IsActive,
                 PlayingNumber = player.PlayingNumber,
-                Position = player.Position != null ? (Models.PlayingPosition)player.Position.Value : (Models.PlayingPosition?)null
+                Position = player.Position != null ? (PlayingPosition)player.Position.Value : (PlayingPosition?)null
             };
         }
 

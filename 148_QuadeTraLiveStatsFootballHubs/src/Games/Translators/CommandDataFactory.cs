@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Football.Domain;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Containers;
-using QuadeTra.LiveStats.Football.Hubs.Games.Models.Participants;
 using QuadeTra.LiveStats.Utils.Extensions;
 using System;
 
@@ -67,7 +66,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
             {
                 GameTime = TimeSpan.FromMilliseconds(container.InjuryTime.GameTime.GameTimeMilliSeconds),
                 InjuryTime = TimeSpan.FromMilliseconds(container.InjuryTime.InjuryTimeMilliseconds),
-                TeamId = Domain.Events.TeamId.Neither,
+                TeamId = Domain.Events.TeamId.None,
                 Phase = CommandTranslator.Translate(container.InjuryTime.GameTime.Phase)
             };
 

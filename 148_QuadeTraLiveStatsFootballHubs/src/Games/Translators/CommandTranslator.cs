@@ -16,7 +16,15 @@ using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.Utils.Extensions;
-using VarOutcome = QuadeTra.LiveStats.Football.Domain.Events.VideoReviews.VarOutcome;
+using Rules = QuadeTra.LiveStats.Football.Domain.Commands.Setup.Rules;
+using Player = QuadeTra.LiveStats.Football.Domain.Commands.Setup.Player;
+using Statistics = QuadeTra.LiveStats.Football.Domain.Commands.Setup.Statistics;
+using GameDetails = QuadeTra.LiveStats.Football.Domain.Commands.Setup.GameDetails;
+using TeamFormation = QuadeTra.LiveStats.Football.Domain.Commands.Setup.TeamFormation;
+using PlayerFormationLocation = QuadeTra.LiveStats.Football.Domain.Commands.Setup.PlayerFormationLocation;
+using Location = QuadeTra.LiveStats.Football.Domain.Commands.Location;
+using Var = QuadeTra.LiveStats.Football.Domain.Commands.Actions.VideoAssistantReferee.Var;
+using GameActionRelativePosition = QuadeTra.LiveStats.Football.Domain.Commands.Actions.GameActionRelativePosition;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
 {
@@ -47,13 +55,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Only Operator and Caller are accepted. A new client role must be added here before it
         /// can be sent.
         /// </summary>
-        private static StatisticianRole Translate(Models.StatisticianRole model)
+        private static StatisticianRole Translate(StatisticianRole model)
         {
             switch (model)
             {
-                case Models.StatisticianRole.Operator:
+                case StatisticianRole.Operator:
                     return StatisticianRole.Operator;
-                case Models.StatisticianRole.Caller:
+                case StatisticianRole.Caller:
                     return StatisticianRole.Caller;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(model), model, null);
@@ -92,7 +100,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Nullable wrapper: an absent outcome stays null. A present but unknown outcome still
         /// throws through the non-nullable overload.
         /// </summary>
-        public static VarOutcome? Translate(Models.VarOutcome? model)
+        public static VarOutcome? Translate(VarOutcome? model)
         {
             if (model == null)
             {
@@ -106,17 +114,17 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// All four outcomes map one to one. Anything else is rejected so a VAR decision is never
         /// recorded with a guessed outcome.
         /// </summary>
-        public static VarOutcome Translate(Models.VarOutcome model)
+        public static VarOutcome Translate(VarOutcome model)
         {
             switch (model)
             {
-                case Models.VarOutcome.ActionOverturned:
+                case VarOutcome.ActionOverturned:
                     return VarOutcome.ActionOverturned;
-                case Models.VarOutcome.ActionStands:
+                case VarOutcome.ActionStands:
                     return VarOutcome.ActionStands;
-                case Models.VarOutcome.NewAction:
+                case VarOutcome.NewAction:
                     return VarOutcome.NewAction;
-                case Models.VarOutcome.NoAction:
+                case VarOutcome.NoAction:
                     return VarOutcome.NoAction;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(model), model, null);
@@ -127,7 +135,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Nullable wrapper: an absent reason stays null rather than becoming VarReason.Unknown.
         /// Unknown is a real member that the client must send explicitly.
         /// </summary>
-        public static VarReason? Translate(Models.VarReason? model)
+        public static VarReason? Translate(VarReason? model)
         {
             if (model == null)
             {
@@ -141,20 +149,20 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Unknown is an accepted value here and passes through unchanged. Only values outside the
         /// five listed members throw.
         /// </summary>
-        public static VarReason Translate(Models.VarReason model)
+        public static VarReason Translate(VarReason model)
         {
             switch (model)
             {
-                case Models.VarReason.Goal:
+                case VarReason.Goal:
                     return VarReason.Goal;
-                case Models.VarReason.MistakenIdentity:
+                case VarReason.MistakenIdentity:
                     return VarReason.MistakenIdentity;
-                case Models.VarReason.Penalty:
+                case VarReason.Penalty:
                     return VarReason.Penalty;
-                case Models.VarReason.RedCard:
+                case VarReason.RedCard:
                     return VarReason.RedCard;
                 // Unknown maps to Unknown; it is not treated as missing.
-                case Models.VarReason.Unknown:
+                case VarReason.Unknown:
                     return VarReason.Unknown;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(model), model, null);
@@ -165,21 +173,21 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// The six official roles map by name. Any other value throws, and that aborts the
         /// enclosing official translation as well.
         /// </summary>
-        private static OfficialType Translate(Models.OfficialType officialType)
+        private static OfficialType Translate(OfficialType officialType)
         {
             switch (officialType)
             {
-                case (Models.OfficialType.Referee):
+                case (OfficialType.Referee):
                     return OfficialType.Referee;
-                case (Models.OfficialType.AssistantReferee1):
+                case (OfficialType.AssistantReferee1):
                     return OfficialType.AssistantReferee1;
-                case (Models.OfficialType.AssistantReferee2):
+                case (OfficialType.AssistantReferee2):
                     return OfficialType.AssistantReferee2;
-                case (Models.OfficialType.FourthOfficial):
+                case (OfficialType.FourthOfficial):
                     return OfficialType.FourthOfficial;
-                case (Models.OfficialType.MatchCommissioner):
+                case (OfficialType.MatchCommissioner):
                     return OfficialType.MatchCommissioner;
-                case (Models.OfficialType.AlternateOfficial):
+                case (OfficialType.AlternateOfficial):
                     return OfficialType.AlternateOfficial;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(officialType), officialType, null);
@@ -327,12 +335,12 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Only Coach and AssistantCoach are accepted. The throw after the switch plays the role of
         /// a default case, so every other value reaches it.
         /// </summary>
-        private static StaffType Translate(Models.StaffType staffType)
+        private static StaffType Translate(StaffType staffType)
         {
             switch (staffType)
             {
-                case Models.StaffType.Coach: return StaffType.Coach;
-                case Models.StaffType.AssistantCoach: return StaffType.AssistantCoach;
+                case StaffType.Coach: return StaffType.Coach;
+                case StaffType.AssistantCoach: return StaffType.AssistantCoach;
             }
 
             throw new ArgumentOutOfRangeException(nameof(staffType), staffType, null);
@@ -341,15 +349,15 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// None is a valid advantage and is kept. Only values outside None, Home and Away throw.
         /// </summary>
-        private static TeamAdvantage Translate(Models.TeamAdvantage source)
+        private static TeamAdvantage Translate(TeamAdvantage source)
         {
             switch (source)
             {
-                case Models.TeamAdvantage.None:
+                case TeamAdvantage.None:
                     return TeamAdvantage.None;
-                case Models.TeamAdvantage.Home:
+                case TeamAdvantage.Home:
                     return TeamAdvantage.Home;
-                case Models.TeamAdvantage.Away:
+                case TeamAdvantage.Away:
                     return TeamAdvantage.Away;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(source), source, null);
@@ -422,7 +430,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// An absent position stays null. A present position must be one of the listed members.
         /// GetValueOrDefault is only reached after HasValue is true, so it returns the real value.
         /// </summary>
-        private static PlayingPosition? Translate(Models.PlayingPosition? playingPosition) =>
+        private static PlayingPosition? Translate(PlayingPosition? playingPosition) =>
             !playingPosition.HasValue
                 ? default(PlayingPosition?)
                 : Translate(playingPosition.GetValueOrDefault());
@@ -431,47 +439,47 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Covers both specific positions (such as LeftWingBack) and the generic Forward, Defender
         /// and Midfielder. Any other value throws.
         /// </summary>
-        private static PlayingPosition Translate(Models.PlayingPosition playingPosition)
+        private static PlayingPosition Translate(PlayingPosition playingPosition)
         {
             switch (playingPosition)
             {
-                case (Models.PlayingPosition.Striker):
+                case (PlayingPosition.Striker):
                     return PlayingPosition.Striker;
-                case (Models.PlayingPosition.LeftWinger):
+                case (PlayingPosition.LeftWinger):
                     return PlayingPosition.LeftWinger;
-                case (Models.PlayingPosition.RightWinger):
+                case (PlayingPosition.RightWinger):
                     return PlayingPosition.RightWinger;
-                case (Models.PlayingPosition.LeftForward):
+                case (PlayingPosition.LeftForward):
                     return PlayingPosition.LeftForward;
-                case (Models.PlayingPosition.RightForward):
+                case (PlayingPosition.RightForward):
                     return PlayingPosition.RightForward;
-                case (Models.PlayingPosition.CenterAttackingMidfield):
+                case (PlayingPosition.CenterAttackingMidfield):
                     return PlayingPosition.CenterAttackingMidfield;
-                case (Models.PlayingPosition.CenterDefensiveMidfield):
+                case (PlayingPosition.CenterDefensiveMidfield):
                     return PlayingPosition.CenterDefensiveMidfield;
-                case (Models.PlayingPosition.LeftMidfield):
+                case (PlayingPosition.LeftMidfield):
                     return PlayingPosition.LeftMidfield;
-                case (Models.PlayingPosition.RightMidfield):
+                case (PlayingPosition.RightMidfield):
                     return PlayingPosition.RightMidfield;
-                case (Models.PlayingPosition.CenterMidfield):
+                case (PlayingPosition.CenterMidfield):
                     return PlayingPosition.CenterMidfield;
-                case (Models.PlayingPosition.LeftBack):
+                case (PlayingPosition.LeftBack):
                     return PlayingPosition.LeftBack;
-                case (Models.PlayingPosition.RightBack):
+                case (PlayingPosition.RightBack):
                     return PlayingPosition.RightBack;
-                case (Models.PlayingPosition.RightWingBack):
+                case (PlayingPosition.RightWingBack):
                     return PlayingPosition.RightWingBack;
-                case (Models.PlayingPosition.LeftWingBack):
+                case (PlayingPosition.LeftWingBack):
                     return PlayingPosition.LeftWingBack;
-                case (Models.PlayingPosition.CenterBack):
+                case (PlayingPosition.CenterBack):
                     return PlayingPosition.CenterBack;
-                case (Models.PlayingPosition.GoalKeeper):
+                case (PlayingPosition.GoalKeeper):
                     return PlayingPosition.GoalKeeper;
-                case (Models.PlayingPosition.Forward):
+                case (PlayingPosition.Forward):
                     return PlayingPosition.Forward;
-                case (Models.PlayingPosition.Defender):
+                case (PlayingPosition.Defender):
                     return PlayingPosition.Defender;
-                case (Models.PlayingPosition.Midfielder):
+                case (PlayingPosition.Midfielder):
                     return PlayingPosition.Midfielder;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(playingPosition), playingPosition, null);
@@ -516,25 +524,25 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// None is an accepted pitch condition and passes through. Only values outside the eight
         /// listed members throw.
         /// </summary>
-        private static PitchCondition Translate(Models.PitchCondition pitchConditions)
+        private static PitchCondition Translate(PitchCondition pitchConditions)
         {
             switch (pitchConditions)
             {
-                case (Models.PitchCondition.Artificial):
+                case (PitchCondition.Artificial):
                     return PitchCondition.Artificial;
-                case (Models.PitchCondition.Bad):
+                case (PitchCondition.Bad):
                     return PitchCondition.Bad;
-                case (Models.PitchCondition.Excellent):
+                case (PitchCondition.Excellent):
                     return PitchCondition.Excellent;
-                case (Models.PitchCondition.Frozen):
+                case (PitchCondition.Frozen):
                     return PitchCondition.Frozen;
-                case (Models.PitchCondition.Regular):
+                case (PitchCondition.Regular):
                     return PitchCondition.Regular;
-                case (Models.PitchCondition.WetFast):
+                case (PitchCondition.WetFast):
                     return PitchCondition.WetFast;
-                case (Models.PitchCondition.WetSlow):
+                case (PitchCondition.WetSlow):
                     return PitchCondition.WetSlow;
-                case (Models.PitchCondition.None):
+                case (PitchCondition.None):
                     return PitchCondition.None;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(pitchConditions), pitchConditions, null);
@@ -544,27 +552,27 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// None and Indoor are both accepted. Values outside the nine listed members throw.
         /// </summary>
-        private static WeatherCondition Translate(Models.WeatherCondition weatherCondition)
+        private static WeatherCondition Translate(WeatherCondition weatherCondition)
         {
             switch (weatherCondition)
             {
-                case (Models.WeatherCondition.None):
+                case (WeatherCondition.None):
                     return WeatherCondition.None;
-                case (Models.WeatherCondition.Sunny):
+                case (WeatherCondition.Sunny):
                     return WeatherCondition.Sunny;
-                case (Models.WeatherCondition.Cloudy):
+                case (WeatherCondition.Cloudy):
                     return WeatherCondition.Cloudy;
-                case (Models.WeatherCondition.Rainy):
+                case (WeatherCondition.Rainy):
                     return WeatherCondition.Rainy;
-                case (Models.WeatherCondition.Snowy):
+                case (WeatherCondition.Snowy):
                     return WeatherCondition.Snowy;
-                case (Models.WeatherCondition.Foggy):
+                case (WeatherCondition.Foggy):
                     return WeatherCondition.Foggy;
-                case (Models.WeatherCondition.PartlyCloudy):
+                case (WeatherCondition.PartlyCloudy):
                     return WeatherCondition.PartlyCloudy;
-                case (Models.WeatherCondition.Windy):
+                case (WeatherCondition.Windy):
                     return WeatherCondition.Windy;
-                case (Models.WeatherCondition.Indoor):
+                case (WeatherCondition.Indoor):
                     return WeatherCondition.Indoor;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(weatherCondition), weatherCondition, null);
@@ -575,13 +583,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Only Celsius and Fahrenheit are accepted. The temperature value itself is copied
         /// unconverted, so it is read in whichever unit this returns.
         /// </summary>
-        private static TemperatureUnit Translate(Models.TemperatureUnit temperatureUnit)
+        private static TemperatureUnit Translate(TemperatureUnit temperatureUnit)
         {
             switch (temperatureUnit)
             {
-                case (Models.TemperatureUnit.Celsius):
+                case (TemperatureUnit.Celsius):
                     return TemperatureUnit.Celsius;
-                case (Models.TemperatureUnit.Fahrenheit):
+                case (TemperatureUnit.Fahrenheit):
                     return TemperatureUnit.Fahrenheit;
 
                 default:
@@ -593,15 +601,15 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// None is a valid team id, kept as None. Only values outside None, TeamOne and TeamTwo
         /// throw.
         /// </summary>
-        public static Domain.Events.TeamId Translate(Hubs.Games.TeamId teamId)
+        public static Domain.Events.TeamId Translate(Hubs.TeamId teamId)
         {
             switch (teamId)
             {
-                case Hubs.Games.TeamId.None:
+                case Hubs.TeamId.None:
                     return Domain.Events.TeamId.None;
-                case Hubs.Games.TeamId.TeamOne:
+                case Hubs.TeamId.TeamOne:
                     return Domain.Events.TeamId.TeamOne;
-                case Hubs.Games.TeamId.TeamTwo:
+                case Hubs.TeamId.TeamTwo:
                     return Domain.Events.TeamId.TeamTwo;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);
@@ -612,7 +620,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// An absent team id stays null, which is distinct from TeamId.None. Callers relying on
         /// that difference must keep the nullable overload.
         /// </summary>
-        public static Domain.Events.TeamId? Translate(Hubs.Games.TeamId? teamId)
+        public static Domain.Events.TeamId? Translate(Hubs.TeamId? teamId)
         {
             if (!teamId.HasValue)
             {
@@ -625,15 +633,15 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// Undefined is accepted as a real direction and passes through.
         /// </summary>
-        public static AttackDirection Translate(Models.AttackDirection attackDirection)
+        public static AttackDirection Translate(AttackDirection attackDirection)
         {
             switch (attackDirection)
             {
-                case Models.AttackDirection.Undefined:
+                case AttackDirection.Undefined:
                     return AttackDirection.Undefined;
-                case Models.AttackDirection.ToRight:
+                case AttackDirection.ToRight:
                     return AttackDirection.ToRight;
-                case Models.AttackDirection.ToLeft:
+                case AttackDirection.ToLeft:
                     return AttackDirection.ToLeft;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(attackDirection), attackDirection, null);
@@ -881,37 +889,37 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// The zones fall into three groups: inside the goal net, the woodwork, and out of play.
         /// Each maps to the member with the same name, and anything else throws.
         /// </summary>
-        public static ShotOutcomeZone Translate(ActionLogging.Actions.ShotOutcomeZone zone)
+        public static ShotOutcomeZone Translate(ShotOutcomeZone zone)
         {
             switch (zone)
             {
-                case ActionLogging.Actions.ShotOutcomeZone.GoalNetTopLeft:
+                case ShotOutcomeZone.GoalNetTopLeft:
                     return ShotOutcomeZone.GoalNetTopLeft;
-                case ActionLogging.Actions.ShotOutcomeZone.GoalNetTopCenter:
+                case ShotOutcomeZone.GoalNetTopCenter:
                     return ShotOutcomeZone.GoalNetTopCenter;
-                case ActionLogging.Actions.ShotOutcomeZone.GoalNetTopRight:
+                case ShotOutcomeZone.GoalNetTopRight:
                     return ShotOutcomeZone.GoalNetTopRight;
-                case ActionLogging.Actions.ShotOutcomeZone.GoalNetBottomLeft:
+                case ShotOutcomeZone.GoalNetBottomLeft:
                     return ShotOutcomeZone.GoalNetBottomLeft;
-                case ActionLogging.Actions.ShotOutcomeZone.GoalNetBottomCenter:
+                case ShotOutcomeZone.GoalNetBottomCenter:
                     return ShotOutcomeZone.GoalNetBottomCenter;
-                case ActionLogging.Actions.ShotOutcomeZone.GoalNetBottomRight:
+                case ShotOutcomeZone.GoalNetBottomRight:
                     return ShotOutcomeZone.GoalNetBottomRight;
-                case ActionLogging.Actions.ShotOutcomeZone.WoodworkLeft:
+                case ShotOutcomeZone.WoodworkLeft:
                     return ShotOutcomeZone.WoodworkLeft;
-                case ActionLogging.Actions.ShotOutcomeZone.WoodworkTop:
+                case ShotOutcomeZone.WoodworkTop:
                     return ShotOutcomeZone.WoodworkTop;
-                case ActionLogging.Actions.ShotOutcomeZone.WoodworkRight:
+                case ShotOutcomeZone.WoodworkRight:
                     return ShotOutcomeZone.WoodworkRight;
-                case ActionLogging.Actions.ShotOutcomeZone.OutLeft:
+                case ShotOutcomeZone.OutLeft:
                     return ShotOutcomeZone.OutLeft;
-                case ActionLogging.Actions.ShotOutcomeZone.OutLeftTop:
+                case ShotOutcomeZone.OutLeftTop:
                     return ShotOutcomeZone.OutLeftTop;
-                case ActionLogging.Actions.ShotOutcomeZone.OutTop:
+                case ShotOutcomeZone.OutTop:
                     return ShotOutcomeZone.OutTop;
-                case ActionLogging.Actions.ShotOutcomeZone.OutRightTop:
+                case ShotOutcomeZone.OutRightTop:
                     return ShotOutcomeZone.OutRightTop;
-                case ActionLogging.Actions.ShotOutcomeZone.OutRight:
+                case ShotOutcomeZone.OutRight:
                     return ShotOutcomeZone.OutRight;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(zone), zone, null);
@@ -922,7 +930,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// An absent zone stays null. GetValueOrDefault is only reached once the null case is
         /// handled, so it returns the real zone.
         /// </summary>
-        public static ShotOutcomeZone? Translate(ActionLogging.Actions.ShotOutcomeZone? zone)
+        public static ShotOutcomeZone? Translate(ShotOutcomeZone? zone)
         {
             if (zone == null)
             {
@@ -983,13 +991,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// The parameter is typed with the full hub namespace while the cases use the Models alias
         /// for the same enum. Only Before and After are accepted.
         /// </summary>
-        public static Domain.Events.RelativeOrder Translate(Hubs.Games.Models.RelativeOrder relativeOrder)
+        public static Domain.Events.RelativeOrder Translate(RelativeOrder relativeOrder)
         {
             switch (relativeOrder)
             {
-                case Models.RelativeOrder.Before:
+                case RelativeOrder.Before:
                     return Domain.Events.RelativeOrder.Before;
-                case Models.RelativeOrder.After:
+                case RelativeOrder.After:
                     return Domain.Events.RelativeOrder.After;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(relativeOrder), relativeOrder, null);
@@ -1032,25 +1040,25 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// Interrupt reasons are a separate enum from delay reasons. Early, PreviousGame, TeamLate
         /// and OfficialsLate are not accepted here.
         /// </summary>
-        public static GameInterruptReason Translate(Hubs.Games.Models.GameInterruptReason reason)
+        public static GameInterruptReason Translate(GameInterruptReason reason)
         {
             switch (reason)
             {
-                case Models.GameInterruptReason.Equipment:
+                case GameInterruptReason.Equipment:
                     return GameInterruptReason.Equipment;
-                case Models.GameInterruptReason.Medical:
+                case GameInterruptReason.Medical:
                     return GameInterruptReason.Medical;
-                case Models.GameInterruptReason.Spectator:
+                case GameInterruptReason.Spectator:
                     return GameInterruptReason.Spectator;
-                case Models.GameInterruptReason.Venue:
+                case GameInterruptReason.Venue:
                     return GameInterruptReason.Venue;
-                case Models.GameInterruptReason.Weather:
+                case GameInterruptReason.Weather:
                     return GameInterruptReason.Weather;
-                case Models.GameInterruptReason.Violence:
+                case GameInterruptReason.Violence:
                     return GameInterruptReason.Violence;
                 // The member names differ: DrinksBreak on the hub side maps to DrinkBreak in the
                 // domain. Renaming either side must keep this pairing.
-                case Models.GameInterruptReason.DrinksBreak:
+                case GameInterruptReason.DrinksBreak:
                     return GameInterruptReason.DrinkBreak;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(reason), reason, null);
@@ -1060,13 +1068,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// Only EarlyEnd and Abandon are accepted.
         /// </summary>
-        public static GameAbandonType Translate(Hubs.Games.Models.GameAbandonType type)
+        public static GameAbandonType Translate(GameAbandonType type)
         {
             switch (type)
             {
-                case Models.GameAbandonType.EarlyEnd:
+                case GameAbandonType.EarlyEnd:
                     return GameAbandonType.EarlyEnd;
-                case Models.GameAbandonType.Abandon:
+                case GameAbandonType.Abandon:
                     return GameAbandonType.Abandon;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type), type, null);
@@ -1088,36 +1096,16 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// Three phase types are accepted. Any other value throws.
         /// </summary>
-        public static PhaseType Translate(Models.Phases.PhaseType model)
+        public static PhaseType Translate(PhaseType model)
         {
             switch (model)
             {
-                case Models.Phases.PhaseType.ExtraTime:
+                case PhaseType.ExtraTime:
                     return PhaseType.ExtraTime;
-                case Models.Phases.PhaseType.Regular:
+                case PhaseType.Regular:
                     return PhaseType.Regular;
-                case Models.Phases.PhaseType.Shootout:
+                case PhaseType.Shootout:
                     return PhaseType.Shootout;
-                default:
-                    throw new ArgumentOutOfRangeException(nameof(model), model, null);
-            }
-        }
-
-        /// <summary>
-        /// This runs in the opposite direction, from domain to hub model, and mirrors the forward
-        /// AttackDirection mapping. The two must stay in step so a direction sent and read back
-        /// comes out the same.
-        /// </summary>
-        public static Models.AttackDirection Translate(Domain.Events.AttackDirection model)
-        {
-            switch (model)
-            {
-                case AttackDirection.Undefined:
-                    return Models.AttackDirection.Undefined;
-                case AttackDirection.ToRight:
-                    return Models.AttackDirection.ToRight;
-                case AttackDirection.ToLeft:
-                    return Models.AttackDirection.ToLeft;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(model), model, null);
             }
@@ -1149,19 +1137,19 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// Action risk types are a separate enum from VAR risk types.
         /// </summary>
-        public static ActionRiskType Translate(Models.ActionRiskType actionRiskType)
+        public static ActionRiskType Translate(ActionRiskType actionRiskType)
         {
             switch (actionRiskType)
             {
-                case Models.ActionRiskType.Goal:
+                case ActionRiskType.Goal:
                     return ActionRiskType.Goal;
-                case Models.ActionRiskType.CardRed:
+                case ActionRiskType.CardRed:
                     return ActionRiskType.CardRed;
-                case Models.ActionRiskType.CardYellow:
+                case ActionRiskType.CardYellow:
                     return ActionRiskType.CardYellow;
-                case Models.ActionRiskType.Corner:
+                case ActionRiskType.Corner:
                     return ActionRiskType.Corner;
-                case Models.ActionRiskType.Penalty:
+                case ActionRiskType.Penalty:
                     return ActionRiskType.Penalty;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(actionRiskType), actionRiskType, null);
@@ -1171,21 +1159,21 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
         /// <summary>
         /// Both Unknown and None are accepted and kept distinct.
         /// </summary>
-        public static VarRiskType Translate(Models.VarRiskType varRiskType)
+        public static VarRiskType Translate(VarRiskType varRiskType)
         {
             switch (varRiskType)
             {
-                case Models.VarRiskType.Unknown:
+                case VarRiskType.Unknown:
                     return VarRiskType.Unknown;
-                case Models.VarRiskType.Goal:
+                case VarRiskType.Goal:
                     return VarRiskType.Goal;
-                case Models.VarRiskType.CardRed:
+                case VarRiskType.CardRed:
                     return VarRiskType.CardRed;
-                case Models.VarRiskType.Penalty:
+                case VarRiskType.Penalty:
                     return VarRiskType.Penalty;
-                case Models.VarRiskType.MistakenIdentity:
+                case VarRiskType.MistakenIdentity:
                     return VarRiskType.MistakenIdentity;
-                case Models.VarRiskType.None:
+                case VarRiskType.None:
                     return VarRiskType.None;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(varRiskType), varRiskType, null);

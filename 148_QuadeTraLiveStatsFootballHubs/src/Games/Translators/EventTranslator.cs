@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
-using QuadeTra.LiveStats.Football.DataContracts;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Clocks;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Formations;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Phases;
+using StatisticianRole = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.StatisticianRole;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
 {
@@ -118,37 +118,6 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
                     return WeatherCondition.Windy;
                 case Football.Domain.Events.Setup.Models.WeatherCondition.Indoor:
                     return WeatherCondition.Indoor;
-                default:
-                    throw new ArgumentOutOfRangeException(nameof(dto), dto, null);
-            }
-        }
-
-        /// <summary>
-        /// This runs in the reverse direction, from the client weather value back to the domain
-        /// value. It must stay in step with the forward mapping above so that values round-trip.
-        /// </summary>
-        public static Football.Domain.Events.Setup.Models.WeatherCondition Translate(WeatherCondition dto)
-        {
-            switch (dto)
-            {
-                case WeatherCondition.Sunny:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Sunny;
-                case WeatherCondition.Cloudy:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Cloudy;
-                case WeatherCondition.Rainy:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Rainy;
-                case WeatherCondition.Snowy:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Snowy;
-                case WeatherCondition.Foggy:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Foggy;
-                case WeatherCondition.PartlyCloudy:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.PartlyCloudy;
-                case WeatherCondition.Windy:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Windy;
-                case WeatherCondition.Indoor:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.Indoor;
-                case WeatherCondition.None:
-                    return Football.Domain.Events.Setup.Models.WeatherCondition.None;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dto), dto, null);
             }
@@ -300,16 +269,16 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
             return Translate(dto.Value);
         }
 
-        public static QuadeTra.LiveStats.Football.Hubs.Games.Models.AttackDirection Translate(Football.Domain.Events.AttackDirection dto)
+        public static AttackDirection Translate(Football.Domain.Events.AttackDirection dto)
         {
             switch (dto)
             {
                 case Football.Domain.Events.AttackDirection.ToLeft:
-                    return QuadeTra.LiveStats.Football.Hubs.Games.Models.AttackDirection.ToLeft;
+                    return AttackDirection.ToLeft;
                 case Football.Domain.Events.AttackDirection.ToRight:
-                    return QuadeTra.LiveStats.Football.Hubs.Games.Models.AttackDirection.ToRight;
+                    return AttackDirection.ToRight;
                 case Football.Domain.Events.AttackDirection.Undefined:
-                    return QuadeTra.LiveStats.Football.Hubs.Games.Models.AttackDirection.Undefined;
+                    return AttackDirection.Undefined;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dto), dto, null);
             }
@@ -654,9 +623,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
             switch (staffType)
             {
                 case Football.Domain.Events.Setup.Models.StaffType.Coach:
-                    return Models.StaffType.Coach;
+                    return StaffType.Coach;
                 case Football.Domain.Events.Setup.Models.StaffType.AssistantCoach:
-                    return Models.StaffType.AssistantCoach;
+                    return StaffType.AssistantCoach;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(staffType), staffType, null);
             }
@@ -951,15 +920,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
             {
                 case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetTopLeft:
                     return ShotOutcomeZone.GoalNetTopLeft;
-                case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetTopCentre:
-                    // The incoming names use "Centre" while the client names use "Center". The two
-                    // Centre cases are the only ones whose names differ.
+                case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetTopCenter:
                     return ShotOutcomeZone.GoalNetTopCenter;
                 case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetTopRight:
                     return ShotOutcomeZone.GoalNetTopRight;
                 case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetBottomLeft:
                     return ShotOutcomeZone.GoalNetBottomLeft;
-                case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetBottomCentre:
+                case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetBottomCenter:
                     return ShotOutcomeZone.GoalNetBottomCenter;
                 case Football.Domain.Events.Shots.ShotOutcomeZone.GoalNetBottomRight:
                     return ShotOutcomeZone.GoalNetBottomRight;

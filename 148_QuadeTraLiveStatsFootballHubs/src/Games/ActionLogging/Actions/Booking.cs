@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.BallPossession;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.VideoAssistantReferee;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;

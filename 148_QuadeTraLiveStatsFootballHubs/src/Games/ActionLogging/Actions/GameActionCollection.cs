@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using QuadeTra.LiveStats.Core;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Clocks;
-using QuadeTra.LiveStats.Football.Hubs.Games.Models.Operations;
 using System.Diagnostics.CodeAnalysis;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;

@@ -128,7 +128,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions
         /// </summary>
         private bool? CalculateIsOwnGoal()
         {
-            if (ScorerTeamId == null || TeamId == TeamId.Empty)
+            if (ScorerTeamId == null || TeamId == TeamId.None)
             {
                 return null;
             }

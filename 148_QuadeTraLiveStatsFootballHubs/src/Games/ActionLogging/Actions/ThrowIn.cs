@@ -2,8 +2,6 @@ using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models.Clocks;
-using QuadeTra.LiveStats.Football.Hubs.Games.States.Cards;
-using QuadeTra.LiveStats.Football.Hubs.Games.States.Possession;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
 

@@ -110,7 +110,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
 
 
 
-        public override ActionContainer ToModel()
+        public override Models.Containers.ActionContainer ToModel()
         {
             var model = new FreeKickContainerModel
             {

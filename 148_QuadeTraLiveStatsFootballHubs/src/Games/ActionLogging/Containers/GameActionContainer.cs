@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
     /// Base for containers that group logged actions. IsEmpty and the transfer model are both
     /// derived from GetActions().
     /// </summary>
-    internal abstract class GameActionContainer : ActionContainer
+    internal abstract class GameActionContainer : Containers.ActionContainer
     {
         public abstract IEnumerable<GameAction> GetActions();
         public abstract void RemoveAction(GameAction action);
@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
 
         public virtual GameAction GetCausedAction => null;
 
-        protected void ToModel(ActionContainer model)
+        protected void ToModel(Models.Containers.ActionContainer model)
         {
             // Actions without an Id are exported as 0.
             model.ActionIds = GetActions().Select(a => a.Id.GetValueOrDefault()).ToArray();

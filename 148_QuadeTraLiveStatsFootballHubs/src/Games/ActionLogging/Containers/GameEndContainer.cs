@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
             GameFinish.GameTime = newGameTime;
         }
 
-        public override ActionContainer ToModel()
+        public override Models.Containers.ActionContainer ToModel()
         {
             var model = new GameEndContainerModel
             {

@@ -40,7 +40,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
             }
         }
 
-        public override ActionContainer ToModel()
+        public override Models.Containers.ActionContainer ToModel()
         {
             var model = new GameStartContainerModel
             {

@@ -116,7 +116,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
         /// </summary>
         public bool? ShouldPlayerBeOnPitchBeforeAction(int playerId) => true;
 
-        public override ActionContainer ToModel()
+        public override Models.Containers.ActionContainer ToModel()
         {
             var model = new GoalContainerModel
             {

@@ -79,7 +79,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
 
             return null;
         }
-        public override ActionContainer ToModel()
+        public override Models.Containers.ActionContainer ToModel()
         {
             var model = new GoalKeeperChangeContainerModel
             {

@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
                 GoalKick = null;
             }
         }
-        public override ActionContainer ToModel()
+        public override Models.Containers.ActionContainer ToModel()
         {
             var model = new GoalKickContainerModel
             {

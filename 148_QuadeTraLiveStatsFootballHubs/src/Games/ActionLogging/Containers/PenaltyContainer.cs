@@ -24,13 +24,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
         public override bool IsWorkflowFinished =>
             ((Penalty?.FoulCommitterPlayerId.HasValue == true || Penalty?.CausedByAction != null) && 
              ((Penalty.Reason.HasValue || Penalty.CausedByAction != null) && Penalty.IsConfirmed)) ||
-            Penalty?.Var?.Outcome == Models.VarOutcome.ActionOverturned;
+            Penalty?.Var?.Outcome == VarOutcome.ActionOverturned;
 
         public override bool IsDataComplete()
         {
             // An overturned penalty needs no further data, so it is complete even with empty
             // fields.
-            if (Penalty?.Var?.Outcome == Models.VarOutcome.ActionOverturned)
+            if (Penalty?.Var?.Outcome == VarOutcome.ActionOverturned)
                 return true;
 
             return Penalty != null && 

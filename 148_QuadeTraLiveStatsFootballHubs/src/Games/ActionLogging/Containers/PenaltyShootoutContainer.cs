@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using QuadeTra.LiveStats.Football.Hubs.Extensions;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Actions;
 using QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.VideoAssistantReferee;
-using QuadeTra.LiveStats.Football.Hubs.Games.Extensions;
 using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using Models = QuadeTra.LiveStats.Football.Hubs.Games.Models;
 

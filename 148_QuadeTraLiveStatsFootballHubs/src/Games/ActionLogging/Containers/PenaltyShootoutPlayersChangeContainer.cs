@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
             // Flattens the takers into one sequence, with TeamOne players first, then TeamTwo,
             // each tagged with the team id translated for events.
             return GetTeamsTakers()
-                .Map((tId, pIds) => pIds.Select(pId => new TeamMemberRef(pId, EventTranslator.Translate(tId))))
+                .Map((tId, pIds) => pIds.Select(pId => TeamMemberRef.Player(pId, EventTranslator.Translate(tId))))
                 .Merge((teamOnePlayers, teamTwoPlayers) =>
                     teamOnePlayers.Concat(teamTwoPlayers));
         }
@@ -72,7 +72,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
             return null;
         }
 
-        private TeamsValue<int[]> GetTeamsTakers()
+        private Football.Shared.TeamsValue<int[]> GetTeamsTakers()
         {
             // Missing taker arrays become empty, so a removed change yields no members instead of
             // throwing.

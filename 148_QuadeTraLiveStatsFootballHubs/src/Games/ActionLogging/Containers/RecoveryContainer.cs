@@ -62,7 +62,7 @@ internal class RecoveryContainer : GameActionContainer, ITeamMemberContainer
         return true;
     }
 
-    public override ActionContainer ToModel()
+    public override Models.Containers.ActionContainer ToModel()
     {
         var container = new Models.Containers.RecoveryContainer()
         {

@@ -14,6 +14,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers;
 internal sealed class ShotContainer : GameActionContainer, ITeamMemberContainer
 {
     public override GameTime GameTime => this.Shot?.GameTime;
+    public override bool IsWorkflowFinished => IsDataComplete();
 
     public Shot Shot { get; private set; }
 
@@ -57,7 +58,7 @@ internal sealed class ShotContainer : GameActionContainer, ITeamMemberContainer
         return true;
     }
 
-    public override ActionContainer ToModel()
+    public override Models.Containers.ActionContainer ToModel()
     {
         var container = new Models.Containers.ShotContainer
         {

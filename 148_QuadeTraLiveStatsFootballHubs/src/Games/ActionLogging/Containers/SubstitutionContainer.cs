@@ -83,7 +83,7 @@ internal sealed class SubstitutionContainer : GameActionContainer, ITeamMemberCo
         return null;
     }
 
-    public override ActionContainer ToModel()
+    public override Models.Containers.ActionContainer ToModel()
     {
         var container = new Models.Containers.SubstitutionContainer()
         {

@@ -41,7 +41,7 @@ internal class ThrowInContainer : GameActionContainer
         }
     }
 
-    public override ActionContainer ToModel()
+    public override Models.Containers.ActionContainer ToModel()
     {
         var container = new Models.Containers.ThrowInContainer()
         {

@@ -49,7 +49,7 @@ internal class VarContainer : GameActionContainer
         this.Var = null;
     }
 
-    public override ActionContainer ToModel()
+    public override Models.Containers.ActionContainer ToModel()
     {
         var container = new Models.Containers.VarContainer
         {

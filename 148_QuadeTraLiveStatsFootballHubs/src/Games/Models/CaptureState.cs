@@ -1,0 +1,8 @@
+namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
+{
+    public enum CaptureState
+    {
+        Reliable,
+        Unreliable
+    }
+}

@@ -1,0 +1,19 @@
+// The hub models carry these values as the domain events declare them.
+global using AttackDirection = QuadeTra.LiveStats.Football.Domain.Events.AttackDirection;
+global using TeamAdvantage = QuadeTra.LiveStats.Football.Domain.Events.TeamAdvantage;
+global using RelativeOrder = QuadeTra.LiveStats.Football.Domain.Events.RelativeOrder;
+global using PlayingPosition = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PlayingPosition;
+global using WeatherCondition = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition;
+global using PitchCondition = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.PitchCondition;
+global using TemperatureUnit = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.TemperatureUnit;
+global using StaffType = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.StaffType;
+global using OfficialType = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.OfficialType;
+global using GameInterruptReason = QuadeTra.LiveStats.Football.Domain.Events.Phases.GameInterruptReason;
+global using GameAbandonType = QuadeTra.LiveStats.Football.Domain.Events.Phases.GameAbandonType;
+global using PhaseType = QuadeTra.LiveStats.Football.Domain.Events.Phases.PhaseType;
+global using VarOutcome = QuadeTra.LiveStats.Football.Domain.Events.VideoReviews.VarOutcome;
+global using VarReason = QuadeTra.LiveStats.Football.Domain.Events.VideoReviews.VarReason;
+global using VarRiskType = QuadeTra.LiveStats.Football.Domain.Events.Risks.VarRiskType;
+global using ActionRiskType = QuadeTra.LiveStats.Football.Domain.Events.Risks.ActionRiskType;
+global using DangerZone = QuadeTra.LiveStats.Football.Domain.Events.BallHandling.DangerZone;
+global using ShotOutcomeZone = QuadeTra.LiveStats.Football.Domain.Events.Shots.ShotOutcomeZone;
