@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             typeof (Domain.CommandHandlers.FootballCommandHandlerBase<>).Assembly,
             typeof (Domain.Commands.FootballCommandBase).Assembly,
             typeof (Publisher.PublishStatusAggregator).Assembly,
-            typeof (RemoteStorage.Services.RemoteDataStoreSendingService).Assembly
+            typeof (RemoteStorage.Services.RemoteDataStoreFixtureService).Assembly
         };
 
         public App(CommandLineOptions commandLineOptions) : base(commandLineOptions)
@@ -45,9 +45,9 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
         }
 
         /// <summary>
-        /// Languages offered for the league loaded at startup. Nrl offers English and Welsh, Afl
+        /// Languages offered for the league loaded at startup. Intl offers English and Welsh, Altavan
         /// only its own English variant; any other league value throws, so a new league must be
-        /// added here and in GetDefaultLanguage together.
+        /// added here, in GetLanguageMap and in GetDefaultLanguage together.
         /// </summary>
         protected override LanguageConfiguration[] GetSupportedLanguages()
         {
@@ -56,12 +56,12 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
 
             switch (league)
             {
-                case League.Nrl:
+                case League.Intl:
                     languageConfigurations.Add(new LanguageConfiguration(LanguageDto.English, true, true));
                     languageConfigurations.Add(new LanguageConfiguration(LanguageDto.Welsh, true, false));
                     break;
 
-                case League.Afl:
+                case League.Altavan:
                     languageConfigurations.Add(new LanguageConfiguration(LanguageDto.EnglishAfl, true, true));
                     break;
 
@@ -70,6 +70,31 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             }
 
             return languageConfigurations.ToArray();
+        }
+
+        /// <summary>
+        /// The culture of each language GetSupportedLanguages lists for the same league.
+        /// </summary>
+        protected override IReadOnlyDictionary<LanguageDto, string> GetLanguageMap()
+        {
+            switch (Config<League>.LeagueConfig.League)
+            {
+                case League.Intl:
+                    return new Dictionary<LanguageDto, string>
+                    {
+                        { LanguageDto.English, "en" },
+                        { LanguageDto.Welsh, "cy-GB" }
+                    };
+
+                case League.Altavan:
+                    return new Dictionary<LanguageDto, string>
+                    {
+                        { LanguageDto.EnglishAfl, "en-AU" }
+                    };
+
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
         }
 
         /// <summary>
@@ -82,10 +107,10 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
 
             switch (league)
             {
-                case League.Nrl:
+                case League.Intl:
                     return LanguageDto.English;
 
-                case League.Afl:
+                case League.Altavan:
                     return LanguageDto.EnglishAfl;
 
                 default:
@@ -134,10 +159,11 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             RegisterModule(new AppRegistrationModule(Environment.Configuration, Environment.League));
             RegisterModule(new DataWarehouseRegistrationModule(Environment.Configuration));
             RegisterModule(new InVenueFeedRegistrationModule(Environment.Configuration));
-            RegisterModule(new PostGameEditRegistrationModule(Environment.Configuration));
+            RegisterModule(new DesktopBase.Modules.PostGameEditRegistrationModule(Environment));
             RegisterModule(new ReleaseNotesRegistrationModule(Environment.Configuration));
             RegisterModule(new ReportingServiceRegistrationModule(BootstrapperSettings.ExecutingAssembly, Environment.League));
             RegisterModule(new StatisticianNetworkRegistrationModule(Environment.Configuration));
+            RegisterModule(new DesktopBase.Modules.PublishRegistrationModule(Environment, BootstrapperSettings.LiveStatsAssemblies));
         }
 
         protected override void ConfigureSignalR()
@@ -155,7 +181,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             return new Startup(ContainerBuilder, Environment, Environment.ApplicationMetadata);
         }
 
-        protected override IEnvironmentConfigurationReaderFactory<League> CreateEnvironmentConfigurationReader()
+        protected override IEnvironmentConfigurationReaderFactory<League> CreateDefaultEnvironmentConfigurationReader()
         {
             return new EnvironmentConfigurationReaderFactory();
         }
@@ -194,7 +220,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             }
             catch (DesktopBase.Exceptions.ApplicationRunningException)
             {
-                return (int)ExitCode.Failed;
+                return (int)ExitCode.ApplicationAlreadyRunning;
             }
         }
     }

@@ -64,6 +64,11 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
                 });
         }
 
+        protected override void ConfigureSignalR(HubOptions options)
+        {
+            options.DisableImplicitFromServicesParameters = true;
+        }
+
         protected override void MapHubs(IEndpointRouteBuilder endpointRouteBuilder)
         {
             endpointRouteBuilder.MapHub<ApplicationSupportHub>("/hubs/ApplicationSupportHub");
@@ -89,7 +94,11 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
                 endpointRouteBuilder.MapHub<StatisticianNetworkHub>("/hubs/StatisticianNetworkHub");
             }
 
-            endpointRouteBuilder.MapHub<ReStreamingHub>("/hubs/ReStreamingHub");
+            if (Environment.Configuration.IsRemoteDataStoreEnabled)
+            {
+                endpointRouteBuilder.MapHub<ReStreamingHub>("/hubs/ReStreamingHub");
+            }
+
             endpointRouteBuilder.MapHub<ReportingHub>("/hubs/ReportingHub", o =>
             {
                 o.TransportMaxBufferSize = 0;
@@ -157,7 +166,6 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             Container.Resolve<ApplicationSupportHubBroadcaster>();
             Container.Resolve<ReportingHubBroadcaster>();
             Container.Resolve<GameHubBroadcaster>();
-            Container.Resolve<ReStreamingHubBroadcaster>();
             Container.Resolve<ExistingGamesHubBroadcaster>();
 
             if (Environment.Configuration.IsInVenueFeedEnabled)
@@ -173,6 +181,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             if (Environment.Configuration.IsRemoteDataStoreEnabled)
             {
                 Container.Resolve<RemoteStoreHubBroadcaster>();
+                Container.Resolve<ReStreamingHubBroadcaster>();
             }
 
             if (Environment.Configuration.IsPublisherEnabled)

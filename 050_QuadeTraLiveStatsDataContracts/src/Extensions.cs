@@ -35,6 +35,8 @@ namespace QuadeTra.LiveStats.DataContracts
                 LanguageDto.Japanese => "ja-JP",
                 LanguageDto.ChineseTraditional => "zh-Hant",
                 LanguageDto.Thai => "th",
+                LanguageDto.Welsh => "cy-GB",
+                LanguageDto.EnglishAfl => "en-AU",
                 _ => throw new NotSupportedException($"Language {language} is not supported.")
             };
         }

@@ -42,6 +42,10 @@ namespace QuadeTra.LiveStats.DataContracts
         [EnumMember]
         ChineseTraditional,
         [EnumMember]
-        Thai
+        Thai,
+        [EnumMember]
+        Welsh,
+        [EnumMember]
+        EnglishAfl
     }
 }

@@ -15,6 +15,7 @@ using QuadeTra.LiveStats.Football.Aggregators.Possession;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Football.Configuration;
 using QuadeTra.LiveStats.Football.Configuration.FixtureConfiguration;
+using QuadeTra.LiveStats.Football.DesktopApp.Infrastructure;
 using QuadeTra.LiveStats.Football.Domain;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation;
@@ -36,6 +37,7 @@ using QuadeTra.LiveStats.Football.Hubs.Games.Flagging;
 using QuadeTra.LiveStats.Football.Hubs.Games.Training;
 using QuadeTra.LiveStats.Football.ReportingService.ReportDataAggregation;
 using QuadeTra.LiveStats.Hubs.RemoteStorage.Interfaces;
+using QuadeTra.LiveStats.Licensing.Clients;
 using QuadeTra.LiveStats.Hubs.RemoteStorage.Services;
 using QuadeTra.LiveStats.Publish.Interfaces;
 using QuadeTra.LiveStats.RemoteStorage.Services;
@@ -84,6 +86,9 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
 
             builder.RegisterType<TrainingGameEventsGenerator>().AsSelf().SingleInstance();
 
+            builder.RegisterType<GameLifecycleSignals>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<LicenseImagesClient>().AsImplementedInterfaces().SingleInstance();
+
             // When the remote data store is disabled, no IRemoteStoreStatusService is registered
             // at all. Any component that takes it as a required constructor argument then fails to
             // resolve, so such consumers must accept it as optional or only exist when the flag is
@@ -118,7 +123,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
         {
             switch (_league)
             {
-                case Configuration.League.Football:
+                case Configuration.League.Intl:
                     builder.RegisterType<Domain.CommandHandlers.Football.Clock.StartClockCommandHandler>().AsCommandHandler();
                     builder.RegisterType<Domain.CommandHandlers.Football.Shots.AssignShotOutcomeCommandHandler>().AsCommandHandler();
                     builder.RegisterType<Domain.CommandHandlers.Football.Shots.InsertShotCommandHandler>().AsCommandHandler();
@@ -129,7 +134,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
                     builder.RegisterType<Domain.CommandHandlers.Football.Cards.AllocateCardToTeamMemberCommandHandler>().AsCommandHandler();
                     builder.RegisterType<Domain.CommandHandlers.Football.State.EditPhaseEndCommandHandler>().AsCommandHandler();
                     break;
-                case Configuration.League.ALTAVAN:
+                case Configuration.League.Altavan:
                     builder.RegisterType<Domain.CommandHandlers.Soccer.Clock.StartClockCommandHandler>().AsCommandHandler();
                     builder.RegisterType<Domain.CommandHandlers.Soccer.Shots.AssignShotOutcomeCommandHandler>().AsCommandHandler();
                     builder.RegisterType<Domain.CommandHandlers.Soccer.Shots.InsertShotCommandHandler>().AsCommandHandler();
@@ -159,7 +164,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
 
             switch (_league)
             {
-                case Configuration.League.Football:
+                case Configuration.League.Intl:
                     builder.RegisterType<FootballUpdateTeamDetailsCommandValidation>().AsImplementedInterfaces();
                     builder.RegisterType<FootballUpdatePlayersCommandValidation>().AsImplementedInterfaces();
                     builder.RegisterType<FootballUpdateTeamFormationsCommandValidation>().AsImplementedInterfaces();
@@ -190,7 +195,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
                     // leagues register the same set of 26 checks.
                     builder.RegisterType<FootballChangePotentialInjuryTimeCommandValidation>().AsImplementedInterfaces();
                     break;
-                case Configuration.League.ALTAVAN:
+                case Configuration.League.Altavan:
                     builder.RegisterType<AltavanUpdateTeamDetailsCommandValidation>().AsImplementedInterfaces();
                     builder.RegisterType<AltavanUpdatePlayersCommandValidation>().AsImplementedInterfaces();
                     builder.RegisterType<AltavanUpdateTeamFormationsCommandValidation>().AsImplementedInterfaces();
@@ -247,12 +252,12 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
 
             switch (_league)
             {
-                case Configuration.League.Football:
+                case Configuration.League.Intl:
                     // As<BoxStatsCalculator>() adds the base class as a service next to whatever
                     // AsAggregator registers, so the calculator is reachable both ways.
                     builder.RegisterType<FootballBoxStatsCalculator>().As<BoxStatsCalculator>().AsAggregator();
                     break;
-                case Configuration.League.ALTAVAN:
+                case Configuration.League.Altavan:
                     builder.RegisterType<SoccerBoxStatsCalculator>().As<BoxStatsCalculator>().AsAggregator();
                     break;
                 default:
@@ -287,11 +292,11 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
             // and no limit check, so no substitution limit is flagged for that league.
             switch (_league)
             {
-                case Configuration.League.Football:
+                case Configuration.League.Intl:
                     builder.RegisterType<ReturnSubstitutionFlagger>().AsImplementedInterfaces();
                     builder.RegisterType<LimitOfSubstitutionsFlagger>().AsImplementedInterfaces();
                     break;
-                case Configuration.League.ALTAVAN:
+                case Configuration.League.Altavan:
                     builder.RegisterType<AltavanReturnSubstitutionFlagger>().AsImplementedInterfaces();
                     break;
                 default:
@@ -309,10 +314,10 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
 
             switch (_league)
             {
-                case Configuration.League.Football:
+                case Configuration.League.Intl:
                     config = InternationalFixtureConfiguration.CreateFixtureConfiguration();
                     break;
-                case Configuration.League.ALTAVAN:
+                case Configuration.League.Altavan:
                     config = AltavanFixtureConfiguration.CreateFixtureConfiguration();
                     break;
                 default:
@@ -346,12 +351,12 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
         /// </summary>
         private IRemoteStoreStatusService CreateRemoteStoreStatusService(IComponentContext context)
         {
-            return new RemoteStoreStatusService<Football.RemoteStorage.DataContracts.FixtureMetadata>(
-                context.Resolve<ILogger<RemoteStoreStatusService<Football.RemoteStorage.DataContracts.FixtureMetadata>>>(),
+            return new RemoteStoreStatusService(
+                context.Resolve<ILogger<RemoteStoreStatusService>>(),
                 context.Resolve<IRemoteDataStoreSendingServicesManager>(),
                 context.Resolve<IRemoteStoreHubClientNotifier>(),
-                context.Resolve<IRemoteFixtureService<Football.RemoteStorage.DataContracts.FixtureMetadata>>(),
-                context.Resolve<IPublishStateHandler>()
+                context.Resolve<IRemoteFixtureService>(),
+                context.Resolve<Connection.IPublishStateHandler>()
             );
         }
     }

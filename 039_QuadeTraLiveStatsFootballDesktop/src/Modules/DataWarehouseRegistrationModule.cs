@@ -12,6 +12,7 @@ using QuadeTra.LiveStats.Infrastructure;
 
 using QuadeTra.LiveStats.Utils.Extensions;
 using System;
+using PreMatchTestClient = QuadeTra.LiveStats.Football.DataWarehouse.PreMatch.PreMatchTestClient;
 
 namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
 {
@@ -50,7 +51,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
         private SocketConnection CreateLiveStreamConnection(IComponentContext context)
         {
             return new SocketConnection(_configuration.DataWareHouseLiveStreamServiceHost,
-                _configuration.DataWareHouseLiveStreamPort);
+                _configuration.DataWareHouseLiveStreamPort, context.Resolve<TimeProvider>());
         }
 
         private PreMatchTestClient CreatePreMatchTestClient(IComponentContext context)

@@ -40,10 +40,10 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
             // stops the module from loading.
             switch (_league)
             {
-                case Football.Configuration.League.UAAP:
+                case Football.Configuration.League.Intl:
                     builder.RegisterType<FootballReportCreator>().AsImplementedInterfaces().SingleInstance();
                     break;
-                case Football.Configuration.League.ALTAVAN:
+                case Football.Configuration.League.Altavan:
                     builder.RegisterType<AltavanReportCreator>().AsImplementedInterfaces().SingleInstance();
                     break;
                 default:

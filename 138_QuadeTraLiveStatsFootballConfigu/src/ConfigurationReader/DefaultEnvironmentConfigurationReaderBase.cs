@@ -1,60 +1,67 @@
-using System.Collections.Generic;
 using System.IO;
 using QuadeTra.LiveStats.Configuration.Environments;
-using QuadeTra.LiveStats.Configuration.Persistence;
 
 namespace QuadeTra.LiveStats.Football.Configuration.ConfigurationReader;
 
 /// <summary>
 /// The football defaults of an environment, used where the stored configuration has no value: the
-/// environment's database files and the league's service addresses. Keys it does not hold fall
-/// back to the configuration's own defaults.
+/// shared LiveStats defaults, with the environment's database files and the league's service
+/// addresses on top. Games are authenticated by their stream key; the data-warehouse live stream,
+/// the remote data store, the heartbeat and the scoreboard interface start switched off, the
+/// in-venue feed on. The local storage password and the remote data store key are not held here:
+/// they come from the stored configuration.
 /// </summary>
-public abstract class DefaultEnvironmentConfigurationReaderBase : IConfigurationReader
+public abstract class DefaultEnvironmentConfigurationReaderBase : LiveStats.Configuration.Persistence.DefaultEnvironmentConfigurationReaderBase
 {
-    private readonly Dictionary<string, object?> _defaultValues;
-
     /// <param name="environment">The environment whose storage directory and type the values use.</param>
     /// <param name="leaguePath">The league's segment in the installer and EULA addresses.</param>
     protected DefaultEnvironmentConfigurationReaderBase(LiveStatsEnvironmentBase environment, string leaguePath)
+        : base(environment)
     {
         var envType = environment.Details.Type;
         var accountHost = $"https://{envType.GetHostnameInfixForFootballAccount()}api.collection.example/";
         var eulaUrl = $"{accountHost}api/v1/applications/livestats/sports/football/leagues/{leaguePath}/eula";
         var installerUrl = $"https://installers.example/football/{leaguePath}/{envType.GetShortName()}.release.json";
 
-        _defaultValues = new Dictionary<string, object?>
-        {
-            ["EventStoreDatabaseName"] = Path.Combine(environment.StorageDirectoryPath, "EventStore.sqlite"),
-            ["LocalDataDatabaseName"] = Path.Combine(environment.StorageDirectoryPath, "LocalData.sqlite"),
-            ["DataWareHouseRestServiceHost"] = $"https://stats.{envType.GetHostNameInfix()}football.example/stream/prematch/",
-            ["DataWareHouseLiveStreamServiceHost"] = $"stream.{envType.GetHostNameInfix()}football.example",
-            ["DataWareHousePreMatchServiceHost"] = $"https://prematch.{envType.GetHostNameInfix()}football.example/",
-            ["AutoUpdaterBootstrapperUrl"] = $"https://installers.example/auto-updater-runner/{envType.GetShortName()}.release.json",
-            ["AutoUpdaterServiceBaseUrl"] = installerUrl,
-            ["AutoUpdaterInternalServiceBaseUrl"] = installerUrl,
-            ["WebapiUrl"] = accountHost,
-            ["EulaContentUrl"] = eulaUrl,
-            ["EulaHashUrl"] = eulaUrl + "/hash",
-        };
+        DefaultValues["EventStoreDatabaseName"] = Path.Combine(environment.StorageDirectoryPath, "EventStore.sqlite");
+        DefaultValues["LocalDataDatabaseName"] = Path.Combine(environment.StorageDirectoryPath, "LocalData.sqlite");
+        DefaultValues["DataWareHouseRestServiceHost"] = $"https://stats.{envType.GetHostNameInfix()}football.example/stream/prematch/";
+        DefaultValues["DataWareHouseLiveStreamServiceHost"] = $"stream.{envType.GetHostNameInfix()}football.example";
+        DefaultValues["DataWareHousePreMatchServiceHost"] = $"https://prematch.{envType.GetHostNameInfix()}football.example/";
+        DefaultValues["AutoUpdaterBootstrapperUrl"] = $"https://installers.example/auto-updater-runner/{envType.GetShortName()}.release.json";
+        DefaultValues["AutoUpdaterServiceBaseUrl"] = installerUrl;
+        DefaultValues["AutoUpdaterInternalServiceBaseUrl"] = installerUrl;
+        DefaultValues["WebapiUrl"] = accountHost;
+        DefaultValues["EulaContentUrl"] = eulaUrl;
+        DefaultValues["EulaHashUrl"] = eulaUrl + "/hash";
     }
 
-    public bool TryGetValue<T>(string key, out T? value)
-    {
-        if (_defaultValues.TryGetValue(key, out var stored))
-        {
-            value = (T?)stored;
-            return true;
-        }
+    protected override bool IsStreamKeyAuthenticationEnabled() => true;
 
-        value = default;
-        return false;
-    }
+    protected override bool IsUserAuthenticationEnabled() => false;
 
-    public T GetValueOrDefault<T>(string key, T defaultValue) =>
-        TryGetValue<T>(key, out var value) ? value! : defaultValue;
+    protected override string UserAuthenticationClientId(EnvironmentType envType) => string.Empty;
 
-    public bool TryGetValue<T>(string section, string key, out T? value) => TryGetValue(key, out value);
+    protected override string UserAuthenticationOrganization(EnvironmentType envType) => string.Empty;
 
-    public T GetValueOrDefault<T>(string section, string key, T defaultValue) => GetValueOrDefault(key, defaultValue);
+    protected override bool IsDataWareHouseLiveStreamEnabled() => false;
+
+    protected override int SportId() => global::QuadeTra.Constants.Sports.Football;
+
+    protected override bool IsHeartbeatEnabled() => false;
+
+    /// <summary>
+    /// No fixed port: the host takes the one given at start, or a free one.
+    /// </summary>
+    protected override int WebHostPortNumber() => 0;
+
+    protected override bool IsInVenueFeedEnabled() => true;
+
+    protected override string? LocalStoragePassword() => null;
+
+    protected override bool IsRemoteDataStoreEnabled(EnvironmentType envType) => false;
+
+    protected override string ApplicationKey(EnvironmentType envType) => string.Empty;
+
+    protected override bool IsScoreboardInterfaceEnabled() => false;
 }

@@ -61,13 +61,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
         private readonly IInVenueFeedClientManager _inVenueFeedClientManager;
         private readonly IInVenueFeedListener _inVenueFeedListener;
         private readonly DefaultPrintSettingsFactory _defaultPrintSettingsFactory;
-        private readonly ILicensingClient _licensingClient;
+        private readonly ILicenseImagesClient _licensingClient;
         private readonly IPublishStateHandler _publishStateHandler;
         private readonly IAggregateRepository<Fixture, string> _aggregateRepository;
 
         private readonly object _syncRoot = new();
 
-        public GameLifecycleManager(ILocalGameRepository localGamesRepository, IEventStore eventStore, IGameProvider gameProvider, IPreMatchDataClient preMatchDataClient, IEnumerable<IEventStreamSubscriber> eventStreamSubscribers, ICommandSender commandSender, ILiveStreamPublishStatusRepository fixturePublishStatusRepository, IRemoteStorePublishStatusRepository remoteStorePublishStatusRepository, IReportsSettingsRepository printSettingsRepository, ExistingGamesHubBroadcaster existingGamesHubBroadcaster, IPreMatchTestsRunner preMatchTestsRunner, TrainingGameEventsGenerator trainingGameEventsGenerator, IInVenueFeedClientManager inVenueFeedClientManager, IInVenueFeedListener inVenueFeedListener, DefaultPrintSettingsFactory defaultPrintSettingsFactory, ILicensingClient licensingClient, IPublishStateHandler publishStateHandler, IAggregateRepository<Fixture, string> aggregateRepository)
+        public GameLifecycleManager(ILocalGameRepository localGamesRepository, IEventStore eventStore, IGameProvider gameProvider, IPreMatchDataClient preMatchDataClient, IEnumerable<IEventStreamSubscriber> eventStreamSubscribers, ICommandSender commandSender, ILiveStreamPublishStatusRepository fixturePublishStatusRepository, IRemoteStorePublishStatusRepository remoteStorePublishStatusRepository, IReportsSettingsRepository printSettingsRepository, ExistingGamesHubBroadcaster existingGamesHubBroadcaster, IPreMatchTestsRunner preMatchTestsRunner, TrainingGameEventsGenerator trainingGameEventsGenerator, IInVenueFeedClientManager inVenueFeedClientManager, IInVenueFeedListener inVenueFeedListener, DefaultPrintSettingsFactory defaultPrintSettingsFactory, ILicenseImagesClient licensingClient, IPublishStateHandler publishStateHandler, IAggregateRepository<Fixture, string> aggregateRepository)
         {
             _localGamesRepository = localGamesRepository;
             _eventStore = eventStore;

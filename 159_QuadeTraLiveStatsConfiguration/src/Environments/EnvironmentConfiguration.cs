@@ -172,6 +172,7 @@ public class EnvironmentConfiguration
     /// </summary>
     public string DataWareHouseMatchesApiUrl { get; set; }
     public string WebcastUrl { get; private set; }
+    public string ReleaseNotesServiceUrl { get; private set; }
 
     public bool IsStatisticianNetworkEnabled { get; private set; }
 
@@ -502,6 +503,7 @@ public class EnvironmentConfiguration
         TimeBeforeConnectingToStatsEngine = reader.GetValueOrDefault(nameof(TimeBeforeConnectingToStatsEngine), TimeBeforeConnectingToStatsEngine);
         DataWareHouseMatchesApiUrl = reader.GetValueOrDefault(nameof(DataWareHouseMatchesApiUrl), DataWareHouseMatchesApiUrl);
         WebcastUrl = reader.GetValueOrDefault(nameof(WebcastUrl), WebcastUrl);
+        ReleaseNotesServiceUrl = reader.GetValueOrDefault(nameof(ReleaseNotesServiceUrl), ReleaseNotesServiceUrl);
 
         StatisticianNetworkBaseUrl = reader.GetValueOrDefault(nameof(StatisticianNetworkBaseUrl), StatisticianNetworkBaseUrl);
         StatisticianNetworkRegistrationUrl = reader.GetValueOrDefault(nameof(StatisticianNetworkRegistrationUrl), StatisticianNetworkRegistrationUrl);
@@ -700,6 +702,7 @@ public class EnvironmentConfiguration
         writer.WriteValue(nameof(TimeBeforeConnectingToStatsEngine), TimeBeforeConnectingToStatsEngine);
         writer.WriteValue(nameof(DataWareHouseMatchesApiUrl), DataWareHouseMatchesApiUrl);
         writer.WriteValue(nameof(WebcastUrl), WebcastUrl);
+        writer.WriteValue(nameof(ReleaseNotesServiceUrl), ReleaseNotesServiceUrl);
 
         writer.WriteValue(nameof(StatisticianNetworkBaseUrl), StatisticianNetworkBaseUrl);
         writer.WriteValue(nameof(StatisticianNetworkRegistrationUrl), StatisticianNetworkRegistrationUrl);
