@@ -237,6 +237,13 @@ namespace QuadeTra.LiveStats.Football.ReportingService
         {
             var result = new List<string>();
 
+            // The installed printers are read through the Windows print spooler; elsewhere none
+            // are listed.
+            if (!OperatingSystem.IsWindows())
+            {
+                return result.ToArray();
+            }
+
             // The installed printer names are copied into an array, so callers get a snapshot that
             // does not change if printers are added later.
             var printers = PrinterSettings.InstalledPrinters;

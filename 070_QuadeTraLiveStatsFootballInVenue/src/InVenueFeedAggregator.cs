@@ -225,6 +225,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             {
                 var game = GetOrCreateAggregatedValue(@event.FixtureId);
                 game.AddDomainEvent(@event);
+                var messageTypes = (MessageType[])ApplyEvent((dynamic)@event, game);
                 // During a rebootstrap the event is still recorded, so the rebuilt state is
                 // complete, but clients are not sent it.
                 if (game.IsRebootstrapping)
@@ -232,7 +233,14 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
                     return;
                 }
                 SendLastEvents(game);
-
+                foreach (var messageType in messageTypes.Where(_resendableMessageTypes.Contains))
+                {
+                    SendGameStateUpdate(game, messageType);
+                }
+                if (messageTypes.Any(_sequentialMessageTypes.Contains))
+                {
+                    SendMessageSequenceUpdate(game);
+                }
             }
             catch (Exception ex)
             {

@@ -40,14 +40,40 @@ public class InVenueFeedTests
     [Fact]
     public async Task A_client_asking_for_events_is_sent_the_recorded_actions()
     {
-        var events = new Event[]
-        {
-            new GoalAddedEvent { GameActionId = 1, GameTime = new GameTime(new Phase(1, PhaseType.Regular), TimeSpan.FromMinutes(12)), GoalForTeam = TeamId.TeamOne },
-            new GoalAllocatedToPlayerEvent { GameActionId = 1, ScorerTeamId = TeamId.TeamTwo, ScorerPlayerId = 9 },
-        };
-        foreach (var e in events)
+        var line = await FirstLine("events",
+        [
+            Goal(),
+            new GoalAllocatedToPlayerEvent { GameActionId = 1, ScorerTeamId = TeamId.TeamTwo, ScorerPlayerId = 9 }
+        ], null);
+
+        Assert.Contains("\"type\":\"events\"", line);
+        Assert.Contains(nameof(GoalAddedEvent), line);
+        Assert.Contains(nameof(GoalAllocatedToPlayerEvent), line);
+    }
+
+    [Fact]
+    public async Task A_client_asking_for_actions_is_sent_a_goal_recorded_while_it_is_connected()
+    {
+        var line = await FirstLine("action", [], Goal());
+
+        Assert.Contains("\"type\":\"action\"", line);
+        Assert.Contains("\"actionType\":\"goal\"", line);
+    }
+
+    private static GoalAddedEvent Goal() =>
+        new() { GameActionId = 1, GameTime = new GameTime(new Phase(1, PhaseType.Regular), TimeSpan.FromMinutes(12)), GoalForTeam = TeamId.TeamOne };
+
+    /// <summary>
+    /// Opens the feed on the recorded events, connects a screen asking for one message type,
+    /// records the later event and returns the first line past the pings the screen is sent.
+    /// </summary>
+    private static async Task<string?> FirstLine(string messageType, Event[] recorded, Event? later)
+    {
+        var sequenceNo = 0;
+        foreach (var e in recorded.Append(later).OfType<Event>())
         {
             e.FixtureId = Fixture;
+            e.SequenceNo = ++sequenceNo;
         }
 
         var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -56,7 +82,7 @@ public class InVenueFeedTests
         probe.Stop();
 
         var settings = new Settings(port);
-        var subscriber = new InMemoryEventStreamSubscriber(events);
+        var subscriber = new InMemoryEventStreamSubscriber(recorded);
         var log = new ActionLogAggregator(subscriber);
         var phases = new PhaseAggregator(subscriber);
         var listener = new InVenueFeedListener(new InVenueFeedClientFactory(new FootballMessageSerializer()), 10);
@@ -74,14 +100,19 @@ public class InVenueFeedTests
             }
             await screen.ConnectAsync(IPAddress.Loopback, port);
             var stream = screen.GetStream();
-            await stream.WriteAsync(Encoding.UTF8.GetBytes("{\"type\":\"parameters\",\"types\":[\"events\"],\"fromMessageId\":1}\n"));
+            await stream.WriteAsync(Encoding.UTF8.GetBytes($"{{\"type\":\"parameters\",\"types\":[\"{messageType}\"],\"fromMessageId\":1}}\n"));
+            if (later != null)
+            {
+                subscriber.PublishEvent(later);
+            }
 
             using var reader = new StreamReader(stream);
-            var line = await reader.ReadLineAsync().WaitAsync(TimeSpan.FromSeconds(10));
-
-            Assert.Contains("\"type\":\"events\"", line);
-            Assert.Contains(nameof(GoalAddedEvent), line);
-            Assert.Contains(nameof(GoalAllocatedToPlayerEvent), line);
+            string? line;
+            do
+            {
+                line = await reader.ReadLineAsync().WaitAsync(TimeSpan.FromSeconds(10));
+            } while (line != null && line.Contains("\"type\":\"ping\""));
+            return line;
         }
         finally
         {

@@ -89,6 +89,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp.Modules
             return new RazorLightEngineBuilder()
                 .UseEmbeddedResourcesProject(typeof(ReportModelBase))
                 .SetOperatingAssembly(typeof(ReportModelBase).Assembly)
+                .ExcludeAssemblies("System.Formats.Nrbf")
                 .UseMemoryCachingProvider()
                 .Build();
         }

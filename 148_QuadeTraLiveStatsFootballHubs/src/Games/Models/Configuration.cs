@@ -40,8 +40,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
 
         public Configuration(bool tradingFeaturesEnabled, bool loadPrinters = true)
         {
-            // Skipping printer lookup leaves PrintersNames and DefaultPrinter null.
-            if (loadPrinters)
+            // Skipping printer lookup leaves PrintersNames and DefaultPrinter null. The installed
+            // printers are read through the Windows print spooler; elsewhere none are listed.
+            if (loadPrinters && OperatingSystem.IsWindows())
             {
                 // Reads printers installed on the machine running the hub, not on the client.
                 PrintersNames = PrinterSettings.InstalledPrinters.Cast<string>().ToArray();

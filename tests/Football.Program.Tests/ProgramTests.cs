@@ -1,0 +1,103 @@
+using System.Net;
+using System.Net.Sockets;
+using Microsoft.AspNetCore.SignalR;
+using Microsoft.AspNetCore.SignalR.Client;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Football.Program.Tests;
+
+/// <summary>
+/// The football desktop program's jobs, each through its hubs as a client reaches them.
+/// The game is recorded once and shared by the tests that read it.
+/// </summary>
+public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
+{
+    private Task<RecordedGame> Recorded => host.Once(() => RecordedGame.RecordAsync(host));
+
+    [Fact]
+    public async Task GameHub_records_a_training_game_with_its_actions()
+    {
+        var recorded = await Recorded;
+        var game = recorded.Game;
+        JToken Of(string type) => game["actionContainers"]!.Single(c => (string)c["type"]! == type);
+
+        Assert.Equal("InProgress", (string)game["status"]!["state"]!);
+        Assert.Equal((recorded.Scorer.Id, 1, 0), ((int)Of("Goal")["goal"]!["scorerPlayerId"]!, (int)Of("Goal")["score"]!["team1Score"]!, (int)Of("Goal")["score"]!["team2Score"]!));
+        Assert.Equal((recorded.EditedShooter.Id, "OnTarget"), ((int)Of("Shot")["shot"]!["playerId"]!, (string)Of("Shot")["shot"]!["outcome"]!));
+        Assert.Equal((recorded.Booked.Id, "Yellow"), ((int)Of("Booking")["booking"]!["teamMemberId"]!, (string)Of("Booking")["booking"]!["cardType"]!));
+        Assert.Equal((recorded.SubbedOff.Id, recorded.SubbedOn.Id, true), ((int)Of("Substitution")["substitution"]!["outPlayerId"]!, (int)Of("Substitution")["substitution"]!["inPlayerId"]!, (bool)Of("Substitution")["substitution"]!["isConfirmed"]!));
+    }
+
+    [Fact]
+    public async Task ReportingHub_makes_the_box_score_of_the_recorded_actions_into_a_pdf()
+    {
+        var game = await Recorded;
+        await using var hub = await host.ConnectAsync("ReportingHub");
+        var generated = new TaskCompletionSource<JObject>();
+        hub.On<string, JObject>("OnReportGenerated", (_, report) => generated.TrySetResult(report));
+
+        await hub.InvokeAsync("GenerateBoxScoreReport", ProgramHost.Request(), game.Id, 600000);
+        var pdf = (byte[])(await generated.Task.WaitAsync(TimeSpan.FromSeconds(60)))["data"]!;
+        var box = Regex.Replace(Regex.Replace(host.ReportBodies.Last(), "<[^>]+>", " "), @"\s+", " ");
+        string Row((int, string Number) player, string figures) => $" {player.Number} FirstName LastName [A-Z]+ {figures} ";
+
+        Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
+        Assert.Contains("Away Team 0, Home Team 1", box);
+        Assert.Contains("Shots by period Team 1 Total Away Team 1 1 Home Team 1 1", box);
+        Assert.Matches(Row(game.Scorer, "10 1 1 1 0"), box);
+        Assert.Matches(Row(game.EditedShooter, "10 1 1 0 0"), box);
+        Assert.Matches(Row(game.Booked, "10 0 0 0 0 0 0 1 0"), box);
+        Assert.Matches(Row(game.SubbedOff, "4"), box);
+        Assert.Matches(Row(game.SubbedOn, "6"), box);
+        Assert.Contains($"YC - Away #{game.Booked.Number} 03:00", box);
+    }
+
+    [Fact]
+    public async Task ExistingGamesHub_lists_the_recorded_game()
+    {
+        var game = await Recorded;
+        await using var hub = await host.ConnectAsync("ExistingGamesHub");
+
+        var games = await hub.InvokeAsync<JArray>("GetGames", ProgramHost.Request());
+
+        Assert.Contains(games, g => g.ToString().Contains(game.Id));
+    }
+
+    [Fact]
+    public async Task InVenueFeedHub_starts_and_stops_the_feed_on_its_port()
+    {
+        await Recorded;
+        await using var hub = await host.ConnectAsync("InVenueFeedHub");
+
+        await hub.InvokeAsync("StartInVenueFeed", ProgramHost.Request(), host.FeedPort);
+        // The listener starts in the background after the call returns.
+        for (var attempt = 0; ; attempt++)
+        {
+            using var screen = new TcpClient();
+            try
+            {
+                await screen.ConnectAsync(IPAddress.Loopback, host.FeedPort);
+                break;
+            }
+            catch (SocketException) when (attempt < 50)
+            {
+                await Task.Delay(100);
+            }
+        }
+        await hub.InvokeAsync("StopInVenueFeed", ProgramHost.Request());
+
+        await Assert.ThrowsAsync<SocketException>(() => new TcpClient().ConnectAsync(IPAddress.Loopback, host.FeedPort));
+    }
+
+    [Fact]
+    public async Task Opening_a_game_that_does_not_exist_is_refused_with_a_message()
+    {
+        await using var hub = await host.ConnectAsync("GameHub");
+
+        var error = await Assert.ThrowsAsync<HubException>(() => hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), "no-such-game"));
+
+        Assert.Contains("Couldn't open the game", error.Message);
+    }
+}
