@@ -12,7 +12,9 @@ namespace QuadeTra.LiveStats.Core.Serialization
         public enum WriteStyle
         {
             Default,
-            Integer
+            Integer,
+            IntegerAndBoolean,
+            ToLowerString
         }
 
         private readonly WriteStyle _writeStyle;
@@ -34,9 +36,13 @@ namespace QuadeTra.LiveStats.Core.Serialization
                     writer.WriteNull();
                     return;
                 case bool flag:
-                    if (_writeStyle == WriteStyle.Integer)
+                    if (_writeStyle == WriteStyle.Integer || _writeStyle == WriteStyle.IntegerAndBoolean)
                     {
                         writer.WriteValue(flag ? 1 : 0);
+                    }
+                    else if (_writeStyle == WriteStyle.ToLowerString)
+                    {
+                        writer.WriteValue(flag ? "true" : "false");
                     }
                     else
                     {

@@ -20,7 +20,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 {
     public IdMessageBase[] StartGame(DateTime timeStampUtc)
     {
-        State = MatchStateDto.MatchInProgress;
+        State = MatchStateDto.InGame;
         _matchStartTimeUtc = timeStampUtc;
         var gameTime = GetPeriodStartTime(timeStampUtc);
 
@@ -53,7 +53,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         interruptionAction.Value = ((int)delay.TotalMinutes).ToString();
 
         // Unknown reasons are sent without a qualifier rather than mapped.
-        if (reason != MatchInterruptionReasonDto.Unknown)
+        if (reason != MatchInterruptionReasonDto.Unspecified)
         {
             interruptionAction.AddQualifier(reason.ToDwhQualifier());
         }
@@ -290,7 +290,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         _clockState = ClockState.FromGameActionTimeInfo(gameTime);
 
         // The Ready status is sent only before the match exists, i.e. on the first period setup.
-        if (State == MatchStateDto.NoMatch)
+        if (State == MatchStateDto.PreGame)
         {
             var readyAction = CreateActionMessage(
                 gameTime,
@@ -322,7 +322,7 @@ public sealed partial class MatchValue : AggregatedValueBase
                 ActionSubtype.InProgress), timeStampUtc));
     }
 
-    public IdMessageBase[] EndPeriod(DateTime timeStampUtc, TimeSpan? gameClockTime)
+    public IdMessageBase[] EndPeriod(DateTime timeStampUtc, TimeSpan? gameClockTime = null)
     {
         // Without a clock reading the period is treated as having run to its end.
         var gameTime = gameClockTime.HasValue

@@ -38,10 +38,10 @@ public sealed partial class MatchValue : AggregatedValueBase
         return Wrap(
             AddDeletedActionMessage(lastPeriodEndActionMessage!, timeStampUtc),
             AddActionMessage(
-                CreateActionMessage(periodEndTime, ActionType.PeriodStatus, ActionSubtype.Started, GameActionInfoExtensions.SystemTeamId, true),
+                CreateActionMessage(periodEndTime, ActionType.PeriodStatus, ActionSubtype.Started, TeamIdDto.Unspecified, true),
                 timeStampUtc),
             AddActionMessage(
-                CreateActionMessage(periodEndTime, ActionType.Status, ActionSubtype.InProgress, GameActionInfoExtensions.SystemTeamId, true),
+                CreateActionMessage(periodEndTime, ActionType.Status, ActionSubtype.InProgress, TeamIdDto.Unspecified, true),
                 timeStampUtc));
     }
 
@@ -53,7 +53,7 @@ public sealed partial class MatchValue : AggregatedValueBase
     {
         // Clock events before the scheduled start or after a provider failure are ignored, and the
         // stored clock state is left unchanged.
-        if (State is MatchStateDto.ScheduledStart or MatchStateDto.ProviderFailure)
+        if (State is MatchStateDto.PreGame or MatchStateDto.Cancelled)
         {
             return _noMessages;
         }
@@ -64,7 +64,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         var clockStartTime = GetInGameTime(clockStateDto);
 
-        var actionMessage = CreateActionMessage(clockStartTime, ActionType.Clock, ActionSubtype.Start, GameActionInfoExtensions.SystemTeamId, true);
+        var actionMessage = CreateActionMessage(clockStartTime, ActionType.Clock, ActionSubtype.Start, TeamIdDto.Unspecified, true);
 
         AddActionMessage(actionMessage, clockStateDto.TimeStampUtc);
 
@@ -75,7 +75,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
     public IdMessageBase[] StopClock(ClockStateDto clockStateDto)
     {
-        if (State is MatchStateDto.ScheduledStart or MatchStateDto.ProviderFailure)
+        if (State is MatchStateDto.PreGame or MatchStateDto.Cancelled)
         {
             return _noMessages;
         }
@@ -86,13 +86,13 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         return Wrap(
             AddActionMessage(
-                CreateActionMessage(clockStopTime, ActionType.Clock, ActionSubtype.Stop, GameActionInfoExtensions.SystemTeamId, true),
+                CreateActionMessage(clockStopTime, ActionType.Clock, ActionSubtype.Stop, TeamIdDto.Unspecified, true),
                 clockStateDto.TimeStampUtc));
     }
 
     public IdMessageBase[] AdjustClock(int? adjustmentInSeconds, ClockStateDto clockStateAfterAdjustment)
     {
-        if (State is MatchStateDto.ScheduledStart or MatchStateDto.ProviderFailure)
+        if (State is MatchStateDto.PreGame or MatchStateDto.Cancelled)
         {
             return _noMessages;
         }
@@ -101,7 +101,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         var clockAdjustmentTime = GetInGameTime(clockStateAfterAdjustment);
 
-        var gameActionMessage = CreateActionMessage(clockAdjustmentTime, ActionType.Clock, ActionSubtype.Adjustment, GameActionInfoExtensions.SystemTeamId, true);
+        var gameActionMessage = CreateActionMessage(clockAdjustmentTime, ActionType.Clock, ActionSubtype.Adjustment, TeamIdDto.Unspecified, true);
         gameActionMessage.AddQualifier(ActionQualifier.SecondPlus);
         // The adjustment is carried as text in Value, together with the SecondPlus qualifier.
         gameActionMessage.Value = adjustmentInSeconds.ToString();
@@ -116,7 +116,7 @@ public sealed partial class MatchValue : AggregatedValueBase
             gameTime,
             ActionType.ClockModeChange,
             isAutomatic ? ActionSubtype.Automatic : ActionSubtype.Manual,
-            GameActionInfoExtensions.SystemTeamId, true);
+            TeamIdDto.Unspecified, true);
 
         return Wrap(
             AddActionMessage(actionMessage, gameTime.ActualTimeUtc));
@@ -147,8 +147,8 @@ public sealed partial class MatchValue : AggregatedValueBase
     #region ChangeScoreStatus method
     public IdMessageBase[] ChangeScoreStatus(GameActionTimeInfoDto time, ScoreStatusDto eventStatus)
     {
-        var status = eventStatus == ScoreStatusDto.Enabled ? ActionSubtype.Enabled : ActionSubtype.Disabled;
-        var actionMessage = CreateActionMessage(time, ActionType.CaptureStatus, status, GameActionInfoExtensions.SystemTeamId, true);
+        var status = eventStatus == ScoreStatusDto.Reliable ? ActionSubtype.Reliable : ActionSubtype.Unreliable;
+        var actionMessage = CreateActionMessage(time, ActionType.CaptureStatus, status, TeamIdDto.Unspecified, true);
         // Stamped with the current time from the time provider rather than the event's actual
         // time.
         return Wrap(AddActionMessage(actionMessage, _timeProvider.UtcNow()));
@@ -159,8 +159,8 @@ public sealed partial class MatchValue : AggregatedValueBase
     public IdMessageBase[] SetStartingFive(long[] team1Starters, long[] team2Starters)
     {
         // Starters reset who is on court. EditStartingFive below only updates the starters.
-        GetTeam(TeamIdDto.HomeTeam).ResetOnCourtStarters(team1Starters.Select(x => GetPlayerPno(TeamIdDto.HomeTeam, x)).ToArray());
-        GetTeam(TeamIdDto.AwayTeam).ResetOnCourtStarters(team2Starters.Select(x => GetPlayerPno(TeamIdDto.AwayTeam, x)).ToArray());
+        GetTeam(TeamIdDto.Team1).ResetOnCourtStarters(team1Starters.Select(x => GetPlayerPno(TeamIdDto.Team1, x)).ToArray());
+        GetTeam(TeamIdDto.Team2).ResetOnCourtStarters(team2Starters.Select(x => GetPlayerPno(TeamIdDto.Team2, x)).ToArray());
         // A clone of the teams message is queued rather than the live instance that later updates
         // keep changing.
         return Wrap(AddSequenceMessage(_teamsMessage.Clone()));
@@ -169,8 +169,8 @@ public sealed partial class MatchValue : AggregatedValueBase
     [SuppressMessage("Usage", "PDM0009:Avoid unnecessary ToList usage")]
     public IdMessageBase[] EditStartingFive(long[] team1Starters, long[] team2Starters)
     {
-        GetTeam(TeamIdDto.HomeTeam).UpdateStarters(team1Starters.Select(x => GetPlayerPno(TeamIdDto.HomeTeam, x)).ToArray());
-        GetTeam(TeamIdDto.AwayTeam).UpdateStarters(team2Starters.Select(x => GetPlayerPno(TeamIdDto.AwayTeam, x)).ToArray());
+        GetTeam(TeamIdDto.Team1).UpdateStarters(team1Starters.Select(x => GetPlayerPno(TeamIdDto.Team1, x)).ToArray());
+        GetTeam(TeamIdDto.Team2).UpdateStarters(team2Starters.Select(x => GetPlayerPno(TeamIdDto.Team2, x)).ToArray());
         return Wrap(AddSequenceMessage(_teamsMessage.Clone()));
     }
 

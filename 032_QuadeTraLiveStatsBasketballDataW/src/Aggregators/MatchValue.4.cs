@@ -3,23 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.Messages;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.Messages.Extensions;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.Messages.MessageBuilders;
-using QuadeTra.LiveStats.Basketball.Common.ExtensionMethods;
-using QuadeTra.LiveStats.Basketball.DataClasses;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Enums;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.MoreLinq.Enumerable;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.DataContracts;
-using QuadeTra.LiveStats.DataWarehouse.Scoring.Basketball;
-using QuadeTra.LiveStats.DataWarehouse.Storage.Interfaces;
-using QuadeTra.LiveStats.Rules;
 
 namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators;
 
@@ -82,11 +72,11 @@ public sealed partial class MatchValue : AggregatedValueBase
     public IdMessageBase[] AddFoulOn(int foulOnId, int foulId, long playerId, DateTime timestampUtc)
     {
         var foulMessage = GetActionMessage(foulId);
-        var foulOnMessage = CreateLinkedActionMessage(foulMessage, ActionType.FoulOn, suffix: 1);
+        var foulOnMessage = CreateLinkedActionMessage(foulMessage, ActionType.FoulOn, orderNumberShift: 1);
         foulOnMessage.TeamNumber = GetOpponentTeamNumber(foulMessage.TeamNumber);
         foulOnMessage.PlayerId = GetPlayerPno(foulOnMessage.TeamNumber, playerId);
 
-        var message = AddLinkedActionMessage(foulOnMessage, timestampUtc, foulOnId, foulId, suffix: 2);
+        var message = AddLinkedActionMessage(foulOnMessage, timestampUtc, foulOnId, foulId, orderNumberOffset: 2);
 
         return Wrap(message);
     }
@@ -220,7 +210,7 @@ public sealed partial class MatchValue : AggregatedValueBase
             team.RemoveShot(freeThrowId);
         }
 
-        var message = AddEditedActionMessage(freeThrowMessage, editedTimeUtc, freeThrowId, isInsertedEdit: true);
+        var message = AddEditedActionMessage(freeThrowMessage, editedTimeUtc, freeThrowId);
 
         return Wrap(message);
     }
@@ -364,7 +354,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         var messages = new[]
         {
             AddLinkedActionMessage(jumpBallWon, gameTime.ActualTimeUtc, jumpBallWonId, gameActionId),
-            AddLinkedActionMessage(jumpBallLost, gameTime.ActualTimeUtc, jumpBallLostId, gameActionId, suffix: 2)
+            AddLinkedActionMessage(jumpBallLost, gameTime.ActualTimeUtc, jumpBallLostId, gameActionId, orderNumberOffset: 2)
         };
 
         return Wrap(messages);
@@ -406,7 +396,7 @@ public sealed partial class MatchValue : AggregatedValueBase
     {
         // Adding a jump-ball situation also resumes an interrupted match, and its result is what
         // goes back to the caller. The added message itself is not in the returned array.
-        var jumpBallSituation = CreateActionMessage(gameTime, ActionType.JumpBall, jumpBallReason.ToDwhSubType(), teamId, isSuccessful: true);
+        var jumpBallSituation = CreateActionMessage(gameTime, ActionType.JumpBall, jumpBallReason.ToDwhSubType(), teamId, succeeded: true);
         AddActionMessage(jumpBallSituation, gameTime.ActualTimeUtc, jumpBallId);
 
         return ResumeInterruptedMatch(jumpBallSituation);
@@ -416,7 +406,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         GameActionTimeInfoDto gameTime, TeamIdDto teamId)
     {
         // Unlike AddJumpBallSituation, an inserted situation does not resume the match.
-        var jumpBallSituation = CreateInsertedActionMessage(ActionType.JumpBall, gameTime, teamId, position.GameActionId, isSuccessful: true);
+        var jumpBallSituation = CreateInsertedActionMessage(ActionType.JumpBall, gameTime, teamId, position.GameActionId, succeeded: true);
         jumpBallSituation.SubType = jumpBallReason.ToDwhSubType();
 
         var message = AddInsertedActionMessage(position, jumpBallId, jumpBallSituation, gameTime.ActualTimeUtc);
@@ -445,7 +435,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         // suffix 2 keeps the rebound's derived id apart from other actions linked to the same
         // shot.
-        var message = AddLinkedActionMessage(rebound, gameTime.ActualTimeUtc, reboundId, shotId, suffix: 2);
+        var message = AddLinkedActionMessage(rebound, gameTime.ActualTimeUtc, reboundId, shotId, orderNumberOffset: 2);
 
         return Wrap(message);
     }

@@ -3,10 +3,7 @@ using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Values;
-using QuadeTra.LiveStats.Basketball.DataWarehouse.Adapters;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions;
-using QuadeTra.LiveStats.Basketball.DataWarehouse.Timeline;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Connection;
 using QuadeTra.LiveStats.Core;
@@ -38,7 +35,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
     /// <summary>
     /// Sets the rebound subtype from the team of the parent shot. Same team is offensive, other
-    /// team is defensive. A dead-ball team rebound gets DEAD_DRIVING or DEAD and never keeps the
+    /// team is defensive. A dead-ball team rebound gets OffensiveDeadBall or DefensiveDeadBall and never keeps the
     /// Team qualifier.
     /// </summary>
     private static void UpdateReboundQualification(ActionMessage rebound, bool isTeamRebound, bool isDeadBall,
@@ -51,14 +48,14 @@ public sealed partial class MatchValue : AggregatedValueBase
         {
             if (isDeadBall)
             {
-                rebound.SubType = isTeamMatch ? ActionSubtype.DEAD_DRIVING : ActionSubtype.DEAD;
+                rebound.SubType = isTeamMatch ? ActionSubtype.OffensiveDeadBall : ActionSubtype.DefensiveDeadBall;
                 return;
             }
 
             rebound.AddQualifier(ActionQualifier.Team);
         }
 
-        rebound.SubType = isTeamMatch ? ActionSubtype.SHOOTING_OFFENSIVE : ActionSubtype.SHOOTING_DEFENSIVE;
+        rebound.SubType = isTeamMatch ? ActionSubtype.Offensive : ActionSubtype.Defensive;
     }
 
     public IdMessageBase[] AddSubstitution(Guid substitutionGroupId, GameActionTimeInfoDto gameTime, TeamIdDto teamId,
@@ -278,34 +275,12 @@ public sealed partial class MatchValue : AggregatedValueBase
         GameActionTimeInfoDto gameTime)
     {
         var editedMessages = new List<IdMessageBase>();
-        // Re-times every action of this team that this filter matches. Only substitutions must
-        // pass the game-time and group test; rebounds, steals, blocks, fouls, turnovers, two- and
-        // three-point field goals and the listed offset actions are matched at any time.
+        // Re-times the substitutions of this team's edited group that are not yet at the group's
+        // new game time.
         var playerTime = _gameActionMessages.Where(item => item.TeamNumber == (int)teamId &&
-                                                           (item.ActionType == ActionType.Substitution &&
-                                                            IsGreaterOrEqualsGameTime(item, item.SubstitutionGroupId,
-                                                                substitutionGroupId, gameTime)
-                                                            || item.ActionType == ActionType.FieldGoal
-                                                            && (item.Type == (int)ActionType.TwoPoints ||
-                                                                item.Type == (int)ActionType.ThreePoints)
-                                                            || item.ActionType is ActionType.Rebound
-                                                                or ActionType.Steal or ActionType.Block
-                                                                or ActionType.FoulCommitted or ActionType.Turnover
-                                                            || item.SubType == (int)ActionSubtype.Offset
-                                                            && (item.Type == (int)ActionType.FreeThrow ||
-                                                                item.Type == (int)ActionType.FoulOne ||
-                                                                item.Type == (int)ActionType.FoulTwo ||
-                                                                item.Type == (int)ActionType.FoulThree ||
-                                                                item.Type == (int)ActionType.TechnicalFoul ||
-                                                                item.Type == (int)ActionType.FlagrantOne ||
-                                                                item.Type == (int)ActionType.FlagrantTwo ||
-                                                                item.Type == (int)ActionType.CoachChallenge ||
-                                                                item.Type == (int)ActionType.PlayerFoulsOutOfTheGame ||
-                                                                item.Type ==
-                                                                (int)ActionType.EjectionWithReplacementAvailable ||
-                                                                item.Type ==
-                                                                (int)ActionType.EjectionWithReplacementNotAvailable ||
-                                                                item.Type == (int)ActionType.CaptainsChallenge)));
+                                                           item.ActionType == ActionType.Substitution &&
+                                                           IsGreaterOrEqualsGameTime(item, item.SubstitutionGroupId,
+                                                               substitutionGroupId, gameTime)).ToList();
         foreach (var item in playerTime)
         {
             item.SetGameTime(gameTime);
@@ -315,6 +290,17 @@ public sealed partial class MatchValue : AggregatedValueBase
         return editedMessages;
     }
 
+    /// <summary>
+    /// True for a substitution of the given group whose period or clock differs from the group's
+    /// game time.
+    /// </summary>
+    private static bool IsGreaterOrEqualsGameTime(ActionMessage item, Guid itemGroupId, Guid groupId,
+        GameActionTimeInfoDto gameTime)
+    {
+        return itemGroupId == groupId &&
+               (item.Period != gameTime.Period.Number || item.Clock != gameTime.GameTime?.ToDwhGameTime());
+    }
+
     private ActionMessage CreateSubstitution(Guid substitutionGroupId, GameActionTimeInfoDto gameTime,
         TeamIdDto teamId, PlayerSubstitutionDto playerSubstitution)
     {
@@ -322,8 +308,8 @@ public sealed partial class MatchValue : AggregatedValueBase
         var action = CreateActionMessage(gameTime, ActionType.Substitution, teamId, true);
         // Any type other than In is recorded as OUT.
         action.SubType = playerSubstitution.Type == SubstitutionTypeDto.In
-            ? ActionSubtype.IN
-            : ActionSubtype.OUT;
+            ? ActionSubtype.In
+            : ActionSubtype.Out;
         action.PlayerId = GetPlayerPno(teamId, playerSubstitution.PlayerId);
         action.SubstitutionGroupId = substitutionGroupId;
         return action;

@@ -22,8 +22,6 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             // Unlike the other allocations, the nullable result is assigned without a default.
             overridden.PlayerId = GetPlayerPno(overridden.TeamNumber, playerId);
 
-            // The edit is added silently, unlike the team change below, which is sent with
-            // silentlyAdd false.
             return Wrap([
                 AddEditedActionMessage(overridden, editedTimeUtc, fieldGoalId)
             ]);
@@ -35,7 +33,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             overridden.TeamNumber = (int)teamId;
 
             return Wrap([
-                AddEditedActionMessage(overridden, editedTimeUtc, fieldGoalId, silentlyAdd: false)
+                AddEditedActionMessage(overridden, editedTimeUtc, fieldGoalId, systemEdit: false)
             ]);
         }
 
@@ -54,9 +52,9 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         public IdMessageBase[] InsertFieldGoal(GameActionRelativePositionDto position, int shotId, GameActionTimeInfoDto gameTime, CourtLocationInfoDto location,
             TeamIdDto teamId, long? playerId, bool succeeded, ShotTypeDto shotType, bool secondChancePoints, bool isFastBreak, bool pointsFromTurnover)
         {
-            // Any value other than Points2 is treated as a three-point attempt.
-            var actionType = location.Points == ScoringPointsDto.Points2 ? ActionType.TwoPoints : ActionType.ThreePoints;
-            var fieldGoalTeamId = shotType == ShotTypeDto.ThreePointer ? teamId.Opponent() : teamId;
+            // Any value other than Two is treated as a three-point attempt.
+            var actionType = location.Points == ScoringPointsDto.Two ? ActionType.TwoPoints : ActionType.ThreePoints;
+            var fieldGoalTeamId = shotType == ShotTypeDto.WrongBasket ? teamId.Opponent() : teamId;
             var shot = CreateInsertedActionMessage(actionType, gameTime, fieldGoalTeamId, position.GameActionId, succeeded);
             shot.SetLocation(location);
             // A missing or unmatched player becomes 0 through GetValueOrDefault, so the message
@@ -82,7 +80,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         public IdMessageBase[] EditFieldGoal(int shotId, GameActionTimeInfoDto gameTime, CourtLocationInfoDto location, TeamIdDto teamId, long? playerId,
             bool succeeded, ShotTypeDto shotType, bool isFastBreak, bool? secondChancePoints, bool? pointsFromTurnover)
         {
-            var actionType = location.Points == ScoringPointsDto.Points2 ? ActionType.TwoPoints : ActionType.ThreePoints;
+            var actionType = location.Points == ScoringPointsDto.Two ? ActionType.TwoPoints : ActionType.ThreePoints;
             var overridden = GetActionMessage(shotId);
             // This is compared before the message is overwritten below. The old clock and team are
             // still needed to decide whether linked actions must follow the shot.
@@ -97,7 +95,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             _scorer1.RemoveShot(shotId);
             _scorer2.RemoveShot(shotId);
 
-            var team = shotType == ShotTypeDto.ThreePointer ? teamId.Opponent() : teamId;
+            var team = shotType == ShotTypeDto.WrongBasket ? teamId.Opponent() : teamId;
             if (succeeded)
             {
                 GetTeamScorer((int)teamId).AddShot(shotId, actionType == ActionType.TwoPoints ? 2 : 3);
@@ -116,7 +114,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             if (pointsFromTurnover != null) overridden.UpdateQualifier(ActionQualifier.FromTurnover, pointsFromTurnover.Value);
 
             ProcessPointsInPaint(overridden, location);
-            var overrideMessage = AddEditedActionMessage(overridden, gameTime.ActualTimeUtc, shotId, silentlyAdd: false);
+            var overrideMessage = AddEditedActionMessage(overridden, gameTime.ActualTimeUtc, shotId, systemEdit: false);
             // Linked actions are only re-sent when team or clock changed. Other edits produce just
             // the shot's own edited message.
             if (shotChanged)
@@ -137,8 +135,8 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
                         UpdateReboundQualification(overriddenRebound, overriddenRebound.PlayerId == 0, overriddenRebound.SubType.In(
                             ActionSubtype.OffensiveDeadBall, ActionSubtype.DefensiveDeadBall), overridden);
                         // The rebound edit is stamped with the current time, not the shot's edit
-                        // time, and is added silently unlike the shot edit.
-                        overrideMessages.Add(AddEditedLinkedActionMessage(reboundEntry.Value, _timeProvider.UtcNow(), reboundEntry.Key, silentlyAdd: true));
+                        // time, and is marked as a system edit, unlike the shot edit.
+                        overrideMessages.Add(AddEditedLinkedActionMessage(reboundEntry.Value, _timeProvider.UtcNow(), reboundEntry.Key, systemEdit: true));
                     }
                 }
                 // This runs after the shot's team and clock are overwritten, so the children copy
@@ -158,7 +156,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         private static void ProcessPointsInPaint(ActionMessage shot, CourtLocationInfoDto location)
         {
             var pointsInThePaint = shot.ActionType == ActionType.TwoPoints
-                && location.Area is CourtAreaDto.SufficientlyClose or CourtAreaDto.GarbageBucket;
+                && location.Area is CourtAreaDto.UnderBasket or CourtAreaDto.InThePaint;
             
             shot.UpdateQualifier(ActionQualifier.PointsInThePaint, pointsInThePaint);
         }
@@ -177,7 +175,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         public IdMessageBase[] InsertTimeout(GameActionRelativePositionDto position, int timeoutId, GameActionTimeInfoDto gameTime, ActionSubtypeDto timeoutType,
             TeamIdDto teamId, bool isBloodRule, bool isCallReview)
         {
-            var timeout = CreateInsertedActionMessage(ActionType.TimeOut, gameTime, teamId, position.GameActionId, isSuccessful: true);
+            var timeout = CreateInsertedActionMessage(ActionType.TimeOut, gameTime, teamId, position.GameActionId, succeeded: true);
             timeout.SubType = timeoutType.ToDwhSubType();
             if (isBloodRule) timeout.AddQualifier(ActionQualifier.BloodRule);
             if (isCallReview) timeout.AddQualifier(ActionQualifier.CallReview);
@@ -197,7 +195,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             overridden.UpdateQualifier(ActionQualifier.CallReview, isCallReview);
 
             return Wrap([
-                AddEditedActionMessage(overridden, gameTime.ActualTimeUtc, timeoutId, silentlyAdd: false)
+                AddEditedActionMessage(overridden, gameTime.ActualTimeUtc, timeoutId, systemEdit: false)
             ]);
         }
 
@@ -214,7 +212,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             var overridden = GetActionMessage(gameActionId);
             overridden.SubType = type.ToDwhSubType();
             return Wrap([
-                AddEditedActionMessage(overridden, editTimeUtc, gameActionId, silentlyAdd: false)
+                AddEditedActionMessage(overridden, editTimeUtc, gameActionId, systemEdit: false)
             ]);
         }
 
@@ -223,19 +221,19 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             var overridden = GetActionMessage(gameActionId);
             // Exactly one of accepted or rejected is set. Any outcome other than Accept counts as
             // rejected.
-            var accepted = outcome == HeadCoachChallengeOutcomeDto.Accept;
+            var accepted = outcome == HeadCoachChallengeOutcomeDto.Successful;
             overridden.UpdateQualifier(ActionQualifier.CoachChallengeAccepted, accepted);
             overridden.UpdateQualifier(ActionQualifier.CoachChallengeRejected, !accepted);
 
             return Wrap([
-                AddEditedActionMessage(overridden, editTimeUtc, gameActionId, silentlyAdd: false)
+                AddEditedActionMessage(overridden, editTimeUtc, gameActionId, systemEdit: false)
             ]);
         }
 
         public IdMessageBase[] InsertHeadCoachChallenge(GameActionRelativePositionDto position, int gameActionId, GameActionTimeInfoDto gameTime,
             TeamIdDto teamId, HeadCoachChallengeSubTypeDto? type, HeadCoachChallengeOutcomeDto outcome)
         {
-            var accepted = outcome == HeadCoachChallengeOutcomeDto.Accept;
+            var accepted = outcome == HeadCoachChallengeOutcomeDto.Successful;
             // The inserted challenge is built with CreateActionMessage, not
             // CreateInsertedActionMessage, and is placed only through AddInsertedActionMessage.
             var challenge = CreateActionMessage(gameTime, ActionType.HeadCoachChallenge, teamId, true);
@@ -252,7 +250,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         public IdMessageBase[] EditHeadCoachChallenge(int gameActionId, GameActionTimeInfoDto gameTime, DateTime editTimeUtc,
             TeamIdDto teamId, HeadCoachChallengeSubTypeDto? type, HeadCoachChallengeOutcomeDto outcome)
         {
-            var accepted = outcome == HeadCoachChallengeOutcomeDto.Accept;
+            var accepted = outcome == HeadCoachChallengeOutcomeDto.Successful;
             var overridden = GetActionMessage(gameActionId);
 
             overridden.TeamNumber = (int)teamId;
@@ -262,7 +260,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             overridden.UpdateQualifier(ActionQualifier.CoachChallengeRejected, !accepted);
 
             return Wrap([
-                AddEditedActionMessage(overridden, editTimeUtc, gameActionId, silentlyAdd: false)
+                AddEditedActionMessage(overridden, editTimeUtc, gameActionId, systemEdit: false)
             ]);
         }
 
@@ -273,13 +271,13 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             challenge.Clock = gameTime.GameTime?.ToDwhGameTime();
 
             return Wrap([
-                AddEditedActionMessage(challenge, editTimeUtc, gameActionId, silentlyAdd: false)
+                AddEditedActionMessage(challenge, editTimeUtc, gameActionId, systemEdit: false)
             ]);
         }
 
         public IdMessageBase[] AddTurnover(int turnoverId, GameActionTimeInfoDto gameTime, CourtLocationInfoDto location, TeamIdDto teamId)
         {
-            var turnover = CreateActionMessage(gameTime, ActionType.Turnover, teamId, isSuccessful: true);
+            var turnover = CreateActionMessage(gameTime, ActionType.Turnover, teamId, succeeded: true);
             turnover.SetLocation(location);
             // The returned edited message is not used here. The result comes from
             // ResumeInterruptedMatch instead.
@@ -307,7 +305,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             overridden.UpdateQualifier(ActionQualifier.Team, IsTeamTurnoverQualifier(turnoverType, overridden.PlayerId));
             // A 24-second turnover maps to Sec24 only when use24SecTurnover is set. Otherwise the
             // generic subtype mapping is used.
-            overridden.SubType = turnoverType == ActionSubtypeDto.TwentyFourSecond && use24SecTurnover ? ActionSubtype.Sec24 : turnoverType.ToDwhSubType();
+            overridden.SubType = turnoverType == ActionSubtypeDto.Sec24 && use24SecTurnover ? ActionSubtype.Sec24 : turnoverType.ToDwhSubType();
 
             return Wrap([
                 AddEditedActionMessage(overridden, editedTimeActual, gameActionId)

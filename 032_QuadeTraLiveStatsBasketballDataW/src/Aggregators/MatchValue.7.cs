@@ -25,7 +25,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         // The 24-second subtype is only used when the caller enables it. Otherwise the subtype
         // maps like any other turnover type.
-        if(turnoverType == ActionSubtypeDto.Turnover24Second && use24SecTurnover)
+        if(turnoverType == ActionSubtypeDto.Sec24 && use24SecTurnover)
             actionMessage.SubType = ActionSubtype.Sec24;
         else
             actionMessage.SubType = turnoverType.ToDwhSubType();
@@ -49,7 +49,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         actionMessage.TeamNumber = (int)teamId;
         actionMessage.PlayerId = GetPlayerPno(actionMessage.TeamNumber, playerId) ?? 0;
 
-        if(turnoverType == ActionSubtypeDto.Turnover24Second && use24SecTurnover)
+        if(turnoverType == ActionSubtypeDto.Sec24 && use24SecTurnover)
             actionMessage.SubType = ActionSubtype.Sec24;
         else
             actionMessage.SubType = turnoverType.ToDwhSubType();
@@ -159,7 +159,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         var isThreePointer = actionMessage.ActionType.In(ActionType.ThreePoints, ActionType.TwoPoints);
         if(isThreePointer)
         {
-            var newType = location.Points == ScoringPointsDto.TwoPointers
+            var newType = location.Points == ScoringPointsDto.Two
                 ? ActionType.TwoPoints
                 : ActionType.ThreePoints;
 
@@ -325,10 +325,19 @@ public sealed partial class MatchValue : AggregatedValueBase
         var team = _teamsMessage.Teams.FirstOrDefault(t => t.TeamNumber == teamNumber);
         if(team == null)
         {
-            team = new Team(teamNumber == 1 ? TeamIdDto.Home : TeamIdDto.Away);
+            team = new Team(teamNumber == 1 ? TeamIdDto.Team1 : TeamIdDto.Team2);
             _teamsMessage.Teams.Add(team);
         }
         return team;
+    }
+
+    /// <summary>
+    /// A turnover is a team turnover when no player is credited with it, or when it is a shot-clock
+    /// violation, which is always charged to the team.
+    /// </summary>
+    private static bool IsTeamTurnoverQualifier(ActionSubtypeDto turnoverType, int? playerId)
+    {
+        return playerId.GetValueOrDefault() == 0 || turnoverType is ActionSubtypeDto.ShotClock or ActionSubtypeDto.Sec24;
     }
 
     private void SetMessageDeleted(ActionMessage actionMessage, DateTime timeDeletedUtc)
@@ -394,7 +403,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         return AddActionMessage(actionMessage, timeEditedUtc, originalDomainActionId, edit: true);
     }
 
-    private IdMessageBase AddEditedActionMessage(ActionMessage actionMessage, DateTime timeEditedUtc, bool systemEdit)
+    private IdMessageBase AddEditedActionMessage(ActionMessage actionMessage, DateTime timeEditedUtc, bool systemEdit = false)
     {
         SetMessageEdited(actionMessage, timeEditedUtc, systemEdit);
         return AddActionMessage(actionMessage, timeEditedUtc, null, edit: true);

@@ -1,26 +1,14 @@
 using System.Runtime.CompilerServices;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Aggregation;
-using QuadeTra.LiveStats.Aggregation.Extensions;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.AssistantCoach;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Coach;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Officials;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Teams;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream.DataContracts;
-using QuadeTra.LiveStats.Basketball.Rulesets.Clock;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts;
-using QuadeTra.LiveStats.DataContracts.Core;
-using QuadeTra.LiveStats.DataContracts.Delta;
-using QuadeTra.LiveStats.DataContracts.Facts;
-using QuadeTra.LiveStats.DataContracts.Layout;
-using QuadeTra.LiveStats.DataContracts.LineUps;
-using QuadeTra.LiveStats.DataContracts.Messages;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Utils.Extensions;
 using ActionMessage = QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream.DataContracts.ActionMessage;
@@ -57,7 +45,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         /// Each game action can score only once: adding the same id twice throws from the
         /// dictionary, so a corrected shot has to be removed before it is re-added.
         /// </summary>
-        public void AddShot(int gameActionId, int points)
+        public void AddShot(int gameActionId, int points = 1)
         {
             _scoredPoints.Add(gameActionId, points);
             Recalculate();
@@ -104,7 +92,7 @@ public sealed partial class MatchValue : AggregatedValueBase
             dto.RemainingTime,
             dto.IsRunning);
 
-        public static ClockState FromGameActionTimeInfo(GameActionTimeInfoDto actionTime, bool isRunning) => new ClockState(
+        public static ClockState FromGameActionTimeInfo(GameActionTimeInfoDto actionTime, bool isRunning = false) => new ClockState(
             actionTime.ActualTimeUtc,
             actionTime.GameTime,
             isRunning);
@@ -193,7 +181,7 @@ public sealed partial class MatchValue : AggregatedValueBase
         return CreateActionMessage(gameTime, actionType, ActionSubtype.None, teamId, succeeded);
     }
 
-    private ActionMessage CreateActionMessage(GameActionTimeInfoDto gameTime, ActionType actionType, ActionSubtype subType, TeamIdDto teamId = TeamIdDto.Default, bool succeeded = true)
+    private ActionMessage CreateActionMessage(GameActionTimeInfoDto gameTime, ActionType actionType, ActionSubtype subType, TeamIdDto teamId = TeamIdDto.Unspecified, bool succeeded = true)
     {
         ActionMessage msg = CreateActionMessage(actionType, subType, teamId, succeeded);
         msg.SetGameTime(gameTime);
@@ -205,7 +193,7 @@ public sealed partial class MatchValue : AggregatedValueBase
     /// Every message starts with a zero shot clock and the current shooting sides; the team number
     /// is set only when a team other than the default is given.
     /// </summary>
-    private ActionMessage CreateActionMessage(ActionType actionType, ActionSubtype subType = ActionSubtype.None, TeamIdDto teamId = TeamIdDto.Default, bool succeeded = true)
+    private ActionMessage CreateActionMessage(ActionType actionType, ActionSubtype subType = ActionSubtype.None, TeamIdDto teamId = TeamIdDto.Unspecified, bool succeeded = true)
     {
         var msg = new ActionMessage
                   {
@@ -218,7 +206,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         msg.SetShootingSides(_team1ShootingSide, _team2ShootingSide);
 
-        if (teamId != TeamIdDto.Default)
+        if (teamId != TeamIdDto.Unspecified)
         {
             msg.TeamNumber = GetTeam(teamId).TeamNumber;
         }
@@ -243,7 +231,7 @@ public sealed partial class MatchValue : AggregatedValueBase
 
         // The team number here is the raw team id value, overriding the number that the base
         // creation looked up from the team.
-        if (teamId != TeamIdDto.Default)
+        if (teamId != TeamIdDto.Unspecified)
         {
             msg.TeamNumber = (int)teamId;
         }

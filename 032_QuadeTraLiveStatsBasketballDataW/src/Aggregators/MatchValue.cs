@@ -110,7 +110,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             _sequenceLog.Clear();
             _scorer1.Reset();
             _scorer2.Reset();
-            State = MatchStateDto.None;
+            State = MatchStateDto.NotStarted;
             _team1JumpBallPlayerId = null;
             _team2JumpBallPlayerId = null;
             _isMatchInterrupted = false;
@@ -176,7 +176,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
                 IsHomeCompetitor = ModelTranslator.IsHomeCompetitor(teamInfo.TeamAdvantage)
             };
 
-            if (State == MatchStateDto.None)
+            if (State == MatchStateDto.NotStarted)
             {
                 return _noMessages;
             }
@@ -236,7 +236,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             // messages does not follow the order the players arrived in.
             team.Players = playersById.Values.OrderBy(p => p.ShirtNumber).ToArray();
 
-            if (State != MatchStateDto.None)
+            if (State != MatchStateDto.NotStarted)
             {
                 return Wrap(new IdMessageBase[] { AddSequenceMessage(_teamsMessage.Clone()) });
             }
@@ -284,7 +284,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
             var assistantCoach2 = activeMembers.Where(x => x.Type == TeamMemberTypeDto.AssistantCoach).Skip(1).FirstOrDefault();
             team.AssistCoach2 = ModelTranslator.Translate(assistantCoach2);
 
-            if (State != MatchStateDto.None)
+            if (State != MatchStateDto.NotStarted)
             {
                 return Wrap(new IdMessageBase[] { AddSequenceMessage(_teamsMessage.Clone()) });
             }
@@ -377,7 +377,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
 
         public IdMessageBase[] StartPregame()
         {
-            State = MatchStateDto.Pregame;
+            State = MatchStateDto.PreGame;
             // Setup, teams and officials are logged in this order, giving consumers the complete
             // match setup before any action message.
             return Wrap(new IdMessageBase[]
@@ -392,11 +392,11 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         {
             // The delay action is timed from GetPeriodStartTime of the event time, while the event
             // time itself is passed to AddActionMessage.
-            var actionMessage = CreateActionMessage(GetPeriodStartTime(timeStampUtc), ActionType.Status, ActionSubtype.Delayed, TeamIdDto.None, true);
+            var actionMessage = CreateActionMessage(GetPeriodStartTime(timeStampUtc), ActionType.Status, ActionSubtype.Delayed, TeamIdDto.Unspecified, true);
             // The delay is carried as a string of whole minutes, e.g. 15 becomes "15".
             actionMessage.Value = delayMinutes.ToString();
             // A qualifier is added only when a reason is given; None yields a bare Delayed action.
-            if (reason != MatchStartDelayReasonDto.None)
+            if (reason != MatchStartDelayReasonDto.Unspecified)
             {
                 actionMessage.AddQualifier(reason.ToDwhQualifier());
             }
@@ -408,12 +408,12 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         {
             // A Ready action is only meaningful before tip-off; outside pregame the cancel
             // produces no messages.
-            if (State != MatchStateDto.Pregame)
+            if (State != MatchStateDto.PreGame)
             {
                 return _noMessages;
             }
 
-            var actionMessage = CreateActionMessage(GetPeriodStartTime(timeStampUtc), ActionType.Status, ActionSubtype.Ready, TeamIdDto.None, true);
+            var actionMessage = CreateActionMessage(GetPeriodStartTime(timeStampUtc), ActionType.Status, ActionSubtype.Ready, TeamIdDto.Unspecified, true);
             return Wrap(new IdMessageBase[] { AddActionMessage(actionMessage, timeStampUtc, null, false) });
         }
 

@@ -949,7 +949,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
     {
       // An errored disconnect is stored and reported as Error, carrying the disconnect message. A
       // normal one is stored and reported as Disconnected.
-      LiveStreamStatus status = e.IsError ? LiveStreamStatus.Error : LiveStreamStatus.Disconnected;
+      LiveStreamStatus status = e.IsError ? LiveStreamStatus.ConnectionFailure : LiveStreamStatus.Disconnected;
       this.SetLiveStreamStatus(((ILiveStreamClient) sender).FixtureId, status);
       EventHandler<LiveStreamStatusChangedEventArgs> streamStatusChanged = this.LiveStreamStatusChanged;
       if (streamStatusChanged == null)

@@ -61,7 +61,7 @@ class MessageSequenceLog
     public IReadOnlyList<IdMessageBase> GetMessagesBySequenceId(int fromSequenceId)
     {
         // IDs start at 1; a value of 0 would map to index -1 in GetRange below.
-        Guard.ArgumentGreaterThan(fromSequenceId, 0);
+        Guard.ArgumentGreaterThan(fromSequenceId, 0, nameof(fromSequenceId));
 
         lock (_messageSequenceLock)
         {

@@ -32,9 +32,9 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
         };
 
         /// <summary>
-        /// This map is many-to-one and therefore lossy. For example, ShootingDefensive,
-        /// ShootingOffensive and ReplaceShootingOffensive all become Personal, and
-        /// UnsportsmanlikeLive and UnsportsmanlikeDead both become Unsportsmanlike. Where the
+        /// This map is many-to-one and therefore lossy. For example, Shooting,
+        /// NonShooting and DoublePersonal all become Personal, and
+        /// Unsportsmanlike and UnsportsmanlikeShooting both become Unsportsmanlike. Where the
         /// distinction must survive, it is carried by _actionQualifierMappings under the same key.
         /// Keys must be unique, because a duplicate key makes the collection initializer throw when
         /// the class is first used.
@@ -45,12 +45,12 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                 { ActionSubtypeDto.None, ActionSubtype.None },
                 { ActionSubtypeDto.Dunk, ActionSubtype.Dunk },
                 { ActionSubtypeDto.Layup, ActionSubtype.Layup },
-                { ActionSubtypeDto.FadeAway, ActionSubtype.FadeAway },
-                { ActionSubtypeDto.TipIn, ActionSubtype.TipIn },
+                { ActionSubtypeDto.Fadeaway, ActionSubtype.FadeAway },
+                { ActionSubtypeDto.Tipin, ActionSubtype.TipIn },
                 { ActionSubtypeDto.TipInLayup, ActionSubtype.TipInLayup },
                 { ActionSubtypeDto.TipInDunk, ActionSubtype.TipInDunk },
-                { ActionSubtypeDto.JumpShot, ActionSubtype.JumpShot },
-                { ActionSubtypeDto.AlleyOop, ActionSubtype.AlleyOop },
+                { ActionSubtypeDto.Jumpshot, ActionSubtype.JumpShot },
+                { ActionSubtypeDto.Alleyoop, ActionSubtype.AlleyOop },
                 { ActionSubtypeDto.AlleyOopDunk, ActionSubtype.AlleyOopDunk },
                 { ActionSubtypeDto.ReverseLayup, ActionSubtype.ReverseLayup },
                 { ActionSubtypeDto.EuroStep, ActionSubtype.EuroStep },
@@ -62,28 +62,28 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                 { ActionSubtypeDto.OverAndBack, ActionSubtype.OverAndBack },
                 { ActionSubtypeDto.BackCourt, ActionSubtype.BackCourt },
                 { ActionSubtypeDto.DoubleDribble, ActionSubtype.DoubleDribble },
-                { ActionSubtypeDto.OutOfBounds, ActionSubtype.OutOfBounds },
+                { ActionSubtypeDto.OutofBounds, ActionSubtype.OutOfBounds },
                 { ActionSubtypeDto.Travel, ActionSubtype.Travel },
                 { ActionSubtypeDto.ShotClock, ActionSubtype.ShotClock },
                 { ActionSubtypeDto.Defensive, ActionSubtype.Defensive },
                 { ActionSubtypeDto.Offensive, ActionSubtype.Offensive },
-                { ActionSubtypeDto._3Sec, ActionSubtype.Sec3 },
-                { ActionSubtypeDto._5Sec, ActionSubtype.Sec5 },
-                { ActionSubtypeDto._8Sec, ActionSubtype.Sec8 },
-                { ActionSubtypeDto._24Sec, ActionSubtype.Sec24 },
+                { ActionSubtypeDto.Sec3, ActionSubtype.Sec3 },
+                { ActionSubtypeDto.Sec5, ActionSubtype.Sec5 },
+                { ActionSubtypeDto.Sec8, ActionSubtype.Sec8 },
+                { ActionSubtypeDto.Sec24, ActionSubtype.Sec24 },
                 { ActionSubtypeDto.Other, ActionSubtype.Other },
 
                 // fouls
-                { ActionSubtypeDto.ShootingDefensive, ActionSubtype.Personal },
-                { ActionSubtypeDto.ShootingOffensive, ActionSubtype.Personal },
-                { ActionSubtypeDto.ReplaceShootingOffensive, ActionSubtype.Personal },
+                { ActionSubtypeDto.Shooting, ActionSubtype.Personal },
+                { ActionSubtypeDto.NonShooting, ActionSubtype.Personal },
+                { ActionSubtypeDto.DoublePersonal, ActionSubtype.Personal },
                 { ActionSubtypeDto.Technical, ActionSubtype.Technical },
                 { ActionSubtypeDto.TechnicalLifting, ActionSubtype.TechnicalLifting },
-                { ActionSubtypeDto.UnsportsmanlikeLive, ActionSubtype.Unsportsmanlike },
-                { ActionSubtypeDto.UnsportsmanlikeDead, ActionSubtype.Unsportsmanlike },
+                { ActionSubtypeDto.Unsportsmanlike, ActionSubtype.Unsportsmanlike },
+                { ActionSubtypeDto.UnsportsmanlikeShooting, ActionSubtype.Unsportsmanlike },
                 { ActionSubtypeDto.Disqualifying, ActionSubtype.Disqualifying },
-                { ActionSubtypeDto.DisqualifyingFlagrant, ActionSubtype.Disqualifying },
-                { ActionSubtypeDto.CoachTechnicalBench, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.DisqualifyingShooting, ActionSubtype.Disqualifying },
+                { ActionSubtypeDto.BenchTechnical, ActionSubtype.BenchTechnical },
                 { ActionSubtypeDto.CoachTechnical, ActionSubtype.CoachTechnical },
                 { ActionSubtypeDto.CoachDisqualifying, ActionSubtype.CoachDisqualifying },
 
@@ -96,10 +96,10 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
 
                 // jump
                 { ActionSubtypeDto.HeldBall, ActionSubtype.HeldBall },
-                { ActionSubtypeDto.HeldBallDeadBall, ActionSubtype.HeldBall },
+                { ActionSubtypeDto.ContestedRebound, ActionSubtype.HeldBall },
                 { ActionSubtypeDto.LodgedBall, ActionSubtype.LodgedBall },
                 { ActionSubtypeDto.OutOfBoundsRebound, ActionSubtype.OutOfBoundsRebound },
-                { ActionSubtypeDto.OutOfBoundsTipTo, ActionSubtype.OutOfBounds },
+                { ActionSubtypeDto.OutOfBoundsLooseBall, ActionSubtype.OutOfBounds },
                 { ActionSubtypeDto.BlockTieUp, ActionSubtype.BlockTieUp },
 
                 // substitution
@@ -118,47 +118,47 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                 { ActionSubtypeDto.LaneViolation, ActionSubtype.LaneViolation },
 
                 // manual actions
-                { ActionSubtypeDto.ManualPeriodFouls, ActionSubtype.Personal },
-                { ActionSubtypeDto.ManualPlayerFouls, ActionSubtype.Personal },
-                { ActionSubtypeDto.ManualTeamFouls, ActionSubtype.Personal },
-                { ActionSubtypeDto.ManualPlayerFlagrant2, ActionSubtype.Personal },
+                { ActionSubtypeDto.Personal, ActionSubtype.Personal },
+                { ActionSubtypeDto.LooseBall, ActionSubtype.Personal },
+                { ActionSubtypeDto.Flagrant1, ActionSubtype.Personal },
+                { ActionSubtypeDto.Flagrant2, ActionSubtype.Personal },
 
                 // manual fouls
-                { ActionSubtypeDto.ManualTechnical, ActionSubtype.Technical },
-                { ActionSubtypeDto.ManualCoachTechnical, ActionSubtype.CoachTechnical },
-                { ActionSubtypeDto.ManualBenchTechnical, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.ManualTeamAdministrativeTechnical, ActionSubtype.AdministrativeTechnical },
-                { ActionSubtypeDto.ManualTeamAssistantAdministrativeTechnical, ActionSubtype.AdministrativeTechnical },
-                { ActionSubtypeDto.ManualRegularAssistantAdministrativeTechnical, ActionSubtype.AdministrativeTechnical },
-                { ActionSubtypeDto.ManualAssistantCoachAdministrativeTechnical, ActionSubtype.AdministrativeTechnical },
-                { ActionSubtypeDto.OutOfGameTechnical, ActionSubtype.Technical },
-                { ActionSubtypeDto.OutOfGameCoachTechnical, ActionSubtype.CoachTechnical },
-                { ActionSubtypeDto.ManualBenchUnsportsmanlike, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.ManualPlayerBenchUnsportsmanlike, ActionSubtype.Technical },
-                { ActionSubtypeDto.OutOfGameContactDeadBall, ActionSubtype.Technical },
-                { ActionSubtypeDto.OutOfGameCoachIndirect, ActionSubtype.AdministrativeTechnical },
-                { ActionSubtypeDto.OutOfGameCoachDirect, ActionSubtype.CoachTechnical },
-                { ActionSubtypeDto.ManualPlayerDisqualifying, ActionSubtype.Technical },
+                { ActionSubtypeDto.ClassATechnical, ActionSubtype.Technical },
+                { ActionSubtypeDto.ClassACoachTechnical, ActionSubtype.CoachTechnical },
+                { ActionSubtypeDto.ClassABenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.ClassBTechnical, ActionSubtype.AdministrativeTechnical },
+                { ActionSubtypeDto.ClassBCoachTechnical, ActionSubtype.AdministrativeTechnical },
+                { ActionSubtypeDto.ClassBBenchTechnical, ActionSubtype.AdministrativeTechnical },
+                { ActionSubtypeDto.AdministrativeTechnical, ActionSubtype.AdministrativeTechnical },
+                { ActionSubtypeDto.DoubleTechnical, ActionSubtype.Technical },
+                { ActionSubtypeDto.DoubleCoachTechnical, ActionSubtype.CoachTechnical },
+                { ActionSubtypeDto.DoubleBenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.Flagrant2Technical, ActionSubtype.Technical },
+                { ActionSubtypeDto.ContactDeadBallTechnical, ActionSubtype.Technical },
+                { ActionSubtypeDto.IndirectCoachTechnical, ActionSubtype.AdministrativeTechnical },
+                { ActionSubtypeDto.DirectCoachTechnical, ActionSubtype.CoachTechnical },
+                { ActionSubtypeDto.PlayerTechnical, ActionSubtype.Technical },
 
                 { ActionSubtypeDto.Intentional, ActionSubtype.Intentional },
                 { ActionSubtypeDto.ThrowIn, ActionSubtype.ThrowIn },
 
                 // fouls
-                { ActionSubtypeDto.DelayHuddles, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.DelayBoundaryPlane, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.DelayCourtNotReady, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.DelayInterferingWithBall, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.DelayFakingBeingFouled, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.DelayExcessiveTimeout, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.DelayTooManyPlayersParticipating, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.ShootingOffensiveFlagrant, ActionSubtype.Flagrant },
-                { ActionSubtypeDto.SubDelayInitialRequest, ActionSubtype.Technical },
-                { ActionSubtypeDto.SubDelayTeamReady, ActionSubtype.Technical },
-                { ActionSubtypeDto.ShootingOffensiveFlagrant2, ActionSubtype.Disruptive },
-                { ActionSubtypeDto.ShootingDefensiveFlagrant2, ActionSubtype.Flagrant },
-                { ActionSubtypeDto.ShootingDefensiveFlagrant2BenchUnsportsmanlike, ActionSubtype.Disruptive },
-                { ActionSubtypeDto.BenchTechnical, ActionSubtype.BenchTechnical },
-                { ActionSubtypeDto.CoachTechnicalBenchTechnical, ActionSubtype.CoachTechnical }
+                { ActionSubtypeDto.DelayHuddlesBenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.DelayCourtNotReadyBenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.DelayInterferingWithBallBenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.FakingBeingFouledBenchTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.ExcessiveTimeoutTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.TooManyPlayersParticipatingTechnical, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.Flagrant, ActionSubtype.Flagrant },
+                { ActionSubtypeDto.TechnicalCategory1, ActionSubtype.Technical },
+                { ActionSubtypeDto.TechnicalCategory2, ActionSubtype.Technical },
+                { ActionSubtypeDto.Disruptive, ActionSubtype.Disruptive },
+                { ActionSubtypeDto.FlagrantShooting, ActionSubtype.Flagrant },
+                { ActionSubtypeDto.DisruptiveShooting, ActionSubtype.Disruptive },
+                { ActionSubtypeDto.BenchTechnicalCategory1, ActionSubtype.BenchTechnical },
+                { ActionSubtypeDto.CoachTechnicalCategory1, ActionSubtype.CoachTechnical }
             };
 
 
@@ -182,101 +182,101 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
         /// <summary>
         /// Qualifiers are keyed by the same ActionSubtypeDto as _actionSubtypeMappings and are read
         /// together with it: the subtype gives the broad category and the qualifier the detail. For
-        /// example, ManualTechnical becomes Technical with ClassA, while OutOfGameTechnical becomes
+        /// example, ClassATechnical becomes Technical with ClassA, while DoubleTechnical becomes
         /// Technical with Double. Only subtypes listed here get a qualifier.
         /// </summary>
         private static readonly Dictionary<ActionSubtypeDto, ActionQualifier> _actionQualifierMappings =
             new Dictionary<ActionSubtypeDto, ActionQualifier>
             {
                 // foul qualifier
-                { ActionSubtypeDto.ShootingDefensive, ActionQualifier.Shooting },
-                { ActionSubtypeDto.ManualTechnical, ActionQualifier.ClassA },
-                { ActionSubtypeDto.ManualCoachTechnical, ActionQualifier.ClassA },
-                { ActionSubtypeDto.ManualBenchTechnical, ActionQualifier.ClassA },
-                { ActionSubtypeDto.ManualTeamAdministrativeTechnical, ActionQualifier.ClassB },
-                { ActionSubtypeDto.ManualTeamAssistantAdministrativeTechnical, ActionQualifier.CoachClassB },
-                { ActionSubtypeDto.ManualRegularAssistantAdministrativeTechnical, ActionQualifier.BenchClassB },
+                { ActionSubtypeDto.Shooting, ActionQualifier.Shooting },
+                { ActionSubtypeDto.ClassATechnical, ActionQualifier.ClassA },
+                { ActionSubtypeDto.ClassACoachTechnical, ActionQualifier.ClassA },
+                { ActionSubtypeDto.ClassABenchTechnical, ActionQualifier.ClassA },
+                { ActionSubtypeDto.ClassBTechnical, ActionQualifier.ClassB },
+                { ActionSubtypeDto.ClassBCoachTechnical, ActionQualifier.CoachClassB },
+                { ActionSubtypeDto.ClassBBenchTechnical, ActionQualifier.BenchClassB },
                 {
-                    ActionSubtypeDto.ManualAssistantCoachAdministrativeTechnical, ActionQualifier.Administrative
+                    ActionSubtypeDto.AdministrativeTechnical, ActionQualifier.Administrative
                 },
                 {
-                    ActionSubtypeDto.OutOfGameTechnical, ActionQualifier.Double
+                    ActionSubtypeDto.DoubleTechnical, ActionQualifier.Double
                 },
                 {
-                    ActionSubtypeDto.OutOfGameCoachTechnical, ActionQualifier.Double
+                    ActionSubtypeDto.DoubleCoachTechnical, ActionQualifier.Double
                 },
                 {
-                    ActionSubtypeDto.ManualBenchUnsportsmanlike, ActionQualifier.Double
+                    ActionSubtypeDto.DoubleBenchTechnical, ActionQualifier.Double
                 },
                 {
-                    ActionSubtypeDto.ManualPlayerBenchUnsportsmanlike, ActionQualifier.Flagrant2
+                    ActionSubtypeDto.Flagrant2Technical, ActionQualifier.Flagrant2
                 },
                 {
-                    ActionSubtypeDto.OutOfGameContactDeadBall, ActionQualifier.ContactDeadBall
+                    ActionSubtypeDto.ContactDeadBallTechnical, ActionQualifier.ContactDeadBall
                 },
                 {
-                    ActionSubtypeDto.OutOfGameCoachIndirect, ActionQualifier.CoachIndirect
+                    ActionSubtypeDto.IndirectCoachTechnical, ActionQualifier.CoachIndirect
                 },
                 {
-                    ActionSubtypeDto.OutOfGameCoachDirect, ActionQualifier.Direct
+                    ActionSubtypeDto.DirectCoachTechnical, ActionQualifier.Direct
                 },
                 {
-                    ActionSubtypeDto.ManualPlayerFouls, ActionQualifier.LooseBall
+                    ActionSubtypeDto.LooseBall, ActionQualifier.LooseBall
                 },
                 {
-                    ActionSubtypeDto.ManualTeamFouls, ActionQualifier.Flagrant1
+                    ActionSubtypeDto.Flagrant1, ActionQualifier.Flagrant1
                 },
                 {
-                    ActionSubtypeDto.ManualPlayerFlagrant2, ActionQualifier.Flagrant2
+                    ActionSubtypeDto.Flagrant2, ActionQualifier.Flagrant2
                 },
                 {
-                    ActionSubtypeDto.ReplaceShootingOffensive, ActionQualifier.Double
+                    ActionSubtypeDto.DoublePersonal, ActionQualifier.Double
                 },
                 {
-                    ActionSubtypeDto.DelayHuddles, ActionQualifier.DelayHuddles
+                    ActionSubtypeDto.DelayHuddlesBenchTechnical, ActionQualifier.DelayHuddles
                 },
                 {
-                    ActionSubtypeDto.DelayBoundaryPlane, ActionQualifier.DelayBoundaryPlane
+                    ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical, ActionQualifier.DelayBoundaryPlane
                 },
                 {
-                    ActionSubtypeDto.DelayCourtNotReady, ActionQualifier.DelayCourtNotReady
+                    ActionSubtypeDto.DelayCourtNotReadyBenchTechnical, ActionQualifier.DelayCourtNotReady
                 },
                 {
-                    ActionSubtypeDto.DelayInterferingWithBall, ActionQualifier.DelayInterferingWithBall
+                    ActionSubtypeDto.DelayInterferingWithBallBenchTechnical, ActionQualifier.DelayInterferingWithBall
                 },
                 {
-                    ActionSubtypeDto.DelayFakingBeingFouled, ActionQualifier.FakingBeingFouled
+                    ActionSubtypeDto.FakingBeingFouledBenchTechnical, ActionQualifier.FakingBeingFouled
                 },
                 {
-                    ActionSubtypeDto.DelayExcessiveTimeout, ActionQualifier.ExcessiveTimeout
+                    ActionSubtypeDto.ExcessiveTimeoutTechnical, ActionQualifier.ExcessiveTimeout
                 },
                 {
-                    ActionSubtypeDto.DelayTooManyPlayersParticipating, ActionQualifier.TooManyPlayersParticipating
+                    ActionSubtypeDto.TooManyPlayersParticipatingTechnical, ActionQualifier.TooManyPlayersParticipating
                 },
                 {
-                    ActionSubtypeDto.SubDelayInitialRequest, ActionQualifier.Category1
+                    ActionSubtypeDto.TechnicalCategory1, ActionQualifier.Category1
                 },
                 {
-                    ActionSubtypeDto.SubDelayTeamReady, ActionQualifier.Category2
+                    ActionSubtypeDto.TechnicalCategory2, ActionQualifier.Category2
                 },
                 {
-                    ActionSubtypeDto.ShootingDefensiveFlagrant2, ActionQualifier.Shooting
+                    ActionSubtypeDto.FlagrantShooting, ActionQualifier.Shooting
                 },
                 {
-                    ActionSubtypeDto.ShootingDefensiveFlagrant2BenchUnsportsmanlike, ActionQualifier.Shooting
+                    ActionSubtypeDto.DisruptiveShooting, ActionQualifier.Shooting
                 },
                 {
-                    ActionSubtypeDto.BenchTechnical, ActionQualifier.Category1
+                    ActionSubtypeDto.BenchTechnicalCategory1, ActionQualifier.Category1
                 },
                 {
-                    ActionSubtypeDto.CoachTechnicalBenchTechnical, ActionQualifier.Category1
+                    ActionSubtypeDto.CoachTechnicalCategory1, ActionQualifier.Category1
                 }
             };
 
         /// <summary>
         /// Returns null for every subtype not in _actionQualifierMappings, and null is a normal
-        /// result here, not an error. For example, ShootingOffensive yields Personal with no
-        /// qualifier, while ShootingDefensive yields Personal with Shooting.
+        /// result here, not an error. For example, NonShooting yields Personal with no
+        /// qualifier, while Shooting yields Personal with Shooting.
         /// </summary>
         public static ActionQualifier? ToDwhQualifier(this ActionSubtypeDto subtype)
         {
@@ -316,7 +316,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                     return ActionSubtype.EuroStep;
                 case ShotTypeDto.AlleyOopDunk:
                     return ActionSubtype.AlleyOopDunk;
-                case ShotTypeDto.FadeAway:
+                case ShotTypeDto.Fadeaway:
                     return ActionSubtype.FadeAway;
                 case ShotTypeDto.TipIn:
                     return ActionSubtype.TipIn;
@@ -326,9 +326,9 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                     return ActionSubtype.TipInDunk;
                 case ShotTypeDto.JumpShot:
                     return ActionSubtype.JumpShot;
-                // SideStepJumpShot has no target of its own and shares FadeAway, so the two cannot
+                // FadeawayJumpShot has no target of its own and shares FadeAway, so the two cannot
                 // be told apart after conversion.
-                case ShotTypeDto.SideStepJumpShot:
+                case ShotTypeDto.FadeawayJumpShot:
                     return ActionSubtype.FadeAway;
                 case ShotTypeDto.FloatingJumpShot:
                     return ActionSubtype.FloatingJumpShot;
@@ -336,7 +336,7 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                     return ActionSubtype.PullUpJumpShot;
                 case ShotTypeDto.StepBackJumpShot:
                     return ActionSubtype.StepBackJumpShot;
-                case ShotTypeDto.TurnAroundJumpShot:
+                case ShotTypeDto.TurnaroundJumpShot:
                     return ActionSubtype.TurnaroundJumpShot;
                 case ShotTypeDto.AlleyOop:
                     return ActionSubtype.AlleyOop;
@@ -369,15 +369,15 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions
                 return ActionSubtype.TwoPoints;
             case HeadCoachChallengeSubTypeDto.ThreePoints:
                 return ActionSubtype.ThreePoints;
-            case HeadCoachChallengeSubTypeDto.FreeThrow:
+            case HeadCoachChallengeSubTypeDto.FreeThrowShooter:
                 return ActionSubtype.FreeThrow;
             case HeadCoachChallengeSubTypeDto.OutOfBounds:
                 return ActionSubtype.OutOfBounds;
             case HeadCoachChallengeSubTypeDto.Foul:
                 return ActionSubtype.Foul;
-            case HeadCoachChallengeSubTypeDto.GoalOrInterference:
+            case HeadCoachChallengeSubTypeDto.GoalTendingOrBasketInterference:
                 return ActionSubtype.GoalOrInterference;
-            case HeadCoachChallengeSubTypeDto.Violence:
+            case HeadCoachChallengeSubTypeDto.InvolvementInActOfViolence:
                 return ActionSubtype.Violence;
             case HeadCoachChallengeSubTypeDto.Possession:
                 return ActionSubtype.Possession;

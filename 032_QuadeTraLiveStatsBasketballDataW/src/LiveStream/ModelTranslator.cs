@@ -16,11 +16,11 @@ public static class ModelTranslator
     {
         switch (teamAdvantage)
         {
-            case TeamAdvantageDto.None:
+            case TeamAdvantageDto.Unknown:
                 return null;
-            case TeamAdvantageDto.Team1:
+            case TeamAdvantageDto.Home:
                 return true;
-            case TeamAdvantageDto.Team2:
+            case TeamAdvantageDto.Away:
                 return false;
             default:
                 // Throws on any unmapped value, so a new enum member needs a case here.
@@ -33,7 +33,7 @@ public static class ModelTranslator
         switch (value)
         {
             // Unknown year maps to null, which leaves the player with no customValues block.
-            case PlayerYearDto.Unknown:
+            case PlayerYearDto.NotSpecified:
                 return null;
 
             case PlayerYearDto.Freshman:
@@ -90,7 +90,7 @@ public static class ModelTranslator
 
         switch (value)
         {
-            case StatisticianRoleDto.Operator:
+            case StatisticianRoleDto.Opertator:
                 statisticianRole = StatisticianType.Operator;
                 break;
 
@@ -127,7 +127,7 @@ public static class ModelTranslator
     }
 
     /// <summary>
-    /// A missing court type is sent as Unspecified rather than throwing; International is sent as
+    /// A missing court type is sent as Unspecified rather than throwing; FibaDefault is sent as
     /// Fiba.
     /// </summary>
     public static LsCourtType Translate(CourtTypeDto? courtTypeDto)
@@ -139,9 +139,9 @@ public static class ModelTranslator
 
         return courtTypeDto.Value switch
         {
-            CourtTypeDto.International => LsCourtType.Fiba,
-            CourtTypeDto.AltavanNew => LsCourtType.AltavanNew,
-            CourtTypeDto.AltavanOld => LsCourtType.AltavanOld,
+            CourtTypeDto.FibaDefault => LsCourtType.Fiba,
+            CourtTypeDto.Altavan3PtLineExtended => LsCourtType.AltavanNew,
+            CourtTypeDto.AltavanDefault => LsCourtType.AltavanOld,
             _ => throw new ArgumentOutOfRangeException(nameof(courtTypeDto), courtTypeDto, null)
         };
     }

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.Extensions;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Core.Serialization;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream.DataContracts;
 using Newtonsoft.Json;
 
 // ReSharper disable CheckNamespace

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream.DataContracts;
 
 // ReSharper disable CheckNamespace
 namespace QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream.DataContracts;

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
 using QuadeTra.LiveStats.DataWarehouse.Serialization; 
 using Newtonsoft.Json;
 
