@@ -16,7 +16,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Countries;
 using QuadeTra.LiveStats.Basketball.ScoreAggregator.Models;
 using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using QuadeTra.LiveStats.Basketball.TvFeed.Extensions;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Utils.Extensions;
 using System;
 using System.Collections.Generic;
@@ -30,6 +29,7 @@ using Fixture = QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataCont
 using MatchStatus = QuadeTra.LiveStats.Basketball.TvFeed.DataContracts.MatchStatus;
 using Period = QuadeTra.LiveStats.Basketball.Aggregators.Common.Period;
 using PeriodStatus = QuadeTra.LiveStats.Basketball.TvFeed.DataContracts.PeriodStatus;
+using Timeout = QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeout;
 
 namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 {
@@ -266,12 +266,12 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             lock (sync)
             {
                 lastBoxScoreMessage.Teams[0].Total.Team = eventArgsBoxScore.Total.Team1BoxScore.ToBoxScoreMessageTeamStats(scoringStats.Team1);
-                lastBoxScoreMessage.Teams[0].Total.Players = eventArgsBoxScore.Total.Team1BoxScore.GetAllPlayersBoxScoreEntires().Select(e => e.ToBoxScoreMessagePlayerStats()).ToArray();
-                lastBoxScoreMessage.Teams[0].Periods = eventArgsBoxScore.PeriodBoxScores.Select(pbx => pbx.ToPeriodBoxScore(scoringStats, TeamIdDto.HomeTeam)).ToArray();
+                lastBoxScoreMessage.Teams[0].Total.Players = eventArgsBoxScore.Total.Team1BoxScore.GetAllPlayersBoxScoreEntries().Select(e => e.ToBoxScoreMessagePlayerStats()).ToArray();
+                lastBoxScoreMessage.Teams[0].Periods = eventArgsBoxScore.PeriodBoxScores.Select(pbx => pbx.ToPeriodBoxScore(scoringStats, TeamIdDto.Team1)).ToArray();
 
                 lastBoxScoreMessage.Teams[1].Total.Team = eventArgsBoxScore.Total.Team2BoxScore.ToBoxScoreMessageTeamStats(scoringStats.Team2);
-                lastBoxScoreMessage.Teams[1].Total.Players = eventArgsBoxScore.Total.Team2BoxScore.GetAllPlayersBoxScoreEntires().Select(e => e.ToBoxScoreMessagePlayerStats()).ToArray();
-                lastBoxScoreMessage.Teams[1].Periods = eventArgsBoxScore.PeriodBoxScores.Select(pbx => pbx.ToPeriodBoxScore(scoringStats, TeamIdDto.AwayTeam)).ToArray();
+                lastBoxScoreMessage.Teams[1].Total.Players = eventArgsBoxScore.Total.Team2BoxScore.GetAllPlayersBoxScoreEntries().Select(e => e.ToBoxScoreMessagePlayerStats()).ToArray();
+                lastBoxScoreMessage.Teams[1].Periods = eventArgsBoxScore.PeriodBoxScores.Select(pbx => pbx.ToPeriodBoxScore(scoringStats, TeamIdDto.Team2)).ToArray();
 
                 UpdateLastStatusMessageFouls();
             }
@@ -434,7 +434,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         /// <summary>
         /// The period comes from the current period state, not from the event.
         /// </summary>
-        private GameActionTimeInfoDto GetInGameTime(DateTime timeStampUtc, TimeSpan gameClockTime)
+        private GameActionTimeInfoDto GetInGameTime(DateTime timeStampUtc, TimeSpan? gameClockTime)
         {
             return new GameActionTimeInfoDto
             {
@@ -548,7 +548,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         /// A dead-ball rebound is never marked as a team rebound. A live-ball rebound with no
         /// player, which means a null or 0 id, is marked as a team rebound.
         /// </summary>
-        private static void SetActionMessageReboundQualifiers(ActionMessage reboundActionMessage, int? playerId, bool isDeadBall = false)
+        private static void SetActionMessageReboundQualifiers(ActionMessage reboundActionMessage, long? playerId, bool isDeadBall = false)
         {
             if (isDeadBall)
             {
@@ -596,7 +596,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             else
                 fieldGoalMsg.RemoveQualifier(ActionQualifier.FromTurnover);
 
-            if (courtLocation.Points == ScoringPointsDto.TwoPoints && courtLocation.Area == CourtAreaDto.Paint)
+            if (courtLocation.Points == ScoringPointsDto.Two && courtLocation.Area == CourtAreaDto.InThePaint)
                 fieldGoalMsg.AddQualifier(ActionQualifier.PointsInThePaint);
             else
                 fieldGoalMsg.RemoveQualifier(ActionQualifier.PointsInThePaint);
@@ -656,7 +656,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 
         private static void SetActionMessageFoulTypeQualifiers(ActionMessage foulMessage, ActionSubtypeDto subTypeDto)
         {
-            if (subTypeDto == ActionSubtypeDto.PersonalShootingFoul)
+            if (subTypeDto == ActionSubtypeDto.Shooting)
                 foulMessage.AddQualifier(ActionQualifier.Shooting);
             else 
                 foulMessage.RemoveQualifier(ActionQualifier.Shooting);
@@ -667,7 +667,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         /// leave the old qualifier behind. A count of 2 with a threshold of 1 is shown as
         /// one-and-one. A count outside 1 to 3 leaves no award qualifier at all.
         /// </summary>
-        private static void SetSetActionMessageFoulAwardedFreeThrows(ActionMessage foulMessage, int freeThrowCount, int missedAttemptThreshold)
+        private static void SetSetActionMessageFoulAwardedFreeThrows(ActionMessage foulMessage, int? freeThrowCount, int missedAttemptThreshold)
         {
             foulMessage.RemoveQualifier(ActionQualifier.OneFreeThrow);
             foulMessage.RemoveQualifier(ActionQualifier.TwoFreeThrow);
@@ -796,7 +796,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
                 bool wasChangeToShotType = false; 
                 if (clone.ActionType.In(ActionType.TwoPoints, ActionType.ThreePoints))
                 {
-                    var scoringShotType = eventDto.Location.Points == ScoringPointsDto.TwoPoints
+                    var scoringShotType = eventDto.Location.Points == ScoringPointsDto.Two
                                     ? ActionType.TwoPoints
                                     : ActionType.ThreePoints;
                     if (scoringShotType != clone.ActionType)
@@ -804,7 +804,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
                         clone.ActionType = scoringShotType;
                         if (clone.Success == 1)
                         {
-                            GetTeamScorer(clone.TeamNumber.Value).AddOrEditShot(eventDto.GameActionId, eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3, true);
+                            GetTeamScorer(clone.TeamNumber.Value).AddOrEditShot(eventDto.GameActionId, eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3, true);
                             UpdateLastStatusMessageTime(eventDto.UtcEventTime);
                             UpdateLastStatusMessageFromScorers();
                             wasChangeToShotType = true; 
@@ -824,7 +824,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         /// Every listed player is marked, both starters and non-starters. IsOnCourt is copied from
         /// IsStarter only when putOnCourt is set.
         /// </summary>
-        public void ApplyStartingFive(TeamIdDto teamId, int[] startingPlayers, bool putOnCourt)
+        public void ApplyStartingFive(TeamIdDto teamId, long[] startingPlayers, bool putOnCourt)
         {
             lock (sync)
             {
@@ -839,7 +839,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             }
         }
 
-        public void ApplyPlayersOnCourt(TeamIdDto teamId, int[] playersOnCourt)
+        public void ApplyPlayersOnCourt(TeamIdDto teamId, long[] playersOnCourt)
         {
             lock (sync)
             {
@@ -971,7 +971,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
                 foreach (var official in officials.Where(o => !o.IsDeleted))
                 {
                     var officialsMessageOfficial = official.ToOfficialsMessageOfficial(countryRegistry);
-                    if (official.OfficialType.In(OfficialTypeDto.NotSet, OfficialTypeDto.Referee))
+                    if (official.OfficialType.In(OfficialTypeDto.Referee))
                     {
                         if (refereesCount == 0)
                         {
@@ -1063,7 +1063,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
                     foulMessage = CloneActionMessageByDomainId(eventDto.FoulId.Value);
                 }
                 
-                bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime.ToDataContractFormat() == freeThrowMsg.Clock && eventDto.TeamId.ToDataContractFormat() == freeThrowMsg.TeamNumber);
+                bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime?.ToDataContractFormat() == freeThrowMsg.Clock && eventDto.TeamId.ToDataContractFormat() == freeThrowMsg.TeamNumber);
 
                 // The shot is removed from its old team before it is added to the new team, so
                 // moving a free throw between teams does not count it twice.
@@ -1249,14 +1249,14 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 
                 if (fgMsg != null)
                 {
-                    var scoringPoints = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3;
+                    var scoringPoints = eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3;
 
                     GetTeamScorer(fgMsg.TeamNumber.Value).RemoveShot(eventDto.GameActionId);
                     GetTeamScorer(eventDto.TeamId.ToDataContractFormat()).AddOrEditShot(eventDto.GameActionId, scoringPoints, eventDto.Succeeded);
                     UpdateLastStatusMessageFromScorers();
 
                     // the parent and child updates do not always come in the same event
-                    bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime.ToDataContractFormat() == fgMsg.Clock && eventDto.TeamId.ToDataContractFormat() == fgMsg.TeamNumber);
+                    bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime?.ToDataContractFormat() == fgMsg.Clock && eventDto.TeamId.ToDataContractFormat() == fgMsg.TeamNumber);
 
                     fgMsg.ActionType = scoringPoints == 2 ? ActionType.TwoPoints : ActionType.ThreePoints;
                     fgMsg.SubType = eventDto.ShotType.ToActionSubType();
@@ -1311,7 +1311,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             {
                 UpdateLastStatusMessageTime(eventDto.UtcEventTime);
 
-                var scoringPoints = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3;
+                var scoringPoints = eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3;
                 GetTeamScorer(eventDto.TeamId.ToDataContractFormat()).AddOrEditShot(eventDto.GameActionId, scoringPoints, eventDto.Succeeded);
                 UpdateLastStatusMessageFromScorers();
 
@@ -1335,7 +1335,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             {
                 UpdateLastStatusMessageTime(eventDto.UtcEventTime);
 
-                var scoringPoints = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3;
+                var scoringPoints = eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3;
                 GetTeamScorer(eventDto.TeamId.ToDataContractFormat()).AddOrEditShot(eventDto.GameActionId, scoringPoints, eventDto.Succeeded);
                 UpdateLastStatusMessageFromScorers();
 
@@ -1468,16 +1468,16 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 
                 switch (reason)
                 {
-                    case MatchStartDelayReasonDto.Standard:
+                    case MatchStartDelayReasonDto.Unspecified:
                         break;
-                    case MatchStartDelayReasonDto.DelayFromPreviousMatch:
+                    case MatchStartDelayReasonDto.PreviousGame:
                         sMsg.AddQualifier(ActionQualifier.PrevGame);
                         break;
-                    case MatchStartDelayReasonDto.EarlyStart:
+                    case MatchStartDelayReasonDto.Early:
                         sMsg.AddQualifier(ActionQualifier.Early);
                         break;
-                    case MatchStartDelayReasonDto.PreviousMatchOverlap:
-                        sMsg.AddQualifier(ActionQualifier.PrevGame);
+                    case MatchStartDelayReasonDto.TeamLate:
+                        sMsg.AddQualifier(ActionQualifier.TeamLate);
                         break;
                     default:
                         throw new NotSupportedException($"Delay reason {reason} is not supported");
@@ -1491,7 +1491,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         /// Interruptions shorter than five minutes are ignored completely and change no state. Any
         /// reason that is not known throws.
         /// </summary>
-        public void ApplyMatchInterruption(DateTime actualTime, TimeSpan periodClockTime, TimeSpan duration, MatchInterruptionReasonDto reason)
+        public void ApplyMatchInterruption(DateTime actualTime, TimeSpan? periodClockTime, TimeSpan duration, MatchInterruptionReasonDto reason)
         {
             if (duration < TimespanExtensions.Minutes(5))
             {
@@ -1508,19 +1508,19 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 
                 switch (reason)
                 {
-                    case MatchInterruptionReasonDto.EquipmentFailure:
+                    case MatchInterruptionReasonDto.Equipment:
                         sMsg.AddQualifier(ActionQualifier.Equipment);
                         break;
-                    case MatchInterruptionReasonDto.VenueIssue:
+                    case MatchInterruptionReasonDto.Venue:
                         sMsg.AddQualifier(ActionQualifier.Venue);
                         break;
                     case MatchInterruptionReasonDto.Weather:
                         sMsg.AddQualifier(ActionQualifier.Weather);
                         break;
-                    case MatchInterruptionReasonDto.CrowdMovement:
+                    case MatchInterruptionReasonDto.Spectator:
                         sMsg.AddQualifier(ActionQualifier.Spectator);
                         break;
-                    case MatchInterruptionReasonDto.MedicalEmergency:
+                    case MatchInterruptionReasonDto.Medical:
                         sMsg.AddQualifier(ActionQualifier.Medical);
                         break;
                     case MatchInterruptionReasonDto.Unspecified:
@@ -1739,7 +1739,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
                 var toMsg = CloneActionMessageByDomainId(eventDto.GameActionId);
                 if (toMsg != null)
                 {
-                    bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime.ToDataContractFormat() == toMsg.Clock && eventDto.TeamId.ToDataContractFormat() == toMsg.TeamNumber);
+                    bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime?.ToDataContractFormat() == toMsg.Clock && eventDto.TeamId.ToDataContractFormat() == toMsg.TeamNumber);
 
                     toMsg.SubType = eventDto.TurnoverType.ToActionSubType();
                     toMsg.TeamNumber = eventDto.TeamId.ToDataContractFormat();
@@ -1949,8 +1949,8 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         private void UpdateTimeoutsRemaining(DateTime time)
         {
             UpdateLastStatusMessageTime(time);
-            lastStatusMessage.Scores[0].TimeoutsRemaining = timeoutsCalculator.TeamDetails[TeamIdDto.HomeTeam].FullTimeoutsLeft;
-            lastStatusMessage.Scores[1].TimeoutsRemaining = timeoutsCalculator.TeamDetails[TeamIdDto.AwayTeam].FullTimeoutsLeft;
+            lastStatusMessage.Scores[0].TimeoutsRemaining = timeoutsCalculator.TeamDetails[TeamIdDto.Team1].FullTimeoutsLeft;
+            lastStatusMessage.Scores[1].TimeoutsRemaining = timeoutsCalculator.TeamDetails[TeamIdDto.Team2].FullTimeoutsLeft;
         }
 
         public void ApplyFoulOnEdited(FoulOnEditedEventDto eventDto)
@@ -2002,7 +2002,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
                 if (foulMsg != null)
                 {
                     // the parent and child updates do not always come in the same event
-                    bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime.ToDataContractFormat() == foulMsg.Clock && eventDto.TeamId.ToDataContractFormat() == foulMsg.TeamNumber);
+                    bool isChildClockOrTeamUpdateNeeded = !(eventDto.GameTime.GameTime?.ToDataContractFormat() == foulMsg.Clock && eventDto.TeamId.ToDataContractFormat() == foulMsg.TeamNumber);
 
                     foulMsg.SubType = eventDto.FoulType.ToActionSubType();
                     foulMsg.Pno = eventDto.PlayerId ?? 0;

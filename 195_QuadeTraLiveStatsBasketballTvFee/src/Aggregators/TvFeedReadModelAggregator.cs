@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.Aggregation;
+using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Basketball.BoxScore;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
@@ -22,6 +22,8 @@ using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.TvFeed;
+using ITvFeedClient = QuadeTra.LiveStats.Basketball.TvFeed.Clients.ITvFeedClient;
+using PeriodStatus = QuadeTra.LiveStats.Basketball.TvFeed.DataContracts.PeriodStatus;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -465,7 +467,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 		{
 			// A cancelled delay is recorded as a zero delay with the not-delayed reason rather
 			// than as a separate state.
-			OnGameEvent(eventDto.FixtureId, value => value.ApplyMatchDelay(eventDto.UtcEventTime, TimeSpan.Zero, MatchStartDelayReasonDto.NotDelayed),
+			OnGameEvent(eventDto.FixtureId, value => value.ApplyMatchDelay(eventDto.UtcEventTime, TimeSpan.Zero, MatchStartDelayReasonDto.Unspecified),
 				MessageType.st, MessageType.ac);
 		}
 
@@ -805,7 +807,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 		{
 			// The box score and the scoring statistics are both read fresh from the providers and
 			// applied together, so the two stay consistent with each other.
-			var boxScoreData = boxScoreProvider.GetBoxScoreWithPeriodBoxScores(value.FixtureId, null);
+			var boxScoreData = boxScoreProvider.GetBoxScoreWithPeriodBoxScores(value.FixtureId, null, false);
 			var scoringStatistics = scoreProvider.GetScoringStatistics(value.FixtureId, null);
 
 			value.ApplyBoxScoreUpdated(boxScoreData, scoringStatistics);

@@ -3,7 +3,6 @@ using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.TvFeed;
 using Newtonsoft.Json;
-using System.Collections.ObjectModel;
 
 namespace QuadeTra.LiveStats.Basketball.TvFeed.Clients
 {

@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
         }
 
         [DataMember(Name = "pno", EmitDefaultValue = false)]
-        public int? Pno { get; set; }
+        public long? Pno { get; set; }
 
         [IgnoreDataMember]
         public TimeSpan MatchTime { get; set; }
@@ -288,9 +288,9 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
             SetGameClockTime(gameTime.GameTime);
         }
 
-        public void SetGameClockTime(TimeSpan gameClock)
+        public void SetGameClockTime(TimeSpan? gameClock)
         {
-            Clock = gameClock.ToDataContractFormat();
+            Clock = gameClock?.ToDataContractFormat();
         }
 
 

@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
     public class BoxScoreMessagePlayerStats : BoxScoreMessageStats
     {
         [DataMember(Name = "pno")]
-        public int Pno { get; set; }
+        public long Pno { get; set; }
 
         [DataMember(Name = "sReboundsDefensive")]
         public int ReboundsDefensive { get; set; }

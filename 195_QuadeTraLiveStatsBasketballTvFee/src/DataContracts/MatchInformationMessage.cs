@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
 using QuadeTra.LiveStats.Basketball.TvFeed.Extensions;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.TvFeed;
@@ -344,7 +344,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
         {
             // A game with no scheduled time sends an empty string, never null.
             MatchTime = gameDetails.ScheduledOn?.ToDataContractFormat() ?? "";
-            MatchNumber = gameDetails.Number;
+            MatchNumber = gameDetails.Number ?? 0;
             Externalid = gameDetails.ExternalId;
         }
 
@@ -359,7 +359,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
             PoolNumber = matchDetails.PoolNumber ?? 0;
             RoundDescription = matchDetails.RoundDescription;
             RoundNumber = matchDetails.RoundNumber;
-            TwitterHashtag = matchDetails.TwitterHashtag;
+            TwitterHashtag = matchDetails.TwitterHashTag;
             MatchId = matchDetails.MatchId;
         }
     }

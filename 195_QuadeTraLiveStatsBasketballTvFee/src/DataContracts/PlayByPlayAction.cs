@@ -25,7 +25,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
         public int? TeamNumber { get; set; }
 
         [DataMember(Name = "pno", EmitDefaultValue = false)]
-        public int? Pno { get; set; }
+        public long? Pno { get; set; }
 
         [DataMember(Name = "clock")]
         public string Clock { get; set; }

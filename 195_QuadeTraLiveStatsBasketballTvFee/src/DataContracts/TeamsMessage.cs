@@ -3,7 +3,7 @@ using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.TvFeed.Extensions;
 using QuadeTra.LiveStats.TvFeed;
-using Details = QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.Details;
+using Details = QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.Details;
 
 namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
 {

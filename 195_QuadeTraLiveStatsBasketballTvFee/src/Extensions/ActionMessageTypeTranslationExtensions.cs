@@ -21,9 +21,9 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         internal static readonly Dictionary<Events.LocationDto, TvFeed.ActionSide> LocationToActionSideDictionary =
             new Dictionary<Events.LocationDto, TvFeed.ActionSide>
             {
-                {Events.LocationDto.Unspecified, TvFeed.ActionSide.Unspecified},
-                {Events.LocationDto.TeamA, TvFeed.ActionSide.Left},
-                {Events.LocationDto.TeamB, TvFeed.ActionSide.Right}
+                {Events.LocationDto.Undefined, TvFeed.ActionSide.Unspecified},
+                {Events.LocationDto.Left, TvFeed.ActionSide.Left},
+                {Events.LocationDto.Right, TvFeed.ActionSide.Right}
             };
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                 new Dictionary<ActionSubtypeDto, TvFeed.ActionSubType>
                 {
                     {
-                        ActionSubtypeDto.Unknown,
+                        ActionSubtypeDto.None,
                         TvFeed.ActionSubType.Unspecified
                     },
                     {
@@ -201,19 +201,19 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                         TvFeed.ActionSubType.Layup
                     },
                     {
-                        ActionSubtypeDto.FadeAway,
+                        ActionSubtypeDto.Fadeaway,
                         TvFeed.ActionSubType.FadeAway
                     },
                     {
-                        ActionSubtypeDto.TipIn,
+                        ActionSubtypeDto.Tipin,
                         TvFeed.ActionSubType.TipIn
                     },
                     {
-                        ActionSubtypeDto.JumpShot,
+                        ActionSubtypeDto.Jumpshot,
                         TvFeed.ActionSubType.JumpShot
                     },
                     {
-                        ActionSubtypeDto.AlleyOop,
+                        ActionSubtypeDto.Alleyoop,
                         TvFeed.ActionSubType.AlleyOop
                     },
                     {
@@ -241,7 +241,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                         TvFeed.ActionSubType.DoubleDribble
                     },
                     {
-                        ActionSubtypeDto.OutOfBounds,
+                        ActionSubtypeDto.OutofBounds,
                         TvFeed.ActionSubType.OutOfBounds
                     },
                     {
@@ -261,15 +261,15 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                         TvFeed.ActionSubType.Offensive
                     },
                     {
-                        ActionSubtypeDto.ThreeSec,
+                        ActionSubtypeDto.Sec3,
                         TvFeed.ActionSubType.ThreeSecond
                     },
                     {
-                        ActionSubtypeDto.FiveSec,
+                        ActionSubtypeDto.Sec5,
                         TvFeed.ActionSubType.FiveSecond
                     },
                     {
-                        ActionSubtypeDto.EightSec,
+                        ActionSubtypeDto.Sec8,
                         TvFeed.ActionSubType.EightSecond
                     },
                     {
@@ -277,7 +277,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                         TvFeed.ActionSubType.TwentyFourSecond
                     },
                     {
-                        ActionSubtypeDto.Sec10,
+                        ActionSubtypeDto.Other,
                         TvFeed.ActionSubType.Other
                     },
                     {
@@ -285,11 +285,11 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                         TvFeed.ActionSubType.Personal
                     },
                     {
-                        ActionSubtypeDto.PerPlayer,
+                        ActionSubtypeDto.Shooting,
                         TvFeed.ActionSubType.Personal
                     },
                     {
-                        ActionSubtypeDto.Player,
+                        ActionSubtypeDto.NonShooting,
                         TvFeed.ActionSubType.Personal
                     },
                     {
@@ -305,11 +305,11 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                         TvFeed.ActionSubType.Disualifying
                     },
                     {
-                        ActionSubtypeDto.TechnicalUfoul,
+                        ActionSubtypeDto.UnsportsmanlikeShooting,
                         TvFeed.ActionSubType.Unsportsmanlike
                     },
                     {
-                        ActionSubtypeDto.DisqualifyingUfoul,
+                        ActionSubtypeDto.DisqualifyingShooting,
                         TvFeed.ActionSubType.Disualifying
                     },
 
@@ -425,27 +425,27 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                 };
 
         /// <summary>
-        /// Shot variants fold into the base shot families: ThreePointJumper, Floater,
-        /// JumpBankedShot and JumpHookShot become JumpShot, FadeAwayThree becomes FadeAway, and
-        /// ReversedLayup becomes Layup. Distance information such as three-point is therefore not
+        /// Shot variants fold into the base shot families: PullUpJumpShot, FloatingJumpShot,
+        /// TurnaroundJumpShot and HookShot become JumpShot, FadeawayJumpShot becomes FadeAway, and
+        /// ReverseLayup becomes Layup. Distance information such as three-point is therefore not
         /// carried in the subtype.
         /// </summary>
         internal static readonly Dictionary<ShotTypeDto, TvFeed.ActionSubType> ShotTypeDtoToActionSubTypeDictionary =
             new Dictionary<ShotTypeDto, TvFeed.ActionSubType>
             {
-                {ShotTypeDto.Unknown, TvFeed.ActionSubType.Unspecified},
+                {ShotTypeDto.None, TvFeed.ActionSubType.Unspecified},
                 {ShotTypeDto.Dunk, TvFeed.ActionSubType.Dunk},
                 {ShotTypeDto.Layup, TvFeed.ActionSubType.Layup},
-                {ShotTypeDto.FadeAway, TvFeed.ActionSubType.FadeAway},
+                {ShotTypeDto.Fadeaway, TvFeed.ActionSubType.FadeAway},
                 {ShotTypeDto.TipIn, TvFeed.ActionSubType.TipIn},
                 {ShotTypeDto.JumpShot, TvFeed.ActionSubType.JumpShot},
                 {ShotTypeDto.AlleyOop, TvFeed.ActionSubType.AlleyOop},
-                {ShotTypeDto.ThreePointJumper, TvFeed.ActionSubType.JumpShot},
-                {ShotTypeDto.FadeAwayThree, TvFeed.ActionSubType.FadeAway},
-                {ShotTypeDto.Floater, TvFeed.ActionSubType.JumpShot},
-                {ShotTypeDto.JumpBankedShot, TvFeed.ActionSubType.JumpShot},
-                {ShotTypeDto.JumpHookShot, TvFeed.ActionSubType.JumpShot},
-                {ShotTypeDto.ReversedLayup, TvFeed.ActionSubType.Layup}
+                {ShotTypeDto.PullUpJumpShot, TvFeed.ActionSubType.JumpShot},
+                {ShotTypeDto.FadeawayJumpShot, TvFeed.ActionSubType.FadeAway},
+                {ShotTypeDto.FloatingJumpShot, TvFeed.ActionSubType.JumpShot},
+                {ShotTypeDto.TurnaroundJumpShot, TvFeed.ActionSubType.JumpShot},
+                {ShotTypeDto.HookShot, TvFeed.ActionSubType.JumpShot},
+                {ShotTypeDto.ReverseLayup, TvFeed.ActionSubType.Layup}
             };
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         }
 
         /// <summary>
-        /// Only Updated counts as Reliable. Every other score status, including Unspecified-like
+        /// Only Reliable counts as Reliable. Every other score status, including Unspecified-like
         /// values and any added to the enum later, is reported as Unreliable, not Unspecified, so
         /// this is the one translation here whose fallback is not Unspecified.
         /// </summary>
@@ -502,7 +502,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         {
             switch (status)
             {
-                case ScoreStatusDto.Updated:
+                case ScoreStatusDto.Reliable:
                     return TvFeed.ActionSubType.Reliable;
                 default:
                     return TvFeed.ActionSubType.Unreliable;

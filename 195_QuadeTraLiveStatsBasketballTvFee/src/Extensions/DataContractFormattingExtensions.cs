@@ -44,7 +44,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         {
             s.Assists = box.AssistsCount;
             s.Blocks = box.BlocksCount;
-            s.BlocksReceived = box.BlocksRecievedCount;
+            s.BlocksReceived = box.BlocksReceivedCount;
 
             s.FastBreakPointsMade = box.FastBreakShots.MadePointsCount;
             // The attempted-points count goes into PointsFastBreak while the made-points count
@@ -164,7 +164,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
 
             periodBoxScore.Team = teamBoxScore.ToBoxScoreMessageTeamStats(teamScoringStats);
             periodBoxScore.Players =
-                teamBoxScore.GetAllPlayersBoxScoreEntires().Select(e => e.ToBoxScoreMessagePlayerStats()).ToArray();
+                teamBoxScore.GetAllPlayersBoxScoreEntries().Select(e => e.ToBoxScoreMessagePlayerStats()).ToArray();
 
             return periodBoxScore;
         }

@@ -27,7 +27,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
     /// </summary>
     public static class DataWarehouseTranslationExtensions
     {
-        public static TvFeedScheduleMatch ToTvFeedSchedule(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.ScheduleMatch dwhMatch)
+        public static TvFeedScheduleMatch ToTvFeedSchedule(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.ScheduleMatch dwhMatch)
         {
             // A null match gives an empty message instead of null, so callers that project lists
             // never see null entries. In that case Competitors stays at whatever the message type
@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
             return result;
         }
         
-        public static TvFeedScheduleCompetitor ToTvFeedSchedule(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.ScheduleMatchCompetitor dwhCompetitor)
+        public static TvFeedScheduleCompetitor ToTvFeedSchedule(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.ScheduleMatchCompetitor dwhCompetitor)
         {
             // A null competitor gives an empty competitor, so array positions stay aligned with
             // the source list.
@@ -96,7 +96,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
             return result;
         }
         
-        public static TvFeedImageInfo Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.ImageInfo image)
+        public static TvFeedImageInfo Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.ImageInfo image)
         {
             // Unlike the schedule translators, the image translators return null for null input.
             // Callers must expect a null image or image info.
@@ -117,7 +117,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
             return result;
         }
 
-        public static TvFeedImage Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.Image image)
+        public static TvFeedImage Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.Image image)
         {
             if (image == null)
             {
@@ -140,17 +140,17 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         /// may use different underlying values. A new source member must be added here, or it
         /// throws ArgumentOutOfRangeException.
         /// </summary>
-        private static TvFeedCompletionStatus Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompletionStatus dwhCompletionStatus)
+        private static TvFeedCompletionStatus Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompletionStatus dwhCompletionStatus)
         {
             switch (dwhCompletionStatus)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompletionStatus.NotComplete:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompletionStatus.NotComplete:
                     return TvFeedCompletionStatus.NotComplete;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompletionStatus.Complete:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompletionStatus.Complete:
                     return TvFeedCompletionStatus.Complete;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompletionStatus.Forfeit:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompletionStatus.Forfeit:
                     return TvFeedCompletionStatus.Forfeit;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompletionStatus.Forfeitagainst:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompletionStatus.Forfeitagainst:
                     return TvFeedCompletionStatus.Forfeitagainst;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dwhCompletionStatus), dwhCompletionStatus, null);
@@ -162,85 +162,85 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         /// enum, throws ArgumentOutOfRangeException rather than falling back to a default. The
         /// gender, age group, region and match type translators follow the same rule.
         /// </summary>
-        public static TvFeedCompetitionStandard Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard standard)
+        public static TvFeedCompetitionStandard Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard standard)
         {
             switch (standard)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.GrassRoots:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.GrassRoots:
                     return TvFeedCompetitionStandard.GrassRoots;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.Olympics:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.Olympics:
                     return TvFeedCompetitionStandard.Olympics;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.WorldChampionships:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.WorldChampionships:
                     return TvFeedCompetitionStandard.WorldChampionships;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.ZoneChampionships:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.ZoneChampionships:
                     return TvFeedCompetitionStandard.ZoneChampionships;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.NonContinentalChampionships:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.NoncontinentalChampionships:
                     return TvFeedCompetitionStandard.NonContinentalChampionships;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.Friendlies:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.Friendlies:
                     return TvFeedCompetitionStandard.Friendlies;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.International:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.International:
                     return TvFeedCompetitionStandard.International;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.Region:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.Region:
                     return TvFeedCompetitionStandard.Region;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.Elite:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.Elite:
                     return TvFeedCompetitionStandard.Elite;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.Tier2:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.Tier2:
                     return TvFeedCompetitionStandard.Tier2;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionStandard.Tier3:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionStandard.Tier3:
                     return TvFeedCompetitionStandard.Tier3;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(standard), standard, null);
             }
         }
 
-        public static TvFeedCompetitionGender Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionGender gender)
+        public static TvFeedCompetitionGender Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionGender gender)
         {
             switch (gender)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionGender.Mixed:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionGender.Mixed:
                     return TvFeedCompetitionGender.Mixed;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionGender.Male:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionGender.Male:
                     return TvFeedCompetitionGender.Male;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.CompetitionGender.Female:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.CompetitionGender.Female:
                     return TvFeedCompetitionGender.Female;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(gender), gender, null);
             }
         }
 
-        public static TvFeedCompetitionAgeGroup Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.AgeGroup ageGroup)
+        public static TvFeedCompetitionAgeGroup Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.AgeGroup ageGroup)
         {
             switch (ageGroup)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.AgeGroup.Junior:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.AgeGroup.Junior:
                     return TvFeedCompetitionAgeGroup.Junior;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.AgeGroup.Senior:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.AgeGroup.Senior:
                     return TvFeedCompetitionAgeGroup.Senior;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.AgeGroup.Masters:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.AgeGroup.Masters:
                     return TvFeedCompetitionAgeGroup.Masters;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(ageGroup), ageGroup, null);
             }
         }
 
-        public static TvFeedLeagueGeographicRegion Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.GeographicRegion region)
+        public static TvFeedLeagueGeographicRegion Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.GeographicRegion region)
         {
             switch (region)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.GeographicRegion.Local:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.GeographicRegion.Local:
                     return TvFeedLeagueGeographicRegion.Local;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.GeographicRegion.State:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.GeographicRegion.State:
                     return TvFeedLeagueGeographicRegion.State;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.GeographicRegion.National:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.GeographicRegion.National:
                     return TvFeedLeagueGeographicRegion.National;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.GeographicRegion.International:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.GeographicRegion.International:
                     return TvFeedLeagueGeographicRegion.International;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(region), region, null);
             }
         }
 
-        public static StandingsMessageStanding ToTvFeedStandings(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.Standing dwhStanding)
+        public static StandingsMessageStanding ToTvFeedStandings(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.Standing dwhStanding)
         {
             // A null standing gives an empty standing, so a standings list keeps one entry per
             // source entry.
@@ -254,7 +254,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
                            CompetitorId = dwhStanding.CompetitorId,
                            Drawn = dwhStanding.Drawn,
                            Lost = dwhStanding.Lost,
-                           MatchType = dwhStanding.MatchType.Translate(),
+                           MatchType = dwhStanding.MatchType.GetValueOrDefault().Translate(),
                            PhaseName = dwhStanding.PhaseName,
                            Played = dwhStanding.Played,
                            PoolNumber = dwhStanding.PoolNumber,
@@ -276,7 +276,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         /// Players must be present, or a NullReferenceException is thrown before the message is
         /// built.
         /// </summary>
-        public static CompetitionStatisticsMessageTeam ToTvFeedCompetitionStatistics(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.Team dwhTeam)
+        public static CompetitionStatisticsMessageTeam ToTvFeedCompetitionStatistics(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.Team dwhTeam)
         {
             var result = new CompetitionStatisticsMessageTeam
             {
@@ -290,7 +290,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
             return result;
         }
         
-        public static Statistics ToTvFeedCompetitionStatistics(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.Statistics dwhStats)
+        public static Statistics ToTvFeedCompetitionStatistics(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.Statistics dwhStats)
         {
             // Null statistics give an empty object with every value at its default, so a graphic
             // shows zeros rather than failing.
@@ -332,7 +332,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
             };
         }
 
-        public static CompetitionStatisticsMessageTeamPlayer ToTvFeedCompetitionStatistics(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.Player dwh)
+        public static CompetitionStatisticsMessageTeamPlayer ToTvFeedCompetitionStatistics(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.Player dwh)
         {
             // A null player gives an empty player, so there is no PersonId and no statistics.
             if (dwh == null)
@@ -397,15 +397,15 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         /// Regular, PreSeason and Finals are the only mapped match types. Anything else throws,
         /// which the schedule translator does not catch.
         /// </summary>
-        public static TvFeedMatchType Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchType dwhType)
+        public static TvFeedMatchType Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchType dwhType)
         {
             switch (dwhType)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchType.Regular:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchType.Regular:
                     return TvFeedMatchType.Regular;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchType.PreSeason:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchType.PreSeason:
                     return TvFeedMatchType.PreSeason;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchType.Finals:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchType.Finals:
                     return TvFeedMatchType.Finals;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dwhType), dwhType, null);
@@ -416,23 +416,23 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Extensions
         /// Finished and Complete are kept as separate feed statuses, not merged into one. Bye maps
         /// through as its own status as well.
         /// </summary>
-        private static TvFeedScheduleMatchStatus Translate(this global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus dwhStatus)
+        private static TvFeedScheduleMatchStatus Translate(this global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus dwhStatus)
         {
             switch (dwhStatus)
             {
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.Scheduled:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.Scheduled:
                     return TvFeedScheduleMatchStatus.Scheduled;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.InProgress:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.InProgress:
                     return TvFeedScheduleMatchStatus.InProgress;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.Finished:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.Finished:
                     return TvFeedScheduleMatchStatus.Finished;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.Complete:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.Complete:
                     return TvFeedScheduleMatchStatus.Complete;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.Postponed:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.Postponed:
                     return TvFeedScheduleMatchStatus.Postponed;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.Cancelled:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.Cancelled:
                     return TvFeedScheduleMatchStatus.Cancelled;
-                case global::QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts.MatchStatus.Bye:
+                case global::QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchStatus.Bye:
                     return TvFeedScheduleMatchStatus.Bye;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(dwhStatus), dwhStatus, null);

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts

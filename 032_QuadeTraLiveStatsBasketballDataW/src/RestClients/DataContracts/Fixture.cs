@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
 
 namespace QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts
 {

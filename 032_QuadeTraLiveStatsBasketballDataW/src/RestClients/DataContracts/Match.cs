@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
-using MatchType = QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchType;
 using QuadeTra.LiveStats.Core.Serialization;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
 using QuadeTra.LiveStats.DataWarehouse.Serialization; 
 using Newtonsoft.Json;
 

@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
-using MatchType = QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1.MatchType;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.DataContracts
