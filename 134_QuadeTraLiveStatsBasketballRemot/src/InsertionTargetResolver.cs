@@ -3,17 +3,14 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Fault;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.HeadCoachChallenge;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.JumpBallSituation;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Participation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.PossessionSituation;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Substitution;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TimeOut;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Turnover;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation;
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher;
 

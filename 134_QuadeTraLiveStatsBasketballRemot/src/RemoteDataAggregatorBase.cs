@@ -46,10 +46,10 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
         _remoteDataPublishServiceManager.PublishStatusChanged += RemoteDataPublishServiceManagerOnPublishStatusChanged;
     }
 
-    protected bool IsPublishable(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.LiveStats).IsCovered;
-    private bool IsPostGameEdit(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.LiveStats).IsPostGameEdit;
-    private bool IsReStreaming(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.LiveStats).IsReStreaming;
-    private bool IsGameTakeover(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.LiveStats).IsGameTakeover;
+    protected bool IsPublishable(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsCovered;
+    private bool IsPostGameEdit(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsPostGameEdit;
+    private bool IsReStreaming(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsReStreaming;
+    private bool IsGameTakeover(string fixtureId) => _publishStateHandler.GetPublishState(fixtureId, FeedType.RemoteDataPublisher).IsGameTakeover;
 
     /// <summary>
     /// The unified envelope repeats the fixture id and sequence number from the message, so these
@@ -69,7 +69,7 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
     private void RemoteDataPublishServiceManagerOnPublishStatusChanged(object? sender, PublishStatusChangedEventArgs e)
     {
         // IMPORTANT: This specific instance of IPublishingFixtureIdHelper has been hardwired to the feed
-        // type FeedType.LiveStats to transform a *publishing fixture ID* to an *original fixture ID*.
+        // type FeedType.RemoteDataPublisher to transform a *publishing fixture ID* to an *original fixture ID*.
         // This is fine because:
         // 1. A publishing fixture ID is only used for RemoteData.Publisher. Within the context of this
         //    RemoteDataAggregatorBase instance, the PublishStatusChanged event is the only entry point where
@@ -78,7 +78,7 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
         var fixtureId = PublishingFixtureIdHelper.GetOriginalFixtureId(e.FixtureId);
         // Only match state progress is stored; any other type throws, which surfaces in the
         // publisher raising the event.
-        if (e.Type != RemoteDataType.MatchState)
+        if (e.Type != RemoteDataType.Message)
         {
             throw new ArgumentOutOfRangeException(nameof(e.Type), e.Type, "Type is out of range.");
         }
@@ -132,7 +132,7 @@ public class RemoteDataAggregatorBase : ReadModelAggregatorBase<RemoteDataValue>
             // Progress is looked up by publishing fixture id but stored under the original fixture
             // id.
             var publishingFixtureId = PublishingFixtureIdHelper.GetPublishingFixtureId(fixtureId);
-            var progress = _remoteDataPublishServiceManager.GetRemoteDataPublisherProgress(publishingFixtureId, RemoteDataType.MatchState);
+            var progress = _remoteDataPublishServiceManager.GetRemoteDataPublisherProgress(publishingFixtureId, RemoteDataType.Message);
             
             // With no reported progress the sequence starts from 0, meaning nothing acknowledged.
             status = new RemotePublisherPublishStatus

@@ -11,6 +11,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using GsBasketballEvent = MatchState.Platform.Ingestion.Contracts.Basketball.BasketballEvent;
 using EventDto = QuadeTra.LiveStats.DataContracts.Events.EventDto;
+using Fixture = MatchState.Platform.Ingestion.Contracts.Basketball.Fixture;
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher;
 

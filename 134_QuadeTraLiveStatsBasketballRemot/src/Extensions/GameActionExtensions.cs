@@ -1,36 +1,17 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Scoring;
-using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Configuration;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ShootingAction;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.Team;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Dismissal;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Participation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Scoring;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Substitution;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.BackcourtViolation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.CircleViolation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.ClearPathFouls;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.DoubleFoul;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.HeldBall;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.IntentionalFoul;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.JumpBallViolation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.SideLineThrowIn;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Violation.SinglePersonalViolation;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Models;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Repositories;
 using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataContracts.Events;
 using static QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions.AwardedFreeThrowsEnumExtensions;
-using static QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions.PenaltyEnumExtensions;
-using static QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions.ShootingStatsTypeExtensions;
 
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;

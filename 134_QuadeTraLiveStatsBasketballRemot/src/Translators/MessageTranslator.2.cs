@@ -1,15 +1,12 @@
 using MatchState.Platform.Ingestion.Contracts.Basketball;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Clock;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Common;
 using MatchState.Platform.Ingestion.Contracts.Basketball.FreeThrows;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Fouls;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Rebounds;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Timeouts;
 using Microsoft.Extensions.Options;
-using QuadeTra.LiveStats.Basketball.Connection.Client.Ingestion.Messages;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;
 using QuadeTra.LiveStats.Basketball.Rulesets;
@@ -20,81 +17,80 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.A
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Timeout;
-using QuadeTra.LiveStats.LocalStorage.Repository;
-using QuadeTra.LiveStats.RemoteData.Publisher.Options;
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators;
 
 public sealed partial class MessageTranslator : IMessageTranslator
 {
     /// <summary>
-    /// Unknown maps to null, meaning no category. Subtypes not listed here map to Unspecified. Most
-    /// names containing "Technical" still map to Personal, and the FwTch variants map to Ejection,
-    /// so the category comes from this table, not from the name.
+    /// None maps to null, meaning no category. Subtypes not listed here map to Unknown. The
+    /// technical family (class A/B, double, administrative, delay and bench/coach technicals) maps to
+    /// Technical; flagrant 2 and fighting fouls map to Disqualifying.
     /// </summary>
     private static FoulType? MapFoulType(ActionSubtypeDto type)
     {
         return type switch
         {
-            ActionSubtypeDto.Unknown => null,
+            ActionSubtypeDto.None => null,
 
             //Foul Types
-            ActionSubtypeDto.BenchFoul => FoulType.Technical,
-            ActionSubtypeDto.CoachFoul => FoulType.Technical,
-            ActionSubtypeDto.TechnicalFoul => FoulType.Technical,
-            ActionSubtypeDto.TeamTechnicalFoul => FoulType.Technical,
-            ActionSubtypeDto.Player2BenchTechnicalFoul => FoulType.Technical,
-            ActionSubtypeDto.Player1BenchTechnicalFoul => FoulType.Technical,
-            ActionSubtypeDto.PersonalFoul => FoulType.Personal,
-            ActionSubtypeDto.UnsportsmanlikeTechnicalFoul => FoulType.Personal,
-            ActionSubtypeDto.OfficialsTechnicalFoul => FoulType.Personal,
-            ActionSubtypeDto.LegalGuardingTechnicalFoul => FoulType.Personal,
-            ActionSubtypeDto.PlayerTechnicalFoul => FoulType.Personal,
-            ActionSubtypeDto.IllegalScreenFoul => FoulType.Personal,
-            ActionSubtypeDto.ScreeningFoul => FoulType.Personal,
-            ActionSubtypeDto.ReboundingFoul => FoulType.Personal,
-            ActionSubtypeDto.FightingFoul => FoulType.Personal,
-            ActionSubtypeDto.FlagrantFoul => FoulType.Personal,
-            ActionSubtypeDto.FlagrantFoul1Point => FoulType.Personal,
-            ActionSubtypeDto.FlagrantFoul2Point => FoulType.Personal,
-            ActionSubtypeDto.HoldingFoul => FoulType.Personal,
-            ActionSubtypeDto.IntentionalFoul => FoulType.Personal,
-            ActionSubtypeDto.BatteryTechnicalFoul => FoulType.Personal,
-            ActionSubtypeDto.BatteryPersonalFoul => FoulType.Personal,
-            ActionSubtypeDto.HaltingToHearFoul => FoulType.Personal,
-            ActionSubtypeDto.BaseballFoul => FoulType.Personal,
-            ActionSubtypeDto.DiveFoul => FoulType.Personal,
-            ActionSubtypeDto.UnsportsmanlikePersonalFoul => FoulType.Personal,
-            ActionSubtypeDto.OfficialsPersonalFoul => FoulType.Personal,
-            ActionSubtypeDto.PlayerPersonalFoul => FoulType.Personal,
-            ActionSubtypeDto.Player5thFoulDisqualifyingFoul => FoulType.Personal,
-            ActionSubtypeDto.CoachElectionAs5thFoulDisqualifyingFoul => FoulType.Personal,
-            ActionSubtypeDto.ShootingFoul => FoulType.Personal,
-
-            //Ejections
-            ActionSubtypeDto.UnsportsmanlikeTechnicalFoulFwTch => FoulType.Ejection,
-            ActionSubtypeDto.OfficialsTechnicalFoulFwTch => FoulType.Ejection,
-            ActionSubtypeDto.LegalGuardingTechnicalFoulFwTch => FoulType.Ejection,
+            ActionSubtypeDto.BenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.CoachTechnical => FoulType.Technical,
+            ActionSubtypeDto.Technical => FoulType.Technical,
+            ActionSubtypeDto.TechnicalLifting => FoulType.Technical,
+            ActionSubtypeDto.BenchTechnicalCategory1 => FoulType.Technical,
+            ActionSubtypeDto.CoachTechnicalCategory1 => FoulType.Technical,
+            ActionSubtypeDto.TechnicalCategory1 => FoulType.Technical,
+            ActionSubtypeDto.TechnicalCategory2 => FoulType.Technical,
+            ActionSubtypeDto.ClassATechnical => FoulType.Technical,
+            ActionSubtypeDto.ClassACoachTechnical => FoulType.Technical,
+            ActionSubtypeDto.ClassABenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.ClassBTechnical => FoulType.Technical,
+            ActionSubtypeDto.ClassBCoachTechnical => FoulType.Technical,
+            ActionSubtypeDto.ClassBBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.AdministrativeTechnical => FoulType.Technical,
+            ActionSubtypeDto.DoubleTechnical => FoulType.Technical,
+            ActionSubtypeDto.DoubleCoachTechnical => FoulType.Technical,
+            ActionSubtypeDto.DoubleBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.ContactDeadBallTechnical => FoulType.Technical,
+            ActionSubtypeDto.IndirectCoachTechnical => FoulType.Technical,
+            ActionSubtypeDto.DirectCoachTechnical => FoulType.Technical,
+            ActionSubtypeDto.PlayerTechnical => FoulType.Technical,
+            ActionSubtypeDto.DelayHuddlesBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.DelayCourtNotReadyBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.DelayInterferingWithBallBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.FakingBeingFouledBenchTechnical => FoulType.Technical,
+            ActionSubtypeDto.ExcessiveTimeoutTechnical => FoulType.Technical,
+            ActionSubtypeDto.TooManyPlayersParticipatingTechnical => FoulType.Technical,
+            ActionSubtypeDto.Personal => FoulType.Personal,
+            ActionSubtypeDto.Shooting => FoulType.Personal,
+            ActionSubtypeDto.NonShooting => FoulType.Personal,
+            ActionSubtypeDto.Offensive => FoulType.Personal,
+            ActionSubtypeDto.LooseBall => FoulType.Personal,
+            ActionSubtypeDto.DoublePersonal => FoulType.Personal,
+            ActionSubtypeDto.TransparentFoul => FoulType.Personal,
+            ActionSubtypeDto.Unsportsmanlike => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.UnsportsmanlikeShooting => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.Flagrant1 => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.Flagrant => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.FlagrantShooting => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.Disruptive => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.DisruptiveShooting => FoulType.Unsportsmanlike,
+            ActionSubtypeDto.Intentional => FoulType.Intentional,
+            ActionSubtypeDto.ThrowIn => FoulType.ThrowIn,
 
             //Disqualifications
-            ActionSubtypeDto.PrincipleDoctorDisqualifyingFoul => FoulType.Disqualification,
-            ActionSubtypeDto.DisqualifyingFoul => FoulType.Disqualification,
-            ActionSubtypeDto.HeadCoachDisqualifyingFoul => FoulType.Disqualification,
-            ActionSubtypeDto.AssistantCoachDisqualifyingFoul => FoulType.Disqualification,
+            ActionSubtypeDto.Disqualifying => FoulType.Disqualifying,
+            ActionSubtypeDto.DisqualifyingShooting => FoulType.Disqualifying,
+            ActionSubtypeDto.CoachDisqualifying => FoulType.Disqualifying,
+            ActionSubtypeDto.Flagrant2 => FoulType.Disqualifying,
+            ActionSubtypeDto.Flagrant2Technical => FoulType.Disqualifying,
+            ActionSubtypeDto.Fighting => FoulType.Disqualifying,
+            ActionSubtypeDto.FightingActiveInvolvement => FoulType.Disqualifying,
+            ActionSubtypeDto.FightingLeavingBenchArea => FoulType.Disqualifying,
 
-            //Charge Fouls
-            ActionSubtypeDto.ChargeFoul => FoulType.Charge,
-            ActionSubtypeDto.OffensiveFoul => FoulType.Offensive,
-
-            ActionSubtypeDto.FlagrantClass1 => FoulType.Personal,
-            ActionSubtypeDto.FlagrantClass2 => FoulType.Personal,
-            ActionSubtypeDto.FlagrantClass3 => FoulType.Ejection,
-            ActionSubtypeDto.CoachInvolvementInPlayerFightDisqualifyingFoul => FoulType.Ejection,
-            ActionSubtypeDto.CoachInvolvementInPlayerFightForfeitTechnicalFoul => FoulType.Ejection,
-            ActionSubtypeDto.CoachInvolvementInPlayerFightForfeitPersonalFoul => FoulType.Ejection,
-
-            _ => FoulType.Unspecified,
+            _ => FoulType.Unknown,
         };
     }
 
@@ -106,7 +102,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
     private static int? MapAwardedFreeThrowsCount(FoulModel foul, ActionLogValue actionLogValue)
     {
         //MSD - bug 73115: public API count logic for and-1 situations is different than Engine's
-        if (foul.AwardedFreeThrowsCount == AwardedFreeThrows.AndOne)
+        if (foul.AwardedFreeThrowsCount == AwardedFreeThrows.OneAndOne)
         {
             // Only the first throw linked to the foul is checked, and having none counts the same
             // as a miss.
@@ -255,7 +251,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
 
         if (freeThrow.PointsFromTurnover)
         {
-            qualifiers.Add(FreeThrowQualifier.PointsOffTurnover);
+            qualifiers.Add(FreeThrowQualifier.FromTurnover);
         }
 
         return qualifiers.ToArray();

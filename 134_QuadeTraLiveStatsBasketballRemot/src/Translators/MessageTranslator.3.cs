@@ -13,7 +13,6 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Particip
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.State;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.States;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.States.Models;
-using QuadeTra.LiveStats.RemoteData.Translators;
 using MatchState.Platform.Ingestion.Contracts.Basketball;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Common;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Participations;
@@ -74,7 +73,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             yield return MapStatusChange(
                 @event.ActionId.Value,
                 gameValue.GameState,
-                BasketballMatchStatusChange.MatchStatusType.Closed,
+                BasketballMatchStatusChange.MatchStatusType.Finished,
                 actionModel
             );
         }
@@ -96,7 +95,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             yield return MapStatusChange(
                 @event.ActionId.Value,
                 gameValue.GameState,
-                BasketballMatchStatusChange.MatchStatusType.Closed,
+                BasketballMatchStatusChange.MatchStatusType.EarlyEnd,
                 actionModel
             );
         }
@@ -118,7 +117,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             yield return MapStatusChange(
                 @event.ActionId.Value,
                 gameValue.GameState,
-                BasketballMatchStatusChange.MatchStatusType.Closed,
+                BasketballMatchStatusChange.MatchStatusType.EarlyEnd,
                 actionModel
             );
         }
@@ -140,7 +139,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             yield return MapStatusChange(
                 @event.ActionId.Value,
                 gameValue.GameState,
-                BasketballMatchStatusChange.MatchStatusType.Closed,
+                BasketballMatchStatusChange.MatchStatusType.Finished,
                 actionModel
             );
         }
@@ -156,7 +155,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             var statusChange = MapStatusChange(
                 @event,
                 gameValue.GameState,
-                BasketballMatchStatusChange.MatchStatusType.Suspended
+                BasketballMatchStatusChange.MatchStatusType.Interrupted
             );
 
             if (statusChange is null)
@@ -176,7 +175,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             var statusChange = MapStatusChange(
                 @event,
                 gameValue.GameState,
-                BasketballMatchStatusChange.MatchStatusType.Canceled
+                BasketballMatchStatusChange.MatchStatusType.Cancelled
             );
 
             if (statusChange is null)
@@ -404,7 +403,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                 select MapActionParticipant(
                     player,
                     value,
-                    ParticipantType.Participation
+                    ParticipantType.Participant
                 )
             );
 

@@ -15,28 +15,19 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.State;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Stats;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.States.Models;
 using QuadeTra.LiveStats.RemoteData.Publisher;
-using QuadeTra.LiveStats.RemoteData.Publisher.Translators;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Common;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Fouls;
-using MatchState.Platform.Ingestion.Contracts.Basketball.GameClocks;
 using MatchState.Platform.Ingestion.Contracts.Basketball.PeriodTransitions;
 using MatchState.Platform.Ingestion.Contracts.Basketball.PossessionArrowChanges;
 using MatchState.Platform.Ingestion.Contracts.Basketball.PossessionChanges;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Reliability;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Rebounds;
-using MatchState.Platform.Ingestion.Contracts.Basketball.TimeoutStoppages;
 using ActionBase = QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
 using BasketballEvent = MatchState.Platform.Ingestion.Contracts.Basketball.BasketballEvent;
-using ClockStatus = MatchState.Platform.Ingestion.Contracts.Basketball.Common.ClockStatus;
-using ClockType = MatchState.Platform.Ingestion.Contracts.Basketball.Common.ClockType;
-using FreeThrowTrialEvent = MatchState.Platform.Ingestion.Contracts.Basketball.FreeThrows.FreeThrowTrialEvent;
+using Period = MatchState.Platform.Ingestion.Contracts.Basketball.Common.Period;
 using PeriodTransitionEvent = MatchState.Platform.Ingestion.Contracts.Basketball.PeriodTransitions.PeriodTransitionEvent;
-using StoppageEvent = MatchState.Platform.Ingestion.Contracts.Basketball.Stoppages.StoppageEvent;
-using StoppageType = MatchState.Platform.Ingestion.Contracts.Basketball.Stoppages.StoppageType;
-using TimeoutStoppageEvent = MatchState.Platform.Ingestion.Contracts.Basketball.TimeoutStoppages.TimeoutStoppageEvent;
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 {
@@ -101,8 +92,8 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                                     Status = MapPeriodStatus(periodAction.PeriodStatus),
                                     Number = periodAction.PeriodTime.Period.Number,
                                     Type = periodAction.PeriodTime.Period.IsOvertime
-                                               ? PeriodType.OverTime
-                                               : PeriodType.RegularPeriod
+                                               ? PeriodType.Overtime
+                                               : PeriodType.Regular
                                 },
                        Audit = new AuditFields
                                {
@@ -284,16 +275,16 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 
         /// <summary>
         /// The four patterns cover every combination of the two flags. Defensive and dead-ball
-        /// together map to DB_DEF, and offensive and dead-ball together map to DB_OFF.
+        /// together map to DefensiveDeadBall, and offensive and dead-ball together map to OffensiveDeadBall.
         /// </summary>
         private static ReboundType MapReboundType(ReboundModel rebound)
         {
             return rebound switch
                    {
-                       { IsDefensive: true, IsDeadBall: false } => ReboundType.DEF,
-                       { IsDefensive: true, IsDeadBall: true } => ReboundType.DB_DEF,
-                       { IsDefensive: false, IsDeadBall: true } => ReboundType.DB_OFF,
-                       { IsDefensive: false, IsDeadBall: false } => ReboundType.OFF
+                       { IsDefensive: true, IsDeadBall: false } => ReboundType.Defensive,
+                       { IsDefensive: true, IsDeadBall: true } => ReboundType.DefensiveDeadBall,
+                       { IsDefensive: false, IsDeadBall: true } => ReboundType.OffensiveDeadBall,
+                       { IsDefensive: false, IsDeadBall: false } => ReboundType.Offensive
                    };
         }
 

@@ -3,22 +3,17 @@ using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Periods;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Period;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.State.Models.Common;
 using QuadeTra.LiveStats.DataContracts;
 using Microsoft.Extensions.Logging;
 using ShotQualifier = MatchState.Platform.Ingestion.Contracts.Basketball.Shots.ShotQualifier;
 using ShotType = MatchState.Platform.Ingestion.Contracts.Basketball.Shots.ShotType;
-using MediaDebugInfo = MatchState.Platform.Ingestion.Contracts.Basketball.Common.MediaDebugInfo;
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 {
@@ -197,12 +192,12 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 
             if (fieldGoal.PointsFromTurnover is bool pointsFromTurnover && pointsFromTurnover)
             {
-                qualifiers.Add(ShotQualifier.PointsOffTurnover);
+                qualifiers.Add(ShotQualifier.FromTurnover);
             }
 
-            if (fieldGoal.FieldLocation.Area == CourtAreaDto.InPaint)
+            if (fieldGoal.FieldLocation.Area == CourtAreaDto.InThePaint)
             {
-                qualifiers.Add(ShotQualifier.InPaint);
+                qualifiers.Add(ShotQualifier.PointsInThePaint);
             }
 
             // A block is flagged only when NoBlock is explicitly false; a null NoBlock (undecided)
@@ -228,7 +223,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                 var item = MapActionParticipant(
                     fieldGoal,
                     value,
-                    MatchState.Platform.Ingestion.Contracts.Basketball.Common.ParticipantType.PlayerWithAssistOnBasketScored);
+                    MatchState.Platform.Ingestion.Contracts.Basketball.Common.ParticipantType.Shooter);
 
                 if (item is not null)
                 {
@@ -243,7 +238,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                 var item = MapActionParticipant(
                     fieldGoal.Assist,
                     value,
-                    MatchState.Platform.Ingestion.Contracts.Basketball.Common.ParticipantType.PlayerAssistedOnBasketMade);
+                    MatchState.Platform.Ingestion.Contracts.Basketball.Common.ParticipantType.Assister);
 
                 if (item is not null)
                 {
@@ -258,7 +253,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                 var item = MapActionParticipant(
                     fieldGoal.Block,
                     value,
-                    MatchState.Platform.Ingestion.Contracts.Basketball.Common.ParticipantType.BlockedByPlayerOnBasketMiss);
+                    MatchState.Platform.Ingestion.Contracts.Basketball.Common.ParticipantType.Blocker);
 
                 if (item is not null)
                 {
@@ -290,19 +285,15 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 
 
         /// <summary>
-        /// Unknown maps to null (no shot type sent), while any subtype not listed falls back to
-        /// ShotAttempt. Several subtypes share a target: NormalFreeThrow and Jumping both give
-        /// NormalJumpShot, and SpinningFreeThrow and Spin both give SpinningJumpShotFree.
+        /// None maps to null (no shot type sent), while any subtype not listed falls back to
+        /// Unknown. FadeAway and FadeAwayJumpShot both give Fadeaway.
         /// </summary>
         private static ShotType? MapShotType(FieldGoalSubtype type)
         {
             switch (type)
             {
-                case FieldGoalSubtype.Unknown:
+                case FieldGoalSubtype.None:
                     return null;
-
-                case FieldGoalSubtype.MidPost:
-                    return ShotType.MidPostJumpShot;
 
                 case FieldGoalSubtype.Dunk:
                     return ShotType.Dunk;
@@ -310,56 +301,56 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                 case FieldGoalSubtype.Layup:
                     return ShotType.Layup;
 
-                case FieldGoalSubtype.OpenCourtShot:
-                    return ShotType.DepthShotJumpShotFromCourt;
+                case FieldGoalSubtype.JumpShot:
+                    return ShotType.JumpShot;
 
-                case FieldGoalSubtype.NormalFreeThrow:
-                    return ShotType.NormalJumpShot;
+                case FieldGoalSubtype.AlleyOop:
+                    return ShotType.AlleyOop;
 
-                case FieldGoalSubtype.SpinningFreeThrow:
-                    return ShotType.SpinningJumpShotFree;
+                case FieldGoalSubtype.FadeAway:
+                    return ShotType.Fadeaway;
 
-                case FieldGoalSubtype.Running:
-                    return ShotType.RunningShot;
+                case FieldGoalSubtype.FadeAwayJumpShot:
+                    return ShotType.Fadeaway;
 
-                case FieldGoalSubtype.Jumping:
-                    return ShotType.NormalJumpShot;
-
-                case FieldGoalSubtype.Floater:
-                    return ShotType.FloatingJumpShotFromCourt;
-
-                case FieldGoalSubtype.DrivingFloaterFromDirectlyUnderTheHoop:
-                    return ShotType.FloatingJumpShotUnderTheHoop;
-
-                case FieldGoalSubtype.DrivingFloater:
+                case FieldGoalSubtype.FloatingJumpShot:
                     return ShotType.FloatingJumpShot;
 
-                case FieldGoalSubtype.Fade:
-                    return ShotType.FadeAwayJumpShot;
+                case FieldGoalSubtype.TurnaroundJumpShot:
+                    return ShotType.TurnaroundJumpShot;
 
-                case FieldGoalSubtype.Skyhook:
-                    return ShotType.SkyHook;
+                case FieldGoalSubtype.StepBackJumpShot:
+                    return ShotType.StepbackJumpShot;
 
-                case FieldGoalSubtype.TripleThreat:
-                    return ShotType.TipIn;
+                case FieldGoalSubtype.PullUpJumpShot:
+                    return ShotType.PullupJumpShot;
 
-                case FieldGoalSubtype.Hook:
-                    return ShotType.Hook;
+                case FieldGoalSubtype.HookShot:
+                    return ShotType.HookShot;
 
-                case FieldGoalSubtype.Pivot:
-                    return ShotType.PivotShot;
+                case FieldGoalSubtype.DrivingLayup:
+                    return ShotType.DrivingLayup;
 
-                case FieldGoalSubtype.Turnaround:
-                    return ShotType.TurnAroundShot;
+                case FieldGoalSubtype.WrongBasket:
+                    return ShotType.WrongBasket;
 
-                case FieldGoalSubtype.Baked:
-                    return ShotType.CurlShot;
+                case FieldGoalSubtype.ReverseLayup:
+                    return ShotType.ReverseLayup;
 
-                case FieldGoalSubtype.Spin:
-                    return ShotType.SpinningJumpShotFree;
+                case FieldGoalSubtype.EuroStep:
+                    return ShotType.EuroStep;
+
+                case FieldGoalSubtype.AlleyOopDunk:
+                    return ShotType.AlleyOopDunk;
+
+                case FieldGoalSubtype.TipInDunk:
+                    return ShotType.TipInDunk;
+
+                case FieldGoalSubtype.TipInLayup:
+                    return ShotType.TipInLayup;
 
                 default:
-                    return MatchState.Platform.Ingestion.Contracts.Basketball.Shots.ShotType.ShotAttempt;
+                    return MatchState.Platform.Ingestion.Contracts.Basketball.Shots.ShotType.Unknown;
             }
         }
         

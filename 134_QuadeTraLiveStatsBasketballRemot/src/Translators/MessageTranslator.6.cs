@@ -1,47 +1,21 @@
 using MatchState.Platform.Ingestion.Contracts.Basketball;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Common;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Descriptions.Substitution;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Descriptions.Timeouts;
-using MatchState.Platform.Ingestion.Contracts.Basketball.LineUps;
-using MatchState.Platform.Ingestion.Contracts.Basketball.PlayerStats;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Rosters.PlayerActions;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Rosters.TeamActions;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Scoring;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Status;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Substitutions;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Timeouts;
-using MatchState.Platform.Ingestion.Contracts.Basketball.TradingCards;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.PlayerStats;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TeamSheet;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Substitution;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TimeOut;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Overtimes;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.TeamSheets;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Timeouts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.TradingCards;
 using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.DataCorrections;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Jumpballs;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Overtimes;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Quarters;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.ShootingStatistic;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TradingCard;
-using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.IdDecomposer;
-using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators.BasketballEventHandlers;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Stoppages;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.DataCorrections.PlayerStats;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Diagnostics;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Notations;
 
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators;
 
@@ -178,7 +152,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
         var opponentSubstitutionPredicate = GetOpponentSubstitutionPredicate(substitutionGroupId, teamId);
         // The lookup includes deleted actions so a removed opponent substitution can still serve
         // as the anchor. Last() throws when the opponent has no substitution in the group.
-        var lastSubstitution = actionLog.GetGameActions(opponentSubstitutionPredicate, deleted: true).Last();
+        var lastSubstitution = actionLog.GetGameActions(opponentSubstitutionPredicate, includeDisabled: true).Last();
 
         return new()
         {
@@ -248,7 +222,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
 
     private static ParticipantType ResolveParticipantType(SubstitutionModel substitutionModel)
     {
-        return substitutionModel.IsOut ? ParticipantType.OutPlayer : ParticipantType.InPlayer;
+        return substitutionModel.IsOut ? ParticipantType.SubstitutedOut : ParticipantType.SubstitutedIn;
     }
 
     private static SubstitutionModel[] ResolveSubstitutions(PlayerSubstitutionDto[] team, ActionLogValue actionLog)
@@ -273,14 +247,14 @@ public sealed partial class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// Any value other than Team1 or Team2 maps to Unknown, and the opponent predicate then matches
-    /// only substitutions recorded with the Unknown team.
+    /// Any value other than Team1 or Team2 maps to Unspecified, and the opponent predicate then matches
+    /// only substitutions recorded with the Unspecified team.
     /// </summary>
     private static TeamIdDto GetOpponentTeam(TeamIdDto teamId) => teamId switch
     {
         TeamIdDto.Team1 => TeamIdDto.Team2,
         TeamIdDto.Team2 => TeamIdDto.Team1,
-        _ => TeamIdDto.Unknown
+        _ => TeamIdDto.Unspecified
     };
 
     #region Timeouts

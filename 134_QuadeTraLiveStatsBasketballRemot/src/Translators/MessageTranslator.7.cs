@@ -1,49 +1,22 @@
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Basket.BasketScored;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Breaks;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameClock;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Officials;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.RemoteDataApi;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Stoppages;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Turnovers;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Bonus;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.ClockUpdates;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.HomeAwayPossessions;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Score;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shootout.Attempts;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.SinBin;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Substitution;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Timeout;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TimeOut;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Turnover;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Aggregators.Score;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.GameStats;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Lock.Models;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Rules.Models;
 using MatchState.Platform.Ingestion.Contracts.Basketball;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Attacks;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Common;
-using MatchState.Platform.Ingestion.Contracts.Basketball.GameFlow;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Modes;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Rules;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Scoring.Baskets;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Scoring.BoundaryFlags;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Scoring.BoundaryFlush;
-using MatchState.Platform.Ingestion.Contracts.Basketball.Scoring.Stats;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Substitutions;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Timeouts;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Turnovers;
 using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;
 using System.Diagnostics.CodeAnalysis;
 using QuadeTra.LiveStats.Basketball.Rulesets;
-using QuadeTra.LiveStats.Basketball.Rulesets.EnhancedFreeThrows.Models;
-using EventTypes = QuadeTra.LiveStats.Basketball.DataContracts.Events.EventTypes;
 namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 {
     public sealed partial class MessageTranslator : IMessageTranslator
@@ -57,10 +30,10 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
         private static TimeoutType? MapTimeoutType(TimeOutSubtype timeoutSubtype) =>
         timeoutSubtype switch
         {
-            TimeOutSubtype.TeamTimeoutScheduled => TimeoutType.LongTimeout,
-            TimeOutSubtype.TeamTimeoutShort => TimeoutType.ShortTimeout,
-            TimeOutSubtype.TelevisionTimeoutShort => TimeoutType.EquipmentTimeout,
-            TimeOutSubtype.TeamTimeoutUnscheduled => TimeoutType.CoachTimeout,
+            TimeOutSubtype.Full => TimeoutType.Full,
+            TimeOutSubtype.Short => TimeoutType.Short,
+            TimeOutSubtype.Officials => TimeoutType.Officials,
+            TimeOutSubtype.Commercial => TimeoutType.Commercials,
             _ => null
         };
 
@@ -267,7 +240,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             // mapped is dropped without failing the event.
             if (turnover.NoSteal == false)
             {
-                var participant = MapActionParticipant(turnover.Steal, value, ParticipantType.StolenBy);
+                var participant = MapActionParticipant(turnover.Steal, value, ParticipantType.Stealer);
 
                 if (participant is not null)
                 {
@@ -296,47 +269,56 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
         }
 
         /// <summary>
-        /// Only boundary-line and possession-lost turnovers qualify for a steal; every other
+        /// Only bad-pass and lost-ball turnovers qualify for a steal; every other
         /// subtype returns false.
         /// </summary>
         private static bool IsTurnoverApplicableForSteal(TurnoverSubtype type) =>
         type switch
         {
-            TurnoverSubtype.BoundaryLine => true,
-            TurnoverSubtype.PossessionLost => true,
+            TurnoverSubtype.BadPass => true,
+            TurnoverSubtype.LostBall => true,
             _ => false
         };
 
         /// <summary>
-        /// Paired subtypes that differ only by the end-line variant collapse into one feed type,
-        /// for example IllegalScreen and IllegalScreenEndLine both become IllegalScreen. Invalid
-        /// maps to null, leaving the type unset, while any subtype not listed maps to Unknown, so
-        /// newly added subtypes still publish with a type.
+        /// Subtypes that differ only by the rule that was broken collapse into one feed type, for
+        /// example OverAndBack and BackCourt both become BackCourt. None maps to null, leaving the
+        /// type unset, while any subtype not listed maps to Unknown, so newly added subtypes still
+        /// publish with a type.
         /// </summary>
         private static TurnoverType? MapTurnoverType(TurnoverSubtype type) =>
         type switch
         {
-            TurnoverSubtype.BackToBasketContactWithHandBody or
-            TurnoverSubtype.BackToBasketContactWithHandBodyEndLine => TurnoverType.BackToBasket,
-            TurnoverSubtype.IllegalScreen or
-                TurnoverSubtype.IllegalScreenEndLine => TurnoverType.IllegalScreen,
-            TurnoverSubtype.ThrowOutOfBounds or
-                TurnoverSubtype.ThrowOutOfBoundsEndLine => TurnoverType.ThrowOut,
-            TurnoverSubtype.ThrowOutOfBoundsViolationAtEndline => TurnoverType.ThrowOutViolation,
-            TurnoverSubtype.BoundaryLine => TurnoverType.Boundary,
-            TurnoverSubtype.PossessionLost => TurnoverType.PossessionLost,
-            TurnoverSubtype.TravellingCausedByHand => TurnoverType.TravellingCausedByHand,
-            TurnoverSubtype.TravellingCausedByWalking => TurnoverType.TravellingCausedByWalking,
-            TurnoverSubtype.Double => TurnoverType.Double,
-            TurnoverSubtype.OverTheBackCourtKick => TurnoverType.OverTheBackCourtKick,
-            TurnoverSubtype.ObstructingFreeThrow or TurnoverSubtype.ObstructingFreeThrowEndLine => TurnoverType.ObstructingFreeThrow,
-            TurnoverSubtype.ThrowInOrKickOutOfBounds => TurnoverType.ThrowInOrKickOutOfBounds,
-            TurnoverSubtype.BackToBasketContactWithLeg => TurnoverType.BackToBasketContactWithLeg,
-            TurnoverSubtype.BackToBasketContactWithArm => TurnoverType.BackToBasketContactWithArm,
-            TurnoverSubtype.IllegalScreenWithUnknownReason => TurnoverType.IllegalScreenWithUnknownReason,
-            TurnoverSubtype.Invalid => null,
+            TurnoverSubtype.OverAndBack or
+                TurnoverSubtype.BackCourt => TurnoverType.BackCourt,
+            TurnoverSubtype.Sec8 or
+                TurnoverSubtype.Sec10BackCourt => TurnoverType.BackCourtTimeViolation,
+            TurnoverSubtype.ShotClock or
+                TurnoverSubtype.Sec24 => TurnoverType.ShotClock,
+            TurnoverSubtype.OutOfBounds or
+                TurnoverSubtype.PlayerOutOfBounds => TurnoverType.OutOfBounds,
+            TurnoverSubtype.BallHandling or
+                TurnoverSubtype.LostBall => TurnoverType.BallHandling,
+            TurnoverSubtype.DoubleDribble or
+                TurnoverSubtype.Dribbling => TurnoverType.DoubleDribble,
+            TurnoverSubtype.BadPass => TurnoverType.BadPass,
+            TurnoverSubtype.Sec5 => TurnoverType.FiveSeconds,
+            TurnoverSubtype.Sec3 => TurnoverType.ThreeSeconds,
+            TurnoverSubtype.LaneViolation => TurnoverType.FreeThrowLaneViolation,
+            TurnoverSubtype.JumpBall => TurnoverType.JumpBall,
+            TurnoverSubtype.Offensive => TurnoverType.Offensive,
+            TurnoverSubtype.OffensiveGoalTending => TurnoverType.OffensiveGoalTending,
+            TurnoverSubtype.Travel => TurnoverType.Travel,
+            TurnoverSubtype.Other => TurnoverType.Other,
+            TurnoverSubtype.None => null,
             _ => TurnoverType.Unknown
         };
+
+        /// <summary>
+        /// A turnover counts as completed once its follow-up is decided, that is once NoSteal is
+        /// set either way.
+        /// </summary>
+        private static bool IsTurnoverCompleted(TurnoverModel turnover) => turnover.NoSteal is not null;
 
         #endregion
     }

@@ -36,7 +36,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
 
         // Participants that map to null are dropped, so the result can be empty but never holds a
         // null entry.
-        var participant = MapActionParticipant(freeThrow, value, ParticipantType.ShootingPlayer);
+        var participant = MapActionParticipant(freeThrow, value, ParticipantType.Shooter);
         if (participant is not null)
         {
             participants.Add(participant);
@@ -48,7 +48,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
         {
             if (freeThrow.NoAssist == false)
             {
-                var assistParticipant = MapActionParticipant(freeThrow.Assist, value, ParticipantType.AssistingPlayer);
+                var assistParticipant = MapActionParticipant(freeThrow.Assist, value, ParticipantType.Assister);
                 if (assistParticipant is not null)
                 {
                     participants.Add(assistParticipant);
@@ -87,16 +87,16 @@ public sealed partial class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// True as soon as one item has a plain, technical or other free-throw subtype; an empty list
-    /// and any other subtype give false.
+    /// True as soon as one item is the last throw of its set (1 of 1, 2 of 2 or 3 of 3); an empty
+    /// list and any other subtype give false.
     /// </summary>
     private static bool ContainsLastFreeThrow(List<FreeThrowModel> freeThrows)
     {
         foreach (var freeThrow in freeThrows)
         {
-            if (freeThrow.Subtype is FreeThrowSubtype.FreeThrow
-                                     or FreeThrowSubtype.TechnicalFreeThrow
-                                     or FreeThrowSubtype.OtherFreeThrow)
+            if (freeThrow.Subtype is FreeThrowSubtype.Throw1Of1
+                                     or FreeThrowSubtype.Throw2Of2
+                                     or FreeThrowSubtype.Throw3Of3)
             {
                 return true;
             }
@@ -149,11 +149,9 @@ public sealed partial class MessageTranslator : IMessageTranslator
 
     private static IEnumerable<ChallengeEvent> MapHeadCoachChallenge(HeadCoachChallengeModel challenge, ActionLogValue value)
     {
-        var challengerCompetitor = MapCompetitor(challenge.Coach?.TeamId, value);
-        // An instant-review challenge with no subtype gets no head-coach participant; every other
-        // challenge asserts the participant is non-null, so a null here goes into the array
-        // unchecked.
-        var isInstantReviewChallenge = challenge is { Type: HeadCoachChallengeType.InstantReview, Subtype: null };
+        var challengerCompetitor = MapCompetitor(challenge.TeamId, value);
+        // A challenge with no recorded person gets no participant.
+        var participant = MapActionParticipant(challenge, value, ParticipantType.Participant);
 
         // Start and end clock are the same instant, because a challenge is recorded at a single
         // point in the period.
@@ -166,51 +164,40 @@ public sealed partial class MessageTranslator : IMessageTranslator
             Attributes = new ChallengeAttributes
             {
                 IsCompleted = challenge.Outcome != null,
+                Outcome = MapChallengeOutcome(challenge.Outcome),
+                Reason = MapChallengeReason(challenge.SubType),
             },
             Competitor = challengerCompetitor,
             Competitors = challengerCompetitor is null ? [] : [challengerCompetitor],
-            Participants = isInstantReviewChallenge ? [] : [MapActionParticipant(challenge, value, ParticipantType.HeadCoach)!],
+            Participants = participant is null ? [] : [participant],
             Period = MapPeriod(challenge.InGameTime.Period),
             Audit = MapAuditFields(challenge.Metadata),
-            Outcome = MapChallengeOutcome(challenge.Outcome),
-            Reason = MapChallengeReason(challenge.Subtype),
         };
 
         yield return basicEvent;
-
-        // Only a Success outcome credits the challenger when the review event is built; a Failure,
-        // any unlisted outcome or no outcome yet all pass false.
-        var challengerScoresAfterReview = challenge.Outcome == HeadCoachChallengeOutcome.Success;
-        // The review event is optional: it is yielded only when Create returns non-null, so a
-        // challenge can produce one or two events.
-        if (Create(basicEvent, challengerScoresAfterReview, challengerCompetitor, null, challenge.Review, value) is { } reviewChallengeEvent)
-        {
-            yield return reviewChallengeEvent;
-        }
     }
 
     private static ChallengeOutcome? MapChallengeOutcome(HeadCoachChallengeOutcome? outcome)
         => outcome switch
         {
             null => null,
-            HeadCoachChallengeOutcome.Success => ChallengeOutcome.ReviewSuccess,
-            HeadCoachChallengeOutcome.Failure => ChallengeOutcome.ReviewFailure,
-            _ => ChallengeOutcome.ReviewInconclusive,
+            HeadCoachChallengeOutcome.Successful => ChallengeOutcome.Successful,
+            HeadCoachChallengeOutcome.Unsuccessful => ChallengeOutcome.Unsuccessful,
+            _ => ChallengeOutcome.Unknown,
         };
     private static ChallengeReason? MapChallengeReason(HeadCoachChallengeSubType? subType)
         => subType switch
         {
             null => null,
-            HeadCoachChallengeSubType.InvalidRuleInterpretation => ChallengeReason.OfficialAppliesRuleIncorrectly,
-            HeadCoachChallengeSubType.OutOfBoundsRulingReview => ChallengeReason.OfficialRulingOutOfBoundsIncorrect,
-            HeadCoachChallengeSubType.PlayingTime => ChallengeReason.CoachDisputesPlayingTime,
-            HeadCoachChallengeSubType.PointValue => ChallengeReason.OfficialRulingPointValueIncorrect,
-            HeadCoachChallengeSubType.ShotClockRuling => ChallengeReason.OfficialRulingOnShotClockIncorrect,
-            HeadCoachChallengeSubType.TwoPointOrThreePointAttemptDispute => ChallengeReason.CoachDisputesTwoOrThreePointAttempt,
-            HeadCoachChallengeSubType.Correctable => ChallengeReason.JumpBallRulingNotCorrectable,
-            HeadCoachChallengeSubType.Other => ChallengeReason.Other,
-            HeadCoachChallengeSubType.DelayOfGameDispute => ChallengeReason.CoachDisputesDelayOfGame ,
-            _ => ChallengeReason.Other,
+            HeadCoachChallengeSubType.GameOrShotClock => ChallengeReason.Clock,
+            HeadCoachChallengeSubType.TwoPoints => ChallengeReason.TwoPoints,
+            HeadCoachChallengeSubType.ThreePoints => ChallengeReason.ThreePoints,
+            HeadCoachChallengeSubType.FreeThrowShooter => ChallengeReason.FreeThrowShooter,
+            HeadCoachChallengeSubType.OutOfBounds => ChallengeReason.OutOfBounds,
+            HeadCoachChallengeSubType.Foul => ChallengeReason.Foul,
+            HeadCoachChallengeSubType.GoalTendingOrBasketInterference => ChallengeReason.GoalTending,
+            HeadCoachChallengeSubType.InvolvementInActOfViolence => ChallengeReason.Violence,
+            _ => ChallengeReason.Unknown,
         };
 
     private static IEnumerable<BasketballEvent> Create(JumpBallRecoveredEventDto @event, RemoteDataValue e, GameValue actionLogValue) =>
@@ -262,12 +249,12 @@ public sealed partial class MessageTranslator : IMessageTranslator
         // still publishes the winner alone.
         if (jumpBall.Won?.Player is not null)
         {
-            var participant = MapActionParticipant(jumpBall.Won, value, ParticipantType.JumpballWinner);
+            var participant = MapActionParticipant(jumpBall.Won, value, ParticipantType.WonBy);
             if (participant != null) participants.Add(participant);
         }
         if (jumpBall.Lost?.Player is not null)
         {
-            var participant = MapActionParticipant(jumpBall.Lost, value, ParticipantType.JumpballLoser);
+            var participant = MapActionParticipant(jumpBall.Lost, value, ParticipantType.LostBy);
             if (participant != null) participants.Add(participant);
         }
 

@@ -87,15 +87,15 @@ public sealed partial class MessageTranslator : IMessageTranslator
         long playerId = foul.Player.Id.LiveStatsId;
 
         List<FoulModel> playerFouls = gameValue.ActionLog.GetGameActions<FoulModel>(
-            x => x.Player?.Id.LiveStatsId == playerId && !x.IsDeleted,
-            includeDeletedActions: false);
+            x => x.Player?.Id.LiveStatsId == playerId && !x.IsDisabled,
+            includeDisabled: false);
 
         EjectionReason reason = GetEjectionReason(gameValue.FixtureId, playerId, playerFouls, gameValue);
 
         // Ejections are keyed by LiveStats player id, so each player has at most one published
         // ejection at a time.
         bool hasExistingEjection = value.Ejections.ContainsKey(playerId);
-        bool shouldHaveEjection = reason != EjectionReason.NoReason;
+        bool shouldHaveEjection = reason != EjectionReason.None;
 
         // The player's latest non-deleted foul carries the ejection; if none remain it falls back
         // to the incoming foul, which is only used for the delete path.
@@ -235,27 +235,27 @@ public sealed partial class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// DisqualifyingFoul, FlagrantType2 and Fighting map to Disqualifying; every other non-empty
-    /// reason counts as Accumulated.
+    /// Disqualified, FlagrantTwo and Fighting map to Disqualification; every other non-empty
+    /// reason counts as FouledOut.
     /// </summary>
     private static EjectionType MapEjectionType(EjectionReason reason)
     {
-        if (reason is EjectionReason.NoReason)
+        if (reason is EjectionReason.None)
         {
             return EjectionType.Unknown;
         }
 
-        if (reason is EjectionReason.DisqualifyingFoul or EjectionReason.FlagrantType2 or EjectionReason.Fighting)
+        if (reason is EjectionReason.Disqualified or EjectionReason.FlagrantTwo or EjectionReason.Fighting)
         {
-            return EjectionType.Disqualifying;
+            return EjectionType.Disqualification;
         }
 
-        return EjectionType.Accumulated;
+        return EjectionType.FouledOut;
     }
 
     /// <summary>
-    /// Role is Other only when the fouling person is a non-deleted team member of official type and
-    /// not listed as a player; all other cases, including unknown teams, give Opponent.
+    /// Role is Coach only when the fouling person is a non-deleted team member of coach type and
+    /// not listed as a player; all other cases, including unknown teams, give Player.
     /// </summary>
     private static ParticipantRole MapEjectionParticipantRole(FoulModel foul, GameValue gameValue)
     {
@@ -263,31 +263,31 @@ public sealed partial class MessageTranslator : IMessageTranslator
 
         SharedAggregators.Setups.Models.TeamModel? teamModel = foul.TeamId switch
         {
-            TeamIdDto.TeamOne => gameValue.GameSetup.TeamOne,
-            TeamIdDto.TeamTwo => gameValue.GameSetup.TeamTwo,
+            TeamIdDto.Team1 => gameValue.GameSetup.TeamOne,
+            TeamIdDto.Team2 => gameValue.GameSetup.TeamTwo,
             _ => null
         };
 
         if (teamModel is null)
         {
-            return ParticipantRole.Opponent;
+            return ParticipantRole.Player;
         }
 
         bool isPlayer = teamModel.Players.Any(p => p.Id.LiveStatsId == fouledPersonId);
 
         if (isPlayer)
         {
-            return ParticipantRole.Opponent;
+            return ParticipantRole.Player;
         }
 
         TeamMemberInfoDtoV2? member = teamModel.Members.FirstOrDefault(m => !m.IsDeleted && m.Id.LiveStatsId == fouledPersonId);
 
-        if (member?.Type is TeamMemberTypeDto.Official or TeamMemberTypeDto.FaceToFaceOfficial)
+        if (member?.Type is TeamMemberTypeDto.Coach or TeamMemberTypeDto.AssistantCoach)
         {
-            return ParticipantRole.Other;
+            return ParticipantRole.Coach;
         }
 
-        return ParticipantRole.Opponent;
+        return ParticipantRole.Player;
     }
 
     private static Participant[] MapEjectionParticipants(FoulModel foul, ActionLogValue value)
@@ -299,7 +299,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
             Participant? participant = MapActionParticipant(
                 foul,
                 value,
-                ParticipantType.FouledPlayer);
+                ParticipantType.Ejected);
 
             if (participant is not null)
             {

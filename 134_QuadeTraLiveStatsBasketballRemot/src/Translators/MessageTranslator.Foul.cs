@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Shot;
@@ -131,8 +132,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
         }
 
         /// <summary>
-        /// The fouling player goes first as the offensive participant, then the fouled player as
-        /// the defensive one. Either is skipped if it is absent or can't be mapped.
+        /// The fouling player goes first as FoulBy, then the fouled player as FoulOn. Either is skipped if it is absent or can't be mapped.
         /// </summary>
         private static Participant[] MapFoulParticipants(FoulModel foul, SharedAggregators.ActionLogs.ActionLogValue actionLogValue)
         {
@@ -140,7 +140,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 
             if (foul.Player is not null)
             {
-                var playerParticipant = MapActionParticipant(foul, actionLogValue, ParticipantType.Off);
+                var playerParticipant = MapActionParticipant(foul, actionLogValue, ParticipantType.FoulBy);
                 if (playerParticipant is not null)
                 {
                     participants.Add(playerParticipant);
@@ -150,7 +150,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             // When NoFoulOn is set, FoulOn is not read at all.
             if (foul.NoFoulOn is false)
             {
-                var foulOnParticipant = MapActionParticipant(foul.FoulOn, actionLogValue, ParticipantType.Def);
+                var foulOnParticipant = MapActionParticipant(foul.FoulOn, actionLogValue, ParticipantType.FoulOn);
                 if (foulOnParticipant is not null)
                 {
                     participants.Add(foulOnParticipant);
@@ -162,151 +162,156 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
 
         /// <summary>
         /// Each switch below checks the subtype on its own, so one subtype can pick up several
-        /// qualifiers. For example, OneAndOneBonus adds both FreeThrows and ShootingFoul. The order
-        /// of the switches fixes the order of the qualifiers in the output.
+        /// qualifiers. For example, ClassBCoachTechnical adds both ClassB and Coach. The order of
+        /// the switches fixes the order of the qualifiers in the output.
         /// </summary>
         private FoulQualifier[] MapQualifiers(FoulModel foul, GameValue gameValue)
         {
             var qualifiers = new List<FoulQualifier>();
 
-            // Compensated depends only on the flag, not the subtype, so it can be combined with
-            // any of the subtype qualifiers below.
+            // A compensated foul cancels its free throws; this depends only on the flag, not the
+            // subtype, so it can be combined with any of the subtype qualifiers below.
             if (foul.IsCompensated)
             {
-                qualifiers.Add(FoulQualifier.Compensated);
+                qualifiers.Add(FoulQualifier.CancelledFreeThrows);
             }
 
             switch (foul.Subtype)
             {
-                case ActionSubtypeDto.Holding:
-                case ActionSubtypeDto.Tripping:
-                case ActionSubtypeDto.Opt2TechOnTripping:
-                case ActionSubtypeDto.HoldingOnFreeThrow:
-                    qualifiers.Add(FoulQualifier.Blocking);
+                case ActionSubtypeDto.Shooting:
+                case ActionSubtypeDto.UnsportsmanlikeShooting:
+                case ActionSubtypeDto.DisqualifyingShooting:
+                case ActionSubtypeDto.FlagrantShooting:
+                case ActionSubtypeDto.DisruptiveShooting:
+                    qualifiers.Add(FoulQualifier.Shooting);
                     break;
-            }
 
-            switch (foul.Subtype)
-            {
-                case ActionSubtypeDto.LooseBallOffensive:
-                case ActionSubtypeDto.OffensiveFreeThrowInterference:
-                case ActionSubtypeDto.Opt2TechOnOffensiveFreeThrowInterference:
+                case ActionSubtypeDto.NonShooting:
+                    qualifiers.Add(FoulQualifier.NonShooting);
+                    break;
+
+                case ActionSubtypeDto.Offensive:
                     qualifiers.Add(FoulQualifier.Offensive);
                     break;
 
-                case ActionSubtypeDto.LooseBallDefensive:
-                case ActionSubtypeDto.DefensiveFreeThrowInterference:
-                case ActionSubtypeDto.Opt2TechOnDefensiveFreeThrowInterference:
-                    qualifiers.Add(FoulQualifier.Defensive);
+                case ActionSubtypeDto.LooseBall:
+                    qualifiers.Add(FoulQualifier.LooseBall);
                     break;
             }
 
             switch (foul.Subtype)
             {
-                case ActionSubtypeDto.Flagrant0:
+                case ActionSubtypeDto.ClassATechnical:
+                case ActionSubtypeDto.ClassACoachTechnical:
+                case ActionSubtypeDto.ClassABenchTechnical:
+                    qualifiers.Add(FoulQualifier.ClassA);
+                    break;
+
+                case ActionSubtypeDto.ClassBTechnical:
+                case ActionSubtypeDto.ClassBCoachTechnical:
+                case ActionSubtypeDto.ClassBBenchTechnical:
+                    qualifiers.Add(FoulQualifier.ClassB);
+                    break;
+
+                case ActionSubtypeDto.DoublePersonal:
+                case ActionSubtypeDto.DoubleTechnical:
+                case ActionSubtypeDto.DoubleCoachTechnical:
+                case ActionSubtypeDto.DoubleBenchTechnical:
+                    qualifiers.Add(FoulQualifier.Double);
+                    break;
+            }
+
+            switch (foul.Subtype)
+            {
+                case ActionSubtypeDto.BenchTechnical:
+                case ActionSubtypeDto.BenchTechnicalCategory1:
+                case ActionSubtypeDto.ClassABenchTechnical:
+                case ActionSubtypeDto.ClassBBenchTechnical:
+                case ActionSubtypeDto.DoubleBenchTechnical:
+                    qualifiers.Add(FoulQualifier.Bench);
+                    break;
+
+                case ActionSubtypeDto.CoachTechnical:
+                case ActionSubtypeDto.CoachTechnicalCategory1:
+                case ActionSubtypeDto.CoachDisqualifying:
+                case ActionSubtypeDto.ClassACoachTechnical:
+                case ActionSubtypeDto.ClassBCoachTechnical:
+                case ActionSubtypeDto.DoubleCoachTechnical:
+                case ActionSubtypeDto.DirectCoachTechnical:
+                case ActionSubtypeDto.IndirectCoachTechnical:
+                    qualifiers.Add(FoulQualifier.Coach);
+                    break;
+            }
+
+            switch (foul.Subtype)
+            {
+                case ActionSubtypeDto.DirectCoachTechnical:
+                    qualifiers.Add(FoulQualifier.Direct);
+                    break;
+
+                case ActionSubtypeDto.IndirectCoachTechnical:
+                    qualifiers.Add(FoulQualifier.Indirect);
+                    break;
+
+                case ActionSubtypeDto.AdministrativeTechnical:
+                    qualifiers.Add(FoulQualifier.Administrative);
+                    break;
+
+                case ActionSubtypeDto.ContactDeadBallTechnical:
+                    qualifiers.Add(FoulQualifier.ContactDeadBall);
+                    break;
+
+                case ActionSubtypeDto.TechnicalLifting:
+                    qualifiers.Add(FoulQualifier.Lifting);
+                    break;
+
+                case ActionSubtypeDto.DelayHuddlesBenchTechnical:
+                case ActionSubtypeDto.DelayCourtNotReadyBenchTechnical:
+                case ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical:
+                case ActionSubtypeDto.DelayInterferingWithBallBenchTechnical:
+                case ActionSubtypeDto.FakingBeingFouledBenchTechnical:
+                case ActionSubtypeDto.ExcessiveTimeoutTechnical:
+                case ActionSubtypeDto.TooManyPlayersParticipatingTechnical:
+                    qualifiers.Add(FoulQualifier.Delay);
+                    break;
+
+                case ActionSubtypeDto.Fighting:
+                case ActionSubtypeDto.FightingActiveInvolvement:
+                case ActionSubtypeDto.FightingLeavingBenchArea:
+                    qualifiers.Add(FoulQualifier.Fighting);
+                    break;
+            }
+
+            switch (foul.Subtype)
+            {
+                case ActionSubtypeDto.TechnicalCategory1:
+                case ActionSubtypeDto.BenchTechnicalCategory1:
+                case ActionSubtypeDto.CoachTechnicalCategory1:
+                    qualifiers.Add(FoulQualifier.Category1);
+                    break;
+
+                case ActionSubtypeDto.TechnicalCategory2:
+                    qualifiers.Add(FoulQualifier.Category2);
+                    break;
+
+                case ActionSubtypeDto.Flagrant:
+                case ActionSubtypeDto.FlagrantShooting:
                 case ActionSubtypeDto.Flagrant1:
                 case ActionSubtypeDto.Flagrant2:
-                case ActionSubtypeDto.Technical:
-                case ActionSubtypeDto.Opt2TechOnTripping:
-                case ActionSubtypeDto.Opt2TechOnIllegalScreen:
-                case ActionSubtypeDto.Opt2TechOnOffensiveFreeThrowInterference:
-                case ActionSubtypeDto.Opt2TechOnDefensiveFreeThrowInterference:
-                    qualifiers.Add(FoulQualifier.Personal);
+                case ActionSubtypeDto.Flagrant2Technical:
+                    qualifiers.Add(FoulQualifier.Flagrant);
+                    break;
+
+                case ActionSubtypeDto.Disruptive:
+                case ActionSubtypeDto.DisruptiveShooting:
+                    qualifiers.Add(FoulQualifier.Disruptive);
                     break;
             }
 
-            switch (foul.Subtype)
+            // A foul awarded as one-and-one gets OneAndOne whatever its subtype.
+            if (foul.AwardedFreeThrowsCount == AwardedFreeThrows.OneAndOne)
             {
-                case ActionSubtypeDto.OffendedOnDirectAction:
-                case ActionSubtypeDto.OffendedOnDirectFreeThrows:
-                case ActionSubtypeDto.OffensiveFreeThrowInterference:
-                case ActionSubtypeDto.DefensiveFreeThrowInterference:
-                case ActionSubtypeDto.HoldingOnFreeThrow:
-                case ActionSubtypeDto.OneAndOneBonus:
-                case ActionSubtypeDto.ShootingFoulOnLayup:
-                case ActionSubtypeDto.ShootingFoulOnTwoPointers:
-                case ActionSubtypeDto.ShootingFoulThreePointers:
-                case ActionSubtypeDto.ShootingFoulOnTip:
-                case ActionSubtypeDto.TeamCola3A:
-                case ActionSubtypeDto.BeyondTB:
-                    qualifiers.Add(FoulQualifier.FreeThrows);
-                    break;
-            }
-
-            switch (foul.Subtype)
-            {
-                case ActionSubtypeDto.DefensiveThreeSeconds:
-                    qualifiers.Add(FoulQualifier.DefensiveThreeSeconds);
-                    break;
-
-                case ActionSubtypeDto.TeamColaFoul:
-                case ActionSubtypeDto.TeamCola1A:
-                case ActionSubtypeDto.TeamCola2A:
-                case ActionSubtypeDto.DOUBLETeam2W:
-                case ActionSubtypeDto.DOUBLETeamEntireGame:
-                    qualifiers.Add(FoulQualifier.TeamControl);
-                    break;
-
-                case ActionSubtypeDto.IllegalScreen:
-                    qualifiers.Add(FoulQualifier.IllegalScreen);
-                    break;
-
-                case ActionSubtypeDto.IllegalTimeoutContact:
-                    qualifiers.Add(FoulQualifier.IllegalTimeoutContact);
-                    break;
-            }
-
-            switch (foul.Subtype)
-            {
-                case ActionSubtypeDto.ShootingFoulOnGoodShot:
-                    qualifiers.Add(FoulQualifier.ShootingFoulGoodShot);
-                    break;
-
-                case ActionSubtypeDto.ShootingFoulOnPlayer:
-                    qualifiers.Add(FoulQualifier.ShootingFoulOnShooter);
-                    break;
-
-                case ActionSubtypeDto.ShootingFoulOnPostGune:
-                    qualifiers.Add(FoulQualifier.ShootingFoulPostGune);
-                    break;
-
-                case ActionSubtypeDto.OneAndOneBonus:
-                case ActionSubtypeDto.ShootingFoulOnLayup:
-                case ActionSubtypeDto.ShootingFoulOnTwoPointers:
-                case ActionSubtypeDto.ShootingFoulThreePointers:
-                    qualifiers.Add(FoulQualifier.ShootingFoul);
-                    break;
-            }
-
-            switch (foul.Subtype)
-            {
-                case ActionSubtypeDto.OffendedOnDirectAction:
-                case ActionSubtypeDto.Flagrant0:
-                case ActionSubtypeDto.OffendedOnDirectFreeThrows:
-                case ActionSubtypeDto.Flagrant1:
-                case ActionSubtypeDto.OffendedOnDirectTeam:
-                    qualifiers.Add(FoulQualifier.OffendedOnDirect);
-                    break;
-
-                case ActionSubtypeDto.OffendedPromotion:
-                    qualifiers.Add(FoulQualifier.OffendedOnDirectPromo);
-                    break;
-
-                case ActionSubtypeDto.DOUBLEInitial:
-                case ActionSubtypeDto.DOUBLETeam2W:
-                    qualifiers.Add(FoulQualifier.DoubleFoul);
-                    break;
-
-                case ActionSubtypeDto.DOUBLETeam3W:
-                case ActionSubtypeDto.DOUBLETeamEntireGame:
-                    qualifiers.Add(FoulQualifier.DoubleFoulTeam);
-                    break;
-            }
-
-            // A foul with four free throws awarded gets ShotWith4 whatever its subtype.
-            if (foul.AwardedFreeThrowsCount == AwardedFreeThrows.Four)
-            {
-                qualifiers.Add(FoulQualifier.ShotWith4);
+                qualifiers.Add(FoulQualifier.OneAndOne);
             }
 
             // This check is added last, after all the subtype qualifiers. It queries the player's
@@ -335,12 +340,24 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
                 return default;
             }
 
-            // Passing inCurrentLocalState: false reads the player's fouls from the log as a whole
-            // rather than the current local state. Each foul carries its segment key so the
-            // tracker can group fouls by segment.
+            // The player's fouls are converted to the tracker's model as for the ejection check;
+            // the period carries the game's period length so the tracker can place fouls in time.
             var playerFouls = gameValue.ActionLog
-                .GetGameActions<FoulModel>(x => x.Player?.Id.LiveStatsId == playerId, inCurrentLocalState: false)
-                .Select(x => new Foul(x.Id, x.Subtype, playerId.Value, gameValue.ActionLog.GetSegmentKey(x.InGameTime.SegmentId)))
+                .GetGameActions<FoulModel>(x => x.Player?.Id.LiveStatsId == playerId)
+                .Select(x => new Foul
+                {
+                    FixtureId = gameValue.FixtureId,
+                    Id = x.Id,
+                    TeamId = x.TeamId,
+                    PersonReference = PersonReference.FromPlayer(x.Player?.Id.LiveStatsId),
+                    Type = x.Subtype,
+                    Period = new(
+                        x.InGameTime.Period.Number,
+                        gameValue.GameSetup.GameRules.PeriodLength,
+                        x.InGameTime.Period.IsOvertime),
+                    IsCompensation = x.IsCompensated,
+                    FreeThrowsAwarded = x.AwardedFreeThrowsCount.ToInteger()
+                })
                 .ToArray();
 
             var result = _foulTracker.FindDisqualificationResult(gameValue.FixtureId, playerId.Value, playerFouls);
@@ -348,7 +365,7 @@ namespace QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Translators
             // The foul tracker looks at every foul by this player, so only the one foul it names
             // as the trigger gets the qualifier. Earlier and later fouls by the same player stay
             // unmarked, even after the player has been disqualified.
-            if ((result.FoulId == foul.Id) && result.IsDisqualified && result.Notation.HasFlag(DisqualificationNotation.Game))
+            if ((result.FoulId == foul.Id) && result.IsDisqualified && result.Notation.HasFlag(Rulesets.Rules.Actions.Fouls.FoulNotation.GameDisqualification))
             {
                 return FoulQualifier.GameDisqualification;
             }

@@ -8,7 +8,6 @@ using QuadeTra.LiveStats.Basketball.RemoteDataPublisher.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.ActionBase;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.OffFloorTimes;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Foul;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.HeadCoachChallenge;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Participation;
@@ -18,7 +17,6 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.TimeOut;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Turnover;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.States;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.States.Models;
-using QuadeTra.LiveStats.Basketball.Utilities;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts.Events;
 using MatchState.Platform.Ingestion.Contracts.Basketball;
@@ -27,7 +25,6 @@ using MatchState.Platform.Ingestion.Contracts.Basketball.Common;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Rebounds;
 using MatchState.Platform.Ingestion.Contracts.Basketball.Substitutions;
 using Microsoft.Extensions.Logging;
-using Utils = QuadeTra.LiveStats.Basketball.SharedAggregators.Utils;
 using Metadata = QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.Metadata;
 using Period = MatchState.Platform.Ingestion.Contracts.Basketball.Common.Period;
 using PeriodStatus = MatchState.Platform.Ingestion.Contracts.Basketball.Common.PeriodStatus;
@@ -47,12 +44,12 @@ public sealed partial class MessageTranslator : IMessageTranslator
 
     private static IEnumerable<BasketballEvent> Create(ClockStartedEventDto @event, RemoteDataValue e, GameValue actionLogValue)
     {
-        return CreateClockEvent(actionLogValue.GameState, @event, ClockStatus.Start, @event.IsFromClockDevice);
+        return CreateClockEvent(actionLogValue.GameState, @event, ClockStatus.Started, @event.IsFromClockDevice);
     }
 
     private static IEnumerable<BasketballEvent> Create(ClockStoppedEventDto @event, RemoteDataValue e, GameValue actionLogValue)
     {
-        return CreateClockEvent(actionLogValue.GameState, @event, ClockStatus.Stop, @event.IsFromClockDevice);
+        return CreateClockEvent(actionLogValue.GameState, @event, ClockStatus.Stopped, @event.IsFromClockDevice);
     }
 
     /// <summary>
@@ -271,7 +268,7 @@ public sealed partial class MessageTranslator : IMessageTranslator
             {
                 Number = 1,
                 Type = PeriodType.Regular,
-                Status = PeriodStatus.Created
+                Status = PeriodStatus.Pending
             };
         }
 
@@ -302,16 +299,16 @@ public sealed partial class MessageTranslator : IMessageTranslator
     }
 
     /// <summary>
-    /// Finished and Cancelled both map to Ended; any status not listed maps to Unknown.
+    /// Finished and Confirmed both map to Finished; any status not listed maps to Unknown.
     /// </summary>
     private static PeriodStatus MapPeriodStatus(Aggregators.Common.PeriodStatus periodStatus)
     {
         return periodStatus switch
         {
-            Aggregators.Common.PeriodStatus.Pending => PeriodStatus.Created,
-            Aggregators.Common.PeriodStatus.Started => PeriodStatus.InProgress,
-            Aggregators.Common.PeriodStatus.Finished => PeriodStatus.Ended,
-            Aggregators.Common.PeriodStatus.Cancelled => PeriodStatus.Ended,
+            Aggregators.Common.PeriodStatus.Pending => PeriodStatus.Pending,
+            Aggregators.Common.PeriodStatus.InProgress => PeriodStatus.InProgress,
+            Aggregators.Common.PeriodStatus.Finished => PeriodStatus.Finished,
+            Aggregators.Common.PeriodStatus.Confirmed => PeriodStatus.Finished,
             _ => PeriodStatus.Unknown
         };
     }
