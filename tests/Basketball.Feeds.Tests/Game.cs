@@ -53,6 +53,7 @@ internal sealed class Game
         @event.FixtureId = FixtureId;
         @event.SequenceNo = ++_sequenceNo;
         @event.UtcEventTime = Start.AddSeconds(_sequenceNo);
+        @event.Metadata = new EventMetadata { CommandId = Guid.NewGuid(), CorrelationId = Guid.NewGuid() };
         Stream.PublishEvent(@event);
     }
 
