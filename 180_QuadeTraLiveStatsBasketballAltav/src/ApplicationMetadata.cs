@@ -22,9 +22,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
         /// The reporting list is wider than the interface list, so a report language need not be a
         /// user-interface language.
         /// </summary>
-        public static readonly LanguageDto[] SupportedUserInterfaceLanguages = new[] { Languages.English, Languages.Russian };
+        public static readonly LanguageDto[] SupportedUserInterfaceLanguages = new[] { LanguageDto.English, LanguageDto.Russian };
 
-        public static readonly LanguageDto[] SupportedReportingLanguages = new[] { Languages.English, Languages.French, Languages.Russian, Languages.Spanish };
+        public static readonly LanguageDto[] SupportedReportingLanguages = new[] { LanguageDto.English, LanguageDto.French, LanguageDto.Russian, LanguageDto.Spanish };
 
         /// <summary>
         /// Only the two interface languages have a culture entry; English maps to "Default", not a
@@ -32,8 +32,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
         /// </summary>
         public static readonly Dictionary<LanguageDto, string> LanguageMap = new Dictionary<LanguageDto, string>
         {
-            { Languages.English, "Default" },
-            { Languages.Russian, "ru-RU" }
+            { LanguageDto.English, "Default" },
+            { LanguageDto.Russian, "ru-RU" }
         };
     }
 }

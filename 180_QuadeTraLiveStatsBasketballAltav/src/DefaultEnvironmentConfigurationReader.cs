@@ -1,7 +1,8 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Configuration.Persistence;
 using QuadeTra.LiveStats.Utils.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
@@ -104,7 +105,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
             {
                 case EnvironmentType.Production:
                     return string.Format("api{0}.wh.datahub.example/", string.Empty);
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                     return string.Format("api{0}.wh.datahub.example/", ".uat");
                 case EnvironmentType.Test:
                     return string.Format("api{0}.wh.datahub.example/", ".test");
@@ -121,7 +122,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
                     // Unlike the REST host, this has no trailing slash. Its port is held
                     // separately under DataWareHouseLiveStreamPort.
                     return string.Format("live{0}.wh.datahub.example", string.Empty);
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                     return string.Format("live{0}.wh.datahub.example", ".uat");
                 case EnvironmentType.Test:
                     return string.Format("live{0}.wh.datahub.example", ".test");
@@ -136,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
             {
                 case EnvironmentType.Production:
                     return string.Format("http://license{0}.statsvendor.example/api/license/", string.Empty);
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                 // Staging and Test share the ".test" licence host; there is no staging-specific
                 // licence address.
                 case EnvironmentType.Test:
@@ -152,7 +153,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
             {
                 case EnvironmentType.Production:
                     return string.Format("http://statisticians{0}.gamecast.example/", string.Empty);
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                 // Staging falls through to the ".test" host here as well.
                 case EnvironmentType.Test:
                     return string.Format("http://statisticians{0}.gamecast.example/", ".test");
@@ -169,7 +170,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
                 case EnvironmentType.Production:
                     arg = "prod";
                     break;
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                     arg = "uat";
                     break;
                 case EnvironmentType.Test:
@@ -189,7 +190,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
             {
                 case EnvironmentType.Production:
                     return "http://download.statsvendor.example/MultiSportLiveStats/LiveStats.AutoUpdater.Windows.Runner/prod.release.json";
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                     return "http://download.statsvendor.example/MultiSportLiveStats/LiveStats.AutoUpdater.Windows.Runner/uat.release.json";
                 case EnvironmentType.Test:
                         return "http://download.statsvendor.example/MultiSportLiveStats/LiveStats.AutoUpdater.Windows.Runner/test.release.json";
@@ -205,7 +206,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
                 // Only Production uses https; Staging and Test use plain http.
                 case EnvironmentType.Production:
                     return "https://www.gamecast.example";
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                     return "http://uat.gamecast.example";
                 case EnvironmentType.Test:
                     return "http://test.gamecast.example";
@@ -220,7 +221,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
             {
                 case EnvironmentType.Production:
                 // Production and Staging log to the same host and port.
-                case EnvironmentType.Staging:
+                case EnvironmentType.Uat:
                     {
                         configStorage["GraylogHostName"] = "https://graylog-livestats.prod.aws.statsvendor.example";
                         configStorage["GraylogPort"] = 12202;

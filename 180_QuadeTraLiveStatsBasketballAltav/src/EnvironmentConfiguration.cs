@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Configuration.Persistence;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
 {

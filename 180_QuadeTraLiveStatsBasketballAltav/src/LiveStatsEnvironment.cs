@@ -1,4 +1,5 @@
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Configuration.Persistence;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
 {
@@ -18,6 +19,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Configuration
             // A new defaults reader is built on every call. It reads this environment's type and
             // storage directory at that time.
             return new DefaultEnvironmentConfigurationReader(this);
+        }
+
+        public override string GetLeague()
+        {
+            return "Altavel";
         }
 
         public static ILiveStatsEnvironmentFactory<LiveStatsEnvironment, EnvironmentConfiguration> CreateFactory()
