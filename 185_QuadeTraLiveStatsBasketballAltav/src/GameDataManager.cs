@@ -14,6 +14,7 @@ using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.LocalStorage
 {

@@ -10,6 +10,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.Sqlite
     using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.Licenses;
     using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.TvFeed;
     using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.Publishing;
+    using QuadeTra.LiveStats.LocalStorage;
     
 
     using SqliteDb = SQLite.SQLiteConnection;
