@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator.Model;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator
 {

@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator.Model
 
         public IEnumerable<PlayerOnCourtInterval> OnCourtIntervals => onCourtIntervals;
 
-        public Player(int id, TeamIdDto teamId, TimeSpan? startedAt, int? subId)
+        public Player(int id, TeamIdDto teamId, TimeSpan? startedAt, int? subId = null)
         {
             Id = id;
             TeamId = teamId;
