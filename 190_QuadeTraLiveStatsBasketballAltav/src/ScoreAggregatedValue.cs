@@ -7,7 +7,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models;
 using GameAction = QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models.GameAction;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.DataContracts;
@@ -113,9 +112,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
             TimeSpan? team1LeadTimeSince = null;
             TimeSpan? team2LeadTimeSince = null;
 
-            var currentScoringRunTeamId = TeamIdDto.None;
+            var currentScoringRunTeamId = TeamIdDto.Unspecified;
             var currentScoringRunPoints = 0;
-            var lastLeadingTeam = TeamIdDto.None;
+            var lastLeadingTeam = TeamIdDto.Unspecified;
 
             foreach (var shot in shots)
             {
@@ -124,7 +123,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
                 // led. For example, 10-8 then 10-10 then 12-10 is not a change, but 10-8 then
                 // 10-10 then 10-12 is.
                 var leadingTeam = GetLeadingTeamByScore(score);
-                if (leadingTeam != TeamIdDto.None) lastLeadingTeam = leadingTeam;
+                if (leadingTeam != TeamIdDto.Unspecified) lastLeadingTeam = leadingTeam;
 
                 shot.Apply(score);
 
@@ -146,7 +145,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
 
                 leadingTeam = GetLeadingTeamByScore(score);
                 var time = shot.MatchTime;
-                var didLead = leadingTeam != TeamIdDto.None && leadingTeam != lastLeadingTeam;
+                var didLead = leadingTeam != TeamIdDto.Unspecified && leadingTeam != lastLeadingTeam;
                 if (didLead) scoringStatistics.LeadChangesCount++;
 
                 if (leadingTeam == TeamIdDto.Team1)
@@ -230,7 +229,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
         private TeamIdDto GetLeadingTeamByScore(Score score)
         {
             var diff = score.Team1Score - score.Team2Score;
-            var leadingTeamId = TeamIdDto.None;
+            var leadingTeamId = TeamIdDto.Unspecified;
             if (diff > 0) leadingTeamId = TeamIdDto.Team1;
             else if (diff < 0) leadingTeamId = TeamIdDto.Team2;
             // An equal score, including 0-0, gives None.

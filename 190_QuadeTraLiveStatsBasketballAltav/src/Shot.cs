@@ -43,8 +43,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
 
         public void Apply(Score score)
         {
-            // Any team id other than HomeTeam1, None included, is credited to team 2.
-            if (TeamId == TeamIdDto.HomeTeam1)
+            // Any team id other than Team1, Unspecified included, is credited to team 2.
+            if (TeamId == TeamIdDto.Team1)
             {
                 score.Team1Score += Points;
             }
@@ -60,7 +60,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
         /// </summary>
         public void Revert(Score score)
         {
-            if (TeamId == TeamIdDto.HomeTeam1)
+            if (TeamId == TeamIdDto.Team1)
             {
                 score.Team1Score -= Points;
             }

@@ -62,15 +62,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models
         }
 
         /// <summary>
-        /// Only HomeTeam1 and VisitorTeam2 are valid; any other id, None included, throws.
+        /// Only Team1 and Team2 are valid; any other id, Unspecified included, throws.
         /// </summary>
         private Dictionary<int, Dictionary<Period, int>> GetScorings(TeamIdDto teamId)
         {
             switch (teamId)
             {
-                case TeamIdDto.HomeTeam1:
+                case TeamIdDto.Team1:
                     return this.team1Scorings;
-                case TeamIdDto.VisitorTeam2:
+                case TeamIdDto.Team2:
                     return this.team2Scorings;
             }
 

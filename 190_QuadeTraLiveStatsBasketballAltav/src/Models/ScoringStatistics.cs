@@ -17,20 +17,20 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models
 
         public ScoringStatistics()
         {
-            this.Team1 = new TeamScoringStatistics(TeamIdDto.HomeTeam1);
-            this.Team2 = new TeamScoringStatistics(TeamIdDto.VisitorTeam2);
+            this.Team1 = new TeamScoringStatistics(TeamIdDto.Team1);
+            this.Team2 = new TeamScoringStatistics(TeamIdDto.Team2);
         }
 
         internal void TryUpdateBiggestScoringRun(TeamIdDto teamId, int scoringRun, Score score)
         {
             // Runs not credited to a team are ignored.
-            if (teamId == TeamIdDto.None)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }
 
-            // Any team other than HomeTeam1 updates Team2.
-            TeamScoringStatistics teamStatistics = teamId == TeamIdDto.HomeTeam1 ? this.Team1 : this.Team2;
+            // Any team other than Team1 updates Team2.
+            TeamScoringStatistics teamStatistics = teamId == TeamIdDto.Team1 ? this.Team1 : this.Team2;
             // Strictly greater only, so a tied run keeps the earlier record and its score.
             if (teamStatistics.BiggestRunPoints < scoringRun)
             {
