@@ -20,9 +20,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
         {
             switch (points)
             {
-                case ScoringPointsDto.TwoPoints:
+                case ScoringPointsDto.Two:
                     return FieldGoalType.TwoPoints;
-                case ScoringPointsDto.ThreePoints:
+                case ScoringPointsDto.Three:
                     return FieldGoalType.ThreePoints;
                 default:
                 {
@@ -32,14 +32,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
         }
 
         /// <summary>
-        /// Maps a shot type DTO to a field goal subtype. Regular maps to None, meaning no subtype,
+        /// Maps a shot type DTO to a field goal subtype. None maps to None, meaning no subtype,
         /// rather than throwing.
         /// </summary>
         public static FieldGoalSubtype ToFieldGoalSubtype(this ShotTypeDto shotType)
         {
             switch (shotType)
             {
-                case ShotTypeDto.Regular:
+                case ShotTypeDto.None:
                     return FieldGoalSubtype.None;
                 case ShotTypeDto.Dunk:
                     return FieldGoalSubtype.Dunk;
@@ -53,22 +53,19 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
                     return FieldGoalSubtype.JumpShot;
                 case ShotTypeDto.AlleyOop:
                     return FieldGoalSubtype.AlleyOop;
-                // The DTO names are shortened forms. Floating, Fade, Turnaround, StepBack and
-                // Pullup all map to the jump shot variants of the subtype.
-                case ShotTypeDto.Floating:
+                case ShotTypeDto.FloatingJumpShot:
                     return FieldGoalSubtype.FloatingJumpShot;
-                case ShotTypeDto.Fade:
+                case ShotTypeDto.FadeawayJumpShot:
                     return FieldGoalSubtype.FadeawayJumpShot;
-                case ShotTypeDto.Turnaround:
+                case ShotTypeDto.TurnaroundJumpShot:
                     return FieldGoalSubtype.TurnaroundJumpShot;
-                case ShotTypeDto.StepBack:
+                case ShotTypeDto.StepBackJumpShot:
                     return FieldGoalSubtype.StepBackJumpShot;
-                case ShotTypeDto.Pullup:
+                case ShotTypeDto.PullUpJumpShot:
                     return FieldGoalSubtype.PullUpJumpShot;
-                case ShotTypeDto.Hook:
+                case ShotTypeDto.HookShot:
                     return FieldGoalSubtype.HookShot;
-                // Driving maps specifically to a driving layup, not to a generic driving shot.
-                case ShotTypeDto.Driving:
+                case ShotTypeDto.DrivingLayup:
                     return FieldGoalSubtype.DrivingLayup;
                 default:
                 {
@@ -80,18 +77,18 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
         #region Fouls
 
         /// <summary>
-        /// Maps a foul subtype. NoSubType yields FoulType.None instead of throwing, so fouls
+        /// Maps a foul subtype. None yields FoulType.None instead of throwing, so fouls
         /// without a subtype are accepted.
         /// </summary>
         public static FoulType ToFoulType(this ActionSubtypeDto subtype)
         {
             switch (subtype)
             {
-                case ActionSubtypeDto.NoSubType:
+                case ActionSubtypeDto.None:
                     return FoulType.None;
                 case ActionSubtypeDto.Shooting:
                     return FoulType.Shooting;
-                case ActionSubtypeDto.NonShoot:
+                case ActionSubtypeDto.NonShooting:
                     return FoulType.NonShooting;
                 case ActionSubtypeDto.Technical:
                     return FoulType.Technical;
@@ -109,10 +106,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
                     return FoulType.BenchTechnical;
                 case ActionSubtypeDto.CoachTechnical:
                     return FoulType.CoachTechnical;
-                // The model has no separate head coach value, so head coach technicals are counted
-                // as coach technicals. Converting back cannot tell the two apart.
-                case ActionSubtypeDto.HeadCoachTechnical:
-                    return FoulType.CoachTechnical;
+                case ActionSubtypeDto.CoachDisqualifying:
+                    return FoulType.CoachDisqualifying;
 
                 default:
                 {
@@ -133,10 +128,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
         {
             switch (subtype)
             {
-                case ActionSubtypeDto.NoSubType:
+                case ActionSubtypeDto.None:
                     return TurnoverType.None;
-                // Goal tending as a turnover is always treated as offensive goal tending.
-                case ActionSubtypeDto.GoalTending:
+                case ActionSubtypeDto.OffensiveGoalTending:
                     return TurnoverType.OffensiveGoalTending;
                 case ActionSubtypeDto.BallHandling:
                     return TurnoverType.BallHandling;
@@ -148,9 +142,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
                     return TurnoverType.BackCourt;
                 case ActionSubtypeDto.DoubleDribble:
                     return TurnoverType.DoubleDribble;
-                case ActionSubtypeDto.OutOfBounds:
+                case ActionSubtypeDto.OutofBounds:
                     return TurnoverType.OutofBounds;
-                case ActionSubtypeDto.Traveling:
+                case ActionSubtypeDto.Travel:
                     return TurnoverType.Travel;
                 case ActionSubtypeDto.ShotClock:
                     return TurnoverType.ShotClock;
@@ -158,15 +152,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
                     return TurnoverType.Defensive;
                 case ActionSubtypeDto.Offensive:
                     return TurnoverType.Offensive;
-                // The Throw3, Throw5, Throw8 and Throw24 DTO values map to the 3, 5, 8 and 24
-                // second violations respectively.
-                case ActionSubtypeDto.Throw3:
+                case ActionSubtypeDto.Sec3:
                     return TurnoverType.Sec3;
-                case ActionSubtypeDto.Throw5:
+                case ActionSubtypeDto.Sec5:
                     return TurnoverType.Sec5;
-                case ActionSubtypeDto.Throw8:
+                case ActionSubtypeDto.Sec8:
                     return TurnoverType.Sec8;
-                case ActionSubtypeDto.Throw24:
+                case ActionSubtypeDto.Sec24:
                     return TurnoverType.Sec24;
                 case ActionSubtypeDto.Other:
                     return TurnoverType.Other;
@@ -182,7 +174,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
         #region Timeout
 
         /// <summary>
-        /// Only the four listed timeout kinds are accepted. NoSubType is not handled here and
+        /// Only the four listed timeout kinds are accepted. None is not handled here and
         /// throws, unlike in the foul and turnover mappings.
         /// </summary>
         public static TimeoutType ToTimeoutType(this ActionSubtypeDto subtype)
@@ -193,7 +185,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
                     return TimeoutType.Full;
                 case ActionSubtypeDto.Short:
                     return TimeoutType.Short;
-                case ActionSubtypeDto.Official:
+                case ActionSubtypeDto.Officials:
                     return TimeoutType.Officials;
                 case ActionSubtypeDto.Commercial:
                     return TimeoutType.Commercial;
@@ -215,15 +207,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
         {
             switch (subtype)
             {
-                case ActionSubtypeDto.CenterHeldBall:
+                case ActionSubtypeDto.HeldBall:
                     return JumpballSituationType.HeldBall;
-                case ActionSubtypeDto.CenterLodgedBall:
+                case ActionSubtypeDto.LodgedBall:
                     return JumpballSituationType.LodgedBall;
-                case ActionSubtypeDto.CenterMiscRebound:
+                case ActionSubtypeDto.ContestedRebound:
                     return JumpballSituationType.ContestedRebound;
-                case ActionSubtypeDto.CenterOutOfBoundRebound:
+                case ActionSubtypeDto.OutOfBoundsRebound:
                     return JumpballSituationType.OutOfBoundsRebound;
-                case ActionSubtypeDto.CenterOutOfBoundLooseBall:
+                case ActionSubtypeDto.OutOfBoundsLooseBall:
                     return JumpballSituationType.OutOfBoundsLooseBall;
                 default:
                 {

@@ -314,9 +314,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
 
         private static bool IsInPaint(CourtAreaDto area)
         {
-            // Both the zone area and the key area count as in the paint. Every other area is
-            // outside it.
-            return area == CourtAreaDto.Zone || area == CourtAreaDto.Key;
+            // Both the paint area and the area under the basket count as in the paint. Every other
+            // area is outside it.
+            return area == CourtAreaDto.InThePaint || area == CourtAreaDto.UnderBasket;
         }
 
         private void ApplyEvent(AssistRegisteredEventDto @event)

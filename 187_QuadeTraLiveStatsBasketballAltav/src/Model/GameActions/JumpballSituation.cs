@@ -13,7 +13,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay.Model.GameActions
         public override TeamIdDto TeamId
         {
             // Always None and read-only, which keeps it out of team statistics.
-            get => TeamIdDto.None;
+            get => TeamIdDto.Unspecified;
             internal set => throw new InvalidOperationException($"Cannot modify {nameof(TeamId)} of a {nameof(JumpballSituation)}.");
         }
 
