@@ -408,8 +408,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore
                 FieldGoalStatistic fieldGoalStatistic = bs.FindStatistic<FieldGoalStatistic>(s => s.Id == @event.GameActionId).FirstOrDefault();
                 if (fieldGoalStatistic != null)
                 {
-                    fieldGoalStatistic.IsPointsInThePaint = @event.Location.Area.In(CourtAreaDto.LeftPaint, CourtAreaDto.RightPaint);
-                    fieldGoalStatistic.IsThreePoints = @event.Location.Points == ScoringPointsDto.ThreePointer;
+                    fieldGoalStatistic.IsPointsInThePaint = @event.Location.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.UnderBasket);
+                    fieldGoalStatistic.IsThreePoints = @event.Location.Points == ScoringPointsDto.Three;
                 }
             });
         }
@@ -420,9 +420,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore
                 @event.GameActionId,
                 @event.TeamId,
                 new GameTime(@event.GameTime, bs.GameRules),
-                @event.Location.Points == ScoringPointsDto.ThreePointer,
+                @event.Location.Points == ScoringPointsDto.Three,
                 @event.Succeeded,
-                @event.Location.Area.In(CourtAreaDto.LeftPaint, CourtAreaDto.RightPaint),
+                @event.Location.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.UnderBasket),
                 @event.SecondChancePoints,
                 @event.FastBreakSuggested,
                 @event.PointsFromTurnover)));
@@ -448,9 +448,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore
                 @event.GameActionId,
                 @event.TeamId,
                 new GameTime(@event.GameTime, bs.GameRules),
-                @event.Location.Points == ScoringPointsDto.ThreePointer,
+                @event.Location.Points == ScoringPointsDto.Three,
                 @event.Succeeded,
-                @event.Location.Area.In(CourtAreaDto.LeftPaint, CourtAreaDto.RightPaint),
+                @event.Location.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.UnderBasket),
                 @event.SecondChancePoints,
                 @event.IsFastBreak,
                 @event.PointsFromTurnover,
@@ -463,12 +463,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore
             UpdateBoxScore(@event, bs => bs.EditStatistic<FieldGoalStatistic>(@event.GameActionId, shot =>
             {
                 shot.IsMade = @event.Succeeded;
-                shot.IsThreePoints = @event.Location.Points == ScoringPointsDto.ThreePointer;
+                shot.IsThreePoints = @event.Location.Points == ScoringPointsDto.Three;
                 shot.Time = new GameTime(@event.GameTime, bs.GameRules);
                 shot.TeamId = @event.TeamId;
                 shot.PlayerId = @event.PlayerId;
                 shot.IsFastBreak = @event.IsFastBreak;
-                shot.IsPointsInThePaint = @event.Location.Area.In(CourtAreaDto.LeftPaint, CourtAreaDto.RightPaint);
+                shot.IsPointsInThePaint = @event.Location.Area.In(CourtAreaDto.InThePaint, CourtAreaDto.UnderBasket);
                 shot.IsDunk = @event.ShotType == ShotTypeDto.Dunk;
                 if (@event.SecondChancePoints != null)
                 {
@@ -906,7 +906,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore
         private void ApplyEvent(JumpBallSituationRegisteredEventDto @event)
         {
             // A jump ball belongs to neither team.
-            UpdateBoxScore(@event, bs => bs.AddStatistic(new JumpBallStatistic(@event.GameActionId, TeamIdDto.Neutral, new GameTime(@event.GameTime, bs.GameRules))));
+            UpdateBoxScore(@event, bs => bs.AddStatistic(new JumpBallStatistic(@event.GameActionId, TeamIdDto.Unspecified, new GameTime(@event.GameTime, bs.GameRules))));
         }
 
         private void ApplyEvent(PeriodStartedEventDto @event)

@@ -6,7 +6,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.BoxScore.Statistics;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;

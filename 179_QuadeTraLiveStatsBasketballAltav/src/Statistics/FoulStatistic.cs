@@ -8,9 +8,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore.Statistics
     {
         private ActionSubtypeDto foulType;
 
-        public bool IsTechnicalFoul => foulType == ActionSubtypeDto.TechnicalFoul;
-        public bool IsOffensiveFoul => foulType == ActionSubtypeDto.OffensiveFoul;
-        public bool IsPersonalFoul => foulType.In(ActionSubtypeDto.PersonalFoul, ActionSubtypeDto.PersonalFoulWithViolation);
+        public bool IsTechnicalFoul => foulType == ActionSubtypeDto.Technical;
+        public bool IsOffensiveFoul => foulType == ActionSubtypeDto.Offensive;
+        public bool IsPersonalFoul => foulType.In(ActionSubtypeDto.Shooting, ActionSubtypeDto.NonShooting);
 
         public FoulStatistic(int gameActionId, TeamIdDto teamId, GameTime time) : base(gameActionId, teamId, time)
         {
