@@ -303,7 +303,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             }
 
             // Cancelling puts the play back to NotStarted rather than removing it.
-            firstPlayOfDrive.Status = wasStarted ? PlayStatus.InProgress : PlayStatus.NotStarted;
+            firstPlayOfDrive.Status = wasStarted ? PlayStatus.Started : PlayStatus.Initialized;
             RaisePlayUpdated(value, correlationId, dateTimeUtc, firstPlayOfDrive);
         }
 
@@ -378,7 +378,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
         private static bool IsActionAfterFailedFieldGoal(GameAction previousAction)
         {
             return previousAction is FieldGoalAction fieldGoalAction &&
-                fieldGoalAction.Result.In(FieldGoalResult.Failed_FieldGoalBlocked, FieldGoalResult.Failed_ShortWideBlocked);
+                fieldGoalAction.Result.In(FieldGoalResult.Blocked, FieldGoalResult.Missed);
         }
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             {
                 if (penaltiesAction.Penalties.Any(x => x.Decision == PenaltyDecision.Accepted))
                 {
-                    nullifies = penaltiesAction.EnforcementSpot != PenaltyEnforcementSpot.Subsequent;
+                    nullifies = penaltiesAction.EnforcementSpot != PenaltyEnforcementSpot.SucceedingSpot;
                 }
                 else if (penaltiesAction.Penalties.Any(x => x.Decision == PenaltyDecision.Offsetting))
                 {
@@ -451,7 +451,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             // back to NotStarted with no next-play definition, rather than keeping values from an
             // earlier evaluation.
             play.NextPlayDefinition = null;
-            play.Status = PlayStatus.NotStarted;
+            play.Status = PlayStatus.Initialized;
             play.IsLastInDrive = false;
 
             if (playActions.Any())

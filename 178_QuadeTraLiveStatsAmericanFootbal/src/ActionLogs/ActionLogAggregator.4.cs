@@ -57,9 +57,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 return false;
             }
 
-            var hasDownChange = playActions.Any(x => x.Type.In(ActionType.DownChange, ActionType.TurnOverOnDowns));
+            var hasDownChange = playActions.Any(x => x.Type.In(ActionType.DownedPunt, ActionType.Touchback));
             var hasPossessionChange =
-                playActions.Any(x => x.Type.In(ActionType.PossessionChange, ActionType.AfterPossessionChange));
+                playActions.Any(x => x.Type.In(ActionType.FairCatch, ActionType.Return));
             // A play that changes both the down and the possession gets no succeeding spot. A down
             // change alone or a possession change alone still gets one.
             if (hasDownChange && hasPossessionChange)
@@ -255,7 +255,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             var play = new Play(@event.AggregateId)
             {
                 PlayType = @event.PlayType,
-                Status = PlayStatus.NotStarted,
+                Status = PlayStatus.Initialized,
                 TeamId = @event.TeamId,
                 DownNumber = @event.DownNumber,
                 LineOfScrimmage = @event.LineOfScrimmage,
@@ -264,7 +264,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 Period = @event.Period
             };
             // Plays in extra time start with the game clock end at zero.
-            if (play.Period.Type == PeriodType.ExtraTime)
+            if (play.Period.Type == PeriodType.Overtime)
             {
                 play.EndGameClockMs = 0;
             }
@@ -423,7 +423,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 .AddNewActions(fairCatchAction);
             // The previous action's outcome becomes a possession change, and this runs before the
             // play end is recomputed, so the recomputation sees the new outcome.
-            UpdateActionOutcome(value, @event.PreviousActionId, ActionType.PossessionChange, changesTracker);
+            UpdateActionOutcome(value, @event.PreviousActionId, ActionType.FairCatch, changesTracker);
             UpdatePlayEndAndFlags(value, fairCatchAction.PlayId, changesTracker);
             RaiseChanges(value, changesTracker);
         }

@@ -74,8 +74,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 
             // A previous type of Unknown or Kickoff means this action starts the play, so its yard
             // line is the dead-ball spot a penalty is measured from.
-            var previousAction = fixtureModel.GetPreviousGameActionOrDefault(gameAction.Id);
-            if (previousAction.Type.In(ActionType.Unknown, ActionType.Kickoff))
+            var previousAction = fixtureModel.GetPreviousGameActionOrDefault<GameAction>(gameAction.Id);
+            if (previousAction.Type.In(ActionType.Snap, ActionType.Kickoff))
             {
                 var penaltyAction = actions.OfType<PenaltiesAction>().FirstOrDefault();
                 if (penaltyAction != null &&

@@ -120,7 +120,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             aggregatedValue.AddGameActionAfter(@event.PreviousActionId, downedPuntAction);
 
             var changesTracker = CreateChangesTracker(@event).AddNewActions(downedPuntAction);
-            UpdateActionOutcome(aggregatedValue, @event.PreviousActionId, ActionType.PuntDowned, changesTracker);
+            UpdateActionOutcome(aggregatedValue, @event.PreviousActionId, ActionType.DownedPunt, changesTracker);
 
             UpdatePlayEndAndFlags(aggregatedValue, downedPuntAction.PlayId, changesTracker);
             RaiseChanges(aggregatedValue, changesTracker);

@@ -142,7 +142,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 
             // Points come from the ruleset, and a touchdown scored on a point-after-touchdown play
             // uses the separate PAT value, not the normal touchdown value.
-            var touchdownPoints = play.PlayType == PlayType.PointAfterTouchdown
+            var touchdownPoints = play.PlayType == PlayType.Try
                                     ? ruleset.GameAction.PatTouchdownPoints
                                     : ruleset.GameAction.Touchdown.Points;
 
@@ -191,7 +191,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 
             // As with touchdowns, a safety scored during a point-after-touchdown play is worth the
             // ruleset's PAT safety points instead of the normal safety points.
-            var safetyPoints = play.PlayType == PlayType.PointAfterTouchdown
+            var safetyPoints = play.PlayType == PlayType.Try
                                     ? ruleset.GameAction.PatSafetyPoints
                                     : ruleset.GameAction.Safety.Points;
 
@@ -220,7 +220,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             var play = aggregatedValue.GetPlay(@event.PlayId);
             // Only a play of type FieldGoal scores field-goal points; any other play type, such as
             // a point-after-touchdown kick, scores the PAT kick points.
-            var fieldGoalPoints = play.PlayType == PlayType.FieldGoal
+            var fieldGoalPoints = play.PlayType == PlayType.Snap
                                     ? ruleset.GameAction.FieldGoal.Points
                                     : ruleset.GameAction.PatKickPoints;
 
@@ -292,7 +292,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 
             aggregatedValue.AddGameActionAfter(@event.PreviousActionId, penaltyAction);
             var changesTracker = CreateChangesTracker(@event).AddNewActions(penaltyAction);
-            UpdateActionOutcome(aggregatedValue, @event.PreviousActionId, ActionType.Penalty, changesTracker);
+            UpdateActionOutcome(aggregatedValue, @event.PreviousActionId, ActionType.Penalties, changesTracker);
             RaiseChanges(aggregatedValue, changesTracker);
         }
 

@@ -165,7 +165,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             var ruleset = _leagueRulesetService.GetLeagueRuleset(aggregate.FixtureId);
             var playOfTransfer = aggregate.GetPlay(penalties.PlayId);
             var touchdownAction = aggregate.GetPlayActions(penalties.PlayId)
-                .FirstOrDefault(a => a.Type == ActionType.TouchdownScored) as TouchdownAction;
+                .FirstOrDefault(a => a.Type == ActionType.Touchdown) as TouchdownAction;
             // Applied yards are set again only for a transfer to a kickoff on a play that has a
             // touchdown. The yard line is built from the scoring team and the ruleset's kickoff
             // yards. Other transfers keep the yards the penalty already had.

@@ -96,7 +96,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             // Only punt and receiver-downfield snaps move the previous play's end spot. The new
             // line is taken as where the previous play finished, and that is re-derived only when
             // its stored next-play line differs.
-            if (startAction is SnapAction startSnapAction && startSnapAction.Formation.In(SnapFormation.Punt, SnapFormation.ReceiverDownField) 
+            if (startAction is SnapAction startSnapAction && startSnapAction.Formation.In(SnapFormation.Punt, SnapFormation.FieldGoal) 
                     && value.TryGetPreviousPlay(play.Id, out var previousPlay))
             {
                 // Update the End spot of the previous play, using the cross logic

@@ -70,8 +70,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
         #endregion
         #region injectable services
 
-        readonly IPlayEndService m_playEndService;
-        private readonly IPenaltyEnforcementStrategy m_penaltyEnforcementStrategy;
+        readonly IPlayEndService _playEndService;
+        private readonly IPenaltyEnforcementStrategy _penaltyEnforcementStrategy;
 
         #endregion
 

@@ -348,7 +348,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             // Interceptions and fumble recoveries are the actions whose following return starts
             // from their yard line.
             return IsPassIntercepted(gameAction)
-                   || gameAction.Type == ActionType.FumbleRecovered;
+                   || gameAction.Type == ActionType.Recover;
         }
 
         private bool IsPassIntercepted(GameAction gameAction)
@@ -387,6 +387,34 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 return new PlayerOrTeam(pass.SackedByPlayerId);
             }
             return new PlayerOrTeam(null);
+        }
+
+        /// <summary>
+        /// The touchdown goes to the player who had the ball in the action before it: the receiver
+        /// of a completed pass, the interceptor of an intercepted one, or the player of any other
+        /// action by the scoring team. Otherwise no player is known.
+        /// </summary>
+        internal PlayerOrTeam GetPlayerOrTeamForTouchdown(Guid previousActionId, TeamId teamId)
+        {
+            var previousAction = GetGameActionOrDefault<GameAction>(previousActionId);
+            if (previousAction is PassAction pass)
+            {
+                if (pass.Result == PassResult.Complete && pass.TeamId == teamId)
+                {
+                    return new PlayerOrTeam(pass.ReceiverId);
+                }
+
+                return pass.Result == PassResult.Intercepted && pass.TeamId != teamId
+                    ? new PlayerOrTeam(pass.InterceptedByPlayerId)
+                    : null;
+            }
+
+            if (previousAction is IActionWithPlayer withPlayer && (previousAction as IActionWithTeam)?.GetTeam() == teamId)
+            {
+                return withPlayer.PlayerOrTeam;
+            }
+
+            return null;
         }
 
         internal YardLine GetPreviousActionYardLine(Guid previousActionId)

@@ -13,7 +13,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Extensions
       // interference counts only when called on the non-offense team.
       if (penalty.Reason == PenaltyReason.PassInterference &&
           penalty.OffenseTeamId != penalty.TeamId ||
-          penalty.Reason == PenaltyReason.ContactWithReceiver)
+          penalty.Reason == PenaltyReason.IllegalContact)
       {
         return true;
       }

@@ -105,7 +105,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
         {
             // A holder position counts only with a field formation, so a holder on any other
             // formation still raises the flag.
-            return snap?.Formation == SnapFormation.Field && snap.HolderPosition != null;
+            return snap?.Formation == SnapFormation.FieldGoal && snap.HolderPosition != null;
         }
         private static bool IsPlayTypeSnap(IEnumerable<Play> plays, Guid playId)
         {

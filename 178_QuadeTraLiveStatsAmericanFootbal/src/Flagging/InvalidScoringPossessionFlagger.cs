@@ -8,6 +8,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
     using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
     using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
     using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Properties;
+    using QuadeTra.LiveStats.Core;
 
     /// <summary>
     /// Flags a touchdown credited to a team that did not hold possession at the end of the play, or
@@ -96,7 +97,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
 
                         break;
                     case ActionType.Pass:
-                        if (((PassAction) playAction).Result == PassResult.Interception)
+                        if (((PassAction) playAction).Result == PassResult.Intercepted)
                         {
                             teamId = teamId.GetOppositeTeam();
                         }
@@ -116,7 +117,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
                         }
 
                         break;
-                    case ActionType.Run: break;
+                    case ActionType.Rush: break;
                     case ActionType.Lateral: break;
                 }
             }

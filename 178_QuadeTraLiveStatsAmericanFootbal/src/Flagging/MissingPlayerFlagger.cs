@@ -116,7 +116,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
         {
             // A made field goal is never flagged; the scorer is checked only when the result is
             // anything other than made.
-            bool scoringPlayerMissing = fieldGoal.Result != FieldGoalResult.FieldGoal_Made && IsPlayerMissing(fieldGoal.PlayerOrTeam);
+            bool scoringPlayerMissing = fieldGoal.Result != FieldGoalResult.Made && IsPlayerMissing(fieldGoal.PlayerOrTeam);
 
             yield return (
                 string.Format(

@@ -37,8 +37,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
                 case PassAction passAction:
                     // Only incomplete and intercepted passes need their own yard line.
                     return passAction.Result.In(
-                               PassResult.IncompletedPass,
-                               PassResult.InterceptedPass
+                               PassResult.Incomplete,
+                               PassResult.Intercepted
                            )
                            && passAction.YardLine == null;
                 case SnapAction snapAction:

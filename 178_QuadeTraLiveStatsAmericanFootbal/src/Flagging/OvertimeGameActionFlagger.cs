@@ -99,8 +99,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
 
         private static bool IsExtraPointAttemptAfterTry(GameAction gameAction, FlaggerMetadata flaggerMetadata)
         {
-            bool isTouchdown = gameAction.Type == ActionType.Action_Touchdown;
-            bool isExtraPointResult = gameAction.Type == ActionType.Action_ExtraPointResult;
+            bool isTouchdown = gameAction.Type == ActionType.Touchdown;
+            bool isExtraPointResult = gameAction.Type == ActionType.FieldGoal;
 
             return (isTouchdown || isExtraPointResult) && IsTryPlayGameAction(gameAction, flaggerMetadata);
         }
@@ -122,7 +122,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
             // Any try play whose Id matches counts; the search is done from the end, and only
             // whether a match exists matters.
             return Array.FindLastIndex(plays,
-                play => play.PlayType == PlayType.Play_Try && play.Id == playGameAction.PlayId) != -1;
+                play => play.PlayType == PlayType.Try && play.Id == playGameAction.PlayId) != -1;
         }
     }
 }

@@ -218,12 +218,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.GameSetups
         private void HandleEvent(GameSetupFinishedEvent @event)
         {
             var gameSetupValue = GetOrCreateAggregatedValue(@event.FixtureId);
-            if (gameSetupValue.GameState >= GameState.GameSetupFinished)
+            if (gameSetupValue.GameState >= GameState.SetupFinished)
             {
                 return;
             }
 
-            gameSetupValue.GameState = GameState.GameSetupFinished;
+            gameSetupValue.GameState = GameState.SetupFinished;
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.GameSetups
         private void HandleEvent(GameStartedEvent @event)
         {
             var gameSetupValue = GetOrCreateAggregatedValue(@event.FixtureId);
-            gameSetupValue.GameState = GameState.GameStarted;
+            gameSetupValue.GameState = GameState.Started;
             // Local time is the UTC event time plus the fixture's offset, e.g. 18:00 UTC with an
             // offset of -5h gives 13:00. Needs GameDetails to be set first.
             gameSetupValue.GameStartLocalTime = @event.UtcEventTime + gameSetupValue.GameDetails.TimeZoneOffsetFromUtc;
@@ -242,7 +242,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.GameSetups
         private void HandleEvent(GameFinishedEvent @event)
         {
             var gameSetupValue = GetOrCreateAggregatedValue(@event.FixtureId);
-            gameSetupValue.GameState = GameState.GameFinished;
+            gameSetupValue.GameState = GameState.Finished;
             // Same conversion as the start time; Duration is only available once both times are
             // set.
             gameSetupValue.GameEndLocalTime = @event.UtcEventTime + gameSetupValue.GameDetails.TimeZoneOffsetFromUtc;

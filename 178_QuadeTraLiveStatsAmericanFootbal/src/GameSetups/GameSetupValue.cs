@@ -44,9 +44,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.GameSetups
         /// True from setup-finished onwards, including finished and finalized games;
         /// GameState.GameSetup alone gives false.
         /// </summary>
-        public bool GameSetupFinished => GameState.In(GameState.GameSetupFinished, GameState.GameStarted) || GameFinished;
+        public bool GameSetupFinished => GameState.In(GameState.SetupFinished, GameState.Started) || GameFinished;
 
-        public bool GameFinished => GameState.In(GameState.GameFinished, GameState.Finalized);
+        public bool GameFinished => GameState.In(GameState.Finished, GameState.Finalized);
 
         public DateTime? GameStartLocalTime { get; set; }
 
@@ -87,7 +87,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.GameSetups
             TeamTwoPlayers = Array.Empty<Player>();
             TeamOneSuggestedPlayers = null;
             TeamTwoSuggestedPlayers = null;
-            GameState = GameState.GameSetup;
+            GameState = GameState.Initialized;
             IsGameEndConfirmed = false;
             GameStartLocalTime = null;
             GameEndLocalTime = null;

@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
             // deferral puts the loser's choice before the winner's, because the winner's choice is
             // taken later. Otherwise the winner's bare description fills the third slot, with no
             // short code, since the winner's name already leads the sentence.
-            return coinToss.CoinTossType == CoinTossType.OvertimeHalfTimeSession
+            return coinToss.CoinTossType == CoinTossType.HalfTime
                 ? string.Format(Resources.CoinTossMessageWhenHalfTime, winnerMessage, loserMessage)
                 : coinToss.WasDeferred
                     ? string.Format(Resources.CoinTossMessageWhenNotHalfTime, winnerName, Resources.Defers, loserMessage, winnerMessage)
@@ -88,18 +88,18 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
         {
             // A defer choice with no end-zone direction yields no text, so the caller leaves that
             // team's part out rather than print a direction-less defend message.
-            if (option == CoinTossOption.Defer && cardinalDirection == null)
+            if (option == CoinTossOption.EndZone && cardinalDirection == null)
             {
                 return string.Empty;
             }
 
             return option switch
             {
-                CoinTossOption.ReceiveSecondHalf => Resources.WillKickoff,
+                CoinTossOption.Defense => Resources.WillKickoff,
                 CoinTossOption.Kickoff => Resources.WillKickoff,
                 CoinTossOption.Receive => Resources.WillReceive,
-                CoinTossOption.KickoffOvertimeFirstSession => Resources.WillReceive,
-                CoinTossOption.Defer => string.Format(Resources.WillDefend, GetDirectionText(cardinalDirection)),
+                CoinTossOption.Offense => Resources.WillReceive,
+                CoinTossOption.EndZone => string.Format(Resources.WillDefend, GetDirectionText(cardinalDirection)),
                 _ => string.Empty
             };
         }
@@ -142,7 +142,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
             // missed.
             return fieldGoal.Result switch
             {
-                FieldGoalResult.Good => string.Format(Resources.PATKickMessage, kicker, string.Empty),
+                FieldGoalResult.Made => string.Format(Resources.PATKickMessage, kicker, string.Empty),
                 FieldGoalResult.Blocked => string.Format(Resources.PATKickMessage, kicker, Resources.Blocked),
                 _ => string.Format(Resources.PATKickMessage, kicker, Resources.Missed)
             };
@@ -211,7 +211,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 
             // Only a good field goal counts here. Missed or blocked kicks fall through to the
             // remaining checks.
-            if (fieldGoal?.Result == FieldGoalResult.Good)
+            if (fieldGoal?.Result == FieldGoalResult.Made)
             {
                 return string.Format(Resources.FieldGoalScoringMessage, playerNameResolver(playStats.FieldGoal.PlayerOrTeam), playStats.FieldGoal.KickDistance);
             }

@@ -99,7 +99,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
             // Review actions are removed before translation, so this message reflects the play as
             // it was before the review.
             var playActions = _actionService.GetPlayActionLog(fixtureId, play.Id)
-                .Where(x => x.Type != ActionType.ReviewAction).ToArray();
+                .Where(x => x.Type != ActionType.Review).ToArray();
             return GetPlayByPlayMessages(fixtureId, format, play, playActions);
         }
 
@@ -230,7 +230,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 
             // Only the last review action is narrated, and it always comes at the end of the
             // summary.
-            var lastPlayAction = playActions.LastOrDefault(x => x.Type == ActionType.ReviewAction) as ReviewAction;
+            var lastPlayAction = playActions.LastOrDefault(x => x.Type == ActionType.Review) as ReviewAction;
             if (lastPlayAction != null)
             {
                 IGameActionPbpTranslator translator = new ReviewActionPbpTranslator();
@@ -313,7 +313,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
 
             // Penalties and review actions are skipped here because they are added after the
             // first-down text, in a set order.
-            foreach (var playAction in playActions.Where(x => x.Type.NotIn(ActionType.Penalties, ActionType.ReviewAction)))
+            foreach (var playAction in playActions.Where(x => x.Type.NotIn(ActionType.Penalties, ActionType.Review)))
             {
                 var translator = _translatorFactory.GetGameActionTranslator(playAction);
                 if (translator != null)

@@ -63,14 +63,14 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
         private PlayDefinition HandleTouchdown(TouchdownAction touchdown)
         {
-            return new PlayDefinition(PlayType.Touchdown, touchdown.TeamId, null,
+            return new PlayDefinition(PlayType.Try, touchdown.TeamId, null,
                 new YardLine(touchdown.TeamId.GetOppositeTeam(), _ruleset.GameAction.ExtraPointTryYards), null,
                 new YardLine(touchdown.TeamId.GetOppositeTeam(), 0), false);
         }
 
         private PlayDefinition HandleSafety(SafetyAction safety)
         {
-            return new PlayDefinition(PlayType.KickOff, safety.TeamId.GetOppositeTeam(), null,
+            return new PlayDefinition(PlayType.Kickoff, safety.TeamId.GetOppositeTeam(), null,
                 new YardLine(safety.TeamId.GetOppositeTeam(), _ruleset.GameAction.KickOff.SafetyYards), null,
                 new YardLine(safety.TeamId.GetOppositeTeam(), 0), false);
         }
@@ -81,10 +81,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             var touchbackTeam = tryingScoreTeam.GetOppositeTeam();
             // A touchback after a scrimmage play and one after a kick use different yard values
             // from the ruleset.
-            var touchbackYards = play.PlayType == PlayType.Pass ? _ruleset.GameAction.Touchback.Yards : _ruleset.GameAction.Touchback.KickOffYards;
+            var touchbackYards = play.PlayType == PlayType.Snap ? _ruleset.GameAction.Touchback.Yards : _ruleset.GameAction.Touchback.KickOffYards;
             var yardLine = new YardLine(touchbackTeam, touchbackYards);
 
-            return new PlayDefinition(PlayType.Pass, touchbackTeam, DownNumber.First, yardLine,
+            return new PlayDefinition(PlayType.Snap, touchbackTeam, DownNumber.First, yardLine,
                 yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, touchbackTeam, _ruleset.Field),
                 new YardLine(touchbackTeam, 0));
         }
@@ -102,12 +102,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             // the ruleset's fair-catch spot, which may be treated as a touchback.
             var fairCatchYardLine = fairCatch.GetNextLineOfScrimmage(teamInReceivingPosition, _ruleset.GameAction.FairCatch.IsTreatedAsTouchback, _ruleset.GameAction.FairCatch.Yards);
 
-            if (play.PlayType == PlayType.Pass)
+            if (play.PlayType == PlayType.Snap)
             {
                 fairCatchYardLine = yardLineAtCatchSpot;
             }
 
-            return new PlayDefinition(PlayType.Pass, play.TeamId.GetOppositeTeam(), DownNumber.First, fairCatchYardLine,
+            return new PlayDefinition(PlayType.Snap, play.TeamId.GetOppositeTeam(), DownNumber.First, fairCatchYardLine,
                 fairCatchYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, teamInReceivingPosition, _ruleset.Field),
                 yardLineAtCatchSpot);
         }
@@ -122,7 +122,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             var yardLine = downedPunt.YardLine;
             var kickingTeam = play.TeamId.GetOppositeTeam();
 
-            return new PlayDefinition(PlayType.Pass, kickingTeam, DownNumber.First, yardLine, yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, kickingTeam, _ruleset.Field), yardLine, false);
+            return new PlayDefinition(PlayType.Snap, kickingTeam, DownNumber.First, yardLine, yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, kickingTeam, _ruleset.Field), yardLine, false);
         }
 
         private PlayDefinition HandleFieldGoal(Play play, FieldGoalAction fieldGoal, GameAction[] playGameActions)
@@ -130,9 +130,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             // Last() throws if the play has no snap action, so a field goal play must log a snap.
             var snapAction = playGameActions.OfType<SnapAction>().Last();
 
-            if (fieldGoal.Result == FieldGoalResult.Good)
+            if (fieldGoal.Result == FieldGoalResult.Made)
             {
-                return new PlayDefinition(PlayType.KickOff, play.TeamId, null,
+                return new PlayDefinition(PlayType.Kickoff, play.TeamId, null,
                     new YardLine(play.TeamId, _ruleset.GameAction.KickOff.Yards), null,
                     new YardLine(fieldGoal.TeamId.GetOppositeTeam(), 0));
             }
@@ -155,7 +155,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
                 _ruleset.GameAction.MissedFieldGoal.IsNextLineOfScrimmageCalculatedFromHolderPosition,
                 _ruleset.Field);
 
-            return new PlayDefinition(PlayType.Pass, otherTeam, DownNumber.First, downedYardLine, downedYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, otherTeam, _ruleset.Field), new YardLine(otherTeam, 0), false);
+            return new PlayDefinition(PlayType.Snap, otherTeam, DownNumber.First, downedYardLine, downedYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, otherTeam, _ruleset.Field), new YardLine(otherTeam, 0), false);
         }
 
         private PlayDefinition HandlePass(Play play, PassAction pass)
@@ -164,7 +164,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
             // Overthrown or batted passes give no end spot, so the ball goes back to the line of
             // scrimmage.
-            if (pass.Result.In(PassResult.Overthrow, PassResult.Batted))
+            if (pass.Result.In(PassResult.Incomplete, PassResult.Spike))
             {
                 // Overthrow is not at the end of play
                 yardLine = play.LineOfScrimmage;
@@ -178,7 +178,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
                 ? yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, possessionTeamId, _ruleset.Field)
                 : play.FirstDownLine;
 
-            return new PlayDefinition(PlayType.Pass, possessionTeamId,
+            return new PlayDefinition(PlayType.Snap, possessionTeamId,
                 IncrementDownNumberForNextPlay(play.DownNumber), yardLine, firstDownLine, yardLine, false);
         }
 
@@ -200,7 +200,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
             var receivingTeam = isLossOfADown == true ? play.TeamId.GetOppositeTeam() : play.TeamId;
 
-            return new PlayDefinition(PlayType.Pass, receivingTeam,
+            return new PlayDefinition(PlayType.Snap, receivingTeam,
                 DownNumber.First,
                 kickoff.OnsideRecoverYardLine,
                 kickoff.OnsideRecoverYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, play.TeamId, _ruleset.Field),
@@ -234,20 +234,20 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
             if (decision.HasValue)
             {
-                if (decision.Value == OutOfBoundsKickoffDecision.Onside)
+                if (decision.Value == OutOfBoundsKickoffDecision.RetryKick)
                 {
-                    return new PlayDefinition(PlayType.KickOff, play.TeamId, null, lineOfScrimmage, null, yardLineAfterPenalties, true);
+                    return new PlayDefinition(PlayType.Kickoff, play.TeamId, null, lineOfScrimmage, null, yardLineAfterPenalties, true);
                 }
 
                 // A spot chosen instead of a rekick uses a fixed 10-yard first-down distance, not
                 // the ruleset's distance.
-                return new PlayDefinition(PlayType.Pass, otherTeam, DownNumber.First, lineOfScrimmage, lineOfScrimmage.AddYards(10, otherTeam, _ruleset.Field), yardLineAfterPenalties, false);
+                return new PlayDefinition(PlayType.Snap, otherTeam, DownNumber.First, lineOfScrimmage, lineOfScrimmage.AddYards(10, otherTeam, _ruleset.Field), yardLineAfterPenalties, false);
             }
 
             // Turnovers and any non-scrimmage play, such as kicks, give a first down to the team
             // that gets the ball.
             if (!decision.HasValue &&
-                (play.PossessionLoss || play.PlayType != PlayType.Pass))
+                (play.PossessionLoss || play.PlayType != PlayType.Snap))
             {
                 return PlayDefinitionAfterPossessionLoss(play, yardLineAfterPenalties);
             }
@@ -282,16 +282,16 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
             // After a touchdown, the end of the try hands the ball to the other team at the spot
             // where the play ended.
-            if (play.PossessionLoss || play.PlayType == PlayType.Touchdown)
+            if (play.PossessionLoss || play.PlayType == PlayType.Try)
             {
                 return PlayDefinitionAfterPossessionLoss(play, yardLine);
             }
 
             // Once a kickoff ends, the team in the play's possession starts a new series at the
             // spot where it ended.
-            if (play.PlayType == PlayType.KickOff)
+            if (play.PlayType == PlayType.Kickoff)
             {
-                return new PlayDefinition(PlayType.Pass, play.TeamId, DownNumber.First, yardLine,
+                return new PlayDefinition(PlayType.Snap, play.TeamId, DownNumber.First, yardLine,
                     yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, play.TeamId, _ruleset.Field), yardLine);
             }
 
@@ -336,11 +336,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
             // Any turnover or kick return gives a first down at the tackle spot to the recovering
             // team, or to the other team when no recovery is recorded.
-            if (play.PossessionLoss || play.PlayType != PlayType.Pass)
+            if (play.PossessionLoss || play.PlayType != PlayType.Snap)
             {
                 var possession = play.PossessionAfterRecover ?? play.TeamId.GetOppositeTeam();
 
-                return new PlayDefinition(PlayType.Pass, possession, DownNumber.First, yardLine, yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, possession, _ruleset.Field), yardLine, false);
+                return new PlayDefinition(PlayType.Snap, possession, DownNumber.First, yardLine, yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, possession, _ruleset.Field), yardLine, false);
             }
 
             if (yardLine.IsGreaterOrEqual(play.FirstDownLine, play.TeamId, _ruleset.Field))
@@ -358,7 +358,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
         {
             // Only scrimmage plays with a known down move the down on; kicks and tries give null
             // here.
-            if (play.PlayType != PlayType.Pass || play.DownNumber == null)
+            if (play.PlayType != PlayType.Snap || play.DownNumber == null)
             {
                 return null;
             }
@@ -371,12 +371,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             var possessionTeam = moveFirstDownMarker ? play.TeamId.GetOppositeTeam() : play.TeamId;
             var firstDownLine = moveFirstDownMarker ? endYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, possessionTeam, _ruleset.Field) : play.FirstDownLine;
 
-            return new PlayDefinition(PlayType.Pass, possessionTeam, downNumber, endYardLine, firstDownLine, endYardLine, false);
+            return new PlayDefinition(PlayType.Snap, possessionTeam, downNumber, endYardLine, firstDownLine, endYardLine, false);
         }
 
         private PlayDefinition PlayDefinitionForFirstDown(Play play, YardLine endYardLine)
         {
-            return new PlayDefinition(PlayType.Pass, play.TeamId, DownNumber.First, endYardLine,
+            return new PlayDefinition(PlayType.Snap, play.TeamId, DownNumber.First, endYardLine,
                 endYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, play.TeamId, _ruleset.Field), endYardLine);
         }
 
@@ -384,7 +384,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
         {
             var possessionTeam = play.PossessionAfterRecover ?? play.TeamId.GetOppositeTeam();
 
-            return new PlayDefinition(PlayType.Pass, possessionTeam, DownNumber.First, endYardLine,
+            return new PlayDefinition(PlayType.Snap, possessionTeam, DownNumber.First, endYardLine,
                 endYardLine.AddYards(_ruleset.GameAction.FirstDownDistance, possessionTeam, _ruleset.Field), endYardLine);
         }
 
@@ -406,7 +406,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             // For a kickoff penalty that does not end the play, enforcement starts from the
             // dead-ball spot; otherwise the enforcement service picks the spot from a null start.
             if (!penaltyStack.EndsPlay(play.TeamId) &&
-                penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.KickOff)
+                penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.SucceedingSpot)
             {
                 endSpot = deadBallYardLine;
             }
@@ -419,22 +419,22 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             }
 
             var possessionTeam = play.TeamId;
-            var playType = PlayType.Pass;
+            var playType = PlayType.Snap;
             var lineOfScrimmage = endSpot;
             var firstDownLine = endSpot.AddYards(_ruleset.GameAction.FirstDownDistance, play.TeamId, _ruleset.Field);
             var endYardLine = endSpot;
-            var acceptedPenalties = penaltyStack.ApplicablePenalties.Where(x => x.Decision == PenaltyDecision.Enforce).ToArray();
+            var acceptedPenalties = penaltyStack.ApplicablePenalties.Where(x => x.Decision == PenaltyDecision.Accepted).ToArray();
 
             // Penalties on a try play are handled apart from downs, since a try has no down number
             // or first-down line.
-            if (play.PlayType == PlayType.Touchdown)
+            if (play.PlayType == PlayType.Try)
             {
                 return HandleTryPlayPenalties(play, playActions, penaltyStack, acceptedPenalties, endSpot);
             }
 
             // Kickoff-spot enforcement always gives a first down to the recovering team, or to the
             // other team when no recovery is recorded.
-            if (penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.KickOff)
+            if (penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.SucceedingSpot)
             {
                 var downNumberTrian = DownNumber.First;
                 possessionTeam = play.PossessionAfterRecover ?? play.TeamId.GetOppositeTeam();
@@ -447,7 +447,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             // spot in the end zone decides the result; later penalties are not looked at.
             foreach (var penalty in acceptedPenalties)
             {
-                if (play.PlayType == PlayType.Pass)
+                if (play.PlayType == PlayType.Snap)
                 {
                     if (_penaltyEnforcementService.IsAutoFirstDown(play, playActions, penalty, penaltyStack, _ruleset))
                     {
@@ -460,11 +460,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
                         // back to the last team in possession.
                         if (play.PossessionLoss)
                         {
-                            if (penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.StartOfPlay)
+                            if (penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.PreviousSpot)
                             {
                                 isLossOfADown = true;
                             }
-                            if (penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.EndOfPlay)
+                            if (penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.DeadBallSpot)
                             {
                                 if (!penaltyStack.BeforePossessionLoss)
                                 {
@@ -505,7 +505,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
                     // safety, so the next play is a kickoff from the safety kick spot.
                     if (penalty.TeamId.HasValue && penaltyStack.SpottedAt != null && penaltyStack.SpottedAt.YardsToEndZone(penalty.TeamId.Value, _ruleset.Field) == 0)
                     {
-                        return new PlayDefinition(PlayType.KickOff,
+                        return new PlayDefinition(PlayType.Kickoff,
                             possessionTeam,
                             null,
                             new YardLine(possessionTeam, _ruleset.GameAction.KickOff.SafetyYards), null, endYardLine);
@@ -516,7 +516,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             // With a possession change and a penalty enforced at the end of the play after the
             // change, the last possessing team gets a first down. In overtime the spot resets to
             // the ruleset's overtime snap spot.
-            if (play.PossessionLoss && !penaltyStack.BeforePossessionLoss && penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.EndOfPlay)
+            if (play.PossessionLoss && !penaltyStack.BeforePossessionLoss && penaltyStack.EnforcementSpot == PenaltyEnforcementSpot.DeadBallSpot)
             {
                 var downNumberTrian = DownNumber.First;
                 possessionTeam = play.GetLastPossession();
@@ -543,7 +543,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
             if (!hasLossOfDown)
             {
-                return new PlayDefinition(PlayType.Touchdown, play.TeamId, null, playEndYardLine, null, playEndYardLine);
+                return new PlayDefinition(PlayType.Try, play.TeamId, null, playEndYardLine, null, playEndYardLine);
             }
 
             // In overtime a failed try hands the ball to the other team at the overtime snap spot
@@ -554,10 +554,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
                 var snapSpot = new YardLine(play.TeamId, _ruleset.Overtime.SnapYards);
                 var firstDownLine = snapSpot.AddYards(_ruleset.GameAction.FirstDownDistance, possessionTeam, _ruleset.Field);
 
-                return new PlayDefinition(PlayType.Pass, possessionTeam, DownNumber.First, snapSpot, firstDownLine, playEndYardLine);
+                return new PlayDefinition(PlayType.Snap, possessionTeam, DownNumber.First, snapSpot, firstDownLine, playEndYardLine);
             }
 
-            return new PlayDefinition(PlayType.KickOff, play.TeamId, null, new YardLine(play.TeamId, _ruleset.GameAction.KickOff.Yards), null, playEndYardLine);
+            return new PlayDefinition(PlayType.Kickoff, play.TeamId, null, new YardLine(play.TeamId, _ruleset.GameAction.KickOff.Yards), null, playEndYardLine);
         }
 
         /// <summary>

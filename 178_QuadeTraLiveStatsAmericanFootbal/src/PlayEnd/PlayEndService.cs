@@ -55,12 +55,12 @@ public class PlayEndService : IPlayEndService
     {
         if (nextPlayDefinition != null)
         {
-            return PlayStatus.Complete;
+            return PlayStatus.Completed;
         }
 
         return IsPlayStarted(playActions)
-            ? PlayStatus.InProgress
-            : PlayStatus.Ready;
+            ? PlayStatus.Started
+            : PlayStatus.Initialized;
     }
 
     public YardLine GetEndYardLine(GameAction[] playActions, Play play, ILeagueRuleset ruleset)
@@ -175,7 +175,7 @@ public class PlayEndService : IPlayEndService
 
         // A safety that yields a kick keeps the ending-action result as is; penalties are applied
         // only when a penalties action exists, including one built from transferred penalties.
-        if ((endingAction is SafetyAction && definitionFromEndingAction?.PlayType == PlayType.Kick) || latestPenaltiesAction == null)
+        if ((endingAction is SafetyAction && definitionFromEndingAction?.PlayType == PlayType.Kickoff) || latestPenaltiesAction == null)
         {
             return definitionFromEndingAction;
         }
@@ -188,7 +188,7 @@ public class PlayEndService : IPlayEndService
         var penaltiesActionWithTransferredPenalties = new PenaltiesAction(Guid.NewGuid(), driveId, playId)
         {
             TransferredPenalties = transferredPenalties.ToList(),
-            EnforcementSpot = PenaltyEnforcementSpot.Spot
+            EnforcementSpot = PenaltyEnforcementSpot.SucceedingSpot
         };
         return penaltiesActionWithTransferredPenalties;
     }
@@ -236,14 +236,14 @@ public class PlayEndService : IPlayEndService
     {
         // Any offsetting penalty decision takes precedence over all other penalty enforcement for
         // the play.
-        if (penaltiesAction.Penalties.Any(x => x.Decision == PenaltyDecision.Offset))
+        if (penaltiesAction.Penalties.Any(x => x.Decision == PenaltyDecision.Offsetting))
         {
             return endingActionHandler.NextPlayDefinitionFromOffsettingPenalty(play);
         }
             
         var shouldApplyAdditionalPenalties = true;
         var definitionFromPenalties = nextPlay;
-        var isEnforcementSpotFinalSpot = penaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.FinalSpot;
+        var isEnforcementSpotFinalSpot = penaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.DeadBallSpot;
         GameAction deadBallAction = isEnforcementSpotFinalSpot
                 ? FindActionAfterKick(playActions)
                 : null;
@@ -281,7 +281,7 @@ public class PlayEndService : IPlayEndService
     /// ending action.
     /// </summary>
     private static bool CanGetNextPlayFromPenalties(GameAction endingAction, GameAction deadBallAction, PenaltyEnforcementSpot? enforcementSpot) =>
-        (endingAction == null || enforcementSpot.NotIn([PenaltyEnforcementSpot.Spot, null]))
+        (endingAction == null || enforcementSpot.NotIn([PenaltyEnforcementSpot.SucceedingSpot, null]))
         && (deadBallAction == null || endingAction?.Id != deadBallAction.Id);
 
     private static PlayDefinition GetNextPlayDefinitionFromPenalties(
@@ -291,7 +291,7 @@ public class PlayEndService : IPlayEndService
         PenaltiesAction penaltiesAction,
         GameAction deadBallAction)
     {
-        var enforcementSpot = penaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.FinalSpot ? (deadBallAction as IActionWithYardLine)?.YardLine : null;
+        var enforcementSpot = penaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.DeadBallSpot ? (deadBallAction as IActionWithYardLine)?.YardLine : null;
 
         return endingActionHandler.NextPlayDefinitionFromPenalties(play, playActions, penaltiesAction, enforcementSpot);
     }
@@ -325,7 +325,7 @@ public class PlayEndService : IPlayEndService
         // The ending-action result stands when it has no previous end, or when the same team keeps
         // the ball on a non-try play that does not lead to a kick; otherwise possession passes to
         // the other team at the overtime snap position.
-        if (playDefinition?.PreviousEnd == null || playDefinition.TeamId == play.TeamId && play.PlayType != PlayType.Try && playDefinition.PlayType != PlayType.Kick)
+        if (playDefinition?.PreviousEnd == null || playDefinition.TeamId == play.TeamId && play.PlayType != PlayType.Try && playDefinition.PlayType != PlayType.Kickoff)
         {
             return playDefinition;
         }
@@ -336,7 +336,7 @@ public class PlayEndService : IPlayEndService
         var teamId = play.TeamId.GetOppositeTeam();
 
         return new PlayDefinition(
-            PlayType.Run,
+            PlayType.Snap,
             teamId,
             DownNumber.First,
             lineOfScrimmage,
@@ -353,7 +353,7 @@ public class PlayEndService : IPlayEndService
         var lineOfScrimmage = new YardLine(play.TeamId, ruleset.GameAction.KickOff.Yards);
 
         return new PlayDefinition(
-            playType: PlayType.Kick,
+            playType: PlayType.Kickoff,
             teamId: play.TeamId,
             downNumber: null,
             lineOfScrimmage: lineOfScrimmage,
@@ -394,7 +394,7 @@ public class PlayEndService : IPlayEndService
             .AddYards(new YardDifference(additionalPenalties.TeamOne, TeamId.TeamOne), rules)
             .AddYards(new YardDifference(additionalPenalties.TeamTwo, TeamId.TeamTwo), rules);
 
-        if (nextPlay.PlayType == PlayType.Run)
+        if (nextPlay.PlayType == PlayType.Snap)
         {
             // A new possession or a moved first-down line measures a fresh 10 yards from the
             // adjusted line of scrimmage; otherwise the existing first-down line is kept.
@@ -423,7 +423,7 @@ public class PlayEndService : IPlayEndService
     {
         // A distance of zero or less means the line of scrimmage is at or beyond the first-down
         // line, so the next run play becomes a first down.
-        return playDefinition.PlayType == PlayType.Run && playDefinition.FirstDownLine.GetYardDistance(playDefinition.LineOfScrimmage, playTeamId, fieldRules) <= 0;
+        return playDefinition.PlayType == PlayType.Snap && playDefinition.FirstDownLine.GetYardDistance(playDefinition.LineOfScrimmage, playTeamId, fieldRules) <= 0;
     }
 
     internal static GameAction FindActionAfterKick(GameAction[] playActions)
@@ -446,7 +446,7 @@ public class PlayEndService : IPlayEndService
     {
         // Penalty actions are skipped here so that penalties are handled apart from the action
         // that ends the play.
-        return (GameAction)playActions.OfType<IPlayEndingAction>().LastOrDefault(x => ((GameAction)x).Type != ActionType.Penalty && x.EndsPlay(playTeamId));
+        return (GameAction)playActions.OfType<IPlayEndingAction>().LastOrDefault(x => ((GameAction)x).Type != ActionType.Penalties && x.EndsPlay(playTeamId));
     }
 
     public YardLine FindDeadBallEnforcementSpot(Play play, GameAction[] playActions, ILeagueRuleset ruleset)
@@ -487,12 +487,12 @@ public class PlayEndService : IPlayEndService
 
         // A run play continues the drive only when the same team ran the previous play as a run
         // without losing possession.
-        if (nextPlay.PlayType == PlayType.Run)
+        if (nextPlay.PlayType == PlayType.Snap)
         {
-            return lastPlay.TeamId != nextPlay.TeamId || lastPlay.PlayType != PlayType.Run || lastPlay.PossessionLoss;
+            return lastPlay.TeamId != nextPlay.TeamId || lastPlay.PlayType != PlayType.Snap || lastPlay.PossessionLoss;
         }
 
         // Any play type other than run or kick does not start a new drive.
-        return nextPlay.PlayType == PlayType.Kick;
+        return nextPlay.PlayType == PlayType.Kickoff;
     }
 }

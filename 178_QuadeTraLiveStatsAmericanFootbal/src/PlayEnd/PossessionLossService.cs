@@ -21,12 +21,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
         private static readonly Dictionary<ActionType, ActionHandler> possessionHandlers =
             new Dictionary<ActionType, ActionHandler>
             {
-                [ActionType.RecoverAction] = IsRecoverPossessionLoss,
-                [ActionType.ReturnAction] = IsReturnPossessionLoss,
-                [ActionType.PassAction] = IsPassPossessionLoss,
-                [ActionType.MuffAction] = IsMuffPossessionLoss,
-                [ActionType.OutOfBoundsAction] = IsOutOfBoundsPossessionLoss,
-                [ActionType.KickoffAction] = IsOnsideKickoffPossessionLoss
+                [ActionType.Recover] = IsRecoverPossessionLoss,
+                [ActionType.Return] = IsReturnPossessionLoss,
+                [ActionType.Pass] = IsPassPossessionLoss,
+                [ActionType.Muff] = IsMuffPossessionLoss,
+                [ActionType.OutOfBounds] = IsOutOfBoundsPossessionLoss,
+                [ActionType.Kickoff] = IsOnsideKickoffPossessionLoss
             };
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
         private static bool IsPassPossessionLoss(TeamId currentTeamInPossession, GameAction action, GameAction previousAction)
         {
-            return action is PassAction passAction && passAction.Result == PassResult.Interception;
+            return action is PassAction passAction && passAction.Result == PassResult.Intercepted;
         }
 
         private static bool IsMuffPossessionLoss(TeamId currentTeamInPossession, GameAction action, GameAction previousAction)
@@ -89,7 +89,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
         {
             // Out of bounds is a loss only when the action just before it was a punt.
             return action is OutOfBoundsAction outOfBoundsAction
-                 && previousAction?.Type == ActionType.PuntAction;
+                 && previousAction?.Type == ActionType.Punt;
         }
 
         private static bool IsOnsideKickoffPossessionLoss(TeamId currentTeamInPossession, GameAction action, GameAction previousAction)

@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
             {
                 switch (playAction)
                 {
-                    case PassAction passAction when passAction.Result == PassResult.Interception:
+                    case PassAction passAction when passAction.Result == PassResult.Intercepted:
                         return true;
 
                     // A recovery with no team recorded is never treated as a turnover.

@@ -13,7 +13,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Possessions
     {
         private static readonly IReadOnlyDictionary<ActionType, ActionHandler> possessionHandlersOnActionAdded = new Dictionary<ActionType, ActionHandler>
         {
-            {ActionType.ReturnEnded, IsReturnPossessionChange},
+            {ActionType.Return, IsReturnPossessionChange},
             {ActionType.Pass, IsPassPossessionChange},
             {ActionType.OutOfBounds, IsOutOfBoundsPossessionChange},
             {ActionType.Kickoff, IsOnsideKickoffPossessionChange}
@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Possessions
         /// </summary>
         private static readonly IReadOnlyDictionary<ActionType, ActionHandler> possessionHandlersOnActionUpdated = new Dictionary<ActionType, ActionHandler>
         {
-            {ActionType.TeamRecovered, IsRecoverPossessionChange}
+            {ActionType.Recover, IsRecoverPossessionChange}
         };
 
         public static bool HasPossessionChangedOnActionAdded(TeamId currentTeamInPossession,
@@ -83,8 +83,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Possessions
             // Out of bounds flips possession only straight after a forced out of bounds or an
             // out-of-bounds penalty. Without a previous action, such as on the first action, this
             // is false.
-            return action is OutOfBoundsAction && (previousAction?.Type == ActionType.ForcedOutOfBounds ||
-                                                   previousAction?.Type == ActionType.OutOfBoundsPenalty);
+            return action is OutOfBoundsAction && (previousAction?.Type == ActionType.Kickoff ||
+                                                   previousAction?.Type == ActionType.Punt);
         }
 
         private static bool IsOnsideKickoffPossessionChange(TeamId currentTeamInPossession, GameAction action,

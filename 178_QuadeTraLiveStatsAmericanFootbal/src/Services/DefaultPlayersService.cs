@@ -47,7 +47,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services
             PlayType playType
         )
         {
-            if (playType == PlayType.FieldGoalPunt)
+            if (playType == PlayType.Snap)
             {
                 var defaultSnapPlayers = new DefaultSnapPlayers
                 {
@@ -77,7 +77,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Services
                 return defaultSnapPlayers;
             }
 
-            if (playType == PlayType.ExtraPoint)
+            if (playType == PlayType.Try)
             {
                 return new DefaultSnapPlayers
                 {

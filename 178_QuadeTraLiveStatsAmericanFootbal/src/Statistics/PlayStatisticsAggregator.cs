@@ -83,7 +83,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
             // A play with a DeletePlay action is calculated from the given actions without the
             // stats-count filter and without storing the result, so the caller receives figures
             // for a play that is no longer kept.
-            if (playActions.Any(x => x.Type == ActionType.DeletePlay))
+            if (playActions.Any(x => x.Type == ActionType.Review))
             {
                 var ruleset = _leagueRulesetService.GetLeagueRuleset(fixtureId);
                 return playStatisticsCalculator.Calculate(play, playActions,
@@ -258,13 +258,13 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
         /// </summary>
         private Play[] GetDownSeries(string fixtureId, Play play, FieldRules fieldRules)
         {
-            if (play.PlayType != PlayType.Normal)
+            if (play.PlayType != PlayType.Snap)
             {
                 return Array.Empty<Play>();
             }
 
             return playService.GetDrivePlays(fixtureId, play.DriveId).Where(x =>
-                x.PlayType == PlayType.Normal && x.FirstDownLine.IsEqual(play.FirstDownLine, fieldRules)).ToArray();
+                x.PlayType == PlayType.Snap && x.FirstDownLine.IsEqual(play.FirstDownLine, fieldRules)).ToArray();
         }
 
         protected override StatisticsAggregatedValue CreateAggregatedValue(string fixtureId)

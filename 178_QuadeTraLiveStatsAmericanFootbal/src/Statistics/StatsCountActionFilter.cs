@@ -45,7 +45,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
             if (penalty.Penalties.Any(x => x.Decision == PenaltyDecision.Declined))
                 return Array.Empty<GameAction>();
 
-            if (penalty.EnforcementSpot is null or PenaltyEnforcementSpot.Dead)
+            if (penalty.EnforcementSpot is null or PenaltyEnforcementSpot.DeadBallSpot)
                 return playActions;
 
             // Previous-spot enforcement and an accepted defensive pass interference both wipe out
@@ -55,11 +55,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
                 return new[] { penalty };
 
             // Any spot other than before-snap or at-spot leaves the play untouched.
-            if (penalty.EnforcementSpot.NotIn(PenaltyEnforcementSpot.BeforeSnapOrKick,
-                    PenaltyEnforcementSpot.AtSpot))
+            if (penalty.EnforcementSpot.NotIn(PenaltyEnforcementSpot.SucceedingSpot,
+                    PenaltyEnforcementSpot.OtherSpot))
                 return playActions;
 
-            if (penalty.EnforcementSpot == PenaltyEnforcementSpot.BeforeSnapOrKick)
+            if (penalty.EnforcementSpot == PenaltyEnforcementSpot.SucceedingSpot)
                 return GetDeadBallActions(playActions, penalty).ToArray();
 
             // A safety caused by the offense's own accepted foul at its goal line counts as
@@ -123,7 +123,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
             {
                 // Penalized actions are skipped here because they carry no yardage and would
                 // otherwise end the scan.
-                if (action.Type == ActionType.Penalized)
+                if (action.Type == ActionType.Penalties)
                     continue;
 
                 if (action is IScoringAction)
@@ -230,7 +230,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
         {
             if (actions.Any(x => x is SafetyAction))
             {
-                if (penalties is { EnforcementSpot: PenaltyEnforcementSpot.AtSpot })
+                if (penalties is { EnforcementSpot: PenaltyEnforcementSpot.OtherSpot })
                 {
                     // Yards of 0 means the foul was spotted exactly on the goal line of
                     // SpottedAt's team.
@@ -256,12 +256,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
 	    /// </returns>
 	    private static bool IsPassResultConvertibleToSack(GameAction[] playActions)
         {
-            if (playActions.FirstOrDefault(x => x.Type == ActionType.Penalized) is
+            if (playActions.FirstOrDefault(x => x.Type == ActionType.Penalties) is
                 PenaltiesAction penaltiesAction
                 && penaltiesAction.Penalties.Any(x => x.Reason == Domain.Shared.Penalties.PenaltyReason.UnnecessaryRoughness))
             {
-                return playActions.Any(x => x.Type == ActionType.Dropback)
-                       && playActions.Any(x => x.Type == ActionType.PassIncomplete);
+                return playActions.Any(x => x.Type == ActionType.Snap)
+                       && playActions.Any(x => x.Type == ActionType.Pass);
             }
 
             return false;

@@ -75,7 +75,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Timeouts
         {
             _currentPeriod = period;
 
-            TimeoutLimit = period.Type == PeriodType.Half
+            TimeoutLimit = period.Type == PeriodType.Regular
                 ? leagueRuleset.Timeout.LimitPerHalf
                 : leagueRuleset.Overtime.GetGameTypeOvertimeRules(gameType).TimeoutLimitPerPeriod;
 
@@ -119,7 +119,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Timeouts
             var firstHalfPeriodNumbers = new[] { 1, 2 };
             var secondHalfPeriodNumbers = new[] { 3, 4 };
 
-            if (period.Type == PeriodType.Half)
+            if (period.Type == PeriodType.Regular)
             {
                 // Any half number other than 1 or 2 falls into the second-half group.
                 includePeriodNumbers = period.Number.In(firstHalfPeriodNumbers) ? firstHalfPeriodNumbers : secondHalfPeriodNumbers;

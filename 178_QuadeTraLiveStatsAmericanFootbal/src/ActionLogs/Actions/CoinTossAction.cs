@@ -8,7 +8,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
     {
         public CoinTossAction(Guid id,
             CoinTossType type)
-            : base(id)
+            : base(id, null)
         {
             CoinTossType = type;
         }
@@ -50,8 +50,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
 
             var startingTeam = TeamId.TeamTwo;
 
-            if (this.TeamTwoChoice.In(CoinTossOption.Kickoff, CoinTossOption.Defer) ||
-                this.TeamOneChoice.In(CoinTossOption.Receive, CoinTossOption.Defend))
+            if (this.TeamTwoChoice.In(CoinTossOption.Kickoff, CoinTossOption.Defense) ||
+                this.TeamOneChoice.In(CoinTossOption.Receive, CoinTossOption.Offense))
                 startingTeam = TeamId.TeamOne;
 
             return startingTeam;

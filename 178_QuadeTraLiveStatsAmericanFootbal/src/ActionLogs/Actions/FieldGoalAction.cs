@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
             {
                 // A penalty nullification or any result other than Good scores nothing, so
                 // blocked, missed and aborted kicks (null Result) all yield Score.Zero.
-                if (NullifiedByPenalty || Result != FieldGoalResult.Good) return Score.Zero;
+                if (NullifiedByPenalty || Result != FieldGoalResult.Made) return Score.Zero;
                 
                 return new Score(Points, TeamId);
             }
@@ -92,8 +92,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
             // null Result or any other miss leaves the play live.
             return Result switch
             {
-                FieldGoalResult.Good => true,
-                FieldGoalResult.Miss => DoesMissedFieldGoalKickAreaEndPlay(GoalKickArea),
+                FieldGoalResult.Made => true,
+                FieldGoalResult.Missed => DoesMissedFieldGoalKickAreaEndPlay(GoalKickArea),
                 _ => false,
             };
         }
@@ -135,8 +135,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         /// </summary>
         private static bool DoesMissedFieldGoalKickAreaEndPlay(GoalKickArea? kickArea)
         {
-            return kickArea.In(GoalKickArea.Bounced, GoalKickArea.Hit, GoalKickArea.HeadHit, GoalKickArea.FoulHit,
-                GoalKickArea.FoulOnSide);
+            return kickArea.In(Domain.Shared.GoalKickArea.WideLeft, Domain.Shared.GoalKickArea.WideRight,
+                Domain.Shared.GoalKickArea.LeftUpright, Domain.Shared.GoalKickArea.RightUpright, Domain.Shared.GoalKickArea.Crossbar);
         }
     }
 }

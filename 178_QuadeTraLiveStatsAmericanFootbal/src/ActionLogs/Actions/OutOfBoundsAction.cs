@@ -102,9 +102,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         {
             return Decision switch
             {
-                OutOfBoundsKickoffDecision.HitBack => RetryKickSpot,
+                OutOfBoundsKickoffDecision.RetryKick => RetryKickSpot,
                 OutOfBoundsKickoffDecision.SpotTheBall => SpotTheBallYardLine,
-                OutOfBoundsKickoffDecision.AddYards => AddYardsToOutOfBoundsSpot,
+                OutOfBoundsKickoffDecision.AddYardsToOutOfBounds => AddYardsToOutOfBoundsSpot,
                 _ => YardLine,
             };
         }
@@ -126,8 +126,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         {
             return Decision switch
             {
-                OutOfBoundsKickoffDecision.HitBack => Math.Abs(playLineOfScrimmage.GetDistanceOrDefault(RetryKickSpot, TeamId, fieldRules)),
-                OutOfBoundsKickoffDecision.AddYards => Math.Abs(YardLine.GetDistanceOrDefault(AddYardsToOutOfBoundsSpot, TeamId, fieldRules)),
+                OutOfBoundsKickoffDecision.RetryKick => Math.Abs(playLineOfScrimmage.GetDistanceOrDefault(RetryKickSpot, TeamId, fieldRules)),
+                OutOfBoundsKickoffDecision.AddYardsToOutOfBounds => Math.Abs(YardLine.GetDistanceOrDefault(AddYardsToOutOfBoundsSpot, TeamId, fieldRules)),
                 _ => 0,
             };
         }

@@ -63,7 +63,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
 
         public bool IsBrokenUpPlayerMissing => IsBrokenUp && BrokenUpByPlayerId == null;
 
-        public bool IsInterceptorMissing => Result == PassResult.Interception && InterceptedByPlayerId == null;
+        public bool IsInterceptorMissing => Result == PassResult.Intercepted && InterceptedByPlayerId == null;
 
         public PassAction(Guid id, Guid driveId, Guid playId, TeamId teamId) : base(id, driveId, playId)
         {
@@ -80,7 +80,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         /// </summary>
         public bool EndsPlay(TeamId playTeam)
         {
-            return Result.In(PassResult.Incomplete, PassResult.Sack, PassResult.TouchbackDowned);
+            return Result.In(PassResult.Incomplete, PassResult.Sack, PassResult.Spike);
         }
 
         /// <summary>

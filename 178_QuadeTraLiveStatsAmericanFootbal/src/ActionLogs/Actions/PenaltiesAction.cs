@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
             // && binds tighter than ||. So SpottedAt is required only when the spot is End. Any
             // accepted penalty with a null spot fails the check.
             if (ApplicablePenalties.Any(x => x.Decision == PenaltyDecision.Accepted) && 
-                (EnforcementSpot == null || SpottedAt == null && EnforcementSpot == PenaltyEnforcementSpot.End))
+                (EnforcementSpot == null || SpottedAt == null && EnforcementSpot == PenaltyEnforcementSpot.DeadBallSpot))
                 return false;
 
             return true;
@@ -106,7 +106,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         public bool EndsPlay(TeamId playTeam)
         {
             return _penalties.All(x => x.IsEntryComplete()) &&
-                   EnforcementSpot.In(PenaltyEnforcementSpot.Next, PenaltyEnforcementSpot.End);
+                   EnforcementSpot.In(PenaltyEnforcementSpot.SucceedingSpot, PenaltyEnforcementSpot.DeadBallSpot);
         }
         /// <summary>
         /// Sets every own penalty's YardCorrection back to 0. Penalties moved in from elsewhere are

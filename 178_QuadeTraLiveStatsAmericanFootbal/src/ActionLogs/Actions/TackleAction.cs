@@ -31,6 +31,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
             return TeamId;
         }
 
+        public bool IsAssisted() => SecondTacklerId.HasValue;
+
         public bool EndsPlay(TeamId _)
         {
             return true;

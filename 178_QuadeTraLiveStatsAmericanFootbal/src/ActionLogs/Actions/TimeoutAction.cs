@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
 
         public TimeoutAction(Guid id, Guid driveId, TeamId? teamId, TimeoutType timeoutType) : base(id, driveId)
         {
-            if (TimeoutType != TimeoutType.Charged)
+            if (timeoutType != TimeoutType.TwoMinuteWarning)
                 TeamId = teamId;
             TimeoutType = timeoutType;
         }

@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
             return
                 !enforcementContext.PlayActions.Any(
                     action =>
-                        (action.Type == ActionType.Pass || (action is PassAction && ((PassAction) action).Result == PassResult.Interception)));
+                        (action.Type == ActionType.Pass || (action is PassAction && ((PassAction) action).Result == PassResult.Intercepted)));
         }
 
         protected override int GetPenaltyYards(Penalty penalty, YardLine enforcementYardLine, PenaltyEnforcementContext enforcementContext)
@@ -88,7 +88,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
 
                 // A spot counts only when it is an Other spot that lies inside the 3 to 17 zone;
                 // otherwise the ball goes to the 2.
-                if (enforcementSpot == PenaltyEnforcementSpot.Other && spottedAt != null && spottedAt.IsBetween(loYardLine, gtYardLine, lineOfScrimmageTeam, fieldRules))
+                if (enforcementSpot == PenaltyEnforcementSpot.OtherSpot && spottedAt != null && spottedAt.IsBetween(loYardLine, gtYardLine, lineOfScrimmageTeam, fieldRules))
                 {
                     spotdAt = spottedAt;
                 }
@@ -108,7 +108,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
             var penaltyYards = penalty.GetPenaltyYards(enforcementContext.PenaltyRules);
 
             // For any spot other than Other, the yards are capped from the enforcement yard line.
-            var isOtherSpot = enforcementContext.PenaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.Other;
+            var isOtherSpot = enforcementContext.PenaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.OtherSpot;
             if (!isOtherSpot)
             {
                 return GetCappedPenaltyYards(

@@ -27,16 +27,16 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
             {
                 switch (spot)
                 {
-                    case PenaltyEnforcementSpot.Previous:
+                    case PenaltyEnforcementSpot.PreviousSpot:
                         enforcementYardLine = GetPreviousSpot(context);
                         break;
-                    case PenaltyEnforcementSpot.Succeeding:
+                    case PenaltyEnforcementSpot.SucceedingSpot:
                         enforcementYardLine = GetSucceedingSpot(context);
                         break;
-                    case PenaltyEnforcementSpot.Dead:
+                    case PenaltyEnforcementSpot.DeadBallSpot:
                         enforcementYardLine = GetDeadBallSpot(context);
                         break;
-                    case PenaltyEnforcementSpot.Other:
+                    case PenaltyEnforcementSpot.OtherSpot:
                         enforcementYardLine = GetOtherSpot(context);
                         break;
                     // A spot value outside the four known cases throws instead of returning a yard
@@ -97,7 +97,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
             return context.PenaltiesAction.Penalties.Any(x =>
             {
                 var config = x.GetConfig(context.PenaltyRules);
-                return config?.SpotFoulConfig == PenaltySpotFoulConfig.EnforcementSpot;
+                return config?.SpotFoulConfig == PenaltySpotFoulConfig.Required;
             });
         }
     }

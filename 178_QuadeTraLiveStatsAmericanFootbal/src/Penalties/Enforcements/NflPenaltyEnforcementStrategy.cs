@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
             var spottedYardLine = penaltiesAction.SpottedAt;
             // All three checks must hold: an Other spot, a spotted yard line present, and that
             // line lying beyond the line of scrimmage.
-            return penaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.Other && spottedYardLine != null
+            return penaltiesAction.EnforcementSpot == PenaltyEnforcementSpot.OtherSpot && spottedYardLine != null
                    && enforcementContext.Play.LineOfScrimmage.IsGreater(spottedYardLine, penalty.OffenseTeamId, enforcementContext.FieldRules);
         }
 

@@ -63,7 +63,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
                 case ActionType.Pass:
                     return new PassActionPbpTranslator(_utilities, _leagueRulesetService, _resourceManager);
 
-                case ActionType.Penalty:
+                case ActionType.Penalties:
                     return new PenaltiesActionPbpTranslator(_utilities, _leagueRulesetService);
 
                 case ActionType.Punt:

@@ -62,7 +62,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
 
             // Only the ExtraPointGood play type takes the extra-point wording; every other play
             // type is written as a field goal.
-            if (play.PlayType == PlayType.ExtraPointGood)
+            if (play.PlayType == PlayType.Try)
             {
                 message = GetExtraPointMessage(kickAction.Result.Value, kicker, holder, longSnapper, blockedBy);
             }
@@ -91,13 +91,13 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
 
             switch (result)
             {
-                    case FieldGoalResult.GOOD:
+                    case FieldGoalResult.Made:
                         // A good kick adds no result word unless it was nullified by penalty.
                         resultText = nullified ? Resources.NullifiedByPenalty : string.Empty;
                         break;
-                    case FieldGoalResult.NO_GOOD:
+                    case FieldGoalResult.Missed:
                         break;
-                    case FieldGoalResult.BLOCKED:
+                    case FieldGoalResult.Blocked:
                         blockedByText = string.Format(Resources.BlockedBy, string.Format(Resources.ByPlayer, blockedBy));
                         break;
                     default:
@@ -122,12 +122,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
 
             switch (result)
             {
-                case FieldGoalResult.GOOD:
+                case FieldGoalResult.Made:
                     resultText = Resources.Good;
                     break;
-                case FieldGoalResult.NO_GOOD:
+                case FieldGoalResult.Missed:
                     break;
-                case FieldGoalResult.BLOCKED:
+                case FieldGoalResult.Blocked:
                     blockedByText = string.Format(Resources.BetweenBrackets, string.Format(Resources.BlockedBy, string.Format(Resources.ByPlayer, blockedBy)));
                     break;
                 default:

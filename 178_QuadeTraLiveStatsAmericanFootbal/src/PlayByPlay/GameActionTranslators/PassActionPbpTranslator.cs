@@ -58,7 +58,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
                     context.PlayerNameFormat);
             var receiverText = _utilities.GetPlayerText(context.FixtureId, pass.ReceiverId, context.PlayerNameFormat);
             var sackedByText = _utilities.GetPlayerText(context.FixtureId, pass.SackedByPlayerId, context.PlayerNameFormat);
-            var isTryPlay = (play.PlayType == PlayType.TryPlay);
+            var isTryPlay = (play.PlayType == PlayType.Try);
             var passDirection = pass.Direction.ToString().ToLower();
             // Passes of more than 10 yards are called deep; exactly 10 or fewer, including losses,
             // are short.
@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
             // ball for the next down.
             var passBaseOnResult = pass.Result switch
             {
-                PassResult.Completion => isTryPlay
+                PassResult.Complete => isTryPlay
                     ? string.Format(Resources.PassMessageOnTry, formationText, passerText)
                     : string.Format(Resources.PassMessageOnComplete, formationText, passerText, passType, receiverText,
                         _utilities.GetYardsText(gainLossYards),
@@ -84,7 +84,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
                 PassResult.Incomplete => string.Format(Resources.PassMessageOnIncomplete, formationText, passerText,
                     passType, string.IsNullOrEmpty(receiverText) ? string.Empty : " to " + receiverText),
 
-                PassResult.Interception => string.Format(Resources.PassMessageOnInterception, formationText,
+                PassResult.Intercepted => string.Format(Resources.PassMessageOnInterception, formationText,
                     passerText, string.Format(Resources.ByPlayer, _utilities.GetPlayerText(context.FixtureId, pass.InterceptedByPlayerId, context.PlayerNameFormat)),
                     string.Format(Resources.AtYardline, _utilities.FormatYardLine(pass.YardLine, context, string.Empty))),
 
@@ -150,14 +150,14 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
 
         private void SetLastActivePlayerOnPass(PlayTranslationContext context, PassAction pass)
         {
-            context.SetLastActivePlayer(pass.Result == PassResult.Completion
+            context.SetLastActivePlayer(pass.Result == PassResult.Complete
                     ? _utilities.GetPlayerText(context.FixtureId, pass.ReceiverId, context.PlayerNameFormat)
                     : _utilities.GetTeamOrPlayerText(context.FixtureId, pass.PlayerOrTeam, pass.TeamId, context.PlayerNameFormat),
                 pass.TeamId);
 
             // On an interception the defender on the opposite team replaces the passer as the last
             // active player.
-            if (pass.Result == PassResult.Interception)
+            if (pass.Result == PassResult.Intercepted)
             {
                 context.SetLastActivePlayer(
                     _utilities.GetPlayerText(context.FixtureId, pass.InterceptedByPlayerId, context.PlayerNameFormat),

@@ -16,7 +16,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
             // review message.
             switch (reviewAction.Decision)
             {
-                case ReviewDecision.ConfirmedCall:
+                case ReviewDecision.CallConfirmed:
                     message = $"{string.Format(Resource.ReviewCallConfirmed, message)}";
                     break;
                 case ReviewDecision.CallStands:

@@ -50,7 +50,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
             var moveToSpot = play.LineOfScrimmage.AddYards(rushStatistics?.Distance ?? 0, play.TeamId, fieldRules);
             // Only a spot-enforced penalty gives an adjusted distance, taken from where the
             // penalty was spotted back to the line of scrimmage.
-            var penaltiesAction = playActions.OfType<PenaltiesAction>().FirstOrDefault(x => x.EnforcementSpot == PenaltyEnforcementSpot.Spot);
+            var penaltiesAction = playActions.OfType<PenaltiesAction>().FirstOrDefault(x => x.EnforcementSpot == PenaltyEnforcementSpot.OtherSpot);
             var penaltySpotAdjustedYards = penaltiesAction?.SpottedAt?.GetYardDistance(play.LineOfScrimmage, play.TeamId, fieldRules);
 
             // The adjusted distance is shown in brackets only when a spot-enforced penalty with a

@@ -36,7 +36,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
             var penaltyNullifiedText = safetyAction.NullifiedByPenalty ? Resources.NullifiedByPenalty : string.Empty;
             // A safety on a try conversion uses the PAT wording; any other play type uses the
             // ordinary safety text.
-            var message = play.PlayType == PlayType.PatTryConversion
+            var message = play.PlayType == PlayType.Try
                 ? string.Format(Resources.PATSafety, playerText, penaltyNullifiedText)
                 : string.Format(Resources.Safety, playerText, penaltyNullifiedText);
             // The safety line is closed off with ". " instead of the default joiner.

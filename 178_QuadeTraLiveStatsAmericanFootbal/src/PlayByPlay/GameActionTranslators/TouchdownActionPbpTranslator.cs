@@ -27,7 +27,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
             var play = context.Play;
             // On a try conversion the touchdown is written as a successful two-point conversion
             // instead of a touchdown with a clock.
-            var message = play.PlayType == PlayType.PatTryConversion
+            var message = play.PlayType == PlayType.Try
                 ? GetSuccessfulTwoPointConversionMessage(
                     _utilities.GetPlayerText(context.FixtureId, touchdownAction.PlayerOrTeam?.PlayerId, context.PlayerNameFormat),
                     context.PlayActions.All(x => x.Type != ActionType.Pass),

@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.PlayB
                 return string.Empty;
             }
 
-            if (format == PlayerNameFormat.Standard)
+            if (format == PlayerNameFormat.FullName)
             {
                 // Standard format gives the number, first initial and last name, e.g. #12 T.Smith;
                 // a null first name leaves just a dot before the last name.

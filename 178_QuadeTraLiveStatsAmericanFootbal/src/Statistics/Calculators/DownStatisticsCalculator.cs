@@ -23,8 +23,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             PenaltyReason.OffensiveHolding,
             PenaltyReason.UnnecessaryRoughness,
             PenaltyReason.RoughingThePasser,
-            PenaltyReason.RoughingOtherThanThePasser,
-            PenaltyReason.IllegalFacemask
+            PenaltyReason.PersonalFoul,
+            PenaltyReason.FaceMask
         };
         private readonly IPenaltyEnforcementService _penaltyEnforcementService;
 
@@ -37,16 +37,16 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         {
             var downStatistics = new DownStatistics(play.TeamId);
 
-            if(play.PlayType != PlayType.Normal 
+            if(play.PlayType != PlayType.Snap 
                 || play.Status != PlayStatus.Completed)
             {
                 return downStatistics;
             }
 
             var penaltiesAction = playActions.OfType<PenaltiesAction>().LastOrDefault();
-            var penalties = penaltiesAction?.Penalties.Where(x=> x.Decision == PenaltyDecision.Enforce).ToArray();
+            var penalties = penaltiesAction?.Penalties.Where(x=> x.Decision == PenaltyDecision.Accepted).ToArray();
 
-            if (playActions.Any(x => x.Type.In(ActionType.Run, ActionType.Pass)) || (penalties?.Any(penalty=> _penaltyEnforcementService.IsLossOfADown(play, playActions, penalty, penaltiesAction, leagueRuleset))  ?? false))
+            if (playActions.Any(x => x.Type.In(ActionType.Rush, ActionType.Pass)) || (penalties?.Any(penalty=> _penaltyEnforcementService.IsLossOfADown(play, playActions, penalty, penaltiesAction, leagueRuleset))  ?? false))
             {
                 downStatistics.DownAttempt = play.DownNumber;
             }
@@ -58,9 +58,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 // A foul by the offense, other than targeting, that is enforced from a spot at or
                 // beyond the line of scrimmage clears the down attempt. A play with a possession
                 // loss keeps it.
-                if(!play.PossessionLoss && (penalties?.Any(y => y.TeamId == play.TeamId && y.Reason != PenaltyReason.TargetingUnsportsmanlikeConduct) ?? false))
+                if(!play.PossessionLoss && (penalties?.Any(y => y.TeamId == play.TeamId && y.Reason != PenaltyReason.Targeting) ?? false))
                 { 
-                    if (penaltiesAction?.EnforcementSpot == PenaltyEnforcementSpot.BasedOnFouls && penaltiesAction.SpottedAt != null && penaltiesAction.SpottedAt.IsGreaterOrEqual(play.LineOfScrimmage, play.TeamId, fieldRules))
+                    if (penaltiesAction?.EnforcementSpot == PenaltyEnforcementSpot.OtherSpot && penaltiesAction.SpottedAt != null && penaltiesAction.SpottedAt.IsGreaterOrEqual(play.LineOfScrimmage, play.TeamId, fieldRules))
                         downStatistics.DownAttempt = null;
                 }
                 // If possession changes and the former offense committed one of these fouls, the
@@ -96,7 +96,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             // For spot or foul-based enforcement, the play's own end line decides whether the gain
             // already reached the line to gain. In that case the run or pass is credited as well,
             // and the penalty flag is set only for an automatic first down or a pre-snap foul.
-            if (penaltiesAction.EnforcementSpot.In(PenaltyEnforcementSpot.Spot, PenaltyEnforcementSpot.BasedOnFouls))
+            if (penaltiesAction.EnforcementSpot.In(PenaltyEnforcementSpot.SucceedingSpot, PenaltyEnforcementSpot.OtherSpot))
             {
                 if (endLineWithoutPenalty != null && endLineWithoutPenalty.IsGreaterOrEqual(play.FirstDownLine,
                         play.TeamId, fieldRules))
@@ -132,7 +132,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 return false;
             }
 
-            if (play.NextPlayDefinition.PlayType == PlayType.Normal && play.NextPlayDefinition.DownNumber != DownNumber.First)
+            if (play.NextPlayDefinition.PlayType == PlayType.Snap && play.NextPlayDefinition.DownNumber != DownNumber.First)
             {
                 return false;
             }
@@ -180,7 +180,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             }
 
             return penaltiesAction.Penalties.Any(penalty =>
-                penalty.Decision == PenaltyDecision.Enforce &&
+                penalty.Decision == PenaltyDecision.Accepted &&
                 penalty.TeamId == play.TeamId.GetOppositeTeam() &&
                 _penaltyEnforcementService.IsAutoFirstDown(play, playActions, penalty, penaltiesAction, leagueRuleset));
         }
@@ -191,7 +191,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         /// </summary>
         private static YardLine GetPlayEndLineWithoutPenalty(GameAction[] playActions, TeamId offenseTeamId)
         {
-            return (playActions.LastOrDefault(x => x.Type != ActionType.InstantReplay 
+            return (playActions.LastOrDefault(x => x.Type != ActionType.Review 
                                                    && x is IPlayEndingAction action 
                                                    && action.EndsPlay(offenseTeamId)) as IActionWithYardLine)?.YardLine;
         }
@@ -199,7 +199,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         private static void UpdateNonPenaltyFirstDownStatistics(GameAction[] playActions, DownStatistics downStatistics, int downSeriesDistanceToEndLine)
         {
             var passingAttempt = playActions.Any(x => x.Type == ActionType.Pass);
-            var rushingAttempt = playActions.Any(x => x.Type == ActionType.Run);
+            var rushingAttempt = playActions.Any(x => x.Type == ActionType.Rush);
            
             // Rush and pass first downs are credited only when the series began at least 10 yards
             // from the end zone. ConversionMade is set regardless of that distance.

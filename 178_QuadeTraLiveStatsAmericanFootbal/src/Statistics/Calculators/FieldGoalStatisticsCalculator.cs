@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         /// </summary>
         public FieldGoalStatistics Calculate(Play play, GameAction[] playActions, FieldRules fieldRules)
         {
-            if (play.PlayType == PlayType.PAT)
+            if (play.PlayType == PlayType.Try)
             {
                 return null;
             }
@@ -26,9 +26,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             YardLine snapOrHolderYardLine = null;
             foreach (var playAction in playActions)
             {
-                // Snap and IllegalBlock actions are skipped. Any other action that is neither a
-                // SnapAction nor a FieldGoalAction stops the search.
-                if (!playAction.Type.In(ActionType.Snap, ActionType.IllegalBlock))
+                // Penalties actions are skipped. Any other action that is neither a SnapAction nor
+                // a FieldGoalAction stops the search.
+                if (!playAction.Type.In(ActionType.Penalties))
                 {
                     if (playAction is SnapAction snapAction)
                     {

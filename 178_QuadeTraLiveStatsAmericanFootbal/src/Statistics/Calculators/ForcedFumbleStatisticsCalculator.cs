@@ -20,7 +20,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
     {
         public ForcedFumbleStatistics[] Calculate(Play play, GameAction[] playActions)
         {
-            if (play.PlayType == QuadeTra.LiveStats.AmericanFootball.Domain.Shared.PlayType.ExtraPoint)
+            if (play.PlayType == QuadeTra.LiveStats.AmericanFootball.Domain.Shared.PlayType.Try)
             {
                 return Array.Empty<ForcedFumbleStatistics>();
             }
@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             {
                 // A sacked pass returns at once, so any fumble actions logged after the sack on
                 // the same play are not counted.
-                if (playAction is PassAction passAction && passAction.Result == PassResult.Sacked)
+                if (playAction is PassAction passAction && passAction.Result == PassResult.SackFumble)
                 {
                     // A single sacking player is credited with forcing the fumble.
                     if ((passAction.SackedByPlayerId != null && passAction.SackAssistedByPlayerId == null) ||

@@ -10,9 +10,24 @@ using Action = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators
 {
     /// <summary>
-    /// Holds no members, so it adds no fumble-return statistics.
+    /// Builds a record for each return that follows a fumble or its recovery.
     /// </summary>
     class FumbleReturnStatisticsCalculator
     {
+        internal FumbleReturnStatistics[] Calculate(Play play, Action.GameAction[] playActions, FieldRules fieldRules)
+        {
+            return playActions.OfType<ReturnAction>()
+                .Where(x => ReturnSource.Of(playActions, x) is FumbleAction or RecoverAction)
+                .Select(x =>
+                {
+                    var end = CarryEnd.Find(playActions, x, x.TeamId, out var touchdown);
+                    return new FumbleReturnStatistics(x.Id, x.TeamId, x.PlayerOrTeam)
+                    {
+                        Touchdown = touchdown,
+                        Distance = x.YardLine.GetDistanceOrDefault(end, x.TeamId, fieldRules)
+                    };
+                })
+                .ToArray();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays;
 using System.Collections.Generic;
@@ -10,12 +11,50 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Extension;
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators
 {
     /// <summary>
-    /// Builds fumble statistics for a play. Only the per-fumble recording step is present.
+    /// Builds fumble statistics for a play.
     /// </summary>
     class FumbleStatisticsCalculator
     {
         public FumbleStatisticsCalculator()
         {
+        }
+
+        /// <summary>
+        /// Each fumble is charged to the player who last had the ball; a recovery that follows
+        /// records who recovered it, where, and whether the fumbling team lost the ball.
+        /// </summary>
+        internal FumbleStatistics[] Calculate(Play play, GameAction[] playActions)
+        {
+            var context = new CalculationContext { fumbleStatistics = new List<FumbleStatistics>() };
+            foreach (var action in playActions)
+            {
+                switch (action)
+                {
+                    case FumbleAction fumble:
+                        ProcessFumble(fumble.TeamId, context.lastPlayerWithBall, fumble.YardLine, ref context);
+                        break;
+                    case RecoverAction recover when context.lastFumbleStatistic is { Recovered: false }:
+                        context.lastFumbleStatistic.Recovered = true;
+                        context.lastFumbleStatistic.RecoverBy = recover.PlayerOrTeam;
+                        context.lastFumbleStatistic.RecoveredAtYardLine = recover.YardLine;
+                        context.lastFumbleStatistic.Loss = recover.TeamId.HasValue && recover.TeamId != context.lastFumbleStatistic.TeamId;
+                        context.lastPlayerWithBall = recover.PlayerOrTeam;
+                        break;
+                    case PassAction pass:
+                        context.lastPlayerWithBall = pass.Result switch
+                        {
+                            PassResult.Complete => new PlayerOrTeam(pass.ReceiverId),
+                            PassResult.Intercepted => new PlayerOrTeam(pass.InterceptedByPlayerId),
+                            _ => pass.PlayerOrTeam
+                        };
+                        break;
+                    case IActionWithPlayer withPlayer:
+                        context.lastPlayerWithBall = withPlayer.PlayerOrTeam;
+                        break;
+                }
+            }
+
+            return context.fumbleStatistics.ToArray();
         }
 
         /// <summary>

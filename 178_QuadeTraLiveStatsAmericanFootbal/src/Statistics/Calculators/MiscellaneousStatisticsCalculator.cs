@@ -10,9 +10,25 @@ using Action = QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators
 {
     /// <summary>
-    /// Holds no members, so it adds no miscellaneous statistics.
+    /// Builds a record for each return that is no interception, fumble, kickoff or punt return:
+    /// the return of a missed or blocked field goal, or of a blocked punt.
     /// </summary>
     class MiscellaneousStatisticsCalculator
     {
+        internal MiscellaneousStatistics[] Calculate(Play play, Action.GameAction[] playActions, FieldRules fieldRules)
+        {
+            return playActions.OfType<ReturnAction>()
+                .Where(x => ReturnSource.Of(playActions, x) is FieldGoalAction or PuntAction { Blocked: true })
+                .Select(x =>
+                {
+                    var end = CarryEnd.Find(playActions, x, x.TeamId, out var touchdown);
+                    return new MiscellaneousStatistics(x.TeamId, x.PlayerOrTeam, x.Id)
+                    {
+                        Touchdown = touchdown,
+                        Yards = x.YardLine.GetDistanceOrDefault(end, x.TeamId, fieldRules)
+                    };
+                })
+                .ToArray();
+        }
     }
 }

@@ -18,14 +18,14 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         public PatDefenseStatistics[] Calculate(Play play, GameAction[] playActions, FieldRules fieldRules)
         {
             // Non-extra-point plays return null, not an empty array.
-            if (play.PlayType != Domain.Shared.PlayType.ExtraPoint)
+            if (play.PlayType != Domain.Shared.PlayType.Try)
             {
                 return null;
             }
 
             var statistics = new List<PatDefenseStatistics>();
             // With no offensive action recognised, the try is treated as a two-point conversion.
-            var patType = PatType.TwoPointConversion;
+            var patType = PatType.Rush;
             var patPassIntercepted = false;
             PatDefenseStatistics pat = null;
             YardLine returnEndYardLine = null;
@@ -60,19 +60,19 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                     switch (action)
                     {
                         case FieldGoalAction _:
-                            patType = PatType.Kicked;
+                            patType = PatType.Kick;
                             break;
 
                         case PassAction passAction:
                             // Each offensive action overwrites the try type, so the latest
                             // offensive action decides how later defensive plays are labelled.
                             patPassIntercepted = passAction.Result == PassResult.Intercepted;
-                            patType = PatType.TwoPointConversionPass;
+                            patType = PatType.Pass;
                             break;
 
                         case ReturnAction _:
                         case RushAction _:
-                            patType = PatType.TwoPointConversion;
+                            patType = PatType.Rush;
                             patPassIntercepted = false;
                             break;
 
@@ -105,7 +105,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                             PatDefenseType = GetPatDefenseType(patType, patPassIntercepted),
                         };
                     }
-                    pat.PatResult = PatResult.Defended;
+                    pat.PatResult = PatResult.Good;
 
                     // Scoring yards are only known when a return was recorded
                     if (returnEndYardLine != null)
@@ -148,9 +148,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         private static PatDefenseType GetPatDefenseType(PatType offensePatType, bool passIntercepted) =>
             offensePatType switch
             {
-                PatType.Kicked => PatDefenseType.Kicked,
-                PatType.TwoPointConversionPass when passIntercepted => PatDefenseType.TwoPointConversionPassIntercepted,
-                _ => PatDefenseType.TwoPointConversion,
+                PatType.Kick => PatDefenseType.BlockedKickReturn,
+                PatType.Pass when passIntercepted => PatDefenseType.InterceptionReturn,
+                _ => PatDefenseType.FumbleReturn,
             };
     }
 }

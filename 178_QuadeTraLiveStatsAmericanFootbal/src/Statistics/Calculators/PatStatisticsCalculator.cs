@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         public PatStatistics[] Calculate(Play play, GameAction[] playActions)
         {
 
-            if (play.PlayType != PlayType.ExtraPoint || playActions.Any() == false)
+            if (play.PlayType != PlayType.Try || playActions.Any() == false)
             {
                 return null;
             }
@@ -58,11 +58,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 if (action is FieldGoalAction fieldGoal)
                 {
                     InitializeIfNull(ref pat, fieldGoal.TeamId, snapAction);
-                    pat.PatType = PatType.FieldGoal;
+                    pat.PatType = PatType.Kick;
                     // A blocked kick is recorded as MadeDefense, and any result other than Blocked
                     // or Good counts as NoGood.
-                    pat.PatResult = fieldGoal.Result == FieldGoalResult.Blocked ? PatResult.MadeDefense :
-                        fieldGoal.Result == FieldGoalResult.Good ? PatResult.Good : PatResult.NoGood;
+                    pat.PatResult = fieldGoal.Result == FieldGoalResult.Blocked ? PatResult.Blocked :
+                        fieldGoal.Result == FieldGoalResult.Made ? PatResult.Good : PatResult.Failed;
                     AddAndReset(ref pat, collection);
                     continue;
                 }
@@ -75,16 +75,16 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                     // it is closed later by a team change or at the end of the loop.
                     if (passAction.Result == PassResult.Complete)
                     {
-                        pat.PatResult = PatResult.GoodTwo;
+                        pat.PatResult = PatResult.Good;
                         AddAndReset(ref pat, collection);
                     }
                     continue;
                 }
 
-                if (action.Type.In(ActionType.Rush, ActionType.RushFirstDown))
+                if (action.Type.In(ActionType.Rush))
                 {
                     InitializeIfNull(ref pat, play.TeamId, ((IActionWithPlayer)action).PlayerOrTeam);
-                    pat.PatType = PatType.Rushing;
+                    pat.PatType = PatType.Rush;
                     // This flag marks that a rush took place, so that a later fumble closes the
                     // attempt as a missed two-point try.
                     turnedOver = true;
@@ -95,7 +95,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 // open, though already marked MissedTwo.
                 if (action is FumbleAction && pat != null)
                 {
-                    pat.PatResult = PatResult.MissedTwo;
+                    pat.PatResult = PatResult.Fumbled;
                     if (turnedOver)
                     {
                         AddAndReset(ref pat, collection);
@@ -142,8 +142,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             }
             pat = new PatStatistics(teamId, playerOrTeam)
             {
-                PatType = PatType.Rushing,
-                PatResult = PatResult.NoGood
+                PatType = PatType.Rush,
+                PatResult = PatResult.Failed
             };
         }
     }

@@ -59,7 +59,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             outOfBounds = playActions.FirstOrDefault(x => x.Type == ActionType.OutOfBounds) as OutOfBoundsAction;
 
             return outOfBounds is { KickoffOutOfBounds: true } &&
-                   outOfBounds.Decision?.In(OutOfBoundsKickoffDecision.Penalty, OutOfBoundsKickoffDecision.NoPlay) == true;
+                   outOfBounds.Decision?.In(OutOfBoundsKickoffDecision.RetryKick, OutOfBoundsKickoffDecision.AddYardsToOutOfBounds) == true;
         }
 
         /// <remarks>Penalties are measured when they have a <see cref="PenaltyDecision.Accepted"/> decision</remarks>

@@ -14,7 +14,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
     {
         internal override KickReturnStatistics[] Calculate(Play play, GameAction[] playActions, FieldRules fieldRules)
         {
-            if (play.PlayType != PlayType.Punt)
+            if (play.PlayType != PlayType.Snap)
             {
                 // Non-punt plays yield an empty array, not null, unlike the extra-point
                 // calculator.

@@ -23,6 +23,45 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         }
 
         /// <summary>
+        /// Each punt runs from the line of scrimmage to where the ball is first touched, downed,
+        /// caught or goes out of bounds, or to the receiving team's goal line on a touchback. The
+        /// net distance runs to where the next play starts; a blocked punt has no distance.
+        /// </summary>
+        internal PuntStatistics[] Calculate(Play play, GameAction[] playActions, ILeagueRuleset leagueRuleset)
+        {
+            var punts = new List<PuntStatistics>();
+            foreach (var punt in playActions.OfType<PuntAction>())
+            {
+                var receivingTeam = punt.TeamId.GetOppositeTeam();
+                var afterPunt = playActions.SkipWhile(x => x.Id != punt.Id).Skip(1).ToArray();
+                var statistics = new PuntStatistics(punt.TeamId, punt.Punter, punt.Id)
+                {
+                    Blocked = punt.Blocked,
+                    Touchback = afterPunt.Any(x => x is TouchbackAction),
+                    FairCatch = afterPunt.Any(x => x is FairCatchAction),
+                    OutOfBounds = afterPunt.FirstOrDefault() is OutOfBoundsAction,
+                    IsInsideTwenty = IsInsideTwenty(playActions, play.TeamId, leagueRuleset.Field)
+                };
+
+                if (!punt.Blocked)
+                {
+                    var until = statistics.Touchback
+                        ? new YardLine(receivingTeam)
+                        : afterPunt.OfType<IActionWithYardLine>().FirstOrDefault(x => x.YardLine != null)?.YardLine;
+                    var nextLineOfScrimmage = statistics.Touchback
+                        ? new YardLine(receivingTeam, leagueRuleset.GameAction.Touchback.Yards)
+                        : _playEndService.GetNextPlayDefinition(play, playActions, leagueRuleset)?.PreviousEnd;
+                    statistics.Distance = play.LineOfScrimmage.GetDistanceOrDefault(until, punt.TeamId, leagueRuleset.Field);
+                    statistics.NetDistance = play.LineOfScrimmage.GetDistanceOrDefault(nextLineOfScrimmage, punt.TeamId, leagueRuleset.Field);
+                }
+
+                punts.Add(statistics);
+            }
+
+            return punts.ToArray();
+        }
+
+        /// <summary>
         /// Only the last action that ends this team's play decides the result. A touchdown, or a
         /// play that has not ended, is never inside the twenty.
         /// </summary>
@@ -47,13 +86,13 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 {
                     switch (penalties.EnforcementSpot.Value)
                     {
-                        case PenaltyEnforcementSpot.Succeeding:
+                        case PenaltyEnforcementSpot.SucceedingSpot:
                             kickAt = penalties.SucceedingSpot;
                             break;
-                        case PenaltyEnforcementSpot.DeadBall:
+                        case PenaltyEnforcementSpot.DeadBallSpot:
                             kickAt = penalties.DeadBallSpot;
                             break;
-                        case PenaltyEnforcementSpot.Previous:
+                        case PenaltyEnforcementSpot.OtherSpot:
                             kickAt = penalties.SpottedAt;
                             break;
                     }

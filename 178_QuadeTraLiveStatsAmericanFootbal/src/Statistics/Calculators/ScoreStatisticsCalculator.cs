@@ -52,15 +52,15 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 // changed hands, so the score is a return; otherwise the offense scoring is a pass
                 // or rush conversion, and a defensive score is a blocked field goal only when the
                 // first field goal action was blocked.
-                if (play.PlayType == PlayType.ExtraPoint)
-                    return playActions.Count(x => x.Type == ActionType.TwoPointConversion) > 1
+                if (play.PlayType == PlayType.Try)
+                    return playActions.Count(x => x.Type == ActionType.Return) > 1
                         ? ScoringType.PatReturnFumbleInterception
                         : play.TeamId == scoringTeamId
-                            ? playActions.Any(x => x.Type == ActionType.Pass) ? ScoringType.TwoPointPass : ScoringType.TwoPointRush
+                            ? playActions.Any(x => x.Type == ActionType.Pass) ? ScoringType.PatPassReception : ScoringType.PatRush
                             : playActions.FirstOrDefault(x => x.Type == ActionType.FieldGoal) is FieldGoalAction fieldGoalAction &&
                              fieldGoalAction.Result == FieldGoalResult.Blocked
-                                ? ScoringType.BlockedFieldGoal
-                                : ScoringType.ReturnFumbleInterception;
+                                ? ScoringType.PatReturnKick
+                                : ScoringType.PatReturnFumbleInterception;
 
                 return ScoringType.Touchdown;
             }
@@ -68,8 +68,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             // A field goal on an extra-point play is the kick after a touchdown rather than a
             // field goal.
             if (scoringActionType == ActionType.FieldGoal)
-                return play.PlayType == PlayType.ExtraPoint
-                    ? ScoringType.Pat
+                return play.PlayType == PlayType.Try
+                    ? ScoringType.ExtraPointKick
                     : ScoringType.FieldGoal;
 
             if (scoringActionType == ActionType.Safety)

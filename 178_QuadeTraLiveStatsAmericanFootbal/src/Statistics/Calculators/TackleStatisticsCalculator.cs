@@ -17,11 +17,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         {
             // Kicks after touchdowns earn no tackles, so extra-point plays always return an empty
             // array.
-            if (play.PlayType == PlayType.ExtraPoint) return Array.Empty<TackleStatistics>();
+            if (play.PlayType == PlayType.Try) return Array.Empty<TackleStatistics>();
 
             // A turnover or punt anywhere in the play switches possession, which turns off
             // distance for every tackle in it.
-            var isPossessionSwitched = playActions.Any(x => x.Type == ActionType.Turnover || x.Type == ActionType.Punt);
+            var isPossessionSwitched = playActions.Any(x => x.Type == ActionType.Return || x.Type == ActionType.Punt);
 
             var tackleStatistics = new List<TackleStatistics>();
 
@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                     case PassAction passAction:
                         switch (passAction.Result)
                         {
-                            case PassResult.Rush:
+                            case PassResult.SackFumble:
                             case PassResult.Sack:
                                 var lineOfScrimmage = passAction.YardLine;
                                 var passRecoverAction = playActions.OfType<RecoverAction>().FirstOrDefault();
@@ -116,12 +116,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                                     isPossessionSwitched,
                                     fieldRules));
                                 break;
-                            case PassResult.IntentionalGrounding:
+                            case PassResult.Incomplete:
                                 // Grounding credits the hurrying players only when the first
                                 // penalty action holds an accepted intentional grounding penalty;
                                 // its spot is used, or the play's line of scrimmage when it has
                                 // none.
-                                if (playActions.FirstOrDefault(x => x.Type == ActionType.Penalty) is PenaltiesAction
+                                if (playActions.FirstOrDefault(x => x.Type == ActionType.Penalties) is PenaltiesAction
                                     penaltiesAction && penaltiesAction.HasAcceptedIntentionalGroundingPenalty())
                                     tackleStatistics.AddRange(GetTackleStatistics(
                                         play,

@@ -177,7 +177,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
 
             // Only normal plays count toward plays, yards, and down conversions. Kickoffs and
             // other play types only affect the flags below.
-            foreach (var currentPlay in drivePlayStats.Where(x => x.PlayType == PlayType.Normal))
+            foreach (var currentPlay in drivePlayStats.Where(x => x.PlayType == PlayType.Snap))
             {
                 if (StatisticsHelper.DoesPlayCount(currentPlay))
                 {
@@ -216,10 +216,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
             driveStatistics.ScoringDrive = drivePlayStats.Any(x => x.Score?.ScoreDelta > 0);
             driveStatistics.IsKickoffDrive = drivePlayStats.Any(x => x.PlayType == PlayType.Kickoff);
 
-            var periodType = drivePlayStatsFirst.Period.Type;
+            var shootoutPeriod = _leagueRulesetService.GetLeagueRuleset(FixtureId).Overtime.ShootoutPeriod;
             // Shootout periods get no time of possession, so the per-play map keeps whatever the
             // DriveStatistics constructor gave it.
-            if (periodType != PeriodType.Shootout)
+            if (!drivePlayStatsFirst.Period.IsShootoutOvertime(shootoutPeriod))
             {
                 // Start is still unset here because it is assigned further down, so for
                 // non-kickoff drives the previous drive's last play supplies the reference end
@@ -374,7 +374,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
             if (playStatisticsInDrives.TryGetValue(driveId, out var playStats))
             {
                 var currentPlayStats = playStats.Select(x => x.Value).FirstOrDefault(x => x.FirstInDrive);
-                if (currentPlayStats?.PlayType == PlayType.Normal)
+                if (currentPlayStats?.PlayType == PlayType.Snap)
                 {
                     driveStatistics[driveId].Start = GetDriveStartOrDefault(driveId, startYardLine, previousDriveId);
                 }
@@ -449,7 +449,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
         private TimeSpan GetDriveStartTime(PlayStatistics previousDriveLastPlay, Period driveStartPeriod, TimeSpan lastKnownDriveEnd)
         {
             // Shootout drives have no game clock, so their start time is zero.
-            if (driveStartPeriod.Type == PeriodType.Shootout)
+            if (driveStartPeriod.IsShootoutOvertime(_leagueRulesetService.GetLeagueRuleset(FixtureId).Overtime.ShootoutPeriod))
                 return TimeSpan.Zero;
 
             if (previousDriveLastPlay == null)

@@ -11,7 +11,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
         /// True only when both periods are regular and the number changes, e.g. 1 to 2. A change
         /// into or out of a non-regular period gives false.
         /// </summary>
-        internal static bool IsFirstDriveInPeriod(Period previousDrivePeriod, Period currentDrivePeriod)
+        internal static bool IsFirstDriveInPeriod(this Period previousDrivePeriod, Period currentDrivePeriod)
         {
             return previousDrivePeriod.IsRegular()
                    && currentDrivePeriod.IsRegular()
@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
         /// <summary>
         /// Returns null for a play with no end time, so callers must handle a missing end.
         /// </summary>
-        internal static EndTime GetPlayEndTimeOrDefault(PlayStatistics lastPlayStatistics)
+        internal static EndTime GetPlayEndTimeOrDefault(this PlayStatistics lastPlayStatistics)
         {
             if (!lastPlayStatistics.EndTime.HasValue)
             {
@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
         internal static bool DoesPlayCount(PlayStatistics playStatistics)
         {
             return playStatistics.Rushes.Any() || playStatistics.Pass != null
-                   || (playStatistics.FieldGoal != null && playStatistics.FieldGoal.PlayType != PlayType.SpecialTeams);
+                   || (playStatistics.FieldGoal != null && playStatistics.FieldGoal.PlayType != PlayType.Try);
         }
 
         /// <summary>

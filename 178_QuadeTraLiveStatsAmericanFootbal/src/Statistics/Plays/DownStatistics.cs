@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays
         public DownNumber? DownAttempt { get; set; }
         public bool ConversionMade { get; set; }
 
-        public DownStatistics(TeamId teamId, PlayerOrTeam playerOrTeam) : base(teamId, playerOrTeam)
+        public DownStatistics(TeamId teamId, PlayerOrTeam playerOrTeam = null) : base(teamId, playerOrTeam)
         {
         }
 

@@ -11,7 +11,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays
         public Guid PenaltyId { get; set; }
         public int Yards { get; set; }
 
-        public PenaltyStatistics(TeamId teamId, PlayerOrTeam playerOrTeam) : base(teamId, playerOrTeam)
+        public PenaltyStatistics(TeamId teamId, PlayerOrTeam playerOrTeam = null) : base(teamId, playerOrTeam)
         {
         }
     }

@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
                 // Kicks and interceptions are spotted at the line of scrimmage, not where the ball
                 // ended up.
                 driveEndLine = playStats.LineOfScrimmage;
-                return playStats.FieldGoal.Result != FieldGoalResult.Good ? DriveLost.FieldGoalMissed : DriveLost.FieldGoalMade;
+                return playStats.FieldGoal.Result != FieldGoalResult.Made ? DriveLost.FieldGoalMissed : DriveLost.FieldGoalMade;
             }
 
             if (playStats.Punts?.Length > 0)
@@ -78,7 +78,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
             }
 
             // Only a failed fourth-down attempt counts as a turnover on downs.
-            if (playStats.Down != null && !playStats.Down.ConversionMade && playStats.Down.DownAttempt == DownNumber.Four)
+            if (playStats.Down != null && !playStats.Down.ConversionMade && playStats.Down.DownAttempt == DownNumber.Fourth)
             {
                 return DriveLost.Downs;
             }

@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
                 return null;
             }
 
-            if (!playStats.Any(x => x.PlayType == PlayType.Tackle && x.LineOfScrimmage != null && x.LineOfScrimmage.IsGreaterOrEqual(redZoneLine, drive.TeamId, fieldRules)))
+            if (!playStats.Any(x => x.PlayType == PlayType.Snap && x.LineOfScrimmage != null && x.LineOfScrimmage.IsGreaterOrEqual(redZoneLine, drive.TeamId, fieldRules)))
             {
                 return null;
             }

@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Total
 		{
 			switch (statistics.PatDefenseType)
 			{
-				case PatDefenseType.BlockReturn:
+				case PatDefenseType.BlockedKickReturn:
 					this.BlockedKickReturnAttempts++;
 
 					if (statistics.PatResult == PatResult.Good)
