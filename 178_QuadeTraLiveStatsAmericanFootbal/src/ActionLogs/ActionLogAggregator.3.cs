@@ -398,7 +398,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
 
         /// <summary>
         /// A play's scoring actions are nullified when any accepted penalty is enforced from a spot
-        /// other than Subsequent, or, with none accepted, when any penalty is offsetting. A null
+        /// other than the succeeding spot, or, with none accepted, when any penalty is offsetting. A null
         /// penalties action leaves every scoring action un-nullified.
         /// </summary>
         private void NullifyScoringActionsAfterPenalty(PenaltiesAction penaltiesAction, PlayGameAction[] playActions, ChangesTracker changesTracker)

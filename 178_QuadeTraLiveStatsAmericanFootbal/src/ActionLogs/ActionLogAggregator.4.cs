@@ -263,8 +263,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 DriveId = @event.DriveId,
                 Period = @event.Period
             };
-            // Plays in extra time start with the game clock end at zero.
-            if (play.Period.Type == PeriodType.Overtime)
+            // Shootout plays have no game clock, so they start with the game clock end at zero.
+            if (play.Period.IsShootoutOvertime(_leagueRulesetService.GetLeagueRuleset(value.FixtureId).Overtime.ShootoutPeriod))
             {
                 play.EndGameClockMs = 0;
             }

@@ -72,7 +72,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 }
             }
 
-            // A previous type of Unknown or Kickoff means this action starts the play, so its yard
+            // A previous type of Snap or Kickoff means this action starts the play, so its yard
             // line is the dead-ball spot a penalty is measured from.
             var previousAction = fixtureModel.GetPreviousGameActionOrDefault<GameAction>(gameAction.Id);
             if (previousAction.Type.In(ActionType.Snap, ActionType.Kickoff))

@@ -218,8 +218,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             var aggregatedValue = GetOrCreateAggregatedValue(@event.FixtureId);
             var ruleset = _leagueRulesetService.GetLeagueRuleset(@event.FixtureId);
             var play = aggregatedValue.GetPlay(@event.PlayId);
-            // Only a play of type FieldGoal scores field-goal points; any other play type, such as
-            // a point-after-touchdown kick, scores the PAT kick points.
+            // Only a snap play scores field-goal points; any other play type, such as a
+            // point-after-touchdown kick, scores the PAT kick points.
             var fieldGoalPoints = play.PlayType == PlayType.Snap
                                     ? ruleset.GameAction.FieldGoal.Points
                                     : ruleset.GameAction.PatKickPoints;

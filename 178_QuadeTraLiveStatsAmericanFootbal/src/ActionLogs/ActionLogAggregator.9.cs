@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
                 changesTracker.AddUpdatedActions(startAction);
             }
 
-            // Only punt and receiver-downfield snaps move the previous play's end spot. The new
+            // Only punt and field goal snaps move the previous play's end spot. The new
             // line is taken as where the previous play finished, and that is re-derived only when
             // its stored next-play line differs.
             if (startAction is SnapAction startSnapAction && startSnapAction.Formation.In(SnapFormation.Punt, SnapFormation.FieldGoal) 

@@ -57,7 +57,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay
             var loserMessage = string.IsNullOrEmpty(loserDescription) ? string.Empty : string.Format(Resources.CoinTossTeamMessage, loserShortCode, loserDescription);
             var winnerMessage = string.IsNullOrEmpty(winnerDescription) ? string.Empty : string.Format(Resources.CoinTossTeamMessage, winnerShortCode, winnerDescription);
 
-            // Overtime half-session tosses list both teams' choices with no deferral wording. A
+            // Half-time tosses list both teams' choices with no deferral wording. A
             // deferral puts the loser's choice before the winner's, because the winner's choice is
             // taken later. Otherwise the winner's bare description fills the third slot, with no
             // short code, since the winner's name already leads the sentence.

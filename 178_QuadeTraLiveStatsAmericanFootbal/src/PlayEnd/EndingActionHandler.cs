@@ -162,11 +162,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
         {
             var yardLine = pass.YardLine ?? play.LineOfScrimmage;
 
-            // Overthrown or batted passes give no end spot, so the ball goes back to the line of
+            // Incomplete passes and spikes give no end spot, so the ball goes back to the line of
             // scrimmage.
             if (pass.Result.In(PassResult.Incomplete, PassResult.Spike))
             {
-                // Overthrow is not at the end of play
+                // An incomplete pass does not end where it was thrown to
                 yardLine = play.LineOfScrimmage;
             }
 

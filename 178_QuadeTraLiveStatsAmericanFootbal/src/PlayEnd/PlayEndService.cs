@@ -277,7 +277,7 @@ public class PlayEndService : IPlayEndService
 
     /// <summary>
     /// Penalties decide the next play only when no ending action was found or enforcement is at a
-    /// spot other than Spot or unset, and the dead-ball action after a kick is not itself the
+    /// spot other than the succeeding spot or unset, and the dead-ball action after a kick is not itself the
     /// ending action.
     /// </summary>
     private static bool CanGetNextPlayFromPenalties(GameAction endingAction, GameAction deadBallAction, PenaltyEnforcementSpot? enforcementSpot) =>

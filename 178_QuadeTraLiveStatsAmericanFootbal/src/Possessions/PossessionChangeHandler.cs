@@ -80,8 +80,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Possessions
         private static bool IsOutOfBoundsPossessionChange(TeamId currentTeamInPossession, GameAction action,
             GameAction previousAction)
         {
-            // Out of bounds flips possession only straight after a forced out of bounds or an
-            // out-of-bounds penalty. Without a previous action, such as on the first action, this
+            // Out of bounds flips possession only straight after a kickoff or a
+            // punt. Without a previous action, such as on the first action, this
             // is false.
             return action is OutOfBoundsAction && (previousAction?.Type == ActionType.Kickoff ||
                                                    previousAction?.Type == ActionType.Punt);

@@ -80,7 +80,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
 
         public PlayStatistics GetPlayStatisticsForPlayByPlayMessage(string fixtureId, Play play, GameAction[] playActions)
         {
-            // A play with a DeletePlay action is calculated from the given actions without the
+            // A play with a review action is calculated from the given actions without the
             // stats-count filter and without storing the result, so the caller receives figures
             // for a play that is no longer kept.
             if (playActions.Any(x => x.Type == ActionType.Review))
@@ -252,8 +252,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
         }
 
         /// <summary>
-        /// A down series is the Normal plays of the same drive that share this play's first-down
-        /// line, compared under the field rules. Non-Normal plays belong to no series and get an
+        /// A down series is the snap plays of the same drive that share this play's first-down
+        /// line, compared under the field rules. Other plays belong to no series and get an
         /// empty one.
         /// </summary>
         private Play[] GetDownSeries(string fixtureId, Play play, FieldRules fieldRules)

@@ -54,7 +54,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
                 || penalty.HasAcceptedDefensivePassInterferencePenalty())
                 return new[] { penalty };
 
-            // Any spot other than before-snap or at-spot leaves the play untouched.
+            // Any spot other than the succeeding or the other spot leaves the play untouched.
             if (penalty.EnforcementSpot.NotIn(PenaltyEnforcementSpot.SucceedingSpot,
                     PenaltyEnforcementSpot.OtherSpot))
                 return playActions;
@@ -121,7 +121,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
             // trailing run that lies beyond the spot.
             foreach (var action in actions.Reverse())
             {
-                // Penalized actions are skipped here because they carry no yardage and would
+                // Penalties actions are skipped here because they carry no yardage and would
                 // otherwise end the scan.
                 if (action.Type == ActionType.Penalties)
                     continue;

@@ -118,7 +118,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         }
 
         /// <summary>
-        /// HitBack measures from the play's line of scrimmage to the retry spot; AddYards measures
+        /// RetryKick measures from the play's line of scrimmage to the retry spot; AddYardsToOutOfBounds measures
         /// from the out-of-bounds spot to the added spot. Both are absolute, so direction never
         /// makes the yards negative; other decisions apply none.
         /// </summary>

@@ -75,7 +75,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         }
 
         /// <summary>
-        /// Incomplete, sack and touchback-downed end the play; completions and interceptions leave
+        /// Incomplete, sack and spike end the play; completions and interceptions leave
         /// it live for a following action; a null Result never ends it.
         /// </summary>
         public bool EndsPlay(TeamId playTeam)

@@ -82,7 +82,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
 
         /// <summary>
         /// Entry is complete when every applicable penalty has its team, reason and decision set.
-        /// If any penalty was accepted, an enforcement spot is also needed, and the End spot
+        /// If any penalty was accepted, an enforcement spot is also needed, and the other spot
         /// additionally needs SpottedAt.
         /// </summary>
         public bool IsEntryComplete()
@@ -90,10 +90,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
             if (!ApplicablePenalties.All(x => x.IsEntryComplete()))
                 return false;
 
-            // && binds tighter than ||. So SpottedAt is required only when the spot is End. Any
+            // && binds tighter than ||. So SpottedAt is required only when the spot is the other spot. Any
             // accepted penalty with a null spot fails the check.
             if (ApplicablePenalties.Any(x => x.Decision == PenaltyDecision.Accepted) && 
-                (EnforcementSpot == null || SpottedAt == null && EnforcementSpot == PenaltyEnforcementSpot.DeadBallSpot))
+                (EnforcementSpot == null || SpottedAt == null && EnforcementSpot == PenaltyEnforcementSpot.OtherSpot))
                 return false;
 
             return true;
@@ -101,12 +101,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
 
         /// <summary>
         /// Ends the play only when entry is complete for the own penalties and the enforcement is
-        /// Next or End. A null spot or any other spot keeps the play open.
+        /// the succeeding or the other spot. A null spot or any other spot keeps the play open.
         /// </summary>
         public bool EndsPlay(TeamId playTeam)
         {
             return _penalties.All(x => x.IsEntryComplete()) &&
-                   EnforcementSpot.In(PenaltyEnforcementSpot.SucceedingSpot, PenaltyEnforcementSpot.DeadBallSpot);
+                   EnforcementSpot.In(PenaltyEnforcementSpot.SucceedingSpot, PenaltyEnforcementSpot.OtherSpot);
         }
         /// <summary>
         /// Sets every own penalty's YardCorrection back to 0. Penalties moved in from elsewhere are

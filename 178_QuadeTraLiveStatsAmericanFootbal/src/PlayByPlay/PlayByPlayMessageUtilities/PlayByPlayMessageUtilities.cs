@@ -29,15 +29,15 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.PlayB
                 return string.Empty;
             }
 
-            if (format == PlayerNameFormat.FullName)
+            if (format == PlayerNameFormat.JerseyNumberAndName)
             {
-                // Standard format gives the number, first initial and last name, e.g. #12 T.Smith;
+                // The jersey number format gives the number, first initial and last name, e.g. #12 T.Smith;
                 // a null first name leaves just a dot before the last name.
                 return $"#{player.UniformNumber} {player.FirstName?.FirstOrDefault()}.{player.LastName}";
             }
             else
             {
-                // Any non-standard format gives last name, comma, first name with no space.
+                // Any other format gives last name, comma, first name with no space.
                 return $"{player.LastName},{player.FirstName}";
             }
         }

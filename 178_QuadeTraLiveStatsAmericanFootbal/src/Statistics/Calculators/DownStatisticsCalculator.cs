@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 return downStatistics;
             }
 
-            // For spot or foul-based enforcement, the play's own end line decides whether the gain
+            // For succeeding-spot or other-spot enforcement, the play's own end line decides whether the gain
             // already reached the line to gain. In that case the run or pass is credited as well,
             // and the penalty flag is set only for an automatic first down or a pre-snap foul.
             if (penaltiesAction.EnforcementSpot.In(PenaltyEnforcementSpot.SucceedingSpot, PenaltyEnforcementSpot.OtherSpot))

@@ -86,7 +86,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 else if (action is ReturnAction returnAction)
                 {
                     returnEndYardLine = returnAction.YardLine;
-                    // A defensive return starts as Blocked and becomes Defended only if a
+                    // A defensive return starts as Blocked and becomes Good only if a
                     // touchdown follows.
                     pat = new PatDefenseStatistics(defensiveTeam, returnAction.PlayerOrTeam)
                     {

@@ -59,8 +59,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 {
                     InitializeIfNull(ref pat, fieldGoal.TeamId, snapAction);
                     pat.PatType = PatType.Kick;
-                    // A blocked kick is recorded as MadeDefense, and any result other than Blocked
-                    // or Good counts as NoGood.
+                    // A blocked kick is recorded as Blocked, and any result other than Blocked or
+                    // Made counts as Failed.
                     pat.PatResult = fieldGoal.Result == FieldGoalResult.Blocked ? PatResult.Blocked :
                         fieldGoal.Result == FieldGoalResult.Made ? PatResult.Good : PatResult.Failed;
                     AddAndReset(ref pat, collection);
@@ -71,7 +71,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 {
                     InitializeIfNull(ref pat, play.TeamId, passAction.PlayerOrTeam);
                     pat.PatType = PatType.Pass;
-                    // An incomplete pass leaves the attempt open with its default NoGood result;
+                    // An incomplete pass leaves the attempt open with its default Failed result;
                     // it is closed later by a team change or at the end of the loop.
                     if (passAction.Result == PassResult.Complete)
                     {
@@ -92,7 +92,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 }
 
                 // A fumble with no open attempt is ignored. Without a prior rush the attempt stays
-                // open, though already marked MissedTwo.
+                // open, though already marked Fumbled.
                 if (action is FumbleAction && pat != null)
                 {
                     pat.PatResult = PatResult.Fumbled;
@@ -131,8 +131,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         }
 
         /// <summary>
-        /// New attempts default to Rushing with NoGood, so an attempt that only saw a touchdown
-        /// still reports Rushing.
+        /// New attempts default to Rush with Failed, so an attempt that only saw a touchdown
+        /// still reports Rush.
         /// </summary>
         private void InitializeIfNull(ref PatStatistics pat, TeamId teamId, PlayerOrTeam playerOrTeam)
         {

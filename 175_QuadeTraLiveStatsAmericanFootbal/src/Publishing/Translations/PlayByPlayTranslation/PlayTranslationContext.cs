@@ -45,7 +45,7 @@ internal class PlayTranslationContext
         // Only the first action of type Penalty is checked; later penalties in the same play are
         // ignored. If that action is not a PenaltiesAction, the cast yields null and the message
         // statistics are used.
-        if ((PlayActions.FirstOrDefault(x => x.Type == ActionType.Penalty) as PenaltiesAction)?.EnforcementSpot == Domain.Shared.Penalties.PenaltyEnforcementSpot.BeforeThePlay)
+        if ((PlayActions.FirstOrDefault(x => x.Type == ActionType.Penalties) as PenaltiesAction)?.EnforcementSpot == Domain.Shared.Penalties.PenaltyEnforcementSpot.PreviousSpot)
             return CalculatedPlayStatistics;
 
         return PlayStatistics;

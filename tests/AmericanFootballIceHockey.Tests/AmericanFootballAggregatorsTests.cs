@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using QuadeTra.LiveStats.Aggregation.V2;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Common;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.FieldGoal;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Rush;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Tackle;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Touchdown;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.LeagueRulesets;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Penalties;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforcements;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics;
+using Xunit;
+
+namespace AmericanFootballIceHockey.Tests;
+
+public class AmericanFootballAggregatorsTests
+{
+    private readonly InMemoryEventStreamSubscriber stream = new();
+    private readonly AmericanFootballGame game;
+
+    public AmericanFootballAggregatorsTests() => game = new AmericanFootballGame(stream);
+
+    private void Publish(params QuadeTra.LiveStats.AmericanFootball.Domain.Events.AmericanFootballEvent[] events)
+    {
+        foreach (var @event in events)
+        {
+            stream.PublishEvent(@event);
+        }
+    }
+
+    [Fact]
+    public void Recorded_touchdown_run_gives_the_rush_yards_the_score_and_a_try_next()
+    {
+        Guid drive = Guid.NewGuid(), play = Guid.NewGuid(), snap = Guid.NewGuid(), rush = Guid.NewGuid();
+        Publish(game.SnapPlay(drive, play, snap, PlayType.Snap, new YardLine(TeamId.TeamOne, 25)).ToArray());
+        Publish(game.Stamp(new RushAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, snap), rush),
+            game.Stamp(new PlayerOrTeamAssignedEvent(new PlayerOrTeam(22)), rush),
+            game.Stamp(new TouchdownAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, rush, TeamId.TeamOne), Guid.NewGuid()));
+
+        Assert.True(game.Statistics.TryGetPlayStatistics(AmericanFootballGame.Fixture, play, out var statistics));
+        var run = Assert.Single(statistics.Rushes);
+        Assert.Equal((22L, 75, true), (run.PlayerOrTeam.PlayerId, run.Distance, run.Touchdown));
+        Assert.Equal(ScoringType.Touchdown, statistics.Score.ScoringType);
+        Assert.Equal(6, game.Scores.GetTotalScore(AmericanFootballGame.Fixture, TeamId.TeamOne));
+        Assert.True(game.Plays.TryGetPlay(AmericanFootballGame.Fixture, play, out var played));
+        Assert.Equal(PlayType.Try, played.NextPlayDefinition.PlayType);
+    }
+
+    [Fact]
+    public void Kick_is_worth_a_field_goal_from_a_snap_and_the_extra_point_on_a_try()
+    {
+        foreach (var (playType, points, scoring) in new[] { (PlayType.Snap, 3, ScoringType.FieldGoal), (PlayType.Try, 1, ScoringType.ExtraPointKick) })
+        {
+            var kicking = new AmericanFootballAggregatorsTests();
+            Guid drive = Guid.NewGuid(), play = Guid.NewGuid(), snap = Guid.NewGuid(), kick = Guid.NewGuid();
+            kicking.Publish(kicking.game.SnapPlay(drive, play, snap, playType, new YardLine(TeamId.TeamTwo, 15)).ToArray());
+            kicking.Publish(kicking.game.Stamp(new FieldGoalAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, snap), kick),
+                kicking.game.Stamp(new FieldGoalResultSetEvent(FieldGoalResult.Made), kick));
+
+            Assert.Equal(points, kicking.game.Scores.GetTotalScore(AmericanFootballGame.Fixture, TeamId.TeamOne));
+            kicking.game.Statistics.TryGetPlayStatistics(AmericanFootballGame.Fixture, play, out var statistics);
+            Assert.Equal(scoring, statistics.Score.ScoringType);
+        }
+    }
+
+    [Fact]
+    public void Tackle_short_of_the_line_to_gain_gives_the_next_down_at_the_tackle_spot()
+    {
+        Guid drive = Guid.NewGuid(), play = Guid.NewGuid(), snap = Guid.NewGuid(), rush = Guid.NewGuid(), tackle = Guid.NewGuid();
+        Publish(game.SnapPlay(drive, play, snap, PlayType.Snap, new YardLine(TeamId.TeamOne, 25)).ToArray());
+        Publish(game.Stamp(new RushAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, snap), rush),
+            game.Stamp(new TackleAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, rush, TeamId.TeamTwo), tackle),
+            game.Stamp(new YardLineSetEvent(new YardLine(TeamId.TeamOne, 29)), tackle));
+
+        game.Plays.TryGetPlay(AmericanFootballGame.Fixture, play, out var played);
+        game.Statistics.TryGetPlayStatistics(AmericanFootballGame.Fixture, play, out var statistics);
+        Assert.Equal(4, Assert.Single(statistics.Rushes).Distance);
+        Assert.Equal((PlayType.Snap, TeamId.TeamOne, DownNumber.Second), (played.NextPlayDefinition.PlayType, played.NextPlayDefinition.TeamId, played.NextPlayDefinition.DownNumber));
+        Assert.Equal(new YardLine(TeamId.TeamOne, 29), played.NextPlayDefinition.LineOfScrimmage);
+    }
+
+    [Theory]
+    [InlineData(PenaltyEnforcementSpot.PreviousSpot, null, TeamId.TeamOne, 20)]
+    [InlineData(PenaltyEnforcementSpot.OtherSpot, 30, TeamId.TeamTwo, 40)]
+    [InlineData(PenaltyEnforcementSpot.OtherSpot, -1, TeamId.TeamOne, 20)]
+    public void Offensive_holding_is_walked_off_from_its_enforcement_spot(PenaltyEnforcementSpot spot, int? spottedAtTeamTwoYards, TeamId expectedTeam, int expectedYards)
+    {
+        // Team one snaps from its own 30; a spot behind the line falls back to the line of scrimmage.
+        var play = new Play(Guid.NewGuid()) { TeamId = TeamId.TeamOne, LineOfScrimmage = new YardLine(TeamId.TeamOne, 30), Period = AmericanFootballGame.FirstQuarter };
+        var holding = new Penalty(Guid.NewGuid(), TeamId.TeamOne) { TeamId = TeamId.TeamOne, Decision = PenaltyDecision.Accepted, Reason = PenaltyReason.Holding };
+        var penalties = new PenaltiesAction(Guid.NewGuid(), Guid.NewGuid(), play.Id, holding)
+        {
+            EnforcementSpot = spot,
+            SpottedAt = spottedAtTeamTwoYards switch { null => null, -1 => new YardLine(TeamId.TeamOne, 25), var yards => new YardLine(TeamId.TeamTwo, yards.Value) }
+        };
+        var service = new PenaltyEnforcementService(new DefaultEnforcementSpotResolver(), new DefaultPenaltyEnforcementStrategy());
+
+        var endSpot = service.GetPlayEndSpot(play, new GameAction[] { penalties }, penalties, null, new AltavanLeagueRuleset());
+
+        Assert.Equal(new YardLine(expectedTeam, expectedYards), endSpot);
+    }
+
+    [Fact]
+    public void Periods_order_by_type_then_number_and_shootout_starts_at_the_league_period()
+    {
+        var second = new Period { Number = 2, Type = PeriodType.Regular };
+        var overtime = new Period { Number = 1, Type = PeriodType.Overtime };
+        var thirdOvertime = new Period { Number = 3, Type = PeriodType.Overtime };
+
+        Assert.True(PeriodFilter.GreaterThan(second).Match(overtime));
+        Assert.False(PeriodFilter.GreaterThan(overtime).Match(second));
+        Assert.True(PeriodFilter.LessOrEqualThan(new Period { Number = 2, Type = PeriodType.Regular }).Match(second));
+        Assert.True(second.EndsHalf());
+        Assert.False(overtime.IsShootoutOvertime(new AltavanLeagueRuleset().Overtime.ShootoutPeriod));
+        Assert.True(thirdOvertime.IsShootoutOvertime(new AltavanLeagueRuleset().Overtime.ShootoutPeriod));
+        Assert.False(thirdOvertime.IsShootoutOvertime(null));
+    }
+}
