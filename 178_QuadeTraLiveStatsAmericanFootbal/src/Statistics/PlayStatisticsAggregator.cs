@@ -80,10 +80,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
 
         public PlayStatistics GetPlayStatisticsForPlayByPlayMessage(string fixtureId, Play play, GameAction[] playActions)
         {
-            // A play with a DeletePlay action is calculated from the given actions without the
+            // A play with a review action is calculated from the given actions without the
             // stats-count filter and without storing the result, so the caller receives figures
             // for a play that is no longer kept.
-            if (playActions.Any(x => x.Type == ActionType.DeletePlay))
+            if (playActions.Any(x => x.Type == ActionType.Review))
             {
                 var ruleset = _leagueRulesetService.GetLeagueRuleset(fixtureId);
                 return playStatisticsCalculator.Calculate(play, playActions,
@@ -252,19 +252,19 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
         }
 
         /// <summary>
-        /// A down series is the Normal plays of the same drive that share this play's first-down
-        /// line, compared under the field rules. Non-Normal plays belong to no series and get an
+        /// A down series is the snap plays of the same drive that share this play's first-down
+        /// line, compared under the field rules. Other plays belong to no series and get an
         /// empty one.
         /// </summary>
         private Play[] GetDownSeries(string fixtureId, Play play, FieldRules fieldRules)
         {
-            if (play.PlayType != PlayType.Normal)
+            if (play.PlayType != PlayType.Snap)
             {
                 return Array.Empty<Play>();
             }
 
             return playService.GetDrivePlays(fixtureId, play.DriveId).Where(x =>
-                x.PlayType == PlayType.Normal && x.FirstDownLine.IsEqual(play.FirstDownLine, fieldRules)).ToArray();
+                x.PlayType == PlayType.Snap && x.FirstDownLine.IsEqual(play.FirstDownLine, fieldRules)).ToArray();
         }
 
         protected override StatisticsAggregatedValue CreateAggregatedValue(string fixtureId)

@@ -102,9 +102,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         {
             return Decision switch
             {
-                OutOfBoundsKickoffDecision.HitBack => RetryKickSpot,
+                OutOfBoundsKickoffDecision.RetryKick => RetryKickSpot,
                 OutOfBoundsKickoffDecision.SpotTheBall => SpotTheBallYardLine,
-                OutOfBoundsKickoffDecision.AddYards => AddYardsToOutOfBoundsSpot,
+                OutOfBoundsKickoffDecision.AddYardsToOutOfBounds => AddYardsToOutOfBoundsSpot,
                 _ => YardLine,
             };
         }
@@ -118,7 +118,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         }
 
         /// <summary>
-        /// HitBack measures from the play's line of scrimmage to the retry spot; AddYards measures
+        /// RetryKick measures from the play's line of scrimmage to the retry spot; AddYardsToOutOfBounds measures
         /// from the out-of-bounds spot to the added spot. Both are absolute, so direction never
         /// makes the yards negative; other decisions apply none.
         /// </summary>
@@ -126,8 +126,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         {
             return Decision switch
             {
-                OutOfBoundsKickoffDecision.HitBack => Math.Abs(playLineOfScrimmage.GetDistanceOrDefault(RetryKickSpot, TeamId, fieldRules)),
-                OutOfBoundsKickoffDecision.AddYards => Math.Abs(YardLine.GetDistanceOrDefault(AddYardsToOutOfBoundsSpot, TeamId, fieldRules)),
+                OutOfBoundsKickoffDecision.RetryKick => Math.Abs(playLineOfScrimmage.GetDistanceOrDefault(RetryKickSpot, TeamId, fieldRules)),
+                OutOfBoundsKickoffDecision.AddYardsToOutOfBounds => Math.Abs(YardLine.GetDistanceOrDefault(AddYardsToOutOfBoundsSpot, TeamId, fieldRules)),
                 _ => 0,
             };
         }

@@ -63,7 +63,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
 
         public bool IsBrokenUpPlayerMissing => IsBrokenUp && BrokenUpByPlayerId == null;
 
-        public bool IsInterceptorMissing => Result == PassResult.Interception && InterceptedByPlayerId == null;
+        public bool IsInterceptorMissing => Result == PassResult.Intercepted && InterceptedByPlayerId == null;
 
         public PassAction(Guid id, Guid driveId, Guid playId, TeamId teamId) : base(id, driveId, playId)
         {
@@ -75,12 +75,12 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actio
         }
 
         /// <summary>
-        /// Incomplete, sack and touchback-downed end the play; completions and interceptions leave
+        /// Incomplete, sack and spike end the play; completions and interceptions leave
         /// it live for a following action; a null Result never ends it.
         /// </summary>
         public bool EndsPlay(TeamId playTeam)
         {
-            return Result.In(PassResult.Incomplete, PassResult.Sack, PassResult.TouchbackDowned);
+            return Result.In(PassResult.Incomplete, PassResult.Sack, PassResult.Spike);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         public PatStatistics[] Calculate(Play play, GameAction[] playActions)
         {
 
-            if (play.PlayType != PlayType.ExtraPoint || playActions.Any() == false)
+            if (play.PlayType != PlayType.Try || playActions.Any() == false)
             {
                 return null;
             }
@@ -58,11 +58,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 if (action is FieldGoalAction fieldGoal)
                 {
                     InitializeIfNull(ref pat, fieldGoal.TeamId, snapAction);
-                    pat.PatType = PatType.FieldGoal;
-                    // A blocked kick is recorded as MadeDefense, and any result other than Blocked
-                    // or Good counts as NoGood.
-                    pat.PatResult = fieldGoal.Result == FieldGoalResult.Blocked ? PatResult.MadeDefense :
-                        fieldGoal.Result == FieldGoalResult.Good ? PatResult.Good : PatResult.NoGood;
+                    pat.PatType = PatType.Kick;
+                    // A blocked kick is recorded as Blocked, and any result other than Blocked or
+                    // Made counts as Failed.
+                    pat.PatResult = fieldGoal.Result == FieldGoalResult.Blocked ? PatResult.Blocked :
+                        fieldGoal.Result == FieldGoalResult.Made ? PatResult.Good : PatResult.Failed;
                     AddAndReset(ref pat, collection);
                     continue;
                 }
@@ -71,20 +71,20 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 {
                     InitializeIfNull(ref pat, play.TeamId, passAction.PlayerOrTeam);
                     pat.PatType = PatType.Pass;
-                    // An incomplete pass leaves the attempt open with its default NoGood result;
+                    // An incomplete pass leaves the attempt open with its default Failed result;
                     // it is closed later by a team change or at the end of the loop.
                     if (passAction.Result == PassResult.Complete)
                     {
-                        pat.PatResult = PatResult.GoodTwo;
+                        pat.PatResult = PatResult.Good;
                         AddAndReset(ref pat, collection);
                     }
                     continue;
                 }
 
-                if (action.Type.In(ActionType.Rush, ActionType.RushFirstDown))
+                if (action.Type.In(ActionType.Rush))
                 {
                     InitializeIfNull(ref pat, play.TeamId, ((IActionWithPlayer)action).PlayerOrTeam);
-                    pat.PatType = PatType.Rushing;
+                    pat.PatType = PatType.Rush;
                     // This flag marks that a rush took place, so that a later fumble closes the
                     // attempt as a missed two-point try.
                     turnedOver = true;
@@ -92,10 +92,10 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 }
 
                 // A fumble with no open attempt is ignored. Without a prior rush the attempt stays
-                // open, though already marked MissedTwo.
+                // open, though already marked Fumbled.
                 if (action is FumbleAction && pat != null)
                 {
-                    pat.PatResult = PatResult.MissedTwo;
+                    pat.PatResult = PatResult.Fumbled;
                     if (turnedOver)
                     {
                         AddAndReset(ref pat, collection);
@@ -131,8 +131,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
         }
 
         /// <summary>
-        /// New attempts default to Rushing with NoGood, so an attempt that only saw a touchdown
-        /// still reports Rushing.
+        /// New attempts default to Rush with Failed, so an attempt that only saw a touchdown
+        /// still reports Rush.
         /// </summary>
         private void InitializeIfNull(ref PatStatistics pat, TeamId teamId, PlayerOrTeam playerOrTeam)
         {
@@ -142,8 +142,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
             }
             pat = new PatStatistics(teamId, playerOrTeam)
             {
-                PatType = PatType.Rushing,
-                PatResult = PatResult.NoGood
+                PatType = PatType.Rush,
+                PatResult = PatResult.Failed
             };
         }
     }
