@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
@@ -107,7 +106,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 
             if (MatchState.Equals(MatchState.InGame))
             {
-                if (this.currentPeriodState.Equals(PeriodState.NotStarted))
+                if (this.currentPeriodState.Equals(PeriodState.Pending))
                 {
                     this.PublishEvent(new PeriodStartedEvent(this.Id, DateTime.UtcNow, this.currentPeriod.FromDomain()));
 
@@ -313,9 +312,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
         {
             // Each call toggles the status between enabled and disabled, whatever its current
             // value.
-            var status = scoreStatus == ScoreStatus.Enabled
-                ? ScoreStatus.Disabled
-                : ScoreStatus.Enabled;
+            var status = scoreStatus == ScoreStatus.Reliable
+                ? ScoreStatus.Unreliable
+                : ScoreStatus.Reliable;
 
             var actionTime = new GameActionTimeInfo(currentPeriod.FromDomain(), time);
             PublishEvent(new ScoreStatusChangedEvent(Id, DateTime.UtcNow, actionTime, status));
@@ -394,7 +393,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
         }
         private void OnOfficialsUpdated(OfficialsUpdatedEvent @event)
         {
-            this.officials = new ReadOnlyCollection<Official>(@event.Officials.Select(o => o.Translate()).ToList());
+            this.officials = new System.Collections.ObjectModel.ReadOnlyCollection<Official>(@event.Officials.Select(o => o.Translate()).ToList());
         }
         private void OnTeamMembersUpdated(TeamMembersUpdatedEvent @event)
         {

@@ -275,7 +275,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 		{
 			// With no known possession nothing can be judged, so no event is produced and existing
 			// flags stay as they are.
-			if (lastKnownPossession == TeamId.None)
+			if (lastKnownPossession == TeamId.Unspecified)
 			{
 				return null;
 			}
@@ -328,7 +328,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 			EventDispatcher.Send(this, @event);
 		}
 
-		private void PublishEvents(IEnumerable<Event> events)
+		private void PublishEvents(params IEnumerable<Event> events)
 		{
 			foreach (Event @event in events)
 			{

@@ -2,22 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Configuration;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Contracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.JumpBalls;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.ManualOverride;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Matches;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Players;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Shots;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Teams;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Violations;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
-using QuadeTra.LiveStats.Diagnostics;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.Events;
 using Resources = QuadeTra.LiveStats.Basketball.Altavel.Domain.Properties.Resources;
@@ -270,7 +261,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 				{
 					// A ball lodged after a missed field goal becomes a rebound for the arrow
 					// team. It is published last, after the jump ball and any possession change.
-					reboundEvent = new ReboundRegisteredEvent(this.Id, actualTimeUtc, NextActionNo(), gameTime, fieldgoal.Id, this.possessionArrow);
+					reboundEvent = new ReboundRegisteredEvent(this.Id, actualTimeUtc, NextActionNo(), gameTime, fieldgoal.Id, this.possessionArrow, null);
 				}
 			}
 			else if (reason == ActionSubtype.HeldBall || reason == ActionSubtype.OutOfBoundsLooseBall)

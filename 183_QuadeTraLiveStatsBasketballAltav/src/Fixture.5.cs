@@ -308,7 +308,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             Period period = target.Period;
             // A missed shot may lack a rebound only when no primary action follows it in the same
             // period, for example the last shot before the period ends.
-            if (reboundTeamId == TeamId.Undefined)
+            if (reboundTeamId == TeamId.Unspecified)
             {
                 // When inserting after the target, the following action is the target's next
                 // primary; when inserting before it, the target itself follows.
@@ -370,7 +370,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                 PublishEvent(new Events.Shots.BlockRegisteredEvent(Id, blockActionId, actionId, blockPlayerId.Value));
                 CheckPlayerOnCourt(fieldGoal.Block);
             }
-            if (reboundTeamId != TeamId.Undefined)
+            if (reboundTeamId != TeamId.Unspecified)
             {
                 var reboundActionId = NextActionNo();
                 PublishEvent(new Events.Shots.ReboundRegisteredEvent(Id, reboundActionId, period.GetActionTime(reboundTime), actionId, reboundTeamId, reboundPlayerId));
@@ -463,7 +463,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             // given.
             if (succeeded)
             {
-                if (reboundTeamId != TeamId.Undefined)
+                if (reboundTeamId != TeamId.Unspecified)
                 {
                     throw ErrorCode.ReboundCannotBeRegisteredForMadeShot
                         .Exception(Properties.Resources.ReboundCannotBeRegisteredForMadeShot);
@@ -512,7 +512,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                 // rebound is required".
                 var noReboundOnLastPoint = CheckNoReboundIsAllowedForFieldGoal(target, teamId);
 
-                if (reboundTeamId == TeamId.Undefined && noReboundOnLastPoint != true)
+                if (reboundTeamId == TeamId.Unspecified && noReboundOnLastPoint != true)
                 {
                     throw ErrorCode.ReboundMustBePresentForMissedShotWhenEditingOrInserting
                         .Exception(Properties.Resources.ReboundMustBePresentForMissedShotWhenEditingOrInserting);
@@ -532,7 +532,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                 // Otherwise it is kept or edited below.
                 if (noReboundOnLastPoint == true)
                 {
-                    if (reboundTeamId == TeamId.Undefined && target.Rebound != null)
+                    if (reboundTeamId == TeamId.Unspecified && target.Rebound != null)
                     {
                         DeleteGameAction(target.Rebound);
                     }
@@ -551,7 +551,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                     }
                 }
 
-                if (reboundTeamId != TeamId.Undefined)
+                if (reboundTeamId != TeamId.Unspecified)
                 {
                     
                     // only check if another player is specified, because the coordinates are edited independently

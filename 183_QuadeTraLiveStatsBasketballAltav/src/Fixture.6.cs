@@ -1,5 +1,4 @@
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Common;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Shots;
@@ -7,7 +6,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Properties;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Domain;
 using System;
 using System.Linq;
@@ -16,9 +14,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 {
     partial class Fixture : AggregateRoot
     {
-        private readonly GameActionCollection gameActions;
-        private Period currentPeriod;
-        private PeriodState currentPeriodState;
 
         #region Field Goal
         private bool CheckNoReboundIsAllowedForFieldGoal(FieldGoal fieldGoal, TeamId teamId)

@@ -6,7 +6,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Properties;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions.InNotInExtensions;
 using QuadeTra.LiveStats.Domain;
 using System;
 using System.Collections.Generic;
@@ -30,7 +29,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             // Walks primary actions backwards from the given action, or from the last one, and
             // stops at a turnover. If nothing stops it earlier, the result is null once the start
             // of the list is passed.
-            for (var previousNonPhaseAction = from ?? gameActions.LastPrimary;
+            GameAction previousNonPhaseAction;
+            for (previousNonPhaseAction = from ?? gameActions.LastPrimary;
                 previousNonPhaseAction != null &&
                 !(previousNonPhaseAction is Turnover);
                 previousNonPhaseAction = gameActions.PreviousPrimary(previousNonPhaseAction))

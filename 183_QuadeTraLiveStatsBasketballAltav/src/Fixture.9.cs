@@ -1,35 +1,18 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.PlayerActions;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.QuestionableBalls;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Timeouts;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
 using QuadeTra.LiveStats.Domain;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.StatCrew;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Fixture;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Fouls;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Periods;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.PossessionTracking;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Qualifiers;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.ShirtNumbers;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Steals;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Substitutions;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.TeamActions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Turnovers;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions.Info;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Properties;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.StatCrew.StatModels;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.StatCrew.Validations;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
-using QuadeTra.LiveStats.Core.Validations;
 using QuadeTra.LiveStats.Domain.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Validations;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.VideoManagement;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain {
     partial class Fixture : AggregateRoot {
@@ -408,7 +391,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain {
 			}
 		}
 		
-		private static void ValidateOfficials(Official[] officials) {
+		private void ValidateOfficials(Official[] officials) {
 			if (officials == null) {
 				return;
 			}
@@ -472,7 +455,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain {
 			throw new NotSupportedException(string.Format(Resources.MatchStateNotSupported, MatchState));
 		}
 		
-		private static void ValidateRemainingGameTime(TimeSpan remainingTime, TimeSpan limit) {
+		private void ValidateRemainingGameTime(TimeSpan remainingTime, TimeSpan limit) {
 			// Both bounds are inclusive, so 0 and the exact limit are accepted.
 			if (remainingTime < TimeSpan.Zero || remainingTime > limit) {
 				ErrorCode.ClockAdjustmentIsNotValid.Throw(string.Format(Resources.ClockAdjustmentIsNotValid, limit.TotalMilliseconds));
@@ -483,7 +466,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain {
 		/// Only the standard layout is accepted: 4 periods of 10 minutes, with 5-minute overtime
 		/// periods.
 		/// </summary>
-		private static void ValidateUpdatedGameRules(GameRules rules) {
+		private void ValidateUpdatedGameRules(GameRules rules) {
 			if (rules.NumberOfPeriods != 4) {
 				ErrorCode.InvalidNumberOfPeriods.Throw(Resources.InvalidNumberOfPeriods);
 			}

@@ -75,7 +75,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
         {
             // A rebound is kept only when a team is given and the last throw missed. In every
             // other case, any existing rebound is deleted.
-            if (reboundTeamId == TeamId.None || lastRegisteredFreeThrow.Succeeded)
+            if (reboundTeamId == TeamId.Unspecified || lastRegisteredFreeThrow.Succeeded)
             {
                 if (lastRegisteredFreeThrow.Rebound != null)
                 {
@@ -139,7 +139,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             {
                 // The linked foul's awarded count follows the new length, so the foul and the set
                 // stay consistent.
-                this.PublishEvent(new FoulAwardedWithFreeThrowsEvent(this.Id, clockTime.ActualTimeUtc, relatedFoul.Id, newSequenceLength, keepFTs: true));
+                this.PublishEvent(new FoulAwardedWithFreeThrowsEvent(this.Id, clockTime.ActualTimeUtc, relatedFoul.Id, newSequenceLength, raisedByFreeThrowEdit: true));
             }
 
             if (foulId != lastRegisteredFreeThrow.FoulId)
@@ -147,8 +147,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                 if (lastRegisteredFreeThrow.FoulId != null)
                 {
                     // When the set is moved to another foul, or unlinked, the foul it was linked
-                    // to before drops to zero awarded throws. keepFTs keeps the throws themselves.
-                    this.PublishEvent(new FoulAwardedWithFreeThrowsEvent(this.Id, clockTime.ActualTimeUtc, lastRegisteredFreeThrow.FoulId.Value, 0, keepFTs: true));
+                    // to before drops to zero awarded throws. raisedByFreeThrowEdit keeps the throws themselves.
+                    this.PublishEvent(new FoulAwardedWithFreeThrowsEvent(this.Id, clockTime.ActualTimeUtc, lastRegisteredFreeThrow.FoulId.Value, 0, raisedByFreeThrowEdit: true));
                 }
             }
 
@@ -355,7 +355,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             var moveAfter = this.gameActions.GetPreviousForMoving(
                 freeThrow.Id,
                 freeThrow.GameTime,
-                freeThrow.GameTime.InGameTime > originalTime, movingCount: freeThrowIds.Length);
+                freeThrow.GameTime.InGameTime > originalTime, actionsToSkip: freeThrowIds.Length);
             var currentPreviousPrimary = this.gameActions.PreviousPrimary(this.gameActions[freeThrow.Id]);
 
             // No event is published when there is no target position or when the set already
@@ -425,8 +425,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                 return;
             }
 
-            // keepFTs is false here, unlike in the edit path.
-            this.PublishEvent(new FoulAwardedWithFreeThrowsEvent(this.Id, DateTime.UtcNow, foulId, freeThrows.Length, keepFTs: false));
+            // raisedByFreeThrowEdit is false here, unlike in the edit path.
+            this.PublishEvent(new FoulAwardedWithFreeThrowsEvent(this.Id, DateTime.UtcNow, foulId, freeThrows.Length, raisedByFreeThrowEdit: false));
 
             // When only one throw remains, its assist is removed, in line with
             // HandleEditFreeThrowAssists.

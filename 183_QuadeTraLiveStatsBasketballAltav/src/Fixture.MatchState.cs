@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Properties;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 {

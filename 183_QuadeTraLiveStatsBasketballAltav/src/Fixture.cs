@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameSetup;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Dtos.GameRegistering;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Clock;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Flagging;
@@ -320,7 +319,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             {
                 // A non-empty staff list must contain exactly one active primary coach. A null or
                 // empty list is allowed and clears the members.
-                if (members.Count(m => m.Type == TeamMemberType.PrimaryCoach && m.IsActive) != 1)
+                if (members.Count(m => m.Type == Commands.GameSetup.TeamMemberType.Coach && m.IsActive) != 1)
                 {
                     throw ErrorCode.TeamMustHaveExactlyOnePrimaryCoach.Exception(Resources.TeamMustHaveExactlyOnePrimaryCoach);
                 }

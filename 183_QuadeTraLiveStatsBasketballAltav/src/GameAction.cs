@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.DisqualificationActions;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameClockActions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
 using QuadeTra.LiveStats.Core;

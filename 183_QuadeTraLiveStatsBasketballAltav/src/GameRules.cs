@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Domain;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain

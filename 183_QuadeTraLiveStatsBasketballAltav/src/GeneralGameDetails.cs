@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using QuadeTra.LiveStats.Core.Events.Encoding;
 using QuadeTra.LiveStats.Domain;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain

@@ -2,7 +2,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 {
     using System;
     using System.Collections.Generic;
-    using System.Collections.ObjectModel;
     using System.Linq;
 
     using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
@@ -10,7 +9,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
     using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
     using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions;
     using QuadeTra.LiveStats.Core;
-    using QuadeTra.LiveStats.Core.Extensions;
     using QuadeTra.LiveStats.Domain;
 
     /// <summary>
@@ -70,8 +68,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
         {
             // These wrap the private lists, so later SetPlayers and SetTeamMembers calls show
             // through without reassigning the properties.
-            Players = new ReadOnlyCollection<Player>(this.players);
-            Members = new ReadOnlyCollection<TeamMember>(this.members);
+            Players = new System.Collections.ObjectModel.ReadOnlyCollection<Player>(this.players);
+            Members = new System.Collections.ObjectModel.ReadOnlyCollection<TeamMember>(this.members);
             // Empty until SetStartingFive or UpdatePlayerOnCourt assigns a lineup.
             PlayersOnCourt = new ReadOnlySet<int>();
         }
@@ -666,7 +664,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             var count = 0;
             // The array is sized for every in and out id.
             var arr = new PlayerSubstitution[playersIn.Count + playersOut.Count];
-            foreach (var pair in playersOut.ZipWithDefault(playersIn, Tuple.Create))
+            foreach (var pair in Extensions.EnumerableExtensions.ZipWithDefault(playersOut, playersIn, Tuple.Create))
             {
                 if (pair.Item1 != default(int)) // Fill out out-substitutions
                 {

@@ -242,7 +242,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions
         /// Converts a domain official to OfficialInfo, passing PersonId and ExternalId in the slots
         /// that Translate(OfficialInfo) reads as ExternalId and DwhExternalId.
         /// </summary>
-        public static OfficialInfo Translate(Official entity)
+        public static OfficialInfo Translate(this Official entity)
         {
             return new OfficialInfo(entity.Id,
                                     entity.Name,
@@ -281,7 +281,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions
         /// <summary>
         /// Null in gives null out, so callers may pass an absent statistician.
         /// </summary>
-        public static Domain.Statistician ToDomain(StatisticianInfo info)
+        public static Domain.Statistician ToDomain(this StatisticianInfo info)
         {
             if (info != null)
             {
@@ -294,7 +294,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions
         /// <summary>
         /// Null in gives null out; the Translate extension below does no such check.
         /// </summary>
-        public static StatisticianInfo ToDto(Domain.Statistician @object)
+        public static StatisticianInfo ToDto(this Domain.Statistician @object)
         {
             if (@object != null)
             {

@@ -3,7 +3,6 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Properties;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions
 {

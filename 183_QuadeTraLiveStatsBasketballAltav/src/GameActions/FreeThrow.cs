@@ -3,7 +3,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Shots;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions
 {

@@ -1,7 +1,6 @@
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Flagging;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions
 {

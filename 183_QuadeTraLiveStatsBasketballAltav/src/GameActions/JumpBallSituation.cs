@@ -37,15 +37,17 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.GameActions
     }
 
     /// <summary>
-    /// Only Double, Held, TieUp, Other and Lost are accepted; any other subtype throws.
+    /// Only the jump ball situation subtypes, Other and Lost are accepted; any other subtype throws.
     /// </summary>
     public static void ValidateReason(ActionSubtype reason)
     {
       switch (reason)
       {
-        case ActionSubtype.Double:
-        case ActionSubtype.Held:
-        case ActionSubtype.TieUp:
+        case ActionSubtype.HeldBall:
+        case ActionSubtype.LodgedBall:
+        case ActionSubtype.ContestedRebound:
+        case ActionSubtype.OutOfBoundsRebound:
+        case ActionSubtype.OutOfBoundsLooseBall:
         case ActionSubtype.Other:
         case ActionSubtype.Lost:
           break;

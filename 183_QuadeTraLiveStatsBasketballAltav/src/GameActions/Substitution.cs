@@ -1,7 +1,6 @@
 using System;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Extensions;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.XmlDto;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain.Events;
 

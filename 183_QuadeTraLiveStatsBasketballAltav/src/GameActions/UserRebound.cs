@@ -1,5 +1,4 @@
 using System;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.XmlDto;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain.Events;
 

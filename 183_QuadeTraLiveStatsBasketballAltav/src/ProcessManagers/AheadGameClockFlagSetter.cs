@@ -49,7 +49,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.ProcessManagers
         {
         }
 
-        private void FlagFutureGameEvents(QuadeTra.LiveStats.Domain.Events.Event e, ClockState clockState)
+        private void FlagFutureGameEvents(QuadeTra.LiveStats.Domain.Events.Event e, Events.Clock.ClockState clockState)
         {
             // Each command gets a fresh id but carries the source event's correlation and user
             // ids, so it can be traced back to the event that caused it.

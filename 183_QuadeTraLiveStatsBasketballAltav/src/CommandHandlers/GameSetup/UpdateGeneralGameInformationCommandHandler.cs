@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.CommandHandlers.GameSetup
 			
 			// Operating mode, rules and statisticians change only during setup; once the match has
 			// moved on they are ignored without error.
-			if (fixture.MatchState == MatchState.Setup)
+			if (fixture.MatchState == MatchState.NotStarted)
 			{
 				if (command.OperatingMode != null)
 					fixture.UpdateOperatingMode(command.OperatingMode);

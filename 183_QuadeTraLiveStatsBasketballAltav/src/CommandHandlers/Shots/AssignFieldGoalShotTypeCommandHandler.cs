@@ -1,7 +1,5 @@
-using QuadeTra.LiveStats.Core.Location;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.CommandHandlers;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameEntities;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.Shots;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.CommandHandlers.Shots

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Core.Location;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.CommandHandlers;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.Shots;
@@ -21,7 +20,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.CommandHandlers.Shots
 			// Every field, including assist, block and rebound details, is passed together so the
 			// field goal and its linked actions are rewritten in one call.
 			fixture.EditFieldGoal(
-				gameActionId: command.GameActionId,
+				fieldGoalId: command.GameActionId,
 				clockTime: command.ClockTime,
 				teamId: command.TeamId,
 				playerId: command.PlayerId,

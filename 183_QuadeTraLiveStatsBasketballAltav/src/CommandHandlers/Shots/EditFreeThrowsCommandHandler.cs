@@ -25,7 +25,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.CommandHandlers.Shots
 				clockTime: command.ClockTime,
 				teamId: command.TeamId,
 				playerId: command.PlayerId,
-				freeThrows: command.FreeThrows,
+				updatedFreeThrows: command.FreeThrows,
 				isFastBreak: command.IsFastBreak,
 				reboundTeamId: command.ReboundTeamId,
 				reboundPlayerId: command.ReboundPlayerId,

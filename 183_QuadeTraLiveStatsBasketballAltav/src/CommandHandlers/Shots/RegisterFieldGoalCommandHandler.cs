@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Core.Location;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.CommandHandlers;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.Shots;
