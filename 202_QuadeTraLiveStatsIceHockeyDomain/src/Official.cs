@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 
 namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
 {
@@ -7,15 +8,12 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
     /// One game official, as OfficialsUpdatedEvent carries them.
     /// </summary>
     [DataContract(Namespace = SharedConstants.SharedNamespace)]
-    public class Official
+    public class Official : Person
     {
         [DataMember(Name = "id")]
         public Guid Id { get; set; }
 
-        [DataMember(Name = "firstName")]
-        public string FirstName { get; set; }
-
-        [DataMember(Name = "lastName")]
-        public string LastName { get; set; }
+        [DataMember(Name = "role")]
+        public OfficialRole Role { get; set; }
     }
 }

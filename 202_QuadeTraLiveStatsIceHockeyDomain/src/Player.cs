@@ -8,16 +8,10 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared
     /// A player of a team's roster, as TeamPlayersUpdatedEvent carries it.
     /// </summary>
     [DataContract(Namespace = SharedConstants.SharedNamespace)]
-    public class Player
+    public class Player : Person
     {
         [DataMember(Name = "id")]
         public Guid Id { get; set; }
-
-        [DataMember(Name = "firstName")]
-        public string FirstName { get; set; }
-
-        [DataMember(Name = "lastName")]
-        public string LastName { get; set; }
 
         [DataMember(Name = "jerseyNumber")]
         public string JerseyNumber { get; set; }

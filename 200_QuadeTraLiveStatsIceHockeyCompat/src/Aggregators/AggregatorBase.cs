@@ -7,9 +7,9 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators
     /// Base for these aggregators; it exposes a per-fixture read model that is created on first
     /// request.
     /// </summary>
-    public abstract class AggregatorBase<TReadModel> : ReadModelAggregatorBase<TReadModel> where TReadModel : AggregatedValueBase
+    public abstract class AggregatorBase<TReadModel> : Aggregation.V2.ReadModelAggregatorBase<TReadModel> where TReadModel : AggregatedValueBase
     {
-        protected AggregatorBase(IEventStreamSubscriber eventStreamSubscriber) : base(eventStreamSubscriber)
+        protected AggregatorBase(Aggregation.V2.IEventStreamSubscriber eventStreamSubscriber) : base(eventStreamSubscriber)
         {
         }
 

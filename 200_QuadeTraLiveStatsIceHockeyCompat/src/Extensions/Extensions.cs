@@ -115,7 +115,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Extensions
         /// is cut, and null becomes all fill. For example, "ab" with length 4 and fill '-' gives
         /// "ab--", or "--ab" when padding left.
         /// </summary>
-        public static string GetSubstringFilledIfShorterOrNull(this string text, int length, char emptyFill,
+        public static string GetSubstringFilledIfShorterOrNull(this string text, int length, char emptyFill = ' ',
             PadDirection direction = PadDirection.Right)
         {
             if (text == null)
@@ -162,7 +162,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Extensions
         /// </summary>
         public static XmlHomeAway Translate(TeamAdvantage teamAdvantage)
         {
-            return teamAdvantage == TeamAdvantage.AwayTeam ? XmlHomeAway.Away : XmlHomeAway.Home;
+            return teamAdvantage == TeamAdvantage.Away ? XmlHomeAway.Away : XmlHomeAway.Home;
         }
     }
 }

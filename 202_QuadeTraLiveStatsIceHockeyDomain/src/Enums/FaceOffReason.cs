@@ -34,6 +34,18 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
         PenaltyShotGoal,
 
         [EnumMember]
-        VideoReview
+        VideoReview,
+
+        [EnumMember]
+        NonRegSt,
+
+        [EnumMember]
+        PropPlay,
+
+        [EnumMember]
+        StGr,
+
+        [EnumMember]
+        Appoint,
     }
 }

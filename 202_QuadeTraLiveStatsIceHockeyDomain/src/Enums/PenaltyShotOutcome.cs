@@ -13,5 +13,11 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
 
         [EnumMember]
         Saved,
+
+        [EnumMember]
+        Missed,
+
+        [EnumMember]
+        Wide,
     }
 }

@@ -34,5 +34,11 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
 
         [EnumMember]
         RightWing,
+
+        [EnumMember]
+        Forward,
+
+        [EnumMember]
+        Winger,
     }
 }

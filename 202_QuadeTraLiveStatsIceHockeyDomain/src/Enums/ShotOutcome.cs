@@ -16,5 +16,8 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums
 
         [EnumMember]
         Wide,
+
+        [EnumMember]
+        HitPipe,
     }
 }

@@ -61,8 +61,8 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals
         private void HandleEvent(TeamPlayersUpdatedEvent @event)
         {
             var fixture = GetOrCreateAggregatedValue(@event.FixtureId);
-            fixture.UpdateTeamPlayers(TeamId.One, @event.TeamOnePlayers);
-            fixture.UpdateTeamPlayers(TeamId.Two, @event.TeamTwoPlayers);
+            fixture.UpdateTeamPlayers(TeamId.TeamOne, @event.TeamOnePlayers);
+            fixture.UpdateTeamPlayers(TeamId.TeamTwo, @event.TeamTwoPlayers);
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals
         private void HandleEvent(StartingLineupsSetEvent @event)
         { 
             var fixture = GetOrCreateAggregatedValue(@event.FixtureId);
-            fixture.UpdateStartingGoalies(TeamId.One, @event.TeamOneLineup);
-            fixture.UpdateStartingGoalies(TeamId.Two, @event.TeamTwoLineup);
+            fixture.UpdateStartingGoalies(TeamId.TeamOne, @event.TeamOneLineup);
+            fixture.UpdateStartingGoalies(TeamId.TeamTwo, @event.TeamTwoLineup);
         }
     }
 }

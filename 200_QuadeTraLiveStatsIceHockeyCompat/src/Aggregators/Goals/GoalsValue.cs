@@ -14,6 +14,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals
     using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions;
     using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions.Interfaces;
     using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes.Models;
+    using ActionType = QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums.ActionType;
 
     /// <summary>
     /// Rebuilds every goal record from the full action log on each read, so late edits or deletions
@@ -105,7 +106,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals
                 }
                 team.Players[player.Id].FirstName = player.FirstName;
                 team.Players[player.Id].LastName = player.LastName;
-                team.Players[player.Id].TeamId = player.TeamId;
+                team.Players[player.Id].TeamId = teamId;
                 team.Players[player.Id].JerseyNumber = player.JerseyNumber;
                 team.Players[player.Id].Position = player.Position;
                 team.Players[player.Id].SeasonAssists = player.SeasonStatistics?.Assists ?? 0;

@@ -1,5 +1,5 @@
 using QuadeTra.LiveStats.Aggregation.V2;
-using QuadeTra.LiveStats.Aggregation.V2.Dispatching;
+using QuadeTra.LiveStats.Aggregation.Dispatchers;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.MatchMetadata.Models;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
 

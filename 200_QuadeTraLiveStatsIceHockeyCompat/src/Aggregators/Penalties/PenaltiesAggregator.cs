@@ -8,6 +8,7 @@ using QuadeTra.LiveStats.IceHockey.Domain.Shared;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions;
+using ActionType = QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums.ActionType;
 
 
 namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Penalties
@@ -59,8 +60,8 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Penalties
         private void HandleEvent(TeamPlayersUpdatedEvent @event)
         {
             var fixture = GetOrCreateAggregatedValue(@event.FixtureId);
-            fixture.SetPlayers(TeamId.One, @event.TeamOnePlayers);
-            fixture.SetPlayers(TeamId.Two, @event.TeamTwoPlayers);
+            fixture.SetPlayers(TeamId.TeamOne, @event.TeamOnePlayers);
+            fixture.SetPlayers(TeamId.TeamTwo, @event.TeamTwoPlayers);
         }
 
         /// <summary>

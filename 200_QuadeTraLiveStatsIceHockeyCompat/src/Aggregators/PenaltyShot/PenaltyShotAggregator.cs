@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameSetups;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared;

@@ -449,7 +449,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay
                 // The starting goalie is placed at one full period length on the clock, in a
                 // regular period. The length comes from the ruleset current at refresh time, so
                 // UpdateRuleset must be called before GetPlays for it to apply.
-                play = new AggregatedSubstitutionPlay(playId++, team, startingGoalie.Player, TimeSpan.FromMinutes(ruleset.PeriodLengthMinutes), PeriodType.Regular);
+                play = new AggregatedSubstitutionPlay(playId++, team, startingGoalie.Player, TimeSpan.FromMinutes(ruleset.PeriodLengthMinutes), PeriodType.Regulation);
                 IncreasePlayByPlayIdIfNeeded(play, ref playId);
                 return true;
             }

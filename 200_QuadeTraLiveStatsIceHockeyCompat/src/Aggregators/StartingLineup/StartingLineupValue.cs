@@ -31,9 +31,9 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.StartingLineup
         /// <summary>
         /// Both accessors dereference TeamOne, so they need SetTeams to have run first.
         /// </summary>
-        public Team AwayTeam => TeamOne.TeamAdvantage == TeamAdvantage.AwayTeam ? TeamOne : TeamTwo;
+        public Team AwayTeam => TeamOne.TeamAdvantage == TeamAdvantage.Away ? TeamOne : TeamTwo;
 
-        public Team HomeTeam => TeamOne.TeamAdvantage == TeamAdvantage.HomeTeam ? TeamOne : TeamTwo;
+        public Team HomeTeam => TeamOne.TeamAdvantage == TeamAdvantage.Home ? TeamOne : TeamTwo;
 
         /// <summary>
         /// Clears all state so a replay rebuilds it from scratch.

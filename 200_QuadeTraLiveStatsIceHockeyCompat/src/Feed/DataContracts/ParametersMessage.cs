@@ -29,14 +29,14 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Feed.DataContracts
         public int? FromMessageId { get; set; }
 
         /// <summary>
-        /// Default request: only VersionOne messages, starting from message id 0.
+        /// Default request: only event messages, starting from message id 0.
         /// </summary>
         public static ParametersMessage CreateDefault()
         {
             return new ParametersMessage
             {
                 FromMessageId = 0,
-                Types = new[] {MessageType.VersionOne}
+                Types = new[] {MessageType.Events}
             };
         }
     }

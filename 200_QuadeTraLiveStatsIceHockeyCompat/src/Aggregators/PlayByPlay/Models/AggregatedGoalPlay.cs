@@ -63,8 +63,8 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
 
             // Ids not on the roster and goalkeepers are dropped. A missing lineup gives an empty
             // array, so later Any() and Join never see null.
-            AttackingTeamPlayersOnIce = attackingTeamLineup?.Where(x => attackingTeam.Players.ContainsKey(x) && attackingTeam.Players[x].Position != Domain_Shared_Enums.PlayerPosition.Goalkeeper).Select(x => attackingTeam.Players[x]).ToArray() ?? new Player[0];
-            DefendingTeamPlayersOnIce = defendingTeamLineup?.Where(x => defendingTeam.Players.ContainsKey(x) && defendingTeam.Players[x].Position != Domain_Shared_Enums.PlayerPosition.Goalkeeper).Select(x => defendingTeam.Players[x]).ToArray() ?? new Player[0];
+            AttackingTeamPlayersOnIce = attackingTeamLineup?.Where(x => attackingTeam.Players.ContainsKey(x) && attackingTeam.Players[x].Position != Domain_Shared_Enums.PlayerPosition.Goalie).Select(x => attackingTeam.Players[x]).ToArray() ?? new Player[0];
+            DefendingTeamPlayersOnIce = defendingTeamLineup?.Where(x => defendingTeam.Players.ContainsKey(x) && defendingTeam.Players[x].Position != Domain_Shared_Enums.PlayerPosition.Goalie).Select(x => defendingTeam.Players[x]).ToArray() ?? new Player[0];
         }
 
         public Team AttackingTeam { get; }
@@ -89,7 +89,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
         {
             // A penalty shot is shown as a prefix before GOAL, and GetGoalTypes leaves it out of
             // the bracketed list so it is not printed twice.
-            var penaltyShot = GoalTypes.Contains(GoalType.PS) ? GoalType.PS.AsPlayByPlayString() + " " : null;
+            var penaltyShot = GoalTypes.Contains(GoalType.PenaltyShot) ? GoalType.PenaltyShot.AsPlayByPlayString() + " " : null;
             var goalTypes = GetGoalTypes(GoalTypes);
             if (!string.IsNullOrWhiteSpace(goalTypes))
             {
@@ -127,7 +127,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
         }
         private string GetGoalTypes(IEnumerable<GoalType> goalTypes)
         {
-            return string.Join(", ", goalTypes.Where(x => x != GoalType.PS).Select(x => x.AsPlayByPlayString()));
+            return string.Join(", ", goalTypes.Where(x => x != GoalType.PenaltyShot).Select(x => x.AsPlayByPlayString()));
         }
 
         /// <summary>

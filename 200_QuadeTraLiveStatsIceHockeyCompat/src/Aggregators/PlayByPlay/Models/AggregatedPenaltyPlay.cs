@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Domain_Shared_Enums=QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 using SharedAggregators=QuadeTra.LiveStats.IceHockey.SharedAggregators;
+using Player = QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore.Models.Player;
 
 namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Models
 {
@@ -114,8 +115,8 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
                     return "10MIN";
                 case Domain_Shared_Enums.PenaltyType.GameMisconduct:
                     return "GAME";
-                case Domain_Shared_Enums.PenaltyType.Match:
-                case Domain_Shared_Enums.PenaltyType.GameMatch:
+                case Domain_Shared_Enums.PenaltyType.MatchPenalty:
+                case Domain_Shared_Enums.PenaltyType.Disqualification:
                     return "MATCH";
                 default:
                     return string.Empty;

@@ -69,7 +69,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
             }
 
             // Every outcome other than Save is reported as wide in the text, including Missed.
-            string outcomeText = PenaltyShotOutcome == PenaltyShotOutcome.Save ? ", save" + goalieText : ", wide";
+            string outcomeText = PenaltyShotOutcome == PenaltyShotOutcome.Saved ? ", save" + goalieText : ", wide";
             return $"[{GameClockElapsed:mm\\:ss}] PENALTY SHOT by {AttackingTeam.ShortCode}{playerText} MISSED{outcomeText}.";
         }
 
@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
             {
                 case IceHockey.Domain.Shared.Enums.PenaltyShotOutcome.Goal:
                     return "Y";
-                case IceHockey.Domain.Shared.Enums.PenaltyShotOutcome.Save:
+                case IceHockey.Domain.Shared.Enums.PenaltyShotOutcome.Saved:
                     return "N";
                 case IceHockey.Domain.Shared.Enums.PenaltyShotOutcome.Missed:
                 case IceHockey.Domain.Shared.Enums.PenaltyShotOutcome.Wide:

@@ -72,12 +72,12 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
                     return "MINOR";
                 case Domain.Shared.Enums.PenaltyType.Major:
                     return "MAJOR";
-                case Domain.Shared.Enums.PenaltyType.TenMinuteMisconduct:
+                case Domain.Shared.Enums.PenaltyType.Misconduct:
                     return "10MIN";
                 case Domain.Shared.Enums.PenaltyType.GameMisconduct:
                     return "GAME";
-                case Domain.Shared.Enums.PenaltyType.MisconductMatch:
-                case Domain.Shared.Enums.PenaltyType.GameDisqualification:
+                case Domain.Shared.Enums.PenaltyType.MatchPenalty:
+                case Domain.Shared.Enums.PenaltyType.Disqualification:
                     return "DISQ";
                 default:
                     return string.Empty;

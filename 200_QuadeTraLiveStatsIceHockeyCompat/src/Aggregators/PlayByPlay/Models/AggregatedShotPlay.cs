@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
                 ? " WIDE"
                 : ShotOutcome == ShotOutcome.Blocked
                     ? " BLOCKED" + blockingPlayerText
-                    : ShotOutcome == ShotOutcome.Miss
+                    : ShotOutcome == ShotOutcome.Saved
                         ? " MISSED" + goalieText
                         : " HIT PIPE";
 
@@ -91,7 +91,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
         {
             switch (outcome)
             {
-                case IceHockey.Domain.Shared.Enums.ShotOutcome.Miss:
+                case IceHockey.Domain.Shared.Enums.ShotOutcome.Saved:
                     return "S";
                 case IceHockey.Domain.Shared.Enums.ShotOutcome.Blocked:
                     return "B";

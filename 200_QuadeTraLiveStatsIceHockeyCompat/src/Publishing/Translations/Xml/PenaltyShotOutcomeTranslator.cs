@@ -12,10 +12,10 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
         public static XmlPenaltyShotResult Translate(PenaltyShotOutcome? outcome) =>
             outcome switch
             {
-                PenaltyShotOutcome.Made => XmlPenaltyShotResult.Made,
-                PenaltyShotOutcome.MissedHitCrossBar or
-                PenaltyShotOutcome.MissedOutOfBounds or
-                PenaltyShotOutcome.MissedGoalSaved => XmlPenaltyShotResult.Missed,
+                PenaltyShotOutcome.Goal => XmlPenaltyShotResult.Made,
+                PenaltyShotOutcome.Missed or
+                PenaltyShotOutcome.Wide or
+                PenaltyShotOutcome.Saved => XmlPenaltyShotResult.Missed,
                 _ => XmlPenaltyShotResult.None
             };
     }

@@ -12,7 +12,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
         public static XmlShootoutResult Translate(ShootoutShotOutcome outcome) => 
             outcome switch
             {
-                ShootoutShotOutcome.Made => XmlShootoutResult.Made,
+                ShootoutShotOutcome.Goal => XmlShootoutResult.Made,
                 ShootoutShotOutcome.Missed => XmlShootoutResult.Missed,
                 _ => throw new ArgumentOutOfRangeException(nameof(outcome),outcome, null)
             };

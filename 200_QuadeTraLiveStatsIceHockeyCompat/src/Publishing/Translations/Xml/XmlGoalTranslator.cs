@@ -36,15 +36,15 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                     SecondAssistingPlayerSeasonAssistsCount = goal.SecondAssistPlayer?.TotalAssists ?? 0,
                     HomeTeamPlayersOnIceCount = goal.HomePlayersOnIce.Length,
                     AwayTeamPlayersOnIceCount = goal.AwayPlayersOnIce.Length,
-                    HomeTeamPlayersOnIceJerseyNumbers = string.Join(",", goal.HomePlayersOnIce.OrderBy(x => x.Position == PlayerPosition.Goalkeeper).Select(y => y.JerseyNumber)),
-                    AwayTeamPlayersOnIceJerseyNumbers = string.Join(",", goal.AwayPlayersOnIce.OrderBy(x => x.Position == PlayerPosition.Goalkeeper).Select(y => y.JerseyNumber)),
+                    HomeTeamPlayersOnIceJerseyNumbers = string.Join(",", goal.HomePlayersOnIce.OrderBy(x => x.Position == PlayerPosition.Goalie).Select(y => y.JerseyNumber)),
+                    AwayTeamPlayersOnIceJerseyNumbers = string.Join(",", goal.AwayPlayersOnIce.OrderBy(x => x.Position == PlayerPosition.Goalie).Select(y => y.JerseyNumber)),
                     ActionOrderNumber = goal.ActionOrderNumber
                 }
             );
 
             // Only penalty shots with outcome Made count as scores; they carry no assists or
             // on-ice players, so counts are zero and lists null.
-            var xmlPenaltyShot = penaltyShotValue.Where(x => x.Outcome == PenaltyShotOutcome.Made).Select(penaltyShot =>
+            var xmlPenaltyShot = penaltyShotValue.Where(x => x.Outcome == PenaltyShotOutcome.Goal).Select(penaltyShot =>
                 new XmlGoal
                 {
                     ScoringTeamHomeAway = TeamAdvantageTranslator.Translate(penaltyShot.TeamAdvantage),

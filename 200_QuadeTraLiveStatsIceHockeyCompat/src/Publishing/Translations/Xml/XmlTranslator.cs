@@ -41,6 +41,10 @@ using PeriodType = QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums.PeriodType;
 
 namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
 {
+    using Scoreboard = QuadeTra.LiveStats.IceHockey.SharedAggregators.Scoreboards.Scoreboard;
+    using Team = QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore.Models.Team;
+    using Player = QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore.Models.Player;
+
     public static class XmlTranslator
     {
         public static XmlGame GetGame(
@@ -231,7 +235,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                         // Goalies must be present in x.Goalies under their PlayerId, or the
                         // indexer throws. The season record is written only to the Win, Loss or
                         // Draw slot that matches the outcome, and only for the goalie on record.
-                        xmlPlayer.GoalieSummary = player.Position != Position.Goalie
+                        xmlPlayer.GoalieSummary = player.Position != PlayerPosition.Goalie
                             ? null
                             : new()
                             {
@@ -249,7 +253,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                                 Win = x.Goalies[player.PlayerId].IsGoalieOnRecord && x.MatchOutcome == MatchOutcome.Win
                                     ? TranslateRecord(player.SeasonStatistics.GetMatchStatistics(x.MatchOutcome))
                                     : null,
-                                Loss = x.Goalies[player.PlayerId].IsGoalieOnRecord && x.MatchOutcome == MatchOutcome.Loss
+                                Loss = x.Goalies[player.PlayerId].IsGoalieOnRecord && x.MatchOutcome == MatchOutcome.Lose
                                     ? TranslateRecord(player.SeasonStatistics.GetMatchStatistics(x.MatchOutcome))
                                     : null,
                                 Draw = x.Goalies[player.PlayerId].IsGoalieOnRecord && x.MatchOutcome == MatchOutcome.Draw
@@ -576,7 +580,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                     {
                         SequenceNumber = i + 1,
                         TeamCode = x.TeamCode,
-                        TeamAdvantage = x.TeamAdvantage.Translate(),
+                        TeamAdvantage = TeamAdvantageTranslator.Translate(x.TeamAdvantage),
                         PeriodNumber = x.PenaltyPeriodNumber,
                         Minutes = x.PenaltyDuration ?? 0,
                         Time = x.GameClock < TimeSpan.FromMinutes(1)

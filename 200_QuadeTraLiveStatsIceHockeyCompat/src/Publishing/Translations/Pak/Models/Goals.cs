@@ -40,9 +40,9 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Pak
             {
                 // Any advantage other than HomeTeam is written as AwayTeam.
                 TeamAdvantage =
-                    goal.TeamAdvantage == TeamAdvantageType.HomeTeam
-                        ? (short)TeamAdvantageType.HomeTeam
-                        : (short)TeamAdvantageType.AwayTeam;
+                    goal.TeamAdvantage == TeamAdvantageType.Home
+                        ? (short)TeamAdvantageType.Home
+                        : (short)TeamAdvantageType.Away;
 
                 ScoringPlayerJerseyNumber = GetPlayerJerseyNumber(goal.ScoringPlayer);
                 FirstAssistPlayerJerseyNumber = GetPlayerJerseyNumber(goal.FirstAssistPlayer);
@@ -51,7 +51,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Pak
                 // scored.
                 OppositionGoalieJerseyNumber =
                     GetPlayerJerseyNumber(
-                        goal.TeamAdvantage == TeamAdvantageType.HomeTeam
+                        goal.TeamAdvantage == TeamAdvantageType.Home
                             ? goal.AwayGoalie
                             : goal.HomeGoalie
                     );

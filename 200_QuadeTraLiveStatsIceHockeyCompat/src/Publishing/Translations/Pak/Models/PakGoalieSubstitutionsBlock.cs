@@ -44,9 +44,9 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Pak
             public static PakGoalieSubstitution Create(AggregatedGoalieSubstitution goalieSubstitution)
             {
                 // Any advantage other than HomeTeam is written as AwayTeam.
-                var teamAdvantage = goalieSubstitution.TeamAdvantage == TeamAdvantageType.HomeTeam
-                    ? (short)TeamAdvantageType.HomeTeam
-                    : (short)TeamAdvantageType.AwayTeam;
+                var teamAdvantage = goalieSubstitution.TeamAdvantage == TeamAdvantageType.Home
+                    ? (short)TeamAdvantageType.Home
+                    : (short)TeamAdvantageType.Away;
 
                 // The jersey is cut or space-padded to two characters; a null jersey is written as
                 // "TM".

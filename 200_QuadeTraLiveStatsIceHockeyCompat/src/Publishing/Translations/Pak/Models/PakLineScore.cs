@@ -26,8 +26,8 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Pak
         {
             Header = "LINESCOR";
 
-            HomeTeamScorePerPeriod = GetTeamScorePerPeriod(goals, penaltyShots, TeamAdvantage.HomeTeam);
-            AwayTeamScorePerPeriod = GetTeamScorePerPeriod(goals, penaltyShots, TeamAdvantage.AwayTeam);
+            HomeTeamScorePerPeriod = GetTeamScorePerPeriod(goals, penaltyShots, TeamAdvantage.Home);
+            AwayTeamScorePerPeriod = GetTeamScorePerPeriod(goals, penaltyShots, TeamAdvantage.Away);
 
             // Totals are the sums of the six period slots, so goals in periods past six are not
             // counted.

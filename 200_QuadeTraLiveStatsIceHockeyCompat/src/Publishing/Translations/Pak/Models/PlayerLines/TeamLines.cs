@@ -33,8 +33,8 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
             new(PlayerPosition.LeftWing, new string[4]),
             new(PlayerPosition.Center, new string[4]),
             new(PlayerPosition.RightWing, new string[4]),
-            new(PlayerPosition.RightDefence, new string[4]),
-            new(PlayerPosition.LeftDefence, new string[4]),
+            new(PlayerPosition.RightDefense, new string[4]),
+            new(PlayerPosition.LeftDefense, new string[4]),
             new(PlayerPosition.Goalie, new string[4])
         };
 
@@ -68,8 +68,8 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
             PlayerPosition.LeftWing,
             PlayerPosition.Center,
             PlayerPosition.RightWing,
-            PlayerPosition.RightDefence,
-            PlayerPosition.LeftDefence,
+            PlayerPosition.RightDefense,
+            PlayerPosition.LeftDefense,
             PlayerPosition.Goalie
         };
 
@@ -150,8 +150,8 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
                 PartialMap = [PlayerPosition.Forward, PlayerPosition.RightWing, PlayerPosition.Winger],
                 AlternativeMap =
                     [
-                        PlayerPosition.Center, PlayerPosition.Defence, PlayerPosition.RightDefence,
-                        PlayerPosition.LeftDefence, PlayerPosition.Defenceman, PlayerPosition.Goalie
+                        PlayerPosition.Center, PlayerPosition.DefenseAny, PlayerPosition.RightDefense,
+                        PlayerPosition.LeftDefense, PlayerPosition.Defenseman, PlayerPosition.Goalie
                     ]
             }
         },
@@ -162,8 +162,8 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
                 PartialMap = [PlayerPosition.Forward, PlayerPosition.LeftWing, PlayerPosition.Winger],
                 AlternativeMap =
                     [
-                        PlayerPosition.Center, PlayerPosition.Defence, PlayerPosition.RightDefence,
-                        PlayerPosition.LeftDefence, PlayerPosition.Defenceman, PlayerPosition.Goalie
+                        PlayerPosition.Center, PlayerPosition.DefenseAny, PlayerPosition.RightDefense,
+                        PlayerPosition.LeftDefense, PlayerPosition.Defenseman, PlayerPosition.Goalie
                     ]
             }
         },
@@ -175,16 +175,16 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
                 AlternativeMap =
                     [
                         PlayerPosition.LeftWing, PlayerPosition.RightWing, PlayerPosition.Forward,
-                        PlayerPosition.Winger, PlayerPosition.Defence, PlayerPosition.RightDefence,
-                        PlayerPosition.LeftDefence, PlayerPosition.Defenceman, PlayerPosition.Goalie
+                        PlayerPosition.Winger, PlayerPosition.DefenseAny, PlayerPosition.RightDefense,
+                        PlayerPosition.LeftDefense, PlayerPosition.Defenseman, PlayerPosition.Goalie
                     ]
             }
         },
         {
-            PlayerPosition.RightDefence, new PositionMap
+            PlayerPosition.RightDefense, new PositionMap
             {
-                DirectMap = [PlayerPosition.RightDefence],
-                PartialMap = [PlayerPosition.Defence, PlayerPosition.LeftDefence, PlayerPosition.Defenceman],
+                DirectMap = [PlayerPosition.RightDefense],
+                PartialMap = [PlayerPosition.DefenseAny, PlayerPosition.LeftDefense, PlayerPosition.Defenseman],
                 AlternativeMap =
                     [
                         PlayerPosition.LeftWing, PlayerPosition.RightWing, PlayerPosition.Forward,
@@ -193,10 +193,10 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
             }
         },
         {
-            PlayerPosition.LeftDefence, new PositionMap
+            PlayerPosition.LeftDefense, new PositionMap
             {
-                DirectMap = [PlayerPosition.LeftDefence],
-                PartialMap = [PlayerPosition.Defence, PlayerPosition.RightDefence, PlayerPosition.Defenceman],
+                DirectMap = [PlayerPosition.LeftDefense],
+                PartialMap = [PlayerPosition.DefenseAny, PlayerPosition.RightDefense, PlayerPosition.Defenseman],
                 AlternativeMap =
                     [
                         PlayerPosition.LeftWing, PlayerPosition.RightWing, PlayerPosition.Forward,
@@ -211,8 +211,8 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
                 PartialMap = [],
                 AlternativeMap =
                     [
-                        PlayerPosition.Defence, PlayerPosition.RightDefence, PlayerPosition.LeftDefence,
-                        PlayerPosition.Defenceman, PlayerPosition.Center, PlayerPosition.LeftWing,
+                        PlayerPosition.DefenseAny, PlayerPosition.RightDefense, PlayerPosition.LeftDefense,
+                        PlayerPosition.Defenseman, PlayerPosition.Center, PlayerPosition.LeftWing,
                         PlayerPosition.RightWing, PlayerPosition.Forward, PlayerPosition.Winger
                     ]
             }

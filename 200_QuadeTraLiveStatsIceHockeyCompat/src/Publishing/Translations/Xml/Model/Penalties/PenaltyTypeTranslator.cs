@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                 return XmlPenaltyType.Major;
             }
 
-            if (penaltyType == PenaltyType.TenMinutesMisconduct)
+            if (penaltyType == PenaltyType.Misconduct)
             {
                 return XmlPenaltyType.TenMinutesMisconduct;
             }
@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                 return XmlPenaltyType.Disqualification;
             }
 
-            if (penaltyType == PenaltyType.Match)
+            if (penaltyType == PenaltyType.MatchPenalty)
             {
                 return XmlPenaltyType.Match;
             }
