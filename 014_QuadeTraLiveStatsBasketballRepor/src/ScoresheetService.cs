@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet
                         Id = action.Id,
                         PersonReference = aggregatedFoul.Person.ToCommonPersonReference(),
                         FreeThrowsAwarded = aggregatedFoul.AwardedFreeThrowsCount.ToInteger(),
-                        Period = new PeriodControl.PeriodInfoDto(aggregatedFoul.InGameTime.Period.Number, TimeSpan.Zero,
+                        Period = new DataContracts.Events.PeriodControl.PeriodInfoDto(aggregatedFoul.InGameTime.Period.Number, TimeSpan.Zero,
                             aggregatedFoul.InGameTime.Period.IsOvertime),
                         IsCompensation = aggregatedFoul.IsCompensated,
                         TeamId = aggregatedFoul.TeamId,
@@ -151,10 +151,10 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet
             {
                 GameInformation = ParseGameDetails(gameValue, context.NamesFormat),
                 HomeTeam = ParseTeam(homeTeam, context.NamesFormat,
-                    homeTeamIsTeamOne ? TeamIdDto.TeamOne : TeamIdDto.TeamTwo, ruleset, configuration,
+                    homeTeamIsTeamOne ? TeamIdDto.Team1 : TeamIdDto.Team2, ruleset, configuration,
                     gameValue.GameSetup.GameInfo, context.Signatures),
                 AwayTeam = ParseTeam(awayTeam, context.NamesFormat,
-                    homeTeamIsTeamOne ? TeamIdDto.TeamTwo : TeamIdDto.TeamOne, ruleset, configuration,
+                    homeTeamIsTeamOne ? TeamIdDto.Team2 : TeamIdDto.Team1, ruleset, configuration,
                     gameValue.GameSetup.GameInfo, context.Signatures),
                 Officials = ParseOfficials(gameValue.GameSetup.Officials, context.Signatures),
                 Protest = ParseProtest(context.Signatures),
@@ -168,12 +168,12 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet
             // sheet, such as inactive ones, are skipped.
             RegisterParticipations(scoresheetModel.HomeTeam,
                 homeTeamIsTeamOne
-                    ? gameValue.ActionLog.GetTeam(TeamIdDto.TeamOne)
-                    : gameValue.ActionLog.GetTeam(TeamIdDto.TeamTwo), configuration);
+                    ? gameValue.ActionLog.GetTeam(TeamIdDto.Team1)
+                    : gameValue.ActionLog.GetTeam(TeamIdDto.Team2), configuration);
             RegisterParticipations(scoresheetModel.AwayTeam,
                 homeTeamIsTeamOne
-                    ? gameValue.ActionLog.GetTeam(TeamIdDto.TeamTwo)
-                    : gameValue.ActionLog.GetTeam(TeamIdDto.TeamOne), configuration);
+                    ? gameValue.ActionLog.GetTeam(TeamIdDto.Team2)
+                    : gameValue.ActionLog.GetTeam(TeamIdDto.Team1), configuration);
 
             // Running score cells are created up front so every cell exists before actions start
             // filling them in.
@@ -219,8 +219,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet
         private static Models.Protest ParseProtest(
             Models.Signature[] signatures)
         {
-            var protest = new Models.Protest();
-            protest.Signature = signatures.GetProtestCroppedSignature();
+            var protest = new Models.Protest { Signature = signatures.GetProtestCroppedSignature() };
             return protest;
         }
 
@@ -235,29 +234,29 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet
 
             for (var i = 0; i < filteredOfficials.Length; i++)
             {
-                // Officials with an Unknown type are given umpire slots in list order. The first
+                // Officials with the generic Umpire type are given umpire slots in list order. The first
                 // becomes Umpire1 and every later one becomes Umpire2. Types outside the listed
                 // ones get a null role.
                 OfficialRole? role = filteredOfficials[i].OfficialType switch
                 {
-                    OfficialTypeDto.Unknown => umpireCounter switch
+                    OfficialTypeDto.Umpire => umpireCounter switch
                     {
                         0 => OfficialRole.Umpire1,
                         > 0 => OfficialRole.Umpire2
                     },
-                    OfficialTypeDto.CrewChief => OfficialRole.CrewChief,
+                    OfficialTypeDto.Referee => OfficialRole.CrewChief,
                     OfficialTypeDto.Umpire1 => OfficialRole.Umpire1,
                     OfficialTypeDto.Umpire2 => OfficialRole.Umpire2,
-                    OfficialTypeDto.Scorer => OfficialRole.Scorer,
-                    OfficialTypeDto.AssistantScorer => OfficialRole.AssistantScorer,
-                    OfficialTypeDto.Timer => OfficialRole.Timer,
+                    OfficialTypeDto.Scorekeeper => OfficialRole.Scorer,
+                    OfficialTypeDto.AsstScorekeeper => OfficialRole.AssistantScorer,
+                    OfficialTypeDto.Timekeeper => OfficialRole.Timer,
                     OfficialTypeDto.ShotClockOperator => OfficialRole.ShotClockOperator,
                     _ => null
                 };
 
                 // The counter only ever moves from 0 to 1, which is all the switch above needs to
-                // tell the first Unknown official from the rest.
-                if (filteredOfficials[i].OfficialType == OfficialTypeDto.Unknown && umpireCounter == 0)
+                // tell the first generic Umpire from the rest.
+                if (filteredOfficials[i].OfficialType == OfficialTypeDto.Umpire && umpireCounter == 0)
                 {
                     umpireCounter++;
                 }
@@ -294,10 +293,10 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet
                     LicenseLastDigits = GetLicenseLastDigits(p.License, configuration.Team)
                 }).ToArray();
 
-            // The first member typed as HeadCoach or Captain fills the head coach slot. The flag
+            // The first member typed as Coach or PlayerAsCoach fills the head coach slot. The flag
             // below is true only when that member is also a captain among the listed players,
             // meaning a captain acting as coach.
-            var coachModel = team.Members.FirstOrDefault(m => m.Type is TeamMemberTypeDto.HeadCoach or TeamMemberTypeDto.Captain);
+            var coachModel = team.Members.FirstOrDefault(m => m.Type is TeamMemberTypeDto.Coach or TeamMemberTypeDto.PlayerAsCoach);
 
             var headCoach = CreateCoach(coachModel,
                 players.Any(x => x.LiveStatsId == coachModel?.Id.LiveStatsId && x.IsCaptain),

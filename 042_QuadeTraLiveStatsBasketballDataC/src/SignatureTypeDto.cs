@@ -22,5 +22,9 @@ public enum SignatureTypeDto
     [EnumMember(Value = "team1Protest")] Team1Protest,
     [EnumMember(Value = "team2Protest")] Team2Protest,
     [EnumMember(Value = "team1Coach")] Team1Coach,
-    [EnumMember(Value = "team2Coach")] Team2Coach
+    [EnumMember(Value = "team2Coach")] Team2Coach,
+    /// <summary>
+    /// Signed once the result is confirmed; until then the scoresheet marks the result unofficial.
+    /// </summary>
+    [EnumMember(Value = "gameResult")] GameResult
 }

@@ -73,19 +73,19 @@ public static class TeamFoulCalculator
     /// </summary>
     public static void RuleOutFoulsInCompletedPeriods(ScoresheetModel model, GameValue gameValue)
     {
-        if (gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastEndedPeriod?.IsExactOrAfter(new Period(1)) == true)
+        if (gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastEndedPeriod?.IsExactOrAfter(Period.Regular(1)) == true)
         {
             model.HomeTeam.TeamFoulsInfo.FirstPeriod.Complete();
             model.AwayTeam.TeamFoulsInfo.FirstPeriod.Complete();
         }
 
-        if (gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastEndedPeriod?.IsExactOrAfter(new Period(2)) == true)
+        if (gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastEndedPeriod?.IsExactOrAfter(Period.Regular(2)) == true)
         {
             model.HomeTeam.TeamFoulsInfo.SecondPeriod.Complete();
             model.AwayTeam.TeamFoulsInfo.SecondPeriod.Complete();
         }
 
-        if (gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastEndedPeriod?.IsExactOrAfter(new Period(3)) == true)
+        if (gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastEndedPeriod?.IsExactOrAfter(Period.Regular(3)) == true)
         {
             model.HomeTeam.TeamFoulsInfo.ThirdPeriod.Complete();
             model.AwayTeam.TeamFoulsInfo.ThirdPeriod.Complete();

@@ -146,8 +146,8 @@ public static class TimeoutCalculator
         EnsureTimeoutBoxPerOvertimePeriod(model.AwayTeam.TimeoutsInfo.Overtimes, gameValue.GameState.LastEndedPeriod, true, configuration);
 
         // Halves use the last confirmed period, unlike fouls, which use the last ended period.
-        var firstHalfCompleted = gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastConfirmedPeriod?.IsExactOrAfter(new Period(2)) == true;
-        var secondHalfCompleted = gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastConfirmedPeriod?.IsExactOrAfter(new Period(4)) == true;
+        var firstHalfCompleted = gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastConfirmedPeriod?.IsExactOrAfter(Period.Regular(2)) == true;
+        var secondHalfCompleted = gameValue.GameState.MatchInfo.IsFinished || gameValue.GameState.LastConfirmedPeriod?.IsExactOrAfter(Period.Regular(4)) == true;
         var overtimeCompleted = gameValue.GameState.MatchInfo.IsFinished;
         CompleteHalf(model.HomeTeam.TimeoutsInfo.FirstHalf, configuration.Timeouts.FirstHalfTimeoutsCount, firstHalfCompleted, configuration.ReportInk.SecondPeriodInk);
         CompleteHalf(model.AwayTeam.TimeoutsInfo.FirstHalf, configuration.Timeouts.FirstHalfTimeoutsCount, firstHalfCompleted, configuration.ReportInk.SecondPeriodInk);
@@ -187,7 +187,7 @@ public static class TimeoutCalculator
         GameValue gameValue)
     {
         if (timeoutRules.EliminateOneTimeoutIfNotTakenUntilLastTwoMinutes.Value &&
-            gameValue.GameState.LastStartedPeriod?.Period.Is(4) == true &&
+            gameValue.GameState.LastStartedPeriod?.Period.IsNumber(4) == true &&
             (lastGameActionTime < TimeSpan.FromMinutes(2) || gameValue.GameState.MatchInfo.IsFinished) &&
             timeouts.Count == 0)
         {

@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // or whitespace, so the sheet never shows a blank where a Latin name exists.
             return namesFormat switch
             {
-                NamesFormat.Latin => dto.CompetitionName,
+                NamesFormat.Local => dto.CompetitionName,
                 NamesFormat.International => string.IsNullOrWhiteSpace(dto.CompetitionNameInternational)
                     ? dto.CompetitionName
                     : dto.CompetitionNameInternational,
@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
 
             return namesFormat switch
             {
-                NamesFormat.Latin => dto.Venue,
+                NamesFormat.Local => dto.Venue,
                 NamesFormat.International => string.IsNullOrWhiteSpace(dto.VenueNameInternational)
                     ? dto.Venue
                     : dto.VenueNameInternational,

@@ -45,13 +45,12 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             if (value == null)
                 return null;
             
-            // CrewChief, Umpire1 and Umpire2 map to Official1, Official2 and Official3 in that
-            // order; the order must match the signature slots.
+            // Each role maps to the signature of the same name.
             return value switch
             {
-                OfficialRole.CrewChief => SignatureTypeDto.Official1,
-                OfficialRole.Umpire1 => SignatureTypeDto.Official2,
-                OfficialRole.Umpire2 => SignatureTypeDto.Official3,
+                OfficialRole.CrewChief => SignatureTypeDto.CrewChief,
+                OfficialRole.Umpire1 => SignatureTypeDto.Umpire1,
+                OfficialRole.Umpire2 => SignatureTypeDto.Umpire2,
                 OfficialRole.ShotClockOperator => SignatureTypeDto.ShotClockOperator,
                 OfficialRole.Timer => SignatureTypeDto.Timer,
                 OfficialRole.Scorer => SignatureTypeDto.Scorer,

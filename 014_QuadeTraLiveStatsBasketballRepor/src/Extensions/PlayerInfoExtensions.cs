@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // blank.
             return namesFormat switch
             {
-                NamesFormat.Latin => player.Name,
+                NamesFormat.Local => player.Name,
                 NamesFormat.International => string.IsNullOrWhiteSpace(player.InternationalName)
                     ? player.Name
                     : player.InternationalName,
@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // Same fallback rule as the first name, applied to the surname.
             return namesFormat switch
             {
-                NamesFormat.Latin => player.Surname,
+                NamesFormat.Local => player.Surname,
                 NamesFormat.International => string.IsNullOrWhiteSpace(player.InternationalSurname)
                     ? player.Surname
                     : player.InternationalSurname,

@@ -17,14 +17,14 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
         {
             // Takes the first protest signature of either coach; only one protest is expected on
             // the sheet.
-            var signature = signatures.FirstOrDefault(x => x.Type is SignatureTypeDto.Coach1Protest or SignatureTypeDto.Coach2Protest)?.Data;
+            var signature = signatures.FirstOrDefault(x => x.Type is SignatureTypeDto.Team1Protest or SignatureTypeDto.Team2Protest)?.Data;
             
             return signature == null ? null : signature.CropSignature();
         }
         
         internal static string GetCoachCroppedSignature( this TeamIdDto teamId, Signature[] signatures)
         {
-            // Team1 maps to Coach1 and Team2 to Coach2; any other team id throws.
+            // Team1 maps to Team1Coach and Team2 to Team2Coach; any other team id throws.
             var signature = signatures.FirstOrDefault(x => x.Type == teamId.ToCoachSignatureType())?.Data;
 
             return signature == null ? null : signature.CropSignature();

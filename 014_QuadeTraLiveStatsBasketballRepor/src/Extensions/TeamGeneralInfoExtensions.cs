@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // international code or falls back to the short code.
             return namesFormat switch
             {
-                NamesFormat.Latin => dto.ShortCode,
+                NamesFormat.Local => dto.ShortCode,
                 NamesFormat.International => string.IsNullOrWhiteSpace(dto.CodeInternational)
                     ? dto.ShortCode
                     : dto.CodeInternational,
@@ -44,7 +44,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // International falls back to the Latin name when the international name is blank.
             return namesFormat switch
             {
-                NamesFormat.Latin => dto.Name,
+                NamesFormat.Local => dto.Name,
                 NamesFormat.International => string.IsNullOrWhiteSpace(dto.NameInternational)
                     ? dto.Name
                     : dto.NameInternational,

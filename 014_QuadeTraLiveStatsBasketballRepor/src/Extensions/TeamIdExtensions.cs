@@ -23,8 +23,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // Team1 is coach 1 and Team2 is coach 2; any other value throws.
             return teamId switch
             {
-                TeamIdDto.Team1 => SignatureTypeDto.Coach1,
-                TeamIdDto.Team2 => SignatureTypeDto.Coach2,
+                TeamIdDto.Team1 => SignatureTypeDto.Team1Coach,
+                TeamIdDto.Team2 => SignatureTypeDto.Team2Coach,
                 _ => throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null)
             };
         }

@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // blank.
             return namesFormat switch
             {
-                NamesFormat.Latin => teamMember.Name,
+                NamesFormat.Local => teamMember.Name,
                 NamesFormat.International => string.IsNullOrWhiteSpace(teamMember.InternationalName)
                     ? teamMember.Name
                     : teamMember.InternationalName,
@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions
             // Same fallback rule as the first name, applied to the surname.
             return namesFormat switch
             {
-                NamesFormat.Latin => teamMember.Surname,
+                NamesFormat.Local => teamMember.Surname,
                 NamesFormat.International => string.IsNullOrWhiteSpace(teamMember.InternationalSurname)
                     ? teamMember.Surname
                     : teamMember.InternationalSurname,

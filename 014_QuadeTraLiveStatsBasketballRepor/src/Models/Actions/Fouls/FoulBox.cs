@@ -23,7 +23,9 @@ public sealed class FoulBox : CrossableBase
     /// <summary>
     ///  For front-end to decide (e.g. only last box)
     /// </summary>
-    public BorderLocation? HalfTimeBorder { get; set; }
+    public BorderLocation HalfTimeBorder { get; set; }
+
+    public bool IsCommitted => FoulType.HasValue;
 
     public override bool IsCrossedOut => IsCompleted && !FoulType.HasValue;
 
@@ -39,22 +41,22 @@ public sealed class FoulBox : CrossableBase
     }
 
     /// <summary>
-    /// The Offensive bit is masked off so an offensive foul shares the letter of its base type, and
+    /// The Circled bit is masked off so a circled foul shares the letter of its base type, and
     /// null maps to an empty string. Any other combination of flags, or an unlisted value, is shown
     /// as "X".
     /// </summary>
-    public string GetLetters() => (FoulType & ~FoulNotationType.Offensive) switch
+    public string GetLetters() => (FoulType & ~FoulNotationType.Circled) switch
     {
         null => string.Empty,
         FoulNotationType.Personal => "P",
         FoulNotationType.Technical => "T",
         FoulNotationType.Unsportsmanlike => "U",
         FoulNotationType.Disqualifying => "D",
-        FoulNotationType.BenchTechnical => "B",
-        FoulNotationType.CoachTechnical => "C",
-        FoulNotationType.GameDisqualifying => "GD",
+        FoulNotationType.Bench => "B",
+        FoulNotationType.Coach => "C",
+        FoulNotationType.GameDisqualification => "GD",
         FoulNotationType.Fighting => "F",
-        FoulNotationType.DisqualifyingInvolvement => "DI",
+        FoulNotationType.Disruptive => "DI",
         FoulNotationType.Flagrant => "FL",
         FoulNotationType.BenchDisqualifying => "BD",
         _ => "X"
@@ -69,7 +71,7 @@ public sealed class FoulBox : CrossableBase
         FoulNotationFreeThrowsCount.One => "1",
         FoulNotationFreeThrowsCount.Two => "2",
         FoulNotationFreeThrowsCount.Three => "3",
-        FoulNotationFreeThrowsCount.Compensation => "c",
+        FoulNotationFreeThrowsCount.Cancelled => "c",
         _ => string.Empty
     };
 }
