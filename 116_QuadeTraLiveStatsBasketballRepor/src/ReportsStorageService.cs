@@ -71,8 +71,8 @@ public sealed class ReportsStorageService : ReportsStorageServiceBase
         var report = _reportsCreator.GenerateScoresheetReport(new ScoresheetReportContext
         {
             FixtureId = fixtureId,
-            Language = LanguageDto.EnGb,
-            NamesFormat = NamesFormat.PreferNickname,
+            Language = LanguageDto.English,
+            NamesFormat = NamesFormat.Local,
             Signatures = signatures,
             TimeZone = _timeZone,
         });

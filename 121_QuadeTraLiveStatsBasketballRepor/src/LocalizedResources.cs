@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             _reportingServiceResourceCulture = global::QuadeTra.LiveStats.Basketball.ReportingService.Properties.Resources.Culture;
 
             // set current resource culture
-            var culture = language == LanguageDto.Unknown
+            var culture = !Enum.IsDefined(language)
                 ? CultureInfo.InvariantCulture
                 : new CultureInfo(language.ToDotNetCultureName());
 

@@ -18,14 +18,14 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         public TimeZoneInfo? TimeZone { get; init; }
 
         /// <summary>
-        /// A new instance on every access; the empty fixture id and Unknown language mean no report
+        /// A new instance on every access; the empty fixture id means no report
         /// is running.
         /// </summary>
         public static ReportContext Default => new()
         {
             FixtureId = string.Empty,
-            NamesFormat = NamesFormat.ShortName,
-            Language = LanguageDto.Unknown,
+            NamesFormat = NamesFormat.Local,
+            Language = LanguageDto.English,
             TimeRange = null,
             TimeZone = null
         };

@@ -55,10 +55,10 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             generator.BoxScoreType = context.Type;
             generator.ShowEfficiency = licenseOptions.ShowEfficiency;
             generator.ShowTwoPointsStatistics = context.IncludeTwoPointers;
-            // Efficiency normally follows the license. Only the aggregate-by-period box score may
+            // Efficiency normally follows the license. Only the advanced (by period) box score may
             // override it with the caller's choice, and only when the license allows the display
             // to be changed.
-            if (context.Type == BoxScoreType.AggregateByPeriod && licenseOptions.AllowChangeEfficiencyDisplay)
+            if (context.Type == BoxScoreType.Advanced && licenseOptions.AllowChangeEfficiencyDisplay)
             {
                 generator.ShowEfficiency = context.IncludeEfficiency;
             }
@@ -250,7 +250,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             {
                 switch (reportType)
                 {
-                    case ReportType.AltavanFullShot:
+                    case ReportType.AltavanShotAreas:
                         // The empty player-id arrays do not limit the report, because
                         // GenerateAltavanFullShotReport replaces them with all active players of each
                         // team. The full-shot entry asks for the shot-areas layout.
@@ -285,7 +285,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
                         reportsToMerge.Add(PdfReader.Open(new MemoryStream(shotChartReport.Bytes), PdfDocumentOpenMode.Import));
 
                         break;
-                    case ReportType.AltavanLineUp:
+                    case ReportType.AltavanLineUpAnalysis:
                         var lineUpReport = GenerateAltavanRotationsReport(new RotationsReportContext
                         {
                             FixtureId = fixtureId,
@@ -298,7 +298,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
                         reportsToMerge.Add(PdfReader.Open(new MemoryStream(lineUpReport.Bytes), PdfDocumentOpenMode.Import));
 
                         break;
-                    case ReportType.AltavanRotations:
+                    case ReportType.AltavanRotationsSummary:
 
                         var report = GenerateAltavanRotationsReport(new RotationsReportContext
                         {
@@ -482,8 +482,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             generator.Show3Pointers = context.Show3Pointers;
             generator.ShowMade = context.ShowMade;
             generator.ShowMissed = context.ShowMissed;
-            // When the game has no GameInfo, the offensive court layout is used.
-            generator.CourtType = gameValue.GameSetup.GameInfo?.CourtType ?? CourtTypeDto.Offensive;
+            // When the game has no GameInfo, the default ALTAVAN court layout is used.
+            generator.CourtType = gameValue.GameSetup.GameInfo?.CourtType ?? CourtTypeDto.AltavanDefault;
             generator.Team1BoxScore = boxScore.Team1BoxScore;
             generator.Team2BoxScore = boxScore.Team2BoxScore;
 
@@ -504,7 +504,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             generator.Show3Pointers = context.Show3Pointers;
             generator.ShowMade = context.ShowMade;
             generator.ShowMissed = context.ShowMissed;
-            generator.CourtType = gameValue.GameSetup.GameInfo?.CourtType ?? CourtTypeDto.Offensive;
+            generator.CourtType = gameValue.GameSetup.GameInfo?.CourtType ?? CourtTypeDto.AltavanDefault;
             generator.Team1BoxScore = boxScore.Team1BoxScore;
             generator.Team2BoxScore = boxScore.Team2BoxScore;
 
@@ -528,7 +528,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             generator.Show3Pointers = context.Show3Pointers;
             generator.ShowMade = context.ShowMade;
             generator.ShowMissed = context.ShowMissed;
-            generator.CourtType = gameValue.GameSetup.GameInfo?.CourtType ?? CourtTypeDto.Offensive;
+            generator.CourtType = gameValue.GameSetup.GameInfo?.CourtType ?? CourtTypeDto.AltavanDefault;
             generator.Team1BoxScore = boxScore.Team1BoxScore;
             generator.Team2BoxScore = boxScore.Team2BoxScore;
 

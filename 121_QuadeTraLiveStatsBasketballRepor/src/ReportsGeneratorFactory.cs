@@ -131,10 +131,10 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         // to register it. Listing the group's types again in another block would call Add twice
         // with the same key and throw.
         if (reportTypes.Intersect([
-                ReportType.BoxScoreReport,
-                ReportType.PreGameReport,
-                ReportType.PreGameReportV2,
-                ReportType.PreGameReportColorblindFriendlyVersion
+                ReportType.StandardBoxScore,
+                ReportType.FibaBoxScore,
+                ReportType.AdvancedBoxScore,
+                ReportType.AdvancedSinglePageBoxScore
             ]).Any())
         {
             reportGenerators.Add(
@@ -150,8 +150,8 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         }
         
         if (reportTypes.Intersect([
-                ReportType.PlayByPlayStatisticsReport,
-                ReportType.PlayByPlayReport
+                ReportType.PlayByPlay,
+                ReportType.PlayByPlayScoring
             ]).Any())
         {
             reportGenerators.Add(
@@ -168,7 +168,7 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         
         // The player evaluation report is the only one here that needs box score, play-by-play and
         // players-on-court data together.
-        if (reportTypes.Contains(ReportType.PlayerEvaluationSystemReport))
+        if (reportTypes.Contains(ReportType.PlayerEvaluation))
         {
             reportGenerators.Add(
                 typeof(PlayerEvaluationReportGenerator),
@@ -186,7 +186,7 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         
         // Only the scoresheet and the start list take extra providers: the scoresheet service with
         // report fonts here, and setup data below.
-        if (reportTypes.Contains(ReportType.ScoresheetConsolidatedReport))
+        if (reportTypes.Contains(ReportType.ScoreSheet))
         {
             reportGenerators.Add(
                 typeof(ScoresheetReportGenerator),
@@ -202,8 +202,8 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         }
         
         if (reportTypes.Intersect([
-                ReportType.ShotReportWithTotal,
-                ReportType.ShotReport
+                ReportType.ShotChart,
+                ReportType.ShotAreas
             ]).Any())
         {
             reportGenerators.Add(
@@ -217,7 +217,7 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
                         _razorLightEngine));
         }
         
-        if (reportTypes.Contains(ReportType.QuarterByQuarterScoring))
+        if (reportTypes.Contains(ReportType.QuarterByQuarter))
         {
             reportGenerators.Add(
                 typeof(QuarterByQuarterReportGenerator),
@@ -244,11 +244,11 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
                     _setupDataProvider));
         }
         
-        // Both rotation variants, with and without substitution data, go to one generator. That
-        // generator, and not this factory, picks the variant.
+        // Both rotation variants, the rotations summary and the line-up analysis, go to one generator.
+        // That generator, and not this factory, picks the variant.
         if (reportTypes.Intersect([
-                ReportType.RotationsReportWithOutSubstitutionsOrCoordinates,
-                ReportType.RotationReportWithOutSubstitutionCoordinates
+                ReportType.RotationsSummary,
+                ReportType.LineUpAnalysis
             ]).Any())
         {
             // The FIBA and ALTAVAN rotation generators take the same dependencies in a different
@@ -266,7 +266,7 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
                     _razorLightEngine));
         }
 
-        if (reportTypes.Contains(ReportType.PlayerPlusMinusStatistics))
+        if (reportTypes.Contains(ReportType.PlayerPlusMinus))
         {
             reportGenerators.Add(
                 typeof(PlayerPlusMinusReportGenerator),
@@ -281,15 +281,15 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
                     _razorLightEngine));
         }
         
-        // The ALTAVAN pre-game reports on either paper size are served by the ALTAVAN box score
+        // The ALTAVAN box score, plain or simple, is served by the ALTAVAN box score
         // generator. The ALTAVAN types never register the FIBA generators, and the reverse holds too.
         if (reportTypes.Intersect([
-                ReportType.ALTAVAN_PreGameReportOn4By6Paper,
-                ReportType.ALTAVAN_PreGameReportOn8By11Paper
+                ReportType.AltavanBoxScore,
+                ReportType.AltavanSimpleBoxScore
             ]).Any())
         {
-            // The final false is a fixed flag passed to the ALTAVAN box score generator. Both paper
-            // sizes register this same instance with it.
+            // The final false is a fixed flag passed to the ALTAVAN box score generator. Both box
+            // score types register this same instance with it.
             reportGenerators.Add(
                 typeof(AltavanBoxScoreReportGenerator),
                 new AltavanBoxScoreReportGenerator(
@@ -303,7 +303,7 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
                     false));
         }
         
-        if (reportTypes.Contains(ReportType.ALTAVAN_PlayByPlayReport))
+        if (reportTypes.Contains(ReportType.AltavanPlayByPlay))
         {
             reportGenerators.Add(
                 typeof(AltavanPlayByPlayReportGenerator),
@@ -318,8 +318,8 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         }
         
         if (reportTypes.Intersect([
-                ReportType.ALTAVAN_ShotReport_WithTotal,
-                ReportType.ALTAVAN_ShotReport
+                ReportType.AltavanShotChart,
+                ReportType.AltavanShotAreas
             ]).Any())
         {
             reportGenerators.Add(
@@ -334,8 +334,8 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
         }
         
         if (reportTypes.Intersect([
-                ReportType.ALTAVAN_RotationReport_WithCoordinates,
-                ReportType.ALTAVAN_RotationReport_WithoutCoordinates
+                ReportType.AltavanRotationsSummary,
+                ReportType.AltavanLineUpAnalysis
             ]).Any())
         {
             reportGenerators.Add(
@@ -351,7 +351,7 @@ public sealed class ReportsGeneratorFactory : IReportsGeneratorFactory
                     _boxScoreService));
         }
         
-        if (reportTypes.Contains(ReportType.ALTAVAN_PlayerPlusMinusStatistics))
+        if (reportTypes.Contains(ReportType.AltavanPlayerPlusMinus))
         {
             reportGenerators.Add(
                 typeof(AltavanPlayerPlusMinusReportGenerator),

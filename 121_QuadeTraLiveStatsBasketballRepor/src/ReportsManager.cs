@@ -224,8 +224,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
                         TimeZone = _timeZone
                     });
                     break;
-                case ReportType.PeriodBoxScore:
-                case ReportType.CumulativeBoxScore:
+                case ReportType.AdvancedBoxScore:
+                case ReportType.AdvancedSinglePageBoxScore:
                     report = _reportsCreator.GenerateBoxScoreReport(new BoxScoreReportContext
                     {
                         FixtureId = fixtureId,
@@ -236,13 +236,13 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
                     });
                     break;
                 case ReportType.PlayByPlay:
-                case ReportType.ScoringPlayByPlay:
+                case ReportType.PlayByPlayScoring:
                     report = _reportsCreator.GeneratePlayByPlayReport(new PlayByPlayReportContext
                     {
                         FixtureId = fixtureId,
                         Language = reportsLanguage,
                         NamesFormat = namesFormat,
-                        Filter = quickPrintSettings.ReportType == ReportType.ScoringPlayByPlay
+                        Filter = quickPrintSettings.ReportType == ReportType.PlayByPlayScoring
                             ? PlayByPlayFilterModel.ScoringActions()
                             : PlayByPlayFilterModel.Full(),
                         TimeZone = _timeZone
@@ -257,7 +257,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
                         TimeZone = _timeZone
                     });
                     break;
-                case ReportType.Scoresheet:
+                case ReportType.ScoreSheet:
                     // Only signed signatures are included. The result is copied into an array
                     // before the report is built.
                     var signatures = _gameSignatureService.GetAllSignedGameSignatures(fixtureId)
@@ -494,7 +494,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         /// <summary>
         /// Returns null when the fixture has no print settings or no default print settings.
         /// </summary>
-        public PrintSettings GetPrintSettings(string fixtureId) =>
+        public DataContracts.Printing.PrintSettings GetPrintSettings(string fixtureId) =>
             _printManager.GetPrintSettings(fixtureId)?.DefaultPrintSettings;
 
         #region Create report

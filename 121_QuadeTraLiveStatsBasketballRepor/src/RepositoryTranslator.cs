@@ -40,8 +40,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         {
             return format switch
             {
-                NamesFormat.LastNameFull => LocalStorage.NamesFormat.LastNameFull,
-                NamesFormat.FullNameInitialLast => LocalStorage.NamesFormat.FullNameInitialLast,
+                NamesFormat.Local => LocalStorage.NamesFormat.Local,
+                NamesFormat.International => LocalStorage.NamesFormat.International,
                 _ => throw new ArgumentOutOfRangeException(nameof(format), format, null)
             };
         }
@@ -125,8 +125,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         {
             return format switch
             {
-                LocalStorage.NamesFormat.LastNameFull => NamesFormat.LastNameFull,
-                LocalStorage.NamesFormat.FullNameInitialLast => NamesFormat.FullNameInitialLast,
+                LocalStorage.NamesFormat.Local => NamesFormat.Local,
+                LocalStorage.NamesFormat.International => NamesFormat.International,
                 _ => throw new ArgumentOutOfRangeException(nameof(format), format, null)
             };
         }
@@ -161,7 +161,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         {
             return settings is not null ? new DataContracts.Printing.PrintSettings
             {
-                Language = settings.Language,
+                Language = settings.Language ?? LiveStats.DataContracts.LanguageDto.English,
                 NumberOfCopies = settings.NumberOfCopies,
                 PrinterName = settings.PrinterName,
                 ResolutionDpi = settings.ResolutionDpi,

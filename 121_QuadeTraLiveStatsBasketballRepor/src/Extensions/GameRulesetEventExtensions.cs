@@ -33,54 +33,54 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Extensions
         {
             switch (value)
             {
-                case Rulesets.Models.Reports.ReportType.ActionSummary:
-                    return ReportType.ActionSummary;
-                case Rulesets.Models.Reports.ReportType.BoxScore:
-                    return ReportType.BoxScore;
-                case Rulesets.Models.Reports.ReportType.PlayByPlay:
-                    return ReportType.PlayByPlay;
-                case Rulesets.Models.Reports.ReportType.GameReport:
-                    return ReportType.GameReport;
-                case Rulesets.Models.Reports.ReportType.ManualActions:
-                    return ReportType.ManualActions;
-                case Rulesets.Models.Reports.ReportType.PlayerStatisticsAnalysis:
-                    return ReportType.PlayerStatisticsAnalysis;
-                case Rulesets.Models.Reports.ReportType.LitigatedOver15Seconds:
-                    return ReportType.LitigatedOver15Seconds;
-                case Rulesets.Models.Reports.ReportType.AdjustedEvents:
-                    return ReportType.AdjustedEvents;
-                case Rulesets.Models.Reports.ReportType.PlayerAnalysisReport:
-                    return ReportType.PlayerAnalysisReport;
-                case Rulesets.Models.Reports.ReportType.OfficialsReport:
-                    return ReportType.OfficialsReport;
-                case Rulesets.Models.Reports.ReportType.RefereesReport:
-                    return ReportType.RefereesReport;
-                case Rulesets.Models.Reports.ReportType.SpecifiedLineups:
-                    return ReportType.SpecifiedLineups;
-                case Rulesets.Models.Reports.ReportType.RefereesStatisticsAnalysis:
-                    return ReportType.RefereesStatisticsAnalysis;
-                case Rulesets.Models.Reports.ReportType.TeamStatisticsAnalysis:
-                    return ReportType.TeamStatisticsAnalysis;
-                case Rulesets.Models.Reports.ReportType.ChallengeSummary:
-                    return ReportType.ChallengeSummary;
-                case Rulesets.Models.Reports.ReportType.OptionalChallengeSummary:
-                    return ReportType.OptionalChallengeSummary;
-                case Rulesets.Models.Reports.ReportType.TeamPage:
-                    return ReportType.TeamPage;
-                case Rulesets.Models.Reports.ReportType.BoxScoreWithPlayByPlayByQuarter:
-                    return ReportType.BoxScoreWithPlayByPlayByQuarter;
-                case Rulesets.Models.Reports.ReportType.ShotChart:
-                    return ReportType.ShotChart;
+                case Rulesets.Models.Reports.ReportType.StandardBoxScore:
+                    return ReportType.StandardBoxScore;
+                case Rulesets.Models.Reports.ReportType.AdvancedBoxScore:
+                    return ReportType.AdvancedBoxScore;
+                case Rulesets.Models.Reports.ReportType.AdvancedSinglePageBoxScore:
+                    return ReportType.AdvancedSinglePageBoxScore;
                 case Rulesets.Models.Reports.ReportType.Scoresheet:
-                    return ReportType.Scoresheet;
-                case Rulesets.Models.Reports.ReportType.TeamComparison:
-                    return ReportType.TeamComparison;
-                case Rulesets.Models.Reports.ReportType.LeadSummary:
-                    return ReportType.LeadSummary;
-                case Rulesets.Models.Reports.ReportType.PlayerMinutes:
-                    return ReportType.PlayerMinutes;
-                case Rulesets.Models.Reports.ReportType.RotationSummary:
-                    return ReportType.RotationSummary;
+                    return ReportType.ScoreSheet;
+                case Rulesets.Models.Reports.ReportType.FibaBoxScore:
+                    return ReportType.FibaBoxScore;
+                case Rulesets.Models.Reports.ReportType.FibaPlayByPlay:
+                    return ReportType.PlayByPlay;
+                case Rulesets.Models.Reports.ReportType.FibaPlayByPlayScoring:
+                    return ReportType.PlayByPlayScoring;
+                case Rulesets.Models.Reports.ReportType.FibaQuarterByQuarter:
+                    return ReportType.QuarterByQuarter;
+                case Rulesets.Models.Reports.ReportType.FibaShotAreas:
+                    return ReportType.ShotAreas;
+                case Rulesets.Models.Reports.ReportType.FibaShotChart:
+                    return ReportType.ShotChart;
+                case Rulesets.Models.Reports.ReportType.FibaPlayerEvaluation:
+                    return ReportType.PlayerEvaluation;
+                case Rulesets.Models.Reports.ReportType.FibaStartList:
+                    return ReportType.StartList;
+                case Rulesets.Models.Reports.ReportType.FibaLineUpAnalysis:
+                    return ReportType.LineUpAnalysis;
+                case Rulesets.Models.Reports.ReportType.FibaRotationsSummary:
+                    return ReportType.RotationsSummary;
+                case Rulesets.Models.Reports.ReportType.FibaPlayerPlusMinus:
+                    return ReportType.PlayerPlusMinus;
+                case Rulesets.Models.Reports.ReportType.AltavanBoxScore:
+                    return ReportType.AltavanBoxScore;
+                case Rulesets.Models.Reports.ReportType.AltavanPlayByPlay:
+                    return ReportType.AltavanPlayByPlay;
+                case Rulesets.Models.Reports.ReportType.AltavanShotAreas:
+                    return ReportType.AltavanShotAreas;
+                case Rulesets.Models.Reports.ReportType.AltavanShotChart:
+                    return ReportType.AltavanShotChart;
+                case Rulesets.Models.Reports.ReportType.AltavanLineUpAnalysis:
+                    return ReportType.AltavanLineUpAnalysis;
+                case Rulesets.Models.Reports.ReportType.AltavanRotationsSummary:
+                    return ReportType.AltavanRotationsSummary;
+                case Rulesets.Models.Reports.ReportType.AltavanPlayerPlusMinus:
+                    return ReportType.AltavanPlayerPlusMinus;
+                case Rulesets.Models.Reports.ReportType.AltavanGameBook:
+                    return ReportType.AltavanGameBook;
+                case Rulesets.Models.Reports.ReportType.AltavanSimpleBoxScore:
+                    return ReportType.AltavanSimpleBoxScore;
 
                 // Covers both members without a case and undefined numeric values cast into the
                 // enum.
@@ -97,14 +97,14 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Extensions
         {
             switch (value)
             {
-                case Rulesets.Models.Reports.ReportType.BoxScore:
-                    return BoxScoreType.BoxScore;
-                case Rulesets.Models.Reports.ReportType.PlayByPlay:
-                    return BoxScoreType.PlayByPlay;
-                case Rulesets.Models.Reports.ReportType.BoxScoreWithPlayByPlayByQuarter:
-                    return BoxScoreType.BoxScoreWithPlayByPlayByQuarter;
-                case Rulesets.Models.Reports.ReportType.GameReport:
-                    return BoxScoreType.GameReport;
+                case Rulesets.Models.Reports.ReportType.StandardBoxScore:
+                    return BoxScoreType.Standard;
+                case Rulesets.Models.Reports.ReportType.FibaBoxScore:
+                    return BoxScoreType.Fiba;
+                case Rulesets.Models.Reports.ReportType.AdvancedBoxScore:
+                    return BoxScoreType.Advanced;
+                case Rulesets.Models.Reports.ReportType.AdvancedSinglePageBoxScore:
+                    return BoxScoreType.AdvancedSinglePageBoxScore;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }

@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Extensions
 
             switch (namesFormat)
             {
-                case NamesFormat.National:
+                case NamesFormat.Local:
                     return official.Name;
                 case NamesFormat.International:
                     return string.IsNullOrWhiteSpace(official.InternationalName) ? official.Name : official.InternationalName;
@@ -48,7 +48,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Extensions
 
             switch (namesFormat)
             {
-                case NamesFormat.National:
+                case NamesFormat.Local:
                     return official.Surname;
                 case NamesFormat.International:
                     return string.IsNullOrWhiteSpace(official.InternationalSurname) ? official.Surname : official.InternationalSurname;

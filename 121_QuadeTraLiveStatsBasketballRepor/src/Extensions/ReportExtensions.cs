@@ -56,7 +56,7 @@ public static class ReportExtensions
         // other format value throws.
         return namesFormat switch
         {
-            NamesFormat.Latin => player.Name + " " + player.Surname,
+            NamesFormat.Local => player.Name + " " + player.Surname,
             NamesFormat.International => string.IsNullOrWhiteSpace(player.InternationalSurname)
                 ? player.Name + " " + player.Surname
                 : player.InternationalName + " " + player.InternationalSurname,
@@ -73,7 +73,7 @@ public static class ReportExtensions
 
         return namesFormat switch
         {
-            NamesFormat.Latin => official.Name + " " + official.Surname,
+            NamesFormat.Local => official.Name + " " + official.Surname,
             NamesFormat.International => string.IsNullOrWhiteSpace(official.InternationalSurname)
                 ? official.Name + " " + official.Surname
                 : official.InternationalName + " " + official.InternationalSurname,
@@ -90,7 +90,7 @@ public static class ReportExtensions
 
         return namesFormat switch
         {
-            NamesFormat.Latin => teamMember.Name + " " + teamMember.Surname,
+            NamesFormat.Local => teamMember.Name + " " + teamMember.Surname,
             NamesFormat.International => string.IsNullOrWhiteSpace(teamMember.InternationalSurname)
                 ? teamMember.Name + " " + teamMember.Surname
                 : teamMember.InternationalName + " " + teamMember.InternationalSurname,
@@ -107,7 +107,7 @@ public static class ReportExtensions
 
         return namesFormat switch
         {
-            NamesFormat.Latin => player.Name + " " + player.Surname,
+            NamesFormat.Local => player.Name + " " + player.Surname,
             NamesFormat.International => string.IsNullOrWhiteSpace(player.InternationalSurname)
                 ? player.Name + " " + player.Surname
                 : player.InternationalName + " " + player.InternationalSurname,
@@ -128,7 +128,7 @@ public static class ReportExtensions
 
         return namesFormat switch
         {
-            NamesFormat.Latin => player.Surname.ToUpperInvariant() + " " + player.Name,
+            NamesFormat.Local => player.Surname.ToUpperInvariant() + " " + player.Name,
             NamesFormat.International => string.IsNullOrWhiteSpace(player.InternationalSurname)
                 ? player.Surname.ToUpperInvariant() + " " + player.Name
                 : player.InternationalSurname.ToUpperInvariant() + " " + player.InternationalName,
@@ -147,7 +147,7 @@ public static class ReportExtensions
         // no stray spaces appear.
         return namesFormat switch
         {
-            NamesFormat.Latin => AddStringsSeparatedBySpace(player.Surname, player.Name.FirstLetter()),
+            NamesFormat.Local => AddStringsSeparatedBySpace(player.Surname, player.Name.FirstLetter()),
             NamesFormat.International => string.IsNullOrWhiteSpace(player.InternationalSurname)
                 ? AddStringsSeparatedBySpace(player.Surname, player.Name.FirstLetter())
                 : AddStringsSeparatedBySpace(player.InternationalSurname, player.InternationalName.FirstLetter()),
@@ -194,7 +194,7 @@ public static class ReportExtensions
             BoxScoreType.Fiba => Resources.ReportTypeFibaBoxScore,
             BoxScoreType.Standard => Resources.ReportTypeBoxScore,
             BoxScoreType.Advanced => Resources.ReportTypeAdvancedBoxScore,
-            BoxScoreType.AdvancedSinglePage => Resources.ReportTypeAdvancedSinglePageBoxScore,
+            BoxScoreType.AdvancedSinglePageBoxScore => Resources.ReportTypeAdvancedSinglePageBoxScore,
             _ => throw new ArgumentOutOfRangeException(nameof(type), type, null),
         };
     }
@@ -208,29 +208,29 @@ public static class ReportExtensions
         return type switch
         {
             ReportType.FibaBoxScore => Resources.ReportTypeFibaBoxScore,
-            ReportType.BoxScore or ReportType.AltavanBoxScore => Resources.ReportTypeBoxScore,
+            ReportType.StandardBoxScore or ReportType.AltavanBoxScore => Resources.ReportTypeBoxScore,
             ReportType.AdvancedBoxScore => Resources.ReportTypeAdvancedBoxScore,
             ReportType.AdvancedSinglePageBoxScore => Resources.ReportTypeAdvancedSinglePageBoxScore,
-            ReportType.PlayByPlay or ReportType.PlayByPlayOldFiba => Resources.ReportTypePlayByPlay,
-            ReportType.PlayByPlayMonitor => Resources.ReportTypePlayByPlayScoring,
+            ReportType.PlayByPlay or ReportType.AltavanPlayByPlay => Resources.ReportTypePlayByPlay,
+            ReportType.PlayByPlayScoring => Resources.ReportTypePlayByPlayScoring,
             ReportType.QuarterByQuarter => Resources.PlayByPlayQuater,
-            ReportType.Scoresheet => Resources.Scoresheet,
+            ReportType.ScoreSheet => Resources.Scoresheet,
             ReportType.ShotChart or ReportType.AltavanShotChart => Resources.ShotChart,
             ReportType.ShotAreas or ReportType.AltavanShotAreas => Resources.ShotAreas,
             ReportType.PlayerEvaluation => Resources.ReportTypePlayerEvaluation,
             ReportType.StartList => Resources.ReportTypeStartList,
             ReportType.LineUpAnalysis or ReportType.AltavanLineUpAnalysis => Resources.LineUpAnalysis,
-            ReportType.Rotations or ReportType.AltavanRotations => Resources.RotationsSummary,
+            ReportType.RotationsSummary or ReportType.AltavanRotationsSummary => Resources.RotationsSummary,
             ReportType.PlayerPlusMinus or ReportType.AltavanPlayerPlusMinus => Resources.ReportTypePlayerPlusMinus,
             ReportType.AltavanGameBook => Resources.ReportTypeGameBook,
-            ReportType.SimpleBoxScore => Resources.ReportTypeAltavanSimpleBoxScore,
+            ReportType.AltavanSimpleBoxScore => Resources.ReportTypeAltavanSimpleBoxScore,
             _ => throw new ArgumentOutOfRangeException(nameof(type), type, null),
         };
     }
 
     /// <summary>
     /// Team1 is flipped when on the right half (X above 50), Team2 when on the left, and
-    /// ThreePointRight reverses both, so each team's shots land on one side. No location means no
+    /// BackCourt reverses both, so each team's shots land on one side. No location means no
     /// flip.
     /// </summary>
     public static bool ShouldInvertCoordinates(this ShotInfo shot)
@@ -238,13 +238,13 @@ public static class ReportExtensions
         return shot.Location == null
             ? false
             : shot.TeamId == TeamIdDto.Team1 && shot.Location?.X > 50f &&
-              shot.Location.Area != CourtAreaDto.ThreePointRight
+              shot.Location.Area != CourtAreaDto.BackCourt
             || shot.TeamId == TeamIdDto.Team1 && shot.Location?.X < 50f &&
-              shot.Location.Area == CourtAreaDto.ThreePointRight
+              shot.Location.Area == CourtAreaDto.BackCourt
             || shot.TeamId == TeamIdDto.Team2 && shot.Location?.X < 50f &&
-              shot.Location.Area != CourtAreaDto.ThreePointRight
+              shot.Location.Area != CourtAreaDto.BackCourt
             || shot.TeamId == TeamIdDto.Team2 && shot.Location?.X > 50f &&
-              shot.Location.Area == CourtAreaDto.ThreePointRight;
+              shot.Location.Area == CourtAreaDto.BackCourt;
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ public static class ReportExtensions
 
     /// <summary>
     /// Maps to a half court drawn vertically: the court's Y becomes the horizontal axis, mirrored
-    /// (100 - Y) for non-ThreePointRight shots on the right half. A missing Y maps to 0.
+    /// (100 - Y) for non-BackCourt shots on the right half. A missing Y maps to 0.
     /// </summary>
     public static float GetVerticalCourtX(this ActionPositionModel locationInfo)
     {
@@ -266,13 +266,13 @@ public static class ReportExtensions
             return 0f;
         }
 
-        if (locationInfo.Area != CourtAreaDto.ThreePointRight
+        if (locationInfo.Area != CourtAreaDto.BackCourt
             && locationInfo.X <= 50f)
         {
             return locationInfo.Y.Value;
         }
 
-        if (locationInfo.Area != CourtAreaDto.ThreePointRight
+        if (locationInfo.Area != CourtAreaDto.BackCourt
             && locationInfo.X > 50f)
         {
             return 100f - locationInfo.Y.Value;
@@ -283,7 +283,7 @@ public static class ReportExtensions
 
     /// <summary>
     /// The court's X (0 to 50 per half) is doubled to fill 0 to 100 vertically; the right half is
-    /// mirrored first, e.g. X = 80 gives 2 * 20 = 40. ThreePointRight keeps X doubled unmirrored. A
+    /// mirrored first, e.g. X = 80 gives 2 * 20 = 40. BackCourt keeps X doubled unmirrored. A
     /// missing X maps to 0.
     /// </summary>
     public static float GetVerticalCourtY(this ActionPositionModel locationInfo)
@@ -293,13 +293,13 @@ public static class ReportExtensions
             return 0f;
         }
 
-        if (locationInfo.Area != CourtAreaDto.ThreePointRight
+        if (locationInfo.Area != CourtAreaDto.BackCourt
             && locationInfo.X <= 50f)
         {
             return locationInfo.X.Value * 2;
         }
 
-        if (locationInfo.Area != CourtAreaDto.ThreePointRight
+        if (locationInfo.Area != CourtAreaDto.BackCourt
             && locationInfo.X > 50f)
         {
             return 2 * (100f - locationInfo.X.Value);
@@ -326,7 +326,7 @@ public static class ReportExtensions
         GameRulesInfoDto gameRules,
         TimeSpan matchLength)
     {
-        var timeSpan = inGameTime.Period.Number.MatchLinearTime(
+        var timeSpan = DataContracts.Extensions.MatchLinearTime(inGameTime.Period.Number,
             inGameTime.Period.IsOvertime,
             inGameTime.PeriodTimeInMilliseconds?.Milliseconds(),
             gameRules);

@@ -36,7 +36,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.BoxScore
         /// The report type comes from BoxScoreType, which callers must set. The default enum value
         /// is used otherwise.
         /// </summary>
-        protected override ReportType ReportType => BoxScoreType;
+        protected override ReportType ReportType => (ReportType)BoxScoreType;
         /// <summary>
         /// Both templates are listed so either style can be precompiled, whichever one a given
         /// instance renders.

@@ -36,17 +36,17 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.BoxScore
         /// Total player rows across both teams, counted from the sorted entries the templates list.
         /// </summary>
         public int PlayerCount
-            => BoxScore.Team1BoxScore.GetSortedPlayerBoxScoreEntries().Length
-                + BoxScore.Team2BoxScore.GetSortedPlayerBoxScoreEntries().Length;
+            => BoxScore.Team1BoxScore.GetAllPlayersBoxScoreEntries().Count()
+                + BoxScore.Team2BoxScore.GetAllPlayersBoxScoreEntries().Count();
         /// <summary>
-        /// Team1 counts as home only for Home1 or Home2. Any other advantage value, including
-        /// neutral ones, makes Team2 the home side.
+        /// Team1 counts as home only for Home. Any other advantage value, including
+        /// an unknown one, makes Team2 the home side.
         /// </summary>
         public TeamIdDto HomeTeamId
             => Team1Details.Advantage switch
             {
-                TeamAdvantageDto.Home1 or TeamAdvantageDto.Home2 => TeamIdDto.Home,
-                _ => TeamIdDto.Away
+                TeamAdvantageDto.Home => TeamIdDto.Team1,
+                _ => TeamIdDto.Team2
             };
         public TeamIdDto AwayTeamId => HomeTeamId.Opponent();
 
@@ -54,16 +54,16 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.BoxScore
         /// Team1 stats are used when home resolves to Home, otherwise Team2. The away side mirrors
         /// this.
         /// </summary>
-        public TeamScoringStatistics HomeTeamScoringStatistics => HomeTeamId == TeamIdDto.Home ? _scoringStats.Team1 : _scoringStats.Team2;
-        public TeamScoringStatistics AwayTeamScoringStatistics => AwayTeamId == TeamIdDto.Home ? _scoringStats.Team1 : _scoringStats.Team2;
+        public TeamScoringStatistics HomeTeamScoringStatistics => HomeTeamId == TeamIdDto.Team1 ? _scoringStats.Team1 : _scoringStats.Team2;
+        public TeamScoringStatistics AwayTeamScoringStatistics => AwayTeamId == TeamIdDto.Team1 ? _scoringStats.Team1 : _scoringStats.Team2;
         public int TimesTiedCount => _scoringStats.TimesTiedCount;
         public TimeSpan TimeTied => _scoringStats.TimeTiedRounded;
         public int LeadChangesCount => _scoringStats.LeadChangesCount;
-        public TeamDetailsModel HomeTeamDetails => HomeTeamId == TeamIdDto.Home ? Team1Details : Team2Details;
-        public TeamDetailsModel AwayTeamDetails => AwayTeamId == TeamIdDto.Home ? Team1Details : Team2Details;
+        public TeamDetailsModel HomeTeamDetails => HomeTeamId == TeamIdDto.Team1 ? Team1Details : Team2Details;
+        public TeamDetailsModel AwayTeamDetails => AwayTeamId == TeamIdDto.Team1 ? Team1Details : Team2Details;
 
-        public BoxScoreModel.TeamEntry HomeTeamBoxScore => HomeTeamId == TeamIdDto.Home ? BoxScore.Team1BoxScore : BoxScore.Team2BoxScore;
-        public BoxScoreModel.TeamEntry AwayTeamBoxScore => AwayTeamId == TeamIdDto.Home ? BoxScore.Team1BoxScore : BoxScore.Team2BoxScore;
+        public BoxScoreModel.TeamEntry HomeTeamBoxScore => HomeTeamId == TeamIdDto.Team1 ? BoxScore.Team1BoxScore : BoxScore.Team2BoxScore;
+        public BoxScoreModel.TeamEntry AwayTeamBoxScore => AwayTeamId == TeamIdDto.Team1 ? BoxScore.Team1BoxScore : BoxScore.Team2BoxScore;
 
         public static string FormatPlayingTime(TimeSpan playingTime)
         {
@@ -106,15 +106,15 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.BoxScore
         public void UpdateTeamRecord(bool isConferenceGame)
         {
             var winningTeam = BoxScore.GetWinningTeam();
-            if (winningTeam == TeamIdDto.None)
+            if (winningTeam == TeamIdDto.Unspecified)
             {
                 return;
             }
 
             // Team1 is treated as Home here regardless of the Advantage mapping used by
             // HomeTeamId.
-            var winningTeamDetails = winningTeam == TeamIdDto.Home ? Team1Details : Team2Details;
-            var losingTeamDetails = winningTeam == TeamIdDto.Home ? Team2Details : Team1Details;
+            var winningTeamDetails = winningTeam == TeamIdDto.Team1 ? Team1Details : Team2Details;
+            var losingTeamDetails = winningTeam == TeamIdDto.Team1 ? Team2Details : Team1Details;
 
             winningTeamDetails.ApplyWin(isConferenceGame);
             losingTeamDetails.ApplyLoss(isConferenceGame);

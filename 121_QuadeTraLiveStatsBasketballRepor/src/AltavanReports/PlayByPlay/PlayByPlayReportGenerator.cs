@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.PlayByPl
         /// The report type follows the filter. Changing Filter after the header is built can leave
         /// a header title that does not match the body.
         /// </summary>
-        protected override DataContracts.Printing.ReportType ReportType => Filter.OnlyScoringActions ? DataContracts.Printing.ReportType.PlayByPlaySummary : DataContracts.Printing.ReportType.PlayByPlay;
+        protected override DataContracts.Printing.ReportType ReportType => Filter.OnlyScoringActions ? DataContracts.Printing.ReportType.PlayByPlayScoring : DataContracts.Printing.ReportType.AltavanPlayByPlay;
         public override string[] TemplatePaths { get => new[] { PlayByPlayTemplateName }; }
         /// <summary>
         /// Defaults to the full log. Callers set a scoring-only filter to get the summary report.

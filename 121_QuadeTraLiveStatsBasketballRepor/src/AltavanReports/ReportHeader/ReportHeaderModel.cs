@@ -84,8 +84,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.ReportHe
             Commissioner = model.Commissioner;            
             // A neutral site keeps team 1 as home and team 2 as away, so a neutral game still gets
             // two distinct names.
-            HomeTeamName = model.Team1Advantage.In(TeamAdvantageDto.Team1, TeamAdvantageDto.Neutral) ? model.Team1Name : model.Team2Name;
-            AwayTeamName = model.Team2Advantage.In(TeamAdvantageDto.Team2, TeamAdvantageDto.Neutral) ? model.Team2Name : model.Team1Name;
+            HomeTeamName = model.Team1Advantage.In(TeamAdvantageDto.Home, TeamAdvantageDto.Unknown) ? model.Team1Name : model.Team2Name;
+            AwayTeamName = model.Team2Advantage.In(TeamAdvantageDto.Away, TeamAdvantageDto.Unknown) ? model.Team2Name : model.Team1Name;
             Team1Code = model.Team1Code;
             Team2Code = model.Team2Code;
             TimeRange = model.TimeRange;

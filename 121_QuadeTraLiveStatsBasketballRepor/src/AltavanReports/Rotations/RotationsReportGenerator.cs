@@ -62,7 +62,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavanReports.Rotation
         /// Any type other than LineUp reports as rotations.
         /// </summary>
         protected override ReportType ReportType => RotationsReportType == RotationsReportType.LineUp
-            ? ReportType.ALTAVANLineup : ReportType.ALTAVANRotations;
+            ? ReportType.AltavanLineUpAnalysis : ReportType.AltavanRotationsSummary;
 
         /// <summary>
         /// The template list does not depend on RotationsReportType, so both report kinds share it.

@@ -1,7 +1,7 @@
 using System;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
 
-namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.BoxScore;
+namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore;
 
 /// <summary>
 /// Report settings that choose the box-score layout. Efficiency is shown unless it is turned off.

@@ -1,7 +1,7 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Model;
 
-namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.PlayByPlay;
+namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.PlayByPlay;
 
 /// <summary>
 /// Data passed to the play-by-play Razor template, holding team codes, the play-by-play and the

@@ -7,13 +7,13 @@ using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Reporting;
 using RazorLight;
 
-namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.PlayByPlay;
+namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.PlayByPlay;
 
 /// <summary>
 /// Renders the play-by-play report body from the Razor template. Setting Filter switches the report
 /// type.
 /// </summary>
-internal sealed class PlayByPlayReportGenerator : AltavelReportGeneratorBase
+internal sealed class PlayByPlayReportGenerator : FibaReportGeneratorBase
 {
     private const string PlayByPlayTemplateName = "AltavelReports.PlayByPlay.PlayByPlayTemplate.cshtml";
     
@@ -22,10 +22,10 @@ internal sealed class PlayByPlayReportGenerator : AltavelReportGeneratorBase
     public PlayByPlayFilterModel Filter { get; set; }
 
     /// <summary>
-    /// With no filter the type is reported as PlayByPlayFull, even though the body then lists only
+    /// The scoring play-by-play unless a full filter is set; with no filter the body lists only
     /// scoring actions.
     /// </summary>
-    protected override ReportType ReportType => Filter == null ? ReportType.PlayByPlayFull : ReportType.PlayByPlay;
+    protected override ReportType ReportType => Filter?.OnlyScoringActions == false ? ReportType.PlayByPlay : ReportType.PlayByPlayScoring;
 
     public override string[] TemplatePaths => new[]
     {

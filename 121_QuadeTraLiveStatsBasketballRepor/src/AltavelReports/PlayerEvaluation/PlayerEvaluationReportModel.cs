@@ -9,7 +9,7 @@ using QuadeTra.LiveStats.Basketball.PlayByPlay.Model;
 using QuadeTra.LiveStats.Basketball.PlayByPlay.Model.GameActions;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation.Models;
 
-namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.PlayerEvaluation;
+namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.PlayerEvaluation;
 
 /// <summary>
 /// View model for the player evaluation chart. It holds each team's active players who have
@@ -65,7 +65,7 @@ public class PlayerEvaluationReportModel : ReportModelBase
             {
                 // Substitutions and actions with no team are left out of the per-player action
                 // list.
-                if (action.TeamId != TeamIdDto.Unknown && action is not Substitution)
+                if (action.TeamId != TeamIdDto.Unspecified && action is not Substitution)
                 {
                     var player = action.TeamId == TeamIdDto.Team1
                         ? team1Players.FirstOrDefault(p => action.Player != null && p.PlayerId == action.Player.Id)

@@ -1,6 +1,6 @@
 using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator.Model;
 
-namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.PlayerEvaluation;
+namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.PlayerEvaluation;
 
 /// <summary>
 /// A single on-court stretch paired with the score change during it.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 
-namespace QuadeTra.LiveStats.Basketball.ReportingService.AltavelReports.PlayerEvaluation;
+namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.PlayerEvaluation;
 
 /// <summary>
 /// One player's on-court stretches, in the order they were added. Intervals exposes the live list,

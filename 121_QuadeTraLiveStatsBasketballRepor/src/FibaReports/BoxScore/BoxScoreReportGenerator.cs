@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
         /// The report type passed to the base class is the box score layout itself, so changing
         /// BoxScoreType also changes how the base identifies the report.
         /// </summary>
-        protected override ReportType ReportType => BoxScoreType;
+        protected override ReportType ReportType => (ReportType)BoxScoreType;
 
         /// <summary>
         /// Every layout template is listed regardless of the selected type, so all four are
@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
         /// </summary>
         public override bool ReportPageOrientationPortrait => BoxScoreType.NotIn(
             BoxScoreType.Advanced, 
-            BoxScoreType.AdvancedSinglePage);
+            BoxScoreType.AdvancedSinglePageBoxScore);
 
         public BoxScoreReportGenerator(
             IGameAggregator gameAggregator,
@@ -99,7 +99,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
             BoxScoreReportModel boxScoreReportModel;
             // Only the advanced layouts need per-period box scores; the others pass null, which
             // the model turns into an empty dictionary.
-            if (BoxScoreType.In(BoxScoreType.Advanced, BoxScoreType.AdvancedSinglePage))
+            if (BoxScoreType.In(BoxScoreType.Advanced, BoxScoreType.AdvancedSinglePageBoxScore))
             {
                 var allData =
                     _boxScoreAggregator.GetBoxScoreWithPeriodBoxScores(Context.FixtureId, Context.TimeRange, true);
@@ -134,7 +134,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
                 BoxScoreType.Standard => StandardBoxScoreTemplatePath,
                 BoxScoreType.Fiba => FibaBoxScoreTemplatePath,
                 BoxScoreType.Advanced => AdvancedBoxScoreTemplatePath,
-                BoxScoreType.AdvancedSinglePage => AdvancedSinglePageBoxScoreTemplatePath,
+                BoxScoreType.AdvancedSinglePageBoxScore => AdvancedSinglePageBoxScoreTemplatePath,
                 _ => StandardBoxScoreTemplatePath
             };
         }

@@ -85,7 +85,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
             TeamDetailsModel team2Details,
             bool includeEfficiency,
             NamesFormat namesFormat,
-            GameTypeDto gameType = GameTypeDto.Full)
+            GameTypeDto gameType = GameTypeDto.Basketball)
         {
             BoxScore = boxScore;
             ScoringStats = scoringStats;

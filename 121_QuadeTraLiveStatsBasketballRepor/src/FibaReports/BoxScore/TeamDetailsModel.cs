@@ -26,8 +26,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
         {
             if (teamInfo != null)
             {
-                Name = teamInfo.GetName(useInternationalNames ? NamesFormat.International : NamesFormat.Localized);
-                Code = teamInfo.GetCode(useInternationalNames ? NamesFormat.International : NamesFormat.Localized);
+                Name = teamInfo.GetName(useInternationalNames ? NamesFormat.International : NamesFormat.Local);
+                Code = teamInfo.GetCode(useInternationalNames ? NamesFormat.International : NamesFormat.Local);
             }
 
             // The list is always created so AssistantCoaches is never null for the templates.
@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.BoxScore
                     var person = new PersonModel(member, useInternationalNames);
                     // If several members are head coaches, the last one in the array wins; members
                     // of other types are ignored.
-                    if (member.Type == TeamMemberTypeDto.HeadCoach)
+                    if (member.Type == TeamMemberTypeDto.Coach)
                     {
                         Coach = person;
                     }

@@ -103,7 +103,7 @@ internal class PlayerEvaluationReportGenerator: FibaReportGeneratorBase
     /// Turns raw on-court intervals into intervals carrying the score margin from the player's
     /// team's point of view. Teams and players keep the order the aggregator returned them in.
     /// </summary>
-    private Dictionary<DataContracts.TeamIdDto, IEnumerable<PlayerPlayingTime>> GetPlayingIntervalsDetailed(Dictionary<DataContracts.TeamIdDto, Player[]> intervals)
+    private Dictionary<DataContracts.TeamIdDto, IEnumerable<PlayerPlayingTime>> GetPlayingIntervalsDetailed(Dictionary<DataContracts.TeamIdDto, PlayersOnCourtCalculator.Model.Player[]> intervals)
     {
         var teamPlayerPlayingTimes = new Dictionary<DataContracts.TeamIdDto, IEnumerable<PlayerPlayingTime>>();
         foreach (var teamId in intervals.Keys)

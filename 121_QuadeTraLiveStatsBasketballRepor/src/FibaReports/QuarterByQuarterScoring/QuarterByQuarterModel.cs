@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.QuarterByQu
             TeamGeneralInfoDtoV2 teamInfo2,
             IEnumerable<PlayerInfoDtoV2> players1,
             IEnumerable<PlayerInfoDtoV2> players2,
-            QuarterByQuarterScoring scoreData,
+            ScoreCalculation.Models.QuarterByQuarterScoring scoreData,
             IEnumerable<Period> periods)
         {
             AllPeriods = periods.ToArray();
@@ -70,7 +70,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.QuarterByQu
         private TeamScoring CreateTeamScoringModel(TeamGeneralInfoDtoV2 teamInfo,
             TeamIdDto teamId,
             IEnumerable<PlayerInfoDtoV2> teamPlayers,
-            QuarterByQuarterScoring teamScoreData)
+            ScoreCalculation.Models.QuarterByQuarterScoring teamScoreData)
         {
             var scoringModel = new TeamScoring(teamInfo);
 

@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.QuarterByQu
             // value throws.
             return nameFormat switch
             {
-                NamesFormat.Default => _teamInfo.Name,
+                NamesFormat.Local => _teamInfo.Name,
                 NamesFormat.International => string.IsNullOrWhiteSpace(_teamInfo.NameInternational) ? _teamInfo.Name : _teamInfo.NameInternational,
                 _ => throw new ArgumentOutOfRangeException(nameof(nameFormat), nameFormat, null)
             };

@@ -65,11 +65,11 @@ internal class RotationsReportGenerator : FibaReportGeneratorBase
     }
 
     /// <summary>
-    /// Every type except LineUp maps to the playing time table.
+    /// Every type except LineUp maps to the rotations summary.
     /// </summary>
     protected override DataContracts.Printing.ReportType ReportType => RotationsReportType is not RotationsReportType.LineUp ?
-                                                            DataContracts.Printing.ReportType.FibaPlayingTimeTable :
-                                                            DataContracts.Printing.ReportType.FibaLineUpTable;
+                                                            DataContracts.Printing.ReportType.RotationsSummary :
+                                                            DataContracts.Printing.ReportType.LineUpAnalysis;
     /// <summary>
     /// Template paths come from the helper, so adding a template there needs no change here.
     /// </summary>

@@ -33,7 +33,7 @@ internal sealed class ScoresheetReportGenerator : FibaReportGeneratorBase
     private readonly QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.ScoresheetService _scoresheetService;
     private readonly IReportFontsProvider _reportFontsProvider;
 
-    protected override DataContracts.Printing.ReportType ReportType => DataContracts.Printing.ReportType.FibaScoreSheet;
+    protected override DataContracts.Printing.ReportType ReportType => DataContracts.Printing.ReportType.ScoreSheet;
 
     /// <summary>
     /// Only the body template is listed, though the header also renders through

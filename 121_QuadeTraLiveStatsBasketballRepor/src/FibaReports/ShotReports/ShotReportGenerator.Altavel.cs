@@ -7,11 +7,9 @@ using QuadeTra.LiveStats.Basketball.ScoreCalculation;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Basketball.BoxScore.Services;
-using QuadeTra.LiveStats.Basketball.PlayByPlay.ReadModels.v2;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using RazorLight;
 using QuadeTra.LiveStats.Basketball.ReportingService.Properties;
-using QuadeTra.LiveStats.Basketball.DataContracts.Printing.ShotReports;
 using QuadeTra.LiveStats.Reporting;
 
 namespace QuadeTra.LiveStats.Basketball.ReportingService.FibaReports.ShotReports;
@@ -25,11 +23,11 @@ internal class ShotReportGenerator : FibaReportGeneratorBase
     private const string ShotAreasTemplateName = "FibaReports.ShotReports.ShotAreasTemplate.cshtml";
 
     /// <summary>
-    /// Any value other than Areas falls back to the plain shot chart.
+    /// Any value other than ShotAreas falls back to the plain shot chart.
     /// </summary>
     protected override DataContracts.Printing.ReportType ReportType =>
-        ShotReportType == ShotReportType.Areas ? DataContracts.Printing.ReportType.FibaShotsChartAreas :
-        DataContracts.Printing.ReportType.FibaShotsChart;
+        ShotReportType == ShotReportType.ShotAreas ? DataContracts.Printing.ReportType.ShotAreas :
+        DataContracts.Printing.ReportType.ShotChart;
 
     /// <summary>
     /// Both templates are listed whatever the type, since one generator can render either.
@@ -74,10 +72,9 @@ internal class ShotReportGenerator : FibaReportGeneratorBase
             RazorLightEngine,
             IsRtlLanguage());
 
-        var templateName = ShotReportType == ShotReportType.Areas ? ShotAreasTemplateName : ShotChartTemplateName;
+        var templateName = ShotReportType == ShotReportType.ShotAreas ? ShotAreasTemplateName : ShotChartTemplateName;
 
-        // Court geometry is fixed to the FIBA court; null buzzer values leave that choice to the
-        // helper.
+        // Court geometry is fixed to the FIBA court; the team box scores serve only the ALTAVAN chart.
         return helper.GenerateReportBodyHtml(
             shotReportType: ShotReportType,
             templateName: templateName,
@@ -88,8 +85,8 @@ internal class ShotReportGenerator : FibaReportGeneratorBase
             show3Pointers: Show3Pointers,
             showMade: ShowMade,
             showMissed: ShowMissed,
-            courtType: DataContracts.CourtTypeDto.FIBA,
-            buzzerRadiusScale: null,
-            buzzerMarginDegreesOffset: null);
+            courtType: DataContracts.CourtTypeDto.FibaDefault,
+            team1BoxScore: null,
+            team2BoxScore: null);
     }
 }

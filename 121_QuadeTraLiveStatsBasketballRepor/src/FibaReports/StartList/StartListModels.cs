@@ -78,8 +78,8 @@ public class TeamModel
         LiveStats.Basketball.LocalStorage.Models.V2.Statistics? teamStatistics,
         bool useInternationalNames)
     {
-        ShortCode = teamData.GetCode(useInternationalNames ? NamesFormat.Internationalized : NamesFormat.Default);
-        Name = teamData.GetName(useInternationalNames ? NamesFormat.Internationalized : NamesFormat.Default);
+        ShortCode = teamData.GetCode(useInternationalNames ? NamesFormat.International : NamesFormat.Local);
+        Name = teamData.GetName(useInternationalNames ? NamesFormat.International : NamesFormat.Local);
         Stats = new Statistics(teamStatistics);
         Coaches = coaches;
         Players = players;

@@ -67,7 +67,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.ReportsBase.PlayerPlusM
             var scoreSheet = _gameAggregator.GetAggregatedValue(_fixtureId);
             var gameRules = scoreSheet.GameSetup.GameRules;
             // When team one has no details, team one counts as the stronger side.
-            var stronger = scoreSheet.GameSetup.TeamOne.Details?.TeamAdvantage ?? TeamAdvantageDto.Team1;
+            var stronger = scoreSheet.GameSetup.TeamOne.Details?.TeamAdvantage ?? TeamAdvantageDto.Home;
             range ??= new MatchTimeRange
             {
                 From = new PeriodTime(1, false, gameRules.PeriodLength),
@@ -83,15 +83,15 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.ReportsBase.PlayerPlusM
             // minus the on-court sums.
             var boxScore = _boxScoreAggregator.GetBoxScore(_fixtureId);
 
-            var team1 = ConvertTeam(TeamIdDto.TeamOne, scoreSheet.GameSetup.TeamOne, matchDuration,
-                playersOnCourtTimings[TeamIdDto.TeamOne], boxScore);
-            var team2 = ConvertTeam(TeamIdDto.TeamTwo, scoreSheet.GameSetup.TeamTwo, matchDuration,
-                playersOnCourtTimings[TeamIdDto.TeamTwo], boxScore);
+            var team1 = ConvertTeam(TeamIdDto.Team1, scoreSheet.GameSetup.TeamOne, matchDuration,
+                playersOnCourtTimings[TeamIdDto.Team1], boxScore);
+            var team2 = ConvertTeam(TeamIdDto.Team2, scoreSheet.GameSetup.TeamTwo, matchDuration,
+                playersOnCourtTimings[TeamIdDto.Team2], boxScore);
 
-            // The stronger side is listed first. Team1 and Team1Only put team one first; any other
+            // The stronger side is listed first. Home and Unknown put team one first; any other
             // value puts team two first.
-            var reportTeamOne = stronger.In(TeamAdvantageDto.Team1, TeamAdvantageDto.Team1Only) ? team1 : team2;
-            var reportTeamTwo = stronger.In(TeamAdvantageDto.Team1, TeamAdvantageDto.Team1Only) ? team2 : team1;
+            var reportTeamOne = stronger.In(TeamAdvantageDto.Home, TeamAdvantageDto.Unknown) ? team1 : team2;
+            var reportTeamTwo = stronger.In(TeamAdvantageDto.Home, TeamAdvantageDto.Unknown) ? team2 : team1;
 
             var model = new PlusMinusModel
             {

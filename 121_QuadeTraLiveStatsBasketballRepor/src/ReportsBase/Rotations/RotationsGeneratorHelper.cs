@@ -5,7 +5,6 @@ using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Basketball.ReportingService.Extensions;
-using QuadeTra.LiveStats.Basketball.ReportingService.ReportsBase.EventsList;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation;
 using QuadeTra.LiveStats.Basketball.SharedAggregators;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Setups.Models;

@@ -85,8 +85,8 @@ public class ShotReportGeneratorHelper
             {
                 IsRtl = _isRtlLanguage, 
                 HomeTeamId = gameValue.GameSetup.TeamOne.Details.TeamAdvantage.In(
-                                TeamAdvantageDto.Positive, TeamAdvantageDto.RoundedDown) ?
-                                    TeamIdDto.One : TeamIdDto.Two
+                                TeamAdvantageDto.Home, TeamAdvantageDto.Unknown) ?
+                                    TeamIdDto.Team1 : TeamIdDto.Team2
             };
             // This blocks on the async render with .Result, so a failing template surfaces as an
             // AggregateException, not as the inner exception.
@@ -116,9 +116,9 @@ public class ShotReportGeneratorHelper
             {
                 IsRtl = _isRtlLanguage,
                 HomeTeamId = gameValue.GameSetup.TeamOne.Details.TeamAdvantage.In(
-                    TeamAdvantageDto.Positive, TeamAdvantageDto.RoundedDown)
-                    ? TeamIdDto.One
-                    : TeamIdDto.Two
+                    TeamAdvantageDto.Home, TeamAdvantageDto.Unknown)
+                    ? TeamIdDto.Team1
+                    : TeamIdDto.Team2
             };
             return _razorLightEngine.CompileRenderAsync(templateName, altavanModel).Result;
         }

@@ -56,13 +56,13 @@ public class ShotReportModel<T> : ReportModelBase where T : BaseShotReportTeamMo
     /// Returns null when the player is not on that team's roster.
     /// </summary>
     public string GetPlayerNumber(TeamIdDto teamId, long? playerId) =>
-        (teamId == TeamIdDto.One ? Team1Info : Team2Info).Players.FirstOrDefault(p => p.Id.LiveStatsId == playerId)?.ShirtNumber;
+        (teamId == TeamIdDto.Team1 ? Team1Info : Team2Info).Players.FirstOrDefault(p => p.Id.LiveStatsId == playerId)?.ShirtNumber;
     
     public T GetTeamShootingDetails(TeamIdDto teamId) =>
-        teamId == TeamIdDto.One ? Team1ShootingDetails : Team2ShootingDetails;
+        teamId == TeamIdDto.Team1 ? Team1ShootingDetails : Team2ShootingDetails;
     
     public TeamDetailsModel GetTeamDetails(TeamIdDto teamId) =>
-        teamId == TeamIdDto.One ? Team1Info : Team2Info;
+        teamId == TeamIdDto.Team1 ? Team1Info : Team2Info;
     
     /// <summary>
     /// Each court type has its own background image. A court type not listed here throws, so adding
@@ -70,17 +70,17 @@ public class ShotReportModel<T> : ReportModelBase where T : BaseShotReportTeamMo
     /// </summary>
     public string GetShotChartCourtImage() => CourtType switch
     {
-        CourtTypeDto.FIBA => CourtImages.FibaShotChartCourt,
-        CourtTypeDto.ALTAVAN => CourtImages.AltavanDefaultShotChartCourt,
-        CourtTypeDto.ALTAVAN_3PTLine_Extended => CourtImages.Altavan3PtLineExtendedShotChartCourt,
+        CourtTypeDto.FibaDefault => CourtImages.FibaShotChartCourt,
+        CourtTypeDto.AltavanDefault => CourtImages.AltavanDefaultShotChartCourt,
+        CourtTypeDto.Altavan3PtLineExtended => CourtImages.Altavan3PtLineExtendedShotChartCourt,
         _ => throw new ArgumentOutOfRangeException()
     };
 
     public string GetShotAreasCourtImage() => CourtType switch
     {
-        CourtTypeDto.FIBA => CourtImages.FibaShotAreasCourt,
-        CourtTypeDto.ALTAVAN => CourtImages.AltavanDefaultShotAreasCourt,
-        CourtTypeDto.ALTAVAN_3PTLine_Extended => CourtImages.Altavan3PtLineExtendedShotAreasCourt,
+        CourtTypeDto.FibaDefault => CourtImages.FibaShotAreasCourt,
+        CourtTypeDto.AltavanDefault => CourtImages.AltavanDefaultShotAreasCourt,
+        CourtTypeDto.Altavan3PtLineExtended => CourtImages.Altavan3PtLineExtendedShotAreasCourt,
         _ => throw new ArgumentOutOfRangeException()
     };
 }

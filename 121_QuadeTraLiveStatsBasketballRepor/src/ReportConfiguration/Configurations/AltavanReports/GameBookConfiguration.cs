@@ -16,8 +16,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.ReportConfiguration.Con
 
         public GameBookConfiguration()
         {
-            // These defaults apply when no settings are stored for the fixture.
-            AdditionalReportTypes = new[] { ReportType.AltavanFreethrowsAnalysisReport, ReportType.AltavanAdditionalTimeouts };
+            // With no settings stored for the fixture, no additional report is picked.
+            AdditionalReportTypes = Array.Empty<ReportType>();
             Configuration = new PlayByPlayConfiguration();
         }
 
