@@ -15,7 +15,7 @@ using QuadeTra.LiveStats.Basketball.ReportingStorage.Extensions;
 namespace QuadeTra.LiveStats.Basketball.ProcessManagers.Coordinators
 {
     /// <summary>
-    /// Reacts to a game reaching Finalized by uploading the final report and clearing officials'
+    /// Reacts to a game reaching Completed (finalized) by uploading the final report and clearing officials'
     /// signatures, each step switchable by settings.
     /// </summary>
     public sealed class GameFinalizationCoordinator : ICoordinator, IDisposable
@@ -62,7 +62,7 @@ namespace QuadeTra.LiveStats.Basketball.ProcessManagers.Coordinators
                 try
                 {
                     await _reportsStorageService.GenerateAndStoreReport(fixtureId,
-                        ReportType.FinalReport.GetName(),
+                        ReportType.ScoreSheet.GetName(),
                         correlationId, CancellationToken.None);
                 }
                 catch (Exception e)
@@ -98,7 +98,7 @@ namespace QuadeTra.LiveStats.Basketball.ProcessManagers.Coordinators
 
         private void OnMatchStateChanged(object? sender, MatchStateChangedEventArgs e)
         {
-            if (e.MatchState != MatchStateDto.Finalized)
+            if (e.MatchState != MatchStateDto.Completed)
             {
                 return;
             }

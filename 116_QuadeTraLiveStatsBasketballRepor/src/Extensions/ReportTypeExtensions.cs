@@ -12,7 +12,7 @@ public static class ReportTypeExtensions
     public static string GetName(this ReportType reportType) =>
         reportType switch
         {
-            ReportType.Scoresheet => "Scoresheet",
+            ReportType.ScoreSheet => "Scoresheet",
             _ => throw new ArgumentOutOfRangeException(nameof(reportType), "Report type is not supported")
         };
 }
