@@ -267,7 +267,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
 
             foreach (var sub in playerSubstitutions)
             {
-                var substitution = new Substitution(sub.SubstitutionId, groupId, gameTime, sub.Type == SubstitutionTypeDto.In, sub.PlayerId, teamId);
+                var substitution = new Substitution(sub.SubstitutionId, groupId, gameTime, sub.Type == SubstitutionTypeDto.Out, sub.PlayerId, teamId);
                 _gameActions.Add(substitution);
                 group.AddSubstitution(substitution);
             }
@@ -328,7 +328,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
                            _gameActions.OfType<Substitution>().Last(s => s.GroupId == group.Id);
             foreach (var sub in subs)
             {
-                var substitution = new Substitution(sub.SubstitutionId, group.Id, time, sub.Type == SubstitutionTypeDto.In, sub.PlayerId, teamId);
+                var substitution = new Substitution(sub.SubstitutionId, group.Id, time, sub.Type == SubstitutionTypeDto.Out, sub.PlayerId, teamId);
                 _gameActions.AddAfter(previous.Id, substitution);
                 group.AddSubstitution(substitution);
                 previous = substitution;
@@ -430,7 +430,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             var previousGameEventId = position.GameActionId;
             foreach (var sub in sorted)
             {
-                var substitution = new Substitution(sub.SubstitutionId, group.Id, group.GameTime, sub.Type == SubstitutionTypeDto.In, sub.PlayerId, teamId);
+                var substitution = new Substitution(sub.SubstitutionId, group.Id, group.GameTime, sub.Type == SubstitutionTypeDto.Out, sub.PlayerId, teamId);
                 // For Before the anchor never changes; for After it advances to the newly added
                 // substitution so later items follow in input order.
                 if (position.Order == RelativeOrderDto.Before)

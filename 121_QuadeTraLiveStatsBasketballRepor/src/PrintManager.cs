@@ -172,7 +172,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
             // raising any event.
             if (printSettingsDb != null)
             {
-                print = printSettingsDb.Translate();
+                print = RepositoryTranslator.Translate(printSettingsDb);
                 _fixturePrintSettingsDictionary[fixtureId] = print;
                 RaisePrintSettingsLoaded(fixtureId, print);
             }
@@ -306,7 +306,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
                 return print;
             }
 
-            print = printSettingsDb.Translate();
+            print = RepositoryTranslator.Translate(printSettingsDb);
             _fixturePrintSettingsDictionary[fixtureId] = print;
 
             return print;
@@ -409,7 +409,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         {
             try
             {
-                ImageChanged?.Invoke(this, new ImageChangedEventArgs(fixture, imageId, image));
+                ImageChanged?.Invoke(this, new ImageChangedEventArgs(fixture, imageId, image, null));
             }
             catch (Exception e)
             {
