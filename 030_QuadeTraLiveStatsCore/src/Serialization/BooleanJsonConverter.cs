@@ -5,14 +5,15 @@ namespace QuadeTra.LiveStats.Core.Serialization
 {
     /// <summary>
     /// Reads booleans from true/false, 0/1 integers and their string forms; writes either a JSON
-    /// bool or 0/1.
+    /// bool, 0/1 or the strings "true"/"false".
     /// </summary>
     public sealed class BooleanJsonConverter : JsonConverter
     {
         public enum WriteStyle
         {
             Default,
-            Integer
+            Integer,
+            String
         }
 
         private readonly WriteStyle _writeStyle;
@@ -37,6 +38,10 @@ namespace QuadeTra.LiveStats.Core.Serialization
                     if (_writeStyle == WriteStyle.Integer)
                     {
                         writer.WriteValue(flag ? 1 : 0);
+                    }
+                    else if (_writeStyle == WriteStyle.String)
+                    {
+                        writer.WriteValue(flag ? "true" : "false");
                     }
                     else
                     {

@@ -17,6 +17,7 @@ using QuadeTra.LiveStats.RemoteStorage.Clients;
 using QuadeTra.LiveStats.RemoteStorage.Models;
 using QuadeTra.LiveStats.RemoteStorage.Services;
 using Microsoft.Extensions.Logging;
+using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
 using GameState = QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameState;
 using FixtureData = QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Models.FixtureData;
 using FixtureMetadata = QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Models.FixtureMetadata;
@@ -54,18 +55,17 @@ namespace QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services
             {
                 FixtureId = remoteFixture.FixtureId,
                 StreamKey = streamKey,
-                IsRemoteGame = true,
                 LastUpdatedAtUtc = remoteEvents.Last().UtcEventTime,
                 RemoteGameLastUpdatedAtUtc = remoteFixture.LastUpdatedTimeUtc,
                 IsPostGameEdit = settings.IsPostGameEdit,
                 IsGameTakeover = settings.IsGameTakeover,
                 IsReStreaming = settings.IsReStreaming,
-                GameKind = GameKind.Play
+                GameKind = GameKind.Remote
             };
 
             // A finalized flag on the remote fixture overrides whatever state the metadata
             // carries; missing metadata or an unknown state falls back to "InProgress".
-            localGame.GameState = remoteFixture.IsGameFinalized ? Translate(GameState.Finalized) : Translate(metadata?.GameState);
+            localGame.GameState = Enum.Parse<QuadeTra.LiveStats.Models.GameState>(remoteFixture.IsGameFinalized ? Translate(GameState.Finalized) : Translate(metadata?.GameState));
             localGame.CompetitionName = metadata?.CompetitionName;
             localGame.ScheduledDate = metadata?.ScheduledOn;
             localGame.TeamOneName = metadata?.TeamOneName;

@@ -36,7 +36,7 @@ public class RemoteDataStoreSendingServiceFactory : IRemoteDataStoreSendingServi
         _eventDataMapper = eventDataMapper;
     }
 
-    public IRemoteDataStoreSendingService Create()
+    public LiveStats.RemoteStorage.Services.IRemoteDataStoreSendingService Create()
     {
         // The argument order differs from this constructor's parameter order and matches the
         // service's constructor, where the fixture data provider comes before the machine id

@@ -6,7 +6,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Models;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.EventArgs;
-using QuadeTra.LiveStats.Aggregation.V2.EventAggregator;
+using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.RemoteStorage.Models.Arguments;

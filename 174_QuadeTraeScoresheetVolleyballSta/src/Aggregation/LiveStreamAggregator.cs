@@ -156,7 +156,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
             livestreamValue.UpdateRuleset(@event.Ruleset);
         }
 
-        private static void ApplyEvent(TeamDetailsUpdatedEvent @event, LiveStreamValue livestreamValue)
+        private static void ApplyEvent(TeamDetailsUpdatedEventV2 @event, LiveStreamValue livestreamValue)
         {
             livestreamValue.UpdateTeamDetails(@event.TeamOneDetails, @event.TeamTwoDetails);
         }
@@ -176,7 +176,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
             livestreamValue.UpdatePlayers(e.TeamOnePlayers, e.TeamTwoPlayers);
         }
 
-        private static void ApplyEvent(OfficialsUpdatedEvent @event,
+        private static void ApplyEvent(OfficialsUpdatedEventV2 @event,
             LiveStreamValue livestreamValue)
         {
             livestreamValue.UpdateOfficials(@event.Officials);
@@ -603,7 +603,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
         {
             // The disconnect cause is mapped to an error or a user status, and the client's
             // message is passed through.
-            var status = e.IsError ? LiveStreamStatus.DisconnectedWithError : LiveStreamStatus.DisconnectedByUser;
+            var status = e.IsError ? LiveStreamStatus.ConnectionFailure : LiveStreamStatus.Disconnected;
 
             LiveStreamStatusChanged?.Invoke(this,
                 new LiveStreamStatusChangedEventArgs(status, e.Message));
@@ -637,7 +637,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
             _liveStreamConnection.PortNumber = portNumber;
             // The new port takes effect on the next connection. requestReconnect false means no
             // reconnect is requested here.
-            _liveStreamConnection.Disconnect(requestReconnect: false);
+            _liveStreamConnection.Disconnect();
         }
 
         public LiveStreamProgress GetPublishProgress(string fixtureId)

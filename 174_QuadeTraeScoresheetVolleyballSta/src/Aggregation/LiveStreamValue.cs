@@ -1,4 +1,5 @@
 using System;
+using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
@@ -74,12 +75,12 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
 
         /// <summary>
         /// Publishing needs all four: not rebuilding, a fixture id in live stream key format, a
-        /// game state other than None, and a ready setup.
+        /// game state other than NotStarted, and a ready setup.
         /// </summary>
         public bool CanPublishToLiveStream()
         {
             return !IsRebootstrapping && FixtureKeyHelper.MatchesLiveStreamKeyFormat(FixtureId) &&
-            _liveStreamContext.GameState != GameState.None && _preMatchHandler.IsSetupReady;
+            _liveStreamContext.GameState != GameState.NotStarted && _preMatchHandler.IsSetupReady;
         }
 
         /// <summary>
@@ -136,10 +137,10 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
             _gameActionHandlers.Add(ActionType.Lineup, lineupHandler);
             _gameActionHandlers.Add(ActionType.CoinToss, coinTossHandler);
             _gameActionHandlers.Add(ActionType.Rally, rallyHandler);
-            _gameActionHandlers.Add(ActionType.GamesetEnd, gamesetEndHandler);
+            _gameActionHandlers.Add(ActionType.EndGameset, gamesetEndHandler);
             _gameActionHandlers.Add(ActionType.Substitution, substitutionHandler);
             _gameActionHandlers.Add(ActionType.Sanction, sanctionHandler);
-            _gameActionHandlers.Add(ActionType.MatchEnd, matchEndHandler);
+            _gameActionHandlers.Add(ActionType.EndMatch, matchEndHandler);
             _gameActionHandlers.Add(ActionType.Timeout, timeoutHandler);
             _gameActionHandlers.Add(ActionType.Protest, protestHandler);
             _gameActionHandlers.Add(ActionType.MedicalAssistance, medicalAssistanceHandler);
@@ -154,6 +155,13 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
         {
             try
             {
+                // A court switch is published as a child of the point before it, so the action it
+                // follows is handled again.
+                if (gameAction is CourtSwitchAction && _sharedActionAggregator.GetSharedValue(FixtureId).ActionLog.GetPreviousGameAction(gameAction.Id) is { } switchedAfter)
+                {
+                    gameAction = switchedAfter;
+                }
+
                 if (!_gameActionHandlers.TryGetValue(gameAction.Type, out GameActionHandler actionHandler))
                 {
                     return;
@@ -304,8 +312,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
         /// </summary>
         public void SetEndedGamesets(GamesetScoreResult[] endedGamesets)
         {
-            _liveStreamContext.TeamOneScore = endedGamesets.Count(x => x.WinnerTeamId == TeamId.One);
-            _liveStreamContext.TeamTwoScore = endedGamesets.Count(x => x.WinnerTeamId == TeamId.Two);
+            _liveStreamContext.TeamOneScore = endedGamesets.Count(x => x.WinnerTeamId == TeamId.TeamOne);
+            _liveStreamContext.TeamTwoScore = endedGamesets.Count(x => x.WinnerTeamId == TeamId.TeamTwo);
             _liveStreamContext.EndedGamesets = endedGamesets;
         }
 

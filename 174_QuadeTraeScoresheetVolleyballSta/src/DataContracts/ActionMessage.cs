@@ -85,7 +85,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts
         /// A null value should be displayed to users an indeterminate outcome.
         /// </summary>
         [DataMember(Name = "success", EmitDefaultValue = false)]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Omitted)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
         public bool? Success { get; set; }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts
         /// the end of a rally. Different to <seealso cref="EditedUtc"/> data which indicates a change in the data.
         /// </summary>
         [DataMember(Name = "underReview", EmitDefaultValue = false)]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Omitted)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
         public bool UnderReview { get; set; }
 
         /// <summary>
@@ -213,14 +213,14 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts
         /// but the client need to be able to control to show the system edit.
         /// </summary>
         [DataMember(Name = "system", EmitDefaultValue = false)]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Omitted)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
         public bool IsSystemEdit { get; set; }
 
         /// <summary>
         /// PossibleAction is true for actions which the client can do, given the current state of play.
         /// </summary>
         [DataMember(Name = "possible", EmitDefaultValue = false)]
-        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Omitted)]
+        [JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
         public bool IsPossible { get; set; }
 
         /// <summary>

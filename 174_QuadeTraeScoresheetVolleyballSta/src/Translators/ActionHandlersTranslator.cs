@@ -19,19 +19,19 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
             {
                 case ChallengeReason.Undefined:
                     return DataContracts.ActionQualifierValue.Undefined;
-                case ChallengeReason.Block:
+                case ChallengeReason.BlockTouch:
                     return DataContracts.ActionQualifierValue.BlockTouch;
-                case ChallengeReason.Net:
+                case ChallengeReason.NetTouch:
                     return DataContracts.ActionQualifierValue.NetTouch;
-                case ChallengeReason.ServiceLine:
+                case ChallengeReason.ServiceLineFault:
                     return DataContracts.ActionQualifierValue.ServiceLineFault;
-                case ChallengeReason.CenterLine:
+                case ChallengeReason.CenterLineFault:
                     return DataContracts.ActionQualifierValue.CenterLineFault;
                 case ChallengeReason.Antenna:
                     return DataContracts.ActionQualifierValue.Antenna;
-                case ChallengeReason.Out:
+                case ChallengeReason.BallInOut:
                     return DataContracts.ActionQualifierValue.BallInOut;
-                case ChallengeReason.Floor:
+                case ChallengeReason.FloorTouch:
                     return DataContracts.ActionQualifierValue.FloorTouch;
                 default:
                     return DataContracts.ActionQualifierValue.Undefined;
@@ -39,15 +39,15 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
         }
 
         /// <summary>
-        /// Home and away callers both map to the same team qualifier; which team called is not
+        /// Team one and team two callers both map to the same team qualifier; which team called is not
         /// carried by this value.
         /// </summary>
         public static string GetCallerQualifiers(ChallengeCaller caller)
         {
             switch (caller)
             {
-                case ChallengeCaller.HomeTeam:
-                case ChallengeCaller.AwayTeam:
+                case ChallengeCaller.TeamOne:
+                case ChallengeCaller.TeamTwo:
                     return DataContracts.ActionQualifierValue.Team;
                 case ChallengeCaller.Referee:
                     return DataContracts.ActionQualifierValue.Referee;
@@ -60,11 +60,11 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
         {
             switch (outcome)
             {
-                case ChallengeOutcome.TeamIsRight:
+                case ChallengeOutcome.Successful:
                     return DataContracts.ActionQualifierValue.TeamIsRight;
-                case ChallengeOutcome.TeamIsWrong:
+                case ChallengeOutcome.Unsuccessful:
                     return DataContracts.ActionQualifierValue.TeamIsWrong;
-                case ChallengeOutcome.Inconclusive:
+                case ChallengeOutcome.PictureUnavailable:
                     return DataContracts.ActionQualifierValue.Inconclusive;
                 default:
                     return DataContracts.ActionQualifierValue.Undefined;
@@ -73,7 +73,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
 
         /// <summary>
         /// The score change is expressed relative to the caller, not as home or away. For example,
-        /// a point given to the away team after a home-team call becomes the opposite-team
+        /// a point given to team two after a team-one call becomes the opposite-team
         /// qualifier.
         /// </summary>
         public static string GetScoreChangesQualifiers(ChallengeAction challenge)
@@ -83,21 +83,21 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
             if (challenge.PointOutcome != null)
                 switch (challenge.PointOutcome)
                 {
-                    case ChallengePointOutcome.Confirmed:
+                    case ChallengePointOutcome.Resume:
                         return DataContracts.ActionQualifierValue.ConfirmCurrentScore;
-                    case ChallengePointOutcome.HomeTeam:
-                        // Any caller other than the home team, including the referee, counts as
+                    case ChallengePointOutcome.TeamOne:
+                        // Any caller other than team one, including the referee, counts as
                         // the opposite team here.
-                        return challenge.Caller == ChallengeCaller.HomeTeam
+                        return challenge.Caller == ChallengeCaller.TeamOne
                             ? DataContracts.ActionQualifierValue.AssignScoreToRequestingTeam
                             : DataContracts.ActionQualifierValue.AssignScoreToOppositeTeam;
-                    case ChallengePointOutcome.AwayTeam:
-                        return challenge.Caller == ChallengeCaller.AwayTeam
+                    case ChallengePointOutcome.TeamTwo:
+                        return challenge.Caller == ChallengeCaller.TeamTwo
                             ? DataContracts.ActionQualifierValue.AssignScoreToRequestingTeam
                             : DataContracts.ActionQualifierValue.AssignScoreToOppositeTeam;
-                    case ChallengePointOutcome.Reversed:
+                    case ChallengePointOutcome.ReverseDecision:
                         return DataContracts.ActionQualifierValue.ReverseLastPoint;
-                    case ChallengePointOutcome.Cancelled:
+                    case ChallengePointOutcome.ReplayPoint:
                         return DataContracts.ActionQualifierValue.CancelLastPoint;
                 }
             return DataContracts.ActionQualifierValue.Undefined;

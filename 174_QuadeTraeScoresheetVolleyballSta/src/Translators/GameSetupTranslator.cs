@@ -16,11 +16,11 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
             return new DataContracts.TeamDetail
             {
                 TeamName = source.Name,
-                TeamId = source.StatsEngineId,
+                TeamId = (int)(source.Id.StatsEngineId ?? 0),
                 TeamNickname = source.ShortName,
                 TeamCode = source.ShortCode,
                 IsExhibition = source.IsExhibitionGame,
-                IsHomeCompetitor = source.TeamAdvantage == GameContracts.TeamAdvantage.HomeTeam
+                IsHomeCompetitor = source.TeamAdvantage == GameContracts.TeamAdvantage.Home
             };
         }
 
@@ -46,7 +46,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
         {
             return new DataContracts.Player
             {
-                PersonId = source.IsStatsEnginePerson ? source.Id : 0,
+                PersonId = (int?)source.Id.StatsEngineId ?? 0,
                 Pno = source.Pno,
                 FirstName = source.FirstName,
                 FamilyName = source.LastName,
@@ -68,7 +68,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
         {
             return new DataContracts.TeamOfficial
             {
-                PersonId = source.IsStatsEnginePerson ? source.Id : 0,
+                PersonId = (int?)source.Id.StatsEngineId ?? 0,
                 FirstName = source.FirstName,
                 FamilyName = source.LastName,
                 OfficialType = TranslateTeamOfficialType(source.StaffType)
@@ -93,7 +93,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators
         {
             return officials.Select(official => new DataContracts.Official
             {
-                PersonId = official.IsStatsEnginePerson ? official.Id : 0,
+                PersonId = (int?)official.Id.StatsEngineId ?? 0,
                 FirstName = official.FirstName,
                 FamilyName = official.LastName,
                 NationalityCode = official.NationalityCode,

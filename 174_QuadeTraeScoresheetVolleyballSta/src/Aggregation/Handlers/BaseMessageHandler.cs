@@ -197,15 +197,15 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         }
 
         /// <summary>
-        /// Home maps to team 1, Visiting to team 2, and null or any other value to null.
+        /// TeamOne maps to team 1, TeamTwo to team 2, and null or any other value to null.
         /// </summary>
         protected static int? MapTeamNumber(TeamId? teamId)
         {
             switch (teamId)
             {
-                case TeamId.Home:
+                case TeamId.TeamOne:
                     return 1;
-                case TeamId.Visiting:
+                case TeamId.TeamTwo:
                     return 2;
                 default:
                     return null;

@@ -24,7 +24,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             actionMessage.SubType = ActionSubtype.Pending;
             AddActionMessage(actionMessage);
 
-            Context.CurrentGamesetState = GamesetState.NotStarted;
+            Context.CurrentGamesetState = GamesetState.Initialized;
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             statusActionMessage.SubType = ActionSubtype.Started;
             AddActionMessage(statusActionMessage);
 
-            Context.CurrentGamesetState = GamesetState.InProgress;
+            Context.CurrentGamesetState = GamesetState.Started;
         }
 
         /// <summary>
@@ -135,22 +135,23 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             int teamOneScore, int teamTwoScore)
         {
             // With no ending reason the action carries no qualifiers (null, not an empty list).
-            if (reason == ReasonOfEnding.None)
+            if (reason == ReasonOfEnding.RegularEnd)
                 return null;
 
             var qualifiers = new List<Qualifier>();
 
-            // Every reason other than NormalTimeEnded counts as MaxPointsReached.
-            var qualifierName = reason == ReasonOfEnding.NormalTimeEnded 
-                ? ActionQualifierName.NormalEnd
-                : ActionQualifierName.MaxPointsReached;
+            // A forfeit and an incomplete team have their own qualifiers; any other reason counts as
+            // Default.
+            var qualifierName = reason == ReasonOfEnding.Forfeit ? ActionQualifierName.Forfeit
+                : reason == ReasonOfEnding.IncompleteTeam ? ActionQualifierName.Incomplete
+                : ActionQualifierName.Default;
             qualifiers.Add(new Qualifier(qualifierName, null));
 
             Qualifier teamScoreQualifier;
             Qualifier oppsTeamScoreQualifier;
-            // Scores are named from the loser's side: if Home loses, the team score is team one's
+            // Scores are named from the loser's side: if team one loses, the team score is team one's
             // and the opponent score is team two's; any other loser value takes the reverse order.
-            if (loserTeamId == TeamId.Home)
+            if (loserTeamId == TeamId.TeamOne)
             {
                 teamScoreQualifier = new Qualifier(ActionQualifierName.TeamSetScore, teamOneScore.ToString());
                 oppsTeamScoreQualifier = new Qualifier(ActionQualifierName.OppTeamSetScore, teamTwoScore.ToString());

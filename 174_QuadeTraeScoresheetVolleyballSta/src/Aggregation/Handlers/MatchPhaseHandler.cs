@@ -26,7 +26,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         public void StartPregame(DateTime timeActual)
         {
             // Pregame emits only a Ready status and writes nothing to the action log.
-            Context.GameState = GameState.Pregame;
+            Context.GameState = GameState.SetupCompleted;
 
             var message = CreateBaseActionMessage(ActionType.Status, timeActual, TimeSpan.Zero);
             message.SubType = ActionSubtype.Ready;
@@ -54,7 +54,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
 
             // Remaining sets are closed before the match end action, so their messages reach the
             // feed ahead of it.
-            if (reason != ReasonOfEnding.None)
+            if (reason != ReasonOfEnding.RegularEnd)
             {
                 HandleIrregularMatchEnd(reason, timeActual);
             }
@@ -69,7 +69,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         {
             CreateAndAddMatchEndAction(timeActual, true);
 
-            Context.GameState = GameState.Completed;
+            Context.GameState = GameState.Finalized;
         }
 
         private void CreateAndAddMatchEndAction(DateTime timeActual, bool isConfirmed)
@@ -96,16 +96,15 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             }
 
             var message = CreateBaseActionMessage(ActionType.Status, timeActual, TimeSpan.Zero);
-            message.SubType = isConfirmed ? ActionSubtype.Official : ActionSubtype.Unofficial;
+            message.SubType = isConfirmed ? ActionSubtype.Complete : ActionSubtype.Finished;
 
             AddActionMessage(message);
         }
 
         public void InterruptGame(InterruptionType? interruptionType, DateTime timeActual)
         {
-            // A null type yields Interrupted with no qualifiers. Any value yields
-            // InterruptionBegan.
-            var subtype = interruptionType.HasValue ? ActionSubtype.InterruptionBegan : ActionSubtype.Interrupted;
+            // The subtype is Interrupted; a known type adds its qualifier, a null type none.
+            var subtype = ActionSubtype.Interrupted;
 
             var message = CreateBaseActionMessage(ActionType.Status, timeActual, TimeSpan.Zero);
             message.SubType = subtype;
@@ -119,10 +118,10 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
 
         public void SetScoreReliability(ScoreReliabilityType scoreReliabilityType, DateTime timeActual)
         {
-            // Every value other than Provisional maps to NotProvisional.
-            var subtype = scoreReliabilityType == ScoreReliabilityType.Provisional
-                              ? ActionSubtype.Provisional
-                              : ActionSubtype.NotProvisional;
+            // Every value other than Incorrect maps to Reliable.
+            var subtype = scoreReliabilityType == ScoreReliabilityType.Incorrect
+                              ? ActionSubtype.Unreliable
+                              : ActionSubtype.Reliable;
 
             var message = CreateBaseActionMessage(ActionType.CaptureStatus, timeActual, TimeSpan.Zero);
             message.SubType = subtype;
@@ -206,7 +205,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 _gamesetPhaseHandler.InitializeGameset(gamesetNumber, timeActual);
             }
 
-            if (Context.CurrentGamesetState == GamesetState.NotInitialized)
+            if (Context.CurrentGamesetState == GamesetState.Initialized)
             {
                 _gamesetPhaseHandler.StartGameset(timeActual);
             }

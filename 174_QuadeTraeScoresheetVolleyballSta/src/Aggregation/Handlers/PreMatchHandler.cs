@@ -34,10 +34,10 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         public bool IsSetupReady => _setupMessage != null;
 
         /// <summary>
-        /// Before the game state leaves NotSet, updates only accumulate; SendPreMatchMessages then
+        /// Before the game state leaves NotStarted, updates only accumulate; SendPreMatchMessages then
         /// sends whatever is ready.
         /// </summary>
-        public bool IsGameSetupConfirmed => Context.GameState != GameState.NotSet;
+        public bool IsGameSetupConfirmed => Context.GameState != Domain.Shared.GameState.NotStarted;
 
         public PreMatchHandler(LiveStreamContext context)
             : base(context)

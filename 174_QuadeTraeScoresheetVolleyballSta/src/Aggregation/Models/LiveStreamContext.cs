@@ -80,7 +80,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Mod
             LiveStreamActionIdMap.Clear();
 
             CurrentGamesetNumber = 0;
-            CurrentGamesetState = GamesetState.Ready;
+            CurrentGamesetState = GamesetState.Initialized;
             TeamOneSetScore = 0;
             TeamTwoSetScore = 0;
             TeamOneScore = 0;
@@ -92,8 +92,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Mod
             GameEndTime = null;
             SpectatorCount = null;
             IsCourtExitsMessageRequired = false;
-            // None blocks publishing until a match phase sets a new state.
-            GameState = GameState.None;
+            // NotStarted blocks publishing until a match phase sets a new state.
+            GameState = GameState.NotStarted;
         }
     }
 }

@@ -40,40 +40,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
 
             HandleChallengeOutcome(actionParent, challenge, timeActual);
 
-            LiveStreamAction pointAction = null;
-            // A score change needs both a linked rally action and a scoring team; otherwise only
-            // the outcome is sent.
-            if (challenge.LinkedActionId != Guid.Empty)
-            {
-                if (challenge.ScoringTeamId.HasValue)
-                {
-                    pointAction = _rallyHandler.HandlePointOnLinkedAction(
-                        actionParent,
-                        challenge.LinkedActionId,
-                        challenge.ScoringTeamId.Value,
-                        timeActual);
-                }
-            }
-
-            if (pointAction == null)
-            {
-                return;
-            }
-
-            // When the corrected score forces a court switch, the switch is attached to the new
-            // point; otherwise any existing child of that point, such as an earlier switch, is
-            // deleted.
-            if (challenge.IsCourtSwitchRequired)
-            {
-                _rallyHandler.HandleCourtSwitch(pointAction, timeActual);
-            }
-            else
-            {
-                if (pointAction.ChildActions.Any())
-                {
-                    Delete(pointAction.ChildActions.First().Value, timeActual);
-                }
-            }
+            // A score change lands on the challenged rally's point, which the rally handler
+            // publishes when that rally is updated.
         }
 
         private LiveStreamAction HandleChallengeRequest(ChallengeAction challenge, DateTime timeActual)

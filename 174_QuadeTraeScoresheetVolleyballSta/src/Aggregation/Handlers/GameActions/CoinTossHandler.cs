@@ -59,7 +59,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 resultQualifiers.Add(
                     GetTeamChoiceQualifier(
                         coinTossAction.TeamOneChoice.Value,
-                        coinFlipWonByTeamId == TeamId.One));
+                        coinFlipWonByTeamId == TeamId.TeamOne));
             }
 
             if (coinTossAction.TeamTwoChoice.HasValue)
@@ -67,7 +67,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 resultQualifiers.Add(
                     GetTeamChoiceQualifier(
                         coinTossAction.TeamTwoChoice.Value,
-                        TeamId.Two == coinFlipWonByTeamId));
+                        TeamId.TeamTwo == coinFlipWonByTeamId));
             }
 
             return resultQualifiers;
@@ -84,19 +84,19 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         private ActionQualifierName GetQualifierName(CoinTossOption teamChoice, bool isWinner)
         {
             ActionQualifierName qualifierName;
-            // Serve and Receive share one qualifier pair, and the court sides Left and Right use
+            // Serve and Receive share one qualifier pair, and the court sides LeftSide and RightSide use
             // the other.
             if (teamChoice.In(CoinTossOption.Serve, CoinTossOption.Receive))
             {
                 qualifierName = isWinner
-                    ? ActionQualifierName.ServeOrReceiveWonTossTeam
-                    : ActionQualifierName.ServeOrReceiveLostTossTeam;
+                    ? ActionQualifierName.WinnerChoiceService
+                    : ActionQualifierName.LoserChoiceService;
             }
             else
             {
                 qualifierName = isWinner
-                    ? ActionQualifierName.SideWonTossTeam
-                    : ActionQualifierName.SideLostTossTeam;
+                    ? ActionQualifierName.WinnerChoiceCourt
+                    : ActionQualifierName.LoserChoiceCourt;
             }
 
             return qualifierName;
@@ -106,9 +106,9 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         {
             switch (teamChoice)
             {
-                case CoinTossOption.Left:
+                case CoinTossOption.LeftSide:
                     return "left";
-                case CoinTossOption.Right:
+                case CoinTossOption.RightSide:
                     return "right";
                 case CoinTossOption.Serve:
                     return "serve";

@@ -38,14 +38,14 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 {
                     // Until the workflow is finished nothing is published for a non-regular end;
                     // only the state changes, so a later finished event does all the work.
-                    Context.CurrentGamesetState = GamesetState.EndInProgress;
+                    Context.CurrentGamesetState = GamesetState.Ended;
                     return;
                 }
 
                 // Match score is recounted from ended sets rather than incremented, so replaying
                 // the same action leaves it unchanged, e.g. winners One, Two, One give 2 and 1.
-                Context.TeamOneScore = Context.EndedGamesets.Count(x => x.WinnerTeamId == TeamId.One);
-                Context.TeamTwoScore = Context.EndedGamesets.Count(x => x.WinnerTeamId == TeamId.Two);
+                Context.TeamOneScore = Context.EndedGamesets.Count(x => x.WinnerTeamId == TeamId.TeamOne);
+                Context.TeamTwoScore = Context.EndedGamesets.Count(x => x.WinnerTeamId == TeamId.TeamTwo);
 
                 Context.TeamOneSetScore = gameAction.Score.TeamOneScore;
                 Context.TeamTwoSetScore = gameAction.Score.TeamTwoScore;
@@ -63,12 +63,12 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             if (endGamesetAction.IsWorkflowFinished)
             {
                 _gamesetPhaseHandler.ConfirmGameset(action, timeActual, endGamesetAction.GamesetClock);
-                Context.CurrentGamesetState = GamesetState.End;
+                Context.CurrentGamesetState = GamesetState.Confirmed;
             }
             else
             {
                 _gamesetPhaseHandler.EndGameset(action, timeActual, endGamesetAction.GamesetClock);
-                Context.CurrentGamesetState = GamesetState.EndInProgress;
+                Context.CurrentGamesetState = GamesetState.Ended;
             }
         }
     }

@@ -44,7 +44,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
 
             var teamOneCourtEnter = GetOrAddLiveStreamAction(lineup,
                 ActionType.Court, timeActual);
-            ProcessTeamLineupAction(teamOneCourtEnter, TeamId.One, lineup.TeamOneLineup, timeActual,
+            ProcessTeamLineupAction(teamOneCourtEnter, TeamId.TeamOne, lineup.TeamOneLineup, timeActual,
                 out var hasFirstTeamLineupChanged);
 
             // Team two's court action is linked to team one's, so both teams' lineups stay tied to
@@ -52,7 +52,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             var teamTwoCourtEnter =
                 GetOrAddRelatedTeamAction(teamOneCourtEnter, ActionType.Court, timeActual);
 
-            ProcessTeamLineupAction(teamTwoCourtEnter, TeamId.Two, lineup.TeamTwoLineup, timeActual,
+            ProcessTeamLineupAction(teamTwoCourtEnter, TeamId.TeamTwo, lineup.TeamTwoLineup, timeActual,
                 out var hasSecondTeamLineupChanged);
             // Court-exit messages are needed only when the lineup belongs to the set currently in
             // play, not when an earlier set's lineup is re-sent.
@@ -118,7 +118,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             return false;
         }
 
-        private void HandleFirstSetServe(LiveStreamAction action, TeamId teamId, int firstServerId,
+        private void HandleFirstSetServe(LiveStreamAction action, TeamId teamId, long firstServerId,
             DateTime timeActual)
         {
             var result = _sharedActionAggregator.GetSharedValue(Context.FixtureId);

@@ -49,7 +49,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 return;
             }
 
-            if (medicalAssistanceAction.MedicalAssistanceType == MedicalAssistanceType.Timeout)
+            if (medicalAssistanceAction.MedicalAssistanceType == MedicalAssistanceType.MedicalTimeout)
             {
                 var medicalTimeout = (MedicalTimeoutAction) medicalAssistanceAction;
 
@@ -59,7 +59,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 {
                     var liveStreamActionId = HandleMedicalTimeout(medicalTimeout, timeActual);
 
-                    _liveStreamActionIdAndTypeMap[liveStreamActionId] = MedicalAssistanceType.Timeout;
+                    _liveStreamActionIdAndTypeMap[liveStreamActionId] = MedicalAssistanceType.MedicalTimeout;
                 }
 
                 if (gameAction.IsWorkflowFinished)
@@ -78,7 +78,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                     (RecoveryInterruptionAction) medicalAssistanceAction,
                     timeActual);
 
-                _liveStreamActionIdAndTypeMap[liveStreamActionId] = MedicalAssistanceType.OnCourt;
+                _liveStreamActionIdAndTypeMap[liveStreamActionId] = MedicalAssistanceType.RecoveryInterruption;
             }
         }
 
@@ -166,7 +166,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 return;
             }
 
-            if (type == MedicalAssistanceType.Timeout)
+            if (type == MedicalAssistanceType.MedicalTimeout)
             {
                 if (!_medicalAssistanceActionMessages.TryGetValue(liveStreamId, out var medicalEvents))
                 {

@@ -38,20 +38,22 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             // The serve is written first and always, so even a rally without a winner still
             // appears on the feed.
             var serveAction = HandleServe(rally, timeActual);
-            if (!rally.WinnerTeamId.HasValue)
+            if (rally.Point == null)
                 return;
             // A linked action means the point was settled by a protest or challenge, so its
-            // outcome may override the rally winner.
-            var pointAction = rally.LinkedActionId != Guid.Empty
-                ? HandlePointOnLinkedAction(serveAction, rally.LinkedActionId, rally.WinnerTeamId.Value, timeActual)
-                : HandlePoint(serveAction, rally.WinnerTeamId.Value, timeActual);
+            // outcome may override the rally winner. It is the action that disabled the rally, or
+            // else the last one that modified its point.
+            var linkedActionId = rally.DisabledByActionId ?? rally.Point.ModifiedByActions.Keys.LastOrDefault();
+            var pointAction = linkedActionId != Guid.Empty
+                ? HandlePointOnLinkedAction(serveAction, linkedActionId, rally.Point.WinnerTeamId, timeActual)
+                : HandlePoint(serveAction, rally.Point.WinnerTeamId, timeActual);
             // Null means the rally no longer scores: the linked outcome removed it, or the linked
             // action is neither a protest nor a challenge.
             if (pointAction == null)
                 return;
             // Handlers are replayed on edits, so a court switch recorded earlier must be removed
             // once it is no longer required.
-            if (!rally.IsCourtSwitchRequired)
+            if (_sharedActionAggregator.GetSharedValue(Context.FixtureId).ActionLog.GetNextGameAction(rally.Id) is not CourtSwitchAction)
             {
                 // The only child a point ever gets here is the court switch, so the first child is
                 // taken as that switch.
@@ -71,7 +73,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             var sharedValue = _sharedActionAggregator.GetSharedValue(Context.FixtureId);
             var rallyAction = GetOrAddLiveStreamAction(rally, ActionType.Serve, timeActual);
             rallyAction.ActionSubtype = ActionSubtype.None;
-            rallyAction.Pno = sharedValue.Setup.GetPlayerPnoById(rally.ServerId);
+            rallyAction.Pno = sharedValue.Setup.GetPlayerPnoById(rally.Serve.ServerId);
             rallyAction.TeamNumber = MapTeamNumber(rally.ServingTeam);
             if (LiveStreamActionLog.Update(rallyAction))
                 AddActionMessage(rallyAction);
@@ -114,8 +116,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         }
 
         /// <summary>
-        /// An allowed protest voids the rally entirely; a lose-point outcome awards the point to
-        /// the scoring team recorded on the protest.
+        /// A replayed rally is voided entirely; a reversed decision awards the point to the team
+        /// opposite the rally winner.
         /// </summary>
         private LiveStreamAction HandleProtestPoint(ProtestAction protest,
             LiveStreamAction serveAction,
@@ -126,18 +128,14 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             {
                 switch (protest.ProtestOutcome.Value)
                 {
-                    case ProtestOutcome.Allowed:
+                    case ProtestOutcome.ReplayRally:
                         // The mapping for the protested action is dropped before the serve is
                         // deleted, so later lookups cannot reach the removed feed action.
                         LiveStreamActionIdMap.Remove(protest.ProtestedActionId);
                         Delete(serveAction.Id, timeActual);
                         return null;
-                    case ProtestOutcome.ProtesteeTeamLosePoint:
-                        // Without a scoring team, this outcome falls through to the rally's own
-                        // winner.
-                        if (protest.ScoringTeamId.HasValue)
-                            return HandlePoint(serveAction, protest.ScoringTeamId.Value, timeActual);
-                        break;
+                    case ProtestOutcome.ReverseDecision:
+                        return HandlePoint(serveAction, winnerTeamId.GetOppositeTeam(), timeActual);
                 }
             }
             // Reached when there is no outcome yet, or the outcome changes nothing about who
@@ -146,8 +144,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         }
 
         /// <summary>
-        /// Home and Away name the team outright; Challenger is taken as the team opposite the rally
-        /// winner; NoPoint voids the rally.
+        /// TeamOne and TeamTwo name the team outright; ReverseDecision is taken as the team opposite
+        /// the rally winner; ReplayPoint voids the rally.
         /// </summary>
         private LiveStreamAction HandleChallengePoint(ChallengeAction challenge,
             LiveStreamAction serveAction,
@@ -158,15 +156,14 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
             {
                 switch (challenge.PointOutcome.Value)
                 {
-                    case ChallengePointOutcome.Home:
-                        return HandlePoint(serveAction, TeamId.HomeTeam, timeActual);
-                    case ChallengePointOutcome.Away:
-                        return HandlePoint(serveAction, TeamId.AwayTeam, timeActual);
-                    case ChallengePointOutcome.Challenger:
-                        // Example: if the rally winner is the home team, the point goes to the
-                        // away team.
+                    case ChallengePointOutcome.TeamOne:
+                        return HandlePoint(serveAction, TeamId.TeamOne, timeActual);
+                    case ChallengePointOutcome.TeamTwo:
+                        return HandlePoint(serveAction, TeamId.TeamTwo, timeActual);
+                    case ChallengePointOutcome.ReverseDecision:
+                        // Example: if the rally winner is team one, the point goes to team two.
                         return HandlePoint(serveAction, winnerTeamId.GetOppositeTeam(), timeActual);
-                    case ChallengePointOutcome.NoPoint:
+                    case ChallengePointOutcome.ReplayPoint:
                         LiveStreamActionIdMap.Remove(challenge.ChallengedActionId);
                         Delete(serveAction.Id, timeActual);
                         return null;

@@ -51,12 +51,12 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
                 if (sanctionAction.ChildActions.ContainsKey(ActionType.Substitution))
                     Delete(sanctionAction.ChildActions[ActionType.Substitution], timeActual);
             }
-            // Sanctions without a scoring team award no point. Unlike the rally handler, an
-            // existing point or court switch is not removed here.
-            if (!sanction.ScoringTeamId.HasValue)
+            // Sanctions without a point award none. Unlike the rally handler, an existing point or
+            // court switch is not removed here.
+            if (sanction.Point == null)
                 return;
-            var pointAction = HandlePoint(sanctionAction, sanction.ScoringTeamId.Value, timeActual);
-            if (sanction.IsCourtSwitchRequired)
+            var pointAction = HandlePoint(sanctionAction, sanction.Point.AwardedTo, timeActual);
+            if (_sharedActionAggregator.GetSharedValue(Context.FixtureId).ActionLog.GetNextGameAction(sanction.Id) is CourtSwitchAction)
                 HandleCourtSwitch(pointAction, timeActual);
         }
         

@@ -41,7 +41,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
         {
             switch (type)
             {
-                case TimeoutType.Facultative:
+                case TimeoutType.Team:
                     return ActionSubtype.Facultative;
                 case TimeoutType.Technical:
                     return ActionSubtype.Technical;

@@ -8,15 +8,15 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
     /// </summary>
     public class SubstitutionLiveStreamContainer
     {
-        public int PlayerOutId { get; set; }
+        public long PlayerOutId { get; set; }
         /// <summary>
         /// Nullable so it can be compared directly with the scoresheet item's nullable incoming
         /// player.
         /// </summary>
-        public int? PlayerInId { get; set; }
+        public long? PlayerInId { get; set; }
         public LiveStreamAction SubstitutionAction { get; set; }
 
-        public SubstitutionLiveStreamContainer(int playerOutId, int? playerInId,
+        public SubstitutionLiveStreamContainer(long playerOutId, long? playerInId,
             LiveStreamAction substitutionAction)
         {
             PlayerOutId = playerOutId;

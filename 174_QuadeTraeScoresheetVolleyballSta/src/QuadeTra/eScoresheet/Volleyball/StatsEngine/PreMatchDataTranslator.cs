@@ -224,8 +224,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
         {
             switch (discipline)
             {
-                case DataContracts.Discipline.Outdoor:
-                    return DiscType.Outdoor;
+                case DataContracts.Discipline.Snow:
+                    return DiscType.Snow;
                 case DataContracts.Discipline.Beach:
                     return DiscType.Beach;
                 case DataContracts.Discipline.Indoor:
@@ -241,24 +241,24 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
         {
             switch (staffType)
             {
-                case DataContracts.OfficialType.First:
-                    return OfficialType.First;
-                case DataContracts.OfficialType.Second:
-                    return OfficialType.Second;
-                case DataContracts.OfficialType.Score:
-                    return OfficialType.Score;
-                case DataContracts.OfficialType.Lineswoman1:
-                    return OfficialType.Lineswoman1;
-                case DataContracts.OfficialType.Lineswoman2:
-                    return OfficialType.Lineswoman2;
-                case DataContracts.OfficialType.Lineswoman3:
-                    return OfficialType.Lineswoman3;
-                case DataContracts.OfficialType.Lineswoman4:
-                    return OfficialType.Lineswoman4;
-                case DataContracts.OfficialType.RefereeCoordinator:
-                    return OfficialType.RefereeCoordinator;
-                case DataContracts.OfficialType.OfficialObserver:
-                    return OfficialType.OfficialObserver;
+                case DataContracts.OfficialType.FirstReferee:
+                    return OfficialType.FirstReferee;
+                case DataContracts.OfficialType.SecondReferee:
+                    return OfficialType.SecondReferee;
+                case DataContracts.OfficialType.Scorer:
+                    return OfficialType.Scorer;
+                case DataContracts.OfficialType.FirstLineJudge:
+                    return OfficialType.FirstLineJudge;
+                case DataContracts.OfficialType.SecondLineJudge:
+                    return OfficialType.SecondLineJudge;
+                case DataContracts.OfficialType.ThirdLineJudge:
+                    return OfficialType.ThirdLineJudge;
+                case DataContracts.OfficialType.FourthLineJudge:
+                    return OfficialType.FourthLineJudge;
+                case DataContracts.OfficialType.Assistant:
+                    return OfficialType.Assistant;
+                case DataContracts.OfficialType.Challenge:
+                    return OfficialType.Challenge;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(staffType), staffType, null);
             }
@@ -271,7 +271,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
         }
 
         /// <summary>
-        /// The two international recording roles both map to Staff. The assistant maps to Reserved.
+        /// The head coach and coach both map to Coach. The assistant coach maps to AssistantCoach.
         /// Any other type throws, so a new source type fails the translation until it is added
         /// here.
         /// </summary>
@@ -279,11 +279,11 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
         {
             switch (source)
             {
-                case DataContracts.TeamStaffType.RecordingInternational1:
-                case DataContracts.TeamStaffType.RecordingInternational2:
-                    return TeamMemberType.Staff;
-                case DataContracts.TeamStaffType.RecordingAssistant:
-                    return TeamMemberType.Reserved;
+                case DataContracts.TeamStaffType.HeadCoach:
+                case DataContracts.TeamStaffType.Coach:
+                    return TeamMemberType.Coach;
+                case DataContracts.TeamStaffType.AssistantCoach:
+                    return TeamMemberType.AssistantCoach;
                 case DataContracts.TeamStaffType.Captain:
                     return TeamMemberType.Captain;
                 default:
@@ -295,8 +295,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
         {
             switch (source)
             {
-                case DataContracts.PlayingPosition.OppositeHitter:
-                    return PlayingPosition.OppositeHitter;
+                case DataContracts.PlayingPosition.Opposite:
+                    return PlayingPosition.Opposite;
                 case DataContracts.PlayingPosition.OutsideHitter:
                     return PlayingPosition.OutsideHitter;
                 case DataContracts.PlayingPosition.MiddleBlocker:
@@ -305,8 +305,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
                     return PlayingPosition.Setter;
                 case DataContracts.PlayingPosition.Libero:
                     return PlayingPosition.Libero;
-                case DataContracts.PlayingPosition.RightSideHitter:
-                    return PlayingPosition.RightSideHitter;
+                case DataContracts.PlayingPosition.Universal:
+                    return PlayingPosition.Universal;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(source), source, null);
             }
@@ -487,8 +487,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
                 // missing gender, instead of throwing.
                 switch (gender)
                 {
-                    case DataContracts.Gender.Unknown:
-                        return LocalStorage.PreGameData.Gender.Unknown;
+                    case DataContracts.Gender.Mixed:
+                        return LocalStorage.PreGameData.Gender.Mixed;
                     case DataContracts.Gender.Male:
                         return LocalStorage.PreGameData.Gender.Male;
                     case DataContracts.Gender.Female:

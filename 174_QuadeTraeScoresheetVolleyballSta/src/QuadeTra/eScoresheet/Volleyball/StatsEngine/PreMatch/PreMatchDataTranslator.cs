@@ -457,19 +457,19 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.PreMatch
         }
 
         /// <summary>
-        /// Unknown or unset genders map to Unspecified instead of throwing, unlike the other enum
+        /// Unknown or unset genders map to null instead of throwing, unlike the other enum
         /// translations here.
         /// </summary>
-        private static Gender GetGender(DataContracts.Gender gender)
+        private static Gender? GetGender(DataContracts.Gender? gender)
         {
             switch (gender)
             {
                 case DataContracts.Gender.Male:
-                    return Gender.Men;
+                    return Gender.Male;
                 case DataContracts.Gender.Female:
-                    return Gender.Women;
+                    return Gender.Female;
                 default:
-                    return Gender.Unspecified;
+                    return null;
             }
         }
     }
