@@ -15,6 +15,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Threading.Tasks;
+using License = QuadeTra.eScoresheet.Volleyball.Licensing.Models.License;
+using LocalGame = QuadeTra.eScoresheet.Volleyball.LocalStorage.LocalGame;
 
 namespace QuadeTra.eScoresheet.Volleyball.Licensing.Services
 {
