@@ -47,19 +47,9 @@ public class SystemChecksHandler : ISystemChecksHandler
 
         // For eScoresheetLive we want to include all tests and if needed trim them down per app offering
         var defaultPreMatchTestSettings = new PreMatchTestsSettings(
-            useNetworkTest: true,
-            includeSpectranetLatencyTest: true,
-            includeInVenueFeedTest: _liveStatsEnvironment.Configuration.IsInVenueFeedEnabled,
-            includeGlobalConfigurationFileTest: true,
-            includeSpectranetConnectivityTest: true,
-            includeGenericDataFeedTest: _liveStatsEnvironment.Configuration.IsDataWareHouseLiveStreamEnabled,
-            includeDataBackupTest: true,
-            includeDataSyncTest: true,
-            includeAuthenticationTest: true,
-            includeMatchringDatabaseLockedTest: true,
-            includeRosterImportTest: true,
-            includeVersionTest: true,
-            remoteDataHeartbeatTestSettings: remoteDataHeartbeatTestSettings);
+            RunInVenueFeedConnectivityTest: _liveStatsEnvironment.Configuration.IsInVenueFeedEnabled,
+            RunLiveStreamConnectivityTest: _liveStatsEnvironment.Configuration.IsDataWareHouseLiveStreamEnabled,
+            RemoteDataHeartbeatTestSettings: remoteDataHeartbeatTestSettings);
 
         // Tests are per fixture: an existing set for this fixture is returned and these settings
         // only apply when it is first created.

@@ -4,6 +4,8 @@ using QuadeTra.eScoresheet.Volleyball.LocalStorage;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.EventArgs;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
+using GameState = QuadeTra.LiveStats.Models.GameState;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.ExistingGames;
 
@@ -38,7 +40,7 @@ public class ExistingGamesService : IExistingGamesService
     }
 
     private void HandleSetupConfirmed(object sender, SetupConfirmedEventArgs @event)
-        => UpdateGame(@event, localGame => { localGame.GameState = GameState.Setup.ToString(); });
+        => UpdateGame(@event, localGame => { localGame.GameState = GameState.SetupCompleted; });
 
     private void HandleGameDetailsUpdated(object sender, GameDetailsUpdatedEventArgs @event)
         => UpdateGame(@event, localGame =>
@@ -62,13 +64,13 @@ public class ExistingGamesService : IExistingGamesService
         });
 
     private void HandleMatchStarted(object sender, MatchStartedEventArgs @event)
-        => UpdateGame(@event, localGame => { localGame.GameState = GameState.Started.ToString(); });
+        => UpdateGame(@event, localGame => { localGame.GameState = GameState.InProgress; });
 
     private void HandleMatchEnded(object sender, MatchEndedEventArgs @event)
-        => UpdateGame(@event, localGame => { localGame.GameState = GameState.Ended.ToString(); });
+        => UpdateGame(@event, localGame => { localGame.GameState = GameState.Finished; });
 
     private void HandleMatchFinalized(object sender, BaseEventArgs @event)
-        => UpdateGame(@event, localGame => { localGame.GameState = GameState.Finalised.ToString(); });
+        => UpdateGame(@event, localGame => { localGame.GameState = GameState.Finalized; });
 
     private void UpdateGame(BaseEventArgs eventArgs, Action<LocalGame> action)
     {

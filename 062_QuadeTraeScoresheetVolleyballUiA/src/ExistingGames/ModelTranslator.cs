@@ -8,6 +8,7 @@ using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Hubs.Game.Models;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using GameState = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.GameState;
+using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.ExistingGames;
 
@@ -30,9 +31,6 @@ public static class ModelTranslator
         // Sport data may be missing, which is why Court is read through a null-conditional.
         var localGameData = localGame.GetSportData<GameData>();
 
-        // The return value is ignored; when no state can be read, the out value is the enum
-        // default.
-        localGame.TryGetGameState(out LocalStorage.GameState localStorageGameState);
 
         return new ExistingGame
         {
@@ -43,7 +41,7 @@ public static class ModelTranslator
             Court = localGameData?.Court,
             TeamOne = localGame.TeamOneName,
             TeamTwo = localGame.TeamTwoName,
-            GameState = Translate(localStorageGameState),
+            GameState = Translate(localGame.GameState),
             GameKind = Translate(localGame.GameKind),
             ApplicationVersion = localGame.ApplicationVersion
         };
@@ -53,28 +51,28 @@ public static class ModelTranslator
     /// Any storage state added later has no match here and throws, failing the whole list
     /// enumeration.
     /// </summary>
-    private static GameState Translate(LocalStorage.GameState localStorageGameState)
+    private static GameState Translate(LiveStats.Models.GameState localStorageGameState)
     {
         return localStorageGameState switch
         {
-            LocalStorage.GameState.NotStarted => GameState.NotStarted,
-            LocalStorage.GameState.SetupCompleted => GameState.SetupCompleted,
-            LocalStorage.GameState.InProgress => GameState.InProgress,
-            LocalStorage.GameState.Finished => GameState.Finished,
-            LocalStorage.GameState.Finalized => GameState.Finalized,
+            LiveStats.Models.GameState.NotStarted => GameState.NotStarted,
+            LiveStats.Models.GameState.SetupCompleted => GameState.SetupCompleted,
+            LiveStats.Models.GameState.InProgress => GameState.InProgress,
+            LiveStats.Models.GameState.Finished => GameState.Finished,
+            LiveStats.Models.GameState.Finalized => GameState.Finalized,
             _ => throw new ArgumentOutOfRangeException(nameof(localStorageGameState), localStorageGameState, null)
         };
     }
     
     /// <summary>
-    /// Only Official and Training are mapped; any other kind throws ArgumentOutOfRangeException.
+    /// Only Remote and Manual are mapped; any other kind throws ArgumentOutOfRangeException.
     /// </summary>
     private static GameKind Translate(LiveStats.Models.GameKind gameKind)
     {
         return gameKind switch
         {
-            LiveStats.Models.GameKind.Official => GameKind.Official,
-            LiveStats.Models.GameKind.Training => GameKind.Training,
+            LiveStats.Models.GameKind.Remote => GameKind.Remote,
+            LiveStats.Models.GameKind.Manual => GameKind.Manual,
             _ => throw new ArgumentOutOfRangeException(nameof(gameKind), gameKind, null)
         };
     }

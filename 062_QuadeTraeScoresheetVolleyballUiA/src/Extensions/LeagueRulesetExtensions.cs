@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Common.Ruleset;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Ruleset;
+using Ruleset = QuadeTra.eScoresheet.Volleyball.Domain.Shared.Common.Ruleset.Ruleset;
+using VolleyballDiscipline = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Ruleset.VolleyballDiscipline;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Extensions;
 

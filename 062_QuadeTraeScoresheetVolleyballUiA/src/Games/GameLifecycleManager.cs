@@ -45,6 +45,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
     using Microsoft.Extensions.Logging;
 
     using Serilog.Context;
+    using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
 
     public class GameLifecycleManager : IGameLifecycleManager, IPreMatchTestsRunnerHandler
     {
@@ -215,7 +216,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
 
             // Only live-feed matches need a valid stream key at open time. Training and manual
             // matches store their fixture id as the stream key and skip authentication.
-            if (localGame.GameKind == GameKind.LiveFeed)
+            if (localGame.GameKind == GameKind.Remote)
             {
                 await _authenticationService.ReAuthenticate(localGame.StreamKey, correlationId, cancellationToken);
             }
@@ -240,14 +241,14 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
             {
                 FixtureId = prematchData.FixtureId,
                 StreamKey = streamKey,
-                GameKind = GameKind.LiveFeed,
+                GameKind = GameKind.Remote,
                 LastUpdatedAtUtc = DateTime.UtcNow,
                 ApplicationVersion = _applicationMetadata.VersionInfo.FullVersion,
                 CompetitionName = prematchData.Setup?.Competition?.Name?.Local,
                 ScheduledDate = prematchData.Setup?.Match?.ScheduledTimeUtc,
                 TeamOneName = prematchData.Setup?.TeamOne?.Name?.Local,
                 TeamTwoName = prematchData.Setup?.TeamTwo?.Name?.Local,
-                GameState = GameState.NotStarted.ToString(),
+                GameState = QuadeTra.LiveStats.Models.GameState.NotStarted,
                 SetupDataVersion = "v2"
             };
             localGame.SetSetupData(prematchData.Setup);
@@ -414,7 +415,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
         /// <exception cref="InvalidOperationException">If the game with <paramref name="cmd"/>'s fixture ID is not opened.</exception>
         private async Task SendCommand(Command cmd)
         {
-            cmd.ArgumentNotNull(nameof(cmd));
+            Guard.ArgumentNotNull(cmd, nameof(cmd));
 
             if (!IsGameOpened(cmd.FixtureId))
             {
@@ -449,14 +450,14 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
             {
                 FixtureId = fixtureId,
                 StreamKey = fixtureId,
-                GameKind = GameKind.Training,
+                GameKind = GameKind.Manual,
                 LastUpdatedAtUtc = DateTime.UtcNow,
                 ApplicationVersion = _applicationMetadata.VersionInfo.FullVersion,
                 CompetitionName = gameDetails.GameDetails.CompetitionName,
                 ScheduledDate = gameDetails.GameDetails.ScheduledOn,
                 TeamOneName = teamDetails.TeamOneDetails.Name,
                 TeamTwoName = teamDetails.TeamTwoDetails.Name,
-                GameState = GameState.InProgressSetup.ToString(),
+                GameState = QuadeTra.LiveStats.Models.GameState.SetupCompleted,
                 SetupDataVersion = "v2"
             };
             localGame.SetSetupData(gameSetup);
@@ -464,7 +465,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
             _localGameRepository.Store(localGame);
             
             // The generated events are stored before the game is opened, so opening replays them
-            // and the training match starts already past setup, as InProgressSetup records.
+            // and the training match starts already past setup, as SetupCompleted records.
             _eventStore.Store(fixtureId, trainingGameEvents);
             _existingGamesNotifier.NotifyGamesUpdated();
 
@@ -484,14 +485,14 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
             {
                 FixtureId = manualGameFixtureId,
                 StreamKey = manualGameFixtureId,
-                GameKind = GameKind.Training,
+                GameKind = GameKind.Manual,
                 LastUpdatedAtUtc = DateTime.UtcNow,
                 ApplicationVersion = _applicationMetadata.VersionInfo.FullVersion,
                 CompetitionName = prematchData.Setup?.Competition?.Name?.Local,
                 ScheduledDate = prematchData.Setup?.Match?.ScheduledTimeUtc,
                 TeamOneName = prematchData.Setup?.TeamOne?.Name?.Local,
                 TeamTwoName = prematchData.Setup?.TeamTwo?.Name?.Local,
-                GameState = GameState.NotStarted.ToString(),
+                GameState = QuadeTra.LiveStats.Models.GameState.NotStarted,
                 SetupDataVersion = "v2"
             };
             // This overload receives the whole prematch data, whereas the live-feed path passes
@@ -516,7 +517,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games
                 FixtureId = fixtureId,
                 StreamKey = fixtureId,
                 LastUpdatedAtUtc = DateTime.UtcNow,
-                GameKind = GameKind.Training,
+                GameKind = GameKind.Manual,
                 ApplicationVersion = _applicationMetadata.VersionInfo.FullVersion,
                 SetupDataVersion = "v2"
             };

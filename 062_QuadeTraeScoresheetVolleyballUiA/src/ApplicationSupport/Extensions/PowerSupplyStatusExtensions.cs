@@ -14,7 +14,7 @@ public static class PowerSupplyStatusExtensions
         return new PowerSupplyStatus
         {
             HasBattery = powerSupplyStatus.HasBattery,
-            IsOnMainsPower = powerSupplyStatus.PowerSource == PowerSource.Mains,
+            IsOnMainsPower = powerSupplyStatus.PowerSource == PowerSource.Ac,
             BatteryPercentage = powerSupplyStatus.RemainingBatteryChargePercent
         };
     }

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models;
 using QuadeTra.LiveStats.Hubs.Game.Models;
+using GameState = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.GameState;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.ExistingGames.Models;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging;
 using QuadeTra.LiveStats.Core;

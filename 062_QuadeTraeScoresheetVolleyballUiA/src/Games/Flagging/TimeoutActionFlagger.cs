@@ -1,7 +1,7 @@
 #region
 
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
+using static QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Ruleset.Timeout;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators;

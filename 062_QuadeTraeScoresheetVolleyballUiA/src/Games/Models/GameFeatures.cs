@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Api.Entities;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models
 {

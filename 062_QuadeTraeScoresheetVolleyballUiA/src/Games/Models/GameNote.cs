@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.DataContracts.ValueObjects;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
-using QuadeTra.eScoresheet.Volleyball.Domain.Shared.ActionLogs;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Providers;
 using QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V2;
 using QuadeTra.eScoresheet.Volleyball.LocalStorage.Providers;
@@ -18,6 +17,10 @@ using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Hubs.Game.Models;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using GameState = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.GameState;
+using GameFeatures = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.GameFeatures;
+using Player = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Player;
+using Official = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Official;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Services
 {

@@ -13,6 +13,8 @@ using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Synchronization.Time;
 using TeamAdvantage = QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameSetup.TeamAdvantage;
+using Ruleset = QuadeTra.eScoresheet.Volleyball.Domain.Shared.Common.Ruleset.Ruleset;
+using VolleyballDiscipline = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Ruleset.VolleyballDiscipline;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Training;
 
@@ -104,7 +106,7 @@ public class TrainingGameGenerator
             LongCode = "SP",
             CountryCode = "LTU",
             Color = "#0146AE",
-            TeamAdvantage = Domain.Shared.GameSetup.TeamAdvantage.A,
+            TeamAdvantage = Domain.Shared.GameSetup.TeamAdvantage.Home,
             Staff =
             [
                 new Staff
@@ -114,8 +116,8 @@ public class TrainingGameGenerator
                     Id = NextPersonId(),
                     FirstName = GenerateFirstname(),
                     LastName = GenerateLastname(),
-                    StaffType = StaffType.HeadCoach,
-                    TeamId = TeamAdvantage.A.Translate<Domain.Shared.TeamId>(),
+                    StaffType = StaffType.Coach,
+                    TeamId = Domain.Shared.TeamId.TeamOne,
                     NationalityCode = "LTU"
 
                 }
@@ -131,7 +133,7 @@ public class TrainingGameGenerator
             LongCode = "BB",
             CountryCode = "LAT",
             Color = "#CD1141",
-            TeamAdvantage = Domain.Shared.GameSetup.TeamAdvantage.B,
+            TeamAdvantage = Domain.Shared.GameSetup.TeamAdvantage.Away,
             Staff =
             [
                 new Staff
@@ -139,8 +141,8 @@ public class TrainingGameGenerator
                     Id = NextPersonId(),
                     FirstName = GenerateFirstname(),
                     LastName = GenerateLastname(),
-                    StaffType = StaffType.HeadCoach,
-                    TeamId = TeamAdvantage.B.Translate<Domain.Shared.TeamId>(),
+                    StaffType = StaffType.Coach,
+                    TeamId = Domain.Shared.TeamId.TeamTwo,
                     NationalityCode = "LAT"
 
                 }
@@ -224,7 +226,7 @@ public class TrainingGameGenerator
                 Id = possiblePlayerIdType,
                 FirstName = GenerateFirstname(),
                 LastName = GenerateLastname(),
-                OfficialType = OfficialType.Referee,
+                OfficialType = OfficialType.FirstReferee,
                 IsSelected = true,
                 NationalityCode = "LTU"
             }
@@ -259,7 +261,7 @@ public class TrainingGameGenerator
         var teamTwoCaptain = teamTwoPlayers.First(x => x.Captain).Id;
 
         var coinTossAddedEvent = new CoinTossAddedEvent(
-            CoinTossType.HomeTeamCaptainCall,
+            CoinTossType.Initial,
             1,
             teamOneCaptain.LiveStatsId,
             teamTwoCaptain.LiveStatsId);

@@ -297,7 +297,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         /// Maps any source with a registered map to T; a source with no map to T throws at runtime.
         /// Other maps use this from inside their own expressions.
         /// </summary>
-        public static T Translate<T>(object source)
+        public static T Translate<T>(this object source)
         {
             return Mapper.Map<T>(source);
         }
@@ -306,7 +306,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         /// Maps the team details and then sets TeamId, which the TeamDetails map leaves unset.
         /// Players are still not filled.
         /// </summary>
-        public static QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Team Translate(GameSetup.TeamDetails source, TeamId teamId)
+        public static QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Team Translate(this GameSetup.TeamDetails source, TeamId teamId)
         {
             var team = Mapper.Map<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Team>(source);
             team.TeamId = teamId;
@@ -317,7 +317,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         /// Translates one engine action and appends the flags of the matching updated action, so
         /// flags set in the UI survive a fresh translation.
         /// </summary>
-        public static QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction Translate(QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.GameAction action, List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> updatedGameActions)
+        public static QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction Translate(this QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.GameAction action, List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> updatedGameActions)
         {
             var retVal = Mapper.Map<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction>(action);
             // SingleOrDefault throws if updatedGameActions holds two entries with this action's
@@ -332,7 +332,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
             }
             return retVal;
         }
-        public static QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction Translate(IGameAction action, List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> updatedGameActions)
+        public static QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction Translate(this IGameAction action, List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> updatedGameActions)
         {
             // Mapping through the interface relies on the runtime type of action having a map to
             // the UI GameAction; AutoMapper resolves it from the object, not the declared type.
@@ -350,7 +350,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         /// Translates a whole keyed action list in its enumeration order and carries over flags
         /// from updated actions by Id.
         /// </summary>
-        public static List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> Translate(KeyedList<Guid, QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.GameAction> actions, List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> updatedGameActions)
+        public static List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> Translate(this KeyedList<Guid, QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.GameAction> actions, List<QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging.GameAction> updatedGameActions)
         {
             // Each action goes through the plain generic Translate, so the GameAction map, its
             // AfterMap user flag and the derived action maps all apply before updated flags are

@@ -9,6 +9,10 @@ using V2 = QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V2;
 using Official = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Official;
 using OfficialType = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.OfficialType;
 using Gender = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Gender;
+using GameDetails = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.GameDetails;
+using Staff = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.Staff;
+using StaffType = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.StaffType;
+using TeamAdvantage = QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup.TeamAdvantage;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
 {
@@ -73,9 +77,9 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
                 return new Models.Setup.Team()
                 {
                     TeamId = teamId,
-                    TeamAdvantage = teamId == TeamId.Team1
-                        ? TeamAdvantage.Advantage
-                        : TeamAdvantage.Disadvantage
+                    TeamAdvantage = teamId == TeamId.TeamOne
+                        ? TeamAdvantage.Home
+                        : TeamAdvantage.Away
                 };
             }
 
@@ -88,12 +92,12 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
                 ShortCode = team.ShortCode?.Local ?? string.Empty,
                 CountryCode = TranslateCountryToIocCode(team.Country) ?? string.Empty,
                 Color = team.Color,
-                TeamAdvantage = team.IsHomeCompetitor ? TeamAdvantage.Advantage : TeamAdvantage.Disadvantage,
+                TeamAdvantage = team.IsHomeCompetitor ? TeamAdvantage.Home : TeamAdvantage.Away,
                 IsExhibitionGame = team.IsExhibition,
                 OverallRecord = TranslateTeamRecord(team.CompetitionStatistics),
                 ConferenceRecord = TranslateTeamRecord(team.ConferenceStatistics),
                 Players = team.Players.Select(x => TranslatePlayer(x, teamId)).ToArray(),
-                Staff = team.Members.Where(x => x.MemberType == V2.TeamMemberType.Staff).Select(x => TranslateTeamMember(x, teamId)).ToArray()
+                Staff = team.Members.Where(x => x.MemberType == V2.TeamMemberType.Coach).Select(x => TranslateTeamMember(x, teamId)).ToArray()
             };
         }
 
@@ -120,7 +124,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         /// Converts back for storage. Only names and type are written; id and nationality are not
         /// set on the stored official.
         /// </summary>
-        public static V2.Official[] TranslateOfficials(List<Domain.Shared.GameSetup.Official> officials)
+        public static V2.Official[] TranslateOfficials(this List<Domain.Shared.GameSetup.Official> officials)
         {
             // Throws if the list is null, unlike the reverse direction.
             return officials.Select(official => new V2.Official()
@@ -243,9 +247,9 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         {
             return playingPosition switch
             {
-                V2.PlayingPosition.Outside => Models.Setup.PlayingPosition.OutsideHitter,
+                V2.PlayingPosition.OutsideHitter => Models.Setup.PlayingPosition.OutsideHitter,
                 V2.PlayingPosition.Libero => Models.Setup.PlayingPosition.Libero,
-                V2.PlayingPosition.Middle => Models.Setup.PlayingPosition.MiddleBlocker,
+                V2.PlayingPosition.MiddleBlocker => Models.Setup.PlayingPosition.MiddleBlocker,
                 V2.PlayingPosition.Opposite => Models.Setup.PlayingPosition.Opposite,
                 V2.PlayingPosition.Setter => Models.Setup.PlayingPosition.Setter,
                 V2.PlayingPosition.Universal => Models.Setup.PlayingPosition.Universal,
@@ -255,8 +259,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         }
 
         /// <summary>
-        /// Challenge and AR are the same role under different names; this mapping and the reverse
-        /// one must stay mirrored so a round trip keeps the type.
+        /// This mapping and the reverse one must stay mirrored so a round trip keeps the type.
         /// </summary>
         private static V2.OfficialType TranslateOfficialType(Domain.Shared.GameSetup.OfficialType type)
         {
@@ -266,7 +269,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
                 Domain.Shared.GameSetup.OfficialType.SecondReferee => V2.OfficialType.SecondReferee,
                 Domain.Shared.GameSetup.OfficialType.Scorer => V2.OfficialType.Scorer,
                 Domain.Shared.GameSetup.OfficialType.Assistant => V2.OfficialType.Assistant,
-                Domain.Shared.GameSetup.OfficialType.Challenge => V2.OfficialType.AR,
+                Domain.Shared.GameSetup.OfficialType.Challenge => V2.OfficialType.Challenge,
                 Domain.Shared.GameSetup.OfficialType.FirstLineJudge => V2.OfficialType.FirstLineJudge,
                 Domain.Shared.GameSetup.OfficialType.SecondLineJudge => V2.OfficialType.SecondLineJudge,
                 Domain.Shared.GameSetup.OfficialType.ThirdLineJudge => V2.OfficialType.ThirdLineJudge,
@@ -286,7 +289,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
                 V2.OfficialType.SecondReferee => OfficialType.SecondReferee,
                 V2.OfficialType.Scorer => OfficialType.Scorer,
                 V2.OfficialType.Assistant => OfficialType.Assistant,
-                V2.OfficialType.AR => OfficialType.Challenge,
+                V2.OfficialType.Challenge => OfficialType.Challenge,
                 V2.OfficialType.FirstLineJudge => OfficialType.FirstLineJudge,
                 V2.OfficialType.SecondLineJudge => OfficialType.SecondLineJudge,
                 V2.OfficialType.ThirdLineJudge => OfficialType.ThirdLineJudge,
@@ -300,7 +303,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
         /// Only the three listed disciplines are supported in either direction; any other value
         /// throws.
         /// </summary>
-        public static V2.Discipline TranslateDiscipline(VolleyballDiscipline discipline)
+        public static V2.Discipline TranslateDiscipline(this VolleyballDiscipline discipline)
         {
             return discipline switch
             {
@@ -311,7 +314,7 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Translators
             };
         }
 
-        public static VolleyballDiscipline TranslateDiscipline(V2.Discipline discipline)
+        public static VolleyballDiscipline TranslateDiscipline(this V2.Discipline? discipline)
         {
             return discipline switch
             {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging;
-using QuadeTra.eScoresheet.Volleyball.UiAggregation.Models;
 using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Flagging.Sanctions;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Flagging.Sanctions;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.ActionLogging;
-using QuadeTra.eScoresheet.Volleyball.UiAggregation.Models;
 using QuadeTra.LiveStats.Core;
 using GameRuleset = QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameRuleset;
 

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.DataContracts.Statistics.Containers;
 using System.Runtime.Serialization;
 
 namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Models.Setup;
