@@ -5,7 +5,7 @@ namespace QuadeTra.LiveStats.Core.Serialization
 {
     /// <summary>
     /// Reads booleans from true/false, 0/1 integers and their string forms; writes either a JSON
-    /// bool or 0/1.
+    /// bool, 0/1 or the strings "true"/"false".
     /// </summary>
     public sealed class BooleanJsonConverter : JsonConverter
     {
@@ -14,7 +14,8 @@ namespace QuadeTra.LiveStats.Core.Serialization
             Default,
             Integer,
             IntegerAndBoolean,
-            ToLowerString
+            ToLowerString,
+            String
         }
 
         private readonly WriteStyle _writeStyle;
@@ -40,7 +41,7 @@ namespace QuadeTra.LiveStats.Core.Serialization
                     {
                         writer.WriteValue(flag ? 1 : 0);
                     }
-                    else if (_writeStyle == WriteStyle.ToLowerString)
+                    else if (_writeStyle == WriteStyle.ToLowerString || _writeStyle == WriteStyle.String)
                     {
                         writer.WriteValue(flag ? "true" : "false");
                     }
