@@ -92,14 +92,8 @@ public sealed class RecordedSet
         return rallyId;
     }
 
-    /// <summary>The recorded events, numbered from 1 as the event store numbers them.</summary>
-    public Event[] Events()
-    {
-        var events = Game.Store.Load(ScoresheetFixture.FixtureId);
-        for (var i = 0; i < events.Length; i++)
-            events[i].SequenceNo = i + 1;
-        return events;
-    }
+    /// <summary>The recorded events, numbered from 1 by the event store.</summary>
+    public Event[] Events() => Game.Store.Load(ScoresheetFixture.FixtureId);
 
     /// <summary>
     /// Registers the shared aggregator, its event handlers and services like the program, lets the

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.EventStore;
 using System.Reflection;
 using Autofac;
 using Microsoft.Extensions.Logging;
