@@ -36,8 +36,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.Time
 
                 // Dynamic dispatch picks the most specific ApplyEvent overload for the runtime
                 // event type, so a new event type only needs a new overload.
-                dynamic d = this;
-                d.ApplyEvent((dynamic)@event, game);
+                ApplyEvent((dynamic)@event, game);
             }
             catch (Exception e)
             {

@@ -2,6 +2,7 @@ using System;
 using QuadeTra.LiveStats.Football.Aggregators;
 using QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 
 namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions
 {
@@ -15,7 +16,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions
         {
             switch (phase.Type)
             {
-                case PhaseType.InPlay:
+                case PhaseType.Regular:
                     return phase.Number;
 
                 case PhaseType.ExtraTime:
@@ -23,7 +24,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions
                     // period is 3.
                     return phase.Number + rules.NumberOfHalves;
 
-                case PhaseType.Penalties:
+                case PhaseType.Shootout:
                     // The shootout takes the slot after the last possible period: with 2 halves
                     // and extra time allowed, 2*2+1 = 5; without extra time, 3.
                     return (rules.NumberOfHalves * (rules.CanGameGoToExtraTime ? 2 : 1)) + 1;
@@ -37,13 +38,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions
         {
             switch (phase.Type)
             {
-                case PhaseType.InPlay:
+                case PhaseType.Regular:
                     return phase.Number.ToString();
 
                 case PhaseType.ExtraTime:
                     return (phase.Number + rules.NumberOfHalves).ToString();
 
-                case PhaseType.Penalties:
+                case PhaseType.Shootout:
                     // Shootouts are labelled "SO" rather than numbered, unlike GetPeriodNumber,
                     // which returns a number.
                     return "SO";
@@ -61,7 +62,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions
         {
             switch (phase.Type)
             {
-                case PhaseType.InPlay:
+                case PhaseType.Regular:
                     return rules.HalfLength.MultiplyBy(phase.Number);
 
                 case PhaseType.ExtraTime:

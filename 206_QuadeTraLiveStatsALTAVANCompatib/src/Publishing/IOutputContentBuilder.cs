@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Model;
+using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model;
 
 namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing
 {

@@ -162,6 +162,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model
 
         [XmlEnum("Night")]
         Night,
+
+        [XmlEnum("Wind")]
+        Wind,
+
+        [XmlEnum("PartlyCloudy")]
+        PartlyCloudy
     }
     #endregion
 

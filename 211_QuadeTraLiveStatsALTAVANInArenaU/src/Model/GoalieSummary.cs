@@ -41,6 +41,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model
         [XmlAttribute(AttributeName = "shutout")]
         public int Shootouts { get; set; }
 
+        [XmlAttribute(AttributeName = "cbo")]
+        public int CombinedShutouts { get; set; }
+
         /// <summary>
         /// Win, loss and tie are strings, so an empty value still writes an empty attribute while
         /// null omits it.

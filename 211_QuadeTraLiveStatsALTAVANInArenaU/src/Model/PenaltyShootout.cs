@@ -21,10 +21,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model
 
         /// <summary>
         /// The serializer reads this XxxSpecified flag, so the result attribute is left out while
-        /// Outcome is Unknown.
+        /// Outcome is Empty.
         /// </summary>
         [XmlIgnore]
-        public bool OutcomeSpecified => Outcome != PenaltyShootoutOutcome.Unknown;
+        public bool OutcomeSpecified => Outcome != PenaltyShootoutOutcome.Empty;
 
         [XmlAttribute(AttributeName = "result")]
         public PenaltyShootoutOutcome Outcome { get; set; }

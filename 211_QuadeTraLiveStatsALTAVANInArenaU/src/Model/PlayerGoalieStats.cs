@@ -20,11 +20,23 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model
         public int ShotsFaced { get; set; }
 
         /// <summary>
-        /// Derived: 1 when no goals were allowed, else 0. With no setter, this property cannot be
-        /// deserialized.
+        /// 1 when no goals were allowed, else 0, unless a translator sets it from the team's goals
+        /// against.
         /// </summary>
         [XmlAttribute(AttributeName = "shutout")]
-        public int Shutout => GoalsAllowed != 0 ? 0 : 1;
+        public int Shutout
+        {
+            get => shutout ?? (GoalsAllowed != 0 ? 0 : 1);
+            set => shutout = value;
+        }
+
+        private int? shutout;
+
+        /// <summary>
+        /// The shutout shared by the keepers when more than one kept goal.
+        /// </summary>
+        [XmlAttribute(AttributeName = "cbo")]
+        public int CombinedShutout { get; set; }
 
         [XmlAttribute(AttributeName = "ga")]
         public int GoalsAllowed { get; set; }

@@ -91,9 +91,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model
         public WeatherCondition WeatherCondition { get; set; }
 
         /// <summary>
-        /// The serializer leaves the weather attribute out while the value is Unknown.
+        /// The serializer leaves the weather attribute out while the value is None.
         /// </summary>
         [XmlIgnore]
-        public bool WeatherConditionSpecified => WeatherCondition != WeatherCondition.Unknown;
+        public bool WeatherConditionSpecified => WeatherCondition != WeatherCondition.None;
     }
 }

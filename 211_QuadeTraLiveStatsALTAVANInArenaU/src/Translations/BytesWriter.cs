@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             return stream.ToArray();
         }
 
-        public void WriteString(string data, int totalLength, char emptyFill)
+        public void WriteString(string data, int totalLength, char emptyFill = ' ')
         {
             // Short text is padded with emptyFill, and longer text is cut to totalLength when
             // written: "AB" with length 5 and a space fill gives "AB   ". Characters outside ASCII

@@ -30,6 +30,9 @@ using PenaltyOutcome = QuadeTra.LiveStats.Football.Domain.Events.Penalties.Penal
 using Player = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Player;
 using Rules = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Rules;
 using Team = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Team;
+using GameDetails = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.GameDetails;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
+using PlayingPosition = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model.PlayingPosition;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translations {
 
@@ -222,8 +225,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 					return Publishing.Model.CardType.Red;
 				case CardType.SecondYellow:
 					return Publishing.Model.CardType.SecondYellow;
-				// An unknown card type is published as a yellow card instead of throwing.
-				case CardType.Unknown:
+				// A sin bin is published as a yellow card instead of throwing.
+				case CardType.SinBin:
 					return Publishing.Model.CardType.Yellow;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(cardType), cardType, null);
@@ -393,8 +396,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
 		private Play[] GetPhaseStartersPlays(PhaseStart phaseStartAction) {
 			var playersOnPitch = playersOnPitchAggregator.GetPlayersOnPitchAfterAction(FixtureId, phaseStartAction.Id);
-			var goalieTeamOne = GetPhaseStartersPlay(playersOnPitch.TeamOnePlayers, TeamId.One);
-			var goalieTeamTwo = GetPhaseStartersPlay(playersOnPitch.TeamTwoPlayers, TeamId.Two);
+			var goalieTeamOne = GetPhaseStartersPlay(playersOnPitch.TeamOnePlayers, TeamId.TeamOne);
+			var goalieTeamTwo = GetPhaseStartersPlay(playersOnPitch.TeamTwoPlayers, TeamId.TeamTwo);
 
 			goalieTeamOne.Clock = phaseStartAction.Time.ToXmlClockFormat();
 			goalieTeamTwo.Clock = phaseStartAction.Time.ToXmlClockFormat();
@@ -432,13 +435,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				displayedPeriod = $"{period}{GetNumberPlacementString(period)}";
 			}
 
-			if (phaseStart.Phase.Type == PhaseType.Extra) {
+			if (phaseStart.Phase.Type == PhaseType.ExtraTime) {
 				// The first extra-time period is shown as plain "OT" and later ones as "OT2",
 				// "OT3" and so on.
 				displayedPeriod = period == 1 ? "OT" : $"OT{period}";
 			}
 
-			if (phaseStart.Phase.Type == PhaseType.PenaltyShootout) {
+			if (phaseStart.Phase.Type == PhaseType.Shootout) {
 				displayedPeriod = "SO";
 			}
 
@@ -475,8 +478,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			}
 
 			var playersOnPitch = playersOnPitchAggregator.GetPlayersOnPitchAfterAction(FixtureId, phaseStartAction.Id);
-			var goatOneStarter = GetGoalieStarterPlay(playersOnPitch.TeamOneGoalkeeper, TeamId.One);
-			var goatTwoStarter = GetGoalieStarterPlay(playersOnPitch.TeamTwoGoalkeeper, TeamId.Two);
+			var goatOneStarter = GetGoalieStarterPlay(playersOnPitch.TeamOneGoalkeeper, TeamId.TeamOne);
+			var goatTwoStarter = GetGoalieStarterPlay(playersOnPitch.TeamTwoGoalkeeper, TeamId.TeamTwo);
 
 			goatOneStarter.Clock = phaseStartAction.Time.ToXmlClockFormat();
 			goatTwoStarter.Clock = phaseStartAction.Time.ToXmlClockFormat();
@@ -607,7 +610,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				// awarded team, and named as the one who saved a miss.
 				var playersOnPitch = playersOnPitchAggregator.GetPlayersOnPitchAfterAction(FixtureId, penalty.Id);
 				var penaltyTakerTeam = penalty.PenaltyAwardedTeam.Opponent();
-				var goalieId = penaltyTakerTeam == TeamId.One
+				var goalieId = penaltyTakerTeam == TeamId.TeamOne
 					? playersOnPitch.TeamOneGoalkeeper
 					: playersOnPitch.TeamTwoGoalkeeper;
 				var goalie = GetPlayer(penaltyTakerTeam, goalieId);
@@ -705,27 +708,27 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			}
 
 			switch (shotOutcomeZone) {
-				case ShotOutcomeZone.BottomCenter:
+				case ShotOutcomeZone.GoalNetBottomCenter:
 					return "bottom center";
-				case ShotOutcomeZone.BottomLeft:
+				case ShotOutcomeZone.GoalNetBottomLeft:
 					return "bottom left";
-				case ShotOutcomeZone.BottomRight:
+				case ShotOutcomeZone.GoalNetBottomRight:
 					return "bottom right";
-				case ShotOutcomeZone.TopCenter:
+				case ShotOutcomeZone.GoalNetTopCenter:
 					return "top";
-				case ShotOutcomeZone.TopLeft:
+				case ShotOutcomeZone.GoalNetTopLeft:
 					return "top left";
-				case ShotOutcomeZone.TopRight:
+				case ShotOutcomeZone.GoalNetTopRight:
 					return "top right";
-				case ShotOutcomeZone.OutMidLeft:
+				case ShotOutcomeZone.OutLeft:
 					return "out left";
-				case ShotOutcomeZone.OutTopLeft:
+				case ShotOutcomeZone.OutLeftTop:
 					return "out top left";
-				case ShotOutcomeZone.OutMidRight:
+				case ShotOutcomeZone.OutRight:
 					return "out right";
-				case ShotOutcomeZone.OutTopRight:
+				case ShotOutcomeZone.OutRightTop:
 					return "out top right";
-				case ShotOutcomeZone.OutTopCenter:
+				case ShotOutcomeZone.OutTop:
 					return "out top";
 				case ShotOutcomeZone.WoodworkLeft:
 					return "left woodwork";
@@ -774,7 +777,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			// Only fouled and offside free kicks make a play. Any other reason returns null and
 			// produces no line.
 			switch (freeKick.Reason) {
-				case FreeKickReason.Fouled:
+				case FreeKickReason.Foul:
 					// The fouled team is the team taking the kick, so the foul is credited to its
 					// opponent.
 					var foulCommittedTeam = GetTeam(freeKick.TeamId.Opponent());
@@ -861,7 +864,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			// picked up at the next kick.
 			var playersOnPitch = playersOnPitchAggregator.GetPlayersOnPitchBeforeAction(FixtureId, psoKick.Id);
 
-			var goalieId = psoKick.Team.Opponent() == TeamId.One ? playersOnPitch.TeamOneGoalkeeper : playersOnPitch.TeamTwoGoalkeeper;
+			var goalieId = psoKick.Team.Opponent() == TeamId.TeamOne ? playersOnPitch.TeamOneGoalkeeper : playersOnPitch.TeamTwoGoalkeeper;
 			var goalie = GetPlayer(psoKick.Team.Opponent(), goalieId);
 			var playerTheKickTaker = GetPlayer(psoKick.Team, psoKick.PlayerId);
 
@@ -893,7 +896,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 		/// Converts scores held by team one and team two into home and visitor scores.
 		/// </summary>
 		private CurrentPlayScore GetCurrentScoreMessage(int teamOneScore, int teamTwoScore) {
-			var teamOneIsHome = GetTeamHomeAway(TeamId.One) == HomeAway.Home;
+			var teamOneIsHome = GetTeamHomeAway(TeamId.TeamOne) == HomeAway.Home;
 			var score = new CurrentPlayScore() {
 				HomeTeamScore = teamOneIsHome ? teamOneScore : teamTwoScore,
 				VisitorTeamScore = teamOneIsHome ? teamTwoScore : teamOneScore
@@ -991,7 +994,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			// count shown by Status.
 			if (phaseAggregator.HasPenaltyShootout(FixtureId)) {
 				periodStatistics.Add(new PeriodStatistics() {
-					PeriodNumber = new Phase(1, PhaseType.PenaltyShootout).GetPeriodNumber(Rules)
+					PeriodNumber = new Phase(1, PhaseType.Shootout).GetPeriodNumber(Rules)
 				});
 			}
 
@@ -1019,9 +1022,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			var savesByPeriod = GetTeamGoaliesSavesByPeriod(teamId, goaliesIds);
 
 			// Play time is summed only for time spent in goal, over every keeper the team used.
-			var minutes = playTimeCalculator.CalculatePlayersPlayTimes(FixtureId, CurrentGameTime, false, teamId)
+			var minutes = playTimeCalculator.CalculatePlayersPlayTimes(FixtureId, CurrentGameTime, null, teamId)
 				.Where(t => goaliesIds.Contains(t.Key))
-				.Aggregate(TimeSpan.Zero, (span, time) => span.Add(time.Value.GetTotalTimeAsGoalkeeper()));
+				.Aggregate(TimeSpan.Zero, (span, time) => span.Add(time.Value.GetTotalTimeAsGoalkeeper().GameClock));
 
 			var summary = new GoalieSummary {
 				MinutesAtGoalie = minutes.ToXmlClockFormat(),
@@ -1045,7 +1048,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				}).ToList();
 
 			if (phaseAggregator.HasPenaltyShootout(FixtureId)) {
-				savesByPeriods.Add(new SavesByPeriod() {PeriodNumber = new Phase(1, PhaseType.PenaltyShootout).GetPeriodNumber(Rules)});
+				savesByPeriods.Add(new SavesByPeriod() {PeriodNumber = new Phase(1, PhaseType.Shootout).GetPeriodNumber(Rules)});
 			}
 			return savesByPeriods.ToArray();
 		}
@@ -1066,7 +1069,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				GameWinningGoals = WinningScoringAction?.PointForTeam() == teamId ? 1 : 0,
 				UnassistedGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Assist == null && s.SecondAssist == null),
 				FirstGoals = FirstScoringAction?.PointForTeam() == teamId ? 1 : 0,
-				OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Phase.Type == PhaseType.Extra),
+				OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Phase.Type == PhaseType.ExtraTime),
 				ShootoutGoals = PenaltyShootoutKicks.Count(p => p.Team == teamId && p.Outcome == PenaltyOutcome.Goal),
 				GameTyingGoals = GetTyingGoals(teamId).Length,
 				HatTricks = teamsStats.PlayersStats.Count(playersStat => playersStat.ScoredGoals >= 3)
@@ -1131,7 +1134,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			return PlayByPlayActions.Count(s => s is Penalty penalty && penalty.FoulCommitted
 			                                                         && penalty.PenaltyAwardedTeam == teamId.Opponent()
 			                                                         && (penalty.FoulCommitterId == null) ||
-			                                    s is FreeKick freeKick && freeKick.Reason == FreeKickReason.Fouled
+			                                    s is FreeKick freeKick && freeKick.Reason == FreeKickReason.Foul
 			                                                           && freeKick.TeamId == teamId.Opponent()
 			                                                           && freeKick.FoulCommittedPlayer == null);
 		}
@@ -1149,7 +1152,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				GameWinningGoals = WinningScoringAction?.PointForTeam() == teamId && WinningScoringAction.IsOwnGoal() ? 1 : 0,
 				UnassistedGoals = ScoringActions.Count(s => s.PointForTeam() == teamId  && s.IsOwnGoal() && s.Assist == null && s.SecondAssist == null),
 				FirstGoals = FirstScoringAction?.PointForTeam() == teamId && FirstScoringAction.IsOwnGoal() ? 1 : 0,
-				OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.IsOwnGoal() && s.Phase.Type == PhaseType.Extra),
+				OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.IsOwnGoal() && s.Phase.Type == PhaseType.ExtraTime),
 				GameTyingGoals = GetTyingGoals(teamId).Count(g => g.IsOwnGoal())
 			};
 			return goalsSummary;
@@ -1183,12 +1186,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
 		private PlayerGoalieStats TranslatePlayerGoalieStats(QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Player gamePlayer, PlayerStats playerStats, TeamId teamId) {
 			var goalKeeperSavesByPeriod = GetPlayerSavesByPeriod(teamId, gamePlayer.Id);
-			var goaliesPlayTime = playTimeCalculator.CalculatePlayersPlayTimes(FixtureId, CurrentGameTime, false, teamId)
+			var goaliesPlayTime = playTimeCalculator.CalculatePlayersPlayTimes(FixtureId, CurrentGameTime, null, teamId)
 				.FirstOrDefault(t => t.Key == gamePlayer.Id);
 			var goalieSummary = new PlayerGoalieStats {
 				GamesStarted = gamePlayer.IsStarter ? 1 : 0,
 				GoalsAllowed = playerStats?.GoalsAgainst ?? 0,
-				Minutes = goaliesPlayTime.Value.GetTotalTimeAsGoalkeeper().ToXmlClockFormat(),
+				Minutes = goaliesPlayTime.Value.GetTotalTimeAsGoalkeeper().GameClock.ToXmlClockFormat(),
 				Saves = playerStats?.Saves ?? 0,
 				ShotsFaced = playerStats?.ShotsFaced ?? 0,
 				SavesByPeriod = string.Join(",", goalKeeperSavesByPeriod.Select(s => s.Saves)),
@@ -1211,7 +1214,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
 			if (phaseAggregator.HasPenaltyShootout(FixtureId)) {
 				savesByPeriod.Add(new SavesByPeriod() {
-					PeriodNumber = new Phase(1, PhaseType.PenaltyShootout).GetPeriodNumber(Rules),
+					PeriodNumber = new Phase(1, PhaseType.Shootout).GetPeriodNumber(Rules),
 				});
 			}
 			return savesByPeriod.ToArray();
@@ -1260,7 +1263,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				GameWinningGoals = WinningScoringAction?.PointForTeam() == teamId && WinningScoringAction.Scorer?.PlayerId == playerId ? 1 : 0,
 				UnassistedGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Scorer?.PlayerId == playerId &&
 				                                            s.Assist == null && s.SecondAssist == null),
-				OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Scorer?.PlayerId == playerId && s.Phase.Type == PhaseType.Extra),
+				OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Scorer?.PlayerId == playerId && s.Phase.Type == PhaseType.ExtraTime),
 				ShootoutGoals = PenaltyShootoutKicks.Count(p => p.Team == teamId && p.PlayerId == playerId && p.Outcome == PenaltyOutcome.Goal),
 				HatTricks = playerStats?.ScoredGoals >= 3 ? 1 : 0,
 				GameTyingGoals = GetTyingGoals(teamId).Count(g => g.Scorer?.PlayerId == playerId)
@@ -1283,8 +1286,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
 		private GoalieChange[] GetGoalieChanges() {
 			var starters = playersOnPitchAggregator.GetStarters(FixtureId);
-			var teamOneGoalieInGame = GetGoalieChange(starters.TeamOneGoalkeeper, TeamId.One, 1, "00:00");
-			var teamTwoGoalieInGame = GetGoalieChange(starters.TeamTwoGoalkeeper, TeamId.Two, 1, "00:00");
+			var teamOneGoalieInGame = GetGoalieChange(starters.TeamOneGoalkeeper, TeamId.TeamOne, 1, "00:00");
+			var teamTwoGoalieInGame = GetGoalieChange(starters.TeamTwoGoalkeeper, TeamId.TeamTwo, 1, "00:00");
 
 			var goalieChanges = new List<GoalieChange> {teamOneGoalieInGame, teamTwoGoalieInGame};
 			goalieChanges.AddRange(pbpCalculator.GetSubstitutions(FixtureId)
@@ -1321,7 +1324,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			switch (weather) {
 				case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.None:
 					return Model.WeatherCondition.None;
-				case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Clear:
+				case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Normal:
 					return Model.WeatherCondition.Normal;
 				case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Sun:
 					return Model.WeatherCondition.Sun;
@@ -1356,13 +1359,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			switch (officialType) {
 				case OfficialType.Referee:
 					return "Referee";
-				// Both the fifth official and the assistant referee are shown with the same title.
-				case OfficialType.FithOfficial:
-				case OfficialType.AssistantReferee:
+				// Both assistant referees are shown with the same title.
+				case OfficialType.AssistantReferee1:
+				case OfficialType.AssistantReferee2:
 					return "Asst. Referee";
 				case OfficialType.AlternateOfficial:
 					return "Alt. Official";
-				case OfficialType.GameCommissioner:
+				case OfficialType.MatchCommissioner:
 					return "Game Commissioner";
 			}
 
@@ -1457,9 +1460,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
 		private Team GetTeam(TeamId teamId) {
 			switch (teamId) {
-				case TeamId.One:
+				case TeamId.TeamOne:
 					return TeamOne;
-				case TeamId.Two:
+				case TeamId.TeamTwo:
 					return TeamTwo;
 				case TeamId.None:
 					return null;
@@ -1485,9 +1488,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
 		private Player[] GetGamePlayers(TeamId teamId) {
 			switch (teamId) {
-				case TeamId.One:
+				case TeamId.TeamOne:
 					return TeamOnePlayers;
-				case TeamId.Two:
+				case TeamId.TeamTwo:
 					return TeamTwoPlayers;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);

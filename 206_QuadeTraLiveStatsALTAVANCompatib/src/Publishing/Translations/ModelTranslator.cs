@@ -23,18 +23,22 @@ using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.Football.Shared.Statistics;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions;
-using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Model;
+using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Extensions;
+using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
 using Team = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Team;
 using Player = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Player;
 using Rules = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Rules;
-using Official = QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Model.Official;
-using CardType = QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Model.CardType;
-using WeatherCondition = QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Model.WeatherCondition;
+using Official = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model.Official;
+using CardType = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model.CardType;
+using WeatherCondition = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model.WeatherCondition;
+using Model = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model;
+using GameDetails = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.GameDetails;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
+using PlayingPosition = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model.PlayingPosition;
 
 namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translations
 {
@@ -252,7 +256,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         }
 
         /// <summary>
-        /// Lists every booking in action log order, including warnings and second yellows. Numbers
+        /// Lists every booking in action log order, including sin bins and second yellows. Numbers
         /// start at 1 and increase by one per card across both teams, e.g. 1, 2, 3.
         /// </summary>
         private Card[] GetCards()
@@ -294,7 +298,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         }
 
         /// <summary>
-        /// Maps domain card types to report card types. A warning is published as a yellow card.
+        /// Maps domain card types to report card types. A sin bin is published as a yellow card.
         /// Any other value throws.
         /// </summary>
         private CardType Translate(QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType cardType)
@@ -304,7 +308,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 case QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType.Yellow: return CardType.Yellow;
                 case QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType.Red: return CardType.Red;
                 case QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType.SecondYellow: return CardType.SecondYellow;
-                case QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType.Warning: return CardType.Yellow;
+                case QuadeTra.LiveStats.Football.Domain.Events.Cards.CardType.SinBin: return CardType.Yellow;
                 default: throw new ArgumentOutOfRangeException(nameof(cardType), cardType, null);
             }
         }
@@ -315,7 +319,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         /// </summary>
         private Score[] GetScores()
         {
-            IEnumerable<ScoringAction> scoringActions = ActionLogActions.OfType<ScoringAction>().Where(s => s.GoalForTeam != TeamId.No);
+            IEnumerable<ScoringAction> scoringActions = ActionLogActions.OfType<ScoringAction>().Where(s => s.GoalForTeam != TeamId.None);
             var xmlScores = new List<Score>();
             int sequentialGoals = 1;
             foreach (ScoringAction action in scoringActions)
@@ -427,18 +431,18 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 return PenaltyShootoutOutcome.Empty;
             }
 
-            return outcome.Value == PenaltyOutcome.Scored ? PenaltyShootoutOutcome.Made : PenaltyShootoutOutcome.Missed;
+            return outcome.Value == PenaltyOutcome.Goal ? PenaltyShootoutOutcome.Made : PenaltyShootoutOutcome.Missed;
         }
 
         /// <summary>
-        /// Builds the feed period by period. Periods in Unknown state are skipped, so only periods
-        /// that have a state appear.
+        /// Builds the feed period by period. Periods still pending are skipped, so only periods
+        /// that have kicked off appear.
         /// </summary>
         private PlayByPlay GetPlayByPlay()
         {
             var playByPlay = new PlayByPlay();
             var activePeriods = phaseAggregator.GetPeriods(FixtureId)
-                                               .Where(p => p.State != PeriodState.Unknown)
+                                               .Where(p => p.State != PeriodState.Pending)
                                                .Select(p => p.Id)
                                                .ToArray();
             var periods = new List<PeriodPlayByPlay>();
@@ -584,17 +588,17 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             string period = "";
 
             int number = phaseStart.Phase.Number;
-            if (phaseStart.Phase.Type == PhaseType.ActualPlay)
+            if (phaseStart.Phase.Type == PhaseType.Regular)
             {
                 period = $"{number}{GetNumberPlacementString(number)}";
             }
 
-            if (phaseStart.Phase.Type == PhaseType.Overtime)
+            if (phaseStart.Phase.Type == PhaseType.ExtraTime)
             {
                 period = number == 1 ? "OT" : $"OT{number}";
             }
 
-            if (phaseStart.Phase.Type == PhaseType.PenaltyShootOut)
+            if (phaseStart.Phase.Type == PhaseType.Shootout)
             {
                 period = "SO";
             }
@@ -664,7 +668,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 
         /// <summary>
         /// Dispatches one logged action to zero or more feed items. Null means the action is not
-        /// shown. Only plain yellow and red bookings appear; second yellows and warnings are left
+        /// shown. Only plain yellow and red bookings appear; second yellows and sin bins are left
         /// out of the feed, although GetCards lists them.
         /// </summary>
         private PlayBase[] Translate(Action action)
@@ -897,17 +901,17 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 
             switch (shotOutcomeZone)
             {
-                case ShotOutcomeZone.BottomCenter: return "bottom center";
-                case ShotOutcomeZone.BottomLeft: return "bottom left";
-                case ShotOutcomeZone.BottomRight: return "bottom right";
-                case ShotOutcomeZone.Center: return "top";
-                case ShotOutcomeZone.CenterLeft: return "top left";
-                case ShotOutcomeZone.CenterRight: return "top right";
+                case ShotOutcomeZone.GoalNetBottomCenter: return "bottom center";
+                case ShotOutcomeZone.GoalNetBottomLeft: return "bottom left";
+                case ShotOutcomeZone.GoalNetBottomRight: return "bottom right";
+                case ShotOutcomeZone.GoalNetTopCenter: return "top";
+                case ShotOutcomeZone.GoalNetTopLeft: return "top left";
+                case ShotOutcomeZone.GoalNetTopRight: return "top right";
                 case ShotOutcomeZone.OutLeft: return "out left";
-                case ShotOutcomeZone.OutLeftCenter: return "out top left";
+                case ShotOutcomeZone.OutLeftTop: return "out top left";
                 case ShotOutcomeZone.OutRight: return "out right";
-                case ShotOutcomeZone.OutRightCenter: return "out top right";
-                case ShotOutcomeZone.OutTopCenter: return "out top";
+                case ShotOutcomeZone.OutRightTop: return "out top right";
+                case ShotOutcomeZone.OutTop: return "out top";
                 case ShotOutcomeZone.WoodworkLeft: return "left woodwork";
                 case ShotOutcomeZone.WoodworkTop: return "top woodwork";
                 case ShotOutcomeZone.WoodworkRight: return "right woodwork";
@@ -1074,7 +1078,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 text += " " + player.FullNameStartingSurnameWithSeparator();
             }
 
-            text += psoKick.Outcome == PenaltyOutcome.Scored ? " MADE" : " MISSED";
+            text += psoKick.Outcome == PenaltyOutcome.Goal ? " MADE" : " MISSED";
 
             if (goalKeeper != null)
             {
@@ -1250,7 +1254,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             {
                 info.Add(new PeriodStatistics
                 {
-                    PeriodNumber = new Phase(1, PhaseType.PenaltyShootOut).GetPeriodNumber(Rules)
+                    PeriodNumber = new Phase(1, PhaseType.Shootout).GetPeriodNumber(Rules)
                 });
             }
 
@@ -1314,7 +1318,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             {
                 info.Add(new SavesByPeriod
                 {
-                    PeriodNumber = new Phase(1, PhaseType.PenaltyShootOut).GetPeriodNumber(Rules)
+                    PeriodNumber = new Phase(1, PhaseType.Shootout).GetPeriodNumber(Rules)
                 });
             }
 
@@ -1347,7 +1351,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 Saves = goalKeepers.Sum(g => g.Saves),
                 ShotsFaced = goalKeepers.Sum(g => g.ShotsFaced),
                 SavesByPeriod = string.Join(",", goalKeepersSavesByPeriod.Select(s => s.Saves)),
-                Shutouts = hasAllowedGoalsToAgainstTeam ? 1 : 0,
+                Shootouts = hasAllowedGoalsToAgainstTeam ? 1 : 0,
                 CombinedShutouts = hasAllowedGoalsToAgainstTeam && hasCombinedShutOut ? goalKeepers.Length : 0,
                 SavesByPeriods = goalKeepersSavesByPeriod
             };
@@ -1378,8 +1382,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 GameWinningGoals = WinningScoringAction?.PointForTeam() == teamId ? 1 : 0,
                 UnassistedGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Assist == null && s.SecondAssist == null),
                 FirstGoals = FirstScoringAction?.PointForTeam() == teamId ? 1 : 0,
-                OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Phase.Type == PhaseType.Overtime),
-                ShootoutGoals = PenaltyShootoutKicks.Count(p => p.Team == teamId && p.Outcome == PenaltyOutcome.Scored),
+                OvertimeGoals = ScoringActions.Count(s => s.PointForTeam() == teamId && s.Phase.Type == PhaseType.ExtraTime),
+                ShootoutGoals = PenaltyShootoutKicks.Count(p => p.Team == teamId && p.Outcome == PenaltyOutcome.Goal),
                 GameTyingGoals = GetTyingGoals(teamId).Length,
                 HatTricks = teamsStats.PlayersStats.Count(playersStat => playersStat.ScoredGoals >= 3)
             };
@@ -1481,7 +1485,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                     s.PointForTeam() == teamId && s.IsOwnGoal() && s.Assist == null && s.SecondAssist == null),
                 FirstGoals = FirstScoringAction?.PointForTeam() == teamId && FirstScoringAction.IsOwnGoal() ? 1 : 0,
                 OvertimeGoals =
-                    ScoringActions.Count(s => s.PointForTeam() == teamId && s.IsOwnGoal() && s.Phase.Type == PhaseType.Overtime),
+                    ScoringActions.Count(s => s.PointForTeam() == teamId && s.IsOwnGoal() && s.Phase.Type == PhaseType.ExtraTime),
                 GameTyingGoals = GetTyingGoals(teamId).Count(g => g.IsOwnGoal())
             };
             return summary;
@@ -1570,7 +1574,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             {
                 info.Add(new SavesByPeriod
                 {
-                    PeriodNumber = new Phase(1, PhaseType.PenaltyShootOut).GetPeriodNumber(Rules)
+                    PeriodNumber = new Phase(1, PhaseType.Shootout).GetPeriodNumber(Rules)
                 });
             }
 
@@ -1690,10 +1694,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                     s.PointForTeam() == teamId && s.Scorer?.PlayerId == playerId && s.Assist == null && s.SecondAssist == null),
                 FirstGoals = FirstScoringAction?.PointForTeam() == teamId && FirstScoringAction.Scorer?.PlayerId == playerId ? 1 : 0,
                 OvertimeGoals = ScoringActions.Count(s =>
-                    s.PointForTeam() == teamId && s.Scorer?.PlayerId == playerId && s.Phase.Type == PhaseType.Overtime),
+                    s.PointForTeam() == teamId && s.Scorer?.PlayerId == playerId && s.Phase.Type == PhaseType.ExtraTime),
                 ShootoutGoals =
                     PenaltyShootoutKicks.Count(
-                        p => p.Team == teamId && p.PlayerId == playerId && p.Outcome == PenaltyOutcome.Scored),
+                        p => p.Team == teamId && p.PlayerId == playerId && p.Outcome == PenaltyOutcome.Goal),
                 GameTyingGoals = GetTyingGoals(teamId).Count(g => g.Scorer?.PlayerId == playerId),
                 HatTricks = playerStats?.ScoredGoals >= 3 ? 1 : 0
             };
@@ -1771,14 +1775,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         }
 
         /// <summary>
-        /// Maps weather one to one by name, except Unknown, which becomes None, and Mist, which
-        /// becomes Roof. Unlisted values throw.
+        /// Maps weather one to one by name. Unlisted values throw.
         /// </summary>
         private static WeatherCondition Translate(QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition weather)
         {
             switch (weather)
             {
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Unknown:
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.None:
                     return WeatherCondition.None;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Sun:
                     return WeatherCondition.Sun;
@@ -1790,7 +1793,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                     return WeatherCondition.Snow;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Fog:
                     return WeatherCondition.Fog;
-                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Mist:
+                case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.Roof:
                     return WeatherCondition.Roof;
                 case QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition.PartlyCloudy:
                     return WeatherCondition.PartlyCloudy;
@@ -1801,14 +1804,14 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         }
 
         /// <summary>
-        /// TeamOne advantage is home and TeamTwo is away. Any other value throws.
+        /// Home advantage is home and Away is away. Any other value throws.
         /// </summary>
         private static HomeAway TranslateHomeAway(TeamAdvantage teamAdvantage)
         {
             switch (teamAdvantage)
             {
-                case TeamAdvantage.TeamOne: return HomeAway.Home;
-                case TeamAdvantage.TeamTwo: return HomeAway.Away;
+                case TeamAdvantage.Home: return HomeAway.Home;
+                case TeamAdvantage.Away: return HomeAway.Away;
                 default: throw new ArgumentOutOfRangeException(nameof(teamAdvantage), teamAdvantage, null);
             }
         }
@@ -1822,7 +1825,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 case OfficialType.AssistantReferee1: return "Asst. Referee";
                 case OfficialType.AssistantReferee2: return "Asst. Referee";
                 case OfficialType.AlternateOfficial: return "Alt. Official";
-                case OfficialType.GameCommissioner: return "Game Commissioner";
+                case OfficialType.MatchCommissioner: return "Game Commissioner";
 
                 default: throw new ArgumentOutOfRangeException(nameof(officialType), officialType, null);
             }
@@ -1851,7 +1854,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 
         /// <summary>
         /// Prefers the long code and falls back to the short code when the long one is blank. A
-        /// null team, e.g. TeamId.No, gives an empty string.
+        /// null team, e.g. TeamId.None, gives an empty string.
         /// </summary>
         private static string GetXmlTeamId(Team team)
         {
@@ -1918,7 +1921,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 return record;
             }
 
-            if (WinningTeamId == TeamId.No)
+            if (WinningTeamId == TeamId.None)
             {
                 return record.IncreaseTies();
             }
@@ -1943,7 +1946,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             {
                 case TeamId.TeamOne: return TeamOne;
                 case TeamId.TeamTwo: return TeamTwo;
-                case TeamId.No: return null;
+                case TeamId.None: return null;
                 default: throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);
             }
         }
@@ -1994,7 +1997,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         {
             if (phaseAggregator.HasPenaltyShootout(FixtureId))
             {
-                return TeamId.No;
+                return TeamId.None;
             }
             return ScoreInGame.GetTeamWithHigherStats();
         }
@@ -2002,7 +2005,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
         private HomeAway GetTeamHomeAway(TeamId teamId)
         {
             var homeTeamId = gameSetup.GetHomeTeamId(FixtureId);
-            // Any id that is not the home team's, including TeamId.No, is reported as Away.
+            // Any id that is not the home team's, including TeamId.None, is reported as Away.
             return teamId != homeTeamId ? HomeAway.Away : HomeAway.Home;
         }
     }

@@ -18,6 +18,8 @@ using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Extensions;
 using ScoringActionExtensions = QuadeTra.LiveStats.Football.Aggregators.ScoreStats.ActionExtensions;
+using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 
 namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translations.Pak
 {
@@ -70,7 +72,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             PenaltyShootoutKicks = playByPlayCalculator.GetPenaltyShootoutKicks(FixtureId);
             teamsActivePlayers = TeamsValue.Of(tId => gameSetupAggregator.GetActivePlayers(fixtureId, tId)
                 .ToDictionary(p => p.Id, p => p));
-            teamsPlayerPlayTimes = TeamsValue.Of(tId => playTimeCalculator.CalculatePlayersPlayTimes(FixtureId, lastActionTime, false, tId));
+            teamsPlayerPlayTimes = TeamsValue.Of(tId => playTimeCalculator.CalculatePlayersPlayTimes(FixtureId, lastActionTime, null, tId));
             subChanges = playersOnPitchAggregator.GetSubstitutionChangesIncludingEjections(FixtureId)
                 .ToDictionary(s => s.GameActionId, s => s);
             playedGoalkeepers = this.playersOnPitchAggregator.GetAllPlayedGoalKeepers(fixtureId);

@@ -119,10 +119,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             // never empty.
             var formattedTaker = FormatIfNotNull(taker, p => p.Number ?? "", "TM"); //PAK needs the taker to be present to denote a Shootout Shot regardless of outcome.
             // When there is no outcome, the ",Y" or ",N" field is left out entirely.
-            var missedOrMade = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Scored ? "Y" : "N"));
+            var missedOrMade = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Goal ? "Y" : "N"));
             var formattedSeasonGoals = string.Empty;
             // The "#n" season goal suffix is only appended when the penalty was scored.
-            if (action.Outcome == PenaltyOutcome.Scored)
+            if (action.Outcome == PenaltyOutcome.Goal)
             {
                 var goalNumber = taker != null ? gameContext.GetSeasonGoalNumberOfPlayer(action.Scorer.TeamId, taker.Id, action.Id) : 0;
                 formattedSeasonGoals = $"#{goalNumber}";
@@ -151,7 +151,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
             var formattedKeeper = string.Empty;
             // The keeper field is only present for saved shots; other outcomes end after the time.
-            if (action.Outcome == ShotOutcome.Saved)
+            if (action.Outcome == ShotOutcome.OnTarget)
             {
                 var keeper = shotFaced ? gameContext.GetGoalkeeperDuringActionOrDefault(action.Id, action.TeamId.Opponent()) : null;
                 gameContext.TryGetPlayer(keeper, out var goalkeeper);
@@ -205,7 +205,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             gameContext.TryGetPlayer(action.Team, action.PlayerId, out var player);
             var formattedPlayer = FormatIfNotNull(player, p => "," + p.Number);
 
-            var missedOrMade = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Scored ? "Y" : "N"));
+            var missedOrMade = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Goal ? "Y" : "N"));
 
             yield return $"SHOOTOUT:{team}{formattedPlayer}{missedOrMade}";
         }
@@ -267,7 +267,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
         }
 
         /// <summary>
-        /// Anything other than Saved or Blocked, including a missing outcome, is reported as "W".
+        /// Anything other than OnTarget or Blocked, including a missing outcome, is reported as "W".
         /// </summary>
         private static string TranslateShotOutcome(Shot action)
         {
@@ -276,7 +276,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 
             switch (action.Outcome.Value)
             {
-                case ShotOutcome.Saved:
+                case ShotOutcome.OnTarget:
                     return "S";
                 case ShotOutcome.Blocked:
                     return "B";

@@ -19,6 +19,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
     using Football.Domain.Events.Setup.Models;
     using Football.Shared;
     using Football.Shared.Statistics;
+    using Official = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Official;
+    using Player = QuadeTra.LiveStats.Football.Aggregators.GameSetup.Models.Player;
 
     public class PakTranslator
     {
@@ -275,7 +277,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             bytesWriter.WriteEmpty();
 
             //CONDITIONS [50]
-            var weather = details.WeatherCondition != WeatherCondition.Undefined
+            var weather = details.WeatherCondition != WeatherCondition.None
                 ? details.WeatherCondition.ToString()
                 : string.Empty;
             bytesWriter.WriteString(weather, 50);
@@ -433,7 +435,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
                 var playTime = gameContext.GetPlayerPlayTime(teamId, player.Id);
                 var initialEntryTime = playTime.GetInitialEntryGameTime();
                 var phaseNumber = gameContext.GetPhaseNumber(initialEntryTime.Phase);
-                var totalTimeInFinalPhase = playTime.GetTotalTimeInPhase(initialEntryTime.Phase);
+                var totalTimeInFinalPhase = playTime.GetTotalTimeInPhase(initialEntryTime.Phase).GameClock;
 
                 var isHome = gameContext.HomeTeamId == teamId;
                 var minutes = (int)totalTimeInFinalPhase.TotalMinutes;
@@ -623,12 +625,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             var player = gameContext.GetPlayer(teamId, playerStats.PlayerId);
             var playTime = gameContext.GetPlayerPlayTime(teamId, player.Id);
 
-            var totalGoalkeeperTime = playTime.GetTotalTimeAsGoalkeeper();
+            var totalGoalkeeperTime = playTime.GetTotalTimeAsGoalkeeper().GameClock;
             var playedAsGoalkeeper = gameContext.PlayedAsGoalkeeper(teamId, player.Id);
-            var totalTimePlayed = playTime.GetTotalTime();
+            var totalTimePlayed = playTime.GetTotalTime().GameClock;
             var numberOfWinningGoals = gameContext.PlayerScoredWinningGoal(teamId, player.Id) ? 1 : 0;
             var numberOfThirdPhaseGoals =
-                CountGoalsForPlayer(p => p.Phase.Type == PhaseType.Extra);
+                CountGoalsForPlayer(p => p.Phase.Type == PhaseType.ExtraTime);
             var numberOfUnassistedGoals =
                 CountGoalsForPlayer(p => p.Assist == null && p.SecondAssist == null);
             // Only the first scoring action is considered here.
@@ -755,7 +757,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
                 return teamBoxStats.PlayersStats.Select(selector).Sum();
             }
 
-            var numberOfThirdPhaseGoals = CountScoringPlays(p => p.Phase.Type == PhaseType.Extra);
+            var numberOfThirdPhaseGoals = CountScoringPlays(p => p.Phase.Type == PhaseType.ExtraTime);
             var numberOfUnassistedGoals = CountScoringPlays(p => p.Assist == null && p.SecondAssist == null);
             var shootoutGoals = gameContext.ScoringActions.Take(1)
                 .Where(s => s.PointForTeam() == teamId && s.Scorer == null).Count();
@@ -861,7 +863,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
             {
                 var position = starter.Position.ToAltavanPosition();
                 // An undefined position is written as blank rather than as the enum name.
-                var positionString = position == Publishing.Model.PlayingPosition.Undefined
+                var positionString = position == Publishing.Model.PlayingPosition.None
                     ? string.Empty
                     : position.ToString().ToUpper();
 
@@ -891,7 +893,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
                 // 0 means no outcome was recorded, 2 means the kick was saved, and 1 covers every
                 // other recorded outcome.
                 var scored = penaltyShootoutKick.Outcome.HasValue
-                    ? penaltyShootoutKick.Outcome == Football.Domain.Events.Penalties.PenaltyOutcome.Saved ? 2 : 1
+                    ? penaltyShootoutKick.WasSaved ? 2 : 1
                     : 0;
 
                 bytesWriter.WriteBool(isHome);

@@ -18,6 +18,7 @@ using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
+using Phase = QuadeTra.LiveStats.Football.Aggregators.Phase;
 
 namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translations.Pak
 {
@@ -185,7 +186,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 
         public int CountPlayerGoalsInExtraTime(TeamId teamId, int playerId)
         {
-            return CountPlayerGoals(teamId, playerId, g => g.Phase.Type == PhaseType.Overtime);
+            return CountPlayerGoals(teamId, playerId, g => g.Phase.Type == PhaseType.ExtraTime);
         }
 
         public int CountPlayerGoalsWithoutAssist(TeamId teamId, int playerId)
@@ -205,7 +206,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 
         public int CountTeamGoalsInExtraTime(TeamId teamId)
         {
-            return CountTeamGoals(teamId, p => p.Phase.Type == PhaseType.Overtime);
+            return CountTeamGoals(teamId, p => p.Phase.Type == PhaseType.ExtraTime);
         }
 
         public int CountTeamGoalsWithoutAssist(TeamId teamId)

@@ -11,7 +11,6 @@ using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.Shots;
-using QuadeTra.LiveStats.Football.Domain.Shared;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.Publishing;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions;
 using Action = QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions.Action;
@@ -140,11 +139,11 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             // A known taker with no number prints an empty field rather than the team sign.
             var formattedTaker = FormatIfNotNull(penaltyTaker, p => p.Number ?? "", TeamSign);
             // With no outcome the made/missed field and its comma are left out entirely.
-            var missedOrMade = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Scored ? "Y" : "N"));
+            var missedOrMade = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Goal ? "Y" : "N"));
 
             var formattedSeasonGoals = string.Empty;
             // The season goal count is appended only for a scored penalty.
-            if (action.Outcome == PenaltyOutcome.Scored)
+            if (action.Outcome == PenaltyOutcome.Goal)
             {
                 var seasonScoredNumberOfPlayer = (object)penaltyTaker != null
                     ? gameContext.GetSeasonGoalNumberOfPlayer(action.Scorer.TeamId, penaltyTaker.Id, action.Id)
@@ -236,7 +235,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             var teamName = gameContext.GetHomeOrVisitor(action.Team);
             gameContext.TryGetPlayer(action.Team, action.PlayerId, out var player);
             var playerNumber = FormatIfNotNull(player, p => "," + p.Number);
-            var made = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Scored ? "Y" : "N"));
+            var made = FormatIfHasValue(action.Outcome, o => "," + (o == PenaltyOutcome.Goal ? "Y" : "N"));
             yield return $"SHOOTOUT:{teamName}{playerNumber}{made}";
         }
 
@@ -297,7 +296,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 
         private static string TranslateShotOutcome(Shot action)
         {
-            // On target gives "T" for a team save and "S" otherwise, woodwork gives "B", and any
+            // On target gives "T" for a team save and "S" otherwise, blocked gives "B", and any
             // other or missing outcome gives "W".
             if (action.Outcome.HasValue)
             {
@@ -305,7 +304,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 {
                     case ShotOutcome.OnTarget:
                         return action.IsTeamSave ? "T" : "S";
-                    case ShotOutcome.Woodwork:
+                    case ShotOutcome.Blocked:
                         return "B";
                 }
             }

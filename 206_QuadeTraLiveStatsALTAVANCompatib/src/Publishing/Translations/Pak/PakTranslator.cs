@@ -18,7 +18,8 @@ using QuadeTra.LiveStats.Football.Domain.Events.Setup;
 using QuadeTra.LiveStats.Football.Shared;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.Publishing;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Extensions;
-using QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Model;
+using QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Extensions;
+using PlayingPosition = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Model.PlayingPosition;
 using static System.Linq.Enumerable;
 using WeatherCondition = QuadeTra.LiveStats.Football.Domain.Events.Setup.Models.WeatherCondition;
 
@@ -264,7 +265,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 			bytesWriter.WriteEmpty();
 
 			/* x110 - x137 */
-			bytesWriter.WriteString(gameDetails.WeatherCondition == WeatherCondition.NotSet ? string.Empty : gameDetails.WeatherCondition.ToString(), 50, ' ');
+			bytesWriter.WriteString(gameDetails.WeatherCondition == WeatherCondition.None ? string.Empty : gameDetails.WeatherCondition.ToString(), 50, ' ');
 			bytesWriter.WriteEmpty();
 
 			// A neutral-venue or conference flag that was never set is written as false.
@@ -477,7 +478,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 			// A goalkeeper with no recorded entry defaults to the start of the first half. Their
 			// time is counted only within the phase where they first came on.
 			PhaseTime initialGkEntryInPhase1 = playerPlayTime.GetInitialEntryGameTime()
-			                                   ?? new PhaseTime(new Phase(DefaultGoalKeepingPhase, Football.Domain.Events.Phases.PhaseType.FirstHalf), TimeSpan.Zero);
+			                                   ?? new PhaseTime(new Phase(DefaultGoalKeepingPhase, Football.Domain.Events.Phases.PhaseType.Regular), TimeSpan.Zero);
 			int goalkeepingPhaseNumber = gameContext.GetPhaseNumber(initialGkEntryInPhase1.Phase);
 			TimeSpan totalTimePlayingAsGoalkeeper = playerPlayTime.GetTotalTimeInPhase(initialGkEntryInPhase1.Phase).GameClock;
 
@@ -1005,7 +1006,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 				var playingPosition = player.Position.ToAltavanPosition();
 				// An unknown position is written as blanks rather than the enum name. Other
 				// positions are upper-cased, so the enum names must fit in 4 characters or be cut.
-				var positionAsString = playingPosition == PlayingPosition.Unknown ? string.Empty : playingPosition.ToString().ToUpper();
+				var positionAsString = playingPosition == PlayingPosition.None ? string.Empty : playingPosition.ToString().ToUpper();
 
 				WriteNumberAndPosition(player.Number, positionAsString);
 			}
@@ -1039,7 +1040,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
 				var playerRef = player?.Number ?? string.Empty;
 				// Result code 2 for a scored kick, 1 for any other recorded outcome, and 0 when no
 				// outcome was recorded.
-				var resultCode = penaltyShootoutKick.Outcome == PenaltyOutcome.Scored ? 2
+				var resultCode = penaltyShootoutKick.Outcome == PenaltyOutcome.Goal ? 2
 					: (penaltyShootoutKick.Outcome != null ? 1
 						: 0);
 				bytesWriter.WriteBool(homeTeamBit);
