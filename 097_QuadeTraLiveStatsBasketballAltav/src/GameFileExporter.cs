@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Core.Translators;
@@ -6,6 +7,7 @@ using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.Events;
 using QuadeTra.Logging;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
 {
@@ -30,6 +32,34 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
             this.localGamesRepository = localGamesRepository;
             this.printManager = printManager;
             this.gameFileWriter = gameFileWriter;
+        }
+
+        public GameFile Export(string fixtureId)
+        {
+            var localGame = localGamesRepository.GetGame(fixtureId);
+            if (localGame == null)
+            {
+                throw new GameFileExportException(ExportErrorCode.NoDataToExport);
+            }
+
+            var events = eventStore.Load(fixtureId) ?? new Event[0];
+
+            return new GameFile
+            {
+                FixtureId = fixtureId,
+                GameId = localGame.GameId,
+                CompetitionName = localGame.CompetitionName,
+                ScheduledDateUtc = localGame.ScheduledDate,
+                Team1Name = localGame.Team1Name,
+                Team1Code = localGame.Team1Code,
+                Team2Name = localGame.Team2Name,
+                Team2Code = localGame.Team2Code,
+                LastUpdatedOn = localGame.LastUpdatedOn,
+                Mode = localGame.Mode,
+                DwhData = localGame.SetupData,
+                PrintSettings = printManager.GetPrintSettings(fixtureId),
+                Events = events.Select(eventTranslator.ToTarget).ToArray()
+            };
         }
 
         public string ExportToFile(string fixtureId)

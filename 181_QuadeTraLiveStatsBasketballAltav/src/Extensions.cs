@@ -1,5 +1,6 @@
 using System;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
+using QuadeTra.LiveStats.Core;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataContracts
 {
@@ -25,5 +26,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataContracts
         {
             return isOvertime ? gameRules.OverTimePeriodLength : gameRules.PeriodLength;
         }
+
+        /// <summary>
+        /// True for a fixture key issued by the data warehouse (the live-stream key format); games
+        /// created locally have other ids.
+        /// </summary>
+        public static bool IsDwhFixtureKey(this string fixtureId) => FixtureKeyHelper.MatchesLiveStreamKeyFormat(fixtureId);
     }
 }

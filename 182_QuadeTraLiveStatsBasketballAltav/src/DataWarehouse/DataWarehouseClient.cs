@@ -10,7 +10,10 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient.DataContrac
 using QuadeTra.LiveStats.Instrumentation;
 using QuadeTra.Logging;
 using Newtonsoft.Json;
-using Fixture = QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient.DataContracts.Fixture;
+using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients;
+using Fixture = QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts.Fixture;
+using Statistician = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests.Statistician;
+using Test = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests.Test;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse
 {

@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.MachineSpecs;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
-using QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient.DataContracts;
+using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse
 {

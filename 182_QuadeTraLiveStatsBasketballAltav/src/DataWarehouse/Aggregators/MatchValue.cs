@@ -10,12 +10,12 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.DataContracts;
 using QuadeTra.LiveStats.Utils.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Flagging;
 using QuadeTra.Logging;
+using UnitsConverter = QuadeTra.LiveStats.Basketball.Aggregators.Common.UnitsConverter;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 {
@@ -103,7 +103,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             // past Setup and complete setup data.
             return !IsRebootstrapping &&
                    FixtureId.IsDwhFixtureKey() &&
-                   State != MatchStateDto.Setup &&
+                   State != MatchStateDto.NotStarted &&
                    IsSetupReady;
         }
 
@@ -149,7 +149,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             sequenceLog.Clear();
             scorer1.Reset();
             scorer2.Reset();
-            State = MatchStateDto.Setup;
+            State = MatchStateDto.NotStarted;
             team1JumpballPlayerId = null;
             team2JumpballPlayerId = null;
             isMatchInterrupted = false;
@@ -180,9 +180,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             setupMessage.CustomEfficiencyFormula = gameRules.EfficiencyFormula;
 
             setupMessage.Timeouts.Extratime = gameRules.MaxTimeoutsCountOvertime;
-            // Only QuarterFirstHalf maps to QuarterHalf; every other counting style maps to
-            // QuarterLeft.
-            setupMessage.Timeouts.Style = gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.QuarterFirstHalf ? TimeoutCountingStyle.QuarterHalf : TimeoutCountingStyle.QuarterLeft;
+            // Only Half maps to Half; every other counting style maps to Period.
+            setupMessage.Timeouts.Style = gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.Half ? TimeoutCountingStyle.Half : TimeoutCountingStyle.Period;
             setupMessage.Timeouts.Period1 = gameRules.MaxTimeoutsCountPeriod1;
             setupMessage.Timeouts.Period2 = gameRules.MaxTimeoutsCountPeriod2;
             setupMessage.Timeouts.Period3 = gameRules.MaxTimeoutsCountPeriod3;
@@ -203,7 +202,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
             // While in Setup, team changes only accumulate. StartPregame later sends the whole
             // setup at once, and after that every change re-sends a snapshot of the teams message.
-            return State != MatchStateDto.Setup
+            return State != MatchStateDto.NotStarted
                 ? Wrap(AddSequenceMessage(teamsMessage.Clone()))
                 : NoMessages;
         }
@@ -248,7 +247,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             // Players are always sent ordered by shirt number.
             team.Players = existingPlayers.Values.OrderBy(p => p.ShirtNumber).ToArray();
 
-            return State != MatchStateDto.Setup
+            return State != MatchStateDto.NotStarted
                 ? Wrap(AddSequenceMessage(teamsMessage.Clone()))
                 : NoMessages;
         }
@@ -261,16 +260,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             // from null.
             var membersNotDeleted = members.Where(m => !m.IsDeleted).ToArray();
 
-            var head = membersNotDeleted.FirstOrDefault(x => x.Type == TeamMemberTypeDto.Head);
+            var head = membersNotDeleted.FirstOrDefault(x => x.Type == TeamMemberTypeDto.Coach);
             team.Coach = head.Translate();
 
-            var assistant1 = membersNotDeleted.FirstOrDefault(x => x.Type == TeamMemberTypeDto.Assistant);
+            var assistant1 = membersNotDeleted.FirstOrDefault(x => x.Type == TeamMemberTypeDto.AssistantCoach);
             team.Assistcoach1 = assistant1.Translate();
 
-            var assistant2 = membersNotDeleted.Where(x => x.Type == TeamMemberTypeDto.Assistant).Skip(1).FirstOrDefault();
+            var assistant2 = membersNotDeleted.Where(x => x.Type == TeamMemberTypeDto.AssistantCoach).Skip(1).FirstOrDefault();
             team.Assistcoach2 = assistant2.Translate();
 
-            return State != MatchStateDto.Setup
+            return State != MatchStateDto.NotStarted
                 ? Wrap(AddSequenceMessage(teamsMessage.Clone()))
                 : NoMessages;
         }
@@ -319,9 +318,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
                     ExternalId = official.DwhExternalId
                 };
 
-                // Crew goes to Referee1 and the first Referee to Referee2. Every later Referee
+                // The referee goes to Referee1 and the first umpire to Referee2. Every later umpire
                 // overwrites Referee3, and the last commissioner wins.
-                if (official.OfficialType == OfficialTypeDto.Crew)
+                if (official.OfficialType == OfficialTypeDto.Referee)
                 {
                     officialsMessage.Referee1 = person;
                 }
@@ -331,7 +330,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
                     officialsMessage.Commissioner = person;
                 }
 
-                if (official.OfficialType == OfficialTypeDto.Referee)
+                if (official.OfficialType == OfficialTypeDto.Umpire)
                 {
                     if (!refereeChiefSet)
                     {
@@ -352,7 +351,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         {
             // Requires the setup, teams and officials messages to exist. Each is cloned, so later
             // changes to the held objects do not alter messages already registered.
-            State = MatchStateDto.Pregame;
+            State = MatchStateDto.PreGame;
             return Wrap(
                     AddSequenceMessage(setupMessage.Clone()),
                     AddSequenceMessage(teamsMessage.Clone()),
@@ -366,7 +365,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
                                                     LiveStream.DataContracts.ActionSubtype.Delayed);
 
             delayActionMessage.Value = delayMinutes.ToString();
-            if (reason != MatchStartDelayReasonDto.None)
+            if (reason != MatchStartDelayReasonDto.Unspecified)
             {
                 delayActionMessage.AddQualifier(reason.ToDwhQualifier());
             }
@@ -382,7 +381,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
         public IdMessageBase[] StartGame(DateTime timeStampUtc)
         {
-            State = MatchStateDto.InProgress;
+            State = MatchStateDto.InGame;
             matchStartTimeUtc = timeStampUtc;
             var periodStartTime = GetPeriodStartTime(timeStampUtc);
             return Wrap(AddActionMessage(CreateActionMessage(periodStartTime, LiveStream.DataContracts.ActionType.Game, LiveStream.DataContracts.ActionSubtype.Start), timeStampUtc),
@@ -404,7 +403,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
                 // The value is whole minutes, truncated. A delay of 7 minutes 50 seconds is sent
                 // as "7".
                 interruptionActionMessage.Value = ((int)delay.TotalMinutes).ToString();
-                if (reason != MatchInterruptionReasonDto.None)
+                if (reason != MatchInterruptionReasonDto.Unspecified)
                 {
                     interruptionActionMessage.AddQualifier(reason.ToDwhQualifier());
                 }
@@ -449,7 +448,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         public IdMessageBase[] FinishGame(DateTime timeStampUtc)
         {
             var periodEndTime = GetPeriodEndTime(timeStampUtc);
-            State = MatchStateDto.Closed;
+            State = MatchStateDto.Finished;
             return Wrap(AddActionMessage(CreateActionMessage(periodEndTime, LiveStream.DataContracts.ActionType.Game, LiveStream.DataContracts.ActionSubtype.End), timeStampUtc),
                         AddActionMessage(CreateActionMessage(periodEndTime, LiveStream.DataContracts.ActionType.Status, LiveStream.DataContracts.ActionSubtype.Finished), timeStampUtc));
         }
@@ -478,7 +477,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         {
             // A second completion produces nothing, so the confirmed game end and the summary are
             // sent once.
-            if (State == MatchStateDto.Complete)
+            if (State == MatchStateDto.Completed)
             {
                 return NoMessages;
             }
@@ -517,7 +516,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
             // The state changes only after all three messages are registered, so the check above
             // cannot block a completion that is still in progress.
-            State = MatchStateDto.Complete;
+            State = MatchStateDto.Completed;
             return messages;
         }
 
@@ -531,7 +530,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             // before the first clock start return the full period length.
             clockState = ClockState.FromGameActionTimeInfo(periodStartTime, false);
 
-            if (State == MatchStateDto.Pregame)
+            if (State == MatchStateDto.PreGame)
             {
                 var periodReadyMessage = CreateActionMessage(periodStartTime, LiveStream.DataContracts.ActionType.Status, LiveStream.DataContracts.ActionSubtype.Ready);
                 return Wrap(AddActionMessage(periodReadyMessage, timeStampUtc), AddActionMessage(periodPendingMessage, timeStampUtc));
@@ -569,7 +568,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         public IdMessageBase[] StartClock(ClockStateDto clockStateDto)
         {
             // Clock events before the game starts are ignored and leave the clock state unchanged.
-            if (State == MatchStateDto.Setup || State == MatchStateDto.Pregame)
+            if (State == MatchStateDto.NotStarted || State == MatchStateDto.PreGame)
             {
                 return NoMessages;
             }
@@ -584,7 +583,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
         public IdMessageBase[] StopClock(ClockStateDto clockStateDto)
         {
-            if (State == MatchStateDto.Setup || State == MatchStateDto.Pregame)
+            if (State == MatchStateDto.NotStarted || State == MatchStateDto.PreGame)
             {
                 return NoMessages;
             }
@@ -597,7 +596,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
         public IdMessageBase[] AdjustClock(int adjustmentInSeconds, ClockStateDto clocStateAfterAdjustment)
         {
-            if (State == MatchStateDto.Setup || State == MatchStateDto.Pregame)
+            if (State == MatchStateDto.NotStarted || State == MatchStateDto.PreGame)
             {
                 return NoMessages;
             }
@@ -631,10 +630,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
         public IdMessageBase[] ChangeScoreStatus(GameActionTimeInfoDto time, ScoreStatusDto eventStatus)
         {
-            var isOfficial = eventStatus == ScoreStatusDto.Official;
-            var subtype = isOfficial
-                ? LiveStream.DataContracts.ActionSubtype.PreliminaryScore
-                : LiveStream.DataContracts.ActionSubtype.OfficialScore;
+            var isReliable = eventStatus == ScoreStatusDto.Reliable;
+            var subtype = isReliable
+                ? LiveStream.DataContracts.ActionSubtype.Reliable
+                : LiveStream.DataContracts.ActionSubtype.Unreliable;
 
             var scoreStatusActionMessage = CreateActionMessage(time, LiveStream.DataContracts.ActionType.CaptureStatus, subtype);
             return Wrap(AddActionMessage(scoreStatusActionMessage, DateTime.UtcNow));
@@ -757,9 +756,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         {
             var foul = GetActionMessage(gameActionId);
             foul.SubType = foulType.ToDwhSubType();
-            // The Shooting qualifier tracks whether the foul type is Dependent and is removed
+            // The Shooting qualifier tracks whether the foul type is a shooting foul and is removed
             // otherwise.
-            foul.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.Shooting, foulType == ActionSubtypeDto.Dependent);
+            foul.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.Shooting, foulType.In(ActionSubtypeDto.Shooting, ActionSubtypeDto.UnsportsmanlikeShooting, ActionSubtypeDto.DisqualifyingShooting));
             return Wrap(AddEditedActionMessage(foul, timeEditedUtc, gameActionId, true));
         }
 
@@ -789,7 +788,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             foul.SetLocation(location);
             foul.PlayerId = playerId ?? 0;
             foul.SubType = foulType.ToDwhSubType();
-            foul.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.Shooting, foulType == ActionSubtypeDto.Dependent);
+            foul.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.Shooting, foulType.In(ActionSubtypeDto.Shooting, ActionSubtypeDto.UnsportsmanlikeShooting, ActionSubtypeDto.DisqualifyingShooting));
             SetFoulAwardedFreeThrowCount(foul, awardedFreeThrowCount);
 
             return Wrap(AddInsertedActionMessage(position, foulId, foul, gameTime.ActualTimeUtc));
@@ -809,7 +808,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             foul.TeamNumber = (int)teamId;
             foul.PlayerId = playerId ?? 0;
             foul.SubType = foulType.ToDwhSubType();
-            foul.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.Shooting, foulType == ActionSubtypeDto.Dependent);
+            foul.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.Shooting, foulType.In(ActionSubtypeDto.Shooting, ActionSubtypeDto.UnsportsmanlikeShooting, ActionSubtypeDto.DisqualifyingShooting));
             SetFoulAwardedFreeThrowCount(foul, awardedFreeThrowCount);
 
             var messages = new List<IdMessageBase>() { AddEditedActionMessage(foul, gameTime.ActualTimeUtc, foulId) };
@@ -1222,8 +1221,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         {
             var substitution = CreateActionMessage(gameTime, LiveStream.DataContracts.ActionType.Substitution, teamId);
             substitution.SubType = playerSubstitution.Type == SubstitutionTypeDto.In
-                ? LiveStream.DataContracts.ActionSubtype.SubIn
-                : LiveStream.DataContracts.ActionSubtype.SubOut;
+                ? LiveStream.DataContracts.ActionSubtype.In
+                : LiveStream.DataContracts.ActionSubtype.Out;
             substitution.PlayerId = playerSubstitution.PlayerId;
             substitution.SubstitutionGroupId = substitutionGroupId;
             return substitution;
@@ -1377,12 +1376,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             ActionMessage shot,
             CourtLocationInfoDto location)
         {
-            // Points in the paint apply only to made twos from the point-blank or low-post areas.
+            // Points in the paint apply only to made twos from under the basket or in the paint.
             // Any edit that turns a shot into a miss or a three clears the qualifier.
             bool shouldSetPointsInThePaintQualifier =
                 shot.ActionType == LiveStream.DataContracts.ActionType.TwoPoints &&
                 shot.IsSuccessful &&
-                (location.Area == CourtAreaDto.PointBlank || location.Area == CourtAreaDto.LowPostArea);
+                (location.Area == CourtAreaDto.UnderBasket || location.Area == CourtAreaDto.InThePaint);
 
             shot.UpdateQualifier(LiveStream.DataContracts.ActionQualifier.PointsInThePaint, shouldSetPointsInThePaintQualifier);
         }
@@ -1845,7 +1844,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
         private ActionMessage CreateActionMessage(GameActionTimeInfoDto gameTime, LiveStream.DataContracts.ActionType actionType)
         {
-            return CreateActionMessage(gameTime, actionType, LiveStream.DataContracts.ActionSubtype.None, TeamIdDto.Unknown);
+            return CreateActionMessage(gameTime, actionType, LiveStream.DataContracts.ActionSubtype.None, TeamIdDto.Unspecified);
         }
 
         private ActionMessage CreateActionMessage(GameActionTimeInfoDto gameTime, LiveStream.DataContracts.ActionType actionType, TeamIdDto teamId, bool succeeded = true)
@@ -1853,14 +1852,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             return CreateActionMessage(gameTime, actionType, LiveStream.DataContracts.ActionSubtype.None, teamId, succeeded);
         }
 
-        private ActionMessage CreateActionMessage(GameActionTimeInfoDto gameTime, LiveStream.DataContracts.ActionType actionType, LiveStream.DataContracts.ActionSubtype subType, TeamIdDto teamId = TeamIdDto.Unknown, bool succeeded = true)
+        private ActionMessage CreateActionMessage(GameActionTimeInfoDto gameTime, LiveStream.DataContracts.ActionType actionType, LiveStream.DataContracts.ActionSubtype subType, TeamIdDto teamId = TeamIdDto.Unspecified, bool succeeded = true)
         {
             var actionMessage = CreateActionMessage(actionType, subType, teamId, succeeded);
             actionMessage.SetGameTime(gameTime);
             return actionMessage;
         }
 
-        private ActionMessage CreateActionMessage(LiveStream.DataContracts.ActionType actionType, LiveStream.DataContracts.ActionSubtype subType = LiveStream.DataContracts.ActionSubtype.None, TeamIdDto teamId = TeamIdDto.Unknown, bool succeeded = true)
+        private ActionMessage CreateActionMessage(LiveStream.DataContracts.ActionType actionType, LiveStream.DataContracts.ActionSubtype subType = LiveStream.DataContracts.ActionSubtype.None, TeamIdDto teamId = TeamIdDto.Unspecified, bool succeeded = true)
         {
             var actionMessage = new ActionMessage
             {
@@ -1874,7 +1873,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             // actions.
             actionMessage.SetShootingSides(team1ShootingSide, team2ShootingSide);
 
-            if (teamId != TeamIdDto.Unknown)
+            if (teamId != TeamIdDto.Unspecified)
             {
                 actionMessage.TeamNumber = (int)teamId;
             }
@@ -1893,7 +1892,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
                 actionMessage.SetShootingSides(relativeActionMessage.Team1ShootingSide, relativeActionMessage.Team2ShootingSide);
             }
 
-            if (teamId != TeamIdDto.Unknown)
+            if (teamId != TeamIdDto.Unspecified)
             {
                 actionMessage.TeamNumber = (int)teamId;
             }

@@ -1044,13 +1044,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         }
 
         /// <summary>
-        /// Disconnects are reported as Error or Disconnected according to IsError, and the message
+        /// Disconnects are reported as ConnectionFailure or Disconnected according to IsError, and the message
         /// is passed on.
         /// </summary>
         private void LiveStreamClientDisconnected(object sender, DisconnectEventArgs e)
         {
             LiveStreamStatus streamStatus = e.IsError
-                ? LiveStreamStatus.Error
+                ? LiveStreamStatus.ConnectionFailure
                 : LiveStreamStatus.Disconnected;
 
             LiveStreamStatusChanged?.Invoke(this,

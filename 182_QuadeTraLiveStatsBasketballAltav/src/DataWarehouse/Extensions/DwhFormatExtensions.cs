@@ -18,18 +18,18 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
         }
 
         /// <summary>
-        /// Only T1 and P1 have a warehouse type; any other role throws, so a new role needs a case
+        /// Only Opertator and Caller have a warehouse type; any other role throws, so a new role needs a case
         /// here before it is sent.
         /// </summary>
-        public static StatisticianType Translate(StatisticianRoleDto role)
+        public static StatisticianType Translate(this StatisticianRoleDto role)
         {
             switch (role)
             {
-                case StatisticianRoleDto.T1:
+                case StatisticianRoleDto.Opertator:
 
                     return StatisticianType.Operator;
 
-                case StatisticianRoleDto.P1:
+                case StatisticianRoleDto.Caller:
 
                     return StatisticianType.Caller;
 
@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
         /// <summary>
         /// Only Half and Period can be mapped; any other value throws.
         /// </summary>
-        public static DataWarehouse.LiveStream.DataContracts.TimeoutCountingStyle Translate(TimeoutCountingStyleDto value)
+        public static DataWarehouse.LiveStream.DataContracts.TimeoutCountingStyle Translate(this TimeoutCountingStyleDto value)
         {
             switch (value)
             {
@@ -60,7 +60,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
         /// A null member gives a null PersonInfo, which the EmitDefaultValue coach fields then
         /// leave out of the output.
         /// </summary>
-        public static PersonInfo Translate(TeamMemberInfoDto teamMemberInfo)
+        public static PersonInfo Translate(this TeamMemberInfoDto teamMemberInfo)
         {
             return teamMemberInfo == null
                 ? null

@@ -38,8 +38,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
 
         /// <summary>
         /// Several source subtypes fold into one target here, so the mapping cannot be reversed.
-        /// The "Both" foul variants map to their single-player foul, AlternatingArrow maps to
-        /// HeldBall, and both out-of-bounds sides map to OutofBounds.
+        /// Shooting and non-shooting fouls map to Personal, the shooting variants to their foul,
+        /// ContestedRebound maps to HeldBall, and both out-of-bounds jump balls map to OutofBounds.
         /// </summary>
         private static readonly Dictionary<ActionSubtypeDto, ActionSubtype> ActionSubtypeMappings = new Dictionary<ActionSubtypeDto, ActionSubtype>
         {
@@ -66,13 +66,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
             { ActionSubtypeDto.Sec8, ActionSubtype.Sec8 },
             { ActionSubtypeDto.Sec24, ActionSubtype.Sec24 },
             { ActionSubtypeDto.Other, ActionSubtype.Other },
-            { ActionSubtypeDto.Personal, ActionSubtype.Personal },
-            { ActionSubtypeDto.BothPersonal, ActionSubtype.Personal },
+            { ActionSubtypeDto.NonShooting, ActionSubtype.Personal },
+            { ActionSubtypeDto.Shooting, ActionSubtype.Personal },
             { ActionSubtypeDto.Technical, ActionSubtype.Technical },
             { ActionSubtypeDto.Unsportsmanlike, ActionSubtype.Unsportsmanlike },
-            { ActionSubtypeDto.BothUnsportsmanlike, ActionSubtype.Unsportsmanlike },
+            { ActionSubtypeDto.UnsportsmanlikeShooting, ActionSubtype.Unsportsmanlike },
             { ActionSubtypeDto.Disqualifying, ActionSubtype.Disqualifying },
-            { ActionSubtypeDto.BothDisqualifying, ActionSubtype.Disqualifying },
+            { ActionSubtypeDto.DisqualifyingShooting, ActionSubtype.Disqualifying },
             { ActionSubtypeDto.BenchTechnical, ActionSubtype.BenchTechnical },
             { ActionSubtypeDto.CoachTechnical, ActionSubtype.CoachTechnical },
             { ActionSubtypeDto.CoachDisqualifying, ActionSubtype.CoachDisqualifying },
@@ -80,10 +80,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
             { ActionSubtypeDto.Won, ActionSubtype.Won },
             { ActionSubtypeDto.Lost, ActionSubtype.Lost },
             { ActionSubtypeDto.HeldBall, ActionSubtype.HeldBall },
-            { ActionSubtypeDto.AlternatingArrow, ActionSubtype.HeldBall },
+            { ActionSubtypeDto.ContestedRebound, ActionSubtype.HeldBall },
             { ActionSubtypeDto.LodgedBall, ActionSubtype.LodgedBall },
-            { ActionSubtypeDto.OutOfBoundsCoastSide, ActionSubtype.OutofBounds },
-            { ActionSubtypeDto.OutOfBoundsBaselineSide, ActionSubtype.OutofBounds },
+            { ActionSubtypeDto.OutOfBoundsRebound, ActionSubtype.OutofBounds },
+            { ActionSubtypeDto.OutOfBoundsLooseBall, ActionSubtype.OutofBounds },
             { ActionSubtypeDto.In, ActionSubtype.In },
             { ActionSubtypeDto.Out, ActionSubtype.Out },
             { ActionSubtypeDto.Full, ActionSubtype.Full },
@@ -112,28 +112,27 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
         }
 
         /// <summary>
-        /// TwoLegTurn, BaseballThrow and StandardJumpShot all become Jumpshot, while Floating,
-        /// PullUp and StepBack keep their own jump-shot subtypes. NoDraw becomes None rather than
-        /// failing.
+        /// JumpShot becomes Jumpshot and FadeawayJumpShot becomes Fadeaway, while the other jump
+        /// shots keep their own jump-shot subtypes. None becomes None rather than failing.
         /// </summary>
         public static ActionSubtype ToDwhSubType(this ShotTypeDto shotType)
         {
             switch (shotType)
             {
-                case ShotTypeDto.NoDraw: return ActionSubtype.None;
+                case ShotTypeDto.None: return ActionSubtype.None;
                 case ShotTypeDto.Dunk: return ActionSubtype.Dunk;
                 case ShotTypeDto.Layup: return ActionSubtype.Layup;
                 case ShotTypeDto.DrivingLayup: return ActionSubtype.DrivingLayup;
                 case ShotTypeDto.Fadeaway: return ActionSubtype.Fadeaway;
-                case ShotTypeDto.Tipin: return ActionSubtype.Tipin;
-                case ShotTypeDto.TwoLegTurn: return ActionSubtype.Jumpshot;
-                case ShotTypeDto.BaseballThrow: return ActionSubtype.Jumpshot;
-                case ShotTypeDto.Floating: return ActionSubtype.FloatingJumpshot;
-                case ShotTypeDto.PullUp: return ActionSubtype.PullupJumpshot;
-                case ShotTypeDto.StepBack: return ActionSubtype.StepbackJumpshot;
-                case ShotTypeDto.StandardJumpShot: return ActionSubtype.Jumpshot;
-                case ShotTypeDto.Alleyoop: return ActionSubtype.Alleyoop;
-                case ShotTypeDto.Hookshot: return ActionSubtype.Hookshot;
+                case ShotTypeDto.TipIn: return ActionSubtype.Tipin;
+                case ShotTypeDto.TurnaroundJumpShot: return ActionSubtype.TurnaroundJumpshot;
+                case ShotTypeDto.FadeawayJumpShot: return ActionSubtype.Fadeaway;
+                case ShotTypeDto.FloatingJumpShot: return ActionSubtype.FloatingJumpshot;
+                case ShotTypeDto.PullUpJumpShot: return ActionSubtype.PullupJumpshot;
+                case ShotTypeDto.StepBackJumpShot: return ActionSubtype.StepbackJumpshot;
+                case ShotTypeDto.JumpShot: return ActionSubtype.Jumpshot;
+                case ShotTypeDto.AlleyOop: return ActionSubtype.Alleyoop;
+                case ShotTypeDto.HookShot: return ActionSubtype.Hookshot;
                 default:
                     // Unlike the other converters here, an unmapped shot type raises
                     // ArgumentOutOfRangeException, not InvalidOperationException. Callers that
@@ -150,9 +149,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions
                     return ActionQualifier.Equipment;
                 case MatchInterruptionReasonDto.Venue:
                     return ActionQualifier.Venue;
-                // The target has no blackout-specific qualifier, so this reason is reported as
-                // Spectator.
-                case MatchInterruptionReasonDto.BlackoutSpectator:
+                case MatchInterruptionReasonDto.Spectator:
                     return ActionQualifier.Spectator;
                 case MatchInterruptionReasonDto.Weather:
                     return ActionQualifier.Weather;

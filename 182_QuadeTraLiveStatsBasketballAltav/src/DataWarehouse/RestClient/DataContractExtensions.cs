@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
         /// </summary>
         public static bool IsLocalTest(this Test test)
         {
-            return test.Type == TestType.LOCAL;
+            return test.Type == TestType.InternetConnectivity;
         }
     }
 }

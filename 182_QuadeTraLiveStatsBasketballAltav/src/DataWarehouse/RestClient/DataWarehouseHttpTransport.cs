@@ -11,6 +11,8 @@ using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Utils.Extensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Statistician = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests.Statistician;
+using Test = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests.Test;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
 {
@@ -65,7 +67,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
         {
             // Only finished, non-local tests are reported. Tests still pending or failed to run
             // are dropped.
-            var requiredTests = tests.Where(t => t.State == TestState.DONE && !t.IsLocalTest());
+            var requiredTests = tests.Where(t => t.State == TestState.Executed && !t.IsLocalTest());
             var testSuite = ModelTranslator.CreateTestSuite(matchId, leagueId, specs, internetType, requiredTests, statisticians);
 
             // The URL is formed by plain concatenation. A trailing slash on the base would produce

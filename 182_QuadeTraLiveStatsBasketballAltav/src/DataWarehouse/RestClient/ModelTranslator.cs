@@ -14,16 +14,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
 		{
 			switch (value)
 			{
-				case StatisticianRoleDto.Operator: return PreMatchTestsDto.StatisticianRole.Operator;
+				case StatisticianRoleDto.Opertator: return PreMatchTestsDto.StatisticianRole.Operator;
 				case StatisticianRoleDto.Caller: return PreMatchTestsDto.StatisticianRole.Caller;
-				// Any role beyond Operator and Caller has no upload counterpart, so it fails
+				// Any role beyond Opertator and Caller has no upload counterpart, so it fails
 				// instead of being mapped silently.
 				default: throw new ArgumentOutOfRangeException("value", value, null);
 			}
 		}
 
 		/// <summary>
-		/// Only Production reports as production; the emulator and conference modes are both
+		/// Only Production reports as production; Uat and Test are both
 		/// uploaded as Test.
 		/// </summary>
 		public static PreMatchTestsDto.EnvironmentType Translate(EnvironmentType value)
@@ -32,8 +32,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
 			{
 				case EnvironmentType.Production:
 					return PreMatchTestsDto.EnvironmentType.Production;
-				case EnvironmentType.NaEmulator:
-				case EnvironmentType.ConferenceMode:
+				case EnvironmentType.Uat:
+				case EnvironmentType.Test:
 					return PreMatchTestsDto.EnvironmentType.Test;
 				default:
 					throw new ArgumentOutOfRangeException("value", value, null);
@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
 		}
 
 		/// <summary>
-		/// NotSet throws InvalidOperationException rather than ArgumentOutOfRangeException, marking
+		/// InternetConnectivity throws InvalidOperationException rather than ArgumentOutOfRangeException, marking
 		/// a known local-only value instead of an unknown one.
 		/// </summary>
 		public static PreMatchTestsDto.TestType Translate(TestType value)
@@ -50,12 +50,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
 			{
 				case TestType.DownloadSpeed: return PreMatchTestsDto.TestType.DownloadSpeed;
 				case TestType.UploadSpeed: return PreMatchTestsDto.TestType.UploadSpeed;
-				case TestType.DateTimeCheck: return PreMatchTestsDto.TestType.DateTimeCheck;
+				case TestType.DateAndTime: return PreMatchTestsDto.TestType.DateTimeCheck;
 				case TestType.LiveStream: return PreMatchTestsDto.TestType.LiveStream;
-				case TestType.TvGraphichs: return PreMatchTestsDto.TestType.TvGraphichs;
+				case TestType.TvFeed: return PreMatchTestsDto.TestType.TvGraphichs;
 				case TestType.PowerStatus: return PreMatchTestsDto.TestType.PowerStatus;
 				case TestType.BatteryStatus: return PreMatchTestsDto.TestType.BatteryStatus;
-				case TestType.NotSet:
+				case TestType.InternetConnectivity:
 					throw new InvalidOperationException(string.Format("Local-only test not supported by pre-match test results API: {0}.", value));
 				default: throw new ArgumentOutOfRangeException("value", value, null);
 			}
@@ -87,7 +87,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
 
 			var target = new PreMatchTestsDto.Test();
 			target.Type = Translate(source.Type);
-			target.Result = source.Passed ? PreMatchTestsDto.TestResult.Successful : PreMatchTestsDto.TestResult.Failure;
+			target.Result = source.Passed ? PreMatchTestsDto.TestResult.Pass : PreMatchTestsDto.TestResult.Fail;
 			target.Value = source.Data;
 
 			return target;

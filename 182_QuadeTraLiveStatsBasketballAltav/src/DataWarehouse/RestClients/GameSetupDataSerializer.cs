@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients
         /// Enums are read by name, and BooleanJsonConverter handles boolean values as the service
         /// sends them.
         /// </summary>
-        private static readonly JsonSerializerSettings ReadSettings = new JsonSerializerSettings()
+        internal static readonly JsonSerializerSettings ReadSettings = new JsonSerializerSettings()
         {
             Converters = new List<JsonConverter>() { new StringEnumConverter(), new BooleanJsonConverter() }
         };

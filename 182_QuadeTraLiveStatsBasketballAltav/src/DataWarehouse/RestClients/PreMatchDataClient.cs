@@ -12,10 +12,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients
     public sealed class PreMatchDataClient : PreMatchDataClientBase<Fixture>, IPreMatchDataClient
     {
         /// <summary>
-        /// The sport segment and the 1 are fixed here, so callers supply only the host and the
-        /// timeout.
+        /// Callers supply only the service address and the timeout.
         /// </summary>
-        public PreMatchDataClient(string serviceHost, TimeSpan timeout) : base(serviceHost, 1, "basketball", timeout) { }
+        public PreMatchDataClient(Uri serviceUri, TimeSpan timeout) : base(serviceUri, timeout) { }
 
         /// <summary>
         /// The explicit interface member forwards to the base call, so interface callers get the

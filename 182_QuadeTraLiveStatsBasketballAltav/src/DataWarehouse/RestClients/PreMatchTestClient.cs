@@ -9,6 +9,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients
     /// </summary>
     public sealed class PreMatchTestClient : PreMatchTestClientBase
     {
-        public PreMatchTestClient(string serviceHost, TimeSpan timeout) : base(serviceHost, "basketball", timeout) { }
+        public PreMatchTestClient(Uri serviceUri, TimeSpan timeout) : base(serviceUri, "basketball", timeout) { }
     }
 }

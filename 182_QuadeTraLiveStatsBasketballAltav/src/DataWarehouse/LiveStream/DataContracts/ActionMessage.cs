@@ -10,6 +10,7 @@ using QuadeTra.LiveStats.DataWarehouse.Serialization;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Extensions;
 using Newtonsoft.Json;
+using UtcDateTimeConverter = QuadeTra.LiveStats.DataWarehouse.Serialization.UtcDateTimeConverter;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataContracts
 {
@@ -174,7 +175,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataCon
 		/// Indicates whether this action was successful
 		/// </summary>
 		[DataMember(Name = "success")]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool IsSuccessful { get; set; }
 
 		/// <summary>
@@ -267,7 +268,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataCon
 		/// true - if a system edit
 		/// </remarks>
 		[DataMember(Name = "system", EmitDefaultValue = false)]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool IsSystemEdit { get; set; }
 
 		/// <summary>
@@ -277,7 +278,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataCon
 		/// true - if under review
 		/// </remarks>
 		[DataMember(EmitDefaultValue = false, Name = "underReview")]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool UnderReview { get; set; }
 
 		/// <summary>

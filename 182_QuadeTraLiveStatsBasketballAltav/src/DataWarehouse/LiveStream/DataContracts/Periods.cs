@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataCon
 		/// Will there be overtime if required?
 		/// </summary>
 		[DataMember(EmitDefaultValue = false, Name = "overtime")]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool IsOvertimeAllowed { get; set; }
 
 		/// <summary>

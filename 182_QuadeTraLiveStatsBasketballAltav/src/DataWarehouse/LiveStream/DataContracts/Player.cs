@@ -42,21 +42,21 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.LiveStream.DataCon
 		/// Player is a captain or not
 		/// </summary>
 		[DataMember(EmitDefaultValue = false, Name = "captain")]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool IsCaptain { get; set; }
 
 		/// <summary>
 		/// Is the active player playing on the court at the moment
 		/// </summary>
 		[DataMember(EmitDefaultValue = false, Name = "active")]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool IsOnCourt { get; set; }
 
 		/// <summary>
 		/// Started or not
 		/// </summary>
 		[DataMember(EmitDefaultValue = false, Name = "starter")]
-		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.TrueFalse)]
+		[JsonConverter(typeof(BooleanJsonConverter), BooleanJsonConverter.WriteStyle.Default)]
 		public bool IsStarter { get; set; }
 
 		/// <summary>
