@@ -3,7 +3,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
     using System;
     using System.Collections.Generic;
 
-    using DataContracts;
+    using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 
     /// <summary>
     /// Contains logged message to support incremental updates for stats events feed.

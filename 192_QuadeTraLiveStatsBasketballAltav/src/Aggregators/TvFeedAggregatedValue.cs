@@ -16,10 +16,10 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Timeouts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Turnovers;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
+using MatchStatus = QuadeTra.LiveStats.Basketball.TvFeed.DataContracts.MatchStatus;
 using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.BoxScore;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.JumpBalls;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models;
@@ -675,7 +675,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                 fieldGoalMsg.RemoveQualifier(ActionQualifier.FromTurnover);
             }
 
-            if (courtLocation.Points == ScoringPointsDto.TwoPoints && courtLocation.Area == CourtAreaDto.Paint)
+            if (courtLocation.Points == ScoringPointsDto.Two && (courtLocation.Area == CourtAreaDto.InThePaint || courtLocation.Area == CourtAreaDto.UnderBasket))
             {
                 fieldGoalMsg.AddQualifier(ActionQualifier.PointsInThePaint);
             }
@@ -919,7 +919,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                 var edited = false;
                 if (oldScoringActionMessage.ActionType.In(ActionType.TwoPoints, ActionType.ThreePoints))
                 {
-                    var newActionType = eventDto.Location.Points == ScoringPointsDto.TwoPoints
+                    var newActionType = eventDto.Location.Points == ScoringPointsDto.Two
                         ? ActionType.TwoPoints
                         : ActionType.ThreePoints;
                     if (newActionType != oldScoringActionMessage.ActionType)
@@ -929,7 +929,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                         if (oldScoringActionMessage.Success == 1)
                         {
                             GetTeamScorer(oldScoringActionMessage.TeamNumber.Value).AddOrEditShot(
-                                eventDto.GameActionId, eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3, true);
+                                eventDto.GameActionId, eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3, true);
                             UpdateLastStatusMessageTime(eventDto.UtcEventTime);
                             UpdateLastStatusMessageFromScorers();
                             edited = true;
@@ -1066,7 +1066,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                 var coach = validMembers.FirstOrDefault(m => m.Type == TeamMemberTypeDto.Coach);
                 team.Coach = coach?.ToTeamsMessageMember(countryRegistry) ?? new TeamsMessageMember();
 
-                var assistantCoaches = validMembers.Where(m => m.Type == TeamMemberTypeDto.Assistant).ToList();
+                var assistantCoaches = validMembers.Where(m => m.Type == TeamMemberTypeDto.AssistantCoach).ToList();
                 if (assistantCoaches.Count >= 1)
                 {
                     team.AssistantCoach1 = assistantCoaches[0].ToTeamsMessageMember(countryRegistry);
@@ -1083,14 +1083,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             lock (sync)
             {
                 // Built again from scratch on every call. Only the first three referees are used,
-                // an Unspecified type counts as a referee, and when there are several
+                // the referee and the umpires fill them in order, and when there are several
                 // commissioners the last one wins.
                 lastOfficialsMessage = new OfficialsMessage();
                 var refIndex = 0;
                 foreach (var official in officials.Where(o => !o.IsDeleted))
                 {
                     var officialMessage = official.ToOfficialsMessageOfficial(countryRegistry);
-                    if (official.OfficialType.In(OfficialTypeDto.Unspecified, OfficialTypeDto.Referee))
+                    if (official.OfficialType.In(OfficialTypeDto.Referee, OfficialTypeDto.Umpire))
                     {
                         if (refIndex == 0)
                         {
@@ -1380,7 +1380,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                 if (editedFieldGoal != null)
                 {
                     // Any location that is not two points counts as a three-pointer.
-                    var newScore = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3;
+                    var newScore = eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3;
 
                     // Update score
                     GetTeamScorer(editedFieldGoal.TeamNumber.Value).RemoveShot(eventDto.GameActionId);
@@ -1444,7 +1444,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             {
                 UpdateLastStatusMessageTime(eventDto.UtcEventTime);
 
-                var newScore = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3;
+                var newScore = eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3;
                 GetTeamScorer(eventDto.TeamId.ToDataContractFormat()).AddOrEditShot(
                     eventDto.GameActionId,
                     newScore,
@@ -1473,7 +1473,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             {
                 UpdateLastStatusMessageTime(eventDto.UtcEventTime);
 
-                var newScore = eventDto.Location.Points == ScoringPointsDto.TwoPoints ? 2 : 3;
+                var newScore = eventDto.Location.Points == ScoringPointsDto.Two ? 2 : 3;
                 GetTeamScorer(eventDto.TeamId.ToDataContractFormat()).AddOrEditShot(
                     eventDto.GameActionId,
                     newScore,
@@ -1618,16 +1618,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 
                 switch (reason)
                 {
-                    case MatchStartDelayReasonDto.PreviousMatchContinued:
+                    case MatchStartDelayReasonDto.PreviousGame:
                         newMessage.AddQualifier(ActionQualifier.PrevGame);
                         break;
-                    case MatchStartDelayReasonDto.PreviousMatchDelayed:
-                        newMessage.AddQualifier(ActionQualifier.PrevGame);
+                    case MatchStartDelayReasonDto.TeamLate:
+                        newMessage.AddQualifier(ActionQualifier.TeamLate);
                         break;
-                    case MatchStartDelayReasonDto.MatchStartedEarly:
+                    case MatchStartDelayReasonDto.Early:
                         newMessage.AddQualifier(ActionQualifier.Early);
                         break;
-                    case MatchStartDelayReasonDto.Other:
+                    case MatchStartDelayReasonDto.Unspecified:
                         break;
                     default:
                         throw new NotSupportedException($"Delay reason {reason} is not supported");
@@ -1677,7 +1677,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                         newMessage.AddQualifier(ActionQualifier.Medical);
                         break;
 
-                    case MatchInterruptionReasonDto.Other:
+                    case MatchInterruptionReasonDto.Unspecified:
                         break;
 
                     default:
@@ -2300,11 +2300,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                 var editedReboundAction = CloneActionMessageByDomainId(eventDto.GameActionId);
                 if (editedReboundAction != null && editedRebound != null)
                 {
-                    // A rebound by the shooting team counts as a team rebound in this subtype, and
-                    // one by the other side counts as a player rebound.
+                    // A rebound by the shooting team counts as offensive, and one by the other side
+                    // as defensive.
                     editedReboundAction.SubType = editedRebound.TeamNumber == eventDto.TeamId.ToDataContractFormat() ? 
-                        ActionSubType.Team : 
-                        ActionSubType.Player;
+                        ActionSubType.Offensive : 
+                        ActionSubType.Defensive;
 
                     editedReboundAction.TeamNumber = eventDto.TeamId.ToDataContractFormat();
                     editedReboundAction.Pno = eventDto.PlayerId ?? 0;
@@ -2327,7 +2327,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
                 {
                     var reboundMsg = CreateActionMessage(
                         ActionType.Rebound,
-                        relatedShot.TeamNumber == eventDto.TeamId.ToDataContractFormat() ? ActionSubType.Team : ActionSubType.Player,
+                        relatedShot.TeamNumber == eventDto.TeamId.ToDataContractFormat() ? ActionSubType.Offensive : ActionSubType.Defensive,
                         eventDto.GameTime);
                     reboundMsg.TeamNumber = eventDto.TeamId.ToDataContractFormat();
                     reboundMsg.Pno = eventDto.PlayerId ?? 0;

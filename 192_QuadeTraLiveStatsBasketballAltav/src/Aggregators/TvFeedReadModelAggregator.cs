@@ -23,8 +23,10 @@ using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.TvFeed;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models;
 using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using QuadeTra.LiveStats.TvFeed;
+using ITvFeedClient = QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients.ITvFeedClient;
+using TvFeedClientEventArgs = QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients.TvFeedClientEventArgs;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 {
@@ -336,8 +338,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 		{
 			OnGameEvent(eventDto.FixtureId, value =>
 				{
-					value.ApplyStartingFive(TeamIdDto.First, eventDto.Team1StartingFive, true);
-					value.ApplyStartingFive(TeamIdDto.Second, eventDto.Team2StartingFive, true);
+					value.ApplyStartingFive(TeamIdDto.Team1, eventDto.Team1StartingFive, true);
+					value.ApplyStartingFive(TeamIdDto.Team2, eventDto.Team2StartingFive, true);
 				},
 				MessageType.te, MessageType.pbp);
 		}
@@ -346,8 +348,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 		{
 			OnGameEvent(eventDto.FixtureId, value =>
 				{
-					value.ApplyStartingFive(TeamIdDto.First, eventDto.Team1StartingFive, false);
-					value.ApplyStartingFive(TeamIdDto.Second, eventDto.Team2StartingFive, false);
+					value.ApplyStartingFive(TeamIdDto.Team1, eventDto.Team1StartingFive, false);
+					value.ApplyStartingFive(TeamIdDto.Team2, eventDto.Team2StartingFive, false);
 				},
 				MessageType.te, MessageType.pbp);
 		}
@@ -758,7 +760,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 		/// </summary>
 		private void UpdateBoxScore(TvFeedAggregatedValue value)
 		{
-			AdvancedBoxScore boxScore = boxScoreProvider.GetAdvancedBoxScore(value.FixtureId);
+			AdvancedBoxScore boxScore = boxScoreProvider.GetAdvancedBoxScore(value.FixtureId, null, false);
 			ScoringStatistics scoreStatistics = scoreProvider.GetScoringStatistics(value.FixtureId);
 			value.ApplyBoxScoreUpdated(boxScore, scoreStatistics);
 		}

@@ -1,6 +1,6 @@
 using System;
 using QuadeTra.LiveStats.TvFeed;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients {
     /// <summary>

@@ -1,6 +1,6 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using System.Collections.Generic;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
@@ -13,7 +13,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
         /// </summary>
         internal static readonly Dictionary<LocationDto, ActionSide> LocationToActionSideDictionary =  new Dictionary<LocationDto, ActionSide>
         {
-            { LocationDto.Unspecified, ActionSide.Unspecified},
+            { LocationDto.Undefined, ActionSide.Unspecified},
             { LocationDto.Left, ActionSide.Left},
             { LocationDto.Right, ActionSide.Right}
         };

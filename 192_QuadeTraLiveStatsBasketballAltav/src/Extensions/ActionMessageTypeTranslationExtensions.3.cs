@@ -1,5 +1,5 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using System.Collections.Generic;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
         /// </summary>
         internal static readonly Dictionary<CourtAreaDto, ActionArea> CourtAreaToActionAreaDictionary = new Dictionary<CourtAreaDto, ActionArea>
         {
-            { CourtAreaDto.Unspecified, ActionArea.Unspecified},
+            { CourtAreaDto.Undefined, ActionArea.Unspecified},
             { CourtAreaDto.UnderBasket, ActionArea.UnderBasket},
             { CourtAreaDto.InThePaint, ActionArea.InThePaint},
             { CourtAreaDto.InsideRightWing, ActionArea.InsideRightWing},
@@ -80,7 +80,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
         /// <summary>
         /// Several source subtypes collapse onto one feed code. Shooting and non-shooting personal
         /// fouls both become Personal, the unsportsmanlike and disqualifying pairs merge the same
-        /// way, and ObjectAlternatingPossesion becomes Other. The feed therefore cannot tell these
+        /// way, and Other stays Other. The feed therefore cannot tell these
         /// apart, and the mapping cannot be reversed.
         /// </summary>
         internal static readonly Dictionary<ActionSubtypeDto, ActionSubType> ActionSubtypeDtoToActionSubTypeDictionary = new Dictionary<ActionSubtypeDto, ActionSubType>
@@ -88,10 +88,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
             { ActionSubtypeDto.None, ActionSubType.Unspecified},
             { ActionSubtypeDto.Dunk, ActionSubType.Dunk},
             { ActionSubtypeDto.Layup, ActionSubType.Layup},
-            { ActionSubtypeDto.FadeAway, ActionSubType.FadeAway},
-            { ActionSubtypeDto.TipIn, ActionSubType.TipIn},
-            { ActionSubtypeDto.JumpShot, ActionSubType.JumpShot},
-            { ActionSubtypeDto.AlleyOop , ActionSubType.AlleyOop},
+            { ActionSubtypeDto.Fadeaway, ActionSubType.FadeAway},
+            { ActionSubtypeDto.Tipin, ActionSubType.TipIn},
+            { ActionSubtypeDto.Jumpshot, ActionSubType.JumpShot},
+            { ActionSubtypeDto.Alleyoop , ActionSubType.AlleyOop},
 
             { ActionSubtypeDto.OffensiveGoalTending, ActionSubType.OffensiveGoalTending},
 
@@ -100,26 +100,26 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
             { ActionSubtypeDto.OverAndBack, ActionSubType.OverAndBack},
             { ActionSubtypeDto.BackCourt, ActionSubType.BackCourt},
             { ActionSubtypeDto.DoubleDribble, ActionSubType.DoubleDribble},
-            { ActionSubtypeDto.OutOfBounds, ActionSubType.OutOfBounds},
+            { ActionSubtypeDto.OutofBounds, ActionSubType.OutOfBounds},
             { ActionSubtypeDto.Travel, ActionSubType.Travel},
 
             { ActionSubtypeDto.ShotClock, ActionSubType.ShotClock},
             { ActionSubtypeDto.Defensive, ActionSubType.Defensive},
             { ActionSubtypeDto.Offensive, ActionSubType.Offensive},
-            { ActionSubtypeDto.ThreeSecond, ActionSubType.ThreeSecond},
-            { ActionSubtypeDto.FiveSecond, ActionSubType.FiveSecond},
-            { ActionSubtypeDto.EightSecond, ActionSubType.EightSecond},
-            { ActionSubtypeDto.TwentyFourSecond, ActionSubType.TwentyFourSecond},
+            { ActionSubtypeDto.Sec3, ActionSubType.ThreeSecond},
+            { ActionSubtypeDto.Sec5, ActionSubType.FiveSecond},
+            { ActionSubtypeDto.Sec8, ActionSubType.EightSecond},
+            { ActionSubtypeDto.Sec24, ActionSubType.TwentyFourSecond},
 
-            { ActionSubtypeDto.ObjectAlternatingPossesion , ActionSubType.Other},
+            { ActionSubtypeDto.Other , ActionSubType.Other},
 
-            { ActionSubtypeDto.PersonalShooting , ActionSubType.Personal},
-            { ActionSubtypeDto.PersonalNonShooting , ActionSubType.Personal},
+            { ActionSubtypeDto.Shooting , ActionSubType.Personal},
+            { ActionSubtypeDto.NonShooting , ActionSubType.Personal},
             { ActionSubtypeDto.Technical , ActionSubType.Technical},
             { ActionSubtypeDto.UnsportsmanlikeShooting , ActionSubType.Unsportsmanlike},
             { ActionSubtypeDto.DisqualifyingShooting , ActionSubType.Disualifying},
-            { ActionSubtypeDto.UnsportsmanlikeNonShooting , ActionSubType.Unsportsmanlike},
-            { ActionSubtypeDto.DisqualifyingNonShooting , ActionSubType.Disualifying},
+            { ActionSubtypeDto.Unsportsmanlike , ActionSubType.Unsportsmanlike},
+            { ActionSubtypeDto.Disqualifying , ActionSubType.Disualifying},
             { ActionSubtypeDto.BenchTechnical , ActionSubType.BenchTechnical},
             { ActionSubtypeDto.CoachTechnical , ActionSubType.CoachTechnical},
             { ActionSubtypeDto.CoachDisqualifying , ActionSubType.CoachDisqualifying},
@@ -159,27 +159,27 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
         }
 
         /// <summary>
-        /// Detailed shot variants fold into their base shot. For example, JumpShotUpright,
-        /// JumpShotSetShot, JumpShotTwoHanded and JumpShotAnsweredBySteal all become JumpShot,
-        /// FadeAwayAnsweredBySteal becomes FadeAway, and Layup360DegreesReverse becomes Layup.
+        /// Detailed shot variants fold into their base shot. For example, FloatingJumpShot,
+        /// StepBackJumpShot, PullUpJumpShot and TurnaroundJumpShot all become JumpShot,
+        /// FadeawayJumpShot becomes FadeAway, and DrivingLayup becomes Layup.
         /// </summary>
         internal static readonly Dictionary<ShotTypeDto, ActionSubType> ShotTypeDtoToActionSubTypeDictionary = new Dictionary<ShotTypeDto, ActionSubType>
         {
-            { ShotTypeDto.Unspecified, ActionSubType.Unspecified},
+            { ShotTypeDto.None, ActionSubType.Unspecified},
             { ShotTypeDto.Dunk, ActionSubType.Dunk},
             { ShotTypeDto.Layup, ActionSubType.Layup},
-            { ShotTypeDto.FadeAway, ActionSubType.FadeAway},
+            { ShotTypeDto.Fadeaway, ActionSubType.FadeAway},
             { ShotTypeDto.TipIn, ActionSubType.TipIn},
             { ShotTypeDto.JumpShot, ActionSubType.JumpShot},
             { ShotTypeDto.AlleyOop, ActionSubType.AlleyOop},
 
-            { ShotTypeDto.JumpShotUpright, ActionSubType.JumpShot},
-            { ShotTypeDto.FadeAwayAnsweredBySteal, ActionSubType.FadeAway},
-            { ShotTypeDto.JumpShotAnsweredBySteal, ActionSubType.JumpShot},
-            { ShotTypeDto.JumpShotSetShot, ActionSubType.JumpShot},
-            { ShotTypeDto.JumpShotTwoHanded, ActionSubType.JumpShot},
+            { ShotTypeDto.FloatingJumpShot, ActionSubType.JumpShot},
+            { ShotTypeDto.FadeawayJumpShot, ActionSubType.FadeAway},
+            { ShotTypeDto.TurnaroundJumpShot, ActionSubType.JumpShot},
+            { ShotTypeDto.StepBackJumpShot, ActionSubType.JumpShot},
+            { ShotTypeDto.PullUpJumpShot, ActionSubType.JumpShot},
 
-            { ShotTypeDto.Layup360DegreesReverse, ActionSubType.Layup},
+            { ShotTypeDto.DrivingLayup, ActionSubType.Layup},
         };
 
         /// <summary>

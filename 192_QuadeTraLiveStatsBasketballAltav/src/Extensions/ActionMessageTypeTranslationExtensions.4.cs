@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using System.Collections.Generic;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions

@@ -1,5 +1,5 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using System.Collections.Generic;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
@@ -84,9 +84,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
         /// <returns></returns>
         public static ActionSubType ToActionGameSubtype (this ScoreStatusDto status)
         {
-            // Only ScoreStatusDto.None counts as Reliable. Every other value, including any added
+            // Only ScoreStatusDto.Reliable counts as Reliable. Every other value, including any added
             // later, is reported as Unreliable.
-            if (status == ScoreStatusDto.None)
+            if (status == ScoreStatusDto.Reliable)
             {
                 return ActionSubType.Reliable;
             }

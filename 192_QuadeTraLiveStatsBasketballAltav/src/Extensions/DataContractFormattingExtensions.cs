@@ -6,7 +6,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models;
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Countries;
 using BoxScorePeriod = QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common.Period;
 

@@ -4,7 +4,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContra
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
 {
-    using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+    using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 
     /// <summary>
     /// This class provides a rich set of translation methods between AltaVel Data Warehouse Client to TvFeed DataContracts and back.
@@ -143,7 +143,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
                 case DataWarehouse.RestClients.DataContracts.CompetitionStandard.Olympics: return CompetitionStandard.Olympics;
                 case DataWarehouse.RestClients.DataContracts.CompetitionStandard.WorldChampionships: return CompetitionStandard.WorldChampionships;
                 case DataWarehouse.RestClients.DataContracts.CompetitionStandard.ZoneChampionships: return CompetitionStandard.ZoneChampionships;
-                case DataWarehouse.RestClients.DataContracts.CompetitionStandard.NonContinentalChampionships: return CompetitionStandard.NonContinentalChampionships;
+                case DataWarehouse.RestClients.DataContracts.CompetitionStandard.NoncontinentalChampionships: return CompetitionStandard.NonContinentalChampionships;
                 case DataWarehouse.RestClients.DataContracts.CompetitionStandard.Friendlies: return CompetitionStandard.Friendlies;
                 case DataWarehouse.RestClients.DataContracts.CompetitionStandard.International: return CompetitionStandard.International;
                 case DataWarehouse.RestClients.DataContracts.CompetitionStandard.Region: return CompetitionStandard.Region;

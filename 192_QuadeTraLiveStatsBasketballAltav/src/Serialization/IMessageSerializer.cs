@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts;
+using QuadeTra.LiveStats.TvFeed;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Serialization
 {

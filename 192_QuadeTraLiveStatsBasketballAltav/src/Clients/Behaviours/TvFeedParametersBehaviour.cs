@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients.Behaviours
     using LiveStats.Core;
     using LiveStats.Utils.Extensions;
     using LiveStats.Utils.Scheduling;
-    using DataContracts;
+    using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
 
     public class TvFeedParametersBehaviour : ITvFeedClientBehaviour
     {

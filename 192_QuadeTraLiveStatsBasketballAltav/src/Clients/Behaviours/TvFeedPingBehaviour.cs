@@ -1,7 +1,7 @@
 namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients.Behaviours
 {
     using System;
-    using DataContracts;
+    using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
     using Extensions;
     using QuadeTra.Logging;
     using LiveStats.Utils.Extensions;
