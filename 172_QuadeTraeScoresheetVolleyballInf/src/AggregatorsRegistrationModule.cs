@@ -107,6 +107,12 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                 .SingleInstance();
 
             builder
+                .RegisterType<InjuryService>()
+                .AsImplementedInterfaces()
+                .AsSelf()
+                .SingleInstance();
+
+            builder
                 .RegisterType<MedicalAssistanceService>()
                 .AsImplementedInterfaces()
                 .AsSelf()

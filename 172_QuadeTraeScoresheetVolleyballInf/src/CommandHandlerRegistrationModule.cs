@@ -17,8 +17,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
         {
             // The volleyball domain assembly is found through the open generic
             // VolleyballCommandHandler<>, so handlers defined there are included.
-            builder
-                .RegisterCommandHandlers()
+            AutofacCommandExecutor
+                .RegisterCommandHandlers(builder)
                 .From(typeof(Command).Assembly)
                 .From(typeof(VolleyballCommandHandler<>).Assembly);
             

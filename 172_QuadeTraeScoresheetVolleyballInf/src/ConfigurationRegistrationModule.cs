@@ -3,8 +3,6 @@ using System.IO;
 using System.Reflection;
 using Autofac;
 using QuadeTra.eScoresheet.Volleyball.Configuration;
-using QuadeTra.eScoresheet.Volleyball.Infrastructure.Providers.PowerSupplyStatus;
-using QuadeTra.eScoresheet.Volleyball.Infrastructure.Providers.SystemInformation;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.DataContracts;
@@ -14,13 +12,14 @@ using QuadeTra.LiveStats.InVenueFeed.Listeners;
 using QuadeTra.LiveStats.PreMatchTests;
 using QuadeTra.LiveStats.PreMatchTests.Runners;
 using QuadeTra.LiveStats.Utils.PowerManagement;
+using QuadeTra.LiveStats.Utils.CrossPlatform.PowerManagement;
 using Microsoft.Extensions.Configuration;
 using QuadeTra.LiveStats.Configuration.System;
 
 namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
 {
     [ExcludeFromCodeCoverage]
-    public class ConfigurationRegistrationModule : Module
+    public class ConfigurationRegistrationModule : Autofac.Module
     {
         private static readonly ILogger Logger = LoggerManager.GetLogger<ConfigurationRegistrationModule>();
 
@@ -145,6 +144,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
         private static IPreMatchTestsRunner CreatePreMatchTestsRunner(IComponentContext context)
         {
             return new PreMatchTestsRunner(
+                context.Resolve<IPreMatchTestsRunnerHandler>(),
                 context.Resolve<IPowerSupplyStatusProvider>(),
                 context.Resolve<IPreMatchTestClient>(),
                 context.Resolve<ILiveStreamHealthCheckClient>(),

@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Autofac;
 using QuadeTra.eScoresheet.Volleyball.Configuration;
 using QuadeTra.eScoresheet.Volleyball.Domain;
+using QuadeTra.eScoresheet.Volleyball.Domain.Events.Resolvers;
 using QuadeTra.eScoresheet.Volleyball.LocalStorage;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Environments;
@@ -28,6 +29,7 @@ using QuadeTra.LiveStats.Messaging.ServiceBus;
 using QuadeTra.LiveStats.Messaging.ServiceBus.InMemory;
 using QuadeTra.LiveStats.Utils.Extensions;
 using LiteDB;
+using LocalGame = QuadeTra.eScoresheet.Volleyball.LocalStorage.LocalGame;
 
 namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
 {
@@ -68,6 +70,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                 .SingleInstance();
 
             builder.RegisterType<VolleyballRepository>().AsSelf().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<EventBackwardsResolver>().As<IEventBackwardsResolver>().SingleInstance();
 
             builder.Register(CreateGameHost).As<IGameHost>().SingleInstance();
             // One singleton serves all three bus interfaces. Commands, events and listeners
@@ -83,6 +86,9 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
             builder.Register(CreateLiveStreamPublishStatusRepository).AsSelf().AsImplementedInterfaces().SingleInstance();
 
             builder.RegisterType<GameControllerFactory>().As<IGameControllerFactory>().SingleInstance();
+            // The factory creates controllers through Func<string, IGameController>; the fixture id
+            // is the string, the rest comes from here.
+            builder.RegisterType<GameController>().As<IGameController>();
             // No lifetime is given, so each resolve creates a new provider. The singleton GameHost
             // keeps the one it receives.
             builder.RegisterType<DefaultGameDescriptorProvider>().As<IGameDescriptorProvider>();
@@ -137,12 +143,10 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
 
         private IEventStore CreateEventStoreRaw(IComponentContext context)
         {
-            // Opened with the local storage password. UtcDate makes LiteDB return stored dates as
-            // UTC rather than local time.
+            // Opened with the local storage password.
             return new LiteDbEventStore(new ConnectionString(_environment.Configuration.EventStoreDatabaseName)
             {
-                Password = _environment.Configuration.LocalStoragePassword,
-                UtcDate = true
+                Password = _environment.Configuration.LocalStoragePassword
             }, true);
         }
 
@@ -179,6 +183,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                 serviceBus,
                 communicationConfigurator, controllerFactory,
                 eventStore,
+                TimeProvider.System,
                 commandLoopInterval,
                 eventLoopInterval,
                 processingDelay,

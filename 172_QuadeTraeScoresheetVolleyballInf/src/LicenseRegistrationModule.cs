@@ -1,4 +1,5 @@
 using Autofac;
+using Autofac.Core;
 using QuadeTra.eScoresheet.Volleyball.Configuration;
 using QuadeTra.eScoresheet.Volleyball.Licensing.Services;
 using QuadeTra.eScoresheet.Volleyball.LocalStorage.License;

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics.CodeAnalysis;
 using QuadeTra.eScoresheet.Volleyball.Configuration.ApplicationMetadata;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
@@ -28,7 +29,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                 30.Seconds(),
                 fixtureId,
                 "publish",
-                userAgent
+                userAgent,
+                TimeProvider.System
             );
         }
     }

@@ -3,11 +3,16 @@ using System.Reflection;
 using Autofac;
 using Autofac.Core;
 using QuadeTra.eScoresheet.Volleyball.Configuration;
-using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Clients;
 using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services;
 using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Utils;
 using QuadeTra.LiveStats.Configuration;
-using QuadeTra.LiveStats.RemoteDataStore.Client;
+using QuadeTra.LiveStats.RemoteDataStore.Client.V1;
+using QuadeTra.LiveStats.RemoteStorage.Clients;
+using QuadeTra.LiveStats.Webapi.Client;
+using QuadeTra.LiveStats.Webapi.Client.Authentication;
+using QuadeTra.LiveStats.Webapi.Client.Settings;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
 
 namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
@@ -63,7 +68,16 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
 
         private RemoteDataStoreClient RemoteDataStoreClient(IComponentContext context)
         {
-            return new RemoteDataStoreClient(_configuration.RemoteDataStoreUrl, _configuration.RemoteDataStoreApplicationKey, false, null);
+            var webapiClient = WebapiClientFactory.Create(
+                Options.Create(new WebapiClientSettings { BaseUrl = _configuration.RemoteDataStoreUrl }),
+                context.Resolve<IAuthenticationHandler>(),
+                context.Resolve<ILogger<IWebapiClient>>());
+            return new RemoteDataStoreClient(webapiClient, context.Resolve<ILogger<RemoteDataStoreClient>>(),
+                Options.Create(new RemoteDataStoreClientOptions
+                {
+                    ApplicationKey = _configuration.RemoteDataStoreApplicationKey,
+                    IsHashCheckEnforced = false
+                }));
         }
 
         private JsonSerializerSettings CreateSerializerSettings(IComponentContext context)

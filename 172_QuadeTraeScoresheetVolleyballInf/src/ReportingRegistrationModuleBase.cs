@@ -1,6 +1,5 @@
 using Autofac;
 using QuadeTra.eScoresheet.Volleyball.Reporting;
-using QuadeTra.eScoresheet.Volleyball.Reporting.Generators;
 using QuadeTra.eScoresheet.Volleyball.Reporting.Printing;
 using QuadeTra.eScoresheet.Volleyball.Reporting.Publishing;
 using QuadeTra.LiveStats.Reporting;

@@ -8,6 +8,7 @@ using QuadeTra.eScoresheet.Volleyball.StatsEngine.PreMatch;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
 using QuadeTra.LiveStats.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Utils.Extensions;
+using PreMatchTestClient = QuadeTra.eScoresheet.Volleyball.StatsEngine.PreMatch.PreMatchTestClient;
 
 namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
 {
@@ -67,7 +68,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
         {
             return new SocketConnection(
                 _configuration.DataWareHouseLiveStreamServiceHost, 
-                _configuration.DataWareHouseLiveStreamPort);
+                _configuration.DataWareHouseLiveStreamPort,
+                TimeProvider.System);
         }
         
         private LiveStreamHealthCheckClient CreateLiveStreamHealthCheckClient(IComponentContext context)
@@ -76,7 +78,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
             // takes both as given.
             return new LiveStreamHealthCheckClient(
                 new UriBuilder(_configuration.DataWareHouseLiveStreamServiceHost).Uri, 
-                _configuration.DataWareHouseLiveStreamPort);
+                new[] { _configuration.DataWareHouseLiveStreamPort });
         }
 
         private PreMatchDataClient CreatePreMatchDataClient(IComponentContext context)
