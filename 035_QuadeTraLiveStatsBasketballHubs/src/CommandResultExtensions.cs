@@ -2,8 +2,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs
 {
     using System;
 
-    using DataContracts.Commands;
-    using DataContracts.InfrastructureCommands;
+    using QuadeTra.LiveStats.DataContracts.Commands;
+    using QuadeTra.LiveStats.DataContracts.InfrastructureCommands;
 
     /// <summary>
     /// Turns a failed command result into an exception, so callers can treat a returned result as a

@@ -2,7 +2,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs
 {
     #region Using Directives
 
-    using Configuration.Environments;
+    using QuadeTra.LiveStats.Configuration.Environments;
 
     using PreMatchTests;
     using LocalStorage.Models.V2;

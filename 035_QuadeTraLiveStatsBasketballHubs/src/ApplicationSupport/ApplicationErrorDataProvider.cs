@@ -7,7 +7,6 @@ using QuadeTra.LiveStats.Basketball.Hubs.Licensing.DataContracts;
 using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Configuration.System;
 using QuadeTra.LiveStats.Core.Versioning;
-using QuadeTra.LiveStats.DataContracts.ErrorReports;
 using QuadeTra.Logging;
 using Newtonsoft.Json;
 using License = QuadeTra.LiveStats.DataContracts.ErrorReports.License;

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.DataContracts.ErrorReports;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport
 {

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.DataContracts.ErrorReports;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport
 {

@@ -1,8 +1,11 @@
 using System;
 using Microsoft.AspNet.SignalR;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
+using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 
@@ -16,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse
     {
         private readonly LiveStreamPortChanger _portChanger;
         private readonly ILiveStreamController _liveStreamController;
-        private readonly LiveStatsEnvironment _environment;
+        private readonly ILiveStatsEnvironment _environment;
         private static readonly ILogger _logger = LoggerManager.GetLogger<DataWarehouseHub>();
         /// <summary>
         /// One shared, static status object that only ever reports Connected = true. It is sent to
@@ -25,7 +28,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse
         private static readonly LiveStreamConnectionViewModel _model = new LiveStreamConnectionViewModel() { Connected = true };
         
         public DataWarehouseHub(ILiveStreamController liveStreamController, 
-            LiveStatsEnvironment environment,
+            ILiveStatsEnvironment environment,
             LiveStreamPortChanger portChanger)
         {
             _portChanger = portChanger;

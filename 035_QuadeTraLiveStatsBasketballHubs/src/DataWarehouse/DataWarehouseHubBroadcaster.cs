@@ -1,5 +1,6 @@
 using System;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Basketball.Hubs.SignalR;
 using QuadeTra.Logging;
 

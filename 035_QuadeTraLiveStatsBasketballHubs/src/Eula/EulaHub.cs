@@ -2,6 +2,7 @@ using Microsoft.AspNet.SignalR;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using IComponent = QuadeTra.LiveStats.Basketball.Eula.Eula;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 

@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Api.Models;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.GameLifecycle.Models;
-using QuadeTra.LiveStats.Hubs.Api;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;

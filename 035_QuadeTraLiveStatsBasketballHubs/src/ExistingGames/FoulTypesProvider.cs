@@ -1,8 +1,8 @@
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
-using QuadeTra.LiveStats.Basketball.LocalStorage.V2;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Core;
+using FoulTypesVersion = QuadeTra.LiveStats.Basketball.Rulesets.Services.FoulTypesVersion;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
 {

@@ -1,7 +1,7 @@
 namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
 {
     using System.Threading.Tasks;
-    using InstantMessaging.Client;
+    using QuadeTra.LiveStats.InstantMessaging.Client;
 
     /// <summary>
     /// Hub-facing operations for reopening a finished game and sending back its corrections.

@@ -6,10 +6,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
     using Extensions;
     using Infrastructure;
     using QuadeTra.LiveStats.Infrastructure.SignalR;
-    using InstantMessaging.Client;
+    using QuadeTra.LiveStats.InstantMessaging.Client;
     using QuadeTra.Logging;
     using QuadeTra.LiveStats.Basketball.DataContracts;
     using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+    using QuadeTra.LiveStats.DataWarehouse.LiveStream;
     using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication;
     using QuadeTra.LiveStats.Basketball.DataWarehouse;
     using QuadeTra.LiveStats.Basketball.Licensing;

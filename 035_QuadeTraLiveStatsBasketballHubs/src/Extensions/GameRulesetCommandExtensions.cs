@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Basketball.Rulesets.Extensions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Actions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Models.Games;
 using PossessionHandling = QuadeTra.LiveStats.Basketball.Domain.Commands.GameSetup.PossessionHandling;
+using SignatureType = QuadeTra.LiveStats.Basketball.Domain.Commands.SignatureType;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
 {

@@ -57,7 +57,7 @@ public sealed class GameSetupViewModel
     [DataMember(Name = "operatingMode", IsRequired = true)]
     public OperatingModeViewModel OperatingMode { get; set; }
     [DataMember(Name = "config", IsRequired = false)]
-    public GameSetupConfiguration? Config { get; set; }
+    public GameSetupConfigurations? Config { get; set; }
 
     [DataMember(Name = "licenseDetails", IsRequired = true)]
     public LicenseDetailedInfo LicenseDetails { get; set; }

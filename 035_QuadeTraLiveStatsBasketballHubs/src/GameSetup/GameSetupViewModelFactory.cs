@@ -24,6 +24,9 @@ using QuadeTra.LiveStats.Synchronization.Time;
 using QuadeTra.LiveStats.Utils.Extensions;
 using GameState = QuadeTra.LiveStats.Hubs.Game.Models.GameState;
 using Gender = QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo.Gender;
+using IApplicationMetadata = QuadeTra.LiveStats.Configuration.Application.IApplicationMetadata;
+using League = QuadeTra.LiveStats.Basketball.Configuration.League;
+using Id = QuadeTra.LiveStats.Basketball.LocalStorage.Models.V2.Id;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 
@@ -50,11 +53,12 @@ public class GameSetupViewModelFactory
     public GameSetupViewModel Create(string fixtureId)
     {
         // Only languages marked as supported in reporting are offered to the setup configuration.
-        var defaultGameSetupConfiguration = GameSetupConfiguration
+        var defaultGameSetupConfiguration = GameSetupConfigurations
             .GetDefault(
                 _basketballApplicationMetadata.SupportedLanguages
                     .Where(s => s.IsSupportedInReporting)
-                    .Select(configuration => configuration.LanguageId));
+                    .Select(configuration => configuration.LanguageId),
+                null);
         var gameRuleset = _gameRulesetProvider.GetDefaultGameRuleset();
         var printSettings = _printManager.GetDefaultPrintSettings();
         var viewModel = new GameSetupViewModel

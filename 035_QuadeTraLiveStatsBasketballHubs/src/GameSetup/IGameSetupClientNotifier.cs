@@ -1,6 +1,7 @@
 using System;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo;
+using PlayerViewModel = QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo.PlayerViewModel;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 

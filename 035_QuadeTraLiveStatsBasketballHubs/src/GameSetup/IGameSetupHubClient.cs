@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo;
+using PlayerViewModel = QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo.PlayerViewModel;
 using QuadeTra.LiveStats.PreMatchTests;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;

@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.Logging;
 using Microsoft.AspNet.SignalR;
 using System;

@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Settings;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 

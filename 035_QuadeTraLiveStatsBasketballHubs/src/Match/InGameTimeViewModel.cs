@@ -2,7 +2,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match;
 
     using System;
     using System.Runtime.Serialization;
-    using Aggregators.Common;
+    using Basketball.Aggregators.Common;
     using LiveStats.Utils.Extensions;
 
     /// <summary>

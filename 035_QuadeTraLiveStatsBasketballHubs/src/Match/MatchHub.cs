@@ -19,7 +19,6 @@ using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.FullGame;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.HeadCoachChallenge;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Substitution;
@@ -43,8 +42,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using ActionViewModels = QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
 using AwardedFreeThrows = QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul.AwardedFreeThrows;
-using Court = QuadeTra.LiveStats.Basketball.DataContracts.Events.Court;
 using ExistingGames = QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
+using HeadCoachChallengeOutcome = QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.HeadCoachChallenge.HeadCoachChallengeOutcome;
+using HeadCoachChallengeSubType = QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.HeadCoachChallenge.HeadCoachChallengeSubType;
 
 #pragma warning disable CS1591
 

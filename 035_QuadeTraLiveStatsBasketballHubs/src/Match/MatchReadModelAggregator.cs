@@ -148,13 +148,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             // Each V1 and V2 contract is registered separately. The dispatcher picks the overload
             // by event type, and the V1 handlers forward to the V2 ones.
             Dispatcher.Register<GeneralGameDetailsUpdatedEventDto>(this, OnGameInformationUpdated);
-            Dispatcher.Register<GameSetup.GeneralGameDetailsUpdatedEventDtoV2>(this, OnGameInformationUpdated);
+            Dispatcher.Register<DataContracts.Events.GameSetup.GeneralGameDetailsUpdatedEventDtoV2>(this, OnGameInformationUpdated);
             Dispatcher.Register<TeamGeneralInfoUpdatedEventDto>(this, OnTeamInfoUpdated);
-            Dispatcher.Register<GameSetup.TeamGeneralInfoUpdatedEventDtoV2>(this, OnTeamInfoUpdated);
+            Dispatcher.Register<DataContracts.Events.GameSetup.TeamGeneralInfoUpdatedEventDtoV2>(this, OnTeamInfoUpdated);
             Dispatcher.Register<TeamPlayersUpdatedEventDto>(this, OnPlayersUpdated);
-            Dispatcher.Register<GameSetup.TeamPlayersUpdatedEventDtoV2>(this, OnPlayersUpdated);
+            Dispatcher.Register<DataContracts.Events.GameSetup.TeamPlayersUpdatedEventDtoV2>(this, OnPlayersUpdated);
             Dispatcher.Register<TeamMembersUpdatedEventDto>(this, OnTeamMembersUpdated);
-            Dispatcher.Register<GameSetup.TeamMembersUpdatedEventDtoV2>(this, OnTeamMembersUpdated);
+            Dispatcher.Register<DataContracts.Events.GameSetup.TeamMembersUpdatedEventDtoV2>(this, OnTeamMembersUpdated);
             Dispatcher.Register<TeamBenchLocationUpdatedEventDto>(this, OnTeamBenchLocationUpdated);
             Dispatcher.Register<TeamShootingDirectionUpdatedEventDto>(this, OnTeamShootingDirectionUpdated);
             Dispatcher.Register<GameRulesUpdatedEventDto>(this, OnGameRulesUpdated);
@@ -312,7 +312,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             OnGameInformationUpdated(_eventBackwardsResolver.ResolveGameDetails(@event));
         }
 
-        private void OnGameInformationUpdated(GameSetup.GeneralGameDetailsUpdatedEventDtoV2 @event) {
+        private void OnGameInformationUpdated(DataContracts.Events.GameSetup.GeneralGameDetailsUpdatedEventDtoV2 @event) {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId,
                 match => { match.SetGeneralGameInfo(@event.GameDetails); });
             // The foul tracker's gender is updated outside the lock, after the match details are
@@ -569,8 +569,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
         /// </summary>
         private void OnTeamShootingDirectionUpdated(TeamShootingDirectionUpdatedEventDto @event) {
             var game = _gameStateAggregator.GetAggregatedValue(@event.FixtureId);
-            var period = game.CurrentPeriodInfo?.Period ?? Aggregators.Common.Period.Regular(1);
-            var periodStatus = game.CurrentPeriodInfo?.Status ?? Aggregators.Common.PeriodStatus.Await;
+            var period = game.CurrentPeriodInfo?.Period ?? Basketball.Aggregators.Common.Period.Regular(1);
+            var periodStatus = game.CurrentPeriodInfo?.Status ?? Basketball.Aggregators.Common.PeriodStatus.Await;
 
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId, 
                 match =>
@@ -607,7 +607,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             OnTeamInfoUpdated(_eventBackwardsResolver.ResolveTeamDetails(@event));
         }
 
-        private void OnTeamInfoUpdated(GameSetup.TeamGeneralInfoUpdatedEventDtoV2 @event) {
+        private void OnTeamInfoUpdated(DataContracts.Events.GameSetup.TeamGeneralInfoUpdatedEventDtoV2 @event) {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId, match => {
                 match.UpdateTeamInfo(@event.TeamId, team => {
                     team.Name = @event.TeamInfo.Name;
@@ -626,7 +626,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             OnPlayersUpdated(_eventBackwardsResolver.ResolveTeamPlayers(@event));
         }
 
-        private void OnPlayersUpdated(GameSetup.TeamPlayersUpdatedEventDtoV2 @event) {
+        private void OnPlayersUpdated(DataContracts.Events.GameSetup.TeamPlayersUpdatedEventDtoV2 @event) {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId,
                            match => { match.SetPlayers(@event.TeamId, @event.Players); });
         }
@@ -638,7 +638,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             OnTeamMembersUpdated(_eventBackwardsResolver.ResolveTeamMembers(@event));
         }
 
-        private void OnTeamMembersUpdated(GameSetup.TeamMembersUpdatedEventDtoV2 @event) {
+        private void OnTeamMembersUpdated(DataContracts.Events.GameSetup.TeamMembersUpdatedEventDtoV2 @event) {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId,
                            match => { match.SetTeamMembers(@event.TeamId, @event.Members); });
         }
@@ -1625,8 +1625,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
         /// Period is copied into a new PeriodInfoDto built from the game time's number and overtime
         /// flag. The tracker therefore groups fouls by the period of the container's game time.
         /// </summary>
-        private static Aggregators.Common.FoulTracking.Foul ConstructFoul(string fixtureId, FoulViewModel foul, InGameTimeViewModel gameTime) {
-            return new Aggregators.Common.FoulTracking.Foul {
+        private static Basketball.Aggregators.Common.FoulTracking.Foul ConstructFoul(string fixtureId, FoulViewModel foul, InGameTimeViewModel gameTime) {
+            return new Basketball.Aggregators.Common.FoulTracking.Foul {
                 FixtureId = fixtureId,
                 Id = foul.Id,
                 TeamId = foul.TeamId,

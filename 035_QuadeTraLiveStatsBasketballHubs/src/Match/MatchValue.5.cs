@@ -8,10 +8,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
     using QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
     using QuadeTra.LiveStats.Basketball.DataTransfer;
     using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
-    using QuadeTra.LiveStats.Basketball.Hubs.Match.AggregatedValues;
-    using QuadeTra.LiveStats.Basketball.Hubs.Match.AggregatedValues.Substitutions;
     using QuadeTra.LiveStats.Basketball.Hubs.Match.GameMessages;
-    using QuadeTra.LiveStats.Basketball.Hubs.Match.Periods;
     using QuadeTra.LiveStats.Domain;
     using DataContracts = QuadeTra.LiveStats.Basketball.DataContracts.Events;
 

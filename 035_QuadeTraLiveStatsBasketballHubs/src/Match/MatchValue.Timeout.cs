@@ -19,6 +19,7 @@ using System;
 using System.Linq;
 using HeadCoachChallengeOutcome = QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.HeadCoachChallenge.HeadCoachChallengeOutcome;
 using Timeout = QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts.Timeout;
+using TeamTimeoutsDetails = QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts.TeamTimeoutsDetails;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking.Models;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
@@ -24,9 +23,6 @@ using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Services;
-using PlacementPlayerDto =
-    QuadeTra.LiveStats.Basketball.DataContracts.V10.Stats.PlacementsOnCourtDto.PlacementPlayerDto;
-using PlayerStatsDto = QuadeTra.LiveStats.Basketball.DataContracts.V10.Stats.PlayerStatsDto;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 {

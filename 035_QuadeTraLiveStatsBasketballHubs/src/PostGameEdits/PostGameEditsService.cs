@@ -1,6 +1,7 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.PostGameEdits.Exceptions;

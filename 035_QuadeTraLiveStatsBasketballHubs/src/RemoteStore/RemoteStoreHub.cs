@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.Logging;
 using Microsoft.AspNet.SignalR;
 using System;

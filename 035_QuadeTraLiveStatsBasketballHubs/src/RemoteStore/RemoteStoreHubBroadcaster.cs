@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Basketball.Hubs.SignalR;
 using QuadeTra.LiveStats.RemoteStorage.Services;
+using QuadeTra.LiveStats.RemoteStorage.Models.Arguments;
 using System;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.RemoteStore

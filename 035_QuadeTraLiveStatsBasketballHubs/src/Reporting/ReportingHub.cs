@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.Hubs.Account;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations;
 using QuadeTra.LiveStats.Basketball.ReportingService;

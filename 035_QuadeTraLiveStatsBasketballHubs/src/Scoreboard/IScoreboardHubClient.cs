@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Basketball.Hubs.Scoreboard.Models;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
 {

@@ -8,7 +8,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface
     /// </summary>
     public interface IScoreboardInterfaceConfiguration
     {
-        ScoreboardInterfaceConfigurationModel CreateModel(License activeLicense);
+        ScoreboardInterfaceConfigurationModel CreateModel(QuadeTra.LiveStats.Licensing.Models.License activeLicense);
         bool IsEnabled();
     }
 }

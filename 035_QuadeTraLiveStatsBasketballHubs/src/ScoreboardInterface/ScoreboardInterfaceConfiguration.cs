@@ -21,7 +21,7 @@ public class ScoreboardInterfaceConfiguration : IScoreboardInterfaceConfiguratio
         _isScoreboardInterfaceEnabled = isScoreboardInterfaceEnabled;
     }
 
-    public ScoreboardInterfaceConfigurationModel CreateModel(License activeLicense)
+    public ScoreboardInterfaceConfigurationModel CreateModel(QuadeTra.LiveStats.Licensing.Models.License activeLicense)
     {
         return new ScoreboardInterfaceConfigurationModel
         {

@@ -14,6 +14,7 @@ using QuadeTra.LiveStats.Licensing.Services;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using ExternalModels = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using IActiveFixtureProvider = QuadeTra.LiveStats.Basketball.ScoreboardInterface.IActiveFixtureProvider;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface;
 

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.Altavel.StatisticianNetwork;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.StatisticianNetwork

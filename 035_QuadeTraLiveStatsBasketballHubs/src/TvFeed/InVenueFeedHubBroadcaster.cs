@@ -3,7 +3,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.TvFeed
 {
     using System;
     using System.Linq;
-    using Configuration.Environments;
+    using QuadeTra.LiveStats.Configuration.Environments;
     using Basketball.InVenueFeed.Clients;
     using LiveStats.InVenueFeed.Clients;
     using LiveStats.InVenueFeed.Listeners;

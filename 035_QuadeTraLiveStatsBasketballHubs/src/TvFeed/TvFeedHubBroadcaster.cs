@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.InVenueFeed.Clients;
-using QuadeTra.LiveStats.Basketball.InVenueFeed.Listeners;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
 using QuadeTra.LiveStats.TvFeed;
 using System;

@@ -4,6 +4,8 @@ using QuadeTra.LiveStats.AutoUpdater.Client.Services;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services.ReleaseNotes;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using QuadeTra.LiveStats.Hubs;
+using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.Logging;
 using Microsoft.AspNet.SignalR;
 
@@ -19,14 +21,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport.Update
         private readonly IInAppAutoUpdater _inAppAutoUpdater;
         private readonly IReleaseNotesProvider _releaseNotesProvider;
         private readonly IReleaseNotesService _releaseNotesService;
-        private readonly LiveStatsEnvironment _currentEnvironment;
+        private readonly ILiveStatsEnvironment _currentEnvironment;
         /// <summary>
         /// Fixed at construction; the hub only reports it and does not use it to block Update.
         /// </summary>
         private readonly bool _uiUpdateEnabled;
 
         public UpdateHub(IBasketballApplicationMetadata basketballApplicationMetadata,
-            IInAppAutoUpdater inAppAutoUpdater, IReleaseNotesService releaseNotesService, LiveStatsEnvironment environment, bool uiUpdateEnabled)
+            IInAppAutoUpdater inAppAutoUpdater, IReleaseNotesService releaseNotesService, ILiveStatsEnvironment environment, bool uiUpdateEnabled)
         {
             _basketballApplicationMetadata = basketballApplicationMetadata;
             _inAppAutoUpdater = inAppAutoUpdater;

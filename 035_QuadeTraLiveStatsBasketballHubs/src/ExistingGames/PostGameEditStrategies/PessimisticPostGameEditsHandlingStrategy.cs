@@ -1,8 +1,10 @@
 using System;
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.DataTransfer;
+using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteStorage;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;

@@ -3,11 +3,12 @@ using System.Linq;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.Hubs.Domain.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
-using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.Comparison;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.TimeOut;
-using QuadeTra.LiveStats.DataContracts.Extensions;
+using static QuadeTra.LiveStats.DataContracts.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup.GameRules
 {

@@ -1,7 +1,9 @@
 using System;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.Comparison;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 

@@ -1,6 +1,8 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.Comparison;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup.OfficialsInfo
 {

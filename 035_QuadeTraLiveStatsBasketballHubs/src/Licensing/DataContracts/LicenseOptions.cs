@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.Hubs.Licensing.Auth;
 using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
 using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
 

@@ -1,5 +1,4 @@
 using System.Web;
-using QuadeTra.LiveStats.Core.Match.Configuration;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration
 {

@@ -20,7 +20,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging
         /// Tracked fouls carry action subtypes, so the same two cases are matched through
         /// ActionSubtypeDto.
         /// </summary>
-        public static bool IsDisqualifying(this Aggregators.Common.FoulTracking.Foul foul)
+        public static bool IsDisqualifying(this Basketball.Aggregators.Common.FoulTracking.Foul foul)
             => foul.Type.In(ActionSubtypeDto.FoulDisqualifying, ActionSubtypeDto.FoulDisqualifyingShooting);
     }
 }

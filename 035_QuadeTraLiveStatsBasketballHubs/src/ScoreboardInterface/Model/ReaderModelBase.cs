@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using ScoreboardInterfaceType = LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
+using ScoreboardInterfaceType = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
 {

@@ -1,6 +1,5 @@
 using System;
 using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ZalviMex;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
 {

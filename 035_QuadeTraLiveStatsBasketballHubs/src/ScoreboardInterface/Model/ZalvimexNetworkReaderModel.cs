@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using ScoreboardInterfaceType = LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
+using ScoreboardInterfaceType = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
 {

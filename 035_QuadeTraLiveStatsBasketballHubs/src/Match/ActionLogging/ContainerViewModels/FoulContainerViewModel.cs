@@ -275,7 +275,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewMo
         /// An offensive foul keeps the ball with the fouling team; after a shot, possession follows
         /// the shot.
         /// </summary>
-        public override (ActionViewModel action, TeamIdDto possession) GetActionAndBallPossession(
+        public override (ActionViewModel action, TeamIdDto team) GetActionAndBallPossession(
             IPossessionChangingActionContainer previousActionContainer)
         {
             // None fouls for technical violation

@@ -22,6 +22,11 @@ public sealed class HeadCoachChallengeContainerViewModel : GameActionContainerVi
     }
 
     public override ContainerType Type => ContainerType.HeadCoachChallenge;
+
+    /// <summary>
+    /// Complete once the challenge has an outcome.
+    /// </summary>
+    public override bool IsComplete => _headCoachChallenge?.Outcome != null;
     
     public override InGameTimeViewModel? GameTime => HeadCoachChallenge?.InGameTime;
 
