@@ -36,8 +36,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs
             // Only Official and Scorekeeper are mapped, and any other role throws.
             return roleDto switch
             {
-                StatisticianRoleDto.Official => StatisticianRole.Official,
-                StatisticianRoleDto.Scorekeeper => StatisticianRole.Scorekeeper,
+                StatisticianRoleDto.Opertator => StatisticianRole.Operator,
+                StatisticianRoleDto.Caller => StatisticianRole.Caller,
                 _ => throw new ArgumentOutOfRangeException(nameof(roleDto), roleDto, null)
             };
         }

@@ -154,7 +154,7 @@ public sealed class ApplicationSupportHub : Hub
                     IsPublisherEnabled = _environment.Configuration.IsPublisherEnabled,
                     IsHeartbeatEnabled = _environment.Configuration.IsHeartbeatEnabled,
                     IsReportsStoreEnabled = _environment.Configuration.IsReportsStorageEnabled,
-                    DateLocale = _applicationMetadata.DefaultLanguage == LanguageDto.English_US ? "en-US" : "en-GB",
+                    DateLocale = _applicationMetadata.DefaultLanguage == LanguageDto.EnglishAmerican ? "en-US" : "en-GB",
                     AreAboutLinksEnabled = _environment.Configuration.AreSupportLinksEnabled,
                     KnowMoreUrl = _environment.Configuration.AreSupportLinksEnabled ? string.Empty : _environment.Configuration.SupportUrl,
                     IsTrainingGameAvailable = _environment.Configuration.IsTrainingGameEnabled,

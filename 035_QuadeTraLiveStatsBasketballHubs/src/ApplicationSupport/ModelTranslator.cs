@@ -19,10 +19,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport
         {
             switch (namesFormat)
             {
-                case NamesFormat.Natural:
-                    return Basketball.DataContracts.NamesFormat.Natural;
-                case NamesFormat.Official:
-                    return Basketball.DataContracts.NamesFormat.Official;
+                case NamesFormat.Local:
+                    return Basketball.DataContracts.NamesFormat.Local;
+                case NamesFormat.International:
+                    return Basketball.DataContracts.NamesFormat.International;
             }
 
             throw new ArgumentOutOfRangeException("namesFormat", namesFormat, null);
@@ -35,11 +35,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport
         {
             switch (gameKind)
             {
-                case QuadeTra.LiveStats.Models.GameKind.Game:
-                    return GameKind.Game;
+                case QuadeTra.LiveStats.Models.GameKind.Manual:
+                    return GameKind.Manual;
                 
-                case QuadeTra.LiveStats.Models.GameKind.StartingCard:
-                    return GameKind.StartingCard;
+                case QuadeTra.LiveStats.Models.GameKind.Remote:
+                    return GameKind.Remote;
             }
             
             throw new ArgumentOutOfRangeException("gameKind", gameKind, null);

@@ -34,7 +34,7 @@ public static class ResourcesLanguageHelper
     /// </summary>
     public static void SetResourcesCulture(LanguageDto uiLanguage)
     {
-        var cultureInfo = uiLanguage == LanguageDto.Invariant
+        var cultureInfo = uiLanguage == LanguageDto.English
             ? CultureInfo.InvariantCulture
             : new CultureInfo(uiLanguage.ToDotNetCultureName());
 

@@ -123,7 +123,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.CloudBackup
         private void CheckIfCloudBackupIsAllowed()
         {
             // Runs on every call, so a change of licence takes effect without reconnecting.
-            if (!_activeLicenseProvider.GetActiveLicense().Allow(LicenseOptionName.CloudBackup))
+            if (!_activeLicenseProvider.GetActiveLicense().Allow(LicenseOptionName.AllowCloudBackup))
             {
                 throw HubHelper.Failure(Resources.ActiveLicenseDoesNotAllowCloudBackup);
             }

@@ -45,20 +45,20 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse
             switch (liveStreamStatus)
             {
                 // Connected leaves IsError false and Message null from the defaults.
-                case Basketball.DataWarehouse.LiveStream.LiveStreamStatus.Connected:
+                case LiveStats.DataWarehouse.LiveStream.LiveStreamStatus.Connected:
                     model.Connected = true;
                     break;
-                case Basketball.DataWarehouse.LiveStream.LiveStreamStatus.Closed:
+                case LiveStats.DataWarehouse.LiveStream.LiveStreamStatus.Closed:
                     model.Connected = false;
                     model.IsError = false;
                     break;
                 // A shutdown is reported the same as a normal close, not as an error.
-                case Basketball.DataWarehouse.LiveStream.LiveStreamStatus.ShuttingDown:
+                case LiveStats.DataWarehouse.LiveStream.LiveStreamStatus.ShuttingDown:
                     model.Connected = false;
                     model.IsError = false;
                     break;
                 // Only a failure carries a message to the UI.
-                case Basketball.DataWarehouse.LiveStream.LiveStreamStatus.Failed:
+                case LiveStats.DataWarehouse.LiveStream.LiveStreamStatus.Failed:
                     model.Connected = false;
                     model.IsError = true;
                     model.Message = liveStreamStatusChangedEventArgs.Message;

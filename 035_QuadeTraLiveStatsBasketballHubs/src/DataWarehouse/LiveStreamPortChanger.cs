@@ -55,7 +55,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse
             var allTests = _preMatchTestsRunner.GetOrCreateTests(fixtureId, preMatchTestsSettings);
             // SingleOrDefault throws if more than one LiveStreamPort test exists, and that case is
             // not caught here.
-            var liveStreamTest = allTests.SingleOrDefault(t => t.Type == TestType.LiveStreamPort);
+            var liveStreamTest = allTests.SingleOrDefault(t => t.Type == TestType.LiveStream);
             if (liveStreamTest == null)
             {
                 _logger.Error($"Could not set default port for game {fixtureId}. Port test not found");
@@ -70,7 +70,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse
                 return;
             }
 
-            if (liveStreamTest.State == TestState.NotExecuted || liveStreamTest.State == TestState.Running)
+            if (liveStreamTest.State == TestState.NotExecuted || liveStreamTest.State == TestState.Executing)
             {
                 _logger.Error($"Could not set default port for game {fixtureId}. Test not executed. State {liveStreamTest.State}");
                 return;

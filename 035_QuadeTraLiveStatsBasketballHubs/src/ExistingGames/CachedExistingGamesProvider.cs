@@ -123,11 +123,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
             var game = GetGame(fixtureId);
             switch (format)
             {
-                case DataContracts.NamesFormat.LastNameFirst:
-                    game.UiNamesFormat = LiveStats.LocalStorage.NamesFormat.LastNameFirst;
+                case DataContracts.NamesFormat.Local:
+                    game.UiNamesFormat = LiveStats.LocalStorage.NamesFormat.Local;
                     break;
-                case DataContracts.NamesFormat.FirstNameFirst:
-                    game.UiNamesFormat = LiveStats.LocalStorage.NamesFormat.FirstNameFirst;
+                case DataContracts.NamesFormat.International:
+                    game.UiNamesFormat = LiveStats.LocalStorage.NamesFormat.International;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(format), format, null);

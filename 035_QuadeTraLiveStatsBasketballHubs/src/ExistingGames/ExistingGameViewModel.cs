@@ -75,8 +75,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
             // of producing a wrong value.
             GameKind = game.GameKind switch
             {
-                Models.GameKind.Local => Game.Models.GameKind.Local,
-                Models.GameKind.Remote => Game.Models.GameKind.Remote,
+                Models.GameKind.Manual => QuadeTra.LiveStats.Hubs.Game.Models.GameKind.Manual,
+                Models.GameKind.Remote => QuadeTra.LiveStats.Hubs.Game.Models.GameKind.Remote,
                 _ => throw new ArgumentOutOfRangeException()
             };
             ApplicationVersion = game.ApplicationVersion;

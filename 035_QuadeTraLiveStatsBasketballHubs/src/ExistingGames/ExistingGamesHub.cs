@@ -76,8 +76,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
         {
             var fixtureId = await _gameManager.CreateNewTrainingGame(_liveStatsEnvironment.GetLeague(), requestMetadata.CorrelationId);
             var existingGame = _gameSetupUiAggregator.GetViewModel(fixtureId);
-            existingGame.DisplayNamesFormat = DataContracts.NamesFormat.LastNameFirst;
-            existingGame.PrintSettings.Language = LiveStats.DataContracts.LanguageDto.EnglishUnitedKingdom;
+            existingGame.DisplayNamesFormat = DataContracts.NamesFormat.Local;
+            existingGame.PrintSettings.Language = LiveStats.DataContracts.LanguageDto.English;
             existingGame.IsSetupAutomatically = false;
             
             return new GetGameSetupResultViewModel()
@@ -137,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                 // them.
                 switch (e.ErrorCode)
                 {
-                    case ImportErrorCode.InvalidGameFile:
+                    case ImportErrorCode.FileIsInvalid:
                         throw HubHelper.Failure(Resources.GameFileImportInvalidGameFileError);
                     case ImportErrorCode.GameAlreadyExists:
                         throw HubHelper.Failure(Resources.GameFileImportGameAllreadyExistsError);
@@ -170,7 +170,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                     _logger.Error(e, "[{0}] Error storing game for fixture.", fixtureId);
                     // Write failures are logged here and recast as a WritingToFileError, so the
                     // outer handler maps them to the writing message.
-                    throw new GameFileExportException(ExportErrorCode.WritingToFileError);
+                    throw new GameFileExportException(ExportErrorCode.ErrorWritingToFile);
                 }
                 return new GameTransferResultViewModel()
                 {
@@ -184,7 +184,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                 {
                     case ExportErrorCode.NoDataToExport:
                         throw HubHelper.Failure(Resources.GameFileExportNoDataToExportError);
-                    case ExportErrorCode.WritingToFileError:
+                    case ExportErrorCode.ErrorWritingToFile:
                         throw HubHelper.Failure(Resources.GameFileExportWritingToFileError);
                     default:
                         throw HubHelper.Failure(Resources.GameFileExportUnknownError);

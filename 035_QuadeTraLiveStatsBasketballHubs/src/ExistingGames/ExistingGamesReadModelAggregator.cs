@@ -70,12 +70,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
 
         private void OnPregameStarted(PregameStartedEventDto @event)
         {
-            UpdateGameState(@event.FixtureId, GameState.Pregame);
+            UpdateGameState(@event.FixtureId, GameState.PreGame);
         }
 
         private void OnMatchStarted(MatchStartedEventDto @event)
         {
-            UpdateGameState(@event.FixtureId, GameState.Live);
+            UpdateGameState(@event.FixtureId, GameState.InGame);
         }
 
         private void OnMatchCancelled(MatchCancelledEventDto @event)
@@ -89,14 +89,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
         /// </summary>
         private void OnMatchFinished(MatchFinishedEventDto @event)
         {
-            GetOrCreateAggregatedValue(@event.FixtureId).MatchFinish = FinishStateDto.FINISHED;
-            UpdateGameState(@event.FixtureId, GameState.Finishing);
+            GetOrCreateAggregatedValue(@event.FixtureId).MatchFinish = FinishStateDto.Regular;
+            UpdateGameState(@event.FixtureId, GameState.Finished);
         }
 
         private void OnMatchEarlyFinished(MatchEarlyFinishedEventDto @event)
         {
-            GetOrCreateAggregatedValue(@event.FixtureId).MatchFinish = FinishStateDto.FINISHED_EARLY;
-            UpdateGameState(@event.FixtureId, GameState.Finishing);
+            GetOrCreateAggregatedValue(@event.FixtureId).MatchFinish = FinishStateDto.Early;
+            UpdateGameState(@event.FixtureId, GameState.Finished);
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
         private void OnMatchCompleted(MatchCompletedEventDto @event)
         {
             var existimgValue = GetOrCreateAggregatedValue(@event.FixtureId);
-            UpdateGameState(@event.FixtureId, existimgValue.MatchFinish == FinishStateDto.FINISHED_EARLY
-                                                  ? GameState.FinishingEarly
+            UpdateGameState(@event.FixtureId, existimgValue.MatchFinish == FinishStateDto.Early
+                                                  ? GameState.EndedEarly
                                                   : GameState.Finished);
         }
 

@@ -16,6 +16,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
     using QuadeTra.LiveStats.Basketball.Licensing;
     using QuadeTra.LiveStats.Basketball.LocalStorage;
     using QuadeTra.LiveStats.RemoteStorage.Exceptions;
+    using GameNotFinalizedException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.GameNotFinalizedException;
+    using GameNotFoundInRemoteStorageException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.GameNotFoundInRemoteStorageException;
 
     /// <summary>
     /// Opens a finalized game from remote storage for correction and later submits the corrected
@@ -69,7 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
 
                 return new GameTransferResultViewModel
                 {
-                    MatchState = MatchStateDto.RegularScheduled,
+                    MatchState = MatchStateDto.NotStarted,
                     FixtureId = fixtureId
                 };
             }

@@ -13,12 +13,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case QuadeTra.LiveStats.Signatures.Models.SignatureStatus.None:
-                    return SignatureStatus.None;
-                case QuadeTra.LiveStats.Signatures.Models.SignatureStatus.Unapproved:
-                    return SignatureStatus.Unapproved;
-                case QuadeTra.LiveStats.Signatures.Models.SignatureStatus.Approved:
-                    return SignatureStatus.Approved;
+                case QuadeTra.LiveStats.Signatures.Models.SignatureStatus.Pending:
+                    return SignatureStatus.Pending;
+                case QuadeTra.LiveStats.Signatures.Models.SignatureStatus.Absent:
+                    return SignatureStatus.Absent;
+                case QuadeTra.LiveStats.Signatures.Models.SignatureStatus.Signed:
+                    return SignatureStatus.Signed;
             }
 
             // The offending value is passed along so the exception message shows which status was

@@ -21,11 +21,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (namesFormat)
             {
-                case global::QuadeTra.LiveStats.LocalStorage.NamesFormat.DisplayAsEntered:
-                    return NamesFormat.DisplayAsEntered;
+                case global::QuadeTra.LiveStats.LocalStorage.NamesFormat.Local:
+                    return NamesFormat.Local;
 
-                case global::QuadeTra.LiveStats.LocalStorage.NamesFormat.NameOnly:
-                    return NamesFormat.NameOnly;
+                case global::QuadeTra.LiveStats.LocalStorage.NamesFormat.International:
+                    return NamesFormat.International;
 
                 default:
                     throw new ArgumentOutOfRangeException(nameof(namesFormat), namesFormat, null);
@@ -41,10 +41,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             {
                 switch (value.Value)
                 {
-                    case LocalStorage.FoulTypesVersion.May2025:
-                        return Rulesets.Services.FoulTypesVersion.May2025;
-                    case LocalStorage.FoulTypesVersion.May2026:
-                        return Rulesets.Services.FoulTypesVersion.May2026;
+                    case LocalStorage.FoulTypesVersion.FoulTypes2025:
+                        return Rulesets.Services.FoulTypesVersion.FoulTypes2025;
+                    case LocalStorage.FoulTypesVersion.FoulTypes2026:
+                        return Rulesets.Services.FoulTypesVersion.FoulTypes2026;
                     default:
                         throw new ArgumentOutOfRangeException(nameof(value), value, null);
                 }
@@ -62,29 +62,29 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             {
                 switch (value.Value)
                 {
-                    case Location.None:
-                        return LocationDto.None;
-                    case Location.Arena:
-                        return LocationDto.Arena;
-                    case Location.Court:
-                        return LocationDto.Court;
+                    case Location.Undefined:
+                        return LocationDto.Undefined;
+                    case Location.Left:
+                        return LocationDto.Left;
+                    case Location.Right:
+                        return LocationDto.Right;
                     default:
                         throw new ArgumentOutOfRangeException(nameof(value), value, null);
                 }
             }
 
-            return LocationDto.None;
+            return LocationDto.Undefined;
         }
 
         public static GameKind ToHubGameKind(this Models.GameKind gameKind)
         {
             switch (gameKind)
             {
-                case Models.GameKind.Default:
-                    return GameKind.Default;
+                case Models.GameKind.Manual:
+                    return GameKind.Manual;
 
-                case Models.GameKind.Training:
-                    return GameKind.Training;
+                case Models.GameKind.Remote:
+                    return GameKind.Remote;
 
                 default:
                     throw new ArgumentOutOfRangeException(nameof(gameKind), gameKind, null);
@@ -98,27 +98,27 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case Models.GameState.Configured:
-                    return MatchStateDto.Configured;
+                case Models.GameState.SetupCompleted:
+                    return MatchStateDto.NotStarted;
 
-                case Models.GameState.Pregame:
-                    return MatchStateDto.Pregame;
+                case Models.GameState.PreGame:
+                    return MatchStateDto.PreGame;
 
                 case Models.GameState.InProgress:
-                    return MatchStateDto.InProgress;
+                    return MatchStateDto.InGame;
 
-                case Models.GameState.Complete:
-                    return MatchStateDto.Complete;
+                case Models.GameState.Completed:
+                    return MatchStateDto.Completed;
 
                 // Unofficial results still count as in progress for clients, just flagged as
                 // unofficial.
-                case Models.GameState.UnofficialResults:
-                    return MatchStateDto.InProgressUnofficial;
+                case Models.GameState.Finished:
+                    return MatchStateDto.InGame;
 
                 // Final results and ready-to-export look the same to clients; both report
                 // Finished.
-                case Models.GameState.FinalResults:
-                case Models.GameState.ReadyToExport:
+                case Models.GameState.Finalized:
+                case Models.GameState.FinalLocked:
                     return MatchStateDto.Finished;
 
                 default:
@@ -148,14 +148,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case Signatures.Models.SignatureStatus.NoSignatures:
-                    return SignatureStatus.NoSignatures;
+                case Signatures.Models.SignatureStatus.Pending:
+                    return SignatureStatus.Pending;
 
-                case Signatures.Models.SignatureStatus.NameOnly:
-                    return SignatureStatus.NameOnly;
+                case Signatures.Models.SignatureStatus.Absent:
+                    return SignatureStatus.Absent;
 
-                case Signatures.Models.SignatureStatus.ImageAndName:
-                    return SignatureStatus.ImageAndName;
+                case Signatures.Models.SignatureStatus.Signed:
+                    return SignatureStatus.Signed;
 
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);

@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             {
                 FixtureId = fixtureId,
                 StreamKey = fixtureId,
-                GameKind = GameKind.GameEngine,
+                GameKind = QuadeTra.LiveStats.Models.GameKind.Manual,
                 CompetitionName = fixture.MatchInformation?.Competition?.CompetitionName,
                 GameId = fixture.MatchInformation?.Match?.MatchNumber?.ToString(),
                 SetupData = GameSetupDataSerializer.Serialize(fixture),

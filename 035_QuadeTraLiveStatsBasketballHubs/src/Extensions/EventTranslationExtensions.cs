@@ -57,7 +57,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return new InGameTimeViewModel
             {
-                Period = new Period(dto.Period),
+                Period = new Match.Period(dto.Period),
                 PeriodTimeInMilliseconds = (int?)dto.GameTime?.TotalMilliseconds,
                 ActualTimeUtc = dto.ActualTimeUtc
             };
@@ -167,7 +167,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                GenderDto.Unknown => Gender.Unknown,
+                GenderDto.Unspecified => Gender.Unknown,
                 GenderDto.Male => Gender.Male,
                 GenderDto.Female => Gender.Female,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
@@ -182,13 +182,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                ShotTypeDto.Undefined => FieldGoalSubtype.None,
+                ShotTypeDto.None => FieldGoalSubtype.None,
                 ShotTypeDto.Dunk => FieldGoalSubtype.Dunk,
                 ShotTypeDto.Layup => FieldGoalSubtype.Layup,
                 ShotTypeDto.JumpShot => FieldGoalSubtype.JumpShot,
                 ShotTypeDto.AlleyOop => FieldGoalSubtype.AlleyOop,
                 ShotTypeDto.FloatingJumpShot => FieldGoalSubtype.FloatingJumpShot,
-                ShotTypeDto.FadeAwayJumpShot => FieldGoalSubtype.FadeAwayJumpShot,
+                ShotTypeDto.FadeawayJumpShot => FieldGoalSubtype.FadeAwayJumpShot,
                 ShotTypeDto.TurnaroundJumpShot => FieldGoalSubtype.TurnaroundJumpShot,
                 ShotTypeDto.StepBackJumpShot => FieldGoalSubtype.StepBackJumpShot,
                 ShotTypeDto.PullUpJumpShot => FieldGoalSubtype.PullUpJumpShot,
@@ -212,11 +212,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return awardedNotationFreeThrows switch
             {
-                FlagsNotationFreeThrowsCount.NoFreeThrows => FoulNotationFreeThrowsCount.None,
-                FlagsNotationFreeThrowsCount.FreeThrowsCancelled => FoulNotationFreeThrowsCount.Cancelled,
-                FlagsNotationFreeThrowsCount.OneFreeThrow => FoulNotationFreeThrowsCount.One,
-                FlagsNotationFreeThrowsCount.TwoFreeThrows => FoulNotationFreeThrowsCount.Two,
-                FlagsNotationFreeThrowsCount.ThreeFreeThrows => FoulNotationFreeThrowsCount.Three,
+                FlagsNotationFreeThrowsCount.None => FoulNotationFreeThrowsCount.None,
+                FlagsNotationFreeThrowsCount.Cancelled => FoulNotationFreeThrowsCount.Cancelled,
+                FlagsNotationFreeThrowsCount.One => FoulNotationFreeThrowsCount.One,
+                FlagsNotationFreeThrowsCount.Two => FoulNotationFreeThrowsCount.Two,
+                FlagsNotationFreeThrowsCount.Three => FoulNotationFreeThrowsCount.Three,
                 _ => FoulNotationFreeThrowsCount.None
             };
         }
@@ -232,7 +232,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             // This is the only bit treated as a modifier; any other flag added later would have to
             // be masked here too, or it would send every combined value to Unknown.
-            var mask = FlagsNotationType.PendingReplay;
+            var mask = FlagsNotationType.Circled;
 
             var withoutMask = flagsNotationType & ~mask;
 
@@ -252,7 +252,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
                     FlagsNotationType.BenchDisqualifying => FoulNotationType.BenchDisqualifying,
                     _ => FoulNotationType.Unknown
                 },
-                (flagsNotationType & FlagsNotationType.PendingReplay) == FlagsNotationType.PendingReplay
+                (flagsNotationType & FlagsNotationType.Circled) == FlagsNotationType.Circled
                 );
         }
 
@@ -278,10 +278,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return dto switch
             {
-                ActionSubtypeDto.TimeoutFull => TimeOutSubtype.Full,
-                ActionSubtypeDto.TimeoutShort => TimeOutSubtype.Short,
-                ActionSubtypeDto.TimeoutCommercial => TimeOutSubtype.Commercial,
-                ActionSubtypeDto.TimeoutOfficials => TimeOutSubtype.Officials,
+                ActionSubtypeDto.Full => TimeOutSubtype.Full,
+                ActionSubtypeDto.Short => TimeOutSubtype.Short,
+                ActionSubtypeDto.Commercial => TimeOutSubtype.Commercial,
+                ActionSubtypeDto.Officials => TimeOutSubtype.Officials,
                 _ => throw new NotSupportedException($"Unexpected Time-Out type encountered: {dto}.")
             };
         }
@@ -295,58 +295,58 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             return value switch
             {
                 ActionSubtypeDto.None => ActionViewModels.Foul.FoulSubtype.None,
-                ActionSubtypeDto.FoulOffensive => ActionViewModels.Foul.FoulSubtype.Offensive,
-                ActionSubtypeDto.FoulShootingWhistle => ActionViewModels.Foul.FoulSubtype.Shooting,
-                ActionSubtypeDto.FoulNonShootingWhistle => ActionViewModels.Foul.FoulSubtype.NonShooting,
-                ActionSubtypeDto.FoulPersonalTechnical => ActionViewModels.Foul.FoulSubtype.Technical,
-                ActionSubtypeDto.FoulPersonalTechnicalLifting => ActionViewModels.Foul.FoulSubtype.TechnicalLifting,
-                ActionSubtypeDto.FoulPersonalUnsportsmanlike => ActionViewModels.Foul.FoulSubtype.Unsportsmanlike,
-                ActionSubtypeDto.FoulPersonalUnsportsmanlikeShooting => ActionViewModels.Foul.FoulSubtype.UnsportsmanlikeShooting,
-                ActionSubtypeDto.FoulPersonalDisqualifying => ActionViewModels.Foul.FoulSubtype.Disqualifying,
-                ActionSubtypeDto.FoulPersonalDisqualifyingShooting => ActionViewModels.Foul.FoulSubtype.DisqualifyingShooting,
-                ActionSubtypeDto.FoulBenchTechnical => ActionViewModels.Foul.FoulSubtype.BenchTechnical,
-                ActionSubtypeDto.FoulCoachTechnical => ActionViewModels.Foul.FoulSubtype.CoachTechnical,
-                ActionSubtypeDto.FoulBenchTechnicalCategory1 => ActionViewModels.Foul.FoulSubtype.BenchTechnicalCategory1,
-                ActionSubtypeDto.FoulCoachTechnicalCategory1 => ActionViewModels.Foul.FoulSubtype.CoachTechnicalCategory1,
-                ActionSubtypeDto.FoulCoachDisqualifying => ActionViewModels.Foul.FoulSubtype.CoachDisqualifying,
-                ActionSubtypeDto.FoulThrowIn => ActionViewModels.Foul.FoulSubtype.ThrowIn,
-                ActionSubtypeDto.FoulFighting => ActionViewModels.Foul.FoulSubtype.Fighting,
-                ActionSubtypeDto.FoulFightingActiveInvolvement => ActionViewModels.Foul.FoulSubtype.FightingActiveInvolvement,
-                ActionSubtypeDto.FoulFightingLeavingBenchArea => ActionViewModels.Foul.FoulSubtype.FightingLeavingBenchArea,
-                ActionSubtypeDto.FoulPersonal => ActionViewModels.Foul.FoulSubtype.Personal,
-                ActionSubtypeDto.FoulLooseBall => ActionViewModels.Foul.FoulSubtype.LooseBall,
-                ActionSubtypeDto.FoulDouble => ActionViewModels.Foul.FoulSubtype.Double,
-                ActionSubtypeDto.FoulFlagrant1 => ActionViewModels.Foul.FoulSubtype.Flagrant1,
-                ActionSubtypeDto.FoulFlagrant2 => ActionViewModels.Foul.FoulSubtype.Flagrant2,
-                ActionSubtypeDto.FoulClassATechnical => ActionViewModels.Foul.FoulSubtype.ClassATechnical,
-                ActionSubtypeDto.FoulClassACoachTechnical => ActionViewModels.Foul.FoulSubtype.ClassACoachTechnical,
-                ActionSubtypeDto.FoulClassABenchTechnical => ActionViewModels.Foul.FoulSubtype.ClassABenchTechnical,
-                ActionSubtypeDto.FoulClassBTechnical => ActionViewModels.Foul.FoulSubtype.ClassBTechnical,
-                ActionSubtypeDto.FoulClassBCoachTechnical => ActionViewModels.Foul.FoulSubtype.ClassBCoachTechnical,
-                ActionSubtypeDto.FoulClassBBenchTechnical => ActionViewModels.Foul.FoulSubtype.ClassBBenchTechnical,
-                ActionSubtypeDto.FoulAdministrativeTechnical => ActionViewModels.Foul.FoulSubtype.AdministrativeTechnical,
-                ActionSubtypeDto.FoulDoubleTechnical => ActionViewModels.Foul.FoulSubtype.DoubleTechnical,
-                ActionSubtypeDto.FoulDoubleCoachTechnical => ActionViewModels.Foul.FoulSubtype.DoubleCoachTechnical,
-                ActionSubtypeDto.FoulDoubleBenchTechnical => ActionViewModels.Foul.FoulSubtype.DoubleBenchTechnical,
-                ActionSubtypeDto.FoulFlagrant2Technical => ActionViewModels.Foul.FoulSubtype.Flagrant2Technical,
-                ActionSubtypeDto.FoulContactDeadBallTechnical => ActionViewModels.Foul.FoulSubtype.ContactDeadBallTechnical,
-                ActionSubtypeDto.FoulIndirectCoachTechnical => ActionViewModels.Foul.FoulSubtype.IndirectCoachTechnical,
-                ActionSubtypeDto.FoulDirectCoachTechnical => ActionViewModels.Foul.FoulSubtype.DirectCoachTechnical,
-                ActionSubtypeDto.FoulPlayerTechnical => ActionViewModels.Foul.FoulSubtype.PlayerTechnical,
-                ActionSubtypeDto.FoulIntentional => ActionViewModels.Foul.FoulSubtype.Intentional,
-                ActionSubtypeDto.FoulDelayHuddlesBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayHuddlesBenchTechnical,
-                ActionSubtypeDto.FoulDelayCourtNotReadyBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayCourtNotReadyBenchTechnical,
-                ActionSubtypeDto.FoulDelayBoundaryPlaneBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayBoundaryPlaneBenchTechnical,
-                ActionSubtypeDto.FoulDelayInterferingWithBallBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayInterferingWithBallBenchTechnical,
-                ActionSubtypeDto.FoulFakingBeingFouledBenchTechnical => ActionViewModels.Foul.FoulSubtype.FakingBeingFouledBenchTechnical,
-                ActionSubtypeDto.FoulExcessiveTimeoutTechnical => ActionViewModels.Foul.FoulSubtype.ExcessiveTimeoutTechnical,
-                ActionSubtypeDto.FoulTooManyPlayersParticipatingTechnical => ActionViewModels.Foul.FoulSubtype.TooManyPlayersParticipatingTechnical,
-                ActionSubtypeDto.FoulFlagrant => ActionViewModels.Foul.FoulSubtype.Flagrant,
-                ActionSubtypeDto.FoulFlagrantShooting => ActionViewModels.Foul.FoulSubtype.FlagrantShooting,
-                ActionSubtypeDto.FoulTechnicalCategory1 => ActionViewModels.Foul.FoulSubtype.TechnicalCategory1,
-                ActionSubtypeDto.FoulTechnicalCategory2 => ActionViewModels.Foul.FoulSubtype.TechnicalCategory2,
-                ActionSubtypeDto.FoulDisruptive => ActionViewModels.Foul.FoulSubtype.Disruptive,
-                ActionSubtypeDto.FoulDisruptiveShooting => ActionViewModels.Foul.FoulSubtype.DisruptiveShooting,
+                ActionSubtypeDto.Offensive => ActionViewModels.Foul.FoulSubtype.Offensive,
+                ActionSubtypeDto.Shooting => ActionViewModels.Foul.FoulSubtype.Shooting,
+                ActionSubtypeDto.NonShooting => ActionViewModels.Foul.FoulSubtype.NonShooting,
+                ActionSubtypeDto.Technical => ActionViewModels.Foul.FoulSubtype.Technical,
+                ActionSubtypeDto.TechnicalLifting => ActionViewModels.Foul.FoulSubtype.TechnicalLifting,
+                ActionSubtypeDto.Unsportsmanlike => ActionViewModels.Foul.FoulSubtype.Unsportsmanlike,
+                ActionSubtypeDto.UnsportsmanlikeShooting => ActionViewModels.Foul.FoulSubtype.UnsportsmanlikeShooting,
+                ActionSubtypeDto.Disqualifying => ActionViewModels.Foul.FoulSubtype.Disqualifying,
+                ActionSubtypeDto.DisqualifyingShooting => ActionViewModels.Foul.FoulSubtype.DisqualifyingShooting,
+                ActionSubtypeDto.BenchTechnical => ActionViewModels.Foul.FoulSubtype.BenchTechnical,
+                ActionSubtypeDto.CoachTechnical => ActionViewModels.Foul.FoulSubtype.CoachTechnical,
+                ActionSubtypeDto.BenchTechnicalCategory1 => ActionViewModels.Foul.FoulSubtype.BenchTechnicalCategory1,
+                ActionSubtypeDto.CoachTechnicalCategory1 => ActionViewModels.Foul.FoulSubtype.CoachTechnicalCategory1,
+                ActionSubtypeDto.CoachDisqualifying => ActionViewModels.Foul.FoulSubtype.CoachDisqualifying,
+                ActionSubtypeDto.ThrowIn => ActionViewModels.Foul.FoulSubtype.ThrowIn,
+                ActionSubtypeDto.Fighting => ActionViewModels.Foul.FoulSubtype.Fighting,
+                ActionSubtypeDto.FightingActiveInvolvement => ActionViewModels.Foul.FoulSubtype.FightingActiveInvolvement,
+                ActionSubtypeDto.FightingLeavingBenchArea => ActionViewModels.Foul.FoulSubtype.FightingLeavingBenchArea,
+                ActionSubtypeDto.Personal => ActionViewModels.Foul.FoulSubtype.Personal,
+                ActionSubtypeDto.LooseBall => ActionViewModels.Foul.FoulSubtype.LooseBall,
+                ActionSubtypeDto.DoublePersonal => ActionViewModels.Foul.FoulSubtype.Double,
+                ActionSubtypeDto.Flagrant1 => ActionViewModels.Foul.FoulSubtype.Flagrant1,
+                ActionSubtypeDto.Flagrant2 => ActionViewModels.Foul.FoulSubtype.Flagrant2,
+                ActionSubtypeDto.ClassATechnical => ActionViewModels.Foul.FoulSubtype.ClassATechnical,
+                ActionSubtypeDto.ClassACoachTechnical => ActionViewModels.Foul.FoulSubtype.ClassACoachTechnical,
+                ActionSubtypeDto.ClassABenchTechnical => ActionViewModels.Foul.FoulSubtype.ClassABenchTechnical,
+                ActionSubtypeDto.ClassBTechnical => ActionViewModels.Foul.FoulSubtype.ClassBTechnical,
+                ActionSubtypeDto.ClassBCoachTechnical => ActionViewModels.Foul.FoulSubtype.ClassBCoachTechnical,
+                ActionSubtypeDto.ClassBBenchTechnical => ActionViewModels.Foul.FoulSubtype.ClassBBenchTechnical,
+                ActionSubtypeDto.AdministrativeTechnical => ActionViewModels.Foul.FoulSubtype.AdministrativeTechnical,
+                ActionSubtypeDto.DoubleTechnical => ActionViewModels.Foul.FoulSubtype.DoubleTechnical,
+                ActionSubtypeDto.DoubleCoachTechnical => ActionViewModels.Foul.FoulSubtype.DoubleCoachTechnical,
+                ActionSubtypeDto.DoubleBenchTechnical => ActionViewModels.Foul.FoulSubtype.DoubleBenchTechnical,
+                ActionSubtypeDto.Flagrant2Technical => ActionViewModels.Foul.FoulSubtype.Flagrant2Technical,
+                ActionSubtypeDto.ContactDeadBallTechnical => ActionViewModels.Foul.FoulSubtype.ContactDeadBallTechnical,
+                ActionSubtypeDto.IndirectCoachTechnical => ActionViewModels.Foul.FoulSubtype.IndirectCoachTechnical,
+                ActionSubtypeDto.DirectCoachTechnical => ActionViewModels.Foul.FoulSubtype.DirectCoachTechnical,
+                ActionSubtypeDto.PlayerTechnical => ActionViewModels.Foul.FoulSubtype.PlayerTechnical,
+                ActionSubtypeDto.Intentional => ActionViewModels.Foul.FoulSubtype.Intentional,
+                ActionSubtypeDto.DelayHuddlesBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayHuddlesBenchTechnical,
+                ActionSubtypeDto.DelayCourtNotReadyBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayCourtNotReadyBenchTechnical,
+                ActionSubtypeDto.DelayBoundaryPlaneBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayBoundaryPlaneBenchTechnical,
+                ActionSubtypeDto.DelayInterferingWithBallBenchTechnical => ActionViewModels.Foul.FoulSubtype.DelayInterferingWithBallBenchTechnical,
+                ActionSubtypeDto.FakingBeingFouledBenchTechnical => ActionViewModels.Foul.FoulSubtype.FakingBeingFouledBenchTechnical,
+                ActionSubtypeDto.ExcessiveTimeoutTechnical => ActionViewModels.Foul.FoulSubtype.ExcessiveTimeoutTechnical,
+                ActionSubtypeDto.TooManyPlayersParticipatingTechnical => ActionViewModels.Foul.FoulSubtype.TooManyPlayersParticipatingTechnical,
+                ActionSubtypeDto.Flagrant => ActionViewModels.Foul.FoulSubtype.Flagrant,
+                ActionSubtypeDto.FlagrantShooting => ActionViewModels.Foul.FoulSubtype.FlagrantShooting,
+                ActionSubtypeDto.TechnicalCategory1 => ActionViewModels.Foul.FoulSubtype.TechnicalCategory1,
+                ActionSubtypeDto.TechnicalCategory2 => ActionViewModels.Foul.FoulSubtype.TechnicalCategory2,
+                ActionSubtypeDto.Disruptive => ActionViewModels.Foul.FoulSubtype.Disruptive,
+                ActionSubtypeDto.DisruptiveShooting => ActionViewModels.Foul.FoulSubtype.DisruptiveShooting,
                 _ => throw new NotSupportedException($"Unexpected Foul type encountered: {value}.")
             };
         }
@@ -360,27 +360,27 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             return value switch
             {
                 ActionSubtypeDto.None => TurnoverSubtype.None,
-                ActionSubtypeDto.TurnoverOffensiveGoalTending => TurnoverSubtype.OffensiveGoalTending,
-                ActionSubtypeDto.TurnoverBallHandling => TurnoverSubtype.BallHandling,
-                ActionSubtypeDto.TurnoverBadPass => TurnoverSubtype.BadPass,
-                ActionSubtypeDto.TurnoverOverAndBack => TurnoverSubtype.OverAndBack,
-                ActionSubtypeDto.TurnoverBackCourt => TurnoverSubtype.BackCourt,
-                ActionSubtypeDto.TurnoverDoubleDribble => TurnoverSubtype.DoubleDribble,
-                ActionSubtypeDto.TurnoverOutofBounds => TurnoverSubtype.OutofBounds,
-                ActionSubtypeDto.TurnoverTravel => TurnoverSubtype.Travel,
-                ActionSubtypeDto.TurnoverShotClock => TurnoverSubtype.ShotClock,
-                ActionSubtypeDto.TurnoverOffensive => TurnoverSubtype.Offensive,
-                ActionSubtypeDto.TurnoverSec3 => TurnoverSubtype.Sec3,
-                ActionSubtypeDto.TurnoverSec5 => TurnoverSubtype.Sec5,
-                ActionSubtypeDto.TurnoverSec8 => TurnoverSubtype.Sec8,
-                ActionSubtypeDto.TurnoverSec24 => TurnoverSubtype.Sec24,
-                ActionSubtypeDto.TurnoverOther => TurnoverSubtype.Other,
-                ActionSubtypeDto.TurnoverLostBall => TurnoverSubtype.LostBall,
-                ActionSubtypeDto.TurnoverPlayerOutOfBounds => TurnoverSubtype.PlayerOutOfBounds,
-                ActionSubtypeDto.TurnoverDribbling => TurnoverSubtype.Dribbling,
-                ActionSubtypeDto.TurnoverJumpBall => TurnoverSubtype.JumpBall, 
-                ActionSubtypeDto.TurnoverSec10BackCourt => TurnoverSubtype.Sec10BackCourt,
-                ActionSubtypeDto.TurnoverLaneViolation => TurnoverSubtype.LaneViolation,
+                ActionSubtypeDto.OffensiveGoalTending => TurnoverSubtype.OffensiveGoalTending,
+                ActionSubtypeDto.BallHandling => TurnoverSubtype.BallHandling,
+                ActionSubtypeDto.BadPass => TurnoverSubtype.BadPass,
+                ActionSubtypeDto.OverAndBack => TurnoverSubtype.OverAndBack,
+                ActionSubtypeDto.BackCourt => TurnoverSubtype.BackCourt,
+                ActionSubtypeDto.DoubleDribble => TurnoverSubtype.DoubleDribble,
+                ActionSubtypeDto.OutofBounds => TurnoverSubtype.OutofBounds,
+                ActionSubtypeDto.Travel => TurnoverSubtype.Travel,
+                ActionSubtypeDto.ShotClock => TurnoverSubtype.ShotClock,
+                ActionSubtypeDto.Offensive => TurnoverSubtype.Offensive,
+                ActionSubtypeDto.Sec3 => TurnoverSubtype.Sec3,
+                ActionSubtypeDto.Sec5 => TurnoverSubtype.Sec5,
+                ActionSubtypeDto.Sec8 => TurnoverSubtype.Sec8,
+                ActionSubtypeDto.Sec24 => TurnoverSubtype.Sec24,
+                ActionSubtypeDto.Other => TurnoverSubtype.Other,
+                ActionSubtypeDto.LostBall => TurnoverSubtype.LostBall,
+                ActionSubtypeDto.PlayerOutOfBounds => TurnoverSubtype.PlayerOutOfBounds,
+                ActionSubtypeDto.Dribbling => TurnoverSubtype.Dribbling,
+                ActionSubtypeDto.JumpBall => TurnoverSubtype.JumpBall, 
+                ActionSubtypeDto.Sec10BackCourt => TurnoverSubtype.Sec10BackCourt,
+                ActionSubtypeDto.LaneViolation => TurnoverSubtype.LaneViolation,
                 _ => throw new NotSupportedException($"Unexpected Turnover type encountered: {value}.")
             };
         }
@@ -393,12 +393,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                ActionSubtypeDto.JumpBallSituationReasonHeldBall => JumpBallSituationReason.HeldBall,
-                ActionSubtypeDto.JumpBallSituationReasonLodgedBall => JumpBallSituationReason.LodgedBall,
-                ActionSubtypeDto.JumpBallSituationReasonContestedRebound => JumpBallSituationReason.ContestedRebound,
-                ActionSubtypeDto.JumpBallSituationReasonOutOfBoundsRebound => JumpBallSituationReason.OutOfBoundsRebound,
-                ActionSubtypeDto.JumpBallSituationReasonOutOfBoundsLooseBall => JumpBallSituationReason.OutOfBoundsLooseBall,
-                ActionSubtypeDto.JumpBallSituationReasonBlockTieUp => JumpBallSituationReason.BlockTieUp,
+                ActionSubtypeDto.HeldBall => JumpBallSituationReason.HeldBall,
+                ActionSubtypeDto.LodgedBall => JumpBallSituationReason.LodgedBall,
+                ActionSubtypeDto.ContestedRebound => JumpBallSituationReason.ContestedRebound,
+                ActionSubtypeDto.OutOfBoundsRebound => JumpBallSituationReason.OutOfBoundsRebound,
+                ActionSubtypeDto.OutOfBoundsLooseBall => JumpBallSituationReason.OutOfBoundsLooseBall,
+                ActionSubtypeDto.BlockTieUp => JumpBallSituationReason.BlockTieUp,
                 _ => throw new NotSupportedException($"Unexpected Jump Ball situation reason encountered: {value}.")
             };
         }
@@ -524,12 +524,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             return value switch
             {
                 MatchStateDto.NotStarted => GameState.NotStarted,
-                MatchStateDto.Pending => GameState.Pending,
-                MatchStateDto.InProgress => GameState.InProgress,
-                MatchStateDto.Interrupted => GameState.Interrupted,
-                MatchStateDto.Completed when finishState == FinishStateDto.Ended => GameState.Completed,
-                MatchStateDto.Completed when finishState == FinishStateDto.Cancelled => GameState.Cancelled,
-                MatchStateDto.Suspended => GameState.Suspended,
+                MatchStateDto.PreGame => GameState.SetupCompleted,
+                MatchStateDto.InGame => GameState.InProgress,
+                MatchStateDto.Finished => GameState.Finished,
+                MatchStateDto.Completed when finishState == FinishStateDto.Regular => GameState.Completed,
+                MatchStateDto.Completed when finishState == FinishStateDto.Early => GameState.EndedEarly,
+                MatchStateDto.Cancelled => GameState.Abandoned,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
             };
         }
@@ -551,15 +551,15 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                MatchStartDelayReasonDto.AwaitingTransmission => DomainMatchStartDelayReason.AwaitingTransmission,
-                MatchStartDelayReasonDto.TeamsDelayed => DomainMatchStartDelayReason.TeamsDelayed,
-                MatchStartDelayReasonDto.MissingStatistician => DomainMatchStartDelayReason.MissingStatistician,
-                MatchStartDelayReasonDto.Sanctioned => DomainMatchStartDelayReason.Sanctioned,
-                MatchStartDelayReasonDto.AwaitingReferee => DomainMatchStartDelayReason.AwaitingReferee,
-                MatchStartDelayReasonDto.AwaitingDelayedWarmups => DomainMatchStartDelayReason.AwaitingDelayedWarmups,
-                MatchStartDelayReasonDto.AwaitingVisitingTeams => DomainMatchStartDelayReason.AwaitingVisitingTeams,
-                MatchStartDelayReasonDto.AwaitingChangingOutTeams => DomainMatchStartDelayReason.AwaitingChangingOutTeams,
-                MatchStartDelayReasonDto.Other => DomainMatchStartDelayReason.Other,
+                MatchStartDelayReasonDto.Unspecified => DomainMatchStartDelayReason.Unspecified,
+                MatchStartDelayReasonDto.TeamLate => DomainMatchStartDelayReason.TeamLate,
+                MatchStartDelayReasonDto.PreviousGame => DomainMatchStartDelayReason.PreviousGame,
+                MatchStartDelayReasonDto.Early => DomainMatchStartDelayReason.Early,
+                MatchStartDelayReasonDto.Equipment => DomainMatchStartDelayReason.Equipment,
+                MatchStartDelayReasonDto.Venue => DomainMatchStartDelayReason.Venue,
+                MatchStartDelayReasonDto.Weather => DomainMatchStartDelayReason.Weather,
+                MatchStartDelayReasonDto.Spectator => DomainMatchStartDelayReason.Spectator,
+                MatchStartDelayReasonDto.Medical => DomainMatchStartDelayReason.Medical,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -572,13 +572,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                MatchInterruptionReasonDto.AwaitingTransmission => DomainMatchInterruptionReason.AwaitingTransmission,
-                MatchInterruptionReasonDto.TechnicalFailure => DomainMatchInterruptionReason.TechnicalFailure,
-                MatchInterruptionReasonDto.LightningOrWeather => DomainMatchInterruptionReason.LightningOrWeather,
-                MatchInterruptionReasonDto.FireEvacuation => DomainMatchInterruptionReason.FireEvacuation,
-                MatchInterruptionReasonDto.Vandalism => DomainMatchInterruptionReason.Vandalism,
-                MatchInterruptionReasonDto.SecurityReasons => DomainMatchInterruptionReason.SecurityReasons,
-                MatchInterruptionReasonDto.Other => DomainMatchInterruptionReason.Other,
+                MatchInterruptionReasonDto.Unspecified => DomainMatchInterruptionReason.Unspecified,
+                MatchInterruptionReasonDto.Equipment => DomainMatchInterruptionReason.Equipment,
+                MatchInterruptionReasonDto.Weather => DomainMatchInterruptionReason.Weather,
+                MatchInterruptionReasonDto.Venue => DomainMatchInterruptionReason.Venue,
+                MatchInterruptionReasonDto.Spectator => DomainMatchInterruptionReason.Spectator,
+                MatchInterruptionReasonDto.Medical => DomainMatchInterruptionReason.Medical,
+                MatchInterruptionReasonDto.PlayUnderReview => DomainMatchInterruptionReason.PlayUnderReview,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -591,9 +591,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                LocationDto.Away => QuadeTra.LiveStats.Basketball.LocalStorage.Location.Away,
-                LocationDto.Home => QuadeTra.LiveStats.Basketball.LocalStorage.Location.Home,
-                LocationDto.Neutral => QuadeTra.LiveStats.Basketball.LocalStorage.Location.Neutral,
+                LocationDto.Right => QuadeTra.LiveStats.Basketball.LocalStorage.Location.Right,
+                LocationDto.Left => QuadeTra.LiveStats.Basketball.LocalStorage.Location.Left,
+                LocationDto.Undefined => QuadeTra.LiveStats.Basketball.LocalStorage.Location.Undefined,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -605,9 +605,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                LocationDto.Away => DomainLocation.Away,
-                LocationDto.Home => DomainLocation.Home,
-                LocationDto.Neutral => DomainLocation.Neutral,
+                LocationDto.Right => DomainLocation.Right,
+                LocationDto.Left => DomainLocation.Left,
+                LocationDto.Undefined => DomainLocation.Undefined,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -620,9 +620,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                TeamIdDto.Away => DomainTeamId.Away,
-                TeamIdDto.Home => DomainTeamId.Home,
-                TeamIdDto.None => DomainTeamId.None,
+                TeamIdDto.Team2 => DomainTeamId.Team2,
+                TeamIdDto.Team1 => DomainTeamId.Team1,
+                TeamIdDto.Unspecified => DomainTeamId.Unspecified,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -634,8 +634,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                StatisticianRoleDto.Primary => DomainStatisticianRole.Primary,
-                StatisticianRoleDto.Backup => DomainStatisticianRole.Backup,
+                StatisticianRoleDto.Opertator => DomainStatisticianRole.Opertator,
+                StatisticianRoleDto.Caller => DomainStatisticianRole.Caller,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -648,20 +648,20 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                CourtAreaDto.Arc => DomainCourtArea.Arc,
-                CourtAreaDto.BaseLine1 => DomainCourtArea.BaseLine1,
-                CourtAreaDto.BaseLine2 => DomainCourtArea.BaseLine2,
-                CourtAreaDto.BaseLine3 => DomainCourtArea.BaseLine3,
-                CourtAreaDto.BaseLine4 => DomainCourtArea.BaseLine4,
-                CourtAreaDto.FreeThrow => DomainCourtArea.FreeThrow,
-                CourtAreaDto.ThreePoint1 => DomainCourtArea.ThreePoint1,
-                CourtAreaDto.ThreePoint2 => DomainCourtArea.ThreePoint2,
-                CourtAreaDto.ThreePoint3 => DomainCourtArea.ThreePoint3,
-                CourtAreaDto.ThreePoint4 => DomainCourtArea.ThreePoint4,
-                CourtAreaDto.TwoPoint1 => DomainCourtArea.TwoPoint1,
-                CourtAreaDto.TwoPoint2 => DomainCourtArea.TwoPoint2,
-                CourtAreaDto.TwoPoint3 => DomainCourtArea.TwoPoint3,
-                CourtAreaDto.TwoPoint4 => DomainCourtArea.TwoPoint4,
+                CourtAreaDto.Undefined => DomainCourtArea.Undefined,
+                CourtAreaDto.UnderBasket => DomainCourtArea.UnderBasket,
+                CourtAreaDto.InThePaint => DomainCourtArea.InThePaint,
+                CourtAreaDto.InsideRightWing => DomainCourtArea.InsideRightWing,
+                CourtAreaDto.InsideRight => DomainCourtArea.InsideRight,
+                CourtAreaDto.InsideCenter => DomainCourtArea.InsideCenter,
+                CourtAreaDto.InsideLeft => DomainCourtArea.InsideLeft,
+                CourtAreaDto.InsideLeftWing => DomainCourtArea.InsideLeftWing,
+                CourtAreaDto.OutsideRightWing => DomainCourtArea.OutsideRightWing,
+                CourtAreaDto.OutsideRight => DomainCourtArea.OutsideRight,
+                CourtAreaDto.OutsideCenter => DomainCourtArea.OutsideCenter,
+                CourtAreaDto.OutsideLeft => DomainCourtArea.OutsideLeft,
+                CourtAreaDto.OutsideLeftWing => DomainCourtArea.OutsideLeftWing,
+                CourtAreaDto.BackCourt => DomainCourtArea.BackCourt,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -700,16 +700,16 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             return value switch
             {
-                OfficialTypeDto.Crew => DomainOfficialType.Crew,
-                OfficialTypeDto.Other => DomainOfficialType.Other,
-                OfficialTypeDto.MedicalPractitioner => DomainOfficialType.MedicalPractitioner,
-                OfficialTypeDto.NotSpecified => DomainOfficialType.NotSpecified,
-                OfficialTypeDto.Observer => DomainOfficialType.Observer,
+                OfficialTypeDto.Umpire => DomainOfficialType.Umpire,
+                OfficialTypeDto.Commissioner => DomainOfficialType.Commissioner,
+                OfficialTypeDto.TechnicalDelegate => DomainOfficialType.TechnicalDelegate,
+                OfficialTypeDto.Umpire2 => DomainOfficialType.Umpire2,
+                OfficialTypeDto.Umpire1 => DomainOfficialType.Umpire1,
                 OfficialTypeDto.Referee => DomainOfficialType.Referee,
-                OfficialTypeDto.Replay => DomainOfficialType.Replay,
-                OfficialTypeDto.ScoreKeeper => DomainOfficialType.ScoreKeeper,
-                OfficialTypeDto.SeniorReplay => DomainOfficialType.SeniorReplay,
-                OfficialTypeDto.SeniorReferee => DomainOfficialType.SeniorReferee,
+                OfficialTypeDto.Scorekeeper => DomainOfficialType.Scorekeeper,
+                OfficialTypeDto.AsstScorekeeper => DomainOfficialType.AsstScorekeeper,
+                OfficialTypeDto.Timekeeper => DomainOfficialType.Timekeeper,
+                OfficialTypeDto.ShotClockOperator => DomainOfficialType.ShotClockOperator,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }
@@ -723,10 +723,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             return value switch
 
             {
-                TeamMemberTypeDto.Assistant => DomainTeamMemberType.Assistant,
+                TeamMemberTypeDto.AssistantCoach => DomainTeamMemberType.AssistantCoach,
                 TeamMemberTypeDto.Coach => DomainTeamMemberType.Coach,
-                TeamMemberTypeDto.HeadCoach => DomainTeamMemberType.HeadCoach,
-                TeamMemberTypeDto.HeadCoachOtherTeam => DomainTeamMemberType.HeadCoachOtherTeam,
+                TeamMemberTypeDto.Coach => DomainTeamMemberType.Coach,
+                TeamMemberTypeDto.PlayerAsCoach => DomainTeamMemberType.PlayerAsCoach,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };
         }

@@ -19,12 +19,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case Rulesets.Models.Games.PossessionHandling.JumpBallToStart:
-                    return PossessionHandling.JumpBallToStart;
-                case Rulesets.Models.Games.PossessionHandling.AlternatingPossession:
-                    return PossessionHandling.AlternatingPossession;
-                case Rulesets.Models.Games.PossessionHandling.NoPossessionArrow:
-                    return PossessionHandling.NoPossessionArrow;
+                case Rulesets.Models.Games.PossessionHandling.Fiba:
+                    return PossessionHandling.Fiba;
+                case Rulesets.Models.Games.PossessionHandling.Meltania:
+                    return PossessionHandling.Meltania;
+                case Rulesets.Models.Games.PossessionHandling.None:
+                    return PossessionHandling.None;
                 default:
                     // A value added to the ruleset enum without a case here throws instead of
                     // mapping silently to a wrong value.
@@ -40,10 +40,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case JumpBallTurnoverType.TeamControl:
-                    return ActionSubtype.TeamControl;
-                case JumpBallTurnoverType.BackcourtViolation:
-                    return ActionSubtype.BackcourtViolation;
+                case JumpBallTurnoverType.BallHandling:
+                    return ActionSubtype.BallHandling;
+                case JumpBallTurnoverType.LostBall:
+                    return ActionSubtype.LostBall;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }
@@ -56,30 +56,30 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case DataContracts.SignatureTypeDto.HomeScorerSignature:
-                    return SignatureType.HomeScorerSignature;
-                case DataContracts.SignatureTypeDto.HomeScorerInitials:
-                    return SignatureType.HomeScorerInitials;
-                case DataContracts.SignatureTypeDto.AwayScorerSignature:
-                    return SignatureType.AwayScorerSignature;
-                case DataContracts.SignatureTypeDto.AwayScorerInitials:
-                    return SignatureType.AwayScorerInitials;
-                case DataContracts.SignatureTypeDto.HomeTimekeeperSignature:
-                    return SignatureType.HomeTimekeeperSignature;
-                case DataContracts.SignatureTypeDto.HomeTimekeeperInitials:
-                    return SignatureType.HomeTimekeeperInitials;
-                case DataContracts.SignatureTypeDto.AwayTimekeeperSignature:
-                    return SignatureType.AwayTimekeeperSignature;
-                case DataContracts.SignatureTypeDto.AwayTimekeeperInitials:
-                    return SignatureType.AwayTimekeeperInitials;
+                case DataContracts.SignatureTypeDto.Scorer:
+                    return SignatureType.Scorer;
+                case DataContracts.SignatureTypeDto.AssistantScorer:
+                    return SignatureType.AssistantScorer;
+                case DataContracts.SignatureTypeDto.Timer:
+                    return SignatureType.Timer;
+                case DataContracts.SignatureTypeDto.ShotClockOperator:
+                    return SignatureType.ShotClockOperator;
+                case DataContracts.SignatureTypeDto.Umpire1:
+                    return SignatureType.Umpire1;
+                case DataContracts.SignatureTypeDto.Umpire2:
+                    return SignatureType.Umpire2;
+                case DataContracts.SignatureTypeDto.CrewChief:
+                    return SignatureType.CrewChief;
+                case DataContracts.SignatureTypeDto.Team1Protest:
+                    return SignatureType.Team1Protest;
                 // Only the home side has an assistant coach signature; there is no away
                 // counterpart, so no away assistant case exists.
-                case DataContracts.SignatureTypeDto.HomeHeadCoach:
-                    return SignatureType.HomeHeadCoach;
-                case DataContracts.SignatureTypeDto.HomeAssistantCoach:
-                    return SignatureType.HomeAssistantCoach;
-                case DataContracts.SignatureTypeDto.AwayHeadCoach:
-                    return SignatureType.AwayHeadCoach;
+                case DataContracts.SignatureTypeDto.Team1Coach:
+                    return SignatureType.Team1Coach;
+                case DataContracts.SignatureTypeDto.Team2Protest:
+                    return SignatureType.Team2Protest;
+                case DataContracts.SignatureTypeDto.Team2Coach:
+                    return SignatureType.Team2Coach;
                 // Any contract value without a matching case throws, so a new signature type must
                 // be added here as well.
                 default:

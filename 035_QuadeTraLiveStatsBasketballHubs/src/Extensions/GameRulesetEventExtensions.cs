@@ -20,12 +20,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case Location.Home:
-                    return LocationDto.Home;
-                case Location.Team:
-                    return LocationDto.Team;
-                case Location.Away:
-                    return LocationDto.Away;
+                case Location.Left:
+                    return LocationDto.Left;
+                case Location.Left:
+                    return LocationDto.Left;
+                case Location.Right:
+                    return LocationDto.Right;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }
@@ -35,14 +35,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case TeamMemberType.Player:
-                    return TeamMemberTypeDto.Player;
+                case TeamMemberType.PlayerAsCoach:
+                    return TeamMemberTypeDto.PlayerAsCoach;
                 case TeamMemberType.Coach:
                     return TeamMemberTypeDto.Coach;
                 case TeamMemberType.AssistantCoach:
                     return TeamMemberTypeDto.AssistantCoach;
-                case TeamMemberType.TeamOfficialOther:
-                    return TeamMemberTypeDto.TeamOfficialOther;
+                case TeamMemberType.AccompanyingDelegationMember:
+                    return TeamMemberTypeDto.AccompanyingDelegationMember;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }
@@ -57,26 +57,26 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case OfficialType.Unknown:
-                    return OfficialTypeDto.Unknown;
+                case OfficialType.Umpire:
+                    return OfficialTypeDto.Umpire;
                 case OfficialType.Referee:
                     return OfficialTypeDto.Referee;
-                case OfficialType.TableOfficialOther:
-                    return OfficialTypeDto.TableOfficialOther;
-                case OfficialType.Scorer:
-                    return OfficialTypeDto.StatisticianScorer1;
-                case OfficialType.AssistantScorer:
-                    return OfficialTypeDto.StatisticianScorer2;
-                case OfficialType.Timer:
-                    return OfficialTypeDto.StatisticianTimekeeper;
-                case OfficialType.AssistantTimer:
-                    return OfficialTypeDto.StatisticianAssistantTimekeeper;
+                case OfficialType.Commissioner:
+                    return OfficialTypeDto.Commissioner;
+                case OfficialType.Scorekeeper:
+                    return OfficialTypeDto.Scorekeeper;
+                case OfficialType.AsstScorekeeper:
+                    return OfficialTypeDto.AsstScorekeeper;
+                case OfficialType.Timekeeper:
+                    return OfficialTypeDto.Timekeeper;
+                case OfficialType.TechnicalDelegate:
+                    return OfficialTypeDto.TechnicalDelegate;
                 case OfficialType.ShotClockOperator:
-                    return OfficialTypeDto.StatisticianShotClockOperator;
-                case OfficialType.OfficialScorer:
-                    return OfficialTypeDto.OfficialScorer;
-                case OfficialType.OfficialTimer:
-                    return OfficialTypeDto.OfficialTimer;
+                    return OfficialTypeDto.ShotClockOperator;
+                case OfficialType.Umpire1:
+                    return OfficialTypeDto.Umpire1;
+                case OfficialType.Umpire2:
+                    return OfficialTypeDto.Umpire2;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }
@@ -88,10 +88,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             {
                 case TimeoutCountingStyle.Period:
                     return TimeoutCountingStyleDto.Period;
-                case TimeoutCountingStyle.Halves:
-                    return TimeoutCountingStyleDto.Halves;
-                case TimeoutCountingStyle.Game:
-                    return TimeoutCountingStyleDto.Game;
+                case TimeoutCountingStyle.Half:
+                    return TimeoutCountingStyleDto.Half;
+                case TimeoutCountingStyle.Unlimited:
+                    return TimeoutCountingStyleDto.Unlimited;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }
@@ -101,12 +101,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case PossessionHandling.JumpBallToStart:
-                    return PossessionHandlingDto.JumpBallToStart;
-                case PossessionHandling.AlternatingPossession:
-                    return PossessionHandlingDto.AlternatingPossession;
-                case PossessionHandling.NoPossessionArrow:
-                    return PossessionHandlingDto.NoPossessionArrow;
+                case PossessionHandling.Fiba:
+                    return PossessionHandlingDto.Fiba;
+                case PossessionHandling.Meltania:
+                    return PossessionHandlingDto.Meltania;
+                case PossessionHandling.None:
+                    return PossessionHandlingDto.None;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }
@@ -125,12 +125,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case CourtType.FullCourt:
-                    return CourtTypeDto.FullCourt;
-                case CourtType.HalfCourt:
-                    return CourtTypeDto.HalfCourt;
-                case CourtType.ThreePointPlayAreaOnly:
-                    return CourtTypeDto.ThreePointPlayAreaOnly;
+                case CourtType.FibaDefault:
+                    return CourtTypeDto.FibaDefault;
+                case CourtType.AltavanDefault:
+                    return CourtTypeDto.AltavanDefault;
+                case CourtType.Altavan3PtLineExtended:
+                    return CourtTypeDto.Altavan3PtLineExtended;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(value), value, null);
             }

@@ -519,7 +519,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
                     Match.ActionLogging.ActionViewModels.Turnover.TurnoverSubtype.BackCourt,
                 Rulesets.Models.Actions.TurnoverSubtype.DoubleDribble =>
                     Match.ActionLogging.ActionViewModels.Turnover.TurnoverSubtype.DoubleDribble,
-                Rulesets.Models.Actions.TurnoverSubtype.OutofBounds =>
+                Rulesets.Models.Actions.TurnoverSubtype.OutOfBounds =>
                     Match.ActionLogging.ActionViewModels.Turnover.TurnoverSubtype.OutofBounds,
                 Rulesets.Models.Actions.TurnoverSubtype.Travel => Match.ActionLogging.ActionViewModels.Turnover.TurnoverSubtype.Travel,
                 Rulesets.Models.Actions.TurnoverSubtype.ShotClock =>

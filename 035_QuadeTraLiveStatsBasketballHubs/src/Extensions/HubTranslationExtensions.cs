@@ -158,13 +158,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             switch (value)
             {
                 case TimeOutSubtype.Full:
-                    return ActionSubtype.TimeOutFull;
+                    return ActionSubtype.Full;
                 case TimeOutSubtype.Short:
-                    return ActionSubtype.TimeOutShort;
+                    return ActionSubtype.Short;
                 case TimeOutSubtype.Commercial:
-                    return ActionSubtype.TimeOutCommercialBreak;
+                    return ActionSubtype.Commercial;
                 case TimeOutSubtype.Officials:
-                    return ActionSubtype.TimeOutOfficial;
+                    return ActionSubtype.Officials;
                 default:
                     throw new ArgumentOutOfRangeException("value", value, $"Unexpected action type: {value}");
             }
@@ -237,49 +237,49 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             switch (value)
             {
                 case TurnoverSubtype.None:
-                    return ActionSubtype.TurnoverNone;
+                    return ActionSubtype.None;
                 case TurnoverSubtype.OffensiveGoalTending:
-                    return ActionSubtype.TurnoverOffensiveGoaltending;
+                    return ActionSubtype.OffensiveGoalTending;
                 case TurnoverSubtype.BallHandling:
-                    return ActionSubtype.TurnoverBallHandling;
+                    return ActionSubtype.BallHandling;
                 case TurnoverSubtype.BadPass:
-                    return ActionSubtype.TurnoverBadPass;
+                    return ActionSubtype.BadPass;
                 case TurnoverSubtype.OverAndBack:
-                    return ActionSubtype.TurnoverOverAndBack;
+                    return ActionSubtype.OverAndBack;
                 case TurnoverSubtype.BackCourt:
-                    return ActionSubtype.TurnoverBackcourt;
+                    return ActionSubtype.BackCourt;
                 case TurnoverSubtype.DoubleDribble:
-                    return ActionSubtype.TurnoverDoubleDribble;
+                    return ActionSubtype.DoubleDribble;
                 case TurnoverSubtype.OutofBounds:
-                    return ActionSubtype.TurnoverOutOfBounds;
+                    return ActionSubtype.OutofBounds;
                 case TurnoverSubtype.Travel:
-                    return ActionSubtype.TurnoverTravel;
+                    return ActionSubtype.Travel;
                 case TurnoverSubtype.ShotClock:
-                    return ActionSubtype.TurnoverShotClockViolation;
+                    return ActionSubtype.ShotClock;
                 case TurnoverSubtype.Offensive:
-                    return ActionSubtype.TurnoverOffensiveFoul;
+                    return ActionSubtype.Offensive;
                 case TurnoverSubtype.Sec3:
-                    return ActionSubtype.TurnoverThreeSecondViolation;
+                    return ActionSubtype.Sec3;
                 case TurnoverSubtype.Sec5:
-                    return ActionSubtype.TurnoverFiveSecondViolation;
+                    return ActionSubtype.Sec5;
                 case TurnoverSubtype.Sec8:
-                    return ActionSubtype.TurnoverEightSecondViolation;
+                    return ActionSubtype.Sec8;
                 case TurnoverSubtype.Sec24:
-                    return ActionSubtype.TurnoverTwentyFourSecondViolation;
+                    return ActionSubtype.Sec24;
                 case TurnoverSubtype.Other:
-                    return ActionSubtype.TurnoverOther;
+                    return ActionSubtype.Other;
                 case TurnoverSubtype.LostBall:
-                    return ActionSubtype.TurnoverLostBall;
+                    return ActionSubtype.LostBall;
                 case TurnoverSubtype.PlayerOutOfBounds:
-                    return ActionSubtype.TurnoverPlayerOutOfBounds;
+                    return ActionSubtype.PlayerOutOfBounds;
                 case TurnoverSubtype.JumpBall:
-                    return ActionSubtype.TurnoverJumpBall;
+                    return ActionSubtype.JumpBall;
                 case TurnoverSubtype.Sec10BackCourt:
-                    return ActionSubtype.TurnoverTenSecondBackcourtViolation;
+                    return ActionSubtype.Sec10BackCourt;
                 case TurnoverSubtype.LaneViolation:
-                    return ActionSubtype.TurnoverLaneViolation;
+                    return ActionSubtype.LaneViolation;
                 case TurnoverSubtype.Dribbling:
-                    return ActionSubtype.TurnoverDribbling;
+                    return ActionSubtype.Dribbling;
                 default:
                     throw new ArgumentOutOfRangeException("value", value, $"Unexpected action type: {value}");
             }
@@ -318,113 +318,113 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             switch (value)
             {
                 case FoulSubtype.None:
-                    return ActionSubtype.FoulNone;
+                    return ActionSubtype.None;
                 // The offensive foul subtype maps to the turnover subtype for an offensive foul,
                 // not to a foul-prefixed subtype.
                 case FoulSubtype.Offensive:
-                    return ActionSubtype.TurnoverOffensiveFoul;
+                    return ActionSubtype.Offensive;
                 case FoulSubtype.Shooting:
-                    return ActionSubtype.FoulShooting;
+                    return ActionSubtype.Shooting;
                 case FoulSubtype.NonShooting:
-                    return ActionSubtype.FoulNonShooting;
+                    return ActionSubtype.NonShooting;
                 case FoulSubtype.Technical:
-                    return ActionSubtype.FoulTechnical;
+                    return ActionSubtype.Technical;
                 case FoulSubtype.TechnicalLifting:
-                    return ActionSubtype.FoulTechnicalLifting;
+                    return ActionSubtype.TechnicalLifting;
                 case FoulSubtype.Unsportsmanlike:
-                    return ActionSubtype.FoulUnsportsmanlike;
+                    return ActionSubtype.Unsportsmanlike;
                 case FoulSubtype.UnsportsmanlikeShooting:
-                    return ActionSubtype.FoulUnsportsmanlikeShooting;
+                    return ActionSubtype.UnsportsmanlikeShooting;
                 case FoulSubtype.Disqualifying:
-                    return ActionSubtype.FoulDisqualifying;
+                    return ActionSubtype.Disqualifying;
                 case FoulSubtype.DisqualifyingShooting:
-                    return ActionSubtype.FoulDisqualifyingShooting;
+                    return ActionSubtype.DisqualifyingShooting;
                 case FoulSubtype.BenchTechnical:
-                    return ActionSubtype.FoulBenchTechnical;
+                    return ActionSubtype.BenchTechnical;
                 case FoulSubtype.CoachTechnical:
-                    return ActionSubtype.FoulCoachTechnical;
+                    return ActionSubtype.CoachTechnical;
                 case FoulSubtype.CoachDisqualifying:
-                    return ActionSubtype.FoulCoachDisqualifying;
+                    return ActionSubtype.CoachDisqualifying;
                 case FoulSubtype.ClassATechnical:
-                    return ActionSubtype.FoulClassATechnical;
+                    return ActionSubtype.ClassATechnical;
                 case FoulSubtype.ClassACoachTechnical:
-                    return ActionSubtype.FoulClassACoachTechnical;
+                    return ActionSubtype.ClassACoachTechnical;
                 case FoulSubtype.ClassABenchTechnical:
-                    return ActionSubtype.FoulClassABenchTechnical;
+                    return ActionSubtype.ClassABenchTechnical;
                 case FoulSubtype.ClassBTechnical:
-                    return ActionSubtype.FoulClassBTechnical;
+                    return ActionSubtype.ClassBTechnical;
                 case FoulSubtype.ClassBCoachTechnical:
-                    return ActionSubtype.FoulClassBCoachTechnical;
+                    return ActionSubtype.ClassBCoachTechnical;
                 case FoulSubtype.ClassBBenchTechnical:
-                    return ActionSubtype.FoulClassBBenchTechnical;
+                    return ActionSubtype.ClassBBenchTechnical;
                 case FoulSubtype.AdministrativeTechnical:
-                    return ActionSubtype.FoulAdministrativeTechnical;
+                    return ActionSubtype.AdministrativeTechnical;
                 case FoulSubtype.DoubleTechnical:
-                    return ActionSubtype.FoulDoubleTechnical;
+                    return ActionSubtype.DoubleTechnical;
                 case FoulSubtype.DoubleCoachTechnical:
-                    return ActionSubtype.FoulDoubleCoachTechnical;
+                    return ActionSubtype.DoubleCoachTechnical;
                 case FoulSubtype.DoubleBenchTechnical:
-                    return ActionSubtype.FoulDoubleBenchTechnical;
+                    return ActionSubtype.DoubleBenchTechnical;
                 case FoulSubtype.Flagrant2Technical:
-                    return ActionSubtype.FoulFlagrant2Technical;
+                    return ActionSubtype.Flagrant2Technical;
                 case FoulSubtype.ContactDeadBallTechnical:
-                    return ActionSubtype.FoulContactDeadBallTechnical;
+                    return ActionSubtype.ContactDeadBallTechnical;
                 case FoulSubtype.IndirectCoachTechnical:
-                    return ActionSubtype.FoulIndirectCoachTechnical;
+                    return ActionSubtype.IndirectCoachTechnical;
                 case FoulSubtype.DirectCoachTechnical:
-                    return ActionSubtype.FoulDirectCoachTechnical;
+                    return ActionSubtype.DirectCoachTechnical;
                 case FoulSubtype.PlayerTechnical:
-                    return ActionSubtype.FoulPlayerTechnical;
+                    return ActionSubtype.PlayerTechnical;
                 case FoulSubtype.Personal:
-                    return ActionSubtype.FoulPersonal;
+                    return ActionSubtype.Personal;
                 case FoulSubtype.LooseBall:
-                    return ActionSubtype.FoulLooseBall;
+                    return ActionSubtype.LooseBall;
                 case FoulSubtype.Double:
-                    return ActionSubtype.FoulDouble;
+                    return ActionSubtype.DoublePersonal;
                 case FoulSubtype.Flagrant1:
-                    return ActionSubtype.FoulFlagrant1;
+                    return ActionSubtype.Flagrant1;
                 case FoulSubtype.Flagrant2:
-                    return ActionSubtype.FoulFlagrant2;
+                    return ActionSubtype.Flagrant2;
                 case FoulSubtype.Intentional:
-                    return ActionSubtype.FoulIntentional;
+                    return ActionSubtype.Intentional;
                 case FoulSubtype.ThrowIn:
-                    return ActionSubtype.FoulThrowIn;
+                    return ActionSubtype.ThrowIn;
                 case FoulSubtype.DelayHuddlesBenchTechnical:
-                    return ActionSubtype.FoulDelayHuddlesBenchTechnical;
+                    return ActionSubtype.DelayHuddlesBenchTechnical;
                 case FoulSubtype.DelayCourtNotReadyBenchTechnical:
-                    return ActionSubtype.FoulDelayCourtNotReadyBenchTechnical;
+                    return ActionSubtype.DelayCourtNotReadyBenchTechnical;
                 case FoulSubtype.DelayBoundaryPlaneBenchTechnical:
-                    return ActionSubtype.FoulDelayBoundaryPlaneBenchTechnical;
+                    return ActionSubtype.DelayBoundaryPlaneBenchTechnical;
                 case FoulSubtype.DelayInterferingWithBallBenchTechnical:
-                    return ActionSubtype.FoulDelayInterferingWithBallBenchTechnical;
+                    return ActionSubtype.DelayInterferingWithBallBenchTechnical;
                 case FoulSubtype.FakingBeingFouledBenchTechnical:
-                    return ActionSubtype.FoulFakingBeingFouledBenchTechnical;
+                    return ActionSubtype.FakingBeingFouledBenchTechnical;
                 case FoulSubtype.Fighting:
-                    return ActionSubtype.FoulFighting;
+                    return ActionSubtype.Fighting;
                 case FoulSubtype.FightingLeavingBenchArea:
-                    return ActionSubtype.FoulFightingLeavingBenchArea;
+                    return ActionSubtype.FightingLeavingBenchArea;
                 case FoulSubtype.FightingActiveInvolvement:
-                    return ActionSubtype.FoulFightingActiveInvolvement;
+                    return ActionSubtype.FightingActiveInvolvement;
                 case FoulSubtype.ExcessiveTimeoutTechnical:
-                    return ActionSubtype.FoulExcessiveTimeoutTechnical;
+                    return ActionSubtype.ExcessiveTimeoutTechnical;
                 case FoulSubtype.TooManyPlayersParticipatingTechnical:
-                    return ActionSubtype.FoulTooManyPlayersParticipatingTechnical;
+                    return ActionSubtype.TooManyPlayersParticipatingTechnical;
                 case FoulSubtype.Flagrant:
-                    return ActionSubtype.FoulFlagrant;
+                    return ActionSubtype.Flagrant;
                 case FoulSubtype.FlagrantShooting:
-                    return ActionSubtype.FoulFlagrantShooting;
+                    return ActionSubtype.FlagrantShooting;
                 case FoulSubtype.TechnicalCategory1:
-                    return ActionSubtype.FoulTechnicalCategory1;
+                    return ActionSubtype.TechnicalCategory1;
                 case FoulSubtype.TechnicalCategory2:
-                    return ActionSubtype.FoulTechnicalCategory2;
+                    return ActionSubtype.TechnicalCategory2;
                 case FoulSubtype.Disruptive:
-                    return ActionSubtype.FoulDisruptive;
+                    return ActionSubtype.Disruptive;
                 case FoulSubtype.DisruptiveShooting:
-                    return ActionSubtype.FoulDisruptiveShooting;
+                    return ActionSubtype.DisruptiveShooting;
                 case FoulSubtype.BenchTechnicalCategory1:
-                    return ActionSubtype.FoulBenchTechnicalCategory1;
+                    return ActionSubtype.BenchTechnicalCategory1;
                 case FoulSubtype.CoachTechnicalCategory1:
-                    return ActionSubtype.FoulCoachTechnicalCategory1;
+                    return ActionSubtype.CoachTechnicalCategory1;
                 default:
                     throw new ArgumentOutOfRangeException("value", value, $"Unexpected action type: {value}");
             }
@@ -492,7 +492,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             switch (value)
             {
                 case Gender.Unknown:
-                    return Domain.Commands.Gender.Unknown;
+                    return Domain.Commands.Gender.Unspecified;
                 case Gender.Male:
                     return Domain.Commands.Gender.Male;
                 case Gender.Female:

@@ -12,12 +12,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (location)
             {
-                case LocationDto.None:
-                    return LocationDto.None;
-                case LocationDto.Offensive:
-                    return LocationDto.Defensive;
-                case LocationDto.Defensive:
-                    return LocationDto.Offensive;
+                case LocationDto.Undefined:
+                    return LocationDto.Undefined;
+                case LocationDto.Left:
+                    return LocationDto.Right;
+                case LocationDto.Right:
+                    return LocationDto.Left;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(location), location, null);
             }

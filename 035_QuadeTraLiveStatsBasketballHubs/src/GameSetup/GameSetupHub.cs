@@ -45,6 +45,9 @@ using QuadeTra.LiveStats.PreMatchTests;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
+using Statistician = QuadeTra.LiveStats.PreMatchTests.Statistician;
+using LicenseOptions = QuadeTra.LiveStats.Basketball.Domain.Commands.LicenseOptions;
+using TeamId = QuadeTra.LiveStats.Basketball.Domain.Commands.TeamId;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 
@@ -382,7 +385,7 @@ public class GameSetupHub : Hub<IGameSetupHubClient>
                 return;
             }
             Test[] tests = _preMatchTestsRunner.GetOrCreateTests(fixtureId)
-                .Where(t => t.State == TestState.Completed)
+                .Where(t => t.State == TestState.Executed)
                 .ToArray();
             var systemInformation = _systemInformationProvider.GetSystemInformation();
             ApplicationInformation appInfo = new()
@@ -557,8 +560,8 @@ public class GameSetupHub : Hub<IGameSetupHubClient>
         {
             Team1Players = gameSetup.Team1Players.ToCommandPlayers(),
             Team2Players = gameSetup.Team2Players.ToCommandPlayers(),
-            Team1ShirtSet = gameSetup.Team1Info?.ShirtSet.ToCommandShirtSet() ?? ShirtSet.NotSelected,
-            Team2ShirtSet = gameSetup.Team2Info?.ShirtSet.ToCommandShirtSet() ?? ShirtSet.NotSelected
+            Team1ShirtSet = gameSetup.Team1Info?.ShirtSet.ToCommandShirtSet() ?? ShirtSet.Unknown,
+            Team2ShirtSet = gameSetup.Team2Info?.ShirtSet.ToCommandShirtSet() ?? ShirtSet.Unknown
         };
 
         await ExecuteCommand(cmd);
@@ -597,7 +600,7 @@ public class GameSetupHub : Hub<IGameSetupHubClient>
 
         if (licenseOptions?.LicenseOptions.NameDisplayInternationalFormat != true)
         {
-            gameSetup.DisplayNamesFormat = NamesFormat.Standard;
+            gameSetup.DisplayNamesFormat = NamesFormat.Local;
         }
     }
 

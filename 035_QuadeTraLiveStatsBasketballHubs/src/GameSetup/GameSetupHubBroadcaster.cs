@@ -55,8 +55,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup
         {
             // Only the last failed test in the list gets a localized message, and only once no
             // test is still running; every other test is sent with its Data untouched.
-            var isAnyTestRunning = e.Tests.Any(x => x.State == TestState.Running);
-            var failedTest = e.Tests.LastOrDefault(x => x.State == TestState.Failed);
+            var isAnyTestRunning = e.Tests.Any(x => x.State == TestState.Executing);
+            var failedTest = e.Tests.LastOrDefault(x => x.State == TestState.Executed);
             
             if (!isAnyTestRunning && failedTest != null)
             {
@@ -88,26 +88,26 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup
         {
             switch (test.State)
             {
-                case TestState.None:
-                case TestState.Running:
+                case TestState.NotExecuted:
+                case TestState.Executing:
                     return;
                 default:
                     
                     switch (test.Type)
                     {
-                        case TestType.Internet:
+                        case TestType.InternetConnectivity:
                             test.Data = test.Passed ? Properties.Resources.Prematch_test_internet_connectivity_passed : Properties.Resources.Prematch_test_internet_connectivity_failed;
                             break;
-                        case TestType.Datetime:
+                        case TestType.DateAndTime:
                             test.Data = test.Passed ? Properties.Resources.Prematch_test_date_and_time_passed : Properties.Resources.Prematch_test_date_and_time_failed;
                             break;
-                        case TestType.GameStream:
+                        case TestType.LiveStream:
                             // Throws KeyNotFoundException if a GameStream test carries no "port"
                             // value, even when the test failed and the port is not used.
                             var port = test.Values["port"];
                             test.Data = test.Passed ? string.Format(Properties.Resources.Prematch_test_live_stream_passed, port) : Properties.Resources.Prematch_test_live_stream_failed;
                             break;
-                        case TestType.LoadSide:
+                        case TestType.TvFeed:
                             test.Data = test.Passed ? Properties.Resources.Prematch_test_tv_feed_passed : Properties.Resources.Prematch_test_tv_feed_failed;
                             break;
                         case TestType.PowerStatus:
@@ -116,9 +116,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup
                             var powerSource = _preMatchTestsRunner.GetPowerSource();
                             test.Data = powerSource switch
                             {
-                                PowerManagement.PowerSource.Unknown => Properties.Resources.Prematch_test_power_status_power_source_unknown,
-                                PowerManagement.PowerSource.AC => Properties.Resources.Prematch_test_power_status_power_source_ac,
-                                PowerManagement.PowerSource.Battery => Properties.Resources.Prematch_test_power_status_power_source_battery,
+                                Utils.PowerManagement.PowerSource.Unknown => Properties.Resources.Prematch_test_power_status_power_source_unknown,
+                                Utils.PowerManagement.PowerSource.Ac => Properties.Resources.Prematch_test_power_status_power_source_ac,
+                                Utils.PowerManagement.PowerSource.Battery => Properties.Resources.Prematch_test_power_status_power_source_battery,
                                 _ => Properties.Resources.Prematch_test_power_status_power_source_unknown
                             };
                             break;
@@ -127,7 +127,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup
                             // failure gets replaced with the resource text.
                             test.Data = test.Passed ? test.Data : Properties.Resources.Prematch_test_screen_resolution;
                             break;
-                        case TestType.OsVersion:
+                        case TestType.OperatingSystemVersion:
                             test.Data = test.Passed ? test.Data : Properties.Resources.Prematch_test_os_version_failed;
                             break;
                         case TestType.Memory:
@@ -136,13 +136,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup
                         case TestType.FreeDiskSpace:
                             test.Data = test.Passed ? test.Data : Properties.Resources.Prematch_test_free_disk_space_failed;
                             break;
-                        case TestType.Heartbeat:
+                        case TestType.RemoteDataHeartbeat:
                             test.Data = test.Passed ? Properties.Resources.Prematch_test_heartbeat_passed : Properties.Resources.Prematch_test_heartbeat_failed;
                             break;
-                        case TestType.Network:
+                        case TestType.DownloadSpeed:
                         // These types keep whatever Data they already carry.
-                        case TestType.Scoreboard:
-                        case TestType.Processor:
+                        case TestType.UploadSpeed:
+                        case TestType.BatteryStatus:
                             break;
                         default:
                             // Any test type not listed above gets the generic unknown-result text.

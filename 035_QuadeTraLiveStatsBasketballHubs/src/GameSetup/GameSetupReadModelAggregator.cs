@@ -483,22 +483,22 @@ public sealed class GameSetupReadModelAggregator : ReadModelAggregator<ViewModel
     /// </summary>
     private void ApplyEvent(MatchStateControl.PregameStartedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Pregame);
+        fixtureSetup.SetMatchState(MatchStateDto.PreGame);
     });
 
     private void ApplyEvent(MatchStateControl.MatchStartedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Started);
+        fixtureSetup.SetMatchState(MatchStateDto.InGame);
     });
 
     private void ApplyEvent(MatchStateControl.MatchFinishedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.Normal);
+        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.Regular);
     });
 
     private void ApplyEvent(MatchStateControl.MatchEarlyFinishedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.EarlyFinish);
+        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.Early);
     });
 
     private void ApplyEvent(MatchStateControl.MatchCompletedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>

@@ -170,13 +170,13 @@ public sealed class GameSetupViewModel
 
         switch (teamId)
         {
-            case TeamIdDto.Home:
+            case TeamIdDto.Team1:
                 Team1Players = orderedPlayers;
                 break;
-            case TeamIdDto.Away:
+            case TeamIdDto.Team2:
                 Team2Players = orderedPlayers;
                 break;
-            case TeamIdDto.None:
+            case TeamIdDto.Unspecified:
                 throw new InvalidOperationException("Unspecified team is not supported");
             default:
                 throw new InvalidOperationException($"Unexpected team ID encountered: {teamId}");
@@ -248,15 +248,15 @@ public sealed class GameSetupViewModel
     {
         switch (teamId)
         {
-            case TeamIdDto.Home:
+            case TeamIdDto.Team1:
                 // Assumes team info is already populated; a null team info here throws a
                 // NullReferenceException.
                 Team1Info.ShirtSet = GetShirtSet(shirtSet);
                 break;
-            case TeamIdDto.Away:
+            case TeamIdDto.Team2:
                 Team2Info.ShirtSet = GetShirtSet(shirtSet);
                 break;
-            case TeamIdDto.None:
+            case TeamIdDto.Unspecified:
                 throw new InvalidOperationException("Unspecified team is not supported");
             default:
                 throw new InvalidOperationException($"Unexpected team ID encountered: {teamId}");
@@ -272,22 +272,22 @@ public sealed class GameSetupViewModel
             Team1Players.Count(p => (p.SportClass ?? 0) > 0) > 1 &&
             Team2Players.Count(p => (p.SportClass ?? 0) > 0) > 1;
 
-        GeneralInfo.GameType = moreThanOnePlayersForEachTeamHaveSportsClass ? GameTypeDto.Wheelchair : GameTypeDto.Ambulant;
+        GeneralInfo.GameType = moreThanOnePlayersForEachTeamHaveSportsClass ? GameTypeDto.WheelchairBasketball : GameTypeDto.Basketball;
     }
 
     public PlayerViewModel[] GetPlayers(TeamIdDto teamId)
     {
         return teamId switch
         {
-            TeamIdDto.Home => Team1Players,
-            TeamIdDto.Away => Team2Players,
+            TeamIdDto.Team1 => Team1Players,
+            TeamIdDto.Team2 => Team2Players,
             _ => throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null)
         };
     }
 
     private static ShirtSet GetShirtSet(ShirtSetDto setDto) => setDto switch
     {
-        ShirtSetDto.NotSet => ShirtSet.Unknown,
+        ShirtSetDto.Unknown => ShirtSet.Unknown,
         ShirtSetDto.Home => ShirtSet.Home,
         ShirtSetDto.Away => ShirtSet.Away,
         _ => throw new ArgumentOutOfRangeException(nameof(setDto), setDto, null)

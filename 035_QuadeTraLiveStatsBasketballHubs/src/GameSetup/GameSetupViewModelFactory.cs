@@ -27,6 +27,8 @@ using Gender = QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo.Gender;
 using IApplicationMetadata = QuadeTra.LiveStats.Configuration.Application.IApplicationMetadata;
 using League = QuadeTra.LiveStats.Basketball.Configuration.League;
 using Id = QuadeTra.LiveStats.Basketball.LocalStorage.Models.V2.Id;
+using ImageInfo = QuadeTra.LiveStats.Basketball.DataContracts.Printing.ImageInfo;
+using TeamAdvantage = QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo.TeamAdvantage;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 
@@ -65,7 +67,7 @@ public class GameSetupViewModelFactory
         {
             FixtureId = fixtureId,
             Config = defaultGameSetupConfiguration,
-            MatchState = GameState.SetUp
+            MatchState = GameState.NotStarted
         };
 
         // ScheduledOn defaults to the synchronized current UTC time until fixture data replaces
@@ -106,7 +108,7 @@ public class GameSetupViewModelFactory
                 : null
         };
         viewModel.OperatingMode = new OperatingModeViewModel();
-        viewModel.DisplayNamesFormat = NamesFormat.Western;
+        viewModel.DisplayNamesFormat = NamesFormat.Local;
 
         viewModel.EnsureOfficials(gameRuleset.Setup.ToHubOfficialCardinalities());
         viewModel.EnsureTeamMembers(TeamIdDto.Team1);
@@ -159,7 +161,7 @@ public class GameSetupViewModelFactory
             // neutral-venue value.
             viewModel.Team1Info.TeamAdvantage = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled
                 ? TeamAdvantage.Home
-                : TeamAdvantage.Neutral;
+                : TeamAdvantage.Unknown;
             // This is called again because the arrays were just replaced by the imported ones.
             viewModel.EnsureTeamMembers(TeamIdDto.Team1);
             viewModel.EnsurePlayers(TeamIdDto.Team1);
@@ -179,7 +181,7 @@ public class GameSetupViewModelFactory
             UpdateStatistics(viewModel.Team2Info, team2.CompetitionStatistics, team2.ConferenceStatistics);
             viewModel.Team2Info.TeamAdvantage = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled
                 ? TeamAdvantage.Away
-                : TeamAdvantage.Neutral;
+                : TeamAdvantage.Unknown;
 
             viewModel.EnsureTeamMembers(TeamIdDto.Team2);
             viewModel.EnsurePlayers(TeamIdDto.Team2);
@@ -493,7 +495,7 @@ public class GameSetupViewModelFactory
             {
                 // Only the first MainReferee in sort order keeps that type. Every later one is
                 // changed to Referee, so the result holds at most one MainReferee.
-                if (official.OfficialType == OfficialTypeDto.MainReferee)
+                if (official.OfficialType == OfficialTypeDto.Umpire)
                 {
                     if (mainReferee)
                     {
@@ -507,7 +509,7 @@ public class GameSetupViewModelFactory
 
                 // For the MELTANIA league only MainReferee and Referee entries are kept. The check runs
                 // after the demotion above, so a demoted main referee still passes it.
-                if (_environment.League != League.Meltania || official.OfficialType.In(OfficialTypeDto.MainReferee, OfficialTypeDto.Referee))
+                if (_environment.League != League.Altavan || official.OfficialType.In(OfficialTypeDto.Umpire, OfficialTypeDto.Referee))
                 {
                     convertedOfficials.Add(official);
                 }
@@ -700,10 +702,10 @@ public class GameSetupViewModelFactory
     {
         switch (dwhTimeoutType)
         {
-            case ActionSubtype.TimeOutFull: return TimeOutSubtype.Full;
-            case ActionSubtype.TimeOutShort: return TimeOutSubtype.Short;
-            case ActionSubtype.TimeOutOfficial: return TimeOutSubtype.Officials;
-            case ActionSubtype.TimeOutCommercial: return TimeOutSubtype.Commercial;
+            case ActionSubtype.Full: return TimeOutSubtype.Full;
+            case ActionSubtype.Short: return TimeOutSubtype.Short;
+            case ActionSubtype.Officials: return TimeOutSubtype.Officials;
+            case ActionSubtype.Commercial: return TimeOutSubtype.Commercial;
             default: throw new NotSupportedException($"TimeOut type {dwhTimeoutType} is not supported.");
         }
     }
@@ -719,25 +721,25 @@ public class GameSetupViewModelFactory
             null => null,
             StaffType.Coach => TeamMemberTypeDto.Coach,
             StaffType.AssistantCoach => TeamMemberTypeDto.Coach,
-            StaffType.PlayerAsCoach => TeamMemberTypeDto.PlayerAsCoach,
+            StaffType.HeadCoach => TeamMemberTypeDto.PlayerAsCoach,
             StaffType.Captain => null,
             StaffType.ViceCaptain => null,
-            StaffType.Person => null,
+            StaffType.Umpire2 => null,
             StaffType.Referee => null,
             StaffType.Umpire => null,
-            StaffType.TimeKeeper => null,
-            StaffType.TimingOfficial => null,
-            StaffType.Scorer => null,
-            StaffType.ScoreReporter => null,
-            StaffType.StatKeeper => null,
-            StaffType.MedicalPractitioner => null,
-            StaffType.MedicalPractitioner2 => null,
-            StaffType.MedicalPractitioner3 => null,
-            StaffType.MedicalPractitioner4 => null,
-            StaffType.MedicalPractitioner5 => null,
-            StaffType.Trainer => null,
-            StaffType.Supervisor => null,
-            StaffType.FloorManager => null,
+            StaffType.CrewChief => null,
+            StaffType.Timekeeper => null,
+            StaffType.Team => null,
+            StaffType.Scorekeeper => null,
+            StaffType.AssistantScorekeeper => null,
+            StaffType.Commissioner => null,
+            StaffType.MedicalStaff => null,
+            StaffType.MatchOfficial => null,
+            StaffType.Statistician => null,
+            StaffType.AssistantReferee => null,
+            StaffType.TechnicalDelegate => null,
+            StaffType.ShotClockOperator => null,
+            StaffType.Umpire1 => null,
             _ => throw new ArgumentOutOfRangeException(nameof(type), type, null),
         };
     }
@@ -753,23 +755,23 @@ public class GameSetupViewModelFactory
             null => null,
             StaffType.Referee => OfficialTypeDto.Referee,
             StaffType.Umpire => OfficialTypeDto.Umpire1,
-            StaffType.TimingOfficial => OfficialTypeDto.TimingOfficial1,
-            StaffType.ScoreReporter => OfficialTypeDto.ScoreReporter1,
-            StaffType.StatKeeper => OfficialTypeDto.StatKeeper1,
-            StaffType.Person => OfficialTypeDto.NotSpecified,
-            StaffType.MedicalPractitioner => OfficialTypeDto.MedicalParamedic1,
-            StaffType.Trainer => OfficialTypeDto.Trainer,
-            StaffType.Supervisor => OfficialTypeDto.Supervisor,
-            StaffType.FloorManager => OfficialTypeDto.FloorManager,
+            StaffType.Timekeeper => OfficialTypeDto.Timekeeper,
+            StaffType.Scorekeeper => OfficialTypeDto.Scorekeeper,
+            StaffType.AssistantScorekeeper => OfficialTypeDto.AsstScorekeeper,
+            StaffType.Umpire2 => OfficialTypeDto.Umpire2,
+            StaffType.Commissioner => OfficialTypeDto.Commissioner,
+            StaffType.TechnicalDelegate => OfficialTypeDto.TechnicalDelegate,
+            StaffType.ShotClockOperator => OfficialTypeDto.ShotClockOperator,
+            StaffType.Umpire1 => OfficialTypeDto.Umpire2,
             StaffType.Coach => null,
             StaffType.AssistantCoach => null,
             StaffType.Captain => null,
             StaffType.ViceCaptain => null,
-            StaffType.PlayerAsCoach => null,
-            StaffType.MedicalPractitioner2 => null,
-            StaffType.MedicalPractitioner3 => null,
-            StaffType.MedicalPractitioner4 => null,
-            StaffType.MedicalPractitioner5 => null,
+            StaffType.HeadCoach => null,
+            StaffType.MedicalStaff => null,
+            StaffType.MatchOfficial => null,
+            StaffType.Statistician => null,
+            StaffType.AssistantReferee => null,
             _ => throw new ArgumentOutOfRangeException(nameof(type), type, null),
         };
     }
@@ -781,9 +783,9 @@ public class GameSetupViewModelFactory
     {
         return value switch
         {
-            TimeoutsStyle.PerQuarter => TimeoutCountingStyleDto.PerPeriod,
-            TimeoutsStyle.PerGame => TimeoutCountingStyleDto.PerGame,
-            TimeoutsStyle.PerHalf => TimeoutCountingStyleDto.PerHalf,
+            TimeoutsStyle.Period => TimeoutCountingStyleDto.Period,
+            TimeoutsStyle.Unlimited => TimeoutCountingStyleDto.Unlimited,
+            TimeoutsStyle.Half => TimeoutCountingStyleDto.Half,
             _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected Timeouts Style: {value}.")
         };
     }

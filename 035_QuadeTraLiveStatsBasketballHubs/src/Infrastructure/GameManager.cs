@@ -328,7 +328,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Infrastructure
                 if (Options.Value.IsStatisticianIdentityPersisted &&
                     _userAuthenticationSession.TryGetUserId(out var userId))
                 {
-                    localGame.SetStatisticianIdentity(userId, AuthenticationType.Ralrivex);
+                    localGame.SetStatisticianIdentity(userId, AuthenticationType.UserAuth);
                 }
 
                 LocalGameRepository.Store(localGame);
@@ -353,7 +353,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Infrastructure
             // Training games use the fixture id as the stream key as well. They are Local, so
             // opening them skips re-authentication.
             var localGame = prematchData.Setup.ToLocalGame(fixtureId, fixtureId,
-                _applicationMetadata.VersionInfo.FullVersion, GameKind.Local);
+                _applicationMetadata.VersionInfo.FullVersion, GameKind.Manual);
             LocalGameRepository.Store(localGame);
 
             await OpenGameAsync(localGame.FixtureId, correlationId, cancellationToken);
@@ -525,8 +525,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Infrastructure
             // A scoreboard controller is optional. One that is Disabled is left untouched.
             if (_scoreboardInterfaceController == null) return;
 
-            if (_scoreboardInterfaceController.ConnectionStatus != ConnectionStatus.Disabled)
-                _scoreboardInterfaceController.Disconnect(DisconnectingReason.ApplicationShutdown);
+            if (_scoreboardInterfaceController.ConnectionStatus != ConnectionStatus.Disconnected)
+                _scoreboardInterfaceController.Disconnect(DisconnectingReason.Disposed);
         }
 
         private void InitNotStartedGame(LocalGame localGame)

@@ -33,8 +33,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             FoulSubtype.AdministrativeTechnical,
             FoulSubtype.Flagrant2Technical,
             FoulSubtype.ContactDeadBallTechnical,
-            FoulSubtype.IndirectTechnical,
-            FoulSubtype.DirectTechnical,
+            FoulSubtype.IndirectCoachTechnical,
+            FoulSubtype.DirectCoachTechnical,
             FoulSubtype.BenchTechnical,
             FoulSubtype.PlayerTechnical,
             FoulSubtype.Shooting,
@@ -92,8 +92,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 case FoulSubtype.ClassACoachTechnical:
                 case FoulSubtype.ClassABenchTechnical:
                 case FoulSubtype.Flagrant2Technical:
-                case FoulSubtype.IndirectTechnical:
-                case FoulSubtype.DirectTechnical:
+                case FoulSubtype.IndirectCoachTechnical:
+                case FoulSubtype.DirectCoachTechnical:
                 case FoulSubtype.PlayerTechnical:
                     return new AwardedFreeThrowsModel(true, AwardedFreeThrowsDto.Two);
                 case FoulSubtype.ClassBTechnical:
@@ -229,7 +229,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                     case FoulSubtype.DoubleTechnical:
                     case FoulSubtype.DoubleCoachTechnical:
                     case FoulSubtype.DoubleBenchTechnical:
-                    case FoulSubtype.IndirectTechnical:
+                    case FoulSubtype.IndirectCoachTechnical:
                         // Double and indirect technicals never touch the team counts. Returning
                         // false tells the caller that nothing was recalculated.
                         return false;
@@ -278,7 +278,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                     case FoulSubtype.DoubleTechnical:
                     case FoulSubtype.DoubleCoachTechnical:
                     case FoulSubtype.DoubleBenchTechnical:
-                    case FoulSubtype.IndirectTechnical:
+                    case FoulSubtype.IndirectCoachTechnical:
                         return false;
                     default:
                         // The decrement mirrors the add path: the same subtypes are excluded and

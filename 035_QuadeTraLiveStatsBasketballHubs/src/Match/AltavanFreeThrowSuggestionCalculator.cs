@@ -35,7 +35,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                     {
                         return new AwardedFreeThrowsModel(true, AwardedFreeThrows.None);
                     }
-                    else if (foul.FieldLocation.ScoringPoints != ScoringPointsDto.ThreePoints)
+                    else if (foul.FieldLocation.ScoringPoints != ScoringPointsDto.Three)
                     {
                         return new AwardedFreeThrowsModel(true, AwardedFreeThrows.Two);
                     }

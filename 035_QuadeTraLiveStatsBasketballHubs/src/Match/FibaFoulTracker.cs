@@ -54,7 +54,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 // throws.
                 if (foul.FieldLocation == null)
                 {
-                    return new AwardedFreeThrowsModel(true, AwardedFreeThrowsDto.Zero);
+                    return new AwardedFreeThrowsModel(true, AwardedFreeThrowsDto.None);
                 }
 
                 // Anything other than a three-point location awards two shots; only a three-point
@@ -84,7 +84,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                     return new AwardedFreeThrowsModel(true, AwardedFreeThrowsDto.Two);
                 }
 
-                return new AwardedFreeThrowsModel(false, AwardedFreeThrowsDto.Zero);
+                return new AwardedFreeThrowsModel(false, AwardedFreeThrowsDto.None);
             }
 
             if (foul.Subtype == FoulSubtype.Technical || foul.Subtype == FoulSubtype.CoachTechnical || foul.Subtype == FoulSubtype.BenchTechnical)
@@ -94,7 +94,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             if (foul.Subtype == FoulSubtype.Offensive)
             {
-                return new AwardedFreeThrowsModel(false, AwardedFreeThrowsDto.Zero);
+                return new AwardedFreeThrowsModel(false, AwardedFreeThrowsDto.None);
             }
 
             if (foul.Subtype == FoulSubtype.CoachDisqualifying)
@@ -103,7 +103,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             }
 
             // Any subtype not handled above awards nothing and is not followed by free throws.
-            return new AwardedFreeThrowsModel(false, AwardedFreeThrowsDto.Zero);
+            return new AwardedFreeThrowsModel(false, AwardedFreeThrowsDto.None);
         }
 
         public override void Initialize(GameRulesInfoDto gameRules, GenderDto matchGender)

@@ -90,12 +90,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
         private void NotifyTeams(IMatchValueEvents events, int teamsToNotify)
         {
-            if ((teamsToNotify & (int) TeamIdDto.TeamOne) != 0)
+            if ((teamsToNotify & (int) TeamIdDto.Team1) != 0)
             {
                 NotifyTeam(events, Team1);
             }
 
-            if ((teamsToNotify & (int) TeamIdDto.TeamTwo) != 0)
+            if ((teamsToNotify & (int) TeamIdDto.Team2) != 0)
             {
                 NotifyTeam(events, Team2);
             }
@@ -107,13 +107,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             {
                 // An invalid team id returns null, so callers that read the scoreboard straight
                 // away fail for such fouls.
-                case TeamIdDto.Invalid:
+                case TeamIdDto.Unspecified:
                     return null;
 
-                case TeamIdDto.TeamOne:
+                case TeamIdDto.Team1:
                     return Team1;
 
-                case TeamIdDto.TeamTwo:
+                case TeamIdDto.Team2:
                     return Team2;
 
                 default:

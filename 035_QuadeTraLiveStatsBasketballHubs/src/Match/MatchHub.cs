@@ -637,7 +637,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             var time = new ClockTime(periodTimeInMilliseconds?.Milliseconds(), requestMetadata.TimeStampUtc);
 
-            var cmd = new RegisterFoulCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, time, teamId.ToCommandTeamId(), ActionSubtype.Generic, position.ToCommandCourtLocationInfo());
+            var cmd = new RegisterFoulCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, time, teamId.ToCommandTeamId(), ActionSubtype.None, position.ToCommandCourtLocationInfo());
             await ExecuteCommand(cmd);
         }
 
@@ -645,7 +645,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             var time = new ClockTime(periodTimeInMilliseconds?.Milliseconds(), requestMetadata.TimeStampUtc);
 
-            var cmd = new RegisterTechnicalFoulCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, time, teamId.ToCommandTeamId(), ActionSubtype.Generic);
+            var cmd = new RegisterTechnicalFoulCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, time, teamId.ToCommandTeamId(), ActionSubtype.None);
             await ExecuteCommand(cmd);
         }
 

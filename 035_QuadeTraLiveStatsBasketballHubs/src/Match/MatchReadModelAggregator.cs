@@ -340,7 +340,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
 
         private void OnPregameStarted(PregameStartedEventDto @event) {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId,
-                           match => { match.SetMatchState(MatchStateDto.Pregame); });
+                           match => { match.SetMatchState(MatchStateDto.PreGame); });
         }
 
         private void OnMatchDelayed(MatchDelayedEventDto @event) {
@@ -354,7 +354,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
 
         private void OnMatchStarted(MatchStartedEventDto @event) {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId,
-                           match => { match.SetMatchState(MatchStateDto.Running); });
+                           match => { match.SetMatchState(MatchStateDto.InGame); });
         }
 
         private void OnMatchInterrupted(MatchInterruptedEventDto @event) {
@@ -479,7 +479,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             var isPostGame = altavelMatch.MatchState == MatchStateDto.Completed && !viewModel.IsTestGame &&
                                     game.IsPostGameEdit;
             var allowsEditPostGameFixture = _activeLicenseProvider.GetActiveLicense()
-                    .Allow(LicenseOptionName.EditPostGameFixture);
+                    .Allow(LicenseOptionName.AllowPostGameEdits);
 
             viewModel.AllowPostGameEdits = isPostGame && allowsEditPostGameFixture && postGameEdits;
 
@@ -570,7 +570,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
         private void OnTeamShootingDirectionUpdated(TeamShootingDirectionUpdatedEventDto @event) {
             var game = _gameStateAggregator.GetAggregatedValue(@event.FixtureId);
             var period = game.CurrentPeriodInfo?.Period ?? Basketball.Aggregators.Common.Period.Regular(1);
-            var periodStatus = game.CurrentPeriodInfo?.Status ?? Basketball.Aggregators.Common.PeriodStatus.Await;
+            var periodStatus = game.CurrentPeriodInfo?.Status ?? Basketball.Aggregators.Common.PeriodStatus.Pending;
 
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId, 
                 match =>

@@ -68,7 +68,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         /// </summary>
         public void SetPlayers(TeamIdDto teamId, IEnumerable<PlayerInfoDtoV2> players)
         {
-            if (teamId == TeamIdDto.NoTeam) { return; }
+            if (teamId == TeamIdDto.Unspecified) { return; }
 
             var team = GetTeam(teamId);
             var updatedPlayers = new List<PlayerViewModel>();
@@ -145,7 +145,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
         public void SetTeamMembers(TeamIdDto teamId, IEnumerable<TeamMemberInfoDtoV2> teamMembers)
         {
-            if (teamId == TeamIdDto.NoTeam) { return; }
+            if (teamId == TeamIdDto.Unspecified) { return; }
 
             var team = GetTeam(teamId);
             if (team == null)
@@ -155,7 +155,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             // Before the game starts, the member list is simply replaced and no event is raised.
             // After that, changes are merged one by one so clients get a single notification.
-            if (MatchState == MatchStateDto.Pregame)
+            if (MatchState == MatchStateDto.PreGame)
             {
                 if (team.Members.Any())
                 {
@@ -359,7 +359,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             // The in-progress message is sent only while the match is in progress and the clock is
             // running.
-            if (MatchState == MatchStateDto.InProgress && _gameTime.GameClock.IsRunning)
+            if (MatchState == MatchStateDto.InGame && _gameTime.GameClock.IsRunning)
             {
                 _gameMessagesManager.SetMatchInProgress(Events);
             }
@@ -401,7 +401,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (_matchScheduledDate == scheduledDate) return;
             _matchScheduledDate = scheduledDate;
 
-            if (!IsRebootstrapping && MatchState != MatchStateDto.Pregame)
+            if (!IsRebootstrapping && MatchState != MatchStateDto.PreGame)
             {
                 Events?.RaiseMatchScheduledDateChanged(_matchScheduledDate);
             }
@@ -412,7 +412,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (SpectatorsCount == spectatorsCount) return;
             SpectatorsCount = spectatorsCount;
 
-            if (!IsRebootstrapping && MatchState != MatchStateDto.Pregame)
+            if (!IsRebootstrapping && MatchState != MatchStateDto.PreGame)
             {
                 Events?.RaiseMatchSpectatorsCountChanged(SpectatorsCount);
             }

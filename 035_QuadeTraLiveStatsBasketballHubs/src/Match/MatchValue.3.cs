@@ -68,7 +68,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // 2 of 4, the directions are stored for the next period because teams switch ends at
             // half time. Otherwise they apply to the current period, and overtime periods keep
             // their own key.
-            if (!currentPeriod.IsOvertime && currentPeriod.Number == _gameRules.NumberOfPeriods / 2 && currentPeriodStatus == PeriodStatus.DuringIntervalPeriod)
+            if (!currentPeriod.IsOvertime && currentPeriod.Number == _gameRules.NumberOfPeriods / 2 && currentPeriodStatus == PeriodStatus.Finished)
             {
                 //next period
                 period = new Period(currentPeriod.Number + 1);

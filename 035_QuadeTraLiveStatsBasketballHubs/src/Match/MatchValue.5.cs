@@ -4,6 +4,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
     using System.Linq;
     using QuadeTra.LiveStats.Aggregation;
     using QuadeTra.LiveStats.Basketball.DataContracts;
+    using QuadeTra.LiveStats.Basketball.DataContracts.Events;
     using QuadeTra.LiveStats.Basketball.DataContracts.Events.JumpBalls;
     using QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
     using QuadeTra.LiveStats.Basketball.DataTransfer;
@@ -21,8 +22,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             TeamIdDto winnerTeamId)
         {
             var container = GetGameActionContainer<ActionLogging.ContainerViewModels.JumpBallContainerViewModel>(jumpBallId);
-            container.Team1Player = GetPlayer(TeamIdDto.One, team1Player);
-            container.Team2Player = GetPlayer(TeamIdDto.Two, team2Player);
+            container.Team1Player = GetPlayer(TeamIdDto.Team1, team1Player);
+            container.Team2Player = GetPlayer(TeamIdDto.Team2, team2Player);
 
             container.Won.TeamId = winnerTeamId;
             // Loser is always the winner's opponent, so only the winner needs to come from the
@@ -210,8 +211,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         public void RecalculateParticipations()
         {
             // ToDictionary throws if the roster holds the same player id twice.
-            var team1Players = GetTeamPlayers(TeamIdDto.One).ToDictionary(k => k.Id, v => v);
-            var team2Players = GetTeamPlayers(TeamIdDto.Two).ToDictionary(k => k.Id, v => v);
+            var team1Players = GetTeamPlayers(TeamIdDto.Team1).ToDictionary(k => k.Id, v => v);
+            var team2Players = GetTeamPlayers(TeamIdDto.Team2).ToDictionary(k => k.Id, v => v);
 
             var team1StartingLineup = team1Players.Where(x => x.Value.IsStarter).Select(x => x.Key).ToArray();
             var team2StartingLineup = team2Players.Where(x => x.Value.IsStarter).Select(x => x.Key).ToArray();
@@ -291,8 +292,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             // Players are raised for both teams on every recalculation, even when no registration
             // changed.
-            Events?.RaisePlayersUpdated(TeamIdDto.One, team1Players.Select(x => x.Value).ToArray());
-            Events?.RaisePlayersUpdated(TeamIdDto.Two, team2Players.Select(x => x.Value).ToArray());
+            Events?.RaisePlayersUpdated(TeamIdDto.Team1, team1Players.Select(x => x.Value).ToArray());
+            Events?.RaisePlayersUpdated(TeamIdDto.Team2, team2Players.Select(x => x.Value).ToArray());
         }
 
         public void AddSubstitution(
@@ -329,7 +330,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 // gives the full court state.
                 var team1SubstitutionsContainerViewModel = CreateSubstitutionsContainerViewModel(
                     gameActionTime,
-                    TeamIdDto.One,
+                    TeamIdDto.Team1,
                     substitutionGroupId,
                     team1PlayerSubstitutions,
                     team1PlayersOnCourt,
@@ -342,7 +343,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             {
                 var team2SubstitutionsContainerViewModel = CreateSubstitutionsContainerViewModel(
                 gameActionTime,
-                TeamIdDto.Two,
+                TeamIdDto.Team2,
                 substitutionGroupId,
                 team2PlayerSubstitutions,
                 team2PlayersOnCourt,
@@ -368,20 +369,20 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (lastSub != null && lastSub.Team1PlayersOnCourt.Any())
             {
                 // Based on the substituions
-                ChangePlayersOnCourt(TeamIdDto.One, lastSub.Team1PlayersOnCourt.ToArray());
-                ChangePlayersOnCourt(TeamIdDto.Two, lastSub.Team2PlayersOnCourt.ToArray());
+                ChangePlayersOnCourt(TeamIdDto.Team1, lastSub.Team1PlayersOnCourt.ToArray());
+                ChangePlayersOnCourt(TeamIdDto.Team2, lastSub.Team2PlayersOnCourt.ToArray());
             }
             else if (lastSub == null)
             {
                 // Based on the starting 5
                 ChangePlayersOnCourt(
-                    TeamIdDto.One,
-                    _actionsLog.FindContainer<ActionLogging.ContainerViewModels.StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.One).Starters.Select(p => p.Id).ToArray());
+                    TeamIdDto.Team1,
+                    _actionsLog.FindContainer<ActionLogging.ContainerViewModels.StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team1).Starters.Select(p => p.Id).ToArray());
                 // FindContainer for the starting five is dereferenced directly, so a log without a
                 // starting-five entry for each team is assumed here.
                 ChangePlayersOnCourt(
-                    TeamIdDto.Two,
-                    _actionsLog.FindContainer<ActionLogging.ContainerViewModels.StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Two).Starters.Select(p => p.Id).ToArray());
+                    TeamIdDto.Team2,
+                    _actionsLog.FindContainer<ActionLogging.ContainerViewModels.StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team2).Starters.Select(p => p.Id).ToArray());
             }
         }
 
@@ -437,7 +438,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             {
                 var team1Container = CreateSubstitutionsContainerViewModel(
                      gameActionTime,
-                     TeamIdDto.One,
+                     TeamIdDto.Team1,
                      substitutionGroupId,
                      team1PlayerSubstitutions,
                      team1PlayersOnCourt,
@@ -454,7 +455,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             {
                 var team2Container = CreateSubstitutionsContainerViewModel(
                     gameActionTime,
-                    TeamIdDto.Two,
+                    TeamIdDto.Team2,
                     substitutionGroupId,
                     team2PlayerSubstitutions,
                     team2PlayersOnCourt,

@@ -46,9 +46,9 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
 
         // With no earlier substitution, the line-up before this group falls back to the team's
         // starting five.
-        var team1Before = previousSubstitution?.Team1PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.One).Starters
+        var team1Before = previousSubstitution?.Team1PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team1).Starters
             .Select(p => p.Id).ToArray();
-        var team2Before = previousSubstitution?.Team2PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Two).Starters
+        var team2Before = previousSubstitution?.Team2PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team2).Starters
             .Select(p => p.Id).ToArray();
         // Runs after the edit so the line-up is worked out from the substitutions as they now
         // stand.
@@ -56,7 +56,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
 
         // The container may have been removed inside the edit when it became empty, so an update
         // is raised only for one that still holds substitutions and belongs to a team.
-        if (!targetSubstitutionContainer.IsEmpty() && targetSubstitutionContainer.Team != TeamIdDto.None)
+        if (!targetSubstitutionContainer.IsEmpty() && targetSubstitutionContainer.Team != TeamIdDto.Unspecified)
         {
             RaiseContainerUpdated(targetSubstitutionContainer);
         }
@@ -77,7 +77,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
         }
 
         // Nothing is recalculated before the match has a state or after it is closed.
-        if (MatchState.In(default(MatchStateDto), MatchStateDto.Closed))
+        if (MatchState.In(default(MatchStateDto), MatchStateDto.Completed))
         {
             return;
         }
@@ -88,8 +88,8 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
             return;
         }
 
-        long[] team1Starters = _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.One).Starters.Select(p => p.Id).ToArray();
-        long[] team2Starters = _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Two).Starters.Select(p => p.Id).ToArray();
+        long[] team1Starters = _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team1).Starters.Select(p => p.Id).ToArray();
+        long[] team2Starters = _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team2).Starters.Select(p => p.Id).ToArray();
 
         long[] playersAfterTeam1 = team1Starters;
         long[] playersAfterTeam2 = team2Starters;
@@ -115,10 +115,10 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
             // line-up is carried over unchanged.
             switch (substitution.Team)
             {
-                case TeamIdDto.One:
+                case TeamIdDto.Team1:
                     playersAfterTeam1 = substitution.Team1PlayersOnCourt;
                     break;
-                case TeamIdDto.Two:
+                case TeamIdDto.Team2:
                     playersAfterTeam2 = substitution.Team2PlayersOnCourt;
                     break;
             }
@@ -138,7 +138,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
         // The opponent's container in the same group shares the moment, so each holds the other's
         // line-up instead of the earlier baseline.
         var teamOtherContainer = _actionsLog.GetContainer<SubstitutionsContainerViewModel>(s => s.SubstitutionGroupId == container.SubstitutionGroupId && s.Team == container.Team.Opponent());
-        if (container.Team == TeamIdDto.One)
+        if (container.Team == TeamIdDto.Team1)
         {
             var team1Players = container.GetPlayersOnCourtAfterSubstitution(playersOnCourtBeforeTeam1);
             var team1PlayersViewModel = GetTeamPlayers(container.Team, team1Players);
@@ -156,7 +156,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
                 container.Team2PlayersOnCourt = playersOnCourtBeforeTeam2;
             }
         }
-        else if (container.Team == TeamIdDto.Two)
+        else if (container.Team == TeamIdDto.Team2)
         {
             var team2Players = container.GetPlayersOnCourtAfterSubstitution(playersOnCourtBeforeTeam2);
             var team2PlayersViewModel = GetTeamPlayers(container.Team, team2Players);
@@ -252,8 +252,8 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
         long[] team1PlayersOnCourt,
         long[] team2PlayersOnCourt)
     {
-        var team1SubstitutionContainer = _actionsLog.GetContainer<SubstitutionsContainerViewModel>(item => item.SubstitutionGroupId == substitutionGroupId && item.Team == TeamIdDto.One);
-        var team2SubstitutionContainer = _actionsLog.GetContainer<SubstitutionsContainerViewModel>(item => item.SubstitutionGroupId == substitutionGroupId && item.Team == TeamIdDto.Two);
+        var team1SubstitutionContainer = _actionsLog.GetContainer<SubstitutionsContainerViewModel>(item => item.SubstitutionGroupId == substitutionGroupId && item.Team == TeamIdDto.Team1);
+        var team2SubstitutionContainer = _actionsLog.GetContainer<SubstitutionsContainerViewModel>(item => item.SubstitutionGroupId == substitutionGroupId && item.Team == TeamIdDto.Team2);
 
         UpdateSubstitutionContainerPlayersOnCourt(team1SubstitutionContainer, team1PlayersOnCourt, team2PlayersOnCourt);
         UpdateSubstitutionContainerPlayersOnCourt(team2SubstitutionContainer, team1PlayersOnCourt, team2PlayersOnCourt);
@@ -265,7 +265,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
 
         if (team1SubstitutionContainer == null && team1AddedSubstitutions.Any())
         {
-            team1SubstitutionContainer = CreateSubstitutionsContainerViewModel(gameActionTime, TeamIdDto.One, substitutionGroupId, team1AddedSubstitutions, team1PlayersOnCourt, team1PlayersOnCourt, team2PlayersOnCourt);
+            team1SubstitutionContainer = CreateSubstitutionsContainerViewModel(gameActionTime, TeamIdDto.Team1, substitutionGroupId, team1AddedSubstitutions, team1PlayersOnCourt, team1PlayersOnCourt, team2PlayersOnCourt);
             team1SubstitutionContainer.IsLegacyContainer = false;
             // A new team 1 container is placed right after the team 2 container of the same group,
             // which must already exist since the group was found through it.
@@ -274,7 +274,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
 
         if (team2SubstitutionContainer == null && team2AddedSubstitutions.Any())
         {
-            team2SubstitutionContainer = CreateSubstitutionsContainerViewModel(gameActionTime, TeamIdDto.Two, substitutionGroupId, team2AddedSubstitutions, team2PlayersOnCourt, team1PlayersOnCourt, team2PlayersOnCourt);
+            team2SubstitutionContainer = CreateSubstitutionsContainerViewModel(gameActionTime, TeamIdDto.Team2, substitutionGroupId, team2AddedSubstitutions, team2PlayersOnCourt, team1PlayersOnCourt, team2PlayersOnCourt);
             team2SubstitutionContainer.IsLegacyContainer = false;
             _actionsLog.InsertContainer(team2SubstitutionContainer, new RelativePosition(team1SubstitutionContainer.Id, RelativeOrder.After));
         }
@@ -284,20 +284,20 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
 
         if (isTeam1Container)
         {
-            PlayerViewModel[] team1PlayersOnCourtAfter = GetTeamPlayers(TeamIdDto.One).Where(p => p.Id.In(team1PlayersOnCourt)).ToArray();
+            PlayerViewModel[] team1PlayersOnCourtAfter = GetTeamPlayers(TeamIdDto.Team1).Where(p => p.Id.In(team1PlayersOnCourt)).ToArray();
             team1SubstitutionContainer.PlayersOnCourt = team1PlayersOnCourtAfter;
             team1SubstitutionContainer.SetActionTimeForAllSubstitutions(gameActionTime.ToHubInGameTime());
             // No substitutions are modified here; their time is set above for the whole container.
-            HandleSubstitutionsEditInternal(gameActionTime, TeamIdDto.One, [], team1AddedSubstitutions, team1DeletedSubstitutionIds, team1SubstitutionContainer, originalTime);
+            HandleSubstitutionsEditInternal(gameActionTime, TeamIdDto.Team1, [], team1AddedSubstitutions, team1DeletedSubstitutionIds, team1SubstitutionContainer, originalTime);
             team1SubstitutionContainer.IsLegacyContainer = false;
         }
 
         if (isTeam2Container)
         {
-            PlayerViewModel[] team2PlayersOnCourtAfter = GetTeamPlayers(TeamIdDto.Two).Where(p => p.Id.In(team2PlayersOnCourt)).ToArray();
+            PlayerViewModel[] team2PlayersOnCourtAfter = GetTeamPlayers(TeamIdDto.Team2).Where(p => p.Id.In(team2PlayersOnCourt)).ToArray();
             team2SubstitutionContainer.PlayersOnCourt = team2PlayersOnCourtAfter;
             team2SubstitutionContainer.SetActionTimeForAllSubstitutions(gameActionTime.ToHubInGameTime());
-            HandleSubstitutionsEditInternal(gameActionTime, TeamIdDto.Two, [], team2AddedSubstitutions, team2DeletedSubstitutionIds, team2SubstitutionContainer, originalTime);
+            HandleSubstitutionsEditInternal(gameActionTime, TeamIdDto.Team2, [], team2AddedSubstitutions, team2DeletedSubstitutionIds, team2SubstitutionContainer, originalTime);
             team2SubstitutionContainer.IsLegacyContainer = false;
         }
 
@@ -344,9 +344,9 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
 
         // The opponent container of this group is looked up in the log, so its line-up is only
         // shared once it has been inserted.
-        var playersOnCourtBeforeTeam1 = previousSubstitution?.Team1PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.One).Starters
+        var playersOnCourtBeforeTeam1 = previousSubstitution?.Team1PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team1).Starters
             .Select(p => p.Id).ToArray();
-        var playersOnCourtBeforeTeam2 = previousSubstitution?.Team2PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Two).Starters
+        var playersOnCourtBeforeTeam2 = previousSubstitution?.Team2PlayersOnCourt ?? _actionsLog.FindContainer<StartingFiveContainerViewModel>(c => c.Team == TeamIdDto.Team2).Starters
             .Select(p => p.Id).ToArray();
 
         SetPlayersOnCourtForLegacySubstitutions(substitutionsContainerViewModel, playersOnCourtBeforeTeam1, playersOnCourtBeforeTeam2);

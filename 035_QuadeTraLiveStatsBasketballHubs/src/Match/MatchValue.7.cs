@@ -128,7 +128,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             PeriodViewModel period = _gameTime.Period;
             // A period not yet completed resets to its full length; a completed period resets to 0
             // remaining.
-            ResetGameClock(actualTimeUtc, period.Status < PeriodStatus.Completed ? period.LengthInMilliseconds : 0);
+            ResetGameClock(actualTimeUtc, period.Status < PeriodStatus.Finished ? period.LengthInMilliseconds : 0);
         }
 
         private void ResetGameClock(DateTime actualTimeUtc, int remainingTimeMilliseconds)
@@ -144,7 +144,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
         private PlayerViewModel GetPlayer(TeamIdDto teamId, long? playerId)
         {
-            return teamId == TeamIdDto.Unknown || !playerId.HasValue
+            return teamId == TeamIdDto.Unspecified || !playerId.HasValue
                        ? null
                        : GetTeamPlayers(teamId).FirstOrDefault(p => p.Id == playerId.Value);
         }
@@ -339,7 +339,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // Both halves of a substitution group share a SubstitutionGroupId. Only the non-Local
             // container reports itself as movable, and its result lists both ids, so the pair is
             // offered once and moves together.
-            if (secondTeamSubContainer != null && substitutionContainer.Team == TeamIdDto.Local)
+            if (secondTeamSubContainer != null && substitutionContainer.Team == TeamIdDto.Team1)
             {
                 // use ONLY the Visitor container for positioning (to avoid duplicated positioning for both containers)
                 return new ContainerReorderInfoModel(canBeMoved: false);

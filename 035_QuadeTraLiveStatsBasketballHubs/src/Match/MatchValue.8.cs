@@ -283,43 +283,43 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 				// formatting.
 				case EjectionReason.None:
 					return string.Empty;
-				case EjectionReason.MaxFouledOutCount_Technical:
+				case EjectionReason.TechnicalMaxCount:
 					return Resources.Player_Fouled_Out_TechnicalMaxCount;
-				case EjectionReason.MaxFouledOutCount_UnsportsmanLike:
+				case EjectionReason.UnsportsmanlikeMaxCount:
 					return Resources.Player_Fouled_Out_UnsportsmanlikeMaxCount;
-				case EjectionReason.MaxFouledOutCount_UnsportsmanLike_Technical:
+				case EjectionReason.OneTechnicalAndOneUnsportsmanlike:
 					return Resources.Player_Fouled_Out_OneTechnicalAndOneUnsportsmanlike;
 				case EjectionReason.Disqualified:
 					return Resources.Player_Fouled_Out_Disqualified;
-				case EjectionReason.MaxFouledOutCount_PersonalFouls:
+				case EjectionReason.MaxFoulCount:
 					return Resources.Player_Fouled_Out_MaxFoulCount;
 				case EjectionReason.TwoPlayerTechnical:
 					return Resources.Player_Fouled_Out_2PlayerTechnical;
-				case EjectionReason.GreatestAmountOf2FoulsAndAverageA1AndB3Rule:
+				case EjectionReason.OneAAndTwoBRule:
 					return Resources.Player_Fouled_Out_1AAnd2BRule;
-				case EjectionReason.GreatestAmountOf2FoulsAndAverageB3Rule:
+				case EjectionReason.ThreeBRule:
 					return Resources.Player_Fouled_Out_3BRule;
-				case EjectionReason.GreatestAmountOf2FoulsAndAverageA2Rule:
+				case EjectionReason.TwoARule:
 					return Resources.Player_Fouled_Out_2ARule;
-				case EjectionReason.MaxFouledOutCount_Flagrant_Type2:
+				case EjectionReason.FlagrantTwo:
 					return Resources.Player_Fouled_Out_Flagrant2;
-				case EjectionReason.MaxFouledOutCount_Fighting:
+				case EjectionReason.Fighting:
 					return Resources.Player_Fouled_Out_Fighting;
-				case EjectionReason.MaxFouledOutCount_Coach_Technical:
+				case EjectionReason.CoachTechnicalMaxCount:
 					return Resources.Coach_Fouled_Out_BenchTechnicalMaxCount;
-				case EjectionReason.MaxFouledOutCount_Coach_Technical_Direct:
+				case EjectionReason.TwoBOneCRule:
 					return Resources.Coach_Fouled_Out_CoachTechnicalMaxCount;
-				case EjectionReason.CoachTechnicalsCountCountForDisqualificationReached:
+				case EjectionReason.BenchTechnicalMaxCount:
 					return Resources.Coach_Fouled_Out_2B1CTechnicals;
-				case EjectionReason.PlayerCountAsCoachTechnicalsCountReached:
+				case EjectionReason.PlayerAsCoachDisqualification:
 					return Resources.Player_Fouled_Out_PlayerAsCoach;
-				case EjectionReason.MaxFouledOutCount_TotalTechnical:
+				case EjectionReason.TechnicalCategory1MaxCount:
 					return Resources.Player_Fouled_Out_TechnicalMaxCount;
-				case EjectionReason.MaxFouledOutCount_Flagrant_Type1:
+				case EjectionReason.FlagrantMaxCount:
 					return Resources.Player_Fouled_Out_FlagrantMaxCount;
-				case EjectionReason.MaxFouledOutCount_Technical_Category1_Flagrant_Type1:
+				case EjectionReason.OneTechnicalCategory1AndOneFlagrant:
 					return Resources.Player_Fouled_Out_TechnicalCat1AndFlagrantMaxCount;
-				case EjectionReason.MaxFouledOutCount_Technical_Flagrant_Type1:
+				case EjectionReason.FlagrantAndTechnical:
 					return Resources.Player_Fouled_Out_FlagrantAndTechnical;
 				default:
 					// A reason added to the enum without a message here throws when it is

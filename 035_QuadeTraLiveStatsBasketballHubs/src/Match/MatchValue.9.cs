@@ -165,7 +165,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
                 PersonRoleDto.Player => (PersonViewModelBase) GetTeam(teamId)
                     ?.Players
                     .FirstOrDefault(x => x.Id == personId),
-                PersonRoleDto.Teamperson => GetTeam(teamId)
+                PersonRoleDto.TeamMember => GetTeam(teamId)
                     ?.Members
                     .FirstOrDefault(x => x.Id == personId),
                 _ => null

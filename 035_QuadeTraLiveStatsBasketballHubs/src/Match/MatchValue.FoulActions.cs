@@ -53,7 +53,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             // The foul is joined to the double foul only when the double foul has the same period
             // time, its fouled player is this foul's person, and it has no linked foul yet.
-            if (foulType == ActionSubtypeDto.FoulFlagrantException2 &&
+            if (foulType == ActionSubtypeDto.DoublePersonal &&
                 _actions.GetAction(position.GameActionId) is FoulViewModel doubleFoul &&
                 foul.InGameTime.PeriodTime == doubleFoul.InGameTime.PeriodTime &&
                 doubleFoul.Subtype == FoulSubtype.Double &&

@@ -284,7 +284,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var fightingFoul = container.FightingFoul;
 
             // Any team id other than TeamId1 selects team 2.
-            var teamFighters = teamId == TeamIdDto.TeamId1
+            var teamFighters = teamId == TeamIdDto.Team1
                 ? fightingFoul.Team1Fighters
                 : fightingFoul.Team2Fighters;
 
@@ -310,7 +310,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var container = GetGameActionContainer<FightingFoulContainerViewModel>(gameActionId);
             var fightingFoul = container.FightingFoul;
 
-            var teamFighters = teamId == TeamIdDto.TeamId1
+            var teamFighters = teamId == TeamIdDto.Team1
                 ? fightingFoul.Team1Fighters
                 : fightingFoul.Team2Fighters;
 
@@ -329,7 +329,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var container = GetGameActionContainer<FightingFoulContainerViewModel>(gameActionId);
             var fightingFoul = container.FightingFoul;
 
-            var teamFighters = teamId == TeamIdDto.TeamId1
+            var teamFighters = teamId == TeamIdDto.Team1
                 ? fightingFoul.Team1Fighters
                 : fightingFoul.Team2Fighters;
 
@@ -360,7 +360,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var fightingFoulContainer = GetGameActionContainer<FightingFoulContainerViewModel>(fightingFoulId);
             var fightingFoul = fightingFoulContainer.FightingFoul;
 
-            var teamFighters = teamId == TeamIdDto.TeamId1
+            var teamFighters = teamId == TeamIdDto.Team1
                 ? fightingFoul.Team1Fighters
                 : fightingFoul.Team2Fighters;
 
@@ -386,7 +386,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var fightingFoulContainer = GetGameActionContainer<FightingFoulContainerViewModel>(fightingFoulId);
             var fightingFoul = fightingFoulContainer.FightingFoul;
 
-            var teamFighters = teamId == TeamIdDto.TeamId1
+            var teamFighters = teamId == TeamIdDto.Team1
                 ? fightingFoul.Team1Fighters
                 : fightingFoul.Team2Fighters;
 

@@ -137,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 				return;
 			}
 
-			if (_gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.HalfTimeTimeouts)
+			if (_gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.Half)
 			{
 				return;
 			}
@@ -161,7 +161,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 				return;
 			}
 
-			if (_gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.HalfTimeTimeouts)
+			if (_gameRules.TimeoutCountingStyle == TimeoutCountingStyleDto.Half)
 			{
 				return;
 			}
@@ -175,13 +175,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
 			// Full timeouts are checked first; when both kinds are exhausted only the full warning
 			// is raised.
-			if (_gameRules.AvailableTimeoutTypes.Contains(ActionSubtypeDto.TimeoutFull) && team.Scoreboard.LeftFullTimeoutsCount == 0)
+			if (_gameRules.AvailableTimeoutTypes.Contains(ActionSubtypeDto.Full) && team.Scoreboard.LeftFullTimeoutsCount == 0)
 			{
 				Events?.RaiseLastTimeOutReached(team.Id, TimeOutSubtype.Full);
 				return;
 			}
 
-			if (_gameRules.AvailableTimeoutTypes.Contains(ActionSubtypeDto.TimeoutShort) && team.Scoreboard.LeftShortTimeoutsCount == 0)
+			if (_gameRules.AvailableTimeoutTypes.Contains(ActionSubtypeDto.Short) && team.Scoreboard.LeftShortTimeoutsCount == 0)
 			{
 				Events?.RaiseLastTimeOutReached(team.Id, TimeOutSubtype.Short);
 			}

@@ -146,10 +146,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             _timeoutsCalculator = new TimeoutsCalculator(ruleset);
             Team.CreateTeams(out _team1, out _team2);
             _gameTime = new GameTimeViewModel();
-            MatchState = MatchStateDto.NotSpecified;
-            MatchFinish = FinishStateDto.NotSpecified;
-            _scoreStatus = ScoreStatusDto.NotSpecified;
-            _lastBallPossession = TeamIdDto.NotSpecified;
+            MatchState = MatchStateDto.NotStarted;
+            MatchFinish = FinishStateDto.Regular;
+            _scoreStatus = ScoreStatusDto.Reliable;
+            _lastBallPossession = TeamIdDto.Unspecified;
             _comments = Array.Empty<string>();
         }
 
@@ -188,7 +188,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             return teamId switch
             {
-                TeamIdDto.NotSpecified => null,
+                TeamIdDto.Unspecified => null,
                 TeamIdDto.Team1 => _team1,
                 TeamIdDto.Team2 => _team2,
                 _ => throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null),
@@ -200,7 +200,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         /// </summary>
         private void RaiseScoreBoardsChanged()
         {
-            if (MatchState == MatchStateDto.NotSpecified)
+            if (MatchState == MatchStateDto.NotStarted)
             {
                 return;
             }
@@ -236,7 +236,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var lastContainer = _actionsLog.FindLastContainer();
             if (lastContainer == null || lastContainer.MasterActionId == gameActionId)
             {
-                if (lastContainer is not GameActionContainerViewModel foulContainer || foulContainer.GetActions().Any(a => a.ActionType != ActionType.Foul))
+                if (lastContainer is not GameActionContainerViewModel foulContainer || foulContainer.GetActions().Any(a => a is not FoulViewModel))
                 {
                     return teamsPlayerPlacement;
                 }
@@ -318,7 +318,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         /// </summary>
         public void UpdateTeamInfo(TeamIdDto teamId, Action<TeamScoreboardViewModel> updater)
         {
-            if (teamId == TeamIdDto.NotSpecified)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }

@@ -30,7 +30,7 @@ public class PowerSupplyStatusViewModel
         {
             HasBattery = status.HasBattery;
             // Any power source other than PluggedIn counts as not on mains.
-            IsOnMainsPower = status.PowerSource == PowerSource.PluggedIn;
+            IsOnMainsPower = status.PowerSource == PowerSource.Ac;
             BatteryPercentage = status.RemainingBatteryChargePercent;
         }
     }

@@ -27,8 +27,8 @@ public class Team
 
     public static void CreateTeams(out Team team1, out Team team2)
     {
-        team1 = new Team(TeamIdDto.TeamOne);
-        team2 = new Team(TeamIdDto.TeamTwo);
+        team1 = new Team(TeamIdDto.Team1);
+        team2 = new Team(TeamIdDto.Team2);
 
         team1.Opponent = team2;
         team2.Opponent = team1;

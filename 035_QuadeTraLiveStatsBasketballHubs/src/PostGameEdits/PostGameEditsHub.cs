@@ -81,7 +81,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.PostGameEdits
 
                 return new GameTransferResultViewModel
                 {
-                    MatchState = MatchStateDto.Paused,
+                    MatchState = MatchStateDto.NotStarted,
                     FixtureId = gameId
                 };
             }

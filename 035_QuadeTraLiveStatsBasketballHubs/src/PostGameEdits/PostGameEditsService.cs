@@ -10,6 +10,8 @@ using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
 using QuadeTra.LiveStats.RemoteStorage.Exceptions;
+using GameNotFinalizedException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.GameNotFinalizedException;
+using GameNotFoundInRemoteStorageException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.GameNotFoundInRemoteStorageException;
 using QuadeTra.Logging;
 using Microsoft.AspNet.SignalR;
 using System;
@@ -70,7 +72,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.PostGameEdits
         _logger.Info("Game " + fixtureId + " imported post game edits");
         var result = new GameTransferResultViewModel
         {
-          MatchState = MatchStateDto.PostGameEdit,
+          MatchState = MatchStateDto.NotStarted,
           FixtureId = fixtureId
         };
 

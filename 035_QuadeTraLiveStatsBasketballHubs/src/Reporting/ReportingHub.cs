@@ -82,13 +82,13 @@ public class ReportingHub : Hub<IReportingHubClient>
             // Both play-by-play variants share PlayByPlayConfiguration. Settings are still stored
             // and looked up under the specific report type, so each variant keeps its own
             // last-used values.
-            case ReportType.AltavanFilteredPlayByPlay:
+            case ReportType.AltavanPlayByPlay:
                 return _reportConfigurationService.GetSettings<PlayByPlayConfiguration>(fixtureId, reportType).Translate();
 
             case ReportType.ShotChart:
-            case ReportType.ShotChartAreas:
+            case ReportType.ShotAreas:
             case ReportType.AltavanShotChart:
-            case ReportType.AltavanShotChartAreas:
+            case ReportType.AltavanShotAreas:
                 return _reportConfigurationService.GetSettings<ShotReportConfiguration>(fixtureId, reportType).Translate();
 
             default:
@@ -111,7 +111,7 @@ public class ReportingHub : Hub<IReportingHubClient>
                 request.Language, 
                 GetNamesFormat(request.FixtureId, request.PersonNameFormat),
                 matchTimeRange,
-                BoxScoreType.StandardBoxScore,
+                BoxScoreType.Standard,
                 includeExtensiveMetrics: true,
                 showPts2Pct: request.Configuration?.Show2PointPercentage ?? false);
         });
@@ -127,7 +127,7 @@ public class ReportingHub : Hub<IReportingHubClient>
                 request.Language.GetValueOrDefault(), 
                 GetNamesFormat(request.FixtureId, request.PersonNameFormat.GetValueOrDefault()),
                 matchTimeRange, 
-                BoxScoreType.FibaBoxScore, 
+                BoxScoreType.Fiba, 
                 request.Configuration?.ShowEfficiency ?? false,
                 showPts2Pct: false);
         });
@@ -145,7 +145,7 @@ public class ReportingHub : Hub<IReportingHubClient>
                 request.Language,
                 GetNamesFormat(request.FixtureId, request.PersonNameFormat),
                 matchTimeRange, 
-                BoxScoreType.AdvancedBoxScore, 
+                BoxScoreType.Advanced, 
                 true, 
                 showPts2Pct: false);
         });
@@ -189,18 +189,18 @@ public class ReportingHub : Hub<IReportingHubClient>
     {
         // Scoresheets ignore client preferences and are always produced in English with
         // surname-and-initial names.
-        await GenerateReport(fixtureId, ReportType.Scoresheet, new DefaultReportConfiguration(), () =>
+        await GenerateReport(fixtureId, ReportType.ScoreSheet, new DefaultReportConfiguration(), () =>
         {
             _reportsManager.CreateScoresheetPdf(
                 fixtureId, 
                 LanguageDto.English, 
-                NamesFormat.SurnameAndFirstNameInitial);
+                NamesFormat.International);
         });
     }
 
     public async Task CreateQuarterByQuarterScoringReport(RequestMetadata requestMetadata, ReportRequestViewModel request)
     {
-        await GenerateReport(request.FixtureId, ReportType.QuarterByQuarterScoring, new DefaultReportConfiguration(), () =>
+        await GenerateReport(request.FixtureId, ReportType.QuarterByQuarter, new DefaultReportConfiguration(), () =>
         {
             var matchTimeRange = request.GetMatchTimeRange(_reportsManager.GetGameRules(request.FixtureId));
             _reportsManager.CreateQuarterByQuarterPdf(
@@ -234,7 +234,7 @@ public class ReportingHub : Hub<IReportingHubClient>
 
     public async Task CreateShotAreasReport(RequestMetadata requestMetadata, ShotChartReportRequestViewModel request)
     {
-        await GenerateReport(request.FixtureId, ReportType.ShotChartAreas, request.Configuration.Translate(), () =>
+        await GenerateReport(request.FixtureId, ReportType.ShotAreas, request.Configuration.Translate(), () =>
         {
             var matchTimeRange = request.GetMatchTimeRange(_reportsManager.GetGameRules(request.FixtureId));
             _reportsManager.CreateShotAreasPdf(
@@ -373,7 +373,7 @@ public class ReportingHub : Hub<IReportingHubClient>
 
     public async Task CreateAltavanFilteredPlayByPlayReport(RequestMetadata requestMetadata, FilteredPlayByPlayRequestViewModel request)
     {
-        await GenerateReport(request.FixtureId, ReportType.AltavanFilteredPlayByPlay, request.Configuration.Translate(), () =>
+        await GenerateReport(request.FixtureId, ReportType.AltavanPlayByPlay, request.Configuration.Translate(), () =>
         {
             var model = request.ToFilteredPlayByPlayRequestModel(_reportsManager.GetGameRules(request.FixtureId));
             _reportsManager.CreateAltavanPlayByPlayPdf(model);
@@ -401,7 +401,7 @@ public class ReportingHub : Hub<IReportingHubClient>
 
     public async Task CreateAltavanShotAreasReport(RequestMetadata requestMetadata, ShotChartReportRequestViewModel request)
     {
-        await GenerateReport(request.FixtureId, ReportType.AltavanShotChartAreas, request.Configuration.Translate(), () =>
+        await GenerateReport(request.FixtureId, ReportType.AltavanShotAreas, request.Configuration.Translate(), () =>
         {
             var matchTimeRange = request.GetMatchTimeRange(_reportsManager.GetGameRules(request.FixtureId));
             _reportsManager.CreateAltavanShotAreasPdf(

@@ -123,7 +123,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
 
             // Changes are not signalled during rebootstrap or before the match leaves
             // PreInitialization, which keeps setup replay from flooding subscribers.
-            if (!value.IsRebootstrapping && value.MatchState != MatchStateDto.PreInitialization)
+            if (!value.IsRebootstrapping && value.MatchState != MatchStateDto.NotStarted)
             {
                 RaiseStateChanged(@event.FixtureId);
             }
@@ -148,7 +148,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
 
             // A full scoreboard refresh is needed here because the player list was replaced, and
             // the new entries need their box score figures.
-            if (!value.IsRebootstrapping && value.MatchState != MatchStateDto.PreInitialization)
+            if (!value.IsRebootstrapping && value.MatchState != MatchStateDto.NotStarted)
             {
                 UpdateScoreboard(@event.FixtureId);
             }
@@ -167,7 +167,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
                 player.IsOnCourt = playersOnCourt.Contains(player.Id);
             }
 
-            if (!value.IsRebootstrapping && value.MatchState != MatchStateDto.PreInitialization)
+            if (!value.IsRebootstrapping && value.MatchState != MatchStateDto.NotStarted)
             {
                 UpdateScoreboard(@event.FixtureId);
             }
@@ -206,9 +206,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
             value.Reset();
         }
 
-        private void ApplyEvent(PregameStartedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.Pregame);
+        private void ApplyEvent(PregameStartedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.PreGame);
 
-        private void ApplyEvent(MatchStartedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.InProgress);
+        private void ApplyEvent(MatchStartedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.InGame);
 
         private void ApplyEvent(MatchCancelledEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.Cancelled);
 
@@ -216,11 +216,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
         /// A normal finish and an early finish both map to GameOver. Only MatchCompletedEventDto
         /// moves the match to Final.
         /// </summary>
-        private void ApplyEvent(MatchFinishedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.GameOver);
+        private void ApplyEvent(MatchFinishedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.Finished);
 
-        private void ApplyEvent(MatchEarlyFinishedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.GameOver);
+        private void ApplyEvent(MatchEarlyFinishedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.Finished);
 
-        private void ApplyEvent(MatchCompletedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.Final);
+        private void ApplyEvent(MatchCompletedEventDto @event) => UpdateMatchState(@event.FixtureId, MatchStateDto.Completed);
 
         private void ApplyEvent(ClockStartedEventDto @event) => UpdateGameClockState(@event.FixtureId, @event.ClockState);
 

@@ -39,7 +39,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Scoreboard
         internal void Reset()
         {
             ScoreboardEnabled = false;
-            MatchState = MatchStateDto.BeforeStart;
+            MatchState = MatchStateDto.NotStarted;
             GameClock = null;
             UseInternationalNamesForPlayers = false;
             // Both team objects always exist after a reset, so GetTeamViewModel never returns

@@ -26,7 +26,7 @@ public class ScoreboardInterfaceConfiguration : IScoreboardInterfaceConfiguratio
         return new ScoreboardInterfaceConfigurationModel
         {
             AutomaticClockEnabled = _featureConfiguration.ScoreboardInterfaceConfiguration?.AutomaticClockEnabled ?? false,
-            InterfaceEnabled = _isScoreboardInterfaceEnabled && (activeLicense?.Allow(LicenseOptionName.EnableScoreBoardInterface) ?? false)
+            InterfaceEnabled = _isScoreboardInterfaceEnabled && (activeLicense?.Allow(LicenseOptionName.AllowToEnableScoreboardInterface) ?? false)
         };
     }
 

@@ -235,7 +235,7 @@ public sealed class ScoreboardInterfaceHub : Hub<IScoreboardInterfaceHubClient>
             return false;
 
         var license = _activeLicenseProvider.GetActiveLicense();
-        var result = license.Allow(LicenseOptionName.EnableScoreBoardInterface);
+        var result = license.Allow(LicenseOptionName.AllowToEnableScoreboardInterface);
         return result;
     }
 

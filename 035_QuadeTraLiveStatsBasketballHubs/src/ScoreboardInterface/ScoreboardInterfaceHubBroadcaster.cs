@@ -92,10 +92,10 @@ public class ScoreboardInterfaceHubBroadcaster : HubBroadcaster<ScoreboardInterf
         // are handled silently, with no client call.
         var disconnectingTuple = e.Reason switch
         {
-            DisconnectingReason.Close => (false, string.Empty),
-            DisconnectingReason.Error => (false, string.Empty),
-            DisconnectingReason.ClockNotEnabled => (true, Properties.Resources.ScoreboardInterface_ScoreboardDisconnecting_ClockNotEnabled),
-            DisconnectingReason.ScoreboardFeedIncorrect => (true, Properties.Resources.ScoreboardInterface_ScoreboardDisconnecting_ScoreboardFeedIncorrect),
+            DisconnectingReason.UserForced => (false, string.Empty),
+            DisconnectingReason.NonSpecificError => (false, string.Empty),
+            DisconnectingReason.AutomaticClockNotEnabled => (true, Properties.Resources.ScoreboardInterface_ScoreboardDisconnecting_ClockNotEnabled),
+            DisconnectingReason.ScoreboardDoesNotSendExpectedValues => (true, Properties.Resources.ScoreboardInterface_ScoreboardDisconnecting_ScoreboardFeedIncorrect),
             _ => (true, defaultValue)
         };
 

@@ -55,11 +55,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.StatisticianNetwork
 
 				// OtherError has no prefix message, so ErrorMessage then holds only the
 				// description.
-				if (opResult.ResultType == StatsNetworkOperationResultType.StatisticianNotFound)
+				if (opResult.ResultType == StatsNetworkOperationResultType.StatisticianIsNotFoundOnNetwork)
 					ErrorMessage = Resources.StatsNetwork_StatistitianIsNotRegistered;
-				else if (opResult.ResultType == StatsNetworkOperationResultType.OperationFailed)
+				else if (opResult.ResultType == StatsNetworkOperationResultType.UnableToRegister)
 					ErrorMessage = Resources.StatsNetwork_StatistitianRegistrationFailed;
-				else if (opResult.ResultType == StatsNetworkOperationResultType.ServiceNotReachable)
+				else if (opResult.ResultType == StatsNetworkOperationResultType.ServiceIsNotReachable)
 					ErrorMessage = Resources.StatsNetwork_ServiceIsUnavailable;
 
 				// The description is appended straight after the localized prefix with no
@@ -74,13 +74,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.StatisticianNetwork
 			{
 				case StatsNetworkOperationResultType.Success:
 					return StatisticianNetworkResponseCode.Success;
-				case StatsNetworkOperationResultType.OtherError:
+				case StatsNetworkOperationResultType.UnsepcifiedError:
 					return StatisticianNetworkResponseCode.UnspecifiedError;
-				case StatsNetworkOperationResultType.ServiceNotReachable:
+				case StatsNetworkOperationResultType.ServiceIsNotReachable:
 					return StatisticianNetworkResponseCode.ServiceIsNotReachable;
-				case StatsNetworkOperationResultType.StatisticianNotFound:
+				case StatsNetworkOperationResultType.StatisticianIsNotFoundOnNetwork:
 					return StatisticianNetworkResponseCode.StatisticianIsNotFoundOnNetwork;
-				case StatsNetworkOperationResultType.OperationFailed:
+				case StatsNetworkOperationResultType.UnableToRegister:
 					return StatisticianNetworkResponseCode.UnableToRegister;
 				default:
 					throw new ArgumentOutOfRangeException("value", value, null);

@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup.OfficialsInfo
                 && string.IsNullOrEmpty(Name)
                 && string.IsNullOrEmpty(Surname)
                 && string.IsNullOrEmpty(Country))
-                && (string.IsNullOrEmpty(ShirtNumber) || OfficialType == OfficialTypeDto.BenchSupervisor);
+                && (string.IsNullOrEmpty(ShirtNumber) || OfficialType == OfficialTypeDto.Commissioner);
         }
 
         [Comparable(Key = DisplayKey.OfficialName)]

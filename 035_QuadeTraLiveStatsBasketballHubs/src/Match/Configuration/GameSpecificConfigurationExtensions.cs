@@ -15,9 +15,9 @@ public static class GameSpecificConfigurationExtensions
     {
         switch (gameInfoDto.GameType)
         {
-            case GameTypeDto.Standard:
+            case GameTypeDto.Basketball:
                 return GetGenderConfiguration(configuration, gameInfoDto.Gender);
-            case GameTypeDto.Wheelchair:
+            case GameTypeDto.WheelchairBasketball:
                 return configuration.Wheelchair;
             default:
                 throw new ArgumentOutOfRangeException(nameof(gameInfoDto.GameType), gameInfoDto.GameType,
@@ -39,7 +39,7 @@ public static class GameSpecificConfigurationExtensions
                 return configuration.Men;
             case GenderDto.Female:
                 return configuration.Women;
-            case GenderDto.Undefined:
+            case GenderDto.Unspecified:
                 return configuration.Default;
             default:
                 throw new ArgumentOutOfRangeException(nameof(gender), gender,

@@ -12,11 +12,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration
         {
             switch (gender)
             {
-                case GenderDto.Men:
+                case GenderDto.Male:
                     return configuration.Men;
-                case GenderDto.None:
+                case GenderDto.Unspecified:
                     return configuration.Default;
-                case GenderDto.Women:
+                case GenderDto.Female:
                     return configuration.Women;
                 // Any value outside the three known members throws rather than falling back to
                 // Default.

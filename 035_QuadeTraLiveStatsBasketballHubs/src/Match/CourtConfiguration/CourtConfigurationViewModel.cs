@@ -18,13 +18,13 @@ public class CourtConfigurationViewModel
         // ArgumentOutOfRangeException.
         switch (courtTypeDto)
         {
-            case CourtTypeDto.Fiba:
+            case CourtTypeDto.FibaDefault:
                 ConstructFiba();
                 break;
             case CourtTypeDto.AltavanDefault:
                 ConstructAltavanDefault();
                 break;
-            case CourtTypeDto.AltavanWithta3PtLineExtended:
+            case CourtTypeDto.Altavan3PtLineExtended:
                 ConstructAltavan3PtLineExtended();
                 break;
             default:
@@ -44,19 +44,19 @@ public class CourtConfigurationViewModel
         // digits without a leading '#'.
         ShootingZones = new[]
         {
-            new ShootingZoneViewModel { Area = CourtAreaDto.InTheKey, Colors = new[] { "c83638" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.ThreePointArea, Colors = new[] { "fe6700" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheArc, Colors = new[] { "7f8003" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheSideLane, Colors = new[] { "078002" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.OpenCourt, Colors = new[] { "0cff00" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.CloseToBasket, Colors = new[] { "1600ff" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.LongRange, Colors = new[] { "810081" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.QuarterCourt, Colors = new[] { "ffff01" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.HalfCourt, Colors = new[] { "008180" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.TopOfForecourt, Colors = new[] { "00ffff" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.InbetweenFreeThrowLineAndHalfCourt, Colors = new[] { "000082" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheFreeThrowLine, Colors = new[] { "fd05ff" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.Backcourt, Colors = new[] { "ffcc06" } }
+            new ShootingZoneViewModel { Area = CourtAreaDto.UnderBasket, Colors = new[] { "c83638" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InThePaint, Colors = new[] { "fe6700" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideRightWing, Colors = new[] { "7f8003" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideRight, Colors = new[] { "078002" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideCenter, Colors = new[] { "0cff00" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideLeft, Colors = new[] { "1600ff" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideLeftWing, Colors = new[] { "810081" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideRightWing, Colors = new[] { "ffff01" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideRight, Colors = new[] { "008180" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideCenter, Colors = new[] { "00ffff" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideLeft, Colors = new[] { "000082" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideLeftWing, Colors = new[] { "fd05ff" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.BackCourt, Colors = new[] { "ffcc06" } }
         };
     }
 
@@ -71,19 +71,19 @@ public class CourtConfigurationViewModel
 
         ShootingZones = new[]
         {
-            new ShootingZoneViewModel { Area = CourtAreaDto.InTheKey, Colors = new[] { "c93838" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.ThreePointArea, Colors = new[] { "f26922" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheArc, Colors = new[] { "7f8234" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheSideLane, Colors = new[] { "138140" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.OpenCourt, Colors = new[] { "6bbe45" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.CloseToBasket, Colors = new[] { "3c53a4" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.LongRange, Colors = new[] { "7e277e" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.QuarterCourt, Colors = new[] { "f6eb16" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.HalfCourt, Colors = new[] { "028180" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.TopOfForecourt, Colors = new[] { "70cddd" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.InbetweenFreeThrowLineAndHalfCourt, Colors = new[] { "282b75" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheFreeThrowLine, Colors = new[] { "b8539f" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.Backcourt, Colors = new[] { "ffcd0a" } }
+            new ShootingZoneViewModel { Area = CourtAreaDto.UnderBasket, Colors = new[] { "c93838" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InThePaint, Colors = new[] { "f26922" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideRightWing, Colors = new[] { "7f8234" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideRight, Colors = new[] { "138140" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideCenter, Colors = new[] { "6bbe45" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideLeft, Colors = new[] { "3c53a4" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideLeftWing, Colors = new[] { "7e277e" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideRightWing, Colors = new[] { "f6eb16" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideRight, Colors = new[] { "028180" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideCenter, Colors = new[] { "70cddd" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideLeft, Colors = new[] { "282b75" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideLeftWing, Colors = new[] { "b8539f" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.BackCourt, Colors = new[] { "ffcd0a" } }
         };
     }
 
@@ -99,19 +99,19 @@ public class CourtConfigurationViewModel
         // tell them apart.
         ShootingZones = new[]
         {
-            new ShootingZoneViewModel { Area = CourtAreaDto.InTheKey, Colors = new[] { "c93838" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.ThreePointArea, Colors = new[] { "f26922" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheArc, Colors = new[] { "7f8234" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheSideLane, Colors = new[] { "138140" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.OpenCourt, Colors = new[] { "6bbe45" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.CloseToBasket, Colors = new[] { "3c53a4" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.LongRange, Colors = new[] { "7e277e" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.QuarterCourt, Colors = new[] { "f6eb16" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.HalfCourt, Colors = new[] { "028180" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.TopOfForecourt, Colors = new[] { "70cddd" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.InbetweenFreeThrowLineAndHalfCourt, Colors = new[] { "282b75" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.AroundTheFreeThrowLine, Colors = new[] { "b8539f" } },
-            new ShootingZoneViewModel { Area = CourtAreaDto.Backcourt, Colors = new[] { "ffcd0a" } }
+            new ShootingZoneViewModel { Area = CourtAreaDto.UnderBasket, Colors = new[] { "c93838" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InThePaint, Colors = new[] { "f26922" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideRightWing, Colors = new[] { "7f8234" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideRight, Colors = new[] { "138140" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideCenter, Colors = new[] { "6bbe45" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideLeft, Colors = new[] { "3c53a4" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.InsideLeftWing, Colors = new[] { "7e277e" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideRightWing, Colors = new[] { "f6eb16" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideRight, Colors = new[] { "028180" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideCenter, Colors = new[] { "70cddd" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideLeft, Colors = new[] { "282b75" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.OutsideLeftWing, Colors = new[] { "b8539f" } },
+            new ShootingZoneViewModel { Area = CourtAreaDto.BackCourt, Colors = new[] { "ffcd0a" } }
         };
     }
 

@@ -25,7 +25,7 @@ public class FastBreakTracker
         // IsFastBreak then returns false for it.
         _latestBallPossessionRegistered = ballPossessionTeamId;
 
-        if (ballPossessionTeamId == TeamIdDto.Unknown)
+        if (ballPossessionTeamId == TeamIdDto.Unspecified)
         {
             return;
         }
@@ -88,12 +88,12 @@ public class FastBreakTracker
             return false;
         }
 
-        if (scoringAction.FieldLocation.Area == CourtAreaDto.Backcourt)
+        if (scoringAction.FieldLocation.Area == CourtAreaDto.BackCourt)
         {
             return false;
         }
 
-        if (!_fastBreakStart.HasValue || _fastBreakTeamId == TeamIdDto.Unknown)
+        if (!_fastBreakStart.HasValue || _fastBreakTeamId == TeamIdDto.Unspecified)
         {
             return false;
         }

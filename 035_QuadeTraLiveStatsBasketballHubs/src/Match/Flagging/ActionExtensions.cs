@@ -21,6 +21,6 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging
         /// ActionSubtypeDto.
         /// </summary>
         public static bool IsDisqualifying(this Basketball.Aggregators.Common.FoulTracking.Foul foul)
-            => foul.Type.In(ActionSubtypeDto.FoulDisqualifying, ActionSubtypeDto.FoulDisqualifyingShooting);
+            => foul.Type.In(ActionSubtypeDto.Disqualifying, ActionSubtypeDto.DisqualifyingShooting);
     }
 }

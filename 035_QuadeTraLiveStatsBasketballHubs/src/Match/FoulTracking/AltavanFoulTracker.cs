@@ -121,7 +121,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
 
                     if (gender == GenderDto.Male)
                     {
-                        if (foul.TeamId == TeamIdDto.Home)
+                        if (foul.TeamId == TeamIdDto.Team1)
                         {
                             // The bonus threshold is checked before the one-and-one threshold, so
                             // once both are exceeded two shots win. With bonus 9 and one-and-one
@@ -137,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
                             }
                         }
 
-                        else if (foul.TeamId == TeamIdDto.Away)
+                        else if (foul.TeamId == TeamIdDto.Team2)
                         {
                             if (Team2.Scoreboard.TeamFoulsCount > numberOfTeamFoulsBeforeBonus)
                             {

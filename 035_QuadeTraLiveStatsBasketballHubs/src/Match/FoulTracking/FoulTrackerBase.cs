@@ -114,13 +114,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
         {
             switch (teamId)
             {
-                case QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto.Unknown:
+                case QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto.Unspecified:
                     return null;
 
-                case QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto.FirstTeam:
+                case QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto.Team1:
                     return Team1;
 
-                case QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto.SecondTeam:
+                case QuadeTra.LiveStats.Basketball.DataContracts.TeamIdDto.Team2:
                     return Team2;
 
                 default:

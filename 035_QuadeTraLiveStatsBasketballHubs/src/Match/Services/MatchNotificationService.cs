@@ -109,7 +109,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Services
                     TeamMemberTypeDto.Coach  => Resources.Notification_Match_HeadCoachIsDisqualified,
                     TeamMemberTypeDto.AssistantCoach  => Resources.Notification_Match_AssistantCoachIsDisqualified,
                     TeamMemberTypeDto.AccompanyingDelegationMember  => Resources.Notification_Match_AccompanyingDelegationMemberIsDisqualified,
-                    TeamMemberTypeDto.AssistantCoach2 => Resources.Notification_Match_HeadCoachIsDisqualified,
+                    TeamMemberTypeDto.PlayerAsCoach => Resources.Notification_Match_HeadCoachIsDisqualified,
                     _ => throw new ArgumentOutOfRangeException(nameof(e.TeamMember.Type), e.TeamMember.Type, null)
                 };
 
@@ -137,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Services
                 // "... has committed 4 team fouls" when the count is 4.
                 var message = string.Format(Resources.Notification_Match_Team_0_HasCommitted_1_TeamFouls, team.ShortName, team.TeamFoulsCount);
 
-                var notification = Notification.Game(NotificationType.Info, message, e.FixtureId, title);
+                var notification = Notification.Game(NotificationType.Information, message, e.FixtureId, title);
 
                 _notificationHubClientNotifier.NotifyNotificationCreated(notification);
             }
@@ -164,7 +164,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Services
 
                 if (message is null) return;
 
-                var notification = Notification.Game(NotificationType.Info, message, e.FixtureId, title);
+                var notification = Notification.Game(NotificationType.Information, message, e.FixtureId, title);
 
                 _notificationHubClientNotifier.NotifyNotificationCreated(notification);
             }
@@ -180,7 +180,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Services
                 var title = Resources.Notification_Title_Match_FinalTwoMinutesAdjustment;
                 var message = Resources.Notification_Match_FinalTwoMinutesAdjustment;
 
-                var notification = Notification.Game(NotificationType.Info, message, e.FixtureId, title);
+                var notification = Notification.Game(NotificationType.Information, message, e.FixtureId, title);
 
                 _notificationHubClientNotifier.NotifyNotificationCreated(notification);
             }

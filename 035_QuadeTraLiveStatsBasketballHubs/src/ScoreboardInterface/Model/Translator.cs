@@ -13,11 +13,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
         {
             switch (type)
             {
-                case ScoreboardInterfaceType.Zalvimex:
-                    return ScoreboardInterfaceType.Zalvimex;
+                case ScoreboardInterfaceType.ZalviMexUsb:
+                    return ScoreboardInterfaceType.ZalviMexUsb;
 
-                case ScoreboardInterfaceType.ZalvimexNetwork:
-                    return ScoreboardInterfaceType.ZalvimexNetwork;
+                case ScoreboardInterfaceType.ZalviMexNetwork:
+                    return ScoreboardInterfaceType.ZalviMexNetwork;
 
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type), type, null);

@@ -258,7 +258,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewMo
             IPossessionChangingActionContainer _)
         {
             // None fouls for technical violation
-            if (Foul.Subtype.In(_foulSubTypesWithNoPossession)) return TeamIdDto.None;
+            if (Foul.Subtype.In(_foulSubTypesWithNoPossession)) return TeamIdDto.Unspecified;
             // Double foul - both of 2 opponents, the previous action determines the possession
             if (Foul.Subtype == FoulSubtype.Double)
             {
@@ -279,15 +279,15 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewMo
             IPossessionChangingActionContainer previousActionContainer)
         {
             // None fouls for technical violation
-            if (Foul.Subtype.In(_foulSubTypesWithNoPossession)) return (null, TeamIdDto.None);
+            if (Foul.Subtype.In(_foulSubTypesWithNoPossession)) return (null, TeamIdDto.Unspecified);
             // Offensive foul - a turnover
             if (Foul.Subtype == FoulSubtype.Offensive) return (Foul, Foul.TeamId);
             // Double foul - both of 2 opponents, the previous action determines the possession
             if (Foul.Subtype == FoulSubtype.Double)
-                return (Foul, previousActionContainer?.GetBallPossessionAfterAction(null, null) ?? TeamIdDto.None);
+                return (Foul, previousActionContainer?.GetBallPossessionAfterAction(null, null) ?? TeamIdDto.Unspecified);
             // The previous action is a shot, the shot determines the possession
             if (previousActionContainer is ShotContainerViewModel)
-                return (Foul, previousActionContainer.GetBallPossessionAfterAction(null, null) ?? TeamIdDto.None);
+                return (Foul, previousActionContainer.GetBallPossessionAfterAction(null, null) ?? TeamIdDto.Unspecified);
             // Any other foul gives the ball to the opponent of the fouling team.
             return (Foul, Foul.TeamId.Opponent());
         }

@@ -263,7 +263,7 @@ public sealed class FreeThrowContainerViewModel : ScoringActionContainerViewMode
     {
         // Points are credited to Shot1's team; if Shot1 is missing, TeamIdDto.None is used even
         // when later throws were made.
-        return new Score(GetActions().OfType<FreeThrowViewModel>().Count(s => s.Succeeded), Shot1?.TeamId ?? TeamIdDto.None);
+        return new Score(GetActions().OfType<FreeThrowViewModel>().Count(s => s.Succeeded), Shot1?.TeamId ?? TeamIdDto.Unspecified);
     }
 
     public void SetShot(FreeThrowViewModel shot)
@@ -407,7 +407,7 @@ public sealed class FreeThrowContainerViewModel : ScoringActionContainerViewMode
     {
         var (previousFreeThrowViewModel, previousTeamId) = previousActionContainer is not FreeThrowContainerViewModel
             ? (Shot1!, Shot1!.TeamId)
-            : ((FreeThrowViewModel?)null, TeamIdDto.None);
+            : ((FreeThrowViewModel?)null, TeamIdDto.Unspecified);
         return (previousFreeThrowViewModel, previousTeamId);
     }
 
@@ -442,7 +442,7 @@ public sealed class FreeThrowContainerViewModel : ScoringActionContainerViewMode
 
         if (Foul.Subtype.In(_foulSubTypesWithNoPossession))
         {
-            return TeamIdDto.None;
+            return TeamIdDto.Unspecified;
         }
 
         // A lane violation recorded right after the throws keeps the ball with the shooting team

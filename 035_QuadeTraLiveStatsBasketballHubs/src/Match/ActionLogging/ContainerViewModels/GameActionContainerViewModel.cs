@@ -46,7 +46,7 @@ public abstract class GameActionContainerViewModel : ActionContainerViewModel
     /// </summary>
     public virtual (ActionViewModel? action, TeamIdDto team) GetActionAndBallPossession(IPossessionChangingActionContainer currentContainer)
     {
-        return (null, TeamIdDto.None);
+        return (null, TeamIdDto.Unspecified);
     }
 
     /// <summary>

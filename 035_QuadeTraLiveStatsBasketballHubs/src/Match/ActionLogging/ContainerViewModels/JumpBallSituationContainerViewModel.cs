@@ -76,11 +76,11 @@ public class JumpBallSituationContainerViewModel : GameActionContainerViewModel
         ResolutionRequest = new JumpBallSituationResolutionRequest();
         if (playersRequest != null)
         {
-            if (playersRequest.ReboundTeamId != TeamIdDto.None)
+            if (playersRequest.ReboundTeamId != TeamIdDto.Unspecified)
             {
                 ResolutionRequest = new JumpBallSituationResolutionWithReboundRequest(playersRequest.ReboundTeamId);
             }
-            else if (playersRequest.TurnoverTeamId != TeamIdDto.None)
+            else if (playersRequest.TurnoverTeamId != TeamIdDto.Unspecified)
             {
                 ResolutionRequest = new JumpBallSituationResolutionWithTurnoverRequest(playersRequest.TurnoverTeamId);
             }

@@ -67,7 +67,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewMo
                 }
 
                 // An unclassified turnover is never complete, whatever else is set.
-                if (Turnover.Subtype == TurnoverSubtype.Unknown)
+                if (Turnover.Subtype == TurnoverSubtype.None)
                 {
                     return false;
                 }

@@ -83,11 +83,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
             else
             {
                 // Any TeamId other than TeamOne, including Unknown, is treated as team two.
-                var playerEjections = action.TeamId == TeamIdDto.TeamOne
+                var playerEjections = action.TeamId == TeamIdDto.Team1
                     ? teamOnePlayerEjections
                     : teamTwoPlayerEjections;
 
-                var team = action.TeamId == TeamIdDto.TeamOne ? matchContext.TeamOne : matchContext.TeamTwo;
+                var team = action.TeamId == TeamIdDto.Team1 ? matchContext.TeamOne : matchContext.TeamTwo;
 
                 // The flag decision is made before this foul is recorded, so a foul is judged on
                 // the player's earlier fouls only; the ejecting foul itself is then handled
@@ -131,14 +131,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
             List<FlagViewModel> ejectedPlayerFlags = new List<FlagViewModel>();
 
             PrepareFlagsForTeam(
-                participation.GetTeamParticipatingPlayers(TeamIdDto.TeamOne),
+                participation.GetTeamParticipatingPlayers(TeamIdDto.Team1),
                 teamOnePlayerEjections,
                 matchContext.TeamOne.Players,
                 ejectedPlayerFlags
             );
 
             PrepareFlagsForTeam(
-                participation.GetTeamParticipatingPlayers(TeamIdDto.TeamTwo),
+                participation.GetTeamParticipatingPlayers(TeamIdDto.Team2),
                 teamTwoPlayerEjections,
                 matchContext.TeamTwo.Players,
                 ejectedPlayerFlags
@@ -358,7 +358,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                 {
                     FixtureId = fixtureId,
                     Id = foulViewModel.Id,
-                    TeamId = TeamIdDto.Unknown,
+                    TeamId = TeamIdDto.Unspecified,
                     Type = foulViewModel.Subtype,
                     PersonReference = PersonReference.FromPlayer(_playerId),
                 };

@@ -38,7 +38,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                 // is in possession. Otherwise the existing flag is left unchanged.
                 var flag = gameActionContainerViewModel.GameTime.Period.IsOvertime == prePreviousContainer?.GameTime?.Period.IsOvertime &&
                            gameActionContainerViewModel.GameTime.Period.Number == prePreviousContainer?.GameTime?.Period.Number ||
-                           gameActionContainerViewModel.HasFlags(GameActionFlagDto.SomeTeamInPossession);
+                           gameActionContainerViewModel.HasFlags(GameActionFlagDto.InvalidBallPossessionForGivenAction);
 
                 if (flag)
                 {
@@ -70,8 +70,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                 var previousBallPossession = previousContainer.GetBallPossessionAfterAction(prePreviousContainer, container as IPossessionChangingActionContainer).GetValueOrDefault();
                 // Unknown on either side never raises the flag; only two known, differing teams
                 // do.
-                flag = previousBallPossession != TeamIdDto.Unknown &&
-                       ballPossession != TeamIdDto.Unknown &&
+                flag = previousBallPossession != TeamIdDto.Unspecified &&
+                       ballPossession != TeamIdDto.Unspecified &&
                        previousBallPossession != ballPossession;
             }
 

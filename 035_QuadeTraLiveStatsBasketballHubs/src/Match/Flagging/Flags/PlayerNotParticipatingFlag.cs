@@ -35,9 +35,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                     continue;
                 }
                 
-                var playerIsStarter = action.Player.TeamId == TeamIdDto.TeamOne ? starter.Contains(action.Player.Id) : starter2.Contains(action.Player.Id);
+                var playerIsStarter = action.Player.TeamId == TeamIdDto.Team1 ? starter.Contains(action.Player.Id) : starter2.Contains(action.Player.Id);
                 // A null lineup means only starters count as participating.
-                bool playerCamesInOnTheFlyWithSub = action.Player.TeamId != TeamIdDto.TeamOne ? lastPeriodStart?.Team2TotalParticipantsAfter.Contains(action.Player.Id) == true
+                bool playerCamesInOnTheFlyWithSub = action.Player.TeamId != TeamIdDto.Team1 ? lastPeriodStart?.Team2TotalParticipantsAfter.Contains(action.Player.Id) == true
                                                   : lastPeriodStart?.Team1TotalParticipantsAfter.Contains(action.Player.Id) == true;
                 ToggleActionFlags(action, !playerIsStarter && !playerCamesInOnTheFlyWithSub, FlagViewModel.PlayerNotParticipating(action.Player.ShirtNumber, action.Player.FullName),updatedContainerIds);
             }

@@ -22,7 +22,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
             foreach (var currentContainer in matchContext.ActionsLog.ReverseEnumerate().OfType<SubstitutionsContainerViewModel>()) {
                 SubstitutionsContainerViewModel scontainer = currentContainer;
                 var players = new List<string>();
-                var team = scontainer.Team == TeamIdDto.TeamOne ? matchContext.TeamOne.Scoreboard.Name : matchContext.TeamTwo.Scoreboard.Name;
+                var team = scontainer.Team == TeamIdDto.Team1 ? matchContext.TeamOne.Scoreboard.Name : matchContext.TeamTwo.Scoreboard.Name;
                 // Walks back only through directly preceding substitution containers; any other
                 // game action ends the chain.
                 while (matchContext.ActionsLog.GetPreviousContainer<GameActionContainerViewModel>(scontainer.Id) is SubstitutionsContainerViewModel previousSub) {
