@@ -39,8 +39,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs
                 true,
                 true,
                 true,
-                remoteDataHeartbeatTests: new RemoteDataHeartbeatTestSettings(isEnabled: configuration.IsHeartbeatEnabled, quadeTraMatchId: setupData?.MatchInformation.Match?.Id.QuadeTraId?.ToString(), eventIdLength: 4),
-                dataPlatformTests: null);
+                RemoteDataHeartbeatTestSettings: new RemoteDataHeartbeatTestSettings(RunRemoteDataHeartbeatTest: configuration.IsHeartbeatEnabled, FixtureId: setupData?.MatchInformation.Match?.Id.QuadeTraId?.ToString(), sportId: 4),
+                DataPlatformTestSettings: null);
         }
 
         #endregion

@@ -107,7 +107,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.CloudBackup
 
                 // Imports under the same id it came from, so the local game keeps the stream key
                 // as its fixture id.
-                await _service.ImportAndTakeOverControl(sourceFixtureId: streamKey, newFixtureId: streamKey, correlationId, cancellationSource.Token);
+                await _service.ImportAndTakeOverControl(fixtureId: streamKey, streamKey: streamKey, correlationId, cancellationSource.Token);
             }
             catch (HubException)
             {

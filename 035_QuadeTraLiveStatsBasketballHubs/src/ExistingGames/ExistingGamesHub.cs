@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
         /// </summary>
         public async Task<GetGameSetupResultViewModel> CreateTrainingGame(RequestMetadata requestMetadata)
         {
-            var fixtureId = await _gameManager.CreateNewTrainingGame(_liveStatsEnvironment.GetLeague(), requestMetadata.CorrelationId);
+            var fixtureId = await _gameManager.CreateNewTrainingGame(_liveStatsEnvironment.GetLeague(), requestMetadata.CorrelationId, CancellationToken.None);
             var existingGame = _gameSetupUiAggregator.GetViewModel(fixtureId);
             existingGame.DisplayNamesFormat = DataContracts.NamesFormat.Local;
             existingGame.PrintSettings.Language = LiveStats.DataContracts.LanguageDto.English;
@@ -99,8 +99,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                 {
                     FixtureId = originalFixtureId,
                     CorrelationId = requestMetadata.CorrelationId
-                });
-                await _gameManager.OpenGameInTvFeedTestModeAsync(testGameId, requestMetadata.CorrelationId);
+                }, CancellationToken.None);
+                await _gameManager.OpenGameInTvFeedTestModeAsync(testGameId, requestMetadata.CorrelationId, CancellationToken.None);
                 return new TestGameViewModel(_localGameRepository.Get(testGameId), testGameId);
             }
             catch (Exception e)

@@ -9,6 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
     using QuadeTra.LiveStats.Basketball.Domain.Commands;
     using QuadeTra.LiveStats.Basketball.DataContracts;
     using QuadeTra.LiveStats.Basketball.DataContracts.Events;
+    using Location = QuadeTra.LiveStats.Basketball.LocalStorage.Location;
 
     /// <summary>
     /// Translates stored and domain enums into the forms sent to hub clients and commands; each
@@ -53,8 +54,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             return null;
         }
         /// <summary>
-        /// Null and Location.None both become LocationDto.None, so callers cannot tell an unset
-        /// location from an explicit None.
+        /// Null and Location.Undefined both become LocationDto.Undefined, so callers cannot tell an unset
+        /// location from an explicit Undefined.
         /// </summary>
         public static LocationDto ToEventLocation(this Location? value)
         {

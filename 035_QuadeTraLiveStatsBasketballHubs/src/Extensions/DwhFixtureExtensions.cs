@@ -19,11 +19,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             {
                 FixtureId = fixtureId,
                 StreamKey = fixtureId,
-                GameKind = QuadeTra.LiveStats.Models.GameKind.Manual,
+                GameKind = QuadeTra.LiveStats.Models.GameKind.Remote,
                 CompetitionName = fixture.MatchInformation?.Competition?.CompetitionName,
                 GameId = fixture.MatchInformation?.Match?.MatchNumber?.ToString(),
                 SetupData = GameSetupDataSerializer.Serialize(fixture),
-                GameState = MatchStateDto.NotStarted.ToString(),
+                GameState = QuadeTra.LiveStats.Models.GameState.NotStarted,
                 LastUpdatedAtUtc = DateTime.UtcNow,
                 TeamOneName = fixture.MatchInformation?.Teams?.TeamsCollection[0]?.Details?.TeamName,
                 TeamOneCode = fixture.MatchInformation?.Teams?.TeamsCollection[0]?.Details?.TeamCode,

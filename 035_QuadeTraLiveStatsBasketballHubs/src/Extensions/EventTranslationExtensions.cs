@@ -725,7 +725,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
             {
                 TeamMemberTypeDto.AssistantCoach => DomainTeamMemberType.AssistantCoach,
                 TeamMemberTypeDto.Coach => DomainTeamMemberType.Coach,
-                TeamMemberTypeDto.Coach => DomainTeamMemberType.Coach,
+                TeamMemberTypeDto.AccompanyingDelegationMember => DomainTeamMemberType.AccompanyingDelegationMember,
                 TeamMemberTypeDto.PlayerAsCoach => DomainTeamMemberType.PlayerAsCoach,
                 _ => throw new ArgumentOutOfRangeException(nameof(value), value, $"Unexpected type: {value}")
             };

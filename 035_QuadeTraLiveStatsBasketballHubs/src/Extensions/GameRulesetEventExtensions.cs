@@ -20,8 +20,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         {
             switch (value)
             {
-                case Location.Left:
-                    return LocationDto.Left;
+                case Location.Undefined:
+                    return LocationDto.Undefined;
                 case Location.Left:
                     return LocationDto.Left;
                 case Location.Right:

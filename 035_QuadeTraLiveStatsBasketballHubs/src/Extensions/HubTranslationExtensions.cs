@@ -310,6 +310,15 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         }
 
         /// <summary>
+        /// The event contract's subtype of a screen foul subtype: the command subtype, whose members
+        /// the contract names alike.
+        /// </summary>
+        internal static DataContracts.ActionSubtypeDto ToEventActionSubtype(this FoulSubtype value)
+        {
+            return Enum.Parse<DataContracts.ActionSubtypeDto>(value.ToCommandActionType().ToString());
+        }
+
+        /// <summary>
         /// Every foul subtype must have a case here. Values the screen adds without a matching case
         /// throw ArgumentOutOfRangeException at run time.
         /// </summary>

@@ -150,7 +150,7 @@ public class GameSetupHub : Hub<IGameSetupHubClient>
 
     public async Task<GetGameSetupResultViewModel> CreateNewSetup(RequestMetadata requestMetadata)
     {
-        using Metric time = Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Creating manual game setup", $"{nameof(GameSetupHub)}.{nameof(CreateNewSetup)}"));
+        using var time = Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Creating manual game setup", $"{nameof(GameSetupHub)}.{nameof(CreateNewSetup)}"));
 
         string fixtureId = Guid.NewGuid().ToString();
 
@@ -174,7 +174,7 @@ public class GameSetupHub : Hub<IGameSetupHubClient>
 
     public async Task<GetGameSetupResultViewModel> GetSetup(RequestMetadata requestMetadata, string fixtureId)
     {
-        using Metric time = Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Getting game setup", $"{nameof(GameSetupHub)}.{nameof(GetSetup)}"));
+        using var time = Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Getting game setup", $"{nameof(GameSetupHub)}.{nameof(GetSetup)}"));
 
         try
         {

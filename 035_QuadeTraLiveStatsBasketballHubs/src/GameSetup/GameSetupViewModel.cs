@@ -152,14 +152,14 @@ public sealed class GameSetupViewModel
         _state = matchState;
         // Reuses the last finish state stored by the two-argument overload, which may still be
         // null if none was ever set.
-        MatchState = _state.ToHubGameState(_matchFinish);
+        MatchState = matchState.ToHubGameState(_matchFinish.GetValueOrDefault());
     }
 
     public void SetMatchState(MatchStateDto matchState, FinishStateDto matchFinish)
     {
         _state = matchState;
         _matchFinish = matchFinish;
-        MatchState = _state.ToHubGameState(_matchFinish);
+        MatchState = matchState.ToHubGameState(_matchFinish.GetValueOrDefault());
     }
 
     public void SetAndOrderPlayers(TeamIdDto teamId, IEnumerable<PlayerViewModel> players)

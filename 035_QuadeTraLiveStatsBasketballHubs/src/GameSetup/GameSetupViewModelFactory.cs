@@ -111,10 +111,10 @@ public class GameSetupViewModelFactory
         viewModel.DisplayNamesFormat = NamesFormat.Local;
 
         viewModel.EnsureOfficials(gameRuleset.Setup.ToHubOfficialCardinalities());
-        viewModel.EnsureTeamMembers(TeamIdDto.Team1);
-        viewModel.EnsureTeamMembers(TeamIdDto.Team2);
-        viewModel.EnsurePlayers(TeamIdDto.Team1);
-        viewModel.EnsurePlayers(TeamIdDto.Team2);
+        viewModel.EnsureTeamMembers((int)TeamIdDto.Team1);
+        viewModel.EnsureTeamMembers((int)TeamIdDto.Team2);
+        viewModel.EnsurePlayers((int)TeamIdDto.Team1);
+        viewModel.EnsurePlayers((int)TeamIdDto.Team2);
         viewModel.SetRules(gameRuleset);
         return viewModel;
     }
@@ -163,8 +163,8 @@ public class GameSetupViewModelFactory
                 ? TeamAdvantage.Home
                 : TeamAdvantage.Unknown;
             // This is called again because the arrays were just replaced by the imported ones.
-            viewModel.EnsureTeamMembers(TeamIdDto.Team1);
-            viewModel.EnsurePlayers(TeamIdDto.Team1);
+            viewModel.EnsureTeamMembers((int)TeamIdDto.Team1);
+            viewModel.EnsurePlayers((int)TeamIdDto.Team1);
 
             // This runs after EnsureTeamMembers, so the member array it walks is the final one.
             if (isPregamePlayerAsCoachSelectionEnabled)
@@ -183,8 +183,8 @@ public class GameSetupViewModelFactory
                 ? TeamAdvantage.Away
                 : TeamAdvantage.Unknown;
 
-            viewModel.EnsureTeamMembers(TeamIdDto.Team2);
-            viewModel.EnsurePlayers(TeamIdDto.Team2);
+            viewModel.EnsureTeamMembers((int)TeamIdDto.Team2);
+            viewModel.EnsurePlayers((int)TeamIdDto.Team2);
 
             if (isPregamePlayerAsCoachSelectionEnabled)
                 HandlePlayerAsCoach(viewModel.Team2Players, viewModel.Team2Members);

@@ -270,7 +270,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             // Only pending flags are counted. The count is read before the command is sent, so it
             // reflects state before the early finish.
-            var flagsCount = _matchAggregator.GetFlagCount(fixtureId, pendingOnly: true);
+            var flagsCount = _matchAggregator.GetFlagCount(fixtureId, includeIncompleteActions: true);
 
             var cmd = new FinishMatchEarlyCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId)
             {
@@ -300,7 +300,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             // The pending-flag count is taken before completion and stored in the command. The
             // later metric uses the total count instead.
-            var flagsCount = _matchAggregator.GetFlagCount(fixtureId, pendingOnly: true);
+            var flagsCount = _matchAggregator.GetFlagCount(fixtureId, includeIncompleteActions: true);
 
             // If the command throws, nothing after this line runs, so the counters and logs below
             // are recorded only for completed matches.
@@ -322,7 +322,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             // The total flag count, pending and resolved, is reported per fixture. Example: 3
             // pending and 5 resolved flags send 3 in the command and 8 here.
-            Instrument.IncrementCounter("Flags.Total", _matchAggregator.GetFlagCount(fixtureId), metricContext);
+            Instrument.IncrementCounter("Flags.Total", _matchAggregator.GetFlagCount(fixtureId, false), metricContext);
             // Each completed game counts as either remote or manual, never both.
             Instrument.IncrementCounter(
                 _existingGameProvider.IsRemoteGame(fixtureId)
@@ -1086,7 +1086,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var signatures = gameSignatures.Select(x => new Signature
             {
                 Type = x.Type.ToCommandSignatureType(),
-                Status = x.Signature.Status.ToCommandSignatureStatus()
+                Status = CommandExtensions.ToCommandSignatureStatus(x.Signature.Status)
             }).ToArray();
 
             var cmd = new SetPostGameSignaturesCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId)
@@ -1113,7 +1113,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var signatures = gameSignatures.Select(x => new Signature
             {
                 Type = x.Type.ToCommandSignatureType(),
-                Status = x.Signature.Status.ToCommandSignatureStatus()
+                Status = CommandExtensions.ToCommandSignatureStatus(x.Signature.Status)
             }).ToArray();
 
             var cmd = new SetGameProtestSignaturesCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId)
@@ -1138,7 +1138,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var signatures = gameSignatures.Select(x => new Signature
             {
                 Type = x.Type.ToCommandSignatureType(),
-                Status = x.Signature.Status.ToCommandSignatureStatus()
+                Status = CommandExtensions.ToCommandSignatureStatus(x.Signature.Status)
             }).ToArray();
 
             var cmd = new SetPreGameSignaturesCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId)

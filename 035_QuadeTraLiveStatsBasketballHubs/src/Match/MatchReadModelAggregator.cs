@@ -575,7 +575,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             OnInGameAction(@event.GetCorrelationId(), @event.FixtureId, 
                 match =>
                     {
-                        match.SetShootingDirection(period, periodStatus, @event.Team1ShootingDirection, @event.Team2ShootingDirection);
+                        match.SetShootingDirection(new Period(period.Number, period.IsOvertime), (PeriodStatus)periodStatus, @event.Team1ShootingDirection, @event.Team2ShootingDirection);
                     });
         }
 
@@ -1625,14 +1625,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
         /// Period is copied into a new PeriodInfoDto built from the game time's number and overtime
         /// flag. The tracker therefore groups fouls by the period of the container's game time.
         /// </summary>
-        private static Basketball.Aggregators.Common.FoulTracking.Foul ConstructFoul(string fixtureId, FoulViewModel foul, InGameTimeViewModel gameTime) {
+        internal static Basketball.Aggregators.Common.FoulTracking.Foul ConstructFoul(string fixtureId, FoulViewModel foul, InGameTimeViewModel gameTime) {
             return new Basketball.Aggregators.Common.FoulTracking.Foul {
                 FixtureId = fixtureId,
                 Id = foul.Id,
                 TeamId = foul.TeamId,
                 PersonReference = foul.Person.ToAggregatorPersonReference(),
                 Period = new PeriodInfoDto { Number = gameTime.Period.Number, IsOvertime = gameTime.Period.IsOvertime },
-                Type = foul.Subtype,
+                Type = foul.Subtype.ToEventActionSubtype(),
                 FreeThrowsAwarded = foul.AwardedFreeThrowsCount.ToInteger(),
                 IsCompensation = foul.Container is FoulContainerViewModel container ? container.Foul.IsCompensated : false
             };

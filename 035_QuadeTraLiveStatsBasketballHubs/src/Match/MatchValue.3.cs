@@ -56,7 +56,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             RecalculateSubstitutionFlags();
         }
 
-        public void SetShootingDirection(Period currentPeriod, PeriodStatus currentPeriodStatus, LocationDto? team1ShootingDirection, LocationDto? team2ShootingDirection)
+        public void SetShootingDirection(Period currentPeriod, PeriodStatus currentPeriodStatus, LocationDto team1ShootingDirection, LocationDto team2ShootingDirection)
         {
             _team1.Scoreboard.ShootingDirection = team1ShootingDirection;
             _team2.Scoreboard.ShootingDirection = team2ShootingDirection;
@@ -71,7 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (!currentPeriod.IsOvertime && currentPeriod.Number == _gameRules.NumberOfPeriods / 2 && currentPeriodStatus == PeriodStatus.Finished)
             {
                 //next period
-                period = new Period(currentPeriod.Number + 1);
+                period = new Period(currentPeriod.Number + 1, false);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             UpdatePeriodShootingDirections(period, team1ShootingDirection, team2ShootingDirection);
         }
 
-        private void UpdatePeriodShootingDirections(Period period, LocationDto? team1ShootingDirection, LocationDto? team2ShootingDirection)
+        private void UpdatePeriodShootingDirections(Period period, LocationDto team1ShootingDirection, LocationDto team2ShootingDirection)
         {
             _shootingDirectionsMap!.AddOrUpdatePeriodValues(period, team1ShootingDirection, team2ShootingDirection);
             Events?.RaisePeriodShootingDirectionsUpdated(_shootingDirectionsMap.GetPeriodShootingDirections());
@@ -188,7 +188,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // otherwise it would always be false.
             var teamChanged = shot.TeamId != teamId;
 
-            if (!_actionsLog.TrackScores<ShotContainerViewModel>(shot.Container, _ =>
+            if (!_actionsLog.TrackScores((ShotContainerViewModel)shot.Container, _ =>
                 {
                     shot.TeamId = teamId;
                 }))
@@ -281,7 +281,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // All shot fields and the linked assist and block are changed inside one TrackScores
             // call, so score tracking sees a single edit. The assist keeps the shooter's team and
             // the block takes the opponent's team.
-            if (!_actionsLog.TrackScores<ShotContainerViewModel>(shot.Container,
+            if (!_actionsLog.TrackScores((ShotContainerViewModel)shot.Container,
                 shotContainer =>
                 {
 
@@ -372,7 +372,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var block = _actions.GetAction<BlockViewModel>(blockId);
             // On every edit the block takes its team and time again from the shot, so it stays in
             // step with later shot edits.
-            block.CopyCommonAttributes(((ShotContainerViewModel)block.Container).Shot, shouldUpdateInGameTime: true);
+            block.CopyCommonAttributes(((ShotContainerViewModel)block.Container).Shot, isTeamOpposite: true);
             block.Player = GetPlayer(block.TeamId, playerId);
 
             RaiseContainerUpdated(block.Container);

@@ -223,14 +223,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             foreach (var player in team1Players)
             {
                 player.Value.ParticipationRegisteredOn = team1StartingLineup.Contains(player.Key)
-                    ? new Period(1)
+                    ? new Period(1, false)
                     : null;
             }
 
             foreach (var player in team2Players)
             {
                 player.Value.ParticipationRegisteredOn = team2StartingLineup.Contains(player.Key)
-                    ? new Period(1)
+                    ? new Period(1, false)
                     : null;
             }
 

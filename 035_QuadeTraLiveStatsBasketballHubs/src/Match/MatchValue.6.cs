@@ -325,7 +325,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
         PlayerSubstitutionDto[] playerSubstitutions, SubstitutionsContainerViewModel previousSubstitution)
     {
         ArgumentNullException.ThrowIfNull(gameActionTime);
-        Guard.ArgumentNotEmpty(playerSubstitutions);
+        Guard.ArgumentNotEmpty(playerSubstitutions, nameof(playerSubstitutions));
 
         InGameTimeViewModel gameActionTimeHubViewModel = gameActionTime.ToHubInGameTime();
 
@@ -371,7 +371,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
         long[] playersOnCourt, long[] team1PlayersOnCourt, long[] team2PlayersOnCourt)
     {
         ArgumentNullException.ThrowIfNull(gameActionTime);
-        Guard.ArgumentNotEmpty(playerSubstitutions);
+        Guard.ArgumentNotEmpty(playerSubstitutions, nameof(playerSubstitutions));
 
         InGameTimeViewModel gameActionTimeHubViewModel = gameActionTime.ToHubInGameTime();
 

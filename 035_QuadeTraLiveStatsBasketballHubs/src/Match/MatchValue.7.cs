@@ -256,7 +256,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         private void InsertContainer(GameActionRelativePositionDto positionDto, ActionContainerViewModel container)
         {
             var actionToInsert = _actions.GetAction(positionDto.GameActionId);
-            var position = new RelativePosition(actionToInsert.Container.Id, positionDto.Order);
+            var position = new RelativePosition(actionToInsert.Container.Id, (RelativeOrder)positionDto.Order);
 
             // An inserted container takes its shooting directions from its neighbour in the log,
             // not from the live scoreboard, so it matches the time where it is placed.
@@ -306,7 +306,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             };
 
             var allContainersSortedForPeriod = _actionsLog
-                .GetContainers(excludeHidden: false)
+                .GetContainers(reverse: false)
                 .Where(c => AreGameTimesEqualForMoving(container.GameTime, c.GameTime) &&
                             c.Type.NotIn(containerTypesToExclude))
                 .OrderBy(c => c.OrderNumber)
@@ -318,7 +318,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (allContainersSortedForPeriod.All(c => c.Id == containerId))
             {
                 // single container, no need to move up
-                return new ContainerReorderInfoModel(canBeMoved: false);
+                return new ContainerReorderInfoModel(hasToBeReordered: false);
             }
 
             // The container just before the first one in the period becomes the upper anchor, so
@@ -330,7 +330,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (container is not SubstitutionsContainerViewModel substitutionContainer)
             {
                 var allIds = allContainersSortedForPeriod.Select(c => c.Id).ToArray();
-                return new ContainerReorderInfoModel(canBeMoved: true, new[] { container.Id }, allIds, previousContainer.Id);
+                return new ContainerReorderInfoModel(hasToBeReordered: true, new[] { container.Id }, allIds, previousContainer.Id);
             }
 
             var secondTeamSubContainer = _actionsLog.FindContainer<SubstitutionsContainerViewModel>(c =>
@@ -342,7 +342,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (secondTeamSubContainer != null && substitutionContainer.Team == TeamIdDto.Team1)
             {
                 // use ONLY the Visitor container for positioning (to avoid duplicated positioning for both containers)
-                return new ContainerReorderInfoModel(canBeMoved: false);
+                return new ContainerReorderInfoModel(hasToBeReordered: false);
             }
 
             var idsToCheck = secondTeamSubContainer == null
@@ -356,7 +356,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 // single substitution container is the first one, no need to move up
                 // OR
                 // two containers escaped together case
-                return new ContainerReorderInfoModel(canBeMoved: false);
+                return new ContainerReorderInfoModel(hasToBeReordered: false);
             }
 
             var containerIds = secondTeamSubContainer == null
@@ -364,9 +364,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 : new[] { container.Id, secondTeamSubContainer.Id };
 
             return new ContainerReorderInfoModel(
-                canBeMoved: true,
-                containerIds: containerIds,
-                containerIdsForPeriod: allContainersSortedForPeriod.Select(c => c.Id).ToArray(),
+                hasToBeReordered: true,
+                containerIdsForMoving: containerIds,
+                containerIds: allContainersSortedForPeriod.Select(c => c.Id).ToArray(),
                 previousContainerId: previousContainer.Id);
         }
 

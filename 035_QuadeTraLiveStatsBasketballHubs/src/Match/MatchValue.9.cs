@@ -7,6 +7,7 @@ using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.GameRules;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging;
+using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Turnover;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewModels;

@@ -119,7 +119,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             var steal = _actions.GetAction<StealViewModel>(stealId);
             // Team and time are copied from the turnover, so the steal stays in step with it.
-            steal.CopyCommonAttributes(((TurnoverContainerViewModel)steal.Container).Turnover);
+            steal.CopyCommonAttributes(((TurnoverContainerViewModel)steal.Container).Turnover, isTeamOpposite: true);
             steal.Player = GetPlayer(steal.TeamId, playerId);
             RaiseContainerUpdated(steal.Container);
         }

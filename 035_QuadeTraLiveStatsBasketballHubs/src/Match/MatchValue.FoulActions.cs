@@ -184,7 +184,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var foul = _actions.GetAction<FoulViewModel>(foulOn.FoulId);
             // Team and time are copied from the foul again, so a fouled player whose foul was
             // edited picks up the new values.
-            foulOn.CopyCommonAttributes(foul);
+            foulOn.CopyCommonAttributes(foul, isTeamOpposite: true);
             foulOn.Player = GetPlayer(foulOn.TeamId, playerId);
 
             RaiseContainerUpdated(foulOn.Container);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
+using QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
@@ -145,7 +146,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             var fieldLocation = location == null ? null : location.ToHubActionPosition();
             
-            var foul = new FoulViewModel(foulId, actionTime.ToHubInGameTime(), teamId, fieldLocation)
+            var foul = new FoulViewModel(foulId, actionTime.ToHubInGameTime(), teamId, fieldLocation, null)
             {
                 Subtype = subtype.ToHubFoulSubtype(),
                 SourceFoulId = sourceFoulId
@@ -185,7 +186,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // The second foul of a double foul copies time, team and location from the first
             // container's FoulOn entry; copies are used so later edits to one entry do not change
             // the other.
-            var linkedFoul = new FoulViewModel(gameActionId, firstFoulOn.InGameTime.Copy(), firstFoulOn.TeamId, firstFoul.FieldLocation?.Copy())
+            var linkedFoul = new FoulViewModel(gameActionId, firstFoulOn.InGameTime.Copy(), firstFoulOn.TeamId, firstFoul.FieldLocation?.Copy(), null)
             {
                 Subtype = firstFoul.Subtype,
                 Player = GetPlayer(firstFoulOn.TeamId, personId),
@@ -210,7 +211,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         public void AssignFoulType(int foulId, ActionSubtypeDto foulType)
         {
             var foul = _actions.GetAction<FoulViewModel>(foulId);
-            foul.Subtype = foulType;
+            foul.Subtype = foulType.ToHubFoulSubtype();
             
             var container = (FoulContainerViewModel)foul.Container;
             // Changing the type can hide or show the foul, so visibility is recomputed with the

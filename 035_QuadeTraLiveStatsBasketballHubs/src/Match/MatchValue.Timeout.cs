@@ -40,8 +40,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 		{
 			var timeoutViewModel = new TimeOutViewModel(
 				timeoutId: timeoutId,
-				inGameTime: actionTime.ToHubInGameTime(),
-				subtype: timeoutType.ToHubTimeOutType(),
+				inGameTimeViewModel: actionTime.ToHubInGameTime(),
+				timeoutType: timeoutType.ToHubTimeOutType(),
 				teamId: teamId)
 			{
 				IsBloodRule = isBloodRule,
@@ -51,7 +51,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 			// same timeout.
 			InsertGameAction(timeoutViewModel, position);
 
-			var newTimeout = new Timeout(timeoutId, teamId, new Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime, timeoutType);
+			var newTimeout = new Timeout(timeoutId, teamId, new Basketball.Aggregators.Common.Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime, timeoutType);
 			// Whether the game is in its final two minutes is passed in, since the calculator's
 			// counts can depend on it.
 			_timeoutsCalculator.InsertTimeout(newTimeout, IsInFinalTwoMinutes());
@@ -80,7 +80,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
 			// Clients see the edited entry before the scoreboards change.
 			RaiseContainerUpdated(timeoutViewModel.Container);
-			var editedTimeout = new Timeout(timeoutId, teamId, new Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime, timeoutType);
+			var editedTimeout = new Timeout(timeoutId, teamId, new Basketball.Aggregators.Common.Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime, timeoutType);
 			_timeoutsCalculator.EditTimeout(editedTimeout, IsInFinalTwoMinutes());
 			UpdateScoreboardsFromTimeoutsCalculator();
 			RaiseScoreBoardsChanged();
@@ -242,7 +242,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 				subType.ToHubChallengeSubtype(),
 				maxChallengesRule);
 			InsertGameAction(challengeViewModel, position);
-			var headCoachChallenge = new HeadCoachChallenge(headCoachChallengeId, teamId, new Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime);
+			var headCoachChallenge = new HeadCoachChallenge(headCoachChallengeId, teamId, new Basketball.Aggregators.Common.Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime);
 			_timeoutsCalculator.RecalculateTimeouts(IsInFinalTwoMinutes());
 			UpdateScoreboardsFromTimeoutsCalculator();
 			UpdateScoreboardAndRaiseChanged();
@@ -268,7 +268,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 			{
 				RaiseContainerMoveIfNeeded(originalPeriodTimeMilliseconds.Value, challenge.Container);
 			}
-			var shallowChallenge = new HeadCoachChallenge(headCoachChallengeId, teamId, new Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime);
+			var shallowChallenge = new HeadCoachChallenge(headCoachChallengeId, teamId, new Basketball.Aggregators.Common.Period(actionTime.Period.Number, actionTime.Period.IsOvertime), actionTime.GameTime);
 			_timeoutsCalculator.RecalculateTimeouts(IsInFinalTwoMinutes());
 			UpdateScoreboardsFromTimeoutsCalculator();
 			UpdateScoreboardAndRaiseChanged();
@@ -287,7 +287,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 			{
 				RaiseContainerMoveIfNeeded(originalPeriodTimeMilliseconds.Value, challenge.Container);
 			}
-			var headCoachChallenge = new HeadCoachChallenge(headCoachChallengeId, challenge.TeamId, new Period(challenge.InGameTime.Period.Number,challenge.InGameTime.Period.IsOvertime), challenge.InGameTime.PeriodTime.Time);
+			var headCoachChallenge = new HeadCoachChallenge(headCoachChallengeId, challenge.TeamId, new Basketball.Aggregators.Common.Period(challenge.InGameTime.Period.Number,challenge.InGameTime.Period.IsOvertime), challenge.InGameTime.PeriodTime.Time);
 			_timeoutsCalculator.RecalculateTimeouts(IsInFinalTwoMinutes());
 			UpdateScoreboardsFromTimeoutsCalculator();
 			UpdateScoreboardAndRaiseChanged();

@@ -224,10 +224,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             var teamsPlayerPlacement = new PlayerPlacementViewModel
             {
-                Team1PlayersOnCourt = _team1.Players.Where(p => playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
-                Team1PlayersOnBench = _team1.Players.Where(p => !playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
-                Team2PlayersOnCourt = _team2.Players.Where(p => playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
-                Team2PlayersOnBench = _team2.Players.Where(p => !playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
+                Team1PlayersOnCourt = _team1.Players.Where(p => playerOnCourtIds[TeamIdDto.Team1].Contains(p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
+                Team1PlayersOnBench = _team1.Players.Where(p => !playerOnCourtIds[TeamIdDto.Team1].Contains(p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
+                Team2PlayersOnCourt = _team2.Players.Where(p => playerOnCourtIds[TeamIdDto.Team2].Contains(p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
+                Team2PlayersOnBench = _team2.Players.Where(p => !playerOnCourtIds[TeamIdDto.Team2].Contains(p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
             };
 
             // Fast path: when the action is the newest in the log, or the log is empty, the live
@@ -245,7 +245,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // Only incomplete containers logged before the target action are gathered. TakeWhile
             // stops at the target's own container, so fouls after it never count toward the
             // placement.
-            var foulContainers = _actionsLog.GetContainers(includeCompleted: false)
+            var foulContainers = _actionsLog.GetContainers(reverse: false)
                                             .OfType<GameActionContainerViewModel>()
                                             .TakeWhile(c => c.MasterActionId != gameActionId)
                                             .OfType<FoulContainerViewModel>()
@@ -259,9 +259,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 foulContainers.Add(foul);
             }
 
-            // Foul counts are rebuilt from scratch over the chosen containers, and fouls marked as
-            // ignored are passed along so the tracker can leave them out.
-            var playerFoulCounts = _foulTracker.CalculateFouls(FixtureId, foulContainers.Select(f => new Foul(f.AsActionInfo, f.WasIgnored)).ToArray());
+            // Foul counts are rebuilt from scratch over the chosen containers.
+            var playerFoulCounts = _foulTracker.CalculateFouls(FixtureId, foulContainers.Select(f => MatchReadModelAggregator.ConstructFoul(FixtureId, f.Foul, f.GameTime)).ToArray());
 
             UpdatePlayerFoulsCounts(teamsPlayerPlacement.Team1PlayersOnCourt, playerFoulCounts.Team1PlayersFoulsCounts);
             UpdatePlayerFoulsCounts(teamsPlayerPlacement.Team1PlayersOnBench, playerFoulCounts.Team1PlayersFoulsCounts);

@@ -27,7 +27,7 @@ public class MatchViewModel
     /// fixture id.
     /// </summary>
     [DataMember(IsRequired = true, Name = "isSetupAutomatically")]
-    public bool IsSetupAutomatically => !IsTestGame && GameKind == GameKind.LiveMatch;
+    public bool IsSetupAutomatically => !IsTestGame && GameKind == GameKind.Remote;
 
     /// <summary>
     /// A fixture whose id differs from its original fixture id is treated as a test game. If both

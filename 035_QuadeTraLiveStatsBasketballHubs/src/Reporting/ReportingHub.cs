@@ -112,8 +112,8 @@ public class ReportingHub : Hub<IReportingHubClient>
                 GetNamesFormat(request.FixtureId, request.PersonNameFormat),
                 matchTimeRange,
                 BoxScoreType.Standard,
-                includeExtensiveMetrics: true,
-                showPts2Pct: request.Configuration?.Show2PointPercentage ?? false);
+                includeEfficiency: true,
+                includeTwoPointers: request.Configuration?.Show2PointPercentage ?? false);
         });
     }
 
@@ -129,7 +129,7 @@ public class ReportingHub : Hub<IReportingHubClient>
                 matchTimeRange, 
                 BoxScoreType.Fiba, 
                 request.Configuration?.ShowEfficiency ?? false,
-                showPts2Pct: false);
+                includeTwoPointers: false);
         });
     }
 
@@ -147,7 +147,7 @@ public class ReportingHub : Hub<IReportingHubClient>
                 matchTimeRange, 
                 BoxScoreType.Advanced, 
                 true, 
-                showPts2Pct: false);
+                includeTwoPointers: false);
         });
     }
 
@@ -163,7 +163,7 @@ public class ReportingHub : Hub<IReportingHubClient>
                 matchTimeRange, 
                 BoxScoreType.AdvancedSinglePageBoxScore, 
                 true, 
-                showPts2Pct: false);
+                includeTwoPointers: false);
         });
     }
 

@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting
 		/// An invalid time range throws here. A missing name format becomes the enum default, and a
 		/// missing configuration gives a null filter.
 		/// </summary>
-		public static FilteredPlayByPlayRequestModel ToFilteredPlayByPlayRequestModel(FilteredPlayByPlayRequestViewModel request, GameRulesInfoDto gameRules)
+		public static FilteredPlayByPlayRequestModel ToFilteredPlayByPlayRequestModel(this FilteredPlayByPlayRequestViewModel request, GameRulesInfoDto gameRules)
 		{
 			return new FilteredPlayByPlayRequestModel
 			{
@@ -25,7 +25,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting
 		/// Always filters to made free throws, two-pointers and three-pointers, whatever type of
 		/// request is passed.
 		/// </summary>
-		public static FilteredPlayByPlayRequestModel ToFilteredPlayByPlayScoringRequestModel(ReportRequestViewModel request, GameRulesInfoDto gameRules)
+		public static FilteredPlayByPlayRequestModel ToFilteredPlayByPlayScoringRequestModel(this ReportRequestViewModel request, GameRulesInfoDto gameRules)
 		{
 			return new FilteredPlayByPlayRequestModel
 			{
@@ -45,7 +45,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting
 		/// <summary>
 		/// Maps eight display flags onto the model's finer-grained filter.
 		/// </summary>
-		public static PlayByPlayFilterModel ToPlayByPlayFilterModel(ReportConfigurations.PlayByPlayConfigurationViewModel configuration)
+		public static PlayByPlayFilterModel ToPlayByPlayFilterModel(this ReportConfigurations.PlayByPlayConfigurationViewModel configuration)
 		{
 			// When all eight flags are set, the predefined full filter is used.
 			if (configuration.ShowFouls &&

@@ -74,7 +74,7 @@ public sealed class ScoreboardInterfaceHub : Hub<IScoreboardInterfaceHubClient>
                 throw HubHelper.Failure(Properties.Resources.ScoreboardInterfaceIsNotEnabled);
 
             // The timing scope covers only the counter increment, not the connection itself.
-            using (_metricNameGenerator.ReflectedName("Time to connect to ScoreHub reader", nameof(StartZalviMexReader)).BeginTiming())
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Time to connect to ScoreHub reader", nameof(StartZalviMexReader))))
             {
                 Instrument.IncrementCounter(_activeFixtureProvider.IsRemote
                     ? "UserStartedScoreHubScoreboardConnectionRemoteGame"
@@ -114,7 +114,7 @@ public sealed class ScoreboardInterfaceHub : Hub<IScoreboardInterfaceHubClient>
     {
         try
         {
-            using (_metricNameGenerator.ReflectedName("Time to stop zalvimex reader", nameof(Disconnect)).BeginTiming())
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Time to stop zalvimex reader", nameof(Disconnect))))
             {
                 Instrument.IncrementCounter(_activeFixtureProvider.IsRemote
                     ? "UserStoppedScoreboardInterfaceConnectionRemoteGame"

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Domain.Translators;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Hubs.Licensing;
+using QuadeTra.LiveStats.Hubs.Licensing.Extensions;
 using QuadeTra.LiveStats.Licensing.Services;
 using DateTime = System.DateTime;
 
@@ -113,8 +114,7 @@ public class TrainingGameEventsGenerator
     /// </summary>
     private LicenseOptionsDto GetLicenseOptions(string fixtureId)
     {
-        var options = _defaultLicenseProvider.GetLicense("ALTAVAN Default")
-            .Translate()
+        var options = _defaultLicenseProvider.GetLicense(null, "ALTAVAN Default").ToHubModel()
             .ToCommandOptions(fixtureId)
             .Translate();
         options.Tvfeed = true;

@@ -44,7 +44,7 @@ public class FastBreakTracker
             return;
         }
 
-        var determinedBallPossessionTeam = ((IPossessionChangingActionContainer)potentiallyChangingPossessionContainer).GetBallPossessionAfterAction();
+        var determinedBallPossessionTeam = ((IPossessionChangingActionContainer)potentiallyChangingPossessionContainer).GetBallPossessionAfterAction(null, null);
 
         // Container Ids only move forward here. A container older than the one that set the
         // current fast break can never reset it.

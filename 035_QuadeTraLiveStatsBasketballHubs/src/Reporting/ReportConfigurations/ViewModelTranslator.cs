@@ -11,7 +11,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 	/// </summary>
 	public static class ViewModelTranslator
 	{
-		public static FibaBoxScoreConfigurationViewModel Translate(FibaBoxScoreConfiguration configuration)
+		public static FibaBoxScoreConfigurationViewModel Translate(this FibaBoxScoreConfiguration configuration)
 		{
 			// Null input yields the values of a default-constructed configuration.
 			var config = configuration ?? new FibaBoxScoreConfiguration();
@@ -22,7 +22,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 			};
 		}
 
-		public static FibaBoxScoreConfiguration Translate(FibaBoxScoreConfigurationViewModel configuration)
+		public static FibaBoxScoreConfiguration Translate(this FibaBoxScoreConfigurationViewModel configuration)
 		{
 			var config = configuration ?? new FibaBoxScoreConfigurationViewModel();
 
@@ -32,7 +32,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 			};
 		}
 
-		public static StandardBoxScoreConfigurationViewModel Translate(StandardBoxScoreConfiguration configuration)
+		public static StandardBoxScoreConfigurationViewModel Translate(this StandardBoxScoreConfiguration configuration)
 		{
 			var config = configuration ?? new StandardBoxScoreConfiguration();
 
@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 			};
 		}
 
-		public static StandardBoxScoreConfiguration Translate(StandardBoxScoreConfigurationViewModel configuration)
+		public static StandardBoxScoreConfiguration Translate(this StandardBoxScoreConfigurationViewModel configuration)
 		{
 			var config = configuration ?? new StandardBoxScoreConfigurationViewModel();
 
@@ -56,7 +56,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 		/// The two sides use different names: Include* in the service configuration corresponds to
 		/// Show* in the view model.
 		/// </summary>
-		public static PlayByPlayConfigurationViewModel Translate(PlayByPlayConfiguration configuration)
+		public static PlayByPlayConfigurationViewModel Translate(this PlayByPlayConfiguration configuration)
 		{
 			var config = configuration ?? new PlayByPlayConfiguration();
 
@@ -76,7 +76,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 		/// <summary>
 		/// Inverse of the overload above, so a round trip keeps all eight flags.
 		/// </summary>
-		public static PlayByPlayConfiguration Translate(PlayByPlayConfigurationViewModel configuration)
+		public static PlayByPlayConfiguration Translate(this PlayByPlayConfigurationViewModel configuration)
 		{
 			var config = configuration ?? new PlayByPlayConfigurationViewModel();
 
@@ -93,7 +93,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 			};
 		}
 
-		public static ShotReportConfiguration Translate(ShotReportConfigurationViewModel configuration)
+		public static ShotReportConfiguration Translate(this ShotReportConfigurationViewModel configuration)
 		{
 			var config = configuration ?? new ShotReportConfigurationViewModel();
 
@@ -113,7 +113,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 		/// <summary>
 		/// The player id arrays are shared here too, not copied.
 		/// </summary>
-		public static ShotReportConfigurationViewModel Translate(ShotReportConfiguration configuration)
+		public static ShotReportConfigurationViewModel Translate(this ShotReportConfiguration configuration)
 		{
 			var config = configuration ?? new ShotReportConfiguration();
 
@@ -132,7 +132,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 		/// The inner configuration goes through the play-by-play overload, so a null inner value
 		/// comes back as a default view model.
 		/// </summary>
-		public static GameBookConfigurationViewModel Translate(GameBookConfiguration configuration)
+		public static GameBookConfigurationViewModel Translate(this GameBookConfiguration configuration)
 		{
 			var config = configuration ?? new GameBookConfiguration();
 			return new GameBookConfigurationViewModel
@@ -146,7 +146,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Reporting.ReportConfigurations
 		/// A null inner view model likewise becomes a default PlayByPlayConfiguration. The report
 		/// types array is shared.
 		/// </summary>
-		public static GameBookConfiguration Translate(GameBookConfigurationViewModel configuration)
+		public static GameBookConfiguration Translate(this GameBookConfigurationViewModel configuration)
 		{
 			var config = configuration ?? new GameBookConfigurationViewModel();
 			return new GameBookConfiguration

@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
 
       switch (reader.ScoreboardInterfaceType)
       {
-        case ScoreboardInterfaceType.ZalviMexNetwork:
+        case QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType.ZalviMexNetwork:
           // The interface type and the settings class must agree; a mismatch throws instead of
           // returning a wrong model.
           if (reader is ZalviMexNetworkScoreboardReaderSettings settings)
@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
           }
           throw new ArgumentException("Unexpected reader settings type", nameof(reader));
 
-        case ScoreboardInterfaceType.ZalviMexCloud:
+        case QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType.ZalviMexCloud:
           if (reader is ZalviMexCloudScoreboardReaderSettings cloudSettings)
           {
             return new ZalvimexCloudReaderModel

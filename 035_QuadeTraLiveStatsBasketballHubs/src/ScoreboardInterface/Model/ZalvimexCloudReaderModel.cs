@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
   [DataContract]
   public class ZalvimexCloudReaderModel : ReaderModelBase
   {
-    public ZalvimexCloudReaderModel() : base(ScoreboardInterfaceType.ZalvimexCloud)
+    public ZalvimexCloudReaderModel() : base(ScoreboardInterfaceType.ZalviMexCloud)
     {
     }
 

@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
   [DataContract]
   public class ZalvimexNetworkReaderModel : ReaderModelBase
   {
-    public ZalvimexNetworkReaderModel() : base(ScoreboardInterfaceType.ZalvimexNetwork)
+    public ZalvimexNetworkReaderModel() : base(ScoreboardInterfaceType.ZalviMexNetwork)
     {
     }
 

@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
   [DataContract]
   public class ZalvimexScoreLinkReaderModel : ReaderModelBase
   {
-    public ZalvimexScoreLinkReaderModel() : base(ScoreboardInterfaceType.ZalvimexScoreLink)
+    public ZalvimexScoreLinkReaderModel() : base(ScoreboardInterfaceType.ZalviMexUsb)
     {
     }
 

@@ -28,7 +28,7 @@ public class GameEndContainerViewModel : ActionContainerViewModel
     /// </summary>
     public GameEndContainerViewModel(PeriodViewModel lastPeriod, DateTime endTimeUcTime)
     {
-        Guard.ArgumentNotNull(lastPeriod);
+        Guard.ArgumentNotNull(lastPeriod, nameof(lastPeriod));
         GameTime = lastPeriod.GetEndTime();
         EndTimeUtc = endTimeUcTime;
     }

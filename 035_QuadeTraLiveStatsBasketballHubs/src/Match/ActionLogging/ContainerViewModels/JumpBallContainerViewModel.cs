@@ -79,8 +79,8 @@ public sealed class JumpBallContainerViewModel : GameActionContainerViewModel, I
 
     internal JumpBallContainerViewModel(PlayerViewModel team1Player, PlayerViewModel team2Player, GameTimeViewModel gameTime)
     {
-        Guard.ArgumentNotNull(team1Player);
-        Guard.ArgumentNotNull(team2Player);
+        Guard.ArgumentNotNull(team1Player, nameof(team1Player));
+        Guard.ArgumentNotNull(team2Player, nameof(team2Player));
 
         Team1Player = team1Player;
         Team2Player = team2Player;

@@ -28,7 +28,7 @@ public class PeriodEndContainerViewModel : ActionContainerViewModel
 
     internal PeriodEndContainerViewModel(PeriodViewModel period, TimeSpan? gameTime, DateTime actualTimeUtc)
     {
-        Guard.ArgumentNotNull(period);
+        Guard.ArgumentNotNull(period, nameof(period));
         // With no game time, the period end time is used instead.
         GameTime = gameTime is not null ? period.GetGameTime(gameTime) : period.GetEndTime(); // Duplicated period end does not have game time
         EndTimeUtc = actualTimeUtc;

@@ -26,7 +26,7 @@ public sealed class PeriodStartContainerViewModel : ActionContainerViewModel, IP
     
     public PeriodStartContainerViewModel(PeriodViewModel period, DateTime setupTimeUtc, TeamIdDto ballPossession)
     {
-        Guard.ArgumentNotNull(period);
+        Guard.ArgumentNotNull(period, nameof(period));
 
         GameTime = period.GetStartTime();
         SetupTimeUtc = setupTimeUtc;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking;
 using QuadeTra.LiveStats.Basketball.DataContracts;
+using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Assist;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
@@ -359,7 +360,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                     FixtureId = fixtureId,
                     Id = foulViewModel.Id,
                     TeamId = TeamIdDto.Unspecified,
-                    Type = foulViewModel.Subtype,
+                    Type = foulViewModel.Subtype.ToEventActionSubtype(),
                     PersonReference = PersonReference.FromPlayer(_playerId),
                 };
 

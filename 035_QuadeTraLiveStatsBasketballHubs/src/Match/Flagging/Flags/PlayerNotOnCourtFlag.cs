@@ -77,14 +77,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                 // The flag is always built and toggled, so an action that no longer qualifies has
                 // its flag cleared.
                 var flag = FlagViewModel.PlayerNotOnCourt(
-                            playerShirtNumber: action.Player?.ShirtNumber,
-                            playerName: action.Player?.FullName);
+                            shirtNumber: action.Player?.ShirtNumber,
+                            fullName: action.Player?.FullName);
 
                 if (!string.IsNullOrEmpty(customMessage)) {
                     flag = FlagViewModel.PlayerNotOnCourt(
                         message: customMessage,
-                        playerShirtNumber: action.Player?.ShirtNumber,
-                        playerName: action.Player?.FullName);
+                        shirtNumber: action.Player?.ShirtNumber,
+                        fullName: action.Player?.FullName);
                 }
 
                 ToggleActionFlags(action, shouldFlag, flag, updatedContainerIds);
