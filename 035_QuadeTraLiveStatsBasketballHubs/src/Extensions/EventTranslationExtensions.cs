@@ -514,7 +514,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
         }
 
         /// <summary>
-        /// A Completed match needs finishState to be either Ended or Cancelled. Any other finish
+        /// A Completed match needs finishState to be either Regular or Early. Any other finish
         /// state fails both guards and falls to the default arm, which throws
         /// ArgumentOutOfRangeException. The finish state is read only for Completed and ignored for
         /// every other match state.

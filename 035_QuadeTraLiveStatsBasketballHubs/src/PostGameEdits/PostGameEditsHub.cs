@@ -81,7 +81,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.PostGameEdits
 
                 return new GameTransferResultViewModel
                 {
-                    MatchState = MatchStateDto.NotStarted,
+                    MatchState = MatchStateDto.Completed,
                     FixtureId = gameId
                 };
             }

@@ -266,5 +266,11 @@ public enum DisplayKey
     /// values stable.
     /// </summary>
     [EnumMember(Value = "officialShirtNumber")]
-    OfficialShirtNumber
+    OfficialShirtNumber,
+
+    [EnumMember(Value = "playerLicense")]
+    PlayerLicense,
+
+    [EnumMember(Value = "teamMemberLicense")]
+    TeamMemberLicense
 }
