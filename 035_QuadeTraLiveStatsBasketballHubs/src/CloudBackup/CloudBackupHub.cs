@@ -107,7 +107,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.CloudBackup
 
                 // Imports under the same id it came from, so the local game keeps the stream key
                 // as its fixture id.
-                await _service.ImportAndTakeOverControl(sourceFixtureId: streamKey, newFixtureId: streamKey, correlationId, cancellationSource.Token);
+                await _service.ImportAndTakeOverControl(fixtureId: streamKey, streamKey: streamKey, correlationId, cancellationSource.Token);
             }
             catch (HubException)
             {
@@ -123,7 +123,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.CloudBackup
         private void CheckIfCloudBackupIsAllowed()
         {
             // Runs on every call, so a change of licence takes effect without reconnecting.
-            if (!_activeLicenseProvider.GetActiveLicense().Allow(LicenseOptionName.CloudBackup))
+            if (!_activeLicenseProvider.GetActiveLicense().Allow(LicenseOptionName.AllowCloudBackup))
             {
                 throw HubHelper.Failure(Resources.ActiveLicenseDoesNotAllowCloudBackup);
             }

@@ -9,7 +9,6 @@ using QuadeTra.LiveStats.Api.Models;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.GameLifecycle.Models;
-using QuadeTra.LiveStats.Hubs.Api;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
@@ -75,10 +74,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
         /// </summary>
         public async Task<GetGameSetupResultViewModel> CreateTrainingGame(RequestMetadata requestMetadata)
         {
-            var fixtureId = await _gameManager.CreateNewTrainingGame(_liveStatsEnvironment.GetLeague(), requestMetadata.CorrelationId);
+            var fixtureId = await _gameManager.CreateNewTrainingGame(_liveStatsEnvironment.GetLeague(), requestMetadata.CorrelationId, CancellationToken.None);
             var existingGame = _gameSetupUiAggregator.GetViewModel(fixtureId);
-            existingGame.DisplayNamesFormat = DataContracts.NamesFormat.LastNameFirst;
-            existingGame.PrintSettings.Language = LiveStats.DataContracts.LanguageDto.EnglishUnitedKingdom;
+            existingGame.DisplayNamesFormat = DataContracts.NamesFormat.Local;
+            existingGame.PrintSettings.Language = LiveStats.DataContracts.LanguageDto.English;
             existingGame.IsSetupAutomatically = false;
             
             return new GetGameSetupResultViewModel()
@@ -100,8 +99,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                 {
                     FixtureId = originalFixtureId,
                     CorrelationId = requestMetadata.CorrelationId
-                });
-                await _gameManager.OpenGameInTvFeedTestModeAsync(testGameId, requestMetadata.CorrelationId);
+                }, CancellationToken.None);
+                await _gameManager.OpenGameInTvFeedTestModeAsync(testGameId, requestMetadata.CorrelationId, CancellationToken.None);
                 return new TestGameViewModel(_localGameRepository.Get(testGameId), testGameId);
             }
             catch (Exception e)
@@ -138,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                 // them.
                 switch (e.ErrorCode)
                 {
-                    case ImportErrorCode.InvalidGameFile:
+                    case ImportErrorCode.FileIsInvalid:
                         throw HubHelper.Failure(Resources.GameFileImportInvalidGameFileError);
                     case ImportErrorCode.GameAlreadyExists:
                         throw HubHelper.Failure(Resources.GameFileImportGameAllreadyExistsError);
@@ -171,7 +170,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                     _logger.Error(e, "[{0}] Error storing game for fixture.", fixtureId);
                     // Write failures are logged here and recast as a WritingToFileError, so the
                     // outer handler maps them to the writing message.
-                    throw new GameFileExportException(ExportErrorCode.WritingToFileError);
+                    throw new GameFileExportException(ExportErrorCode.ErrorWritingToFile);
                 }
                 return new GameTransferResultViewModel()
                 {
@@ -185,7 +184,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
                 {
                     case ExportErrorCode.NoDataToExport:
                         throw HubHelper.Failure(Resources.GameFileExportNoDataToExportError);
-                    case ExportErrorCode.WritingToFileError:
+                    case ExportErrorCode.ErrorWritingToFile:
                         throw HubHelper.Failure(Resources.GameFileExportWritingToFileError);
                     default:
                         throw HubHelper.Failure(Resources.GameFileExportUnknownError);

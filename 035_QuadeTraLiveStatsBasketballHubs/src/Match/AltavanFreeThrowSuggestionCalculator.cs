@@ -1,7 +1,6 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Settings;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 
@@ -36,7 +35,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                     {
                         return new AwardedFreeThrowsModel(true, AwardedFreeThrows.None);
                     }
-                    else if (foul.FieldLocation.ScoringPoints != ScoringPointsDto.ThreePoints)
+                    else if (foul.FieldLocation.ScoringPoints != ScoringPointsDto.Three)
                     {
                         return new AwardedFreeThrowsModel(true, AwardedFreeThrows.Two);
                     }

@@ -4,11 +4,8 @@ using System;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.Actions;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.Statistics;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.Domain.Services;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
@@ -19,16 +16,9 @@ using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Fr
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Rebound;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Substitution;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Timeout;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewModels;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.Errors;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.FastBreak;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.GameMessages;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.GameMessages.Models;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.PossessionArrow;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.Score;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.Score.Models;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.SignalRConnection.Models;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Games;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Utils;
@@ -66,7 +56,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             RecalculateSubstitutionFlags();
         }
 
-        public void SetShootingDirection(Period currentPeriod, PeriodStatus currentPeriodStatus, LocationDto? team1ShootingDirection, LocationDto? team2ShootingDirection)
+        public void SetShootingDirection(Period currentPeriod, PeriodStatus currentPeriodStatus, LocationDto team1ShootingDirection, LocationDto team2ShootingDirection)
         {
             _team1.Scoreboard.ShootingDirection = team1ShootingDirection;
             _team2.Scoreboard.ShootingDirection = team2ShootingDirection;
@@ -78,10 +68,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // 2 of 4, the directions are stored for the next period because teams switch ends at
             // half time. Otherwise they apply to the current period, and overtime periods keep
             // their own key.
-            if (!currentPeriod.IsOvertime && currentPeriod.Number == _gameRules.NumberOfPeriods / 2 && currentPeriodStatus == PeriodStatus.DuringIntervalPeriod)
+            if (!currentPeriod.IsOvertime && currentPeriod.Number == _gameRules.NumberOfPeriods / 2 && currentPeriodStatus == PeriodStatus.Finished)
             {
                 //next period
-                period = new Period(currentPeriod.Number + 1);
+                period = new Period(currentPeriod.Number + 1, false);
             }
             else
             {
@@ -91,7 +81,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             UpdatePeriodShootingDirections(period, team1ShootingDirection, team2ShootingDirection);
         }
 
-        private void UpdatePeriodShootingDirections(Period period, LocationDto? team1ShootingDirection, LocationDto? team2ShootingDirection)
+        private void UpdatePeriodShootingDirections(Period period, LocationDto team1ShootingDirection, LocationDto team2ShootingDirection)
         {
             _shootingDirectionsMap!.AddOrUpdatePeriodValues(period, team1ShootingDirection, team2ShootingDirection);
             Events?.RaisePeriodShootingDirectionsUpdated(_shootingDirectionsMap.GetPeriodShootingDirections());
@@ -198,7 +188,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // otherwise it would always be false.
             var teamChanged = shot.TeamId != teamId;
 
-            if (!_actionsLog.TrackScores<ShotContainerViewModel>(shot.Container, _ =>
+            if (!_actionsLog.TrackScores((ShotContainerViewModel)shot.Container, _ =>
                 {
                     shot.TeamId = teamId;
                 }))
@@ -291,7 +281,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // All shot fields and the linked assist and block are changed inside one TrackScores
             // call, so score tracking sees a single edit. The assist keeps the shooter's team and
             // the block takes the opponent's team.
-            if (!_actionsLog.TrackScores<ShotContainerViewModel>(shot.Container,
+            if (!_actionsLog.TrackScores((ShotContainerViewModel)shot.Container,
                 shotContainer =>
                 {
 
@@ -382,7 +372,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var block = _actions.GetAction<BlockViewModel>(blockId);
             // On every edit the block takes its team and time again from the shot, so it stays in
             // step with later shot edits.
-            block.CopyCommonAttributes(((ShotContainerViewModel)block.Container).Shot, shouldUpdateInGameTime: true);
+            block.CopyCommonAttributes(((ShotContainerViewModel)block.Container).Shot, isTeamOpposite: true);
             block.Player = GetPlayer(block.TeamId, playerId);
 
             RaiseContainerUpdated(block.Container);

@@ -21,12 +21,12 @@ public class ScoreboardInterfaceConfiguration : IScoreboardInterfaceConfiguratio
         _isScoreboardInterfaceEnabled = isScoreboardInterfaceEnabled;
     }
 
-    public ScoreboardInterfaceConfigurationModel CreateModel(License activeLicense)
+    public ScoreboardInterfaceConfigurationModel CreateModel(QuadeTra.LiveStats.Licensing.Models.License activeLicense)
     {
         return new ScoreboardInterfaceConfigurationModel
         {
             AutomaticClockEnabled = _featureConfiguration.ScoreboardInterfaceConfiguration?.AutomaticClockEnabled ?? false,
-            InterfaceEnabled = _isScoreboardInterfaceEnabled && (activeLicense?.Allow(LicenseOptionName.EnableScoreBoardInterface) ?? false)
+            InterfaceEnabled = _isScoreboardInterfaceEnabled && (activeLicense?.Allow(LicenseOptionName.AllowToEnableScoreboardInterface) ?? false)
         };
     }
 

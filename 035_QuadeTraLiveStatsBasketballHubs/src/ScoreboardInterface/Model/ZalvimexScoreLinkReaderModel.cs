@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using ScoreboardInterfaceType = LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
+using ScoreboardInterfaceType = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
 {
@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
   [DataContract]
   public class ZalvimexScoreLinkReaderModel : ReaderModelBase
   {
-    public ZalvimexScoreLinkReaderModel() : base(ScoreboardInterfaceType.ZalvimexScoreLink)
+    public ZalvimexScoreLinkReaderModel() : base(ScoreboardInterfaceType.ZalviMexUsb)
     {
     }
 
