@@ -8,6 +8,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
     using QuadeTra.LiveStats.Domain.Events;
     using LiveStats.Core.Translators;
     using LiveStats.DataContracts.Events;
+    using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
     public partial class EventDtoTranslator : TwoWayTranslatorBase<Event, EventDto>
     {

@@ -4,6 +4,8 @@ using QuadeTra.LiveStats.Domain.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain;
 using QuadeTra.LiveStats.DataContracts.Events;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
+using EventMetadata = QuadeTra.LiveStats.Domain.Events.EventMetadata;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {
@@ -32,9 +34,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         /// ids still yields an EventMetadata whose fields hold the DTO's defaults, so a round trip
         /// can turn missing metadata into present but empty metadata.
         /// </summary>
-        private static void SetEventMetadata(EventDto dto, Event model)
+        private static void SetEventMetadata(EventDto dto, LiveStats.Domain.Events.Event model)
         {
-            model.SetMetadata(new EventMetadata(dto.CommandId, dto.CorrelationId, dto.UserId));
+            model.SetMetadata(new EventMetadata(dto.Metadata?.CommandId ?? Guid.Empty, dto.Metadata?.CorrelationId ?? Guid.Empty, dto.Metadata?.UserId));
         }
 
         /// <summary>
@@ -47,100 +49,100 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (model)
             {
-                case ActionSubtype.Undefined:
-                    return ActionSubtypeDto.Undefined;
-                case ActionSubtype.Attempted:
-                    return ActionSubtypeDto.Attempted;
-                case ActionSubtype.Made:
-                    return ActionSubtypeDto.Made;
-                case ActionSubtype.Missed:
-                    return ActionSubtypeDto.Missed;
-                case ActionSubtype.Blocked:
-                    return ActionSubtypeDto.Blocked;
-                case ActionSubtype.Airballed:
-                    return ActionSubtypeDto.Airballed;
-                case ActionSubtype.Completed:
-                    return ActionSubtypeDto.Completed;
-                case ActionSubtype.Incomplete:
-                    return ActionSubtypeDto.Incomplete;
-                case ActionSubtype.OutOfBounds:
-                    return ActionSubtypeDto.OutOfBounds;
-                case ActionSubtype.Gained:
-                    return ActionSubtypeDto.Gained;
-                case ActionSubtype.Lost:
-                    return ActionSubtypeDto.Lost;
-                case ActionSubtype.Suffered:
-                    return ActionSubtypeDto.Suffered;
-                case ActionSubtype.Team:
-                    return ActionSubtypeDto.Team;
-                case ActionSubtype.Personal:
-                    return ActionSubtypeDto.Personal;
-                case ActionSubtype.Technical:
-                    return ActionSubtypeDto.Technical;
-                case ActionSubtype.Offensive:
-                    return ActionSubtypeDto.Offensive;
-                case ActionSubtype.Travel:
-                    return ActionSubtypeDto.Travel;
-                case ActionSubtype.Backcourt:
-                    return ActionSubtypeDto.Backcourt;
+                case ActionSubtype.None:
+                    return ActionSubtypeDto.None;
+                case ActionSubtype.Dunk:
+                    return ActionSubtypeDto.Dunk;
+                case ActionSubtype.Layup:
+                    return ActionSubtypeDto.Layup;
+                case ActionSubtype.Fadeaway:
+                    return ActionSubtypeDto.Fadeaway;
+                case ActionSubtype.Tipin:
+                    return ActionSubtypeDto.Tipin;
+                case ActionSubtype.Jumpshot:
+                    return ActionSubtypeDto.Jumpshot;
+                case ActionSubtype.Alleyoop:
+                    return ActionSubtypeDto.Alleyoop;
+                case ActionSubtype.OffensiveGoalTending:
+                    return ActionSubtypeDto.OffensiveGoalTending;
+                case ActionSubtype.BallHandling:
+                    return ActionSubtypeDto.BallHandling;
+                case ActionSubtype.BadPass:
+                    return ActionSubtypeDto.BadPass;
+                case ActionSubtype.OverAndBack:
+                    return ActionSubtypeDto.OverAndBack;
+                case ActionSubtype.BackCourt:
+                    return ActionSubtypeDto.BackCourt;
                 case ActionSubtype.DoubleDribble:
                     return ActionSubtypeDto.DoubleDribble;
-                case ActionSubtype.TwentyFourSecond:
-                    return ActionSubtypeDto.TwentyFourSecond;
-                case ActionSubtype.Carrying:
-                    return ActionSubtypeDto.Carrying;
-                case ActionSubtype.Screen:
-                    return ActionSubtypeDto.Screen;
-                case ActionSubtype.Illegal:
-                    return ActionSubtypeDto.Illegal;
-                case ActionSubtype.Substitution:
-                    return ActionSubtypeDto.Substitution;
-                case ActionSubtype.Ejection:
-                    return ActionSubtypeDto.Ejection;
-                case ActionSubtype.Resign:
-                    return ActionSubtypeDto.Resign;
-                case ActionSubtype.Dismissal:
-                    return ActionSubtypeDto.Dismissal;
-                case ActionSubtype.Charge:
-                    return ActionSubtypeDto.Charge;
-                case ActionSubtype.LooseBall:
-                    return ActionSubtypeDto.LooseBall;
-                case ActionSubtype.MissedOpportunity:
-                    return ActionSubtypeDto.MissedOpportunity;
-                case ActionSubtype.NumberOfThrows:
-                    return ActionSubtypeDto.NumberOfThrows;
-                case ActionSubtype.OutOfTurn:
-                    return ActionSubtypeDto.OutOfTurn;
-                case ActionSubtype.Successful:
-                    return ActionSubtypeDto.Successful;
-                case ActionSubtype.Failed:
-                    return ActionSubtypeDto.Failed;
+                case ActionSubtype.OutofBounds:
+                    return ActionSubtypeDto.OutofBounds;
+                case ActionSubtype.Travel:
+                    return ActionSubtypeDto.Travel;
+                case ActionSubtype.ShotClock:
+                    return ActionSubtypeDto.ShotClock;
+                case ActionSubtype.Defensive:
+                    return ActionSubtypeDto.Defensive;
+                case ActionSubtype.Offensive:
+                    return ActionSubtypeDto.Offensive;
+                case ActionSubtype.Sec3:
+                    return ActionSubtypeDto.Sec3;
+                case ActionSubtype.Sec5:
+                    return ActionSubtypeDto.Sec5;
+                case ActionSubtype.Sec8:
+                    return ActionSubtypeDto.Sec8;
+                case ActionSubtype.Sec24:
+                    return ActionSubtypeDto.Sec24;
+                case ActionSubtype.Shooting:
+                    return ActionSubtypeDto.Shooting;
+                case ActionSubtype.NonShooting:
+                    return ActionSubtypeDto.NonShooting;
+                case ActionSubtype.Technical:
+                    return ActionSubtypeDto.Technical;
                 case ActionSubtype.Unsportsmanlike:
                     return ActionSubtypeDto.Unsportsmanlike;
-                case ActionSubtype.WithWarning:
-                    return ActionSubtypeDto.WithWarning;
-                case ActionSubtype.WithoutWarning:
-                    return ActionSubtypeDto.WithoutWarning;
-                case ActionSubtype.Ejected:
-                    return ActionSubtypeDto.Ejected;
+                case ActionSubtype.UnsportsmanlikeShooting:
+                    return ActionSubtypeDto.UnsportsmanlikeShooting;
+                case ActionSubtype.Disqualifying:
+                    return ActionSubtypeDto.Disqualifying;
+                case ActionSubtype.DisqualifyingShooting:
+                    return ActionSubtypeDto.DisqualifyingShooting;
                 case ActionSubtype.BenchTechnical:
                     return ActionSubtypeDto.BenchTechnical;
-                case ActionSubtype.BenchUnsportsmanlike:
-                    return ActionSubtypeDto.BenchUnsportsmanlike;
-                case ActionSubtype.BloodIssue:
-                    return ActionSubtypeDto.BloodIssue;
-                case ActionSubtype.Expulsion:
-                    return ActionSubtypeDto.Expulsion;
-                case ActionSubtype.Flagrant:
-                    return ActionSubtypeDto.Flagrant;
-                case ActionSubtype.Injury:
-                    return ActionSubtypeDto.Injury;
-                case ActionSubtype.NotSupportingTheWinningEffortOfATeammate:
-                    return ActionSubtypeDto.NotSupportingTheWinningEffortOfATeammate;
-                case ActionSubtype.WithPlay:
-                    return ActionSubtypeDto.WithPlay;
-                case ActionSubtype.WithoutPlay:
-                    return ActionSubtypeDto.WithoutPlay;
+                case ActionSubtype.CoachTechnical:
+                    return ActionSubtypeDto.CoachTechnical;
+                case ActionSubtype.CoachDisqualifying:
+                    return ActionSubtypeDto.CoachDisqualifying;
+                case ActionSubtype.StartPeriod:
+                    return ActionSubtypeDto.StartPeriod;
+                case ActionSubtype.Won:
+                    return ActionSubtypeDto.Won;
+                case ActionSubtype.Lost:
+                    return ActionSubtypeDto.Lost;
+                case ActionSubtype.HeldBall:
+                    return ActionSubtypeDto.HeldBall;
+                case ActionSubtype.LodgedBall:
+                    return ActionSubtypeDto.LodgedBall;
+                case ActionSubtype.ContestedRebound:
+                    return ActionSubtypeDto.ContestedRebound;
+                case ActionSubtype.OutOfBoundsRebound:
+                    return ActionSubtypeDto.OutOfBoundsRebound;
+                case ActionSubtype.OutOfBoundsLooseBall:
+                    return ActionSubtypeDto.OutOfBoundsLooseBall;
+                case ActionSubtype.In:
+                    return ActionSubtypeDto.In;
+                case ActionSubtype.Out:
+                    return ActionSubtypeDto.Out;
+                case ActionSubtype.Full:
+                    return ActionSubtypeDto.Full;
+                case ActionSubtype.Short:
+                    return ActionSubtypeDto.Short;
+                case ActionSubtype.Officials:
+                    return ActionSubtypeDto.Officials;
+                case ActionSubtype.Commercial:
+                    return ActionSubtypeDto.Commercial;
+                case ActionSubtype.Other:
+                    return ActionSubtypeDto.Other;
             }
 
             // Reached for any value without a case, including undefined numeric values cast into
@@ -149,41 +151,41 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         }
 
         /// <summary>
-        /// Name-for-name mapping of court areas. Unknown is an explicit case, so only values
+        /// Name-for-name mapping of court areas. Undefined is an explicit case, so only values
         /// outside the listed members reach the exception.
         /// </summary>
         private static CourtAreaDto ToDto(CourtArea model)
         {
             switch (model)
             {
-                case CourtArea.Unknown:
-                    return CourtAreaDto.Unknown;
-                case CourtArea.Located:
-                    return CourtAreaDto.Located;
-                case CourtArea.FrontCourt:
-                    return CourtAreaDto.FrontCourt;
-                case CourtArea.Inbounds:
-                    return CourtAreaDto.Inbounds;
-                case CourtArea.RightCorner:
-                    return CourtAreaDto.RightCorner;
-                case CourtArea.LeftCorner:
-                    return CourtAreaDto.LeftCorner;
-                case CourtArea.Paint:
-                    return CourtAreaDto.Paint;
-                case CourtArea.RightWing:
-                    return CourtAreaDto.RightWing;
-                case CourtArea.LeftWing:
-                    return CourtAreaDto.LeftWing;
-                case CourtArea.RightTop:
-                    return CourtAreaDto.RightTop;
-                case CourtArea.LeftTop:
-                    return CourtAreaDto.LeftTop;
-                case CourtArea.Top:
-                    return CourtAreaDto.Top;
-                case CourtArea.Timeout:
-                    return CourtAreaDto.Timeout;
-                case CourtArea.OutOfBounds:
-                    return CourtAreaDto.OutOfBounds;
+                case CourtArea.Undefined:
+                    return CourtAreaDto.Undefined;
+                case CourtArea.UnderBasket:
+                    return CourtAreaDto.UnderBasket;
+                case CourtArea.InThePaint:
+                    return CourtAreaDto.InThePaint;
+                case CourtArea.InsideRightWing:
+                    return CourtAreaDto.InsideRightWing;
+                case CourtArea.InsideRight:
+                    return CourtAreaDto.InsideRight;
+                case CourtArea.InsideCenter:
+                    return CourtAreaDto.InsideCenter;
+                case CourtArea.InsideLeft:
+                    return CourtAreaDto.InsideLeft;
+                case CourtArea.InsideLeftWing:
+                    return CourtAreaDto.InsideLeftWing;
+                case CourtArea.OutsideRightWing:
+                    return CourtAreaDto.OutsideRightWing;
+                case CourtArea.OutsideRight:
+                    return CourtAreaDto.OutsideRight;
+                case CourtArea.OutsideCenter:
+                    return CourtAreaDto.OutsideCenter;
+                case CourtArea.OutsideLeft:
+                    return CourtAreaDto.OutsideLeft;
+                case CourtArea.OutsideLeftWing:
+                    return CourtAreaDto.OutsideLeftWing;
+                case CourtArea.BackCourt:
+                    return CourtAreaDto.BackCourt;
             }
 
             // Any court area with no case here, including a newly added member, makes the whole
@@ -200,22 +202,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (model)
             {
-                case GameActionFlag.None:
-                    return GameActionFlagDto.None;
-                case GameActionFlag.Scoring:
-                    return GameActionFlagDto.Scoring;
-                case GameActionFlag.NonScoring:
-                    return GameActionFlagDto.NonScoring;
-                case GameActionFlag.HalftimeScore:
-                    return GameActionFlagDto.HalftimeScore;
-                case GameActionFlag.PreventScoreReset:
-                    return GameActionFlagDto.PreventScoreReset;
-                case GameActionFlag.TeamScoringAttributed:
-                    return GameActionFlagDto.TeamScoringAttributed;
-                case GameActionFlag.TeamScoringNotAttributed:
-                    return GameActionFlagDto.TeamScoringNotAttributed;
-                case GameActionFlag.Retroactive:
-                    return GameActionFlagDto.Retroactive;
+                case GameActionFlag.User:
+                    return GameActionFlagDto.User;
+                case GameActionFlag.PlayerNotOnCourt:
+                    return GameActionFlagDto.PlayerNotOnCourt;
+                case GameActionFlag.MissingRebound:
+                    return GameActionFlagDto.MissingRebound;
+                case GameActionFlag.InvalidFreeThrowTeam:
+                    return GameActionFlagDto.InvalidFreeThrowTeam;
+                case GameActionFlag.FreeThrowNotLinkedToFoul:
+                    return GameActionFlagDto.FreeThrowNotLinkedToFoul;
+                case GameActionFlag.PlayerAlreadyOnCourt:
+                    return GameActionFlagDto.PlayerAlreadyOnCourt;
+                case GameActionFlag.RegisteredAheadGameClock:
+                    return GameActionFlagDto.RegisteredAheadGameClock;
+                case GameActionFlag.InvalidBallPossessionForGivenAction:
+                    return GameActionFlagDto.InvalidBallPossessionForGivenAction;
             }
 
             // Also reached by combined flag values, because the switch compares the whole value.
@@ -223,215 +225,216 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         }
 
         /// <summary>
-        /// Name-for-name mapping of interruption reasons. Other is a regular case, not a fallback,
-        /// so unlisted values still throw.
+        /// Name-for-name mapping of interruption reasons. Unspecified is a regular case, not a
+        /// fallback, so unlisted values still throw.
         /// </summary>
         private static MatchInterruptionReasonDto ToDto(MatchInterruptionReason model)
         {
             switch (model)
             {
-                case MatchInterruptionReason.Other:
-                    return MatchInterruptionReasonDto.Other;
-                case MatchInterruptionReason.CleaningTheSurface:
-                    return MatchInterruptionReasonDto.CleaningTheSurface;
-                case MatchInterruptionReason.Administration:
-                    return MatchInterruptionReasonDto.Administration;
-                case MatchInterruptionReason.BrokenBackboard:
-                    return MatchInterruptionReasonDto.BrokenBackboard;
-                case MatchInterruptionReason.ProblemWithTheSupportSystem:
-                    return MatchInterruptionReasonDto.ProblemWithTheSupportSystem;
-                case MatchInterruptionReason.ProblemWithLighting:
-                    return MatchInterruptionReasonDto.ProblemWithLighting;
+                case MatchInterruptionReason.Unspecified:
+                    return MatchInterruptionReasonDto.Unspecified;
+                case MatchInterruptionReason.Equipment:
+                    return MatchInterruptionReasonDto.Equipment;
+                case MatchInterruptionReason.Venue:
+                    return MatchInterruptionReasonDto.Venue;
+                case MatchInterruptionReason.Weather:
+                    return MatchInterruptionReasonDto.Weather;
+                case MatchInterruptionReason.Spectator:
+                    return MatchInterruptionReasonDto.Spectator;
+                case MatchInterruptionReason.Medical:
+                    return MatchInterruptionReasonDto.Medical;
             }
 
             throw new NotSupportedException($"Specified {nameof(MatchInterruptionReason)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Name-for-name mapping of start delay reasons. As with interruptions, Other does not
+        /// Name-for-name mapping of start delay reasons. As with interruptions, Unspecified does not
         /// catch unlisted values.
         /// </summary>
         private static MatchStartDelayReasonDto ToDto(MatchStartDelayReason model)
         {
             switch (model)
             {
-                case MatchStartDelayReason.Other:
-                    return MatchStartDelayReasonDto.Other;
-                case MatchStartDelayReason.TeamNotPresent:
-                    return MatchStartDelayReasonDto.TeamNotPresent;
-                case MatchStartDelayReason.Administration:
-                    return MatchStartDelayReasonDto.Administration;
-                case MatchStartDelayReason.ProtestBySpectators:
-                    return MatchStartDelayReasonDto.ProtestBySpectators;
+                case MatchStartDelayReason.Unspecified:
+                    return MatchStartDelayReasonDto.Unspecified;
+                case MatchStartDelayReason.PreviousGame:
+                    return MatchStartDelayReasonDto.PreviousGame;
+                case MatchStartDelayReason.TeamLate:
+                    return MatchStartDelayReasonDto.TeamLate;
+                case MatchStartDelayReason.Early:
+                    return MatchStartDelayReasonDto.Early;
             }
 
             throw new NotSupportedException($"Specified {nameof(MatchStartDelayReason)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Name-for-name mapping of official kinds. AssistantCoach and AssistantCoach2 are separate
+        /// Name-for-name mapping of official kinds. Scorekeeper and AsstScorekeeper are separate
         /// members and must stay separate cases.
         /// </summary>
         private static OfficialTypeDto ToDto(OfficialType model)
         {
             switch (model)
             {
-                case OfficialType.Official:
-                    return OfficialTypeDto.Official;
-                case OfficialType.ScoreKeeper:
-                    return OfficialTypeDto.ScoreKeeper;
-                case OfficialType.AssistantScoreKeeper:
-                    return OfficialTypeDto.AssistantScoreKeeper;
-                case OfficialType.AssistantCoach:
-                    return OfficialTypeDto.AssistantCoach;
-                case OfficialType.AssistantCoach2:
-                    return OfficialTypeDto.AssistantCoach2;
-                case OfficialType.Scorer:
-                    return OfficialTypeDto.Scorer;
-                case OfficialType.Timer:
-                    return OfficialTypeDto.Timer;
+                case OfficialType.Referee:
+                    return OfficialTypeDto.Referee;
+                case OfficialType.Umpire:
+                    return OfficialTypeDto.Umpire;
+                case OfficialType.Commissioner:
+                    return OfficialTypeDto.Commissioner;
+                case OfficialType.Scorekeeper:
+                    return OfficialTypeDto.Scorekeeper;
+                case OfficialType.AsstScorekeeper:
+                    return OfficialTypeDto.AsstScorekeeper;
+                case OfficialType.Timekeeper:
+                    return OfficialTypeDto.Timekeeper;
+                case OfficialType.Operator24:
+                    return OfficialTypeDto.Operator24;
             }
 
             throw new NotSupportedException($"Specified {nameof(OfficialType)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Only Made and NotMade are accepted. Any other value, including the enum's default if
+        /// Only Reliable and Unreliable are accepted. Any other value, including the enum's default if
         /// that is neither, throws.
         /// </summary>
         private static ScoreStatusDto ToDto(ScoreStatus model)
         {
             switch (model)
             {
-                case ScoreStatus.Made:
-                    return ScoreStatusDto.Made;
-                case ScoreStatus.NotMade:
-                    return ScoreStatusDto.NotMade;
+                case ScoreStatus.Reliable:
+                    return ScoreStatusDto.Reliable;
+                case ScoreStatus.Unreliable:
+                    return ScoreStatusDto.Unreliable;
             }
 
             throw new NotSupportedException($"Specified {nameof(ScoreStatus)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Only One and Two are accepted. Any other ScoringPoints value makes translation throw
+        /// Only Two and Three are accepted. Any other ScoringPoints value makes translation throw
         /// rather than pass through a point count.
         /// </summary>
         private static ScoringPointsDto ToDto(ScoringPoints model)
         {
             switch (model)
             {
-                case ScoringPoints.One:
-                    return ScoringPointsDto.One;
                 case ScoringPoints.Two:
                     return ScoringPointsDto.Two;
+                case ScoringPoints.Three:
+                    return ScoringPointsDto.Three;
             }
 
             throw new NotSupportedException($"Specified {nameof(ScoringPoints)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Name-for-name mapping of shot kinds. Unknown is an explicit case, and any unlisted
+        /// Name-for-name mapping of shot kinds. None is an explicit case, and any unlisted
         /// member throws.
         /// </summary>
         private static ShotTypeDto ToDto(ShotType model)
         {
             switch (model)
             {
-                case ShotType.Unknown:
-                    return ShotTypeDto.Unknown;
-                case ShotType.Jumper:
-                    return ShotTypeDto.Jumper;
-                case ShotType.Layup:
-                    return ShotTypeDto.Layup;
-                case ShotType.HookShot:
-                    return ShotTypeDto.HookShot;
-                case ShotType.FadeawayShot:
-                    return ShotTypeDto.FadeawayShot;
-                case ShotType.BankShot:
-                    return ShotTypeDto.BankShot;
-                case ShotType.Alley:
-                    return ShotTypeDto.Alley;
-                case ShotType.JumpHook:
-                    return ShotTypeDto.JumpHook;
-                case ShotType.TipIn:
-                    return ShotTypeDto.TipIn;
-                case ShotType.FlipHook:
-                    return ShotTypeDto.FlipHook;
-                case ShotType.Hook:
-                    return ShotTypeDto.Hook;
+                case ShotType.None:
+                    return ShotTypeDto.None;
                 case ShotType.Dunk:
                     return ShotTypeDto.Dunk;
-                case ShotType.AlleyHook:
-                    return ShotTypeDto.AlleyHook;
-                case ShotType.FloaterShot:
-                    return ShotTypeDto.FloaterShot;
+                case ShotType.Layup:
+                    return ShotTypeDto.Layup;
+                case ShotType.Fadeaway:
+                    return ShotTypeDto.Fadeaway;
+                case ShotType.TipIn:
+                    return ShotTypeDto.TipIn;
+                case ShotType.JumpShot:
+                    return ShotTypeDto.JumpShot;
+                case ShotType.AlleyOop:
+                    return ShotTypeDto.AlleyOop;
+                case ShotType.FloatingJumpShot:
+                    return ShotTypeDto.FloatingJumpShot;
+                case ShotType.FadeawayJumpShot:
+                    return ShotTypeDto.FadeawayJumpShot;
+                case ShotType.TurnaroundJumpShot:
+                    return ShotTypeDto.TurnaroundJumpShot;
+                case ShotType.StepBackJumpShot:
+                    return ShotTypeDto.StepBackJumpShot;
+                case ShotType.PullUpJumpShot:
+                    return ShotTypeDto.PullUpJumpShot;
+                case ShotType.HookShot:
+                    return ShotTypeDto.HookShot;
+                case ShotType.DrivingLayup:
+                    return ShotTypeDto.DrivingLayup;
             }
 
             throw new NotSupportedException($"Specified {nameof(ShotType)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Only PlayerBench and CoachSubstitution are accepted. Every other value throws.
+        /// Only In and Out are accepted. Every other value throws.
         /// </summary>
         private static SubstitutionTypeDto ToDto(SubstitutionType model)
         {
             switch (model)
             {
-                case SubstitutionType.PlayerBench:
-                    return SubstitutionTypeDto.PlayerBench;
-                case SubstitutionType.CoachSubstitution:
-                    return SubstitutionTypeDto.CoachSubstitution;
+                case SubstitutionType.In:
+                    return SubstitutionTypeDto.In;
+                case SubstitutionType.Out:
+                    return SubstitutionTypeDto.Out;
             }
 
             throw new NotSupportedException($"Specified {nameof(SubstitutionType)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// None is a valid result alongside A and B, so events not tied to a team still translate.
+        /// Unspecified is a valid result alongside Team1 and Team2, so events not tied to a team
+        /// still translate.
         /// Values outside these three throw.
         /// </summary>
         private static TeamIdDto ToDto(TeamId model)
         {
             switch (model)
             {
-                case TeamId.None:
-                    return TeamIdDto.None;
-                case TeamId.A:
-                    return TeamIdDto.A;
-                case TeamId.B:
-                    return TeamIdDto.B;
+                case TeamId.Unspecified:
+                    return TeamIdDto.Unspecified;
+                case TeamId.Team1:
+                    return TeamIdDto.Team1;
+                case TeamId.Team2:
+                    return TeamIdDto.Team2;
             }
 
             throw new NotSupportedException($"Specified {nameof(TeamId)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Only Player and Coach are accepted. Any other member kind throws.
+        /// Only Coach and AssistantCoach are accepted. Any other member kind throws.
         /// </summary>
         private static TeamMemberTypeDto ToDto(TeamMemberType model)
         {
             switch (model)
             {
-                case TeamMemberType.Player:
-                    return TeamMemberTypeDto.Player;
                 case TeamMemberType.Coach:
                     return TeamMemberTypeDto.Coach;
+                case TeamMemberType.AssistantCoach:
+                    return TeamMemberTypeDto.AssistantCoach;
             }
 
             throw new NotSupportedException($"Specified {nameof(TeamMemberType)} value is not supported: {model}.");
         }
 
         /// <summary>
-        /// Only the two listed counting styles are accepted. Any other value throws.
+        /// Only the two listed counting styles (Half, Period) are accepted. Any other value throws.
         /// </summary>
         private static TimeoutCountingStyleDto ToDto(TimeoutCountingStyle model)
         {
             switch (model)
             {
-                case TimeoutCountingStyle.Altavel:
-                    return TimeoutCountingStyleDto.Altavel;
-                case TimeoutCountingStyle.Meltania:
-                    return TimeoutCountingStyleDto.Meltania;
+                case TimeoutCountingStyle.Half:
+                    return TimeoutCountingStyleDto.Half;
+                case TimeoutCountingStyle.Period:
+                    return TimeoutCountingStyleDto.Period;
             }
 
             throw new NotSupportedException($"Specified {nameof(TimeoutCountingStyle)} value is not supported: {model}.");

@@ -8,6 +8,7 @@ using QuadeTra.LiveStats.Domain.Events;
 
 using DataContracts = QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using Events        = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {
@@ -24,59 +25,53 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
             // silently reinterpreted as another value.
             switch (dto)
             {
-                case DataContracts.ActionSubtypeDto.UserDefined: return ActionSubtype.UserDefined;
-                case DataContracts.ActionSubtypeDto.Regular: return ActionSubtype.Regular;
-                case DataContracts.ActionSubtypeDto.EndOfFirstQuarter: return ActionSubtype.EndOfFirstQuarter;
-                case DataContracts.ActionSubtypeDto.EndOfSecondQuarter: return ActionSubtype.EndOfSecondQuarter;
-                case DataContracts.ActionSubtypeDto.EndOfThirdQuarter: return ActionSubtype.EndOfThirdQuarter;
-                case DataContracts.ActionSubtypeDto.EndOfFourthQuarter: return ActionSubtype.EndOfFourthQuarter;
-                case DataContracts.ActionSubtypeDto.EndOfFirstExtraPeriod: return ActionSubtype.EndOfFirstExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfSecondExtraPeriod: return ActionSubtype.EndOfSecondExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfThirdExtraPeriod: return ActionSubtype.EndOfThirdExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfFourthExtraPeriod: return ActionSubtype.EndOfFourthExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfFifthExtraPeriod: return ActionSubtype.EndOfFifthExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfSixthExtraPeriod: return ActionSubtype.EndOfSixthExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfSeventhExtraPeriod: return ActionSubtype.EndOfSeventhExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfEighthExtraPeriod: return ActionSubtype.EndOfEighthExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfNinthExtraPeriod: return ActionSubtype.EndOfNinthExtraPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfTenthExtraPeriod: return ActionSubtype.EndOfTenthExtraPeriod;
-                // The shot-distance and free-throw members from here on repeat the names in
-                // ShotType, so a change to one list usually needs the matching case in the
-                // ShotType mapping below.
-                case DataContracts.ActionSubtypeDto.Distance3P: return ActionSubtype.Distance3P;
-                case DataContracts.ActionSubtypeDto.DistanceUpTo3P: return ActionSubtype.DistanceUpTo3P;
-                case DataContracts.ActionSubtypeDto.Distance2P: return ActionSubtype.Distance2P;
-                case DataContracts.ActionSubtypeDto.DistanceUpTo2P: return ActionSubtype.DistanceUpTo2P;
-                case DataContracts.ActionSubtypeDto.Inside2PDistance: return ActionSubtype.Inside2PDistance;
-                case DataContracts.ActionSubtypeDto.Zone2P: return ActionSubtype.Zone2P;
-                case DataContracts.ActionSubtypeDto.NonZone2P: return ActionSubtype.NonZone2P;
-                case DataContracts.ActionSubtypeDto.FreeThrow: return ActionSubtype.FreeThrow;
-                case DataContracts.ActionSubtypeDto.NoShot: return ActionSubtype.NoShot;
-                case DataContracts.ActionSubtypeDto.FirstOfTwoFreeThrows: return ActionSubtype.FirstOfTwoFreeThrows;
-                case DataContracts.ActionSubtypeDto.SecondOfTwoFreeThrows: return ActionSubtype.SecondOfTwoFreeThrows;
-                case DataContracts.ActionSubtypeDto.FirstOfThreeFreeThrows: return ActionSubtype.FirstOfThreeFreeThrows;
-                case DataContracts.ActionSubtypeDto.SecondOfThreeFreeThrows: return ActionSubtype.SecondOfThreeFreeThrows;
-                case DataContracts.ActionSubtypeDto.ThirdOfThreeFreeThrows: return ActionSubtype.ThirdOfThreeFreeThrows;
-                // Regulation, period and half endings are distinct values from the quarter and
-                // extra-period endings above; each maps one to one and none is folded into
-                // another.
-                case DataContracts.ActionSubtypeDto.EndOfRegulation: return ActionSubtype.EndOfRegulation;
-                case DataContracts.ActionSubtypeDto.EndOfFirstPeriod: return ActionSubtype.EndOfFirstPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfSecondPeriod: return ActionSubtype.EndOfSecondPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfThirdPeriod: return ActionSubtype.EndOfThirdPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfFourthPeriod: return ActionSubtype.EndOfFourthPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfFifthPeriod: return ActionSubtype.EndOfFifthPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfSixthPeriod: return ActionSubtype.EndOfSixthPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfSeventhPeriod: return ActionSubtype.EndOfSeventhPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfEighthPeriod: return ActionSubtype.EndOfEighthPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfNinthPeriod: return ActionSubtype.EndOfNinthPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfTenthPeriod: return ActionSubtype.EndOfTenthPeriod;
-                case DataContracts.ActionSubtypeDto.EndOfFirstHalf: return ActionSubtype.EndOfFirstHalf;
-                case DataContracts.ActionSubtypeDto.EndOfSecondHalf: return ActionSubtype.EndOfSecondHalf;
-                case DataContracts.ActionSubtypeDto.Blocked2P: return ActionSubtype.Blocked2P;
-                case DataContracts.ActionSubtypeDto.Blocked3P: return ActionSubtype.Blocked3P;
-                case DataContracts.ActionSubtypeDto.FoulToGive: return ActionSubtype.FoulToGive;
-                case DataContracts.ActionSubtypeDto.EndOfGame: return ActionSubtype.EndOfGame;
+                case DataContracts.ActionSubtypeDto.None: return ActionSubtype.None;
+                case DataContracts.ActionSubtypeDto.Dunk: return ActionSubtype.Dunk;
+                case DataContracts.ActionSubtypeDto.Layup: return ActionSubtype.Layup;
+                case DataContracts.ActionSubtypeDto.Fadeaway: return ActionSubtype.Fadeaway;
+                case DataContracts.ActionSubtypeDto.Tipin: return ActionSubtype.Tipin;
+                case DataContracts.ActionSubtypeDto.Jumpshot: return ActionSubtype.Jumpshot;
+                case DataContracts.ActionSubtypeDto.Alleyoop: return ActionSubtype.Alleyoop;
+                case DataContracts.ActionSubtypeDto.OffensiveGoalTending: return ActionSubtype.OffensiveGoalTending;
+                case DataContracts.ActionSubtypeDto.BallHandling: return ActionSubtype.BallHandling;
+                case DataContracts.ActionSubtypeDto.BadPass: return ActionSubtype.BadPass;
+                case DataContracts.ActionSubtypeDto.OverAndBack: return ActionSubtype.OverAndBack;
+                case DataContracts.ActionSubtypeDto.BackCourt: return ActionSubtype.BackCourt;
+                case DataContracts.ActionSubtypeDto.DoubleDribble: return ActionSubtype.DoubleDribble;
+                case DataContracts.ActionSubtypeDto.OutofBounds: return ActionSubtype.OutofBounds;
+                case DataContracts.ActionSubtypeDto.Travel: return ActionSubtype.Travel;
+                case DataContracts.ActionSubtypeDto.ShotClock: return ActionSubtype.ShotClock;
+                case DataContracts.ActionSubtypeDto.Defensive: return ActionSubtype.Defensive;
+                case DataContracts.ActionSubtypeDto.Offensive: return ActionSubtype.Offensive;
+                case DataContracts.ActionSubtypeDto.Sec3: return ActionSubtype.Sec3;
+                case DataContracts.ActionSubtypeDto.Sec5: return ActionSubtype.Sec5;
+                case DataContracts.ActionSubtypeDto.Sec8: return ActionSubtype.Sec8;
+                case DataContracts.ActionSubtypeDto.Sec24: return ActionSubtype.Sec24;
+                case DataContracts.ActionSubtypeDto.Shooting: return ActionSubtype.Shooting;
+                case DataContracts.ActionSubtypeDto.NonShooting: return ActionSubtype.NonShooting;
+                case DataContracts.ActionSubtypeDto.Technical: return ActionSubtype.Technical;
+                case DataContracts.ActionSubtypeDto.Unsportsmanlike: return ActionSubtype.Unsportsmanlike;
+                case DataContracts.ActionSubtypeDto.UnsportsmanlikeShooting: return ActionSubtype.UnsportsmanlikeShooting;
+                case DataContracts.ActionSubtypeDto.Disqualifying: return ActionSubtype.Disqualifying;
+                case DataContracts.ActionSubtypeDto.DisqualifyingShooting: return ActionSubtype.DisqualifyingShooting;
+                case DataContracts.ActionSubtypeDto.BenchTechnical: return ActionSubtype.BenchTechnical;
+                case DataContracts.ActionSubtypeDto.CoachTechnical: return ActionSubtype.CoachTechnical;
+                case DataContracts.ActionSubtypeDto.CoachDisqualifying: return ActionSubtype.CoachDisqualifying;
+                case DataContracts.ActionSubtypeDto.StartPeriod: return ActionSubtype.StartPeriod;
+                case DataContracts.ActionSubtypeDto.Won: return ActionSubtype.Won;
+                case DataContracts.ActionSubtypeDto.Lost: return ActionSubtype.Lost;
+                case DataContracts.ActionSubtypeDto.HeldBall: return ActionSubtype.HeldBall;
+                case DataContracts.ActionSubtypeDto.LodgedBall: return ActionSubtype.LodgedBall;
+                case DataContracts.ActionSubtypeDto.ContestedRebound: return ActionSubtype.ContestedRebound;
+                case DataContracts.ActionSubtypeDto.OutOfBoundsRebound: return ActionSubtype.OutOfBoundsRebound;
+                case DataContracts.ActionSubtypeDto.OutOfBoundsLooseBall: return ActionSubtype.OutOfBoundsLooseBall;
+                case DataContracts.ActionSubtypeDto.In: return ActionSubtype.In;
+                case DataContracts.ActionSubtypeDto.Out: return ActionSubtype.Out;
+                case DataContracts.ActionSubtypeDto.Full: return ActionSubtype.Full;
+                case DataContracts.ActionSubtypeDto.Short: return ActionSubtype.Short;
+                case DataContracts.ActionSubtypeDto.Officials: return ActionSubtype.Officials;
+                case DataContracts.ActionSubtypeDto.Commercial: return ActionSubtype.Commercial;
+                case DataContracts.ActionSubtypeDto.Other: return ActionSubtype.Other;
                 // Reached for any numeric value cast into the enum that has no named case,
                 // including 0 when no member uses it; the message carries the raw value so the
                 // rejected input can be identified.
@@ -92,20 +87,20 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (dto)
             {
-                case DataContracts.CourtAreaDto.TopOfKey: return CourtArea.TopOfKey;
-                case DataContracts.CourtAreaDto.LeftElbow: return CourtArea.LeftElbow;
-                case DataContracts.CourtAreaDto.RightElbow: return CourtArea.RightElbow;
-                case DataContracts.CourtAreaDto.LeftLowPost: return CourtArea.LeftLowPost;
-                case DataContracts.CourtAreaDto.RightLowPost: return CourtArea.RightLowPost;
-                case DataContracts.CourtAreaDto.LeftWing: return CourtArea.LeftWing;
-                case DataContracts.CourtAreaDto.RightWing: return CourtArea.RightWing;
-                case DataContracts.CourtAreaDto.LeftCorner: return CourtArea.LeftCorner;
-                case DataContracts.CourtAreaDto.RightCorner: return CourtArea.RightCorner;
-                case DataContracts.CourtAreaDto.BelowBasket: return CourtArea.BelowBasket;
-                case DataContracts.CourtAreaDto.LeftPaint: return CourtArea.LeftPaint;
-                case DataContracts.CourtAreaDto.RightPaint: return CourtArea.RightPaint;
-                case DataContracts.CourtAreaDto.TwoPointersFromKey: return CourtArea.TwoPointersFromKey;
-                case DataContracts.CourtAreaDto.ThreePointersFromKey: return CourtArea.ThreePointersFromKey;
+                case DataContracts.CourtAreaDto.Undefined: return CourtArea.Undefined;
+                case DataContracts.CourtAreaDto.UnderBasket: return CourtArea.UnderBasket;
+                case DataContracts.CourtAreaDto.InThePaint: return CourtArea.InThePaint;
+                case DataContracts.CourtAreaDto.InsideRightWing: return CourtArea.InsideRightWing;
+                case DataContracts.CourtAreaDto.InsideRight: return CourtArea.InsideRight;
+                case DataContracts.CourtAreaDto.InsideCenter: return CourtArea.InsideCenter;
+                case DataContracts.CourtAreaDto.InsideLeft: return CourtArea.InsideLeft;
+                case DataContracts.CourtAreaDto.InsideLeftWing: return CourtArea.InsideLeftWing;
+                case DataContracts.CourtAreaDto.OutsideRightWing: return CourtArea.OutsideRightWing;
+                case DataContracts.CourtAreaDto.OutsideRight: return CourtArea.OutsideRight;
+                case DataContracts.CourtAreaDto.OutsideCenter: return CourtArea.OutsideCenter;
+                case DataContracts.CourtAreaDto.OutsideLeft: return CourtArea.OutsideLeft;
+                case DataContracts.CourtAreaDto.OutsideLeftWing: return CourtArea.OutsideLeftWing;
+                case DataContracts.CourtAreaDto.BackCourt: return CourtArea.BackCourt;
                 // Same rejection rule as every enumeration here: unknown values raise
                 // NotSupportedException instead of defaulting to a nearby area.
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.CourtAreaDto)} value is not supported: {dto}.");
@@ -120,32 +115,32 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (dto)
             {
-                case DataContracts.GameActionFlagDto.Regular: return GameActionFlag.Regular;
-                case DataContracts.GameActionFlagDto.Void: return GameActionFlag.Void;
-                case DataContracts.GameActionFlagDto.Duplicate: return GameActionFlag.Duplicate;
-                case DataContracts.GameActionFlagDto.Error: return GameActionFlag.Error;
-                case DataContracts.GameActionFlagDto.OvertimeCarriedOver: return GameActionFlag.OvertimeCarriedOver;
-                case DataContracts.GameActionFlagDto.Mirrored: return GameActionFlag.Mirrored;
-                case DataContracts.GameActionFlagDto.ScoreOverride: return GameActionFlag.ScoreOverride;
-                case DataContracts.GameActionFlagDto.KeyEvent: return GameActionFlag.KeyEvent;
+                case DataContracts.GameActionFlagDto.User: return GameActionFlag.User;
+                case DataContracts.GameActionFlagDto.PlayerNotOnCourt: return GameActionFlag.PlayerNotOnCourt;
+                case DataContracts.GameActionFlagDto.MissingRebound: return GameActionFlag.MissingRebound;
+                case DataContracts.GameActionFlagDto.InvalidFreeThrowTeam: return GameActionFlag.InvalidFreeThrowTeam;
+                case DataContracts.GameActionFlagDto.FreeThrowNotLinkedToFoul: return GameActionFlag.FreeThrowNotLinkedToFoul;
+                case DataContracts.GameActionFlagDto.PlayerAlreadyOnCourt: return GameActionFlag.PlayerAlreadyOnCourt;
+                case DataContracts.GameActionFlagDto.RegisteredAheadGameClock: return GameActionFlag.RegisteredAheadGameClock;
+                case DataContracts.GameActionFlagDto.InvalidBallPossessionForGivenAction: return GameActionFlag.InvalidBallPossessionForGivenAction;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.GameActionFlagDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// Other is an ordinary named case, not a catch-all; values outside the listed reasons
+        /// Unspecified is an ordinary named case, not a catch-all; values outside the listed reasons
         /// still fall through to the exception.
         /// </summary>
         private static MatchInterruptionReason ToModel(DataContracts.MatchInterruptionReasonDto dto)
         {
             switch (dto)
             {
-                case DataContracts.MatchInterruptionReasonDto.CongestedCrowd: return MatchInterruptionReason.CongestedCrowd;
-                case DataContracts.MatchInterruptionReasonDto.EmergencyConditions: return MatchInterruptionReason.EmergencyConditions;
-                case DataContracts.MatchInterruptionReasonDto.LightingDifficulty: return MatchInterruptionReason.LightingDifficulty;
-                case DataContracts.MatchInterruptionReasonDto.PlayersProtests: return MatchInterruptionReason.PlayersProtests;
-                case DataContracts.MatchInterruptionReasonDto.Search: return MatchInterruptionReason.Search;
-                case DataContracts.MatchInterruptionReasonDto.Other: return MatchInterruptionReason.Other;
+                case DataContracts.MatchInterruptionReasonDto.Unspecified: return MatchInterruptionReason.Unspecified;
+                case DataContracts.MatchInterruptionReasonDto.Equipment: return MatchInterruptionReason.Equipment;
+                case DataContracts.MatchInterruptionReasonDto.Venue: return MatchInterruptionReason.Venue;
+                case DataContracts.MatchInterruptionReasonDto.Weather: return MatchInterruptionReason.Weather;
+                case DataContracts.MatchInterruptionReasonDto.Spectator: return MatchInterruptionReason.Spectator;
+                case DataContracts.MatchInterruptionReasonDto.Medical: return MatchInterruptionReason.Medical;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.MatchInterruptionReasonDto)} value is not supported: {dto}.");
             }
         }
@@ -158,10 +153,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (dto)
             {
-                case DataContracts.MatchStartDelayReasonDto.EmergencyConditions: return MatchStartDelayReason.EmergencyConditions;
-                case DataContracts.MatchStartDelayReasonDto.PlayersProtests: return MatchStartDelayReason.PlayersProtests;
-                case DataContracts.MatchStartDelayReasonDto.LackOfSecurity: return MatchStartDelayReason.LackOfSecurity;
-                case DataContracts.MatchStartDelayReasonDto.Other: return MatchStartDelayReason.Other;
+                case DataContracts.MatchStartDelayReasonDto.Unspecified: return MatchStartDelayReason.Unspecified;
+                case DataContracts.MatchStartDelayReasonDto.PreviousGame: return MatchStartDelayReason.PreviousGame;
+                case DataContracts.MatchStartDelayReasonDto.TeamLate: return MatchStartDelayReason.TeamLate;
+                case DataContracts.MatchStartDelayReasonDto.Early: return MatchStartDelayReason.Early;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.MatchStartDelayReasonDto)} value is not supported: {dto}.");
             }
         }
@@ -174,106 +169,106 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
             switch (dto)
             {
                 case DataContracts.OfficialTypeDto.Referee: return OfficialType.Referee;
-                case DataContracts.OfficialTypeDto.AssistantReferee1: return OfficialType.AssistantReferee1;
-                case DataContracts.OfficialTypeDto.AssistantReferee2: return OfficialType.AssistantReferee2;
-                case DataContracts.OfficialTypeDto.Reserve: return OfficialType.Reserve;
-                case DataContracts.OfficialTypeDto.CommissionerOffice: return OfficialType.CommissionerOffice;
-                case DataContracts.OfficialTypeDto.GameManager: return OfficialType.GameManager;
-                case DataContracts.OfficialTypeDto.Supervisor: return OfficialType.Supervisor;
+                case DataContracts.OfficialTypeDto.Umpire: return OfficialType.Umpire;
+                case DataContracts.OfficialTypeDto.Commissioner: return OfficialType.Commissioner;
+                case DataContracts.OfficialTypeDto.Scorekeeper: return OfficialType.Scorekeeper;
+                case DataContracts.OfficialTypeDto.AsstScorekeeper: return OfficialType.AsstScorekeeper;
+                case DataContracts.OfficialTypeDto.Timekeeper: return OfficialType.Timekeeper;
+                case DataContracts.OfficialTypeDto.Operator24: return OfficialType.Operator24;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.OfficialTypeDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// ZeroPointsScored is kept as its own status rather than being derived from a score, so it
+        /// Unreliable is kept as its own status rather than being derived from a score, so it
         /// must survive translation unchanged.
         /// </summary>
         private static ScoreStatus ToModel(DataContracts.ScoreStatusDto dto)
         {
             switch (dto)
             {
-                case DataContracts.ScoreStatusDto.Normal: return ScoreStatus.Normal;
-                case DataContracts.ScoreStatusDto.ZeroPointsScored: return ScoreStatus.ZeroPointsScored;
+                case DataContracts.ScoreStatusDto.Reliable: return ScoreStatus.Reliable;
+                case DataContracts.ScoreStatusDto.Unreliable: return ScoreStatus.Unreliable;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.ScoreStatusDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// Distinguishes regular from technical scoring; anything else is rejected.
+        /// Distinguishes two-point from three-point scoring; anything else is rejected.
         /// </summary>
         private static ScoringPoints ToModel(DataContracts.ScoringPointsDto dto)
         {
             switch (dto)
             {
-                case DataContracts.ScoringPointsDto.Regular: return ScoringPoints.Regular;
-                case DataContracts.ScoringPointsDto.Technical: return ScoringPoints.Technical;
+                case DataContracts.ScoringPointsDto.Two: return ScoringPoints.Two;
+                case DataContracts.ScoringPointsDto.Three: return ScoringPoints.Three;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.ScoringPointsDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// Covers only the shot members of the subtype list; period-ending and other subtypes have
-        /// no ShotType counterpart and throw here.
+        /// Shot kinds map by name; ShotType carries more jump-shot kinds than the shot members of
+        /// the subtype list, and an unlisted value throws here.
         /// </summary>
         private static ShotType ToModel(DataContracts.ShotTypeDto dto)
         {
             switch (dto)
             {
-                case DataContracts.ShotTypeDto.Distance3P: return ShotType.Distance3P;
-                case DataContracts.ShotTypeDto.DistanceUpTo3P: return ShotType.DistanceUpTo3P;
-                case DataContracts.ShotTypeDto.Distance2P: return ShotType.Distance2P;
-                case DataContracts.ShotTypeDto.DistanceUpTo2P: return ShotType.DistanceUpTo2P;
-                case DataContracts.ShotTypeDto.Inside2PDistance: return ShotType.Inside2PDistance;
-                case DataContracts.ShotTypeDto.Zone2P: return ShotType.Zone2P;
-                case DataContracts.ShotTypeDto.NonZone2P: return ShotType.NonZone2P;
-                case DataContracts.ShotTypeDto.FreeThrow: return ShotType.FreeThrow;
-                case DataContracts.ShotTypeDto.NoShot: return ShotType.NoShot;
-                case DataContracts.ShotTypeDto.FirstOfTwoFreeThrows: return ShotType.FirstOfTwoFreeThrows;
-                case DataContracts.ShotTypeDto.SecondOfTwoFreeThrows: return ShotType.SecondOfTwoFreeThrows;
-                case DataContracts.ShotTypeDto.FirstOfThreeFreeThrows: return ShotType.FirstOfThreeFreeThrows;
-                case DataContracts.ShotTypeDto.SecondOfThreeFreeThrows: return ShotType.SecondOfThreeFreeThrows;
-                case DataContracts.ShotTypeDto.ThirdOfThreeFreeThrows: return ShotType.ThirdOfThreeFreeThrows;
+                case DataContracts.ShotTypeDto.None: return ShotType.None;
+                case DataContracts.ShotTypeDto.Dunk: return ShotType.Dunk;
+                case DataContracts.ShotTypeDto.Layup: return ShotType.Layup;
+                case DataContracts.ShotTypeDto.Fadeaway: return ShotType.Fadeaway;
+                case DataContracts.ShotTypeDto.TipIn: return ShotType.TipIn;
+                case DataContracts.ShotTypeDto.JumpShot: return ShotType.JumpShot;
+                case DataContracts.ShotTypeDto.AlleyOop: return ShotType.AlleyOop;
+                case DataContracts.ShotTypeDto.FloatingJumpShot: return ShotType.FloatingJumpShot;
+                case DataContracts.ShotTypeDto.FadeawayJumpShot: return ShotType.FadeawayJumpShot;
+                case DataContracts.ShotTypeDto.TurnaroundJumpShot: return ShotType.TurnaroundJumpShot;
+                case DataContracts.ShotTypeDto.StepBackJumpShot: return ShotType.StepBackJumpShot;
+                case DataContracts.ShotTypeDto.PullUpJumpShot: return ShotType.PullUpJumpShot;
+                case DataContracts.ShotTypeDto.HookShot: return ShotType.HookShot;
+                case DataContracts.ShotTypeDto.DrivingLayup: return ShotType.DrivingLayup;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.ShotTypeDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// Only regular and injury substitutions are accepted.
+        /// Only In and Out substitutions are accepted.
         /// </summary>
         private static SubstitutionType ToModel(DataContracts.SubstitutionTypeDto dto)
         {
             switch (dto)
             {
-                case DataContracts.SubstitutionTypeDto.Regular: return SubstitutionType.Regular;
-                case DataContracts.SubstitutionTypeDto.Injury: return SubstitutionType.Injury;
+                case DataContracts.SubstitutionTypeDto.In: return SubstitutionType.In;
+                case DataContracts.SubstitutionTypeDto.Out: return SubstitutionType.Out;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.SubstitutionTypeDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// Both is a valid target alongside the two teams, so callers must not assume the result
-        /// always names a single team.
+        /// Unspecified is a valid target alongside the two teams, so callers must not assume the
+        /// result always names a team.
         /// </summary>
         private static TeamId ToModel(DataContracts.TeamIdDto dto)
         {
             switch (dto)
             {
-                case DataContracts.TeamIdDto.TeamA: return TeamId.TeamA;
-                case DataContracts.TeamIdDto.TeamB: return TeamId.TeamB;
-                case DataContracts.TeamIdDto.Both: return TeamId.Both;
+                case DataContracts.TeamIdDto.Unspecified: return TeamId.Unspecified;
+                case DataContracts.TeamIdDto.Team1: return TeamId.Team1;
+                case DataContracts.TeamIdDto.Team2: return TeamId.Team2;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.TeamIdDto)} value is not supported: {dto}.");
             }
         }
 
         /// <summary>
-        /// Distinguishes players from coaches; other team roles are rejected.
+        /// Distinguishes coaches from assistant coaches; other team roles are rejected.
         /// </summary>
         private static TeamMemberType ToModel(DataContracts.TeamMemberTypeDto dto)
         {
             switch (dto)
             {
-                case DataContracts.TeamMemberTypeDto.Player: return TeamMemberType.Player;
                 case DataContracts.TeamMemberTypeDto.Coach: return TeamMemberType.Coach;
+                case DataContracts.TeamMemberTypeDto.AssistantCoach: return TeamMemberType.AssistantCoach;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.TeamMemberTypeDto)} value is not supported: {dto}.");
             }
         }
@@ -285,8 +280,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (dto)
             {
-                case DataContracts.TimeoutCountingStyleDto.TimeoutCounting: return TimeoutCountingStyle.TimeoutCounting;
-                case DataContracts.TimeoutCountingStyleDto.TimeoutCountingTimeOut30: return TimeoutCountingStyle.TimeoutCountingTimeOut30;
+                case DataContracts.TimeoutCountingStyleDto.Half: return TimeoutCountingStyle.Half;
+                case DataContracts.TimeoutCountingStyleDto.Period: return TimeoutCountingStyle.Period;
                 default: throw new System.NotSupportedException($"Specified {nameof(DataContracts.TimeoutCountingStyleDto)} value is not supported: {dto}.");
             }
         }
@@ -346,9 +341,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
             // unlisted value throws instead of sending a guessed position.
             switch (model)
             {
-                case Location.Top: return Events.LocationDto.Top;
-                case Location.Middle: return Events.LocationDto.Middle;
-                case Location.Bottom: return Events.LocationDto.Bottom;
+                case Location.Undefined: return Events.LocationDto.Undefined;
+                case Location.Left: return Events.LocationDto.Left;
+                case Location.Right: return Events.LocationDto.Right;
                 // The message names the model enum, not the contract one, because the rejected
                 // input here is the model value.
                 default: throw new System.NotSupportedException($"Specified {nameof(Location)} value is not supported: {model}.");
@@ -356,15 +351,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         }
 
         /// <summary>
-        /// Only First and Second exist; any other cast value is rejected before it reaches the
+        /// Only Before and After exist; any other cast value is rejected before it reaches the
         /// wire.
         /// </summary>
         private static Events.RelativeOrderDto ToDto(RelativeOrder model)
         {
             switch (model)
             {
-                case RelativeOrder.First: return Events.RelativeOrderDto.First;
-                case RelativeOrder.Second: return Events.RelativeOrderDto.Second;
+                case RelativeOrder.Before: return Events.RelativeOrderDto.Before;
+                case RelativeOrder.After: return Events.RelativeOrderDto.After;
                 // Throws NotSupportedException so that an unmapped order fails the translation
                 // instead of producing a default contract value.
                 default: throw new System.NotSupportedException($"Specified {nameof(RelativeOrder)} value is not supported: {model}.");

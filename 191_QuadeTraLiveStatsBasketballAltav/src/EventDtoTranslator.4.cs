@@ -9,13 +9,14 @@ using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
 using StatisticianInfoDto = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.StatisticianInfoDto;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {
     public partial class EventDtoTranslator : TwoWayTranslatorBase<Event, EventDto>
     {
         /// <summary>
-        /// Maps the statistician role enum one to one; any value other than Main or Assistant,
+        /// Maps the statistician role enum one to one; any value other than Opertator or Caller,
         /// including a numeric cast with no named member, throws rather than falling back to a
         /// default.
         /// </summary>
@@ -23,10 +24,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (model)
             {
-                case StatisticianRole.Main:
-                    return StatisticianRoleDto.Main;
-                case StatisticianRole.Assistant:
-                    return StatisticianRoleDto.Assistant;
+                case StatisticianRole.Opertator:
+                    return StatisticianRoleDto.Opertator;
+                case StatisticianRole.Caller:
+                    return StatisticianRoleDto.Caller;
             }
             // Reached only when no case matched, so adding a new StatisticianRole member without a
             // case here makes every event carrying it fail to translate.

@@ -6,6 +6,7 @@ using dataContract = QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using dataContractEvents = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using domain = QuadeTra.LiveStats.Basketball.Altavel.Domain;
 using domainEvents = QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {

@@ -1,33 +1,15 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.ActualShotClockStateEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Baskets;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Fouls;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.GameClockStateEvents;
 
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.GameStates;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.GameStatistics;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.JumpBalls;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.MatchStateControl;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PlayerEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.ScoringRunnerEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Teams;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.GameStates;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.ActualShotClockStateEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Baskets;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Fouls;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.GameClockStateEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.GameStates;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.GameStatistics;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.JumpBalls;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.MatchStateControl;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.PlayerEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.ScoringRunnerEvents;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Teams;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.GameStates;
 using QuadeTra.LiveStats.Core.Translators;
 using JetBrains.Annotations;
-using MoreLinq;
+using QuadeTra.LiveStats.Core.Util.ExtensionMethods;
 
 using DomainEvents = QuadeTra.LiveStats.Domain.Events;
 using DtoEvents = QuadeTra.LiveStats.DataContracts.Events;
@@ -39,12 +21,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
     /// <summary>
     ///     Used for constructing and deconstructing objects of the <see cref="EventDto" /> tree.
     /// </summary>
-    public partial class EventDtoTranslator : TwoWayTranslatorBase<DomainEvents.Event, DtoEvents.EventDto>
+    public partial class EventDtoTranslator : TwoWayTranslatorBase<DtoEvents.Event, DtoEvents.EventDto>
     {
         /// <summary>
         /// Null input gives null. Otherwise the DTO fields go to the constructor in its parameter
         /// order. SequenceNo is assigned in the initializer because it is not a constructor
-        /// parameter. Pipe runs SetEventMetadata on the built event and returns it, so the metadata
+        /// parameter. Apply runs SetEventMetadata on the built event and returns it, so the metadata
         /// copy always happens after SequenceNo is set.
         /// </summary>
         [NotNull]
@@ -63,13 +45,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 ToModel(dto.FoulType),
                                 dto.AwardedFreeThrowCount)
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// The constructor arguments are positional, and this one takes Position before GameTime,
         /// unlike the edited foul above. Swapping the two would build the wrong event, or fail to
         /// compile only when the types differ. Null input gives null. SequenceNo is set after
-        /// construction because the constructor does not take it. Pipe then copies the DTO metadata
+        /// construction because the constructor does not take it. Apply then copies the DTO metadata
         /// onto the new event and returns that same event.
         /// </summary>
         [NotNull]
@@ -89,7 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 ToModel(dto.FoulType),
                                 dto.AwardedFreeThrowCount)
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// Only the player id is carried over; the other foul details are untouched by this event.
@@ -106,7 +88,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.GameActionId,
                                 dto.PlayerId)
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// Links a player to an already registered foul through FoulId. The edited variant below
@@ -124,7 +106,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.FoulId,
                                 dto.PlayerId)
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// The argument order here is GameTime, TeamId, FoulType, Location, Offensive. FoulType
@@ -147,7 +129,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 ToModel(dto.Location),
                                 dto.Offensive)
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// Carries only the foul type. Location, team and game time are not part of this event.
@@ -163,7 +145,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.GameActionId,
                                 ToModel(dto.FoulType))
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         #region JumpBalls
 
@@ -185,7 +167,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 
         /// <summary>
         /// Maps the model to the DTO field by field. SequenceNo is copied explicitly because the
-        /// metadata step does not set it. SetEventDtoMetadata runs last, through Pipe, on the
+        /// metadata step does not set it. SetEventDtoMetadata runs last, through Apply, on the
         /// finished DTO, which is then returned. Null model gives null.
         /// </summary>
         [NotNull]
@@ -204,7 +186,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                   Team2PlayerId = model.Team2PlayerId,
                                   WinnerTeamId = ToDto(model.WinnerTeamId)
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// Winner and loser player ids are copied as they are. Only the winner team id goes through
@@ -227,7 +209,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                   JumpBallLostId = model.JumpBallLostId,
                                   WinnerTeamId = ToDto(model.WinnerTeamId)
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// Registration carries only game time besides the common fields. Players and winner come
@@ -247,7 +229,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                   GameActionId = model.GameActionId,
                                   GameTime = ToDto(model.GameTime)
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// Only game time and reason can be edited here. The awarded team and the player request
@@ -268,7 +250,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                   GameTime = ToDto(model.GameTime),
                                   Reason = ToDto(model.Reason)
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// PlayerRequest may be null, and the nested ToDto keeps it null instead of creating an
@@ -291,7 +273,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                   BallAwardedTeamId = ToDto(model.BallAwardedTeamId),
                                   PlayerRequest = ToDto(model.PlayerRequest)
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// This event has no GameActionId, on either side of the translation, so none is copied.
@@ -310,7 +292,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                   Team1PlayerId = model.Team1PlayerId,
                                   Team2PlayerId = model.Team2PlayerId
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// An absent player request becomes a null request rather than an empty one, so an event
@@ -344,7 +326,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.Team2PlayerId,
                                 ToModel(dto.WinnerTeamId))
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// Game time comes before the won and lost ids, matching the constructor's positional
@@ -364,10 +346,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.JumpBallLostId,
                                 ToModel(dto.WinnerTeamId))
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
-        /// Same pattern: construct the event, set SequenceNo, then copy the metadata through Pipe.
+        /// Same pattern: construct the event, set SequenceNo, then copy the metadata through Apply.
         /// </summary>
         [NotNull]
         static JumpBallRegisteredEvent ToModel(
@@ -380,7 +362,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.GameActionId,
                                 ToModel(dto.GameTime))
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// Game time and reason are the only payload fields beyond the common ones.
@@ -397,7 +379,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 ToModel(dto.GameTime),
                                 ToModel(dto.Reason))
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// The nested player request is translated by the overload that accepts null, so a missing
@@ -417,7 +399,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 ToModel(dto.BallAwardedTeamId),
                                 ToModel(dto.PlayerRequest))
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         /// <summary>
         /// There is no GameActionId argument, because the model event does not take one.
@@ -433,7 +415,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
                                 dto.Team1PlayerId,
                                 dto.Team2PlayerId)
                           { SequenceNo = dto.SequenceNo }
-                          .Pipe(w => SetEventMetadata(dto, w));
+                          .Apply(w => SetEventMetadata(dto, w));
 
         #endregion
 
@@ -455,7 +437,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 
                                   UtcEventTime = model.UtcEventTime
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// Same shape as the cancelled match event: no payload beyond the common fields.
@@ -472,7 +454,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 
                                   UtcEventTime = model.UtcEventTime
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         /// <summary>
         /// Same shape again. The DTO and model names use the spelling "Canceled", unlike
@@ -490,7 +472,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 
                                   UtcEventTime = model.UtcEventTime
                           }
-                                .Pipe(w => SetEventDtoMetadata(model, w));
+                                .Apply(w => SetEventDtoMetadata(model, w));
 
         #endregion
     }

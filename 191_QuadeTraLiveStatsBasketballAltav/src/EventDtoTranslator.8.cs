@@ -1,14 +1,12 @@
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.LineUpControl;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.MatchStateControl;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.LineUpControl;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.MatchStateControl;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.PeriodControl;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {
-    public partial class EventDtoTranslator : TwoWayTranslatorBase<QuadeTra.LiveStats.Domain.Events.Event, EventDto>
+    public partial class EventDtoTranslator : TwoWayTranslatorBase<QuadeTra.LiveStats.DataContracts.Events.Event, EventDto>
     {
 #region MatchStateControl
 

@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {

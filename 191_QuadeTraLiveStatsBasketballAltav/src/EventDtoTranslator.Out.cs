@@ -1,14 +1,11 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Actions;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events.Actions;
-using QuadeTra.LiveStats.Domain.Actions;
 using System;
 using System.Linq;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Domain.Events;
-using Event = QuadeTra.LiveStats.Domain.Events.Event;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {
@@ -217,12 +214,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         {
             switch (dto)
             {
-                case LocationDto.FrontCourt:
-                    return Location.FrontCourt;
-                case LocationDto.BackCourt:
-                    return Location.BackCourt;
-                case LocationDto.Both:
-                    return Location.Both;
+                case LocationDto.Undefined:
+                    return Location.Undefined;
+                case LocationDto.Left:
+                    return Location.Left;
+                case LocationDto.Right:
+                    return Location.Right;
                 default:
                     throw new NotSupportedException($"Specified {nameof(LocationDto)} value is not supported: {dto}.");
             }
@@ -246,17 +243,17 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
         }
 
         /// <summary>
-        /// Only Main and Backup are accepted. Any other value throws, so a role added to the dto
+        /// Only Opertator and Caller are accepted. Any other value throws, so a role added to the dto
         /// enum must also be added here.
         /// </summary>
         private static StatisticianRole ToModel(StatisticianRoleDto dto)
         {
             switch (dto)
             {
-                case StatisticianRoleDto.Main:
-                    return StatisticianRole.Main;
-                case StatisticianRoleDto.Backup:
-                    return StatisticianRole.Backup;
+                case StatisticianRoleDto.Opertator:
+                    return StatisticianRole.Opertator;
+                case StatisticianRoleDto.Caller:
+                    return StatisticianRole.Caller;
                 default:
                     throw new NotSupportedException($"Specified {nameof(StatisticianRoleDto)} value is not supported: {dto}.");
             }

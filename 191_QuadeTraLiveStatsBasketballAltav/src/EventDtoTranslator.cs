@@ -1,13 +1,10 @@
-using QuadeTra.LiveStats.Core.Core.Mathematics;
 using QuadeTra.LiveStats.Core.Translators;
 using QuadeTra.LiveStats.DataContracts.Events;
-using QuadeTra.LiveStats.DataContracts.SimpleValueObjects;
 using QuadeTra.LiveStats.Domain.Events;
-using QuadeTra.LiveStats.Domain.Participants;
-using QuadeTra.LiveStats.Domain.SimpleValueObjects;
 
 using C = QuadeTra.LiveStats.Basketball.Altavel.Domain;
 using D = QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
+using Event = QuadeTra.LiveStats.DataContracts.Events.Event;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Translators
 {
