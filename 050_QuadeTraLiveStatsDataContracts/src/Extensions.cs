@@ -35,6 +35,7 @@ namespace QuadeTra.LiveStats.DataContracts
                 LanguageDto.Japanese => "ja-JP",
                 LanguageDto.ChineseTraditional => "zh-Hant",
                 LanguageDto.Thai => "th",
+                LanguageDto.Arabic => "ar",
                 _ => throw new NotSupportedException($"Language {language} is not supported.")
             };
         }

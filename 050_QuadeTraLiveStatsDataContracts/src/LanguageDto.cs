@@ -42,6 +42,8 @@ namespace QuadeTra.LiveStats.DataContracts
         [EnumMember]
         ChineseTraditional,
         [EnumMember]
-        Thai
+        Thai,
+        [EnumMember]
+        Arabic
     }
 }

@@ -6,9 +6,9 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator.Model.Dto;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Properties;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 {
@@ -54,7 +54,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return dto.CompetitionName;
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(dto.CompetitionNameInternational)
@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return dto.Venue;
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(dto.VenueNameInternational) ? dto.VenueNameInternational : dto.Venue;
@@ -92,7 +92,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return dto.Name;
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(dto.NameInternational) ? dto.NameInternational : dto.Name;
@@ -119,7 +119,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return dto.ShortCode;
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(dto.CodeInternational) ? dto.CodeInternational : dto.ShortCode;
@@ -141,7 +141,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return string.Format("{0} {1}", player.Name, player.Surname);
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(player.InternationalSurname)
@@ -161,7 +161,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return string.Format("{0} {1}", official.Name, official.Surname);
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(official.InternationalSurname)
@@ -181,7 +181,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return string.Format("{0} {1}", teamMember.Name, teamMember.Surname);
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(teamMember.InternationalSurname)
@@ -201,7 +201,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           return string.Format("{0} {1}", player.Name, player.Surname);
         case NamesFormat.International:
           return !string.IsNullOrWhiteSpace(player.InternationalSurname)
@@ -221,7 +221,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
       switch (namesFormat)
       {
-        case NamesFormat.Official:
+        case NamesFormat.Local:
           // A missing first name yields just the surname, because AddStringsSeparatedBySpace skips
           // null and empty parts.
           return AddStringsSeparatedBySpace(player.Surname, player.Name.FirstLetter());
@@ -275,9 +275,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
     {
       switch (type)
       {
-        case BoxScoreType.ALTAVEL:
+        case BoxScoreType.Altavel:
           return Resources.ReportTypeAltavelBoxScore;
-        case BoxScoreType.MELTANIA:
+        case BoxScoreType.Standard:
           return Resources.ReportTypeBoxScore;
         case BoxScoreType.Advanced:
           return Resources.ReportTypeAdvancedBoxScore;
@@ -289,9 +289,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
     {
       switch (type)
       {
-        case ReportType.ALTAVELBoxScore:
+        case ReportType.AltavelBoxScore:
           return Resources.ReportTypeAltavelBoxScore;
-        case ReportType.MELTANIABoxScore:
+        case ReportType.StandardBoxScore:
           return Resources.ReportTypeBoxScore;
         case ReportType.AdvancedBoxScore:
           return Resources.ReportTypeAdvancedBoxScore;
@@ -299,9 +299,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
           return Resources.ReportTypePlayByPlay;
         case ReportType.PlayByPlayScoring:
           return Resources.ReportTypePlayByPlayScoring;
-        case ReportType.PlayByPlayShotsQuater:
-          return Resources.PlayByPlayQuater;
-        case ReportType.Scoresheet:
+        case ReportType.QuarterByQuarter:
+          return Resources.ReportTypeQuarterByQuarterScoring;
+        case ReportType.ScoreSheet:
           return Resources.Scoresheet;
         case ReportType.ShotChart:
           return Resources.ShotChart;
@@ -323,8 +323,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
     }
 
     /// <summary>
-    /// A shot needs flipping when team A is past midcourt (X &gt; 50) outside the Center area, or
-    /// short of it inside Center. Team B is the mirror case. X exactly 50 never inverts, and
+    /// A shot needs flipping when team 1 is past midcourt (X &gt; 50) outside the back court, or
+    /// short of it in the back court. Team 2 is the mirror case. X exactly 50 never inverts, and
     /// neither does a shot without a location.
     /// </summary>
     public static bool ShouldInvertCoordinates(this ShotInfo shot)
@@ -334,22 +334,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
         return false;
       }
 
-      if (shot.TeamId == TeamIdDto.TeamA && shot.Location.X > 50 && shot.Location.Area != CourtAreaDto.Center)
+      if (shot.TeamId == TeamIdDto.Team1 && shot.Location.X > 50 && shot.Location.Area != CourtAreaDto.BackCourt)
       {
         return true;
       }
 
-      if (shot.TeamId == TeamIdDto.TeamA && shot.Location.X < 50 && shot.Location.Area == CourtAreaDto.Center)
+      if (shot.TeamId == TeamIdDto.Team1 && shot.Location.X < 50 && shot.Location.Area == CourtAreaDto.BackCourt)
       {
         return true;
       }
 
-      if (shot.TeamId == TeamIdDto.TeamB && shot.Location.X < 50 && shot.Location.Area != CourtAreaDto.Center)
+      if (shot.TeamId == TeamIdDto.Team2 && shot.Location.X < 50 && shot.Location.Area != CourtAreaDto.BackCourt)
       {
         return true;
       }
 
-      if (shot.TeamId == TeamIdDto.TeamB && shot.Location.X > 50 && shot.Location.Area == CourtAreaDto.Center)
+      if (shot.TeamId == TeamIdDto.Team2 && shot.Location.X > 50 && shot.Location.Area == CourtAreaDto.BackCourt)
       {
         return true;
       }
@@ -375,12 +375,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
         return 0;
       }
 
-      if ((locationInfo.Area != CourtAreaDto.Center) && (locationInfo.X <= 50))
+      if ((locationInfo.Area != CourtAreaDto.BackCourt) && (locationInfo.X <= 50))
       {
         return locationInfo.Y;
       }
 
-      if ((locationInfo.Area != CourtAreaDto.Center) && (locationInfo.X > 50))
+      if ((locationInfo.Area != CourtAreaDto.BackCourt) && (locationInfo.X > 50))
       {
         return 100 - locationInfo.Y;
       }
@@ -399,12 +399,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
         return 0;
       }
 
-      if ((locationInfo.Area != CourtAreaDto.Center) && (locationInfo.X <= 50))
+      if ((locationInfo.Area != CourtAreaDto.BackCourt) && (locationInfo.X <= 50))
       {
         return locationInfo.X * 2;
       }
 
-      if ((locationInfo.Area != CourtAreaDto.Center) && (locationInfo.X > 50))
+      if ((locationInfo.Area != CourtAreaDto.BackCourt) && (locationInfo.X > 50))
       {
         return (100 - locationInfo.X) * 2;
       }

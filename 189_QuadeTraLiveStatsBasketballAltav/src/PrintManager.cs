@@ -9,6 +9,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Properties;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts;
 using PdfiumViewer;
+using LanguageDto = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.LanguageDto;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 {

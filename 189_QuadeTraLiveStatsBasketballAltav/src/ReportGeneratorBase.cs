@@ -13,12 +13,13 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.ReportFooter;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.ReportHeader;
 using QuadeTra.LiveStats.DataContracts;
-using RazorEngine.Configuration;
 using Engine = RazorEngine.Engine;
 using LocalizedReportingServiceResources = QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Properties.Resources;
 using LocalizedPlayByPlayResources = QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay.Properties.Resources;
 using ScoreModel = QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models.Score;
 using ScoreWithPeriod = QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator.Models.ScoreWithPeriod;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
+using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 {
@@ -67,7 +68,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
             ScoreAggregator = scoreAggregator;
             GameDetailsAggregator = gameDetailsAggregator;
-            NamesFormat = NamesFormat.Normal;
+            NamesFormat = NamesFormat.Local;
             ShowCommissioner = true;
         }
 
@@ -216,7 +217,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
                 Language = null;
                 TimeRange = null;
                 // Restores the constructor default.
-                NamesFormat = NamesFormat.Normal;
+                NamesFormat = NamesFormat.Local;
             }
         }
 
@@ -278,6 +279,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
         /// <summary>
         /// Arabic is the only language laid out right to left.
         /// </summary>
-        protected bool IsRtlLanguage() => Language == LanguageDto.AR;
+        protected bool IsRtlLanguage() => Language == LanguageDto.Arabic;
     }
 }

@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 {

@@ -24,6 +24,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Utils.Extensions;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
+using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 {
@@ -206,23 +208,23 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
 
             // A missing default language stays null, so DetermineReportsLanguage falls back to the
             // fixture or global language.
-            LanguageDto? configuredReportsLanguage = settings.DefaultPrintSettings?.Language;
+            LanguageDto? configuredReportsLanguage = settings.DefaultPrintSettings == null ? null : Enum.Parse<LanguageDto>(settings.DefaultPrintSettings.Language.ToString());
             NamesFormat configuredNamesFormat = settings.NamesFormat;
             switch (quickPrintSettings.ReportType)
             {
-                case ReportType.BoxScoreSimple:
-                case ReportType.BoxScoreDetailed:
-                case ReportType.BoxScoreSummary:
+                case ReportType.StandardBoxScore:
+                case ReportType.AdvancedBoxScore:
+                case ReportType.AltavelBoxScore:
                     var boxscoreReport = GenerateBoxScore(fixtureId, language: configuredReportsLanguage,
                         nameFormat: configuredNamesFormat, timeRange: null,
                         boxScoreType: (BoxScoreType)quickPrintSettings.ReportType);
                     this.printManager.QuickPrintPdf(fixtureId, boxscoreReport.Bytes);
                     break;
                 case ReportType.PlayByPlay:
-                case ReportType.ScoringPlayByPlay:
+                case ReportType.PlayByPlayScoring:
                     var playByPlayReport = GeneratePlayByPlay(fixtureId, language: configuredReportsLanguage,
                         nameFormat: configuredNamesFormat, timeRange: null,
-                        scoringPbP: quickPrintSettings.ReportType == ReportType.ScoringPlayByPlay);
+                        scoringPbP: quickPrintSettings.ReportType == ReportType.PlayByPlayScoring);
                     this.printManager.QuickPrintPdf(fixtureId, playByPlayReport.Bytes);
                     break;
                 case ReportType.QuarterByQuarter:
@@ -230,7 +232,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
                         nameFormat: configuredNamesFormat, timeRange: null);
                     this.printManager.QuickPrintPdf(fixtureId, quarterByQuarterReport.Bytes);
                     break;
-                case ReportType.Scoresheet:
+                case ReportType.ScoreSheet:
                     var scoresheetReport = GenerateScoresheet(fixtureId, configuredReportsLanguage,
                         nameFormat: configuredNamesFormat);
                     this.printManager.QuickPrintPdf(fixtureId, scoresheetReport.Bytes);
@@ -252,14 +254,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
                         nameFormat: configuredNamesFormat);
                     this.printManager.QuickPrintPdf(fixtureId, startListReport.Bytes);
                     break;
-                case ReportType.PlusMinus:
+                case ReportType.PlayerPlusMinus:
                     var plusMinusReport = GeneratePlayerPlusMinusReport(fixtureId, language: configuredReportsLanguage,
                         nameFormat: configuredNamesFormat);
                     this.printManager.QuickPrintPdf(fixtureId, plusMinusReport.Bytes);
                     break;
-                case ReportType.Evaluation:
-                case ReportType.LineUp:
-                case ReportType.RotationsByPeriod:
+                case ReportType.PlayerEvaluation:
+                case ReportType.LineUpAnalysis:
+                case ReportType.RotationsSummary:
                     // These report types exist but cannot be quick-printed. They throw instead of
                     // being silently ignored.
                     throw new NotSupportedException($"Report {quickPrintSettings.ReportType} is not supported.");
@@ -314,7 +316,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
             // override the licensed setting, but only when AllowChangeEfficiencyDisplay is set.
             // For example, with ShowEfficiency true and no permission, passing false still shows
             // efficiency.
-            if (boxScoreType == BoxScoreType.BoxScoreSummary)
+            if (boxScoreType == BoxScoreType.Altavel)
             {
                 reportGenerator.ShowCommissioner = false;
                 if (licenseOptions.AllowChangeEfficiencyDisplay)
@@ -579,7 +581,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
             var configuredPrintLanguage = this.printManager.GetFixturePrintLanguage(fixtureId);
             if (configuredPrintLanguage == null)
                 return this.configManager.Configuration.ReportsLanguage;
-            return configuredPrintLanguage.Value;
+            return Enum.Parse<LanguageDto>(configuredPrintLanguage.Value.ToString());
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common.Contracts;
 using QuadeTra.LiveStats.Basketball.Altavel.BoxScore;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.GameDetailsAggregation;
@@ -23,7 +22,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.BoxScore
         public bool ShowEfficiency { get; set; }
         public PrintingContracts.BoxScoreType BoxScoreType { get; set; }
 
-        protected override PrintingContracts.ReportType ReportType => BoxScoreType;
+        protected override PrintingContracts.ReportType ReportType => (PrintingContracts.ReportType)BoxScoreType;
 
         /// <summary>
         /// Every template that can be picked is listed here.
@@ -51,8 +50,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.BoxScore
             var gameDetails = GameDetailsAggregator.GetGameDetails(FixtureId);
 
             // Null team details or members are allowed and give a model with empty fields.
-            var team1Details = new TeamDetailsModel(gameDetails.Team1.Details, gameDetails.Team1.Members, NamesFormat == DataContracts.NamesFormat.International);
-            var team2Details = new TeamDetailsModel(gameDetails.Team2.Details, gameDetails.Team2.Members, NamesFormat == DataContracts.NamesFormat.International);
+            var team1Details = new TeamDetailsModel(gameDetails.Team1.Details, gameDetails.Team1.Members, NamesFormat == PrintingContracts.NamesFormat.International);
+            var team2Details = new TeamDetailsModel(gameDetails.Team2.Details, gameDetails.Team2.Members, NamesFormat == PrintingContracts.NamesFormat.International);
 
             var scoringStatistics = ScoreAggregator.GetScoringStatistics(FixtureId, TimeRange);
             BoxScoreReportModel model;
@@ -84,7 +83,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.BoxScore
             {
                 case PrintingContracts.BoxScoreType.Standard:
                     return StandardBoxScoreTemplatePath;
-                case PrintingContracts.BoxScoreType.ALTAVELStandard:
+                case PrintingContracts.BoxScoreType.Altavel:
                     return AltavelBoxScoreTemplatePath;
                 case PrintingContracts.BoxScoreType.Advanced:
                     return AdvancedBoxScoreTemplatePath;

@@ -33,7 +33,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.BoxScore
                                    TeamDetailsModel team1Details,
                                    TeamDetailsModel team2Details,
                                    bool includeEfficiency,
-                                   DataContracts.NamesFormat namesFormat)
+                                   DataContracts.Printing.NamesFormat namesFormat)
         {
             BoxScore = boxScore;
             ScoringStats = scoringStats;

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.MatchStateContr
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.ReportHeader;
 using System.Linq;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.GameDetailsAggregation
 {

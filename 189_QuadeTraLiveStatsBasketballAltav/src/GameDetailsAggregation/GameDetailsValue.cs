@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.ReportHeader;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.GameDetailsAggregation
 {
@@ -93,14 +94,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.GameDetailsAggr
                     case OfficialTypeDto.Commissioner:
                         model.Commissioner = person;
                         break;
-                    // The first Unknown official becomes the referee and every later Unknown one
-                    // is listed as an umpire; official types not covered by a case are left out of
-                    // the header.
-                    case OfficialTypeDto.Unknown when model.Referee == null:
+                    // The first referee becomes the referee and every later one is listed as an
+                    // umpire; official types not covered by a case are left out of the header.
+                    case OfficialTypeDto.Referee when model.Referee == null:
 						model.Referee = person;
                         break;
-                    case OfficialTypeDto.Unknown when model.Referee != null:
-					case OfficialTypeDto.Assistant:
+                    case OfficialTypeDto.Referee when model.Referee != null:
+					case OfficialTypeDto.Umpire:
                         model.Umpires.Add(person);
                         break;
                 }

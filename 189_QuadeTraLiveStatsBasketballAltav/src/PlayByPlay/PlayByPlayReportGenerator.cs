@@ -1,6 +1,5 @@
 using QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.GameDetailsAggregation;
-using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Logos;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using RazorEngine;
@@ -18,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.PlayByPlay
         /// <summary>
         /// The same generator serves both report types; set IsScoringPlayByPlay before generating.
         /// </summary>
-        protected override ReportType ReportType => IsScoringPlayByPlay ? ReportType.ScoringPlayByPlay : ReportType.PlayByPlay;
+        protected override ReportType ReportType => IsScoringPlayByPlay ? ReportType.PlayByPlayScoring : ReportType.PlayByPlay;
 
         public override string[] TemplatePaths => new[] { PlayByPlayTemplateName };
 

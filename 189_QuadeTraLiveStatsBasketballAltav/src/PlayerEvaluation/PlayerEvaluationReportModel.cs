@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.PlayerEvaluatio
                 {
                     // Actions with no team and substitutions are not credited to any player; any
                     // team other than Team1 is looked up in Team2.
-                    if (action.TeamId == TeamIdDto.None || action is Substitution) continue;
+                    if (action.TeamId == TeamIdDto.Unspecified || action is Substitution) continue;
 
                     var playerEvaluationModel = action.TeamId == TeamIdDto.Team1
                                                     ? team1Players.FirstOrDefault(p => action.Player != null && p.PlayerId == action.Player.Id)

@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.PlayerPlusMinus
             return result;
         }
 
-        private TeamModel ConvertTeam(TeamIdDto teamId, GameDetailsAggregation.Team team, TimeSpan matchDuration, PlayersOnCourtCalculator.Model.Player[] onCourtStats, BoxScore.Model.BoxScore fullBoxScore)
+        private TeamModel ConvertTeam(TeamIdDto teamId, GameDetailsAggregation.Team team, TimeSpan matchDuration, PlayersOnCourtCalculator.Model.Player[] onCourtStats, Altavel.BoxScore.Model.BoxScore fullBoxScore)
         {
             var teamModel = new TeamModel(team.Details.Name);
             var players = new List<PlayerModel>();

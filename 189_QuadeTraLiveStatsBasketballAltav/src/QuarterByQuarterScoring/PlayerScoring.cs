@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.QuarterByQuarterScoring
 {

@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.QuarterByQuarte
     {
         private const string QuarterByQuarterTemplateName = "QuarterByQuarterScoring.QuarterByQuarterTemplate.cshtml";
 
-        protected override ReportType ReportType => ReportType.QuarterByQuarterScoreSheet;
+        protected override ReportType ReportType => ReportType.QuarterByQuarter;
 
         public override string[] TemplatePaths => new[] { QuarterByQuarterTemplateName };
 

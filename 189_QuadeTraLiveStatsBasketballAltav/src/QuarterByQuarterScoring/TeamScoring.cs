@@ -3,6 +3,7 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.QuarterByQuarterScoring
 {
@@ -45,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.QuarterByQuarte
         {
             switch (nameFormat)
             {
-                case NamesFormat.English:
+                case NamesFormat.Local:
                     return teamInfo.Name;
                 case NamesFormat.International:
                     // Falls back to the English name when no international name is set.

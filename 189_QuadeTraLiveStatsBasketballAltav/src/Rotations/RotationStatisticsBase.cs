@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using QuadeTra.LiveStats.Basketball.Altavel.BoxScore.Model;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Rotations
 {

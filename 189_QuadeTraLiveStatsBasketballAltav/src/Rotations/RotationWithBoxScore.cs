@@ -14,12 +14,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Rotations
     public class RotationWithBoxScore
     {
         public IEnumerable<int> PlayerIds { get; }
-        public BoxScore.Model.BoxScore BoxScore { get; }
+        public Altavel.BoxScore.Model.BoxScore BoxScore { get; }
         public int RotationId { get; }
         public GameTime From { get; }
         public GameTime To { get; }
 
-        public RotationWithBoxScore(RotationIntervalWithSub rotationInterval, BoxScore.Model.BoxScore boxScore)
+        public RotationWithBoxScore(RotationIntervalWithSub rotationInterval, Altavel.BoxScore.Model.BoxScore boxScore)
         {
             PlayerIds = rotationInterval.PlayerIds;
             From = rotationInterval.From;

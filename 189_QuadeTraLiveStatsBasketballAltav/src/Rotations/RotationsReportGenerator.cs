@@ -37,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Rotations
             // NotSupportedException.
             return RotationsReportType == RotationsReportType.LineUp ?
                 GenerateLineUpAnalysisHtml(gameDetails) :
-                RotationsReportType == RotationsReportType.RotationsSummary ?
+                RotationsReportType == RotationsReportType.Rotations ?
                     GenerateRotationsSummaryHtml(gameDetails) :
                     throw new NotSupportedException($"Type {RotationsReportType} is not supported");
         }
@@ -161,7 +161,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Rotations
         /// throws on them.
         /// </summary>
         protected override ReportType ReportType => RotationsReportType == RotationsReportType.LineUp ?
-                ReportType.LineUp :
+                ReportType.LineUpAnalysis :
                 ReportType.RotationsSummary;
 
         /// <summary>

@@ -64,8 +64,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.Scoresheet
             ActivePlayers = players.Where(p => p.IsActive).OrderBy(p => ParseShirtNumberForOrdering(p.ShirtNumber)).ToArray();
             // Only the first member of each type is used; further members of that type are
             // ignored.
-            Coach = members.FirstOrDefault(m => m.Type == TeamMemberTypeDto.Team);
-            AssistantCoach = members.FirstOrDefault(m => m.Type == TeamMemberTypeDto.AssistantTeam);
+            Coach = members.FirstOrDefault(m => m.Type == TeamMemberTypeDto.Coach);
+            AssistantCoach = members.FirstOrDefault(m => m.Type == TeamMemberTypeDto.AssistantCoach);
         }
 
         private int ParseShirtNumberForOrdering(string shirtNumber)

@@ -22,12 +22,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.ShotReports
         {
             get
             {
-                // Area totals map to the shared ShotReport type. Any kind not listed falls back to
+                // Area totals map to ShotAreas. Any kind not listed falls back to
                 // ShotChart, although body generation rejects such kinds.
                 switch (ShotReportType)
                 {
                     case ShotReportType.ShotAreas:
-                        return ReportType.ShotReport;
+                        return ReportType.ShotAreas;
 
                     case ShotReportType.ShotChart:
                         return ReportType.ShotChart;

@@ -4,6 +4,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
 using QuadeTra.LiveStats.Core;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
+using UnitsConverter = QuadeTra.LiveStats.Basketball.Aggregators.Common.UnitsConverter;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.StartList
 {

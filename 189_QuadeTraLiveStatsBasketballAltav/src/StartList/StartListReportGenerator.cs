@@ -8,7 +8,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService.GameDetailsAggregation;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using RazorEngine;
 using RazorEngine.Templating;
 
@@ -61,7 +60,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.StartList
         }
 
         /// <summary>
-        /// Only active players are listed; coaches include both coach and trainer member types.
+        /// Only active players are listed; coaches include both coach and assistant coach member types.
         /// </summary>
         private static TeamModel CreateTeamModel(Team teamDetails, DataWarehouse.RestClients.DataContracts.Team dwhTeamDetails)
         {
@@ -77,7 +76,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.StartList
                 .ToArray();
 
             var coaches = teamDetails.Members
-                .Where(m => m.Type.In(TeamMemberTypeDto.Coach, TeamMemberTypeDto.Trainer))
+                .Where(m => m.Type.In(TeamMemberTypeDto.Coach, TeamMemberTypeDto.AssistantCoach))
                 .ToArray();
 
             return new TeamModel(teamDetails.Details, coaches, players, dwhTeamDetails?.CompetitionStatistics);
