@@ -27,13 +27,14 @@ public sealed class ReportTests : IPdfGeneratorToolProvider, IDisposable
     private readonly string _folder = Directory.CreateTempSubdirectory("altavel-reports-").FullName;
     private readonly AltavelGame _game = new();
     private readonly ReportsManager _reports;
+    private readonly Repository _repository;
     private readonly List<ReportGeneratedEventArgs> _generated = [];
 
     public ReportTests()
     {
         var score = new ScoreReadModelAggregator(_game.Stream);
         var onCourt = new PlayersOnCourtReadModelAggregator(_game.Stream);
-        var repository = new Repository(Path.Combine(_folder, "local.sqlite"));
+        var repository = _repository = new Repository(Path.Combine(_folder, "local.sqlite"));
         _reports = new ReportsManager(new BoxScoreReadModelAggregator(_game.Stream, score, onCourt), new PlayByPlayReadModelAggregator(_game.Stream, onCourt),
             score, onCourt, new GameDetailsReadModelAggregator(_game.Stream),
             new GlobalConfigurationManager(_folder, new GlobalConfiguration { ReportsLanguage = LanguageDto.English }),
@@ -112,5 +113,19 @@ public sealed class ReportTests : IPdfGeneratorToolProvider, IDisposable
         create();
 
         Assert.Matches("Kaunas Owls|KAU", Text(Assert.Single(_generated).ReportBytes));
+    }
+
+    [Fact]
+    public void ReportLanguageIsTheRequestedOneElseTheFixturePrintLanguageElseTheGlobalOne()
+    {
+        Assert.Equal(LanguageDto.English, _reports.DetermineReportsLanguage(null, AltavelGame.FixtureId));
+
+        _repository.StoreFixturePrintSettings(AltavelGame.FixtureId, new FixturePrintAndReportSettings
+        {
+            DefaultPrintSettings = new PrintSettings { Language = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.LanguageDto.PortugueseBrazil }
+        });
+
+        Assert.Equal(LanguageDto.PortugueseBrazil, _reports.DetermineReportsLanguage(null, AltavelGame.FixtureId));
+        Assert.Equal(LanguageDto.Arabic, _reports.DetermineReportsLanguage(LanguageDto.Arabic, AltavelGame.FixtureId));
     }
 }
