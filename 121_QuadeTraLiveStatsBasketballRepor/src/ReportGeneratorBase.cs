@@ -126,8 +126,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
 
         protected bool IsRtlLanguage()
         {
-            // Hebrew is the only right-to-left language the reports are offered in.
-            return Context.Language == LanguageDto.Hebrew;
+            // Arabic is the only language treated as right to left.
+            return Context.Language == LanguageDto.Arabic;
         }
 
         protected abstract string GenerateReportHeaderHtml(ReportType reportType);
