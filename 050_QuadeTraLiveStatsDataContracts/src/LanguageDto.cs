@@ -44,6 +44,8 @@ namespace QuadeTra.LiveStats.DataContracts
         [EnumMember]
         Thai,
         [EnumMember]
+        Arabic,
+        [EnumMember]
         Welsh,
         [EnumMember]
         EnglishAfl

@@ -5,14 +5,17 @@ namespace QuadeTra.LiveStats.Core.Serialization
 {
     /// <summary>
     /// Reads booleans from true/false, 0/1 integers and their string forms; writes either a JSON
-    /// bool or 0/1.
+    /// bool, 0/1 or the strings "true"/"false".
     /// </summary>
     public sealed class BooleanJsonConverter : JsonConverter
     {
         public enum WriteStyle
         {
             Default,
-            Integer
+            Integer,
+            IntegerAndBoolean,
+            ToLowerString,
+            String
         }
 
         private readonly WriteStyle _writeStyle;
@@ -34,9 +37,13 @@ namespace QuadeTra.LiveStats.Core.Serialization
                     writer.WriteNull();
                     return;
                 case bool flag:
-                    if (_writeStyle == WriteStyle.Integer)
+                    if (_writeStyle == WriteStyle.Integer || _writeStyle == WriteStyle.IntegerAndBoolean)
                     {
                         writer.WriteValue(flag ? 1 : 0);
+                    }
+                    else if (_writeStyle == WriteStyle.ToLowerString || _writeStyle == WriteStyle.String)
+                    {
+                        writer.WriteValue(flag ? "true" : "false");
                     }
                     else
                     {

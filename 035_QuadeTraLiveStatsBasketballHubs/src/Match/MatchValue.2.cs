@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.FieldGoalAttempts;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts;
 using QuadeTra.LiveStats.Basketball.DataContracts;
-using QuadeTra.LiveStats.Basketball.DataContracts.Actions;
-using QuadeTra.LiveStats.Basketball.DataContracts.Actions.Screens;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.Actions;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Clock;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameSetup;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
@@ -18,15 +14,9 @@ using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewModels;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.FastBreak;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.GameMessages;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.PossessionArrow;
-using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator.Calculators.PossessionArrow;
 using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Enums;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Enums.Signatures;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Extensions;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Models;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets.Services;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Services;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Services.Extensions;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Services.Models;
@@ -78,7 +68,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         /// </summary>
         public void SetPlayers(TeamIdDto teamId, IEnumerable<PlayerInfoDtoV2> players)
         {
-            if (teamId == TeamIdDto.NoTeam) { return; }
+            if (teamId == TeamIdDto.Unspecified) { return; }
 
             var team = GetTeam(teamId);
             var updatedPlayers = new List<PlayerViewModel>();
@@ -155,7 +145,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
         public void SetTeamMembers(TeamIdDto teamId, IEnumerable<TeamMemberInfoDtoV2> teamMembers)
         {
-            if (teamId == TeamIdDto.NoTeam) { return; }
+            if (teamId == TeamIdDto.Unspecified) { return; }
 
             var team = GetTeam(teamId);
             if (team == null)
@@ -165,7 +155,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             // Before the game starts, the member list is simply replaced and no event is raised.
             // After that, changes are merged one by one so clients get a single notification.
-            if (MatchState == MatchStateDto.Pregame)
+            if (MatchState == MatchStateDto.PreGame)
             {
                 if (team.Members.Any())
                 {
@@ -369,7 +359,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             // The in-progress message is sent only while the match is in progress and the clock is
             // running.
-            if (MatchState == MatchStateDto.InProgress && _gameTime.GameClock.IsRunning)
+            if (MatchState == MatchStateDto.InGame && _gameTime.GameClock.IsRunning)
             {
                 _gameMessagesManager.SetMatchInProgress(Events);
             }
@@ -411,7 +401,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (_matchScheduledDate == scheduledDate) return;
             _matchScheduledDate = scheduledDate;
 
-            if (!IsRebootstrapping && MatchState != MatchStateDto.Pregame)
+            if (!IsRebootstrapping && MatchState != MatchStateDto.PreGame)
             {
                 Events?.RaiseMatchScheduledDateChanged(_matchScheduledDate);
             }
@@ -422,7 +412,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (SpectatorsCount == spectatorsCount) return;
             SpectatorsCount = spectatorsCount;
 
-            if (!IsRebootstrapping && MatchState != MatchStateDto.Pregame)
+            if (!IsRebootstrapping && MatchState != MatchStateDto.PreGame)
             {
                 Events?.RaiseMatchSpectatorsCountChanged(SpectatorsCount);
             }

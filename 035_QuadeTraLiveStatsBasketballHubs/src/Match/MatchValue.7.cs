@@ -128,7 +128,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             PeriodViewModel period = _gameTime.Period;
             // A period not yet completed resets to its full length; a completed period resets to 0
             // remaining.
-            ResetGameClock(actualTimeUtc, period.Status < PeriodStatus.Completed ? period.LengthInMilliseconds : 0);
+            ResetGameClock(actualTimeUtc, period.Status < PeriodStatus.Finished ? period.LengthInMilliseconds : 0);
         }
 
         private void ResetGameClock(DateTime actualTimeUtc, int remainingTimeMilliseconds)
@@ -144,7 +144,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
         private PlayerViewModel GetPlayer(TeamIdDto teamId, long? playerId)
         {
-            return teamId == TeamIdDto.Unknown || !playerId.HasValue
+            return teamId == TeamIdDto.Unspecified || !playerId.HasValue
                        ? null
                        : GetTeamPlayers(teamId).FirstOrDefault(p => p.Id == playerId.Value);
         }
@@ -256,7 +256,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         private void InsertContainer(GameActionRelativePositionDto positionDto, ActionContainerViewModel container)
         {
             var actionToInsert = _actions.GetAction(positionDto.GameActionId);
-            var position = new RelativePosition(actionToInsert.Container.Id, positionDto.Order);
+            var position = new RelativePosition(actionToInsert.Container.Id, (RelativeOrder)positionDto.Order);
 
             // An inserted container takes its shooting directions from its neighbour in the log,
             // not from the live scoreboard, so it matches the time where it is placed.
@@ -306,7 +306,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             };
 
             var allContainersSortedForPeriod = _actionsLog
-                .GetContainers(excludeHidden: false)
+                .GetContainers(reverse: false)
                 .Where(c => AreGameTimesEqualForMoving(container.GameTime, c.GameTime) &&
                             c.Type.NotIn(containerTypesToExclude))
                 .OrderBy(c => c.OrderNumber)
@@ -318,7 +318,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (allContainersSortedForPeriod.All(c => c.Id == containerId))
             {
                 // single container, no need to move up
-                return new ContainerReorderInfoModel(canBeMoved: false);
+                return new ContainerReorderInfoModel(hasToBeReordered: false);
             }
 
             // The container just before the first one in the period becomes the upper anchor, so
@@ -330,7 +330,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (container is not SubstitutionsContainerViewModel substitutionContainer)
             {
                 var allIds = allContainersSortedForPeriod.Select(c => c.Id).ToArray();
-                return new ContainerReorderInfoModel(canBeMoved: true, new[] { container.Id }, allIds, previousContainer.Id);
+                return new ContainerReorderInfoModel(hasToBeReordered: true, new[] { container.Id }, allIds, previousContainer.Id);
             }
 
             var secondTeamSubContainer = _actionsLog.FindContainer<SubstitutionsContainerViewModel>(c =>
@@ -339,10 +339,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // Both halves of a substitution group share a SubstitutionGroupId. Only the non-Local
             // container reports itself as movable, and its result lists both ids, so the pair is
             // offered once and moves together.
-            if (secondTeamSubContainer != null && substitutionContainer.Team == TeamIdDto.Local)
+            if (secondTeamSubContainer != null && substitutionContainer.Team == TeamIdDto.Team1)
             {
                 // use ONLY the Visitor container for positioning (to avoid duplicated positioning for both containers)
-                return new ContainerReorderInfoModel(canBeMoved: false);
+                return new ContainerReorderInfoModel(hasToBeReordered: false);
             }
 
             var idsToCheck = secondTeamSubContainer == null
@@ -356,7 +356,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 // single substitution container is the first one, no need to move up
                 // OR
                 // two containers escaped together case
-                return new ContainerReorderInfoModel(canBeMoved: false);
+                return new ContainerReorderInfoModel(hasToBeReordered: false);
             }
 
             var containerIds = secondTeamSubContainer == null
@@ -364,9 +364,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 : new[] { container.Id, secondTeamSubContainer.Id };
 
             return new ContainerReorderInfoModel(
-                canBeMoved: true,
-                containerIds: containerIds,
-                containerIdsForPeriod: allContainersSortedForPeriod.Select(c => c.Id).ToArray(),
+                hasToBeReordered: true,
+                containerIdsForMoving: containerIds,
+                containerIds: allContainersSortedForPeriod.Select(c => c.Id).ToArray(),
                 previousContainerId: previousContainer.Id);
         }
 

@@ -2,34 +2,24 @@ using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.BoxScoreData;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameControl;
-using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameControl.Modes;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
-using QuadeTra.LiveStats.Basketball.DataContracts.TurnoverCircumstance;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.GameRules;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging;
+using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.InGameSituation;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Turnover;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ContainerViewModels;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.Builders;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.Calculators;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.GameEvents;
-using QuadeTra.LiveStats.Basketball.Hubs.Match.Validation;
 using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Extensions;
-using QuadeTra.LiveStats.Basketball.Rulesets.Models.GameRules;
 using QuadeTra.LiveStats.Basketball.Rulesets.Rules.Actions.Fouls;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
-using QuadeTra.LiveStats.Basketball.Rulesets.Validations.Results;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.GameLifecycle;
 using QuadeTra.LiveStats.Hubs.Game.Models;
-using QuadeTra.LiveStats.Hubs.GameSetup;
 using QuadeTra.LiveStats.Instrumentation;
 using Microsoft.Extensions.Options;
 using QuadeTra.Logging;
@@ -176,7 +166,7 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
                 PersonRoleDto.Player => (PersonViewModelBase) GetTeam(teamId)
                     ?.Players
                     .FirstOrDefault(x => x.Id == personId),
-                PersonRoleDto.Teamperson => GetTeam(teamId)
+                PersonRoleDto.TeamMember => GetTeam(teamId)
                     ?.Members
                     .FirstOrDefault(x => x.Id == personId),
                 _ => null

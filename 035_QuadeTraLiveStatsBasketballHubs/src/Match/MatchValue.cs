@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking.Models;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.Timeouts;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
@@ -24,9 +23,6 @@ using QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Services;
-using PlacementPlayerDto =
-    QuadeTra.LiveStats.Basketball.DataContracts.V10.Stats.PlacementsOnCourtDto.PlacementPlayerDto;
-using PlayerStatsDto = QuadeTra.LiveStats.Basketball.DataContracts.V10.Stats.PlayerStatsDto;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 {
@@ -150,10 +146,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             _timeoutsCalculator = new TimeoutsCalculator(ruleset);
             Team.CreateTeams(out _team1, out _team2);
             _gameTime = new GameTimeViewModel();
-            MatchState = MatchStateDto.NotSpecified;
-            MatchFinish = FinishStateDto.NotSpecified;
-            _scoreStatus = ScoreStatusDto.NotSpecified;
-            _lastBallPossession = TeamIdDto.NotSpecified;
+            MatchState = MatchStateDto.NotStarted;
+            MatchFinish = FinishStateDto.Regular;
+            _scoreStatus = ScoreStatusDto.Reliable;
+            _lastBallPossession = TeamIdDto.Unspecified;
             _comments = Array.Empty<string>();
         }
 
@@ -192,7 +188,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         {
             return teamId switch
             {
-                TeamIdDto.NotSpecified => null,
+                TeamIdDto.Unspecified => null,
                 TeamIdDto.Team1 => _team1,
                 TeamIdDto.Team2 => _team2,
                 _ => throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null),
@@ -204,7 +200,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         /// </summary>
         private void RaiseScoreBoardsChanged()
         {
-            if (MatchState == MatchStateDto.NotSpecified)
+            if (MatchState == MatchStateDto.NotStarted)
             {
                 return;
             }
@@ -228,10 +224,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             var teamsPlayerPlacement = new PlayerPlacementViewModel
             {
-                Team1PlayersOnCourt = _team1.Players.Where(p => playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
-                Team1PlayersOnBench = _team1.Players.Where(p => !playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
-                Team2PlayersOnCourt = _team2.Players.Where(p => playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
-                Team2PlayersOnBench = _team2.Players.Where(p => !playerOnCourtIds.Contains((uint)p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
+                Team1PlayersOnCourt = _team1.Players.Where(p => playerOnCourtIds[TeamIdDto.Team1].Contains(p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
+                Team1PlayersOnBench = _team1.Players.Where(p => !playerOnCourtIds[TeamIdDto.Team1].Contains(p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
+                Team2PlayersOnCourt = _team2.Players.Where(p => playerOnCourtIds[TeamIdDto.Team2].Contains(p.Id)).Select(p => p.MakeCopy(true)).ToArray(),
+                Team2PlayersOnBench = _team2.Players.Where(p => !playerOnCourtIds[TeamIdDto.Team2].Contains(p.Id)).Select(p => p.MakeCopy(false)).ToArray(),
             };
 
             // Fast path: when the action is the newest in the log, or the log is empty, the live
@@ -240,7 +236,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var lastContainer = _actionsLog.FindLastContainer();
             if (lastContainer == null || lastContainer.MasterActionId == gameActionId)
             {
-                if (lastContainer is not GameActionContainerViewModel foulContainer || foulContainer.GetActions().Any(a => a.ActionType != ActionType.Foul))
+                if (lastContainer is not GameActionContainerViewModel foulContainer || foulContainer.GetActions().Any(a => a is not FoulViewModel))
                 {
                     return teamsPlayerPlacement;
                 }
@@ -249,7 +245,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             // Only incomplete containers logged before the target action are gathered. TakeWhile
             // stops at the target's own container, so fouls after it never count toward the
             // placement.
-            var foulContainers = _actionsLog.GetContainers(includeCompleted: false)
+            var foulContainers = _actionsLog.GetContainers(reverse: false)
                                             .OfType<GameActionContainerViewModel>()
                                             .TakeWhile(c => c.MasterActionId != gameActionId)
                                             .OfType<FoulContainerViewModel>()
@@ -263,9 +259,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 foulContainers.Add(foul);
             }
 
-            // Foul counts are rebuilt from scratch over the chosen containers, and fouls marked as
-            // ignored are passed along so the tracker can leave them out.
-            var playerFoulCounts = _foulTracker.CalculateFouls(FixtureId, foulContainers.Select(f => new Foul(f.AsActionInfo, f.WasIgnored)).ToArray());
+            // Foul counts are rebuilt from scratch over the chosen containers.
+            var playerFoulCounts = _foulTracker.CalculateFouls(FixtureId, foulContainers.Select(f => MatchReadModelAggregator.ConstructFoul(FixtureId, f.Foul, f.GameTime)).ToArray());
 
             UpdatePlayerFoulsCounts(teamsPlayerPlacement.Team1PlayersOnCourt, playerFoulCounts.Team1PlayersFoulsCounts);
             UpdatePlayerFoulsCounts(teamsPlayerPlacement.Team1PlayersOnBench, playerFoulCounts.Team1PlayersFoulsCounts);
@@ -322,7 +317,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         /// </summary>
         public void UpdateTeamInfo(TeamIdDto teamId, Action<TeamScoreboardViewModel> updater)
         {
-            if (teamId == TeamIdDto.NotSpecified)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking;
 using QuadeTra.LiveStats.Basketball.DataContracts;
+using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Assist;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.Foul;
@@ -83,11 +84,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
             else
             {
                 // Any TeamId other than TeamOne, including Unknown, is treated as team two.
-                var playerEjections = action.TeamId == TeamIdDto.TeamOne
+                var playerEjections = action.TeamId == TeamIdDto.Team1
                     ? teamOnePlayerEjections
                     : teamTwoPlayerEjections;
 
-                var team = action.TeamId == TeamIdDto.TeamOne ? matchContext.TeamOne : matchContext.TeamTwo;
+                var team = action.TeamId == TeamIdDto.Team1 ? matchContext.TeamOne : matchContext.TeamTwo;
 
                 // The flag decision is made before this foul is recorded, so a foul is judged on
                 // the player's earlier fouls only; the ejecting foul itself is then handled
@@ -131,14 +132,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
             List<FlagViewModel> ejectedPlayerFlags = new List<FlagViewModel>();
 
             PrepareFlagsForTeam(
-                participation.GetTeamParticipatingPlayers(TeamIdDto.TeamOne),
+                participation.GetTeamParticipatingPlayers(TeamIdDto.Team1),
                 teamOnePlayerEjections,
                 matchContext.TeamOne.Players,
                 ejectedPlayerFlags
             );
 
             PrepareFlagsForTeam(
-                participation.GetTeamParticipatingPlayers(TeamIdDto.TeamTwo),
+                participation.GetTeamParticipatingPlayers(TeamIdDto.Team2),
                 teamTwoPlayerEjections,
                 matchContext.TeamTwo.Players,
                 ejectedPlayerFlags
@@ -358,8 +359,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Flagging.Flags
                 {
                     FixtureId = fixtureId,
                     Id = foulViewModel.Id,
-                    TeamId = TeamIdDto.Unknown,
-                    Type = foulViewModel.Subtype,
+                    TeamId = TeamIdDto.Unspecified,
+                    Type = foulViewModel.Subtype.ToEventActionSubtype(),
                     PersonReference = PersonReference.FromPlayer(_playerId),
                 };
 
