@@ -14,7 +14,7 @@ using QuadeTra.LiveStats.Infrastructure.Commanding;
 namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers;
 
 /// <summary>
-/// After a score is confirmed, sends starting lineups that carry over the last recorded lineups.
+/// After a coin toss is confirmed, sends starting lineups that carry over the last recorded lineups.
 /// </summary>
 public class StartingLineupsProcessManager(ICommandSender commandSender, ISharedActionAggregator actionLogAggregator)
     : ProcessManagerBase(commandSender, actionLogAggregator)
@@ -27,7 +27,7 @@ public class StartingLineupsProcessManager(ICommandSender commandSender, IShared
 
     private void HandleGameActionConfirmedEvent(GameActionConfirmedEvent @event)
     {
-        if (@event.ActionType != ActionType.Point)
+        if (@event.ActionType != ActionType.CoinToss)
         {
             return;
         }

@@ -10,11 +10,11 @@ using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.DataContracts;
-using QuadeTra.LiveStats.DataContracts.ConfigurationService;
 using QuadeTra.LiveStats.DesktopBase;
 using QuadeTra.eScoresheet.Volleyball.Domain;
 using QuadeTra.eScoresheet.Volleyball.Connection;
 using Autofac;
+using LanguageConfiguration = QuadeTra.LiveStats.Configuration.Application.LanguageConfiguration;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp;
 
@@ -40,17 +40,18 @@ public sealed class App : LiveStats.DesktopBase.App<League>
 
     protected override LanguageConfiguration[] GetSupportedLanguages()
     {
-        // Only FiVB and NORCECA are handled; any other league throws at startup, so a new league
-        // needs an entry here and in GetDefaultLanguage.
+        // International and Altavan (the leagues the configuration readers serve) are English, as
+        // FiVB; any other league throws at startup, so a new league needs an entry here and in
+        // GetDefaultLanguage.
         return Config<League>.LeagueConfig.League switch
         {
-            League.FiVB => new[]
+            League.FiVB or League.International or League.Altavan => new[]
             {
-                new LanguageConfiguration(LanguageDto.English, supportsLiveData: true, supportsReporting: true)
+                new LanguageConfiguration(LanguageDto.English, isSupportedInUserInterface: true, isSupportedInReporting: true)
             },
             League.NORCECA => new[]
             {
-                new LanguageConfiguration(LanguageDto.SpanishIberian, supportsLiveData: true, supportsReporting: true)
+                new LanguageConfiguration(LanguageDto.Spanish, isSupportedInUserInterface: true, isSupportedInReporting: true)
             },
             _ => throw new ArgumentOutOfRangeException(),
         };
@@ -63,7 +64,7 @@ public sealed class App : LiveStats.DesktopBase.App<League>
         return new Dictionary<LanguageDto, string>
         {
             { LanguageDto.English, "en" },
-            { LanguageDto.SpanishIberian, "en" }
+            { LanguageDto.Spanish, "en" }
         };
     }
 
@@ -73,8 +74,8 @@ public sealed class App : LiveStats.DesktopBase.App<League>
         // league's supported languages.
         return Config<League>.LeagueConfig.League switch
         {
-            League.FiVB => LanguageDto.English,
-            League.NORCECA => LanguageDto.SpanishIberian,
+            League.FiVB or League.International or League.Altavan => LanguageDto.English,
+            League.NORCECA => LanguageDto.Spanish,
             _ => throw new ArgumentOutOfRangeException(),
         };
     }
@@ -86,7 +87,7 @@ public sealed class App : LiveStats.DesktopBase.App<League>
         var secretsProvider = new SecretsProvider();
         // Secret id 5 is resolved lazily: the web host key is decrypted only when that secret is
         // requested, with the requested type passed through.
-        secretsProvider.Add(5, type => ByteDecrypter.Decrypt(Key.WebHost, type));
+        secretsProvider.Add(5, type => ByteDecrypter.Decrypt(Key.Webapi, type));
 
         // The league is read once here, after Program has loaded the league config, and carried in
         // the settings.

@@ -11,7 +11,6 @@ using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Configuration.Features;
-using QuadeTra.LiveStats.DataContracts.ConfigurationService;
 using QuadeTra.LiveStats.DesktopBase;
 using System.Diagnostics.CodeAnalysis;
 

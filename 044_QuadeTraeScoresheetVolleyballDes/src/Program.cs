@@ -4,7 +4,6 @@ using QuadeTra.LiveStats.DesktopBase;
 using QuadeTra.LiveStats.DesktopBase.Exceptions;
 using QuadeTra.eScoresheet.Volleyball.Configuration;
 using QuadeTra.eScoresheet.Volleyball.DesktopApp.Extensions;
-using QuadeTra.eScoresheet.Volleyball.DesktopApp.Extensions.Logging;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp;
 

@@ -28,11 +28,8 @@ using QuadeTra.LiveStats.RemoteData.Publisher.Interfaces;
 using QuadeTra.LiveStats.RemoteStorage.Services;
 using QuadeTra.LiveStats.ReportingStorage;
 using QuadeTra.eScoresheet.Volleyball.RemoteDataPublisher;
-using QuadeTra.eScoresheet.Volleyball.SharedAggregators.Helpers;
-using QuadeTra.eScoresheet.Volleyball.Domain.Points;
 using QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers;
 using Microsoft.AspNetCore.SignalR.Protocol;
-using QuadeTra.eScoresheet.Volleyball.Hubs.Shared.Models.Court;
 using QuadeTra.eScoresheet.Volleyball.Prematch.Mappers;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp;

@@ -28,6 +28,7 @@ public class LiveStreamClientFactory : ILiveStreamClientFactory
             30.Seconds(),
             fixtureId,
             streamType,
-            applicationId);
+            applicationId,
+            TimeProvider.System);
     }
 }

@@ -113,6 +113,7 @@ public sealed class AppRegistrationModule : EnvironmentRegistrationModule
         builder.RegisterType<ScoreboardService>().AsSelf().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<CountRecalculationService>().AsSelf().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<MedicalAssistanceService>().AsSelf().AsImplementedInterfaces().SingleInstance();
+        builder.RegisterType<InjuryService>().AsSelf().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<SanctionService>().AsSelf().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<CourtStateService>().AsSelf().AsImplementedInterfaces().SingleInstance();
     }

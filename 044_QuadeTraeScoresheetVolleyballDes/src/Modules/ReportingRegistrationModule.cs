@@ -76,7 +76,7 @@ public sealed class ReportingRegistrationModule : ReportingStorageRegistrationMo
         // Reports go to the user's Documents folder, for example "Documents\QuadeTra\Reports", so
         // each Windows user gets their own output folder.
         var path = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments),
             "QuadeTra",
             "Reports");
         return new ReportFileWriter(path);
@@ -90,6 +90,8 @@ public sealed class ReportingRegistrationModule : ReportingStorageRegistrationMo
         return new RazorLightEngineBuilder()
             .SetOperatingAssembly(typeof(ReportGeneratorBase).Assembly)
             .UseEmbeddedResourcesProject(typeof(ReportGeneratorBase))
+            // A framework assembly that the reference walk names but the runtime does not ship.
+            .ExcludeAssemblies("System.Formats.Nrbf")
             .UseMemoryCachingProvider()
             .Build();
     }

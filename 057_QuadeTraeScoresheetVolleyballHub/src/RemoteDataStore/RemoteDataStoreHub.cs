@@ -19,11 +19,13 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore
 	public class RemoteDataStoreHub : Hub<IRemoteDataStoreHubClient>
 	{
 		private readonly IRemoteDataStoreHandler _remoteDataStoreHandler;
+		private readonly IRemoteDataStoreSendingServicesManager _sendingServicesManager;
 		private static readonly ILogger Logger = LoggerManager.GetLogger<RemoteDataStoreHub>();
 
-		public RemoteDataStoreHub(IRemoteDataStoreHandler remoteDataStoreHandler)
+		public RemoteDataStoreHub(IRemoteDataStoreHandler remoteDataStoreHandler, IRemoteDataStoreSendingServicesManager sendingServicesManager)
 		{
 			_remoteDataStoreHandler = remoteDataStoreHandler;
+			_sendingServicesManager = sendingServicesManager;
 		}
 
 		/// <summary>
@@ -34,7 +36,17 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore
 		{
 			try
 			{
-				return _remoteDataStoreHandler.GetRemoteStoreProgress(fixtureId);
+				if (!_sendingServicesManager.TryGetRemoteDataStoreSendingService(fixtureId, out var sendingService))
+				{
+					return null;
+				}
+				var progress = sendingService.GetRemoteStoreProgress(fixtureId);
+				return new RemoteStoreProgress
+				{
+					FixtureId = progress.FixtureId,
+					LastPublishedEventSequenceNo = progress.LastSequenceNumber,
+					LastRegisteredEventSequenceNo = progress.LastAcknowledgedSequenceNumber
+				};
 			}
 			catch (Exception e)
 			{

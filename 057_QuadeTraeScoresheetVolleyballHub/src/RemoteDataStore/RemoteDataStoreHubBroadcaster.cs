@@ -1,9 +1,8 @@
 using System;
-using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services;
 using QuadeTra.LiveStats.Hubs.RemoteStorage;
 using QuadeTra.LiveStats.Hubs;
+using QuadeTra.LiveStats.RemoteStorage.Models.Arguments;
 using QuadeTra.LiveStats.RemoteStorage.Services;
-using IRemoteDataStoreSendingService = QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services.IRemoteDataStoreSendingService;
 using Microsoft.AspNetCore.SignalR;
 
 namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore
@@ -14,10 +13,10 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore
 	/// </summary>
 	public class RemoteDataStoreHubBroadcaster : HubBroadcaster<RemoteDataStoreHub, IRemoteDataStoreHubClient>, IDisposable
 	{
-		private readonly IRemoteDataStoreSendingService _sendingService;
+		private readonly IRemoteDataStoreSendingServicesManager _sendingService;
 
 		public RemoteDataStoreHubBroadcaster(IHubContext<RemoteDataStoreHub, IRemoteDataStoreHubClient> context, 
-			IRemoteDataStoreSendingService sendingService) : base(context)
+			IRemoteDataStoreSendingServicesManager sendingService) : base(context)
 		{
 			_sendingService = sendingService;
 			// Without the matching unsubscribe in Dispose, the sending service keeps this
