@@ -2,7 +2,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs
 {
     #region Using Directives
 
-    using Configuration.Environments;
+    using QuadeTra.LiveStats.Configuration.Environments;
 
     using PreMatchTests;
     using LocalStorage.Models.V2;
@@ -39,8 +39,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs
                 true,
                 true,
                 true,
-                remoteDataHeartbeatTests: new RemoteDataHeartbeatTestSettings(isEnabled: configuration.IsHeartbeatEnabled, quadeTraMatchId: setupData?.MatchInformation.Match?.Id.QuadeTraId?.ToString(), eventIdLength: 4),
-                dataPlatformTests: null);
+                RemoteDataHeartbeatTestSettings: new RemoteDataHeartbeatTestSettings(RunRemoteDataHeartbeatTest: configuration.IsHeartbeatEnabled, FixtureId: setupData?.MatchInformation.Match?.Id.QuadeTraId?.ToString(), sportId: 4),
+                DataPlatformTestSettings: null);
         }
 
         #endregion

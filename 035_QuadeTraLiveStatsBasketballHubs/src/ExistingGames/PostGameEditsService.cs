@@ -6,15 +6,18 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
     using Extensions;
     using Infrastructure;
     using QuadeTra.LiveStats.Infrastructure.SignalR;
-    using InstantMessaging.Client;
+    using QuadeTra.LiveStats.InstantMessaging.Client;
     using QuadeTra.Logging;
     using QuadeTra.LiveStats.Basketball.DataContracts;
     using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+    using QuadeTra.LiveStats.DataWarehouse.LiveStream;
     using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication;
     using QuadeTra.LiveStats.Basketball.DataWarehouse;
     using QuadeTra.LiveStats.Basketball.Licensing;
     using QuadeTra.LiveStats.Basketball.LocalStorage;
     using QuadeTra.LiveStats.RemoteStorage.Exceptions;
+    using GameNotFinalizedException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.GameNotFinalizedException;
+    using GameNotFoundInRemoteStorageException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication.GameNotFoundInRemoteStorageException;
 
     /// <summary>
     /// Opens a finalized game from remote storage for correction and later submits the corrected
@@ -68,7 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
 
                 return new GameTransferResultViewModel
                 {
-                    MatchState = MatchStateDto.RegularScheduled,
+                    MatchState = MatchStateDto.NotStarted,
                     FixtureId = fixtureId
                 };
             }

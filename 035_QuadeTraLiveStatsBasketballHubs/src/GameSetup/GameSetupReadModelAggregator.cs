@@ -8,9 +8,9 @@ using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.GameSetup;
-using QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
+using MatchStateControl = QuadeTra.LiveStats.Basketball.DataContracts.Events.MatchStateControl;
+using static QuadeTra.LiveStats.Basketball.DataContracts.Extensions;
 using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
-using QuadeTra.LiveStats.Basketball.Hubs.Exceptions.ReadModelAggregators;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.GameRules;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.GeneralGameInfo;
@@ -19,8 +19,6 @@ using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.TeamInfo;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.DataWarehouse.Fixtures;
-using QuadeTra.LiveStats.LocalStorage.LocalGames.Local;
 using QuadeTra.LiveStats.Reporting;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
@@ -485,22 +483,22 @@ public sealed class GameSetupReadModelAggregator : ReadModelAggregator<ViewModel
     /// </summary>
     private void ApplyEvent(MatchStateControl.PregameStartedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Pregame);
+        fixtureSetup.SetMatchState(MatchStateDto.PreGame);
     });
 
     private void ApplyEvent(MatchStateControl.MatchStartedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Started);
+        fixtureSetup.SetMatchState(MatchStateDto.InGame);
     });
 
     private void ApplyEvent(MatchStateControl.MatchFinishedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.Normal);
+        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.Regular);
     });
 
     private void ApplyEvent(MatchStateControl.MatchEarlyFinishedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>
     {
-        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.EarlyFinish);
+        fixtureSetup.SetMatchState(MatchStateDto.Finished, FinishStateDto.Early);
     });
 
     private void ApplyEvent(MatchStateControl.MatchCompletedEventDto @event) => UpdateViewModel(@event.FixtureId, fixtureSetup =>

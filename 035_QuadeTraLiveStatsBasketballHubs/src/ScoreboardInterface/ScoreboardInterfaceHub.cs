@@ -14,6 +14,7 @@ using QuadeTra.LiveStats.Licensing.Services;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using ExternalModels = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models;
+using IActiveFixtureProvider = QuadeTra.LiveStats.Basketball.ScoreboardInterface.IActiveFixtureProvider;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface;
 
@@ -73,7 +74,7 @@ public sealed class ScoreboardInterfaceHub : Hub<IScoreboardInterfaceHubClient>
                 throw HubHelper.Failure(Properties.Resources.ScoreboardInterfaceIsNotEnabled);
 
             // The timing scope covers only the counter increment, not the connection itself.
-            using (_metricNameGenerator.ReflectedName("Time to connect to ScoreHub reader", nameof(StartZalviMexReader)).BeginTiming())
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Time to connect to ScoreHub reader", nameof(StartZalviMexReader))))
             {
                 Instrument.IncrementCounter(_activeFixtureProvider.IsRemote
                     ? "UserStartedScoreHubScoreboardConnectionRemoteGame"
@@ -113,7 +114,7 @@ public sealed class ScoreboardInterfaceHub : Hub<IScoreboardInterfaceHubClient>
     {
         try
         {
-            using (_metricNameGenerator.ReflectedName("Time to stop zalvimex reader", nameof(Disconnect)).BeginTiming())
+            using (Instrument.BeginTiming(_metricNameGenerator.ReflectedName("Time to stop zalvimex reader", nameof(Disconnect))))
             {
                 Instrument.IncrementCounter(_activeFixtureProvider.IsRemote
                     ? "UserStoppedScoreboardInterfaceConnectionRemoteGame"
@@ -234,7 +235,7 @@ public sealed class ScoreboardInterfaceHub : Hub<IScoreboardInterfaceHubClient>
             return false;
 
         var license = _activeLicenseProvider.GetActiveLicense();
-        var result = license.Allow(LicenseOptionName.EnableScoreBoardInterface);
+        var result = license.Allow(LicenseOptionName.AllowToEnableScoreboardInterface);
         return result;
     }
 

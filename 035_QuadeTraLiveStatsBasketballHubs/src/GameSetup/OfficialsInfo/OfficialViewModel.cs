@@ -1,6 +1,8 @@
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.Hubs.GameSetup.Comparison;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup.OfficialsInfo
 {
@@ -40,7 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup.OfficialsInfo
                 && string.IsNullOrEmpty(Name)
                 && string.IsNullOrEmpty(Surname)
                 && string.IsNullOrEmpty(Country))
-                && (string.IsNullOrEmpty(ShirtNumber) || OfficialType == OfficialTypeDto.BenchSupervisor);
+                && (string.IsNullOrEmpty(ShirtNumber) || OfficialType == OfficialTypeDto.Commissioner);
         }
 
         [Comparable(Key = DisplayKey.OfficialName)]

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using ScoreboardInterfaceType = LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
+using ScoreboardInterfaceType = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.Models.ScoreboardInterfaceType;
 
 namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
 {
@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.Model
   [DataContract]
   public class ZalvimexCloudReaderModel : ReaderModelBase
   {
-    public ZalvimexCloudReaderModel() : base(ScoreboardInterfaceType.ZalvimexCloud)
+    public ZalvimexCloudReaderModel() : base(ScoreboardInterfaceType.ZalviMexCloud)
     {
     }
 
