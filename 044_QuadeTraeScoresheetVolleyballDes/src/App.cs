@@ -85,7 +85,7 @@ public sealed class App : LiveStats.DesktopBase.App<League>
         var league = Config<League>.LeagueConfig.League;
 
         var secretsProvider = new SecretsProvider();
-        // Secret id 5 is resolved lazily: the web host key is decrypted only when that secret is
+        // Secret id 5 is resolved lazily: the web API key is decrypted only when that secret is
         // requested, with the requested type passed through.
         secretsProvider.Add(5, type => ByteDecrypter.Decrypt(Key.Webapi, type));
 
