@@ -9,6 +9,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.FeatureConfigurations
         public bool AclInVenueFeedEnabled { get; set; }
         public bool InternalAutoUpdaterUrlEnabled { get; set; }
         public bool UseOrderNumberAsActionNumberForStatsEngine { get; set; }
+        public bool AutomaticPortChangeEnabled { get; set; }
+        public bool UseNewStatsEngineAddresses { get; set; }
+        public bool HeartbeatEnabled { get; set; }
         /// <summary>
         /// Starts as a fresh instance, so callers never find it null unless they set it to null.
         /// </summary>

@@ -5,6 +5,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration.FeatureConfigurations
     /// </summary>
     public class ScoreboardInterfaceConfiguration
     {
+        public bool InterfaceEnabled { get; set; }
         public bool AutomaticClockEnabled { get; set; }
         public bool ScoreFeedEnabled { get; set; }
         public bool ScoreHubDiscoveryEnabled { get; set; }
