@@ -31,6 +31,10 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
             return _activeFixtureId;
         }
 
+        public string FixtureId => GetActiveFixtureId();
+
+        public bool IsRemote => false;
+
         /// <summary>
         /// Unsubscribes from GameManager so the manager's event no longer references this instance.
         /// </summary>

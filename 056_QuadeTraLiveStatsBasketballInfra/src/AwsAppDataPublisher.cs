@@ -3,10 +3,10 @@ using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Model;
 using QuadeTra.LiveStats.Basketball.Configuration;
-using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
+using QuadeTra.LiveStats.Basketball.DataTransfer.ErrorReporting;
 using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.DataContracts.ErrorReports;
+using QuadeTra.LiveStats.ErrorReporting.DataContracts;
 using Newtonsoft.Json;
 using System;
 using System.Globalization;
@@ -72,7 +72,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
             }
         }
 
-        public async Task Publish(Stream data, string name, Report report)
+        public async Task Publish(Stream data, string name, ErrorReport report)
         {
             Guard.ArgumentNotNull(data, nameof(data));
 

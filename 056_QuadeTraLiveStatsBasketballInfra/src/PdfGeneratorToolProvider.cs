@@ -4,6 +4,8 @@ using System;
 using System.IO;
 using System.Security.AccessControl;
 
+using QuadeTra.LiveStats.Reporting;
+
 namespace QuadeTra.LiveStats.Basketball.Infrastructure
 {
     public class PdfGeneratorToolProvider : IPdfGeneratorToolProvider

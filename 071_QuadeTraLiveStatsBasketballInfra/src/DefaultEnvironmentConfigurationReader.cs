@@ -18,7 +18,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         /// "ALTAVAN.Basketball.Electron" gives the runner base plus "ALTAVAN.Basketball.Electron/".
         /// </summary>
         public DefaultEnvironmentConfigurationReader(LiveStatsEnvironment environment)
-            : base(environment, ApplicationType.ALTAVAN, GetAutoUpdaterBaseUri(environment.ApplicationMetadata.AutoUpdateDirectory),
+            : base(environment, League.Altavan, GetAutoUpdaterBaseUri(environment.ApplicationMetadata.AutoUpdateDirectory),
             AutoUpdaterRunnerBaseUri, ApplicationKey, EulaBaseUrl)
         {
             SetDefaults(environment);
@@ -28,7 +28,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         /// Lets a subclass pass its own update base address while keeping the same defaults.
         /// </summary>
         protected DefaultEnvironmentConfigurationReader(LiveStatsEnvironment environment, string autoUpdaterBaseUri)
-            : base(environment, ApplicationType.ALTAVAN, autoUpdaterBaseUri,
+            : base(environment, League.Altavan, autoUpdaterBaseUri,
             AutoUpdaterRunnerBaseUri, ApplicationKey, EulaBaseUrl)
         {
             SetDefaults(environment);
@@ -40,8 +40,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         /// </summary>
         private void SetDefaults(LiveStatsEnvironmentBase environment)
         {
-            // Throws NotSupportedException for any environment type other than Production, UAT or
-            // CI, so constructing the reader fails there.
+            // Throws NotSupportedException for any environment type other than Production, Uat or
+            // Test, so constructing the reader fails there.
             this.DefaultValues.Add(nameof(EnvironmentConfiguration.ReleaseNotesServiceUrl),
                 GetReleaseNotesApiUrl(environment.Details.Type));
 
@@ -77,9 +77,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
             {
                 case EnvironmentType.Production:
                     return "https://rns.basketball.example/api/basketball/altavan/release-notes";
-                case EnvironmentType.UAT:
+                case EnvironmentType.Uat:
                     return "https://rns.uat.basketball.example/api/basketball/altavan/release-notes";
-                case EnvironmentType.CI:
+                case EnvironmentType.Test:
                     return "https://rns.ci.basketball.example/api/basketball/altavan/release-notes";
                 default:
                     throw new System.NotSupportedException(string.Format("Environment '{0}' is not supported.", (object)envType));
@@ -93,9 +93,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
                 case EnvironmentType.Production:
                     return "https://features-altavan.basketball.example/livestats/";
                 // UAT points at the CI feature host, so UAT and CI share feature settings.
-                case EnvironmentType.UAT:
+                case EnvironmentType.Uat:
                     return "https://features-altavan.ci.basketball.example/livestats/";
-                case EnvironmentType.CI:
+                case EnvironmentType.Test:
                     return "https://features-altavan.ci.basketball.example/livestats/";
                 default:
                     throw new System.NotSupportedException(string.Format("Environment '{0}' is not supported.", (object)envType));

@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         /// </summary>
         public DefaultEnvironmentConfigurationReader(QuadeTra.LiveStats.Basketball.Configuration.LiveStatsEnvironment environment)
             : base(environment,
-            ApplicationType.Altavel,
+            League.Altavel,
             GetAutoUpdaterBaseUri(environment.ApplicationMetadata.AutoUpdateDirectory),
             AutoUpdaterRunnerBaseUri,
             ApplicationKey,
@@ -32,7 +32,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         /// </summary>
         protected DefaultEnvironmentConfigurationReader(QuadeTra.LiveStats.Basketball.Configuration.LiveStatsEnvironment environment, string autoUpdaterBaseUri)
             : base(environment,
-            ApplicationType.Altavel,
+            League.Altavel,
             autoUpdaterBaseUri: autoUpdaterBaseUri,
             autoUpdaterRunnerBaseUri: AutoUpdaterRunnerBaseUri,
             applicationKey: ApplicationKey,
@@ -79,7 +79,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
                     return "https://rns.basketball.vendor.example/api/basketball/altavel/release-notes";
                 case EnvironmentType.Uat:
                     return "https://rns.uat.basketball.vendor.example/api/basketball/altavel/release-notes";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "https://rns.ci.basketball.vendor.example/api/basketball/altavel/release-notes";
                 default:
                     throw new System.NotSupportedException($"Environment '{envType}' is not supported.");
@@ -94,7 +94,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
                     return "https://features-altavel.basketball.vendor.example/livestats/";
                 case EnvironmentType.Uat:
                     return "https://features-altavel.ci.basketball.vendor.example/livestats/";
-                case EnvironmentType.Ci:
+                case EnvironmentType.Test:
                     return "https://features-altavel.ci.basketball.vendor.example/livestats/";
                 default:
                     throw new System.NotSupportedException($"Environment '{envType}' is not supported.");

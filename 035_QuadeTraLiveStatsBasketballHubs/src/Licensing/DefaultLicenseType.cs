@@ -6,6 +6,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing
     public enum DefaultLicenseType
     {
         Fiba,
-        Altavan
+        Altavan,
+        Altavel
     }
 }

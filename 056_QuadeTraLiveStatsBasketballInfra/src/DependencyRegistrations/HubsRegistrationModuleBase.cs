@@ -3,6 +3,7 @@ using Autofac.Core;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;

@@ -25,6 +25,9 @@ using Newtonsoft.Json;
 using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Utils.Extensions;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
+using CommandTracker = QuadeTra.LiveStats.Infrastructure.Commanding.CommandTracker;
+using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Infrastructure.Commanding.DiagnosticsCommandSenderDecorator;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {

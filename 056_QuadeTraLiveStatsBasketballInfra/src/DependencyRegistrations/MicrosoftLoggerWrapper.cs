@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using QuadeTra.Logging;
 
 using Microsoft.Extensions.Logging;
+using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {

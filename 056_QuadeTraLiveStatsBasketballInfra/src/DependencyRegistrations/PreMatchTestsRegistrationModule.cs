@@ -2,10 +2,12 @@ using System;
 using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse;
 using QuadeTra.LiveStats.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.PreMatchTests;
+using PreMatchTestClient = QuadeTra.LiveStats.DataWarehouse.RestClients.PreMatchTestClient;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {

@@ -12,6 +12,7 @@ using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.RemoteDataStore.Client;
+using QuadeTra.LiveStats.RemoteDataStore.Client.Legacy;
 using Microsoft.Extensions.Options;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations

@@ -5,7 +5,6 @@ using Autofac;
 using Autofac.Core;
 
 using QuadeTra.LiveStats.Basketball.ReportingService;
-using QuadeTra.LiveStats.Basketball.ReportingService.GameDetailsAggregation;
 using QuadeTra.LiveStats.Basketball.ReportingService.ReportConfiguration;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Reporting;
@@ -21,9 +20,6 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     {
         protected override void Load(ContainerBuilder builder)
         {
-            builder.RegisterType<GameDetailsReadModelAggregator>()
-                .AsAggregator();
-
             builder.RegisterType<ReportConfigurationService>()
                 .SingleInstance();
 

@@ -7,8 +7,12 @@ using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Infrastructure.Commanding;
 using QuadeTra.LiveStats.Utils.Extensions;
 
-using LiveStats.ExternalDevices.ScoreboardIntegration.Controllers;
-using LiveStats.ExternalDevices.ScoreboardIntegration.Output.Sports;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.States;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers;
+using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output.Sports;
+using IActiveFixtureProvider = QuadeTra.LiveStats.Basketball.ScoreboardInterface.IActiveFixtureProvider;
+using IEventStreamSubscriber = QuadeTra.LiveStats.Aggregation.V2.IEventStreamSubscriber;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {
@@ -86,15 +90,16 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 context.Resolve<IScoreboardInterfaceReader<BasketballScoreboardModel>>(),
                 context.Resolve<ICommandSender>(),
                 context.Resolve<IActiveFixtureProvider>(),
+                context.Resolve<IGameStateAggregator>(),
                 _environment.Configuration.FeatureConfiguration.ScoreboardInterfaceConfiguration.AutomaticClockEnabled);
         }
 
-        private ScoreAggregator ScoreAggregator(IComponentContext context)
+        private ScoreboardInterface.ScoreAggregator ScoreAggregator(IComponentContext context)
         {
             var scoreboardConfiguration = _environment.Configuration.FeatureConfiguration.ScoreboardInterfaceConfiguration;
             // The score feed is passed as enabled only when both the feed flag and the interface
             // flag are set.
-            return new ScoreAggregator(
+            return new ScoreboardInterface.ScoreAggregator(
                 context.Resolve<IEventStreamSubscriber>(),
                 context.Resolve<ScoreCalculation.ScoreService>(),
                 context.Resolve<IScoreboardInterfaceReader<BasketballScoreboardModel>>(),
@@ -104,7 +109,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 scoreboardConfiguration.ScoreMismatchNotificationsEnabled,
                 scoreboardConfiguration.TimeToRaiseScoreMismatchSeconds.Seconds(),
                 scoreboardConfiguration.TimeToRaiseScoreStatusChangeOnMismatchSeconds.Seconds(),
-                1.Seconds());
+                1.Seconds(),
+                context.Resolve<IEventBackwardsResolver>());
         }
     }
 }
