@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing
                 _logger.Info("Adding licence with key [{0}]", license.LicenseCode);
                 // The stored key is the code returned by the service, not the key the client sent.
                 // The duplicate check above used the client's key.
-                _licenseRepository.AddLicense(new License
+                _licenseRepository.AddLicense(new LocalStorage.Licenses.License
                 {
                     LicenseKey = license.LicenseCode,
                     Name = license.Name,
@@ -114,7 +114,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing
 
                 if (personalLicense == null)
                 {
-                    personalLicense = new License
+                    personalLicense = new LocalStorage.Licenses.License
                     {
                         Name = Properties.Resources.Licensing_PersonalLicense,
                         IsPersonal = true,
@@ -247,7 +247,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing
 
             try
             {
-                var newStorageLicense = new License
+                var newStorageLicense = new LocalStorage.Licenses.License
                 {
                     LastTimeUpdatedUtc = DateTime.UtcNow,
                     LicenseData = license.EncryptedData,

@@ -11,7 +11,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing.DataContracts
     [DataContract]
     public class LicenseBaseInfo
     {
-        public LicenseBaseInfo(License storageLicense)
+        public LicenseBaseInfo(LocalStorage.Licenses.License storageLicense)
         {
             Key = storageLicense.LicenseKey;
             Name = storageLicense.Name;

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
 using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
 using System;
 using System.Linq;
+using Newtonsoft.Json;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.Domain.Commands;
 
@@ -31,7 +32,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing.DataContracts
 
             // overrideTvFeedToTrue is passed through from FixtureConfiguration so the TV feed
             // option can be forced on regardless of the service's value.
-            LicenseOptions = new LicenseOptions(restLicense.LicenseOptions, overrideTvFeedToTrue);
+            LicenseOptions = new LicenseOptions(restLicense.LicenseOptions?.Select(o => new LicenseOption { Name = JsonConvert.DeserializeObject<LicenseOptionName>(JsonConvert.ToString(o.Name)), Value = o.Value }), overrideTvFeedToTrue);
             
             Matches = restLicense.Matches?
                 .Where(m => excludedMatchIds == null || !excludedMatchIds.Contains(m.StreamKey))

@@ -103,37 +103,37 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing.DataContracts
                 .Where(o => o.Value.ToLower() == "yes")
                 .Select(o => o.Name));
 
-            AllowChangeRulesets = licenseOptionsSet.Contains(LicenseOptionName.AllowChangeRuleset);
-            // Inverted: a granted TurnoverRequiredCoordinates option turns the location
+            AllowChangeRulesets = licenseOptionsSet.Contains(LicenseOptionName.AllowChangeRulesets);
+            // Inverted: a granted TurnoverLocationNotRequired option turns the location
             // requirement off, and its absence turns it on.
-            TurnoverLocationRequired = !licenseOptionsSet.Contains(LicenseOptionName.TurnoverRequiredCoordinates);
-            // Inverted like the turnover flag: a granted FoulRequiredCoordinates option means no
+            TurnoverLocationRequired = !licenseOptionsSet.Contains(LicenseOptionName.TurnoverLocationNotRequired);
+            // Inverted like the turnover flag: a granted FoulLocationNotRequired option means no
             // foul location is required.
-            FoulLocationRequired = !licenseOptionsSet.Contains(LicenseOptionName.FoulRequiredCoordinates);
-            ApplyAutoTeamReboundsForFreeThrows = licenseOptionsSet.Contains(LicenseOptionName.AutoTeamReboundsForFreeThrows);
-            ApplyAutoDeadReboundsForFreeThrows = licenseOptionsSet.Contains(LicenseOptionName.AutoFreeThrowsReboundings);
-            IncludeFreeThrowsAsSecondChancePoints = licenseOptionsSet.Contains(LicenseOptionName.SecondChanceFreeThrow);
-            IncludeFreeThrowsAsPointsFromTurnovers = licenseOptionsSet.Contains(LicenseOptionName.TurnoversFreeThrow);
-            IncludeFreeThrowsAsFastBreakPoints = licenseOptionsSet.Contains(LicenseOptionName.FastBreakPointsFreeThrow);
+            FoulLocationRequired = !licenseOptionsSet.Contains(LicenseOptionName.FoulLocationNotRequired);
+            ApplyAutoTeamReboundsForFreeThrows = licenseOptionsSet.Contains(LicenseOptionName.ApplyAutoTeamReboundsForFreeThrows);
+            ApplyAutoDeadReboundsForFreeThrows = licenseOptionsSet.Contains(LicenseOptionName.ApplyAutoDeadReboundsForFreeThrows);
+            IncludeFreeThrowsAsSecondChancePoints = licenseOptionsSet.Contains(LicenseOptionName.IncludeFreeThrowsAsSecondChancePoints);
+            IncludeFreeThrowsAsPointsFromTurnovers = licenseOptionsSet.Contains(LicenseOptionName.IncludeFreeThrowsAsPointsFromTurnovers);
+            IncludeFreeThrowsAsFastBreakPoints = licenseOptionsSet.Contains(LicenseOptionName.IncludeFreeThrowsAsFastBreakPoints);
             SetBoxScore = licenseOptionsSet.Contains(LicenseOptionName.SetBoxScore);
-            AllowChangeEfficiencyDisplay = licenseOptionsSet.Contains(LicenseOptionName.AllowChangeEfficiency);
+            AllowChangeEfficiencyDisplay = licenseOptionsSet.Contains(LicenseOptionName.AllowChangeEfficiencyDisplay);
             ChangeReportLanguage = licenseOptionsSet.Contains(LicenseOptionName.ChangeReportLanguage);
-            ChangeReportPack = licenseOptionsSet.Contains(LicenseOptionName.ChangeReportingPack);
-            NameDisplayInternationalFormat = licenseOptionsSet.Contains(LicenseOptionName.NameDisplayedInInternationalFormat);
+            ChangeReportPack = licenseOptionsSet.Contains(LicenseOptionName.ChangeReportPack);
+            NameDisplayInternationalFormat = licenseOptionsSet.Contains(LicenseOptionName.NameDisplayInternationalFormat);
             Scoreboard = licenseOptionsSet.Contains(LicenseOptionName.Scoreboard);
             // True when the caller forces it, even if the licence does not grant Tvfeed.
             Tvfeed = overrideTvFeedToTrue || licenseOptionsSet.Contains(LicenseOptionName.Tvfeed);
             AllowUnregisteredPlayers = licenseOptionsSet.Contains(LicenseOptionName.AllowUnregisteredPlayers);
-            AllowEditingPlayers = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingPlayer);
+            AllowEditingPlayers = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingPlayers);
             AllowAddingPlayers = licenseOptionsSet.Contains(LicenseOptionName.AllowAddingPlayers);
-            AllowEditingOfficials = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingOfficial);
+            AllowEditingOfficials = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingOfficials);
             AllowAddingOfficials = licenseOptionsSet.Contains(LicenseOptionName.AllowAddingOfficials);
             AllowEditingGameDetails = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingGameDetails);
-            AllowEditPlayerExtendedInfo = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingPlayerExtendedInfo);
-            AllowPostGameEdits = licenseOptionsSet.Contains(LicenseOptionName.AllowPostGameEdit);
+            AllowEditPlayerExtendedInfo = licenseOptionsSet.Contains(LicenseOptionName.AllowEditingPlayerDetails);
+            AllowPostGameEdits = licenseOptionsSet.Contains(LicenseOptionName.AllowPostGameEdits);
             ShowEfficiency = licenseOptionsSet.Contains(LicenseOptionName.ShowEfficiency);
             AllowCloudBackup = licenseOptionsSet.Contains(LicenseOptionName.AllowCloudBackup);
-            AllowInstantMessaging = licenseOptionsSet.Contains(LicenseOptionName.AllowInstantMessaging);
+            AllowInstantMessaging = licenseOptionsSet.Contains(LicenseOptionName.AllowInstantMessagingTool);
             AllowInternalEnvironmentAutoUpdate = licenseOptionsSet.Contains(LicenseOptionName.AllowInternalEnvironmentAutoUpdate);
             AllowToEnableScoreboardInterface = licenseOptionsSet.Contains(LicenseOptionName.AllowToEnableScoreboardInterface);
         }

@@ -106,9 +106,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Licensing.DataContracts
             AwayTeamCodeInternational = restMatch.AwayTeamCodeInternational;
             // Takes the first header image, if any. Null when Images is null or has no header
             // image.
-            HeaderImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.HeaderImage)?.Url;
+            HeaderImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Header)?.ImageUrl;
             // Same lookup for the footer image. Only the first match is used if there are several.
-            FooterImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.FooterImage)?.Url;
+            FooterImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Footer)?.ImageUrl;
         }
     }
 }

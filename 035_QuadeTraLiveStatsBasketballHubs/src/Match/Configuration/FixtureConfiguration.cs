@@ -174,4 +174,6 @@ public sealed class FixtureConfiguration
 
     [DataMember(IsRequired = true, Name = "isReportInternationalNamesEnabled")]
     public required bool IsReportInternationalNamesEnabled { get; set; }
+
+    public bool OnLicensingOverrideTvFeedToEnabled { get; set; }
 }
