@@ -10,7 +10,7 @@ namespace QuadeTra.LiveStats.Infrastructure.SignalR
         /// A HubException, whose message SignalR hands to the calling client: the message (a generic
         /// text when blank), and on its own line the inner exception's message when it has one.
         /// </summary>
-        public static HubException Failure(string message, Exception inner)
+        public static HubException Failure(string message, Exception inner = null)
         {
             var text = string.IsNullOrWhiteSpace(message) ? "An error has occured." : message;
             if (!string.IsNullOrWhiteSpace(inner?.Message))

@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using System.Threading;
 using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.System;
 using QuadeTra.LiveStats.DataContracts;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.ApplicationSupport

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.DataContracts.InfrastructureCommands;
-using QuadeTra.LiveStats.Domain.Commands;
 using QuadeTra.LiveStats.Infrastructure.Commanding;
 using JetBrains.Annotations;
 

@@ -1,8 +1,9 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing;
+using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.System;
 using QuadeTra.LiveStats.DataWarehouse;
 using QuadeTra.LiveStats.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse;
@@ -29,6 +30,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Domain.Commands;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using QuadeTra.Logging;
 using Microsoft.AspNet.SignalR;
 using System.Collections.Generic;
@@ -594,7 +596,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
         /// warehouse setup. Nothing is enforced for games without setup data, such as games created
         /// locally.
         /// </summary>
-        private void EnsureMandatoryDataIsNotChanged(string fixtureId, LicenseOptions licenseOptions,
+        private void EnsureMandatoryDataIsNotChanged(string fixtureId, Domain.LicenseOptions licenseOptions,
             GameSetupViewModel gameSetup)
         {
             var localGame = gameDataManager.GetGame(fixtureId);

@@ -16,6 +16,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.StatisticiansInfo;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.TeamInfo;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts;
 using Newtonsoft.Json;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 {
@@ -166,7 +167,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 
             OperatingMode = new OperatingModeViewModel();
             Config = new GameSetupConfigurations();
-            DisplayNamesFormat = NamesFormat.FullName;
+            DisplayNamesFormat = NamesFormat.Local;
         }
 
         public GameSetupViewModel()

@@ -4,10 +4,11 @@ using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.LocalGames;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
+using QuadeTra.LiveStats.Basketball.Licensing;
+using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using QuadeTra.Logging;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing

@@ -33,6 +33,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.Domain.Commands;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using QuadeTra.LiveStats.Utils.Extensions;
 using Microsoft.AspNet.SignalR;
 

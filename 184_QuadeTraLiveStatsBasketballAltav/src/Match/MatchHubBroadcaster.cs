@@ -3,7 +3,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.StateChangeNotifications;
 using QuadeTra.LiveStats.Utils.PowerManagement;
 using Microsoft.AspNet.SignalR;
-using PowerSupplyStatusViewModel = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Match.PowerSupplyStatusViewModel;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 {

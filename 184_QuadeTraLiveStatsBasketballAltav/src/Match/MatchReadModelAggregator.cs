@@ -23,7 +23,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewM
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.GameMessages;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.StateChangeNotifications;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing;
+using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage;
 using QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator;
 

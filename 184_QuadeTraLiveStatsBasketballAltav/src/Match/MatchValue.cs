@@ -1950,7 +1950,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         private void InsertContainer(GameActionRelativePositionDto positionDto, ActionContainerViewModel container)
         {
             var relativeAction = actions.GetAction(positionDto.GameActionId);
-            var position = new RelativePosition(relativeAction.Container.Id, positionDto.Order);
+            var position = new RelativePosition(relativeAction.Container.Id, (RelativeOrder)positionDto.Order);
             container.Team1ShootingDirection = relativeAction.Container.Team1ShootingDirection;
             container.Team2ShootingDirection = relativeAction.Container.Team2ShootingDirection;
             actionsLog.InsertContainer(container, position);

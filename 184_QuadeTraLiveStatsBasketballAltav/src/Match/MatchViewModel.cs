@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.GameEndControl;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.GameRules;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;

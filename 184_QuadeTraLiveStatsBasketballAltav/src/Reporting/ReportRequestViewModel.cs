@@ -8,6 +8,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
     using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
     using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
     using QuadeTra.LiveStats.DataContracts;
+    using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
+    using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
     [DataContract]
     public class ReportRequestViewModel

@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService;
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
@@ -9,6 +10,8 @@ using System;
 using System.IO;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
+using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
 {
@@ -151,8 +154,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     // with last-first or commercial names.
                     reportsManager.CreateScoresheetPdf(
                         fixtureId: fixtureId,
-                        language: LanguageDto.EN,
-                        personNameFormat: NamesFormat.LastFirstOrCommercialNames
+                        language: LanguageDto.English,
+                        personNameFormat: NamesFormat.International
                     );
                 });
         }

@@ -5,6 +5,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
     using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
     using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
     using QuadeTra.LiveStats.DataContracts;
+    using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
+    using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
     /// <summary>
     /// Report settings for a client. When IsAllowedToChangeNamesFormat is false, clients are

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
-using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Players;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard

@@ -2,9 +2,10 @@ using System.Diagnostics.CodeAnalysis;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Scoreboard;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing;
+using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using Microsoft.AspNet.SignalR;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard

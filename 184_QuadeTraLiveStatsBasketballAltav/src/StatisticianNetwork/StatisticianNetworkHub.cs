@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Basketball.Altavel.StatisticianNetwork;
+using QuadeTra.LiveStats.StatisticianNetwork;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using Microsoft.AspNet.SignalR;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.StatisticianNetwork

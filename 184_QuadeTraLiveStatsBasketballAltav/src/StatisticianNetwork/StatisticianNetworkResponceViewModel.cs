@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
-using QuadeTra.LiveStats.Basketball.Altavel.StatisticianNetwork;
+using QuadeTra.LiveStats.StatisticianNetwork;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.StatisticianNetwork
 {

@@ -6,7 +6,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.TvFeed;
 using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
-using QuadeTra.LiveStats.TvFeed;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
+using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Listeners;
 using Microsoft.AspNet.SignalR;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.TvFeed

@@ -2,7 +2,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Configuration;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients;
-using QuadeTra.LiveStats.TvFeed;
 using System;
 using QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Listeners;
 using ITvFeedClient = QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients.ITvFeedClient;

@@ -2,6 +2,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.DataContracts;
 using System.Runtime.Serialization;
+using LanguageDto = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.LanguageDto;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.PrintSettings
 {

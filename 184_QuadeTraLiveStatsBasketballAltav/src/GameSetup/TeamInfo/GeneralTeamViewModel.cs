@@ -1,8 +1,10 @@
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.Comparison;
-using DisplayKey = QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.Comparison.DisplayKey;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
+using DisplayKey = QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common.DisplayKey;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.TeamInfo
 {

@@ -1,4 +1,6 @@
-using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.Comparison;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 using System;
 using System.Runtime.Serialization;
 

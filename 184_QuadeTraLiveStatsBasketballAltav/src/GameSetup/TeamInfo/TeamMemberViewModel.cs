@@ -1,5 +1,7 @@
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
-using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.Comparison;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Attributes;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Common;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Utils;
 using System.Runtime.Serialization;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.TeamInfo

@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
         /// Copies the stored fields as they are, so Key is the local storage key; for a personal
         /// licence that is its generated GUID.
         /// </summary>
-        public LicenseBaseInfo(License storageLicense)
+        public LicenseBaseInfo(LocalStorage.Licenses.License storageLicense)
         {
             Key = storageLicense.LicenseKey;
             Name = storageLicense.Name;

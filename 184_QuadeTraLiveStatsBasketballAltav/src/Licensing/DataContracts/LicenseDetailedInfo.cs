@@ -3,7 +3,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using AltavelLicenseOptions = QuadeTra.LiveStats.Basketball.Altavel.Domain.LicenseOptions;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
+using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
 {
@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
         [DataMember(IsRequired = true, Name = "matches")]
         public Match[] Matches { get; set; }
 
-        public LicenseDetailedInfo(Licensing.RestClient.RestModels.License restLicense, string[] excludedMatchIds = null)
+        public LicenseDetailedInfo(global::QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.License restLicense, string[] excludedMatchIds = null)
         {
             Name = restLicense.Name;
             LicenseKey = restLicense.LicenseCode;

@@ -6,8 +6,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
     using Newtonsoft.Json;
 
     using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.Enums;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
+    using LicenseOption = QuadeTra.LiveStats.License.Contracts.V1.LicenseOption;
 
     /// <summary>
     /// Flag set a licence grants to the client, sent as JSON with every member required so a client
@@ -140,15 +141,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
             }
             // The set removes duplicate names; an option listed twice counts once, and any value
             // other than "yes" leaves it off.
-            var enabledOptions = new System.Collections.Generic.HashSet<LicenseOptionName>(restLicenseOptions.Where(o => o.Value.ToLower() == "yes").Select(o => o.Name));
+            var enabledOptions = new System.Collections.Generic.HashSet<LicenseOptionName>(restLicenseOptions.Where(o => o.Value.ToLower() == "yes").Select(o => JsonConvert.DeserializeObject<LicenseOptionName>(JsonConvert.ToString(o.Name))));
             AllowChangeRulesets = enabledOptions.Contains(LicenseOptionName.AllowChangeRulesets);
             // The service sends a "disable" option here, so the flag is inverted: location stays
             // required unless the licence switches the requirement off.
-            TurnoverLocationRequired = !enabledOptions.Contains(LicenseOptionName.DisableTurnoverLocationRequirement);
+            TurnoverLocationRequired = !enabledOptions.Contains(LicenseOptionName.TurnoverLocationNotRequired);
             // Inverted in the same way as the turnover location requirement above.
-            FoulLocationRequired = !enabledOptions.Contains(LicenseOptionName.DisableFoulLocationRequirement);
-            ApplyAutoTeamReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.AutomaticTeamReboundsForFTs);
-            ApplyAutoDeadReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.AutomaticDeadReboundsForFTs);
+            FoulLocationRequired = !enabledOptions.Contains(LicenseOptionName.FoulLocationNotRequired);
+            ApplyAutoTeamReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.ApplyAutoTeamReboundsForFreeThrows);
+            ApplyAutoDeadReboundsForFreeThrows = enabledOptions.Contains(LicenseOptionName.ApplyAutoDeadReboundsForFreeThrows);
             IncludeFreeThrowsAsSecondChancePoints = enabledOptions.Contains(LicenseOptionName.IncludeFreeThrowsAsSecondChancePoints);
             IncludeFreeThrowsAsPointsFromTurnovers = enabledOptions.Contains(LicenseOptionName.IncludeFreeThrowsAsPointsFromTurnovers);
             IncludeFreeThrowsAsFastBreakPoints = enabledOptions.Contains(LicenseOptionName.IncludeFreeThrowsAsFastBreakPoints);
@@ -165,7 +166,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
             AllowEditingOfficials = enabledOptions.Contains(LicenseOptionName.AllowEditingOfficials);
             AllowAddingOfficials = enabledOptions.Contains(LicenseOptionName.AllowAddingOfficials);
             AllowEditingGameDetails = enabledOptions.Contains(LicenseOptionName.AllowEditingGameDetails);
-            AllowEditPlayerExtendedInfo = enabledOptions.Contains(LicenseOptionName.AllowEditingPlayerExtendedInfo);
+            AllowEditPlayerExtendedInfo = enabledOptions.Contains(LicenseOptionName.AllowEditingPlayerDetails);
             ShowEfficiency = enabledOptions.Contains(LicenseOptionName.ShowEfficiency);
             AllowPostGameEdits = enabledOptions.Contains(LicenseOptionName.AllowPostGameEdits);
         }

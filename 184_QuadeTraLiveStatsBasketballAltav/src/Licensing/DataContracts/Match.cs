@@ -4,9 +4,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
     using System.Linq;
     using System.Runtime.Serialization;
 
-    using RestModels = QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.Enums;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.GeneralRestModels;
+    using RestModels = QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.GeneralRestModels;
 
     /// <summary>
     /// Licensed match details sent to the client; no member is required, so any of them may be left

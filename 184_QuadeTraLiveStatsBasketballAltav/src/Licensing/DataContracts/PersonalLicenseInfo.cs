@@ -1,7 +1,8 @@
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
 {
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.Enums;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
+    using LicenseOption = QuadeTra.LiveStats.License.Contracts.V1.LicenseOption;
 
     using System;
     using System.Linq;

@@ -4,7 +4,6 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
 using QuadeTra.LiveStats.Core;
-using RelativeOrder = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.RelativeOrder;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
 {

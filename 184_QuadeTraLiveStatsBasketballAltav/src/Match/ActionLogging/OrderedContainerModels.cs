@@ -3,7 +3,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewM
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
 using QuadeTra.LiveStats.Core;
-using RelativeOrder = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.RelativeOrder;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
 {
