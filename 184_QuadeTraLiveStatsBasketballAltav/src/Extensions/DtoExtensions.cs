@@ -79,13 +79,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
         {
             switch (dto)
             {
-                case ActionSubtypeDto.TimeoutFull:
+                case ActionSubtypeDto.Full:
                     return TimeOutSubtype.Full;
-                case ActionSubtypeDto.TimeoutShort:
+                case ActionSubtypeDto.Short:
                     return TimeOutSubtype.Short;
-                case ActionSubtypeDto.TimeoutCommercial:
+                case ActionSubtypeDto.Commercial:
                     return TimeOutSubtype.Commercial;
-                case ActionSubtypeDto.TimeoutOfficials:
+                case ActionSubtypeDto.Officials:
                     return TimeOutSubtype.Officials;
                 // Throws for any subtype other than the four timeout kinds, so a non-timeout value
                 // in the rules' timeout list fails the whole rules conversion instead of being

@@ -250,13 +250,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
             switch (viewModelType)
             {
                 case TimeOutSubtype.Full:
-                    return ActionSubtype.Timeout;
+                    return ActionSubtype.Full;
                 case TimeOutSubtype.Short:
-                    return ActionSubtype.ShortTimeout;
+                    return ActionSubtype.Short;
                 case TimeOutSubtype.Commercial:
-                    return ActionSubtype.CommercialTimeout;
+                    return ActionSubtype.Commercial;
                 case TimeOutSubtype.Officials:
-                    return ActionSubtype.OfficialsTimeout;
+                    return ActionSubtype.Officials;
                 default:
                     throw new NotSupportedException($"Unexpected time out type encoutered: {viewModelType}.");
             }
@@ -311,10 +311,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
         {
             switch (dto)
             {
-                case ScoringPointsDto.TwoPoints:
-                    return ScoringPoints.TwoPoints;
-                case ScoringPointsDto.ThreePoints:
-                    return ScoringPoints.ThreePoints;
+                case ScoringPointsDto.Two:
+                    return ScoringPoints.Two;
+                case ScoringPointsDto.Three:
+                    return ScoringPoints.Three;
                 default:
                     throw new NotSupportedException($"Unexpected scoring points type encoutered: {dto}.");
             }

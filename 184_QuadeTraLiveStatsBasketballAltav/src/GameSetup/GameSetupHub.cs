@@ -490,7 +490,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                     PrinterName = printSettings.PrinterName,
                     TwoSided = printSettings.TwoSided,
                     ResolutionDpi = printSettings.ResolutionDpi,
-                    Language = printSettings.Language.GetValueOrDefault(globalConfigManager.Configuration.ReportsLanguage)
+                    Language = printSettings.Language.GetValueOrDefault(globalConfigManager.Configuration.ReportsLanguage).ConvertTo<DataContracts.LanguageDto>()
                 };
                 // The box score type is saved only when the license allows it; otherwise the
                 // stored value is left unchanged.
@@ -584,8 +584,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                     return Domain.Events.Location.Left;
                 case DataContracts.Events.LocationDto.Right:
                     return Domain.Events.Location.Right;
-                case DataContracts.Events.LocationDto.NotApplicable:
-                    return Domain.Events.Location.NotApplicable;
+                case DataContracts.Events.LocationDto.Undefined:
+                    return Domain.Events.Location.Undefined;
                 default:
                     throw new NotSupportedException();
             }

@@ -411,7 +411,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
         /// </summary>
         private void ApplyEvent(PregameStartedEventDto @event)
         {
-            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.Pregame;
+            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.PreGame;
         }
 
         private void ApplyEvent(MatchStartedEventDto @event)

@@ -127,15 +127,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             Team1Info = new GeneralTeamViewModel
             {
                 Id = TeamIdDto.Team1,
-                BenchLocation = LocationDto.LeftSide,
-                ShootingDirection = LocationDto.RightSide
+                BenchLocation = LocationDto.Left,
+                ShootingDirection = LocationDto.Right
             };
 
             Team2Info = new GeneralTeamViewModel
             {
                 Id = TeamIdDto.Team2,
-                BenchLocation = LocationDto.RightSide,
-                ShootingDirection = LocationDto.LeftSide
+                BenchLocation = LocationDto.Right,
+                ShootingDirection = LocationDto.Left
             };
 
             // These run after the team info is set and fill only what is missing, so existing

@@ -102,12 +102,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 
                         // Skipped speed tests keep their initial state and are never reported as
                         // completed.
-                        if (!includeInternetSpeedMeasurements && test.Type.In(TestType.InternetDownload, TestType.InternetUpload))
+                        if (!includeInternetSpeedMeasurements && test.Type.In(TestType.DownloadSpeed, TestType.UploadSpeed))
                         {
                             continue;
                         }
 
-                        test.State = TestState.Running;
+                        test.State = TestState.Executing;
                         // The event is raised on the worker thread, and the whole test array is
                         // sent each time, so subscribers see the progress of every test, not just
                         // the changed one.
@@ -118,28 +118,28 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                         {
                             switch (test.Type)
                             {
-                                case TestType.InternetCheck:
+                                case TestType.InternetConnectivity:
                                     this.CheckInternetConnectivity(test);
                                     break;
-                                case TestType.InternetDownload:
+                                case TestType.DownloadSpeed:
                                     this.CheckDownloadSpeed(test);
                                     break;
-                                case TestType.InternetUpload:
+                                case TestType.UploadSpeed:
                                     this.CheckUploadSpeed(test);
                                     break;
                                 case TestType.DateAndTime:
                                     this.CheckDateAndTime(test);
                                     break;
-                                case TestType.PowerSource:
+                                case TestType.PowerStatus:
                                     this.CheckPowerSource(test);
                                     break;
                                 case TestType.BatteryStatus:
                                     this.CheckBatteryStatus(test);
                                     break;
-                                case TestType.TvFeedConectivity:
+                                case TestType.TvFeed:
                                     this.CheckTvFeedConnectivity(test);
                                     break;
-                                case TestType.LiveStreamConnectivity:
+                                case TestType.LiveStream:
                                     this.CheckLiveStreamConnectivity(test);
                                     break;
                                 default:
@@ -152,7 +152,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                             test.Data = ex.Message;
                         }
 
-                        test.State = TestState.Completed;
+                        test.State = TestState.Executed;
                         Logger.Notice(
                             "System diagnostic test for fixture id {0} was executed: {1}",
                             fixtureId,
@@ -294,7 +294,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             /// cancel between two tests is seen as not running.
             /// </summary>
             public bool IsRunning => !this.CancellationSource.IsCancellationRequested
-                                     && this.Tests.Any(t => t.State == TestState.Running);
+                                     && this.Tests.Any(t => t.State == TestState.Executing);
 
             public CancellationTokenSource CancellationSource { get; private set; }
 

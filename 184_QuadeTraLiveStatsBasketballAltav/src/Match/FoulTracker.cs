@@ -166,11 +166,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             switch (teamId)
             {
-                case TeamIdDto.Unknown:
+                case TeamIdDto.Unspecified:
                     return null;
-                case TeamIdDto.AwayTeam:
+                case TeamIdDto.Team1:
                     return this.team1;
-                case TeamIdDto.HomeTeam:
+                case TeamIdDto.Team2:
                     return this.team2;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);

@@ -210,7 +210,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 		{
 			// Every whole-match state transition goes through UpdateMatchState, which stamps the
 			// new state with the event's UTC time.
-			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.Pregame, @event.UtcEventTime);
+			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.PreGame, @event.UtcEventTime);
 		}
 
 		private void OnMatchDelayed(MatchDelayedEventDto @event)
@@ -312,7 +312,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 			// Print settings are optional. Without them, ReportsNamesFormat keeps whatever
 			// ConstructViewModel set.
 			if (reportSetting != null)
-				viewModel.ReportsNamesFormat = reportSetting.NamesFormat;
+				viewModel.ReportsNamesFormat = reportSetting.NamesFormat.ConvertTo<DataContracts.NamesFormat>();
 			
 			var game = gameDataManager.GetGame(fixtureId);
 			viewModel.DisplayNamesFormat = game.UiNamesFormat;

@@ -30,16 +30,15 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Utils.Extensions;
-using InNotInExtensions = QuadeTra.LiveStats.Core.Extensions.InNotInExtensions;
+using InNotInExtensions = QuadeTra.LiveStats.Core.InNotInExtensions;
 using ActionCollection=QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionCollection;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 {
     public class MatchValue : AggregatedValueBase
     {
-        private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
+        private static readonly ILogger Logger = LoggerManager.GetLogger<MatchValue>();
 
         private readonly ActionCollection actions;
         private readonly GameActionsLog actionsLog;
@@ -90,7 +89,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
             fastBreakTeamId = null;
             fastBreakStart = null;
-            lastBallPossession = TeamIdDto.NotSet;
+            lastBallPossession = TeamIdDto.Unspecified;
         }
 
         /// <summary>
@@ -119,7 +118,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             switch (teamId)
             {
-                case TeamIdDto.NotSet:
+                case TeamIdDto.Unspecified:
                     return null;
                 case TeamIdDto.Team1:
                     return team1;
@@ -248,7 +247,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
         public void UpdateTeamInfo(TeamIdDto teamId, Action<TeamScoreboardViewModel> updater)
         {
-            if (teamId == TeamIdDto.NotSet)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }
@@ -267,7 +266,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
         public void SetPlayers(TeamIdDto teamId, PlayerInfoDto[] players)
         {
-            if (teamId == TeamIdDto.NotSet)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }
@@ -531,7 +530,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
             // Fast-break tracing restarts only when possession passes to a real team that differs
             // from the previous holder. Setting the same team again keeps the original start time.
-            if (teamPossessingBall != TeamIdDto.NotSet && lastBallPossession != teamPossessingBall)
+            if (teamPossessingBall != TeamIdDto.Unspecified && lastBallPossession != teamPossessingBall)
             {
                 StartFastBreakTracing(gameClock, teamPossessingBall);
             }
@@ -1181,7 +1180,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             var container = (FoulContainerViewModel) foulOn.Container;
             // Team and time are copied from the foul before the player lookup, so the player is
             // searched in the current opposing team.
-            foulOn.CopyCommonAttributes(container.Foul, moveCommentToFirst: true);
+            foulOn.CopyCommonAttributes(container.Foul, isTeamOpposite: true);
             foulOn.Player = GetPlayer(foulOn.TeamId, playerId);
             RaiseContainerUpdated(foulOn.Container);
             if (container != null)
@@ -1284,7 +1283,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             var block = actions.GetAction<BlockViewModel>(blockId);
             var container = (ShotContainerViewModel)block.Container;
-            block.CopyCommonAttributes(container.Shot, moveCommentToFirst: true);
+            block.CopyCommonAttributes(container.Shot, isTeamOpposite: true);
             block.Player = GetPlayer(block.TeamId, playerId);
             RaiseContainerUpdated(block.Container);
         }
@@ -1330,7 +1329,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             var steal = actions.GetAction<StealViewModel>(stealId);
             var container = (TurnoverContainerViewModel) steal.Container;
-            steal.CopyCommonAttributes(container.Turnover, moveCommentToFirst: true);
+            steal.CopyCommonAttributes(container.Turnover, isTeamOpposite: true);
             steal.Player = GetPlayer(steal.TeamId, playerId);
             RaiseContainerUpdated(steal.Container);
         }
@@ -1831,7 +1830,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         /// </summary>
         private PlayerViewModel GetPlayer(TeamIdDto teamId, int? playerId)
         {
-            if (teamId == TeamIdDto.NotSet || playerId == null)
+            if (teamId == TeamIdDto.Unspecified || playerId == null)
             {
                 return null;
             }
@@ -1870,7 +1869,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                     break;
 
                 case MatchStateDto.Setup:
-                case MatchStateDto.Pregame:
+                case MatchStateDto.PreGame:
                 case MatchStateDto.InGame:
                 case MatchStateDto.Halftime:
                     break;

@@ -33,7 +33,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             {
                 HasBattery = status.HasBattery;
                 // Only AC counts as mains power. Any other source reads as false.
-                IsOnMainsPower = (status.PowerSource == PowerSource.AC);
+                IsOnMainsPower = (status.PowerSource == PowerSource.Ac);
                 BatteryPercentage = status.RemainingBatteryChargePercent;
             }
         }

@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateBoxScorePdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
                         boxScoreType: BoxScoreType.Standard,
                         includeEfficiency: true
@@ -83,9 +83,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateBoxScorePdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
-                        boxScoreType: BoxScoreType.Extended,
+                        boxScoreType: BoxScoreType.Altavel,
                         includeEfficiency: includeEfficiency
                     );
                 }
@@ -102,7 +102,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateBoxScorePdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
                         boxScoreType: BoxScoreType.Advanced,
                         includeEfficiency: true
@@ -121,9 +121,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreatePlayByPlayPdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
-                        onlyScoringActions: false
+                        scoringPbP: false
                     );
                 });
         }
@@ -138,9 +138,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreatePlayByPlayPdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
-                        onlyScoringActions: true
+                        scoringPbP: true
                     );
                 });
         }
@@ -155,7 +155,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateScoresheetPdf(
                         fixtureId: fixtureId,
                         language: LanguageDto.English,
-                        personNameFormat: NamesFormat.International
+                        nameFormat: NamesFormat.International
                     );
                 });
         }
@@ -170,7 +170,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateQuarterByQuarterPdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange
                     );
                 }
@@ -186,7 +186,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateShotChartPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                     matchTimeRange,
                     request.Team1PlayerIds,
                     request.Team2PlayerIds,
@@ -204,7 +204,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateShotAreasPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                     matchTimeRange,
                     request.Team1PlayerIds,
                     request.Team2PlayerIds,
@@ -226,7 +226,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreatePlayerEvaluationPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                     matchTimeRange);
             });
         }
@@ -240,7 +240,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateStartListPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 
@@ -251,7 +251,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateLineUpAnalysisPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 
@@ -262,7 +262,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateRotationsSummaryPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 
@@ -273,7 +273,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreatePlayerPlusMinusPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 

@@ -2,7 +2,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.DataContracts;
 using System.Runtime.Serialization;
-using LanguageDto = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.LanguageDto;
+using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.PrintSettings
@@ -65,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.PrintSettings
 				result.PrinterName = settings.DefaultPrintSettings.PrinterName;
 				result.TwoSided = settings.DefaultPrintSettings.TwoSided;
 				result.ResolutionDpi = settings.DefaultPrintSettings.ResolutionDpi;
-				result.Language = settings.DefaultPrintSettings.Language;
+				result.Language = settings.DefaultPrintSettings.Language.ConvertTo<LanguageDto>();
 			}
 
 			// QuickPrintSettings stays null when the fixture has none, and the member is optional

@@ -287,7 +287,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
         private static bool FilterShotContainers(ActionContainerViewModel container, PeriodViewModel period, bool includeFreeThrows)
         {
             // With includeFreeThrows false only shot entries pass.
-            if (container.Type != ContainerType.Shot || (includeFreeThrows && container.Type != ContainerType.FreeThrow))
+            if (container.Type != ContainerType.Shot || (includeFreeThrows && container.Type != ContainerType.FreeThrows))
             {
                 return false;
             }

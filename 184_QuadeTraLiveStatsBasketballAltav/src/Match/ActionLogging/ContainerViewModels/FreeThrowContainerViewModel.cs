@@ -7,7 +7,6 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewM
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.Foul;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.FreeThrow;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels
 {
@@ -155,8 +154,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.Contain
 		internal override Score GetScoreChange()
 		{
 			// Each successful free throw counts one point; with no first shot the points go to
-			// TeamIdDto.Unknown.
-			return new Score(GetActions().OfType<FreeThrowViewModel>().Count(s => s.Succeeded), Shot1?.TeamId ?? TeamIdDto.Unknown);
+			// TeamIdDto.Unspecified.
+			return new Score(GetActions().OfType<FreeThrowViewModel>().Count(s => s.Succeeded), Shot1?.TeamId ?? TeamIdDto.Unspecified);
 		}
 
 		public void SetShot(FreeThrowViewModel shot)

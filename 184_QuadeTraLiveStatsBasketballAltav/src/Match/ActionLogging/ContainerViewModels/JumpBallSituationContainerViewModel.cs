@@ -76,12 +76,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.Contain
 			{
 				// A rebound team takes priority; the turnover team is checked only when no rebound
 				// team is given.
-				if (playersRequest.ReboundTeamId != Basketball.Altavel.DataContracts.TeamIdDto.Unknown)
+				if (playersRequest.ReboundTeamId != Basketball.Altavel.DataContracts.TeamIdDto.Unspecified)
 				{
 					ResolutionRequest = new JumpBallSituationResolutionWithReboundRequest(playersRequest.ReboundTeamId);
 					return;
 				}
-				if (playersRequest.TurnoverTeamId != Basketball.Altavel.DataContracts.TeamIdDto.Unknown)
+				if (playersRequest.TurnoverTeamId != Basketball.Altavel.DataContracts.TeamIdDto.Unspecified)
 				{
 					ResolutionRequest = new JumpBallSituationResolutionWithTurnoverRequest(playersRequest.TurnoverTeamId);
 				}

@@ -30,7 +30,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.Contain
         /// </summary>
         internal StartingFiveContainerViewModel()
             :
-                this(TeamIdDto.Neutral, new PlayerViewModel[0])
+                this(TeamIdDto.Unspecified, new PlayerViewModel[0])
         {
         }
 

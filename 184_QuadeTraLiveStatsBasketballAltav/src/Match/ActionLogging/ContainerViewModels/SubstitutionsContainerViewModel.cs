@@ -36,7 +36,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.Contain
         /// Taken from the first substitution, out before in; Neutral while the group is empty.
         /// </summary>
         [DataMember(IsRequired = true, Name = "team")]
-        public TeamIdDto Team => (GetFirstSub()?.TeamId).GetValueOrDefault(TeamIdDto.Neutral);
+        public TeamIdDto Team => (GetFirstSub()?.TeamId).GetValueOrDefault(TeamIdDto.Unspecified);
 
         /// <summary>
         /// A fresh array on each read, so changing it does not change the container.
