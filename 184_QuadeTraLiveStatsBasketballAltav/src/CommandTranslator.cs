@@ -22,10 +22,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs
         {
             switch (value)
             {
-                case StatisticianRoleDto.ChiefStatistician:
-                    return StatisticianRole.ChiefStatistician;
-                case StatisticianRoleDto.OfficialStatistician:
-                    return StatisticianRole.OfficialStatistician;
+                case StatisticianRoleDto.Opertator:
+                    return StatisticianRole.Opertator;
+                case StatisticianRoleDto.Caller:
+                    return StatisticianRole.Caller;
                 default:
                     // Any role without a domain counterpart throws, so adding a DTO role requires
                     // a new case here.

@@ -2,6 +2,7 @@ using System;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.StatisticiansInfo;
 using QuadeTra.LiveStats.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs
 {
@@ -15,6 +16,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs
             return items != null
                 ? Array.ConvertAll(items, Translate)
                 : new Statistician[0];
+        }
+
+        /// <summary>
+        /// The hub's test results in the form the pre-match test service takes: type and state by
+        /// name, data and outcome as they are.
+        /// </summary>
+        public static Test[] Translate(DataContracts.PreMatchTests.Test[] tests)
+        {
+            return Array.ConvertAll(tests, t => new Test
+            {
+                Type = t.Type.ConvertTo<TestType>(),
+                State = t.State.ConvertTo<TestState>(),
+                Data = t.Data,
+                Passed = t.Passed,
+                Values = new System.Collections.Generic.Dictionary<string, string>()
+            });
         }
 
         /// <summary>
@@ -35,16 +52,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs
         }
 
         /// <summary>
-        /// Only home and away roles map; any other value throws ArgumentOutOfRangeException.
+        /// Only the operator and caller roles map; any other value throws ArgumentOutOfRangeException.
         /// </summary>
         private static StatisticianRole Translate(StatisticianRoleDto roleDto)
         {
             switch (roleDto)
             {
-                case StatisticianRoleDto.HomeTeamStatistician:
-                    return StatisticianRole.HomeTeamStatistician;
-                case StatisticianRoleDto.AwayTeamStatistician:
-                    return StatisticianRole.AwayTeamStatistician;
+                case StatisticianRoleDto.Opertator:
+                    return StatisticianRole.Operator;
+                case StatisticianRoleDto.Caller:
+                    return StatisticianRole.Caller;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(roleDto), roleDto, null);
             }

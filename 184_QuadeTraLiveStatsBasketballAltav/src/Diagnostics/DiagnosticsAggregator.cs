@@ -23,7 +23,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Diagnostics
 
         public DiagnosticsAggregator([NotNull] IEventStreamSubscriber eventStreamSubscriber)
         {
-            eventStreamSubscriber.SubscribeToIndividualEvents(OnEventReceived);
+            eventStreamSubscriber.SubscribeToIndividualEvents(e => OnEventReceived((EventDto)e));
         }
 
         private void OnEventReceived([NotNull]EventDto @event)

@@ -13,6 +13,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewM
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using TimeOutSubtype = QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.TimeOut.TimeOutSubtype;
+using OfficialType = QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameSetup.OfficialType;
+using TeamMemberType = QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameSetup.TeamMemberType;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
 {
@@ -56,10 +58,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
                     type = TeamMemberType.Coach;
                     break;
 
-                // Only Coach and All are accepted. Every other member role fails the whole
-                // translation instead of being stored with a guessed type.
-                case TeamMemberTypeDto.All:
-                    type = TeamMemberType.All;
+                case TeamMemberTypeDto.AssistantCoach:
+                    type = TeamMemberType.AssistantCoach;
                     break;
 
                 default:
@@ -96,31 +96,28 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
                     type = OfficialType.Referee;
                     break;
 
-                case OfficialTypeDto.OtherOfficial:
-                    type = OfficialType.OtherOfficial;
+                case OfficialTypeDto.Umpire:
+                    type = OfficialType.Umpire;
                     break;
 
-                case OfficialTypeDto.ScoringAssistant:
-                    type = OfficialType.ScoringAssistant;
+                case OfficialTypeDto.Commissioner:
+                    type = OfficialType.Commissioner;
                     break;
 
-                case OfficialTypeDto.PlayerStatistician:
-                    type = OfficialType.PlayerStatistician;
+                case OfficialTypeDto.Scorekeeper:
+                    type = OfficialType.Scorekeeper;
                     break;
 
-                case OfficialTypeDto.TeamTechnicalRepresentative:
-                    type = OfficialType.TeamTechnicalRepresentative;
+                case OfficialTypeDto.AsstScorekeeper:
+                    type = OfficialType.AsstScorekeeper;
                     break;
 
-                // The DTO and domain names differ for this role and the next one (Medic to
-                // Medical, Operations to TeamOperations). Renaming either enum must keep these
-                // pairs aligned.
-                case OfficialTypeDto.TeamMedicRepresentative:
-                    type = OfficialType.TeamMedical;
+                case OfficialTypeDto.Timekeeper:
+                    type = OfficialType.Timekeeper;
                     break;
 
-                case OfficialTypeDto.TeamOperationsRepresentative:
-                    type = OfficialType.TeamOperations;
+                case OfficialTypeDto.Operator24:
+                    type = OfficialType.Operator24;
                     break;
 
                 default:
@@ -232,10 +229,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
         {
             switch (dto)
             {
-                case TimeoutCountingStyleDto.NewTimeoutCounted:
-                    return TimeoutCountingStyle.NewTimeoutCounted;
-                case TimeoutCountingStyleDto.OriginalTimeoutsCarryForward:
-                    return TimeoutCountingStyle.OriginalTimeoutsCarryForward;
+                case TimeoutCountingStyleDto.Half:
+                    return TimeoutCountingStyle.Half;
+                case TimeoutCountingStyleDto.Period:
+                    return TimeoutCountingStyle.Period;
                 default:
                     throw new NotSupportedException($"Unexpected timeout counting style type encoutered: {dto}.");
             }
@@ -263,41 +260,39 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
         }
 
         /// <summary>
-        /// This is a one-to-one mapping of all fourteen areas. Adding an area to either enum needs
+        /// This is a one-to-one mapping of the thirteen defined areas. Adding an area to either enum needs
         /// a matching case, or locations in that area will throw.
         /// </summary>
         private static CourtArea ToDomain(this CourtAreaDto dto)
         {
             switch (dto)
             {
-                case CourtAreaDto.LeftCorner:
-                    return CourtArea.LeftCorner;
-                case CourtAreaDto.LeftCornerLowerWing:
-                    return CourtArea.LeftCornerLowerWing;
-                case CourtAreaDto.LeftLowerWing:
-                    return CourtArea.LeftLowerWing;
-                case CourtAreaDto.LeftSlot:
-                    return CourtArea.LeftSlot;
-                case CourtAreaDto.LeftUpperWing:
-                    return CourtArea.LeftUpperWing;
-                case CourtAreaDto.LeftCornerUpperWing:
-                    return CourtArea.LeftCornerUpperWing;
-                case CourtAreaDto.InsideArea:
-                    return CourtArea.InsideArea;
-                case CourtAreaDto.TopOfKey:
-                    return CourtArea.TopOfKey;
-                case CourtAreaDto.RightCornerUpperWing:
-                    return CourtArea.RightCornerUpperWing;
-                case CourtAreaDto.RightUpperWing:
-                    return CourtArea.RightUpperWing;
-                case CourtAreaDto.RightSlot:
-                    return CourtArea.RightSlot;
-                case CourtAreaDto.RightLowerWing:
-                    return CourtArea.RightLowerWing;
-                case CourtAreaDto.RightCornerLowerWing:
-                    return CourtArea.RightCornerLowerWing;
-                case CourtAreaDto.RightCorner:
-                    return CourtArea.RightCorner;
+                case CourtAreaDto.UnderBasket:
+                    return CourtArea.UnderBasket;
+                case CourtAreaDto.InThePaint:
+                    return CourtArea.InThePaint;
+                case CourtAreaDto.InsideRightWing:
+                    return CourtArea.InsideRightWing;
+                case CourtAreaDto.InsideRight:
+                    return CourtArea.InsideRight;
+                case CourtAreaDto.InsideCenter:
+                    return CourtArea.InsideCenter;
+                case CourtAreaDto.InsideLeft:
+                    return CourtArea.InsideLeft;
+                case CourtAreaDto.InsideLeftWing:
+                    return CourtArea.InsideLeftWing;
+                case CourtAreaDto.OutsideRightWing:
+                    return CourtArea.OutsideRightWing;
+                case CourtAreaDto.OutsideRight:
+                    return CourtArea.OutsideRight;
+                case CourtAreaDto.OutsideCenter:
+                    return CourtArea.OutsideCenter;
+                case CourtAreaDto.OutsideLeft:
+                    return CourtArea.OutsideLeft;
+                case CourtAreaDto.OutsideLeftWing:
+                    return CourtArea.OutsideLeftWing;
+                case CourtAreaDto.BackCourt:
+                    return CourtArea.BackCourt;
                 default:
                     throw new NotSupportedException($"Unexpected court area type encoutered: {dto}.");
             }
@@ -326,7 +321,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions
         /// </summary>
         public static Domain.Events.GameActionRelativePosition ToDomain(this GameActionRelativePositionDto dto)
         {
-            return new Domain.Events.GameActionRelativePosition(dto.GameActionId, dto.Order);
+            return new Domain.Events.GameActionRelativePosition(dto.GameActionId, dto.Order.ConvertTo<RelativeOrder>());
         }
     }
 }

@@ -13,6 +13,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameSetup;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.Comparison;
@@ -36,7 +37,7 @@ using Microsoft.AspNet.SignalR;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.Altavel.Configuration;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
 using ImageInfo = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.ImageInfo;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
@@ -404,7 +405,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             if (fixture != null)
             {
                 var testResults = preMatchTestsRunner.GetTests(fixtureId)
-                    .Where(t => t.State == TestState.Success).ToArray();
+                    .Where(t => t.State == TestState.Executed && t.Passed).ToArray();
                 var localSystemInfo = systemInformationProvider.GetSystemInformation();
 
                 var applicationInfo = new ApplicationInformation
@@ -421,7 +422,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                 var leagueId = fixture.MatchInformation.League.LeagueId;
                 await preMatchTestClient.SendTestResults(matchId, leagueId, applicationInfo, localSystemInfo,
                     internetType,
-                    testResults, statisticiansForTest);
+                    PreMatchTestsModelTranslator.Translate(testResults), statisticiansForTest);
             }
         }
 
@@ -646,8 +647,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                 var imageResult = await licensingClient.GetImage(imageUrl);
                 if (imageResult != null)
                 {
-                    return new ImageInfo(base64: $"data:image/{imageResult.Format};base64,{imageResult.Base64}",
-                        format: imageResult.Format);
+                    return new ImageInfo { Base64 = $"data:image/{imageResult.Format};base64,{imageResult.Base64}",
+                        Format = imageResult.Format };
                 }
             }
             return defaultImage;

@@ -3,7 +3,7 @@ using System;
 using QuadeTra.LiveStats.Aggregation;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Infrastructure;
 using QuadeTra.LiveStats.DataWarehouse;
-using QuadeTra.LiveStats.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 {
@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             preMatchTestsRunner.TestsStateChanged += PreMatchTestsRunnerOnTestsStateChanged;
         }
 
-        private void PreMatchTestsRunnerOnTestsStateChanged(object sender, TestsStateChangedEventArgs e)
+        private void PreMatchTestsRunnerOnTestsStateChanged(object sender, PreMatchTestsStatusUpdatedEventArgs e)
         {
             CallOnClients(e.FixtureId, client => client.OnPreMatchTestsUpdated(e.FixtureId, e.Tests));
         }

@@ -416,7 +416,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 
         private void ApplyEvent(MatchStartedEventDto @event)
         {
-            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.Started;
+            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.InGame;
         }
 
         private void ApplyEvent(MatchFinishedEventDto @event)

@@ -120,7 +120,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 
         private void Initialize()
         {
-            MatchState = MatchStateDto.PrematchUnconfirmed;
+            MatchState = MatchStateDto.NotStarted;
             // The scheduled time defaults to now in UTC, so a cleared setup gets a fresh time.
             GeneralInfo = new GeneralGameInfoViewModel { ScheduledOn = DateTime.UtcNow };
 
@@ -155,14 +155,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             PrintSettings = new PrintSettingsViewModel
             {
                 NumberOfCopies = 2,
-                DefaultBoxScoreType = BoxScoreType.Jumbo,
+                DefaultBoxScoreType = BoxScoreType.Standard,
                 QuickPrintSettings = new QuickPrintSettingsViewModel
                 {
                     NumberOfCopies = 2,
-                    ReportType = ReportType.BoxScore
+                    ReportType = ReportType.StandardBoxScore
                 },
-                ReportFooter = new ImageInfo(DefaultReportImages.Footer, DefaultReportImages.Type),
-                ReportHeader = new ImageInfo(DefaultReportImages.Header, DefaultReportImages.Type)
+                ReportFooter = new ImageInfo { Base64 = DefaultReportImages.Footer, Format = DefaultReportImages.Type },
+                ReportHeader = new ImageInfo { Base64 = DefaultReportImages.Header, Format = DefaultReportImages.Type }
             };
 
             OperatingMode = new OperatingModeViewModel();
@@ -274,9 +274,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
         {
             var officialsList = new List<OfficialViewModel>(Officials ?? new OfficialViewModel[0]);
 
-            AddMissingOfficial(officialsList, OfficialTypeDto.FirstReferee);
-            AddMissingOfficial(officialsList, OfficialTypeDto.SecondReferee, 2);
-            AddMissingOfficial(officialsList, OfficialTypeDto.Statistician);
+            AddMissingOfficial(officialsList, OfficialTypeDto.Referee);
+            AddMissingOfficial(officialsList, OfficialTypeDto.Umpire, 2);
 
             Officials = officialsList
                 .OrderBy(o => o.OfficialType)

@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 {

@@ -96,13 +96,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 return true;
             }
 
-            // Fouls without a player, other than official or unknown subtypes, always count toward
+            // Fouls without a player, other than those of unknown subtype, always count toward
             // the team total, whatever their period.
             switch (foul.Subtype)
             {
-                case FoulSubtype.GenericOfficial:
-                case FoulSubtype.TechnicalOfficial:
-                case FoulSubtype.Unknown:
+                case FoulSubtype.None:
                     return false;
 
                 default:
@@ -135,9 +133,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             
             switch (foul.Subtype)
             {
-                case FoulSubtype.GenericOfficial:
-                case FoulSubtype.TechnicalOfficial:
-                case FoulSubtype.Unknown:
+                case FoulSubtype.None:
                     return false;
 
                 default:

@@ -355,7 +355,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             var periodTime = new ClockTime(periodTimeInMilliseconds.Milliseconds(), requestMetadata.TimeStampUtc);
 
             await ExecuteCommand(new RegisterTimeOutCommand(Guid.NewGuid(), requestMetadata.CorrelationId,
-                fixtureId, periodTime, subtype, team.ConvertTo<TeamId>()));
+                fixtureId, periodTime, subtype.ConvertTo<ActionSubtype>(), team.ConvertTo<TeamId>()));
         }
 
         /// <summary>
@@ -477,10 +477,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             var periodTime = new ClockTime(periodTimeInMilliseconds.Milliseconds(), requestMetadata.TimeStampUtc);
 
-            // A newly recorded foul always starts as OtherFoul. The real type is set later through
-            // AssignFoulType.
+            // A newly recorded foul always starts without a type (None). The real type is set later
+            // through AssignFoulType.
             await ExecuteCommand(new RegisterFoulCommand(Guid.NewGuid(), requestMetadata.CorrelationId,
-                fixtureId, periodTime, teamId.ConvertTo<TeamId>(), ActionSubtype.OtherFoul, position.ToDomain()));
+                fixtureId, periodTime, teamId.ConvertTo<TeamId>(), ActionSubtype.None, position.ToDomain()));
         }
 
         /// <summary>

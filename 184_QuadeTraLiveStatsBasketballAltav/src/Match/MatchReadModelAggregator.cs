@@ -17,6 +17,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Clock;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.Foul;
@@ -225,7 +226,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
 		private void OnMatchStarted(MatchStartedEventDto @event)
 		{
-			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.Started, @event.UtcEventTime);
+			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.InGame, @event.UtcEventTime);
 		}
 
 		private void OnMatchInterrupted(MatchInterruptedEventDto @event)

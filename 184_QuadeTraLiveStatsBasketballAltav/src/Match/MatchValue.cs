@@ -83,9 +83,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             Team.CreateTeams(out team1, out team2);
             gameTime = new GameTimeViewModel();
-            matchState = MatchStateDto.Setup;
+            matchState = MatchStateDto.NotStarted;
             foulTracker = new FoulTracker(team1, team2);
-            scoreStatus = ScoreStatusDto.FollowActions;
+            scoreStatus = ScoreStatusDto.Reliable;
 
             fastBreakTeamId = null;
             fastBreakStart = null;
@@ -138,7 +138,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             // While in setup, scoreboard changes are kept but not broadcast. Clients receive them
             // with the full view model.
-            if (matchState != MatchStateDto.Setup)
+            if (matchState != MatchStateDto.NotStarted)
             {
                 Events?.RaiseScoreBoardsChanged(team1.Scoreboard, team2.Scoreboard);
             }
@@ -277,7 +277,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             // During setup the roster is rebuilt from active players only and no events are
             // raised. Later calls merge the list: new active players are added, inactive ones
             // removed, and changed names or numbers copied over.
-            if (matchState == MatchStateDto.Setup)
+            if (matchState == MatchStateDto.NotStarted)
             {
                 if (team.Players.Any())
                 {
@@ -494,7 +494,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 return;
             }
             matchScheduledDate = scheduledDate;
-            if (!IsRebootstrapping && matchState != MatchStateDto.Setup)
+            if (!IsRebootstrapping && matchState != MatchStateDto.NotStarted)
             {
                 Events?.RaiseMatchScheduledDateChanged(matchScheduledDate);
             }
@@ -505,7 +505,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 return;
             }
             SpectatorsCount = spectatorsCount;
-            if (!IsRebootstrapping && matchState != MatchStateDto.Setup)
+            if (!IsRebootstrapping && matchState != MatchStateDto.NotStarted)
             {
                 Events?.RaiseMatchSpectatorsCountChanged(SpectatorsCount);
             }
@@ -1402,7 +1402,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
         public void AddJumpBallSituation(int jumpBallSituationId, GameActionTimeInfoDto actionTime, ActionSubtypeDto reason, JumpBallSituationResolutionPlayerRequestDto playerRequest)
         {
-            var jumpBallSituation = new JumpBallSituationViewModel(jumpBallSituationId, actionTime.ToViewModel(), reason);
+            var jumpBallSituation = new JumpBallSituationViewModel(jumpBallSituationId, actionTime.ToViewModel(), reason.ConvertTo<JumpBallSituationReason>());
             ((JumpBallSituationContainerViewModel) jumpBallSituation.WrapInContainer()).SetResolutionRequest(playerRequest);
             AddGameAction(jumpBallSituation);
             AddContainer(jumpBallSituation.Container);
@@ -1860,18 +1860,17 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             switch (state)
             {
-                case MatchStateDto.PendingMvp:
+                case MatchStateDto.Finished:
                     AddContainer(new GameEndContainerViewModel(gameTime.Period, actualTimeUtc));
                     break;
 
-                case MatchStateDto.Finished:
+                case MatchStateDto.Completed:
                     AddContainer(new FinalBoxContainerViewModel(gameTime.Period, actualTimeUtc));
                     break;
 
-                case MatchStateDto.Setup:
+                case MatchStateDto.NotStarted:
                 case MatchStateDto.PreGame:
                 case MatchStateDto.InGame:
-                case MatchStateDto.Halftime:
                     break;
 
                 default:

@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Scoreboard;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.Licensing;

@@ -119,7 +119,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard
             // Before the match is set up, a change is stored but not broadcast. Clients receive it
             // with the first notification after setup.
             if (!scoreboardValue.IsRebootstrapping
-                && scoreboardValue.MatchState != MatchStateDto.PreSetup) // I.e. Match has been setup
+                && scoreboardValue.MatchState != MatchStateDto.NotStarted) // I.e. Match has been setup
                 RaiseStateChanged(@event.FixtureId);
         }
 
@@ -141,7 +141,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard
             // RaiseStateChanged directly. The new player view models are filled from the box score
             // before clients are notified.
             if (!scoreboardValue.IsRebootstrapping
-                && scoreboardValue.MatchState != MatchStateDto.PreSetup) // I.e. Match has been setup
+                && scoreboardValue.MatchState != MatchStateDto.NotStarted) // I.e. Match has been setup
                 UpdateScoreboard(@event.FixtureId);
         }
 
@@ -157,7 +157,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard
                 playerDto.IsOnCourt = @event.PlayerOnCourtIds.Contains(playerDto.Id);
 
             if (!scoreboardValue.IsRebootstrapping
-                && scoreboardValue.MatchState != MatchStateDto.PreSetup) // I.e. Match has been setup
+                && scoreboardValue.MatchState != MatchStateDto.NotStarted) // I.e. Match has been setup
                 UpdateScoreboard(@event.FixtureId);
         }
 
@@ -174,7 +174,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard
                 playerDto.IsOnCourt = @event.Team2StartingFive.Contains(playerDto.Id);
 
             // Only the rebootstrap check applies here, so a starting five is broadcast even while
-            // the match state is still PreSetup.
+            // the match state is still NotStarted.
             if (!scoreboardValue.IsRebootstrapping)
                 RaiseStateChanged(@event.FixtureId);
         }
@@ -193,7 +193,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Scoreboard
 
         private void ApplyEvent(MatchStartedEventDto @event)
         {
-            UpdateMatchState(@event.FixtureId, MatchStateDto.Started);
+            UpdateMatchState(@event.FixtureId, MatchStateDto.InGame);
         }
 
         private void ApplyEvent(MatchCancelledEventDto @event)

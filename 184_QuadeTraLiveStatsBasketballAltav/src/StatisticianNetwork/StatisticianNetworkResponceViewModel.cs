@@ -46,15 +46,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.StatisticianNetwork
             }
 
             WasSuccessful = false;
-            if (opResult.ResultType == StatsNetworkOperationResultType.StatisticianIsNotRegistered)
+            if (opResult.ResultType == StatsNetworkOperationResultType.StatisticianIsNotFoundOnNetwork)
             {
                 ErrorMessage = Resources.StatsNetwork_StatistitianIsNotRegistered;
             }
-            else if (opResult.ResultType == StatsNetworkOperationResultType.StatisticianRegistrationFailed)
+            else if (opResult.ResultType == StatsNetworkOperationResultType.UnableToRegister)
             {
                 ErrorMessage = Resources.StatsNetwork_StatistitianRegistrationFailed;
             }
-            else if (opResult.ResultType == StatsNetworkOperationResultType.ServiceIsUnavailable)
+            else if (opResult.ResultType == StatsNetworkOperationResultType.ServiceIsNotReachable)
             {
                 ErrorMessage = Resources.StatsNetwork_ServiceIsUnavailable;
             }

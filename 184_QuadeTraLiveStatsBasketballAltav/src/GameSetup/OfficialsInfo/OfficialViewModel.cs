@@ -29,9 +29,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.OfficialsInfo
 		public string ShirtNumber { get; set; }
 
 		/// <summary>
-		/// Emptiness depends on identity, names, country and shirt number, except that a shirt
-		/// number is disregarded for the FIC type. Example: an FIC official with only ShirtNumber
-		/// "7" still reports empty; any other type with "7" does not.
+		/// Emptiness depends on identity, names, country and shirt number.
 		/// </summary>
 		public bool IsEmpty()
 		{
@@ -39,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.OfficialsInfo
 				string.IsNullOrEmpty(Name) &&
 				string.IsNullOrEmpty(Surname) &&
 				string.IsNullOrEmpty(Country) &&
-				(string.IsNullOrEmpty(ShirtNumber) || OfficialType == OfficialTypeDto.FIC);
+				string.IsNullOrEmpty(ShirtNumber);
 		}
 
 		[DataMember(IsRequired = true, Name = "name")]

@@ -105,9 +105,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
             AwayTeamCodeInternational = restMatch.AwayTeamCodeInternational;
             // Only the first header image is used; with no images or no header image, the URL
             // stays null.
-            HeaderImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Header)?.Url;
+            HeaderImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Header)?.ImageUrl;
             // Same rule for the footer image: the first one wins, otherwise null.
-            FooterImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Footer)?.Url;
+            FooterImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Footer)?.ImageUrl;
         }
     }
 }

@@ -30,7 +30,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
             return Enum
                 .GetValues(typeof(LicenseOptionName)).Cast<LicenseOptionName>()
                 .Except(GetExcludedLicenseOptions())
-                .Select(val => new LicenseOption {Name = val, Value = "yes"})
+                .Select(val => new LicenseOption {Name = val.ToString(), Value = "yes"})
                 .ToArray();
         }
 

@@ -34,9 +34,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.GameMessages
 
         public void SetMatchOnTime(IMatchValueEvents matchEvents)
         {
-            // This compares against NoMessage rather than the type created below. The shown code
-            // does not establish which type the on-time message reports.
-            if (CurrentMessage.MessageType == GameMessageType.NoMessage)
+            if (CurrentMessage.MessageType == GameMessageType.StartingOnTime)
             {
                 return;
             }

@@ -8,10 +8,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionV
 	public class FieldGoalViewModel : ScoringActionViewModel, IContainerMasterAction
 	{
 		/// <summary>
-		/// Any ScoringPoints other than None counts as a three-pointer. FieldLocation must be set
+		/// Any ScoringPoints other than Two counts as a three-pointer. FieldLocation must be set
 		/// before reading this.
 		/// </summary>
-		internal ShotType ShotType => FieldLocation.ScoringPoints == ScoringPointsDto.None
+		internal ShotType ShotType => FieldLocation.ScoringPoints == ScoringPointsDto.Two
 			? ShotType.TwoPoints
 			: ShotType.ThreePoints;
 
