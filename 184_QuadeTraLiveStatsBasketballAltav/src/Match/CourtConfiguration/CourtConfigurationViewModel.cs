@@ -67,67 +67,67 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.CourtConfiguration
                     {
                         // Each zone colour is distinct from the others so a colour picked from an
                         // overlay image maps back to exactly one area.
-                        Area = CourtAreaDto.OwnThroneLeftPaint,
+                        Area = CourtAreaDto.UnderBasket,
                         Colors = new[] { "c83638" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.OwnThroneRightPaint,
+                        Area = CourtAreaDto.InThePaint,
                         Colors = new[] { "fe6700" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.ThreePointLeft,
+                        Area = CourtAreaDto.InsideRightWing,
                         Colors = new[] { "7f8003" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.ThreePointRight,
+                        Area = CourtAreaDto.InsideRight,
                         Colors = new[] { "078002" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.OwnLeftCorner,
+                        Area = CourtAreaDto.InsideCenter,
                         Colors = new[] { "0cff00" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.Other1Paint,
+                        Area = CourtAreaDto.InsideLeft,
                         Colors = new[] { "1600ff" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.Other2Paint,
+                        Area = CourtAreaDto.InsideLeftWing,
                         Colors = new[] { "810081" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.Other3Paint,
+                        Area = CourtAreaDto.OutsideRightWing,
                         Colors = new[] { "ffff01" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.Other1PointLine,
+                        Area = CourtAreaDto.OutsideRight,
                         Colors = new[] { "008180" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.Other2PointLine,
+                        Area = CourtAreaDto.OutsideCenter,
                         Colors = new[] { "00ffff" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.Other3PointLine,
+                        Area = CourtAreaDto.OutsideLeft,
                         Colors = new[] { "000082" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.OwnRightCorner,
+                        Area = CourtAreaDto.OutsideLeftWing,
                         Colors = new[] { "fd05ff" }
                     },
                     new ShootingZoneViewModel()
                     {
-                        Area = CourtAreaDto.OwnBackcourt,
+                        Area = CourtAreaDto.BackCourt,
                         Colors = new [] { "ffcc06" }
                     },
                 },
