@@ -24,7 +24,8 @@ internal sealed class AltavelGame
     public static GameRulesInfoDto Rules() => new()
     {
         NumberOfPeriods = 4, PeriodLength = TimeSpan.FromMinutes(10), OverTimePeriodLength = TimeSpan.FromMinutes(5),
-        NumberOfAllowedPersonalFouls = 5, NumberOfTeamFoulsBeforeBonus = 4
+        NumberOfAllowedPersonalFouls = 5, NumberOfTeamFoulsBeforeBonus = 4,
+        AvailableTimeoutTypes = [ActionSubtypeDto.Full, ActionSubtypeDto.Short]
     };
 
     /// <summary>A moment on the countdown clock of a regular period.</summary>
@@ -35,7 +36,7 @@ internal sealed class AltavelGame
         ActualTimeUtc = DateTime.UtcNow
     };
 
-    /// <summary>Rules, two rosters of five (ids 1-5 and 11-15), the starting fives and period 1 under way.</summary>
+    /// <summary>Rules, two rosters of five (ids 1-5 and 11-15), the starting fives and period 1 set up and under way.</summary>
     public void SetUp()
     {
         Publish(new GameRulesUpdatedEventDto { GameRules = Rules() });
@@ -52,6 +53,7 @@ internal sealed class AltavelGame
         }
 
         Publish(new StartingFiveUpdatedEventDto { Team1StartingFive = [1, 2, 3, 4, 5], Team2StartingFive = [11, 12, 13, 14, 15] });
+        Publish(new PeriodSetupEventDto { Period = At(1, 10).Period });
         Publish(new PeriodStartedEventDto { Period = At(1, 10).Period });
     }
 }
