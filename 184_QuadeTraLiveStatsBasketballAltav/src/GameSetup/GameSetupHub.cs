@@ -1,8 +1,9 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing;
+using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.System;
 using QuadeTra.LiveStats.DataWarehouse;
 using QuadeTra.LiveStats.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse;
@@ -12,6 +13,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.GameSetup;
 using QuadeTra.LiveStats.Basketball.Altavel.Domain.Events;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.Comparison;
@@ -29,12 +31,13 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Domain.Commands;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using QuadeTra.Logging;
 using Microsoft.AspNet.SignalR;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.Altavel.Configuration;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
 using ImageInfo = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.ImageInfo;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
@@ -402,7 +405,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             if (fixture != null)
             {
                 var testResults = preMatchTestsRunner.GetTests(fixtureId)
-                    .Where(t => t.State == TestState.Success).ToArray();
+                    .Where(t => t.State == TestState.Executed && t.Passed).ToArray();
                 var localSystemInfo = systemInformationProvider.GetSystemInformation();
 
                 var applicationInfo = new ApplicationInformation
@@ -419,7 +422,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                 var leagueId = fixture.MatchInformation.League.LeagueId;
                 await preMatchTestClient.SendTestResults(matchId, leagueId, applicationInfo, localSystemInfo,
                     internetType,
-                    testResults, statisticiansForTest);
+                    PreMatchTestsModelTranslator.Translate(testResults), statisticiansForTest);
             }
         }
 
@@ -488,7 +491,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                     PrinterName = printSettings.PrinterName,
                     TwoSided = printSettings.TwoSided,
                     ResolutionDpi = printSettings.ResolutionDpi,
-                    Language = printSettings.Language.GetValueOrDefault(globalConfigManager.Configuration.ReportsLanguage)
+                    Language = printSettings.Language.GetValueOrDefault(globalConfigManager.Configuration.ReportsLanguage).ConvertTo<DataContracts.LanguageDto>()
                 };
                 // The box score type is saved only when the license allows it; otherwise the
                 // stored value is left unchanged.
@@ -582,8 +585,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                     return Domain.Events.Location.Left;
                 case DataContracts.Events.LocationDto.Right:
                     return Domain.Events.Location.Right;
-                case DataContracts.Events.LocationDto.NotApplicable:
-                    return Domain.Events.Location.NotApplicable;
+                case DataContracts.Events.LocationDto.Undefined:
+                    return Domain.Events.Location.Undefined;
                 default:
                     throw new NotSupportedException();
             }
@@ -594,7 +597,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
         /// warehouse setup. Nothing is enforced for games without setup data, such as games created
         /// locally.
         /// </summary>
-        private void EnsureMandatoryDataIsNotChanged(string fixtureId, LicenseOptions licenseOptions,
+        private void EnsureMandatoryDataIsNotChanged(string fixtureId, Domain.LicenseOptions licenseOptions,
             GameSetupViewModel gameSetup)
         {
             var localGame = gameDataManager.GetGame(fixtureId);
@@ -644,8 +647,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                 var imageResult = await licensingClient.GetImage(imageUrl);
                 if (imageResult != null)
                 {
-                    return new ImageInfo(base64: $"data:image/{imageResult.Format};base64,{imageResult.Base64}",
-                        format: imageResult.Format);
+                    return new ImageInfo { Base64 = $"data:image/{imageResult.Format};base64,{imageResult.Base64}",
+                        Format = imageResult.Format };
                 }
             }
             return defaultImage;

@@ -411,12 +411,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
         /// </summary>
         private void ApplyEvent(PregameStartedEventDto @event)
         {
-            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.Pregame;
+            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.PreGame;
         }
 
         private void ApplyEvent(MatchStartedEventDto @event)
         {
-            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.Started;
+            this.GetOrCreateAggregatedValue(@event.FixtureId).ViewModel.MatchState = MatchStateDto.InGame;
         }
 
         private void ApplyEvent(MatchFinishedEventDto @event)

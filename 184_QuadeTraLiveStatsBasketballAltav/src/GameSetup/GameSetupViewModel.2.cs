@@ -16,6 +16,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.StatisticiansInfo;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup.TeamInfo;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts;
 using Newtonsoft.Json;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 {
@@ -119,22 +120,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
 
         private void Initialize()
         {
-            MatchState = MatchStateDto.PrematchUnconfirmed;
+            MatchState = MatchStateDto.NotStarted;
             // The scheduled time defaults to now in UTC, so a cleared setup gets a fresh time.
             GeneralInfo = new GeneralGameInfoViewModel { ScheduledOn = DateTime.UtcNow };
 
             Team1Info = new GeneralTeamViewModel
             {
                 Id = TeamIdDto.Team1,
-                BenchLocation = LocationDto.LeftSide,
-                ShootingDirection = LocationDto.RightSide
+                BenchLocation = LocationDto.Left,
+                ShootingDirection = LocationDto.Right
             };
 
             Team2Info = new GeneralTeamViewModel
             {
                 Id = TeamIdDto.Team2,
-                BenchLocation = LocationDto.RightSide,
-                ShootingDirection = LocationDto.LeftSide
+                BenchLocation = LocationDto.Right,
+                ShootingDirection = LocationDto.Left
             };
 
             // These run after the team info is set and fill only what is missing, so existing
@@ -154,19 +155,19 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             PrintSettings = new PrintSettingsViewModel
             {
                 NumberOfCopies = 2,
-                DefaultBoxScoreType = BoxScoreType.Jumbo,
+                DefaultBoxScoreType = BoxScoreType.Standard,
                 QuickPrintSettings = new QuickPrintSettingsViewModel
                 {
                     NumberOfCopies = 2,
-                    ReportType = ReportType.BoxScore
+                    ReportType = ReportType.StandardBoxScore
                 },
-                ReportFooter = new ImageInfo(DefaultReportImages.Footer, DefaultReportImages.Type),
-                ReportHeader = new ImageInfo(DefaultReportImages.Header, DefaultReportImages.Type)
+                ReportFooter = new ImageInfo { Base64 = DefaultReportImages.Footer, Format = DefaultReportImages.Type },
+                ReportHeader = new ImageInfo { Base64 = DefaultReportImages.Header, Format = DefaultReportImages.Type }
             };
 
             OperatingMode = new OperatingModeViewModel();
             Config = new GameSetupConfigurations();
-            DisplayNamesFormat = NamesFormat.FullName;
+            DisplayNamesFormat = NamesFormat.Local;
         }
 
         public GameSetupViewModel()
@@ -273,9 +274,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
         {
             var officialsList = new List<OfficialViewModel>(Officials ?? new OfficialViewModel[0]);
 
-            AddMissingOfficial(officialsList, OfficialTypeDto.FirstReferee);
-            AddMissingOfficial(officialsList, OfficialTypeDto.SecondReferee, 2);
-            AddMissingOfficial(officialsList, OfficialTypeDto.Statistician);
+            AddMissingOfficial(officialsList, OfficialTypeDto.Referee);
+            AddMissingOfficial(officialsList, OfficialTypeDto.Umpire, 2);
 
             Officials = officialsList
                 .OrderBy(o => o.OfficialType)

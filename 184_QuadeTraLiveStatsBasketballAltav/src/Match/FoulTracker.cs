@@ -96,13 +96,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 return true;
             }
 
-            // Fouls without a player, other than official or unknown subtypes, always count toward
+            // Fouls without a player, other than those of unknown subtype, always count toward
             // the team total, whatever their period.
             switch (foul.Subtype)
             {
-                case FoulSubtype.GenericOfficial:
-                case FoulSubtype.TechnicalOfficial:
-                case FoulSubtype.Unknown:
+                case FoulSubtype.None:
                     return false;
 
                 default:
@@ -135,9 +133,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             
             switch (foul.Subtype)
             {
-                case FoulSubtype.GenericOfficial:
-                case FoulSubtype.TechnicalOfficial:
-                case FoulSubtype.Unknown:
+                case FoulSubtype.None:
                     return false;
 
                 default:
@@ -166,11 +162,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             switch (teamId)
             {
-                case TeamIdDto.Unknown:
+                case TeamIdDto.Unspecified:
                     return null;
-                case TeamIdDto.AwayTeam:
+                case TeamIdDto.Team1:
                     return this.team1;
-                case TeamIdDto.HomeTeam:
+                case TeamIdDto.Team2:
                     return this.team2;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(teamId), teamId, null);

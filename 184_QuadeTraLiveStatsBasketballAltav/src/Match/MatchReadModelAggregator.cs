@@ -17,13 +17,14 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Clock;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.Foul;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.GameMessages;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.StateChangeNotifications;
-using QuadeTra.LiveStats.Basketball.Altavel.Licensing;
+using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage;
 using QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator;
 
@@ -210,7 +211,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 		{
 			// Every whole-match state transition goes through UpdateMatchState, which stamps the
 			// new state with the event's UTC time.
-			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.Pregame, @event.UtcEventTime);
+			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.PreGame, @event.UtcEventTime);
 		}
 
 		private void OnMatchDelayed(MatchDelayedEventDto @event)
@@ -225,7 +226,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
 		private void OnMatchStarted(MatchStartedEventDto @event)
 		{
-			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.Started, @event.UtcEventTime);
+			UpdateMatchState(@event.CorrelationId, @event.FixtureId, MatchStateDto.InGame, @event.UtcEventTime);
 		}
 
 		private void OnMatchInterrupted(MatchInterruptedEventDto @event)
@@ -312,7 +313,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 			// Print settings are optional. Without them, ReportsNamesFormat keeps whatever
 			// ConstructViewModel set.
 			if (reportSetting != null)
-				viewModel.ReportsNamesFormat = reportSetting.NamesFormat;
+				viewModel.ReportsNamesFormat = reportSetting.NamesFormat.ConvertTo<DataContracts.NamesFormat>();
 			
 			var game = gameDataManager.GetGame(fixtureId);
 			viewModel.DisplayNamesFormat = game.UiNamesFormat;

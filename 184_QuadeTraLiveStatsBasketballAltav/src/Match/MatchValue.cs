@@ -30,16 +30,15 @@ using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.RestClients.DataContracts;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Utils.Extensions;
-using InNotInExtensions = QuadeTra.LiveStats.Core.Extensions.InNotInExtensions;
+using InNotInExtensions = QuadeTra.LiveStats.Core.InNotInExtensions;
 using ActionCollection=QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionCollection;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 {
     public class MatchValue : AggregatedValueBase
     {
-        private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
+        private static readonly ILogger Logger = LoggerManager.GetLogger<MatchValue>();
 
         private readonly ActionCollection actions;
         private readonly GameActionsLog actionsLog;
@@ -84,13 +83,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             Team.CreateTeams(out team1, out team2);
             gameTime = new GameTimeViewModel();
-            matchState = MatchStateDto.Setup;
+            matchState = MatchStateDto.NotStarted;
             foulTracker = new FoulTracker(team1, team2);
-            scoreStatus = ScoreStatusDto.FollowActions;
+            scoreStatus = ScoreStatusDto.Reliable;
 
             fastBreakTeamId = null;
             fastBreakStart = null;
-            lastBallPossession = TeamIdDto.NotSet;
+            lastBallPossession = TeamIdDto.Unspecified;
         }
 
         /// <summary>
@@ -119,7 +118,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             switch (teamId)
             {
-                case TeamIdDto.NotSet:
+                case TeamIdDto.Unspecified:
                     return null;
                 case TeamIdDto.Team1:
                     return team1;
@@ -139,7 +138,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             // While in setup, scoreboard changes are kept but not broadcast. Clients receive them
             // with the full view model.
-            if (matchState != MatchStateDto.Setup)
+            if (matchState != MatchStateDto.NotStarted)
             {
                 Events?.RaiseScoreBoardsChanged(team1.Scoreboard, team2.Scoreboard);
             }
@@ -248,7 +247,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
         public void UpdateTeamInfo(TeamIdDto teamId, Action<TeamScoreboardViewModel> updater)
         {
-            if (teamId == TeamIdDto.NotSet)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }
@@ -267,7 +266,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
         public void SetPlayers(TeamIdDto teamId, PlayerInfoDto[] players)
         {
-            if (teamId == TeamIdDto.NotSet)
+            if (teamId == TeamIdDto.Unspecified)
             {
                 return;
             }
@@ -278,7 +277,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             // During setup the roster is rebuilt from active players only and no events are
             // raised. Later calls merge the list: new active players are added, inactive ones
             // removed, and changed names or numbers copied over.
-            if (matchState == MatchStateDto.Setup)
+            if (matchState == MatchStateDto.NotStarted)
             {
                 if (team.Players.Any())
                 {
@@ -495,7 +494,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 return;
             }
             matchScheduledDate = scheduledDate;
-            if (!IsRebootstrapping && matchState != MatchStateDto.Setup)
+            if (!IsRebootstrapping && matchState != MatchStateDto.NotStarted)
             {
                 Events?.RaiseMatchScheduledDateChanged(matchScheduledDate);
             }
@@ -506,7 +505,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 return;
             }
             SpectatorsCount = spectatorsCount;
-            if (!IsRebootstrapping && matchState != MatchStateDto.Setup)
+            if (!IsRebootstrapping && matchState != MatchStateDto.NotStarted)
             {
                 Events?.RaiseMatchSpectatorsCountChanged(SpectatorsCount);
             }
@@ -531,7 +530,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
             // Fast-break tracing restarts only when possession passes to a real team that differs
             // from the previous holder. Setting the same team again keeps the original start time.
-            if (teamPossessingBall != TeamIdDto.NotSet && lastBallPossession != teamPossessingBall)
+            if (teamPossessingBall != TeamIdDto.Unspecified && lastBallPossession != teamPossessingBall)
             {
                 StartFastBreakTracing(gameClock, teamPossessingBall);
             }
@@ -1181,7 +1180,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             var container = (FoulContainerViewModel) foulOn.Container;
             // Team and time are copied from the foul before the player lookup, so the player is
             // searched in the current opposing team.
-            foulOn.CopyCommonAttributes(container.Foul, moveCommentToFirst: true);
+            foulOn.CopyCommonAttributes(container.Foul, isTeamOpposite: true);
             foulOn.Player = GetPlayer(foulOn.TeamId, playerId);
             RaiseContainerUpdated(foulOn.Container);
             if (container != null)
@@ -1284,7 +1283,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             var block = actions.GetAction<BlockViewModel>(blockId);
             var container = (ShotContainerViewModel)block.Container;
-            block.CopyCommonAttributes(container.Shot, moveCommentToFirst: true);
+            block.CopyCommonAttributes(container.Shot, isTeamOpposite: true);
             block.Player = GetPlayer(block.TeamId, playerId);
             RaiseContainerUpdated(block.Container);
         }
@@ -1330,7 +1329,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             var steal = actions.GetAction<StealViewModel>(stealId);
             var container = (TurnoverContainerViewModel) steal.Container;
-            steal.CopyCommonAttributes(container.Turnover, moveCommentToFirst: true);
+            steal.CopyCommonAttributes(container.Turnover, isTeamOpposite: true);
             steal.Player = GetPlayer(steal.TeamId, playerId);
             RaiseContainerUpdated(steal.Container);
         }
@@ -1403,7 +1402,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
         public void AddJumpBallSituation(int jumpBallSituationId, GameActionTimeInfoDto actionTime, ActionSubtypeDto reason, JumpBallSituationResolutionPlayerRequestDto playerRequest)
         {
-            var jumpBallSituation = new JumpBallSituationViewModel(jumpBallSituationId, actionTime.ToViewModel(), reason);
+            var jumpBallSituation = new JumpBallSituationViewModel(jumpBallSituationId, actionTime.ToViewModel(), reason.ConvertTo<JumpBallSituationReason>());
             ((JumpBallSituationContainerViewModel) jumpBallSituation.WrapInContainer()).SetResolutionRequest(playerRequest);
             AddGameAction(jumpBallSituation);
             AddContainer(jumpBallSituation.Container);
@@ -1831,7 +1830,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         /// </summary>
         private PlayerViewModel GetPlayer(TeamIdDto teamId, int? playerId)
         {
-            if (teamId == TeamIdDto.NotSet || playerId == null)
+            if (teamId == TeamIdDto.Unspecified || playerId == null)
             {
                 return null;
             }
@@ -1861,18 +1860,17 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         {
             switch (state)
             {
-                case MatchStateDto.PendingMvp:
+                case MatchStateDto.Finished:
                     AddContainer(new GameEndContainerViewModel(gameTime.Period, actualTimeUtc));
                     break;
 
-                case MatchStateDto.Finished:
+                case MatchStateDto.Completed:
                     AddContainer(new FinalBoxContainerViewModel(gameTime.Period, actualTimeUtc));
                     break;
 
-                case MatchStateDto.Setup:
-                case MatchStateDto.Pregame:
+                case MatchStateDto.NotStarted:
+                case MatchStateDto.PreGame:
                 case MatchStateDto.InGame:
-                case MatchStateDto.Halftime:
                     break;
 
                 default:
@@ -1950,7 +1948,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         private void InsertContainer(GameActionRelativePositionDto positionDto, ActionContainerViewModel container)
         {
             var relativeAction = actions.GetAction(positionDto.GameActionId);
-            var position = new RelativePosition(relativeAction.Container.Id, positionDto.Order);
+            var position = new RelativePosition(relativeAction.Container.Id, (RelativeOrder)positionDto.Order);
             container.Team1ShootingDirection = relativeAction.Container.Team1ShootingDirection;
             container.Team2ShootingDirection = relativeAction.Container.Team2ShootingDirection;
             actionsLog.InsertContainer(container, position);

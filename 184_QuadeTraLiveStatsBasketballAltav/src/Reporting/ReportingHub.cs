@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.Infrastructure.SignalR;
+using RequestMetadata = QuadeTra.LiveStats.Hubs.RequestMetadata;
 using QuadeTra.LiveStats.Basketball.Altavel.ReportingService;
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
@@ -9,6 +10,8 @@ using System;
 using System.IO;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Properties;
+using LanguageDto = QuadeTra.LiveStats.DataContracts.LanguageDto;
+using NamesFormat = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing.NamesFormat;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
 {
@@ -62,7 +65,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateBoxScorePdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
                         boxScoreType: BoxScoreType.Standard,
                         includeEfficiency: true
@@ -80,9 +83,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateBoxScorePdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
-                        boxScoreType: BoxScoreType.Extended,
+                        boxScoreType: BoxScoreType.Altavel,
                         includeEfficiency: includeEfficiency
                     );
                 }
@@ -99,7 +102,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateBoxScorePdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
                         boxScoreType: BoxScoreType.Advanced,
                         includeEfficiency: true
@@ -118,9 +121,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreatePlayByPlayPdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
-                        onlyScoringActions: false
+                        scoringPbP: false
                     );
                 });
         }
@@ -135,9 +138,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreatePlayByPlayPdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange,
-                        onlyScoringActions: true
+                        scoringPbP: true
                     );
                 });
         }
@@ -151,8 +154,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     // with last-first or commercial names.
                     reportsManager.CreateScoresheetPdf(
                         fixtureId: fixtureId,
-                        language: LanguageDto.EN,
-                        personNameFormat: NamesFormat.LastFirstOrCommercialNames
+                        language: LanguageDto.English,
+                        nameFormat: NamesFormat.International
                     );
                 });
         }
@@ -167,7 +170,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                     reportsManager.CreateQuarterByQuarterPdf(
                         fixtureId: request.FixtureId,
                         language: request.Language,
-                        personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                        nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                         matchTimeRange
                     );
                 }
@@ -183,7 +186,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateShotChartPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                     matchTimeRange,
                     request.Team1PlayerIds,
                     request.Team2PlayerIds,
@@ -201,7 +204,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateShotAreasPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                     matchTimeRange,
                     request.Team1PlayerIds,
                     request.Team2PlayerIds,
@@ -223,7 +226,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreatePlayerEvaluationPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault(),
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault(),
                     matchTimeRange);
             });
         }
@@ -237,7 +240,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateStartListPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 
@@ -248,7 +251,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateLineUpAnalysisPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 
@@ -259,7 +262,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreateRotationsSummaryPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 
@@ -270,7 +273,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Reporting
                 reportsManager.CreatePlayerPlusMinusPdf(
                     fixtureId: request.FixtureId,
                     language: request.Language,
-                    personNameFormat: request.PersonNameFormat.GetValueOrDefault());
+                    nameFormat: request.PersonNameFormat.GetValueOrDefault());
             });
         }
 

@@ -4,9 +4,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
     using System.Linq;
     using System.Runtime.Serialization;
 
-    using RestModels = QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.Enums;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.GeneralRestModels;
+    using RestModels = QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.GeneralRestModels;
 
     /// <summary>
     /// Licensed match details sent to the client; no member is required, so any of them may be left
@@ -105,9 +105,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
             AwayTeamCodeInternational = restMatch.AwayTeamCodeInternational;
             // Only the first header image is used; with no images or no header image, the URL
             // stays null.
-            HeaderImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Header)?.Url;
+            HeaderImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Header)?.ImageUrl;
             // Same rule for the footer image: the first one wins, otherwise null.
-            FooterImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Footer)?.Url;
+            FooterImageUrl = restMatch.Images?.FirstOrDefault(i => i.ImageType == ImageType.Footer)?.ImageUrl;
         }
     }
 }

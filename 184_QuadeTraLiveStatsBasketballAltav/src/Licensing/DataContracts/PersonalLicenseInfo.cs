@@ -1,7 +1,8 @@
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
 {
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels;
-    using QuadeTra.LiveStats.Basketball.Altavel.Licensing.RestClient.RestModels.Enums;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels;
+    using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.Enums;
+    using LicenseOption = QuadeTra.LiveStats.License.Contracts.V1.LicenseOption;
 
     using System;
     using System.Linq;
@@ -29,7 +30,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing.DataContracts
             return Enum
                 .GetValues(typeof(LicenseOptionName)).Cast<LicenseOptionName>()
                 .Except(GetExcludedLicenseOptions())
-                .Select(val => new LicenseOption {Name = val, Value = "yes"})
+                .Select(val => new LicenseOption {Name = val.ToString(), Value = "yes"})
                 .ToArray();
         }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ActionViewModels.Shots;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
 using QuadeTra.LiveStats.Core;
-using RelativeOrder = QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.RelativeOrder;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
 {
@@ -288,7 +287,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
         private static bool FilterShotContainers(ActionContainerViewModel container, PeriodViewModel period, bool includeFreeThrows)
         {
             // With includeFreeThrows false only shot entries pass.
-            if (container.Type != ContainerType.Shot || (includeFreeThrows && container.Type != ContainerType.FreeThrow))
+            if (container.Type != ContainerType.Shot || (includeFreeThrows && container.Type != ContainerType.FreeThrows))
             {
                 return false;
             }
