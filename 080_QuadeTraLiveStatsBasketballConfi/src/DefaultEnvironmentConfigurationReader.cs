@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Configuration.Persistence;
 using QuadeTra.LiveStats.Utils.Extensions;
 
 // ReSharper disable RedundantAnonymousTypePropertyName

@@ -1,5 +1,6 @@
 using System;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Basketball.ScoreboardInterface;
 
 namespace QuadeTra.LiveStats.Basketball.WinDesktop
@@ -11,11 +12,13 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop
     public class ActiveFixtureProvider : IActiveFixtureProvider, IDisposable
     {
         private readonly GameManager gameManager;
+        private readonly IGameDataManager gameDataManager;
         private string activeFixtureId;
 
-        public ActiveFixtureProvider(GameManager gameManager)
+        public ActiveFixtureProvider(GameManager gameManager, IGameDataManager gameDataManager)
         {
             this.gameManager = gameManager;
+            this.gameDataManager = gameDataManager;
             this.activeFixtureId = null;
 
             gameManager.GameOpening += GameManagerOnGameOpening;
@@ -24,7 +27,12 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop
         private void GameManagerOnGameOpening(object sender, string fixtureId)
         {
             activeFixtureId = fixtureId;
+            IsRemote = gameDataManager.IsRemoteGame(fixtureId);
         }
+
+        public string FixtureId => activeFixtureId;
+
+        public bool IsRemote { get; private set; }
 
         public string GetActiveFixtureId()
         {

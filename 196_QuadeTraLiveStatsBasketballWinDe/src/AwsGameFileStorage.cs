@@ -9,6 +9,7 @@ using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Model;
 using QuadeTra.LiveStats.Basketball.DataTransfer;
+using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteStorage;
 using RemoteGameStorageException = QuadeTra.LiveStats.Basketball.DataTransfer.RemoteStorage.RemoteGameStorageException;
 
@@ -69,7 +70,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop
 
                     
                     // LockedBy is the caller, since the lock was just taken.
-                    return new RemoteGameFile(gameFile, awsObject.LastModified.ToUniversalTime(), lockedById);
+                    return new RemoteGameFile(gameFile, awsObject.LastModified.Value.ToUniversalTime(), lockedById);
                 }
             }
             catch (AmazonS3Exception ex)
@@ -98,7 +99,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop
                 var fileKey = ConstructGameObjectKey(fixtureId);
 
                 var getObjectMetadataResponse = await awsClient.GetObjectMetadataAsync(new GetObjectMetadataRequest { BucketName = bucket, Key = fileKey });
-                return getObjectMetadataResponse.LastModified.ToUniversalTime();
+                return getObjectMetadataResponse.LastModified.Value.ToUniversalTime();
             }
         }
 
@@ -119,7 +120,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop
                     var lockedById = await GetLockedByUserId(awsClient, fileKey);
 
                     var file = gameFileReader.ReadFromStream(awsObject.ResponseStream);
-                    var remoteFile = new RemoteGameFile(file, awsObject.LastModified.ToUniversalTime(), lockedById);
+                    var remoteFile = new RemoteGameFile(file, awsObject.LastModified.Value.ToUniversalTime(), lockedById);
                     return remoteFile;
                 }
             }

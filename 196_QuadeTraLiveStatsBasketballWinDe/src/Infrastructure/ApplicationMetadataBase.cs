@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Core.Versioning;
 using System;
 using System.Reflection;
 using QuadeTra.LiveStats.Basketball.Configuration;
@@ -21,7 +22,10 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
         private static VersionInformation GetAssemblyVersionInformation(Assembly assembly)
         {
             var assemblyVersion = assembly.GetName().Version;
-            var versionInfo = new VersionInformation { ReleaseVersion = $"{assemblyVersion.Major}.{assemblyVersion.Minor}" };
+            var releaseVersion = $"{assemblyVersion.Major}.{assemblyVersion.Minor}";
+            DateTime? buildTimestampUtc = null;
+            string fullVersion = null;
+            string commit = null;
 
             Version buildVersion = null;
 
@@ -33,21 +37,20 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 
             // Falls back to the assembly version when the file version attribute is missing or
             // cannot be parsed.
-            InitializeBuildVersion(versionInfo, buildVersion ?? assemblyVersion);
+            buildVersion ??= assemblyVersion;
+            InitializeBuildVersion(buildVersion, ref buildTimestampUtc);
 
             var versionAttribute = assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>();
             if (versionAttribute != null)
             {
-                InitializeSemanticVersion(versionInfo, versionAttribute.InformationalVersion);
+                InitializeSemanticVersion(versionAttribute.InformationalVersion, ref fullVersion, ref commit);
             }
 
-            return versionInfo;
+            return new VersionInformation(releaseVersion, fullVersion, buildVersion, buildTimestampUtc, commit);
         }
 
-        private static void InitializeBuildVersion(VersionInformation versionInfo, Version version)
+        private static void InitializeBuildVersion(Version version, ref DateTime? buildTimestampUtc)
         {
-            versionInfo.BuildVersion = version;
-
             // Build and revision must both be positive to derive a timestamp; otherwise
             // BuildTimestampUtc stays unset.
             if (version.Build <= 0 || version.Revision <= 0) return;
@@ -57,17 +60,17 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
             var epoch = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             // Example: build 7000 and revision 21600 give the base plus 7000 days plus 43200
             // seconds, which is 12 hours.
-            versionInfo.BuildTimestampUtc = epoch.AddDays(version.Build).AddSeconds(version.Revision * 2);
+            buildTimestampUtc = epoch.AddDays(version.Build).AddSeconds(version.Revision * 2);
         }
 
-        private static void InitializeSemanticVersion(VersionInformation versionInfo, string semanticVersionWithMetadata)
+        private static void InitializeSemanticVersion(string semanticVersionWithMetadata, ref string fullVersion, ref string commit)
         {
             if (string.IsNullOrWhiteSpace(semanticVersionWithMetadata)) return;
 
             // Splits at the first '+' only: "1.4.0-beta+Build.12.Sha.abc" gives FullVersion
             // "1.4.0-beta" and Commit "abc".
             var versionParts = semanticVersionWithMetadata.Split(new[] { '+' }, 2);
-            versionInfo.FullVersion = versionParts[0];
+            fullVersion = versionParts[0];
 
             if (versionParts.Length < 2) return;
 
@@ -75,7 +78,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
             var shaPosition = buildMetadata.LastIndexOf(".Sha.", StringComparison.Ordinal);
             if (shaPosition != -1)
             {
-                versionInfo.Commit = buildMetadata.Substring(shaPosition + ".Sha.".Length);
+                commit = buildMetadata.Substring(shaPosition + ".Sha.".Length);
             }
         }
     }

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Configuration.Application;
 using System;
 using System.Globalization;
 using System.IO;
@@ -10,7 +11,8 @@ using Amazon.S3.Model;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Core;
-using QuadeTra.LiveStats.DataContracts.ErrorReports;
+using QuadeTra.LiveStats.Basketball.DataTransfer.ErrorReporting;
+using QuadeTra.LiveStats.ErrorReporting.DataContracts;
 using Newtonsoft.Json;
 
 
@@ -67,7 +69,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
         /// Same package upload; a non-null report is stored as JSON beside it, e.g. "pkg.json". A
         /// null report uploads only the package.
         /// </summary>
-        public async Task Publish(Stream data, string name, Report report)
+        public async Task Publish(Stream data, string name, ErrorReport report)
         {
             Guard.ArgumentNotNull(data, nameof(data));
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.AccessControl;
 using QuadeTra.LiveStats.Basketball.ReportingService;
+using QuadeTra.LiveStats.Reporting;
 using Microsoft.Win32;
 
 

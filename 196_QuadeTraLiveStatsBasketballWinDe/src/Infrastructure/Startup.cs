@@ -1,4 +1,5 @@
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.DesktopBase.AspNet;
 
 
 namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
@@ -7,18 +8,19 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
     /// Startup choices as built by CommandLineOptions. A null EnvironmentType means no environment
     /// switch was given.
     /// </summary>
-    public class Startup
+    public class Startup : StartupModelBase
     {
-        public EnvironmentType? EnvironmentType { get; }
-
-        public bool IsSupportMode { get; }
-
         public bool OverrideWithMeltaniaRules { get; }
 
         public Startup(EnvironmentType? environmentType, bool isSupportMode, bool overrideWithMeltaniaRules)
+            : base(environmentType, isSupportMode)
         {
-            EnvironmentType = environmentType;
-            IsSupportMode = isSupportMode;
+            OverrideWithMeltaniaRules = overrideWithMeltaniaRules;
+        }
+
+        public Startup(EnvironmentType? environmentType, bool isSupportMode, bool overrideWithMeltaniaRules, int webHostPort)
+            : base(environmentType, isSupportMode, webHostPort)
+        {
             OverrideWithMeltaniaRules = overrideWithMeltaniaRules;
         }
 

@@ -1,6 +1,9 @@
 namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations
 {
+    using EnvironmentType = QuadeTra.LiveStats.Configuration.Environments.EnvironmentType;
+    using QuadeTra.LiveStats.Configuration.Application;
     using System.IO;
+    using System.Linq;
 
     using Autofac;
 
@@ -9,10 +12,8 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
     using QuadeTra.LiveStats.AutoUpdater.Client.Services;
     using QuadeTra.LiveStats.AutoUpdater.Client.Services.Presentation;
     using QuadeTra.LiveStats.AutoUpdater.Client.Services.ReleaseNotes;
-    using QuadeTra.LiveStats.AutoUpdater.Windows.Client.Service;
     using QuadeTra.LiveStats.Basketball.Configuration;
     using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport.Update;
-    using QuadeTra.LiveStats.Basketball.Hubs.Licensing.DataContracts;
     using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
     using QuadeTra.LiveStats.Basketball.Licensing;
 
@@ -91,10 +92,11 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
         private UpdateHub UpdateHub(IComponentContext context)
         {
             var updateHub = new UpdateHub(
-                context.Resolve<IApplicationMetadata>(),
+                context.Resolve<IBasketballApplicationMetadata>(),
                 context.Resolve<IInAppAutoUpdater>(),
                 context.Resolve<IReleaseNotesService>(),
-                this.environment);
+                this.environment,
+                false);
 
             return updateHub;
         }
@@ -128,8 +130,8 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
             }
             var licensingClient = context.Resolve<ILicensingClient>();
             var licensingInfo = licensingClient.GetLicense(license.LicenseKey, license.LicenseData);
-            var licenseOptions = new LicenseOptions(licensingInfo.LicenseOptions);
-            if (licenseOptions.AllowInternalEnvironmentAutoUpdate)
+            if (licensingInfo.LicenseOptions != null && licensingInfo.LicenseOptions.Any(o =>
+                    o.Name == "ALLOW_INTERNAL_AUTO_UPDATE" && o.Value.ToLower() == "yes"))
             {
                 autoUpdateBaseUrl = this.Configuration.AutoUpdaterInternalServiceBaseUrl;
             }

@@ -1,6 +1,5 @@
 using System;
 using Autofac;
-using QuadeTra.LiveStats.Aggregation.Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
@@ -39,14 +38,14 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
                    .AsAggregator();
 
             // Runs while the container is built, before any registered component is resolved.
-            LiveStreamConfiguration.Load(configuration);
+            LiveStreamConfiguration.Load(configuration.FeatureConfiguration);
 
             base.Load(builder);
         }
 
         private SocketConnection CreateLiveStreamConnection(IComponentContext context)
         {
-            return new SocketConnection(configuration.DataWareHouseLiveStreamServiceHost, configuration.DataWareHouseLiveStreamPort);
+            return new SocketConnection(configuration.DataWareHouseLiveStreamServiceHost, configuration.DataWareHouseLiveStreamPort, TimeProvider.System);
         }
     }
 }

@@ -8,7 +8,6 @@ using QuadeTra.LiveStats.Basketball.InVenueFeed.DataTiers.Serialization;
 using QuadeTra.LiveStats.Basketball.LocalStorage.ApplicationSettings;
 using QuadeTra.LiveStats.Basketball.LocalStorage.InVenueFeed;
 using QuadeTra.LiveStats.InVenueFeed.Clients;
-using QuadeTra.LiveStats.InVenueFeed.Clients.AccessControl;
 using QuadeTra.LiveStats.InVenueFeed.Listeners;
 using QuadeTra.LiveStats.InVenueFeed.Serialization;
 using System.Reflection;
@@ -18,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
     /// <summary>
     /// The component registration module for InVenueFeed infrastructure components
     /// </summary>
-    public class InVenueFeedRegistrationModule : Module
+    public class InVenueFeedRegistrationModule : Autofac.Module
     {
         private readonly EnvironmentConfiguration configuration;
 

@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.Configuration.System;
+using QuadeTra.LiveStats.Configuration.Application;
 using System;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Configuration;
@@ -39,7 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
             };
 
             // The sport name is fixed to "basketball" for every client.
-            return new LiveStreamClient(connection, connectionAuthenticationTimeout, fixtureId, "basketball", connectionArguments);
+            return new LiveStreamClient(connection, connectionAuthenticationTimeout, fixtureId, "basketball", connectionArguments, TimeProvider.System);
         }
 
         /// <summary>

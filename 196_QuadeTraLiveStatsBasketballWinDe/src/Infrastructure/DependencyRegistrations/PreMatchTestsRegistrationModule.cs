@@ -50,7 +50,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
             base.Load(builder);
         }
 
-        private PreMatchTestClient CreatePreMatchTestClient(IComponentContext context)
+        private Basketball.DataWarehouse.RestClients.PreMatchTestClient CreatePreMatchTestClient(IComponentContext context)
         {
             // UriBuilder accepts a host without a scheme and then defaults to http.
             return new PreMatchTestClient(new UriBuilder(configuration.DataWareHousePreMatchServiceHost).Uri, configuration.PreMatchTestRunnerTimeout);

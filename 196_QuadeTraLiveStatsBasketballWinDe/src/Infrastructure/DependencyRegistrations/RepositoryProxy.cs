@@ -39,6 +39,11 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
         /// Both repositories are reset regardless of game type. If the in-memory reset throws, the
         /// persistent one is not reset.
         /// </summary>
+        public void Reset(string fixtureId, string aggregateId)
+        {
+            GetRepository(fixtureId).Reset(fixtureId, aggregateId);
+        }
+
         public void Reset()
         {
             inMemoryRepo.Reset();

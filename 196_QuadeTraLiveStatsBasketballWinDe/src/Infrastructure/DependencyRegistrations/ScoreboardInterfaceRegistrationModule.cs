@@ -87,11 +87,11 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
         /// <summary>
         /// The score feed is enabled only when both flags are set.
         /// </summary>
-        private ScoreAggregator ScoreAggregator(IComponentContext context)
+        private ScoreboardInterface.ScoreAggregator ScoreAggregator(IComponentContext context)
         {
             var configuration = environment.Configuration.FeatureConfiguration.ScoreboardInterfaceConfiguration;
 
-            return new ScoreAggregator(context.ScopedResolve<IEventStreamSubscriber>("UiStream"),
+            return new ScoreboardInterface.ScoreAggregator(context.ScopedResolve<IEventStreamSubscriber>("UiStream"),
                 context.Resolve<ScoreCalculation.ScoreService>(),
                 context.Resolve<IScoreboardInterfaceReader<BasketballScoreboardModel>>(),
                 context.Resolve<IActiveFixtureProvider>(),

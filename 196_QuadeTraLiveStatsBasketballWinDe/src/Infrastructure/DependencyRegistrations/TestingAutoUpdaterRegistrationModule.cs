@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Configuration.Application;
 using Autofac;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services;
 using QuadeTra.LiveStats.Basketball.Configuration;

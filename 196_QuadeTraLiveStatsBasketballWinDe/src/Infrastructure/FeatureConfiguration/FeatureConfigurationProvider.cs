@@ -1,7 +1,7 @@
 using System;
 using System.Net.Http;
 using QuadeTra.LiveStats.Basketball.Configuration;
-using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.FeatureConfiguration;
+using QuadeTra.LiveStats.Basketball.Configuration.FeatureConfigurations;
 using QuadeTra.LiveStats.Utils.Extensions;
 using QuadeTra.Logging;
 using Newtonsoft.Json;
@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.FeatureConfigu
         /// Downloads the feature configuration as JSON and blocks until done. Any exception, such
         /// as a timeout or an unreadable body, is logged and yields null.
         /// </summary>
-        public static Configuration.FeatureConfiguration GetFeatureConfiguration(string url, int timeoutSeconds = 10)
+        public static Configuration.FeatureConfigurations.FeatureConfiguration GetFeatureConfiguration(string url, int timeoutSeconds = 10)
         {
             try
             {
@@ -33,7 +33,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.FeatureConfigu
 
                     Logger.Debug("Received remote feature configuration: {0}", rawConfiguration);
 
-                    var featureConfiguration = JsonConvert.DeserializeObject<Configuration.FeatureConfiguration>(rawConfiguration);
+                    var featureConfiguration = JsonConvert.DeserializeObject<Configuration.FeatureConfigurations.FeatureConfiguration>(rawConfiguration);
                     // A missing scoreboard section is replaced with defaults, so callers can use
                     // it without a null check.
                     if (featureConfiguration.ScoreboardInterfaceConfiguration == null)
