@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.DataContracts;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Configuration.Environments.EnvironmentConfiguration;
 using Xunit;
 
 namespace Basketball.Services.Tests;
