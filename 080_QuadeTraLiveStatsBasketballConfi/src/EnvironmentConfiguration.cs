@@ -37,6 +37,8 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
 
         public TimeSpan PreMatchDataClientTimeout { get; private set; }
 
+        public TimeSpan StatsEngineAuthenticationTimeout { get; private set; }
+
         public string InstantMessagingApiUrl { get; private set; }
 
         public string InVenueFeedAccessSyncUrl { get; private set; }
@@ -48,6 +50,8 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
         public string StatisticianNetworkBaseUrl { get; private set; }
 
         public string WebcastUrl { get; private set; }
+
+        public bool ExposeUI { get; private set; }
 
         public void SetFeatureConfiguration(FeatureConfiguration featureConfiguration)
         {
@@ -69,12 +73,14 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
             StatsEngineLiveStreamServiceHost = reader.GetValueOrDefault(nameof(StatsEngineLiveStreamServiceHost), StatsEngineLiveStreamServiceHost);
             PreMatchTestRunnerTimeout = reader.GetValueOrDefault(nameof(PreMatchTestRunnerTimeout), PreMatchTestRunnerTimeout);
             PreMatchDataClientTimeout = reader.GetValueOrDefault(nameof(PreMatchDataClientTimeout), PreMatchDataClientTimeout);
+            StatsEngineAuthenticationTimeout = reader.GetValueOrDefault(nameof(StatsEngineAuthenticationTimeout), StatsEngineAuthenticationTimeout);
             InstantMessagingApiUrl = reader.GetValueOrDefault(nameof(InstantMessagingApiUrl), InstantMessagingApiUrl);
             InVenueFeedAccessSyncUrl = reader.GetValueOrDefault(nameof(InVenueFeedAccessSyncUrl), InVenueFeedAccessSyncUrl);
             InVenueFeedAccessLastUpdateTimeUrl = reader.GetValueOrDefault(nameof(InVenueFeedAccessLastUpdateTimeUrl), InVenueFeedAccessLastUpdateTimeUrl);
             AutoUpdaterInternalServiceBaseUrl = reader.GetValueOrDefault(nameof(AutoUpdaterInternalServiceBaseUrl), AutoUpdaterInternalServiceBaseUrl);
             StatisticianNetworkBaseUrl = reader.GetValueOrDefault(nameof(StatisticianNetworkBaseUrl), StatisticianNetworkBaseUrl);
             WebcastUrl = reader.GetValueOrDefault(nameof(WebcastUrl), WebcastUrl);
+            ExposeUI = reader.GetValueOrDefault(nameof(ExposeUI), ExposeUI);
         }
 
         public override void Save(IConfigurationWriter writer)

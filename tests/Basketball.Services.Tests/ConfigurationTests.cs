@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Configuration.Environments;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Configuration.Environments.EnvironmentConfiguration;
 using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.DataContracts;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Configuration.Environments.EnvironmentConfiguration;
 using Xunit;
 
 namespace Basketball.Services.Tests;
