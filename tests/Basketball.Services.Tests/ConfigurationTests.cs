@@ -4,7 +4,6 @@ using QuadeTra.LiveStats.Configuration.Environments;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Configuration.Environments.EnvironmentConfiguration;
 using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.DataContracts;
-using EnvironmentConfiguration = QuadeTra.LiveStats.Configuration.Environments.EnvironmentConfiguration;
 using Xunit;
 
 namespace Basketball.Services.Tests;
