@@ -6,6 +6,10 @@ namespace QuadeTra.LiveStats.Basketball.BoxScore
     public enum PlusMinusCalculationType
     {
         Fiba,
-        Altavan
+        Altavan,
+        /// <summary>
+        /// Credits each statistic to the players on court at that action, as Fiba does.
+        /// </summary>
+        AtPlayerLevel
     }
 }

@@ -54,16 +54,16 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp
         {
             switch (Config<League>.LeagueConfig.League)
             {
-                // Altavel keeps both a neutral and a regional culture for Spanish and Portuguese,
+                // Fiba keeps both a neutral and a regional culture for Spanish and Portuguese,
                 // so "es" and "es-MX" are separate choices.
-                case League.Altavel:
+                case League.Fiba:
                     return new Dictionary<LanguageDto, string>
                     {
                         {LanguageDto.English, "en"},
-                        {LanguageDto.SpanishSpain, "es"},
-                        {LanguageDto.SpanishMexico, "es-MX"},
-                        {LanguageDto.PortugueseBrazil, "pt"},
-                        {LanguageDto.PortugueseBrazilBrazil, "pt-BR" },
+                        {LanguageDto.Spanish, "es"},
+                        {LanguageDto.SpanishLatinAmerican, "es-MX"},
+                        {LanguageDto.Portuguese, "pt"},
+                        {LanguageDto.PortugueseBrazil, "pt-BR" },
                         {LanguageDto.French, "fr"},
                         {LanguageDto.Chinese, "zh"},
                         {LanguageDto.Italian, "it"},
@@ -73,15 +73,15 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp
                         {LanguageDto.Hungarian, "hu"},
                         {LanguageDto.Russian, "ru"},
                         {LanguageDto.Hebrew, "he"},
-                        {LanguageDto.Ukrainian, "uk" },
+                        {LanguageDto.Ukraine, "uk" },
                         {LanguageDto.Japanese, "jp" },
                         {LanguageDto.ChineseTraditional, "zh-Hant" },
                         {LanguageDto.Thai, "th" }
                     };
-                case League.Meltania:
+                case League.Altavan:
                     return new Dictionary<LanguageDto, string>
                     {
-                        {LanguageDto.AmericanEnglish, "en-US"}
+                        {LanguageDto.EnglishAmerican, "en-US"}
                     };
                 default:
                     // A league with no case here stops startup, because the league config is read
@@ -99,31 +99,31 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp
             var languages = new List<LanguageConfiguration>();
             switch (Config<League>.LeagueConfig.League)
             {
-                case League.Altavel:
-                    languages.Add(new LanguageConfiguration(LanguageDto.English));
-                    languages.Add(new LanguageConfiguration(LanguageDto.SpanishSpain));
-                    languages.Add(new LanguageConfiguration(LanguageDto.SpanishMexico));
-                    languages.Add(new LanguageConfiguration(LanguageDto.PortugueseBrazil));
-                    languages.Add(new LanguageConfiguration(LanguageDto.PortugueseBrazilBrazil));
-                    languages.Add(new LanguageConfiguration(LanguageDto.French));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Chinese));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Italian));
-                    languages.Add(new LanguageConfiguration(LanguageDto.German));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Polish));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Lithuanian));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Russian));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Japanese));
-                    languages.Add(new LanguageConfiguration(LanguageDto.ChineseTraditional));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Thai));
+                case League.Fiba:
+                    languages.Add(new LanguageConfiguration(LanguageDto.English, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Spanish, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.SpanishLatinAmerican, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Portuguese, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.PortugueseBrazil, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.French, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Chinese, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Italian, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.German, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Polish, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Lithuanian, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Russian, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Japanese, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.ChineseTraditional, true, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Thai, true, true));
 
                     // These three take false; they still need their culture entries in
                     // GetLanguageMap.
-                    languages.Add(new LanguageConfiguration(LanguageDto.Hungarian, false));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Hebrew, false));
-                    languages.Add(new LanguageConfiguration(LanguageDto.Ukrainian, false));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Hungarian, false, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Hebrew, false, true));
+                    languages.Add(new LanguageConfiguration(LanguageDto.Ukraine, false, true));
                     break;
-                case League.Meltania:
-                    languages.Add(new LanguageConfiguration(LanguageDto.AmericanEnglish));
+                case League.Altavan:
+                    languages.Add(new LanguageConfiguration(LanguageDto.EnglishAmerican, true, true));
                     break;
                 default:
                     // Kept in step with GetLanguageMap and GetDefaultLanguage, so all three cover
@@ -142,10 +142,10 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp
         {
             switch (Config<League>.LeagueConfig.League)
             {
-                case League.Altavel:
+                case League.Fiba:
                     return LanguageDto.English;
-                case League.Meltania:
-                    return LanguageDto.AmericanEnglish;
+                case League.Altavan:
+                    return LanguageDto.EnglishAmerican;
                 default:
                     throw new ArgumentOutOfRangeException();
             }

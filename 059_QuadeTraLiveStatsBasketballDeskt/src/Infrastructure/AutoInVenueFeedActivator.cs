@@ -70,7 +70,7 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure
 
         private bool IsTvFeedEnabledByLicense()
         {
-            return _activeLicenseProvider.GetActiveLicense().Allow(LicenseOptionName.TVFeed);
+            return _activeLicenseProvider.GetActiveLicense().Allow(LicenseOptionName.Tvfeed);
         }
     }
 }

@@ -193,12 +193,12 @@ internal sealed class AppRegistrationModule : EnvironmentRegistrationModule
         builder.RegisterType<RemoteDataPublisher.RemoteMessageAggregator>()
             .AsSelf()
             .AsImplementedInterfaces()
-            .WithParameter(
+            .WithParameter(new TypedParameter(
                 typeof(IOptions<RemoteDataPublisher.RemoteMessageAggregatorOptions>),
                 Options.Create(new RemoteDataPublisher.RemoteMessageAggregatorOptions
                 {
                     Source = Environment.Configuration.Source
-                }))
+                })))
             .SingleInstance();
 
         builder.RegisterType<PlayByPlay.PlayByPlayService>()
@@ -215,7 +215,7 @@ internal sealed class AppRegistrationModule : EnvironmentRegistrationModule
 
         // Plus/minus is fixed at player level for this app's box score.
         builder.RegisterType<BoxScore.Services.BoxScoreService>()
-            .WithParameter(typeof(BoxScore.PlusMinusCalculationType), BoxScore.PlusMinusCalculationType.AtPlayerLevel)
+            .WithParameter(new TypedParameter(typeof(BoxScore.PlusMinusCalculationType), BoxScore.PlusMinusCalculationType.AtPlayerLevel))
             .AsAggregator();
 
         // Statistics and foul notation calculators are shared within a lifetime scope, unlike the
@@ -327,15 +327,15 @@ internal sealed class AppRegistrationModule : EnvironmentRegistrationModule
                 context.Resolve<ILogger<GameImagesPrematchHandler>>(),
                 context.Resolve<IPrintManager>(),
                 context.Resolve<ISetupDataProvider>(),
-                context.Resolve<Api.Clients.IImageClient>());
+                context.Resolve<LiveStats.Api.Clients.IImageClient>());
         }
         else
         {
             gameImagesHandler = new GameImagesLicenseHandler(
                 context.Resolve<ILogger<GameImagesLicenseHandler>>(),
                 context.Resolve<IPrintManager>(),
-                context.Resolve<Licensing.Services.IActiveLicenseProvider>(),
-                context.Resolve<Licensing.Services.ILicenseDataService>());
+                context.Resolve<LiveStats.Licensing.Services.IActiveLicenseProvider>(),
+                context.Resolve<LiveStats.Licensing.Services.ILicenseDataService>());
         }
 
         return gameImagesHandler;

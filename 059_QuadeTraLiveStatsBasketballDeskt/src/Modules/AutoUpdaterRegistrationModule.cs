@@ -37,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
                 var license = activeLicenseProvider.GetActiveLicense();
                 // A missing license, a personal license, or one without the internal-apps option
                 // all keep the public update URL.
-                var licenseIsInternal = license != null && !license.IsPersonal && license.Allow(LicenseOptionName.UseInternalApps);
+                var licenseIsInternal = license != null && !license.IsPersonal && license.Allow(LicenseOptionName.AllowInternalEnvironmentAutoUpdate);
 
                 if (licenseIsInternal)
                 {

@@ -27,8 +27,8 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
             // are being resolved rather than at startup.
             return _league switch
             {
-                League.Altavan => Options.Create(new LicenseConfig(isAltavan: true)),
-                League.Fiba => Options.Create(new LicenseConfig(isAltavan: false)),
+                League.Altavan => Options.Create(new LicenseConfig(overrideTvFeedToEnabled: true)),
+                League.Fiba => Options.Create(new LicenseConfig(overrideTvFeedToEnabled: false)),
                 _ => throw new ArgumentOutOfRangeException(nameof(League), _league, string.Empty)
             };
         }

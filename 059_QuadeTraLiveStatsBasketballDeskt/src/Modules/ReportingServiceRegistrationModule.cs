@@ -23,6 +23,7 @@ using QuadeTra.LiveStats.ReportingStorage;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using RazorLight;
+using ApplicationType = QuadeTra.LiveStats.Configuration.Application.ApplicationType;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
 {

@@ -22,6 +22,10 @@ using QuadeTra.LiveStats.Aggregation.V2;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
 {
+    using IActiveFixtureProvider = QuadeTra.LiveStats.Basketball.ScoreboardInterface.IActiveFixtureProvider;
+    using ScoreAggregator = QuadeTra.LiveStats.Basketball.ScoreboardInterface.ScoreAggregator;
+    using ScoreboardInterfaceConfiguration = QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface.ScoreboardInterfaceConfiguration;
+
     [ExcludeFromCodeCoverage]
     internal sealed class ScoreboardInterfaceRegistrationModule : Module
     {
@@ -95,8 +99,8 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
                     _configuration.ZalvimexPortNumber,
                     _configuration.ZalvimexDelay,
                     _configuration.ZalvimexChannel,
-                    14.Decrypt(),
-                    15.Decrypt())));
+                    DecryptCipher.Decrypt(14),
+                    DecryptCipher.Decrypt(15))));
         }
 
         /// <summary>

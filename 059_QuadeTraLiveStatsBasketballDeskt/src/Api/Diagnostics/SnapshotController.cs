@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Api.Diagnostics
         [Route("api/diagnostics/snapshot/match/{fixtureId}")]
         public MatchViewModel Match(string fixtureId)
         {
-            return _matchViewModelAggregator.Get(fixtureId, calculateCurrentPossession: false);
+            return _matchViewModelAggregator.Get(fixtureId);
         }
     }
 }
