@@ -14,5 +14,7 @@ internal static class InfrastructureConfigurations
             { "IsBindingOnAnyNetworkInterfaceEnabled", false },
             // In seconds.
             { "PowerSupplyStatusQueryInterval", 10 },
+            // The origin of the web front end that calls the hubs.
+            { "Cors", new[] { "http://localhost:8089" } },
         };
 }
