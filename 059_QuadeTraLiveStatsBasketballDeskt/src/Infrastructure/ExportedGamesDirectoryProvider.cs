@@ -4,7 +4,7 @@ using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure
 {
-    internal class ExportedGamesDirectoryProvider : IExportedGamesDirectoryProvider
+    internal class ExportedGamesDirectoryProvider : IExportedGamesDirectoryProvider, Hubs.ExistingGames.IExportedGamesDirectoryProvider
     {
         /// <summary>
         /// Creates the folder on every call, which does nothing when it already exists, so callers

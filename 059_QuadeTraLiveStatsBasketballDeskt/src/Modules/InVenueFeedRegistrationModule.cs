@@ -66,6 +66,13 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
                    .AsImplementedInterfaces()
                    .SingleInstance();
 
+            // Starts the listener again after a socket or listener error, as the hub broadcaster
+            // reports to its clients.
+            builder.RegisterType<InVenueFeedListenerReconnector>()
+                   .AsSelf()
+                   .SingleInstance()
+                   .AutoActivate();
+
             builder.RegisterType<InVenueFeedReadModelAggregator>()
                    .AsAggregator();
 

@@ -1,0 +1,5 @@
+namespace Basketball.Program.Tests;
+
+public sealed class RecordedGame
+{
+}
