@@ -72,8 +72,7 @@ public sealed class ProgramHost : IAsyncLifetime
             ["dataWareHouseRestServiceHost"] = closed,
             ["dataWareHousePreMatchServiceHost"] = closed,
             ["dataWareHouseLiveStreamServiceHost"] = "127.0.0.1",
-            ["tvFeedListenerPort"] = FeedPort,
-            ["isConsoleLoggingEnabled"] = true
+            ["tvFeedListenerPort"] = FeedPort
         }.ToString());
 
         var metadata = new ApplicationMetadata("LiveStats.Basketball", "LiveStats Basketball", ApplicationType.LiveStats,
@@ -140,7 +139,7 @@ public sealed class ProgramHost : IAsyncLifetime
         _bootstrapper.Dispose();
         try
         {
-            if (Environment.GetEnvironmentVariable("KEEP_PROFILE") == null) Directory.Delete(_profile, true);
+            Directory.Delete(_profile, true);
         }
         catch (IOException)
         {

@@ -47,6 +47,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
             switch (value)
             {
                 case GLS.GameState.NotStarted:
+                case GLS.GameState.Setup:
                     return GDTO.MatchStateDto.NotStarted;
                 case GLS.GameState.InProgress:
                     return GDTO.MatchStateDto.InGame;
@@ -68,6 +69,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
             switch (value)
             {
                 case GLS.GameState.NotStarted:
+                case GLS.GameState.Setup:
                 case GLS.GameState.InProgress:
                     return null;
                 case GLS.GameState.EndedEarly:

@@ -24,6 +24,11 @@ public static class GameExtensions
         CoreGameState.Completed => GameState.Completed,
         CoreGameState.Abandoned => GameState.Abandoned,
         CoreGameState.EndedEarly => GameState.EndedEarly,
+        CoreGameState.Setup => GameState.NotStarted,
+        CoreGameState.PreGame => GameState.SetupCompleted,
+        CoreGameState.InGame => GameState.InProgress,
+        CoreGameState.Finalized or CoreGameState.FinalLocked or CoreGameState.FinalDeparted => GameState.Completed,
+        CoreGameState.Cancelled => GameState.Abandoned,
         _ => throw new ArgumentOutOfRangeException(nameof(value), value, null)
     };
 
