@@ -533,7 +533,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Infrastructure
         {
             // Only a game that has setup data and is still NotStarted gets its setup loaded into
             // the UI aggregator.
-            if (string.IsNullOrEmpty(localGame.SetupData) || localGame.GameState != GameState.NotStarted) return;
+            if (string.IsNullOrEmpty(localGame.SetupData) || localGame.GameState is not (GameState.NotStarted or GameState.Setup)) return;
 
             var gameSetup = _setupDataProvider.Get(localGame);
             if (gameSetup?.Setup == null) return;
