@@ -22,6 +22,7 @@ using ReportingServiceRegistrationModule = QuadeTra.LiveStats.Basketball.Desktop
 using ScoreboardInterfaceRegistrationModule = QuadeTra.LiveStats.Basketball.DesktopApp.Modules.ScoreboardInterfaceRegistrationModule;
 using SignalRHubsRegistrationModule = QuadeTra.LiveStats.Basketball.DesktopApp.Modules.SignalRHubsRegistrationModule;
 using StatisticianNetworkRegistrationModule = QuadeTra.LiveStats.Basketball.DesktopApp.Modules.StatisticianNetworkRegistrationModule;
+using DefaultEnvironmentConfigurationReaderBase = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationReaders.DefaultEnvironmentConfigurationReaderBase;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp
 {

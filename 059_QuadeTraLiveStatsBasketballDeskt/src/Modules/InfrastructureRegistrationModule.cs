@@ -16,6 +16,7 @@ using QuadeTra.LiveStats.Countries;
 using QuadeTra.LiveStats.DesktopBase.Modules;
 using QuadeTra.LiveStats.Domain;
 using Newtonsoft.Json;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Configuration.Environments.EnvironmentConfiguration;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Modules
 {
