@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.LocalStorage.InVenueFeed;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Basketball.Licensing;
+using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
 using System;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure
@@ -18,20 +19,17 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
     {
         private readonly GameManager _gameManager;
         private readonly IInVenueFeedSettingsRepository _inVenueFeedSettingsRepository;
-        private readonly ILicenseRepository _licenseRepository;
+        private readonly IActiveLicenseProvider _activeLicenseProvider;
         private readonly LiveStatsEnvironment _environment;
-        private readonly ILicensingClient _licensingClient;
 
         public AutoInVenueFeedActivator(GameManager gameManager,
             IInVenueFeedSettingsRepository inVenueFeedSettingsRepository,
-            ILicenseRepository licenseRepository,
-            ILicensingClient licensingClient,
+            IActiveLicenseProvider activeLicenseProvider,
             LiveStatsEnvironment environment)
         {
             _gameManager = gameManager;
             _inVenueFeedSettingsRepository = inVenueFeedSettingsRepository;
-            _licenseRepository = licenseRepository;
-            _licensingClient = licensingClient;
+            _activeLicenseProvider = activeLicenseProvider;
             _environment = environment;
 
             gameManager.GameOpening += OnGameOpening;
@@ -62,8 +60,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
 
         private bool IsTvFeedEnabledByLicense()
         {
-            var licenseDetails = _licenseRepository.GetActiveLicenseDetails(_licensingClient, false);
-            return licenseDetails.LicenseOptions.Tvfeed;
+            var licenseDetails = _activeLicenseProvider.GetActiveLicense().Data;
+            return licenseDetails?.LicenseOptions?.Tvfeed == true;
         }
     }
 }

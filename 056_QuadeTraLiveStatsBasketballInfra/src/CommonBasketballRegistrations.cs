@@ -6,7 +6,6 @@ using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.Hubs.InstantMessaging;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
-using QuadeTra.LiveStats.Basketball.Hubs.RemoteStore;
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting;
 using QuadeTra.LiveStats.Basketball.Hubs.Scoreboard;
 using QuadeTra.LiveStats.Basketball.Hubs.ScoreboardInterface;
@@ -49,12 +48,10 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
         public static void StartSignalRBroadcasters(IContainer container, LiveStatsEnvironment environment)
         {
             container.Resolve<InVenueFeedHubBroadcaster>();
-            container.Resolve<DataWarehouseHubBroadcaster>();
             container.Resolve<GameSetupHubBroadcaster>();
             container.Resolve<ReportingHubBroadcaster>();
             container.Resolve<MatchHubBroadcaster>();
             container.Resolve<ScoreboardHubBroadcaster>();
-            container.Resolve<RemoteStoreHubBroadcaster>();
             container.Resolve<InstantMessagingHubBroadcaster>();
 
             // Same test as in StartGlobalAggregators. Keep the two in step so the broadcaster and
@@ -76,7 +73,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
             string profileFolderPath)
         {
             builder.RegisterModule(new LiveStatsEnvironmentRegistrationModule(environment));
-            builder.RegisterModule(new GlobalConfigManagerRegistrationModule(profileFolderPath));
+            builder.RegisterType<QuadeTra.LiveStats.Configuration.GlobalConfigurationManager>().WithParameter(new TypedParameter(typeof(string), profileFolderPath)).AsImplementedInterfaces().SingleInstance();
             builder.RegisterModule(new InVenueFeedRegistrationModule(environment.Configuration));
             builder.RegisterModule(new SupportAggregatorsRegistrationModule());
             builder.RegisterModule(new PlayByPlayRegistrationModule());

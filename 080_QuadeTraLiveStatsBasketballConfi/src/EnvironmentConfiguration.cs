@@ -37,6 +37,8 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
 
         public TimeSpan PreMatchDataClientTimeout { get; private set; }
 
+        public TimeSpan StatsEngineAuthenticationTimeout { get; private set; }
+
         public string InstantMessagingApiUrl { get; private set; }
 
         public string InVenueFeedAccessSyncUrl { get; private set; }
@@ -69,6 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
             StatsEngineLiveStreamServiceHost = reader.GetValueOrDefault(nameof(StatsEngineLiveStreamServiceHost), StatsEngineLiveStreamServiceHost);
             PreMatchTestRunnerTimeout = reader.GetValueOrDefault(nameof(PreMatchTestRunnerTimeout), PreMatchTestRunnerTimeout);
             PreMatchDataClientTimeout = reader.GetValueOrDefault(nameof(PreMatchDataClientTimeout), PreMatchDataClientTimeout);
+            StatsEngineAuthenticationTimeout = reader.GetValueOrDefault(nameof(StatsEngineAuthenticationTimeout), StatsEngineAuthenticationTimeout);
             InstantMessagingApiUrl = reader.GetValueOrDefault(nameof(InstantMessagingApiUrl), InstantMessagingApiUrl);
             InVenueFeedAccessSyncUrl = reader.GetValueOrDefault(nameof(InVenueFeedAccessSyncUrl), InVenueFeedAccessSyncUrl);
             InVenueFeedAccessLastUpdateTimeUrl = reader.GetValueOrDefault(nameof(InVenueFeedAccessLastUpdateTimeUrl), InVenueFeedAccessLastUpdateTimeUrl);

@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.GameLifecycle;
 using Autofac;
 using Autofac.Core;
 using QuadeTra.LiveStats.Basketball.Configuration;
@@ -69,8 +71,6 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             // scope of the caller.
             builder.Register(CreateScopedActivator).AsSelf().AsImplementedInterfaces().SingleInstance();
 
-            builder.Register(PostGameEditsService).AsImplementedInterfaces().SingleInstance();
-
             // Every closed HubBroadcaster<,> type in the hub assembly is registered per scope, so
             // a new broadcaster needs no explicit registration here.
             builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
@@ -125,18 +125,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         {
             // The request timeout is 30 seconds; the trailing 30 is a separate numeric setting
             // passed to the client constructor.
-            return new InstantMessagingClient(Configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
-        }
-
-        private static PostGameEditsService PostGameEditsService(IComponentContext context)
-        {
-            return new PostGameEditsService(
-                context.Resolve<ILicensingClient>(),
-                context.Resolve<IGameDataManager>(),
-                context.Resolve<ILiveStreamController>(),
-                ((ILicenseRepository)context.Resolve<ILocalRepository>()).GetMachineId(),
-                context.Resolve<IRemoteDataStoreService>(),
-                context.Resolve<ExistingGamesReadModelAggregator>());
+            return new InstantMessagingClient(context.Resolve<Microsoft.Extensions.Logging.ILogger<InstantMessagingClient>>(), Configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
         }
 
         private static ScopedActivator CreateScopedActivator(IComponentContext context)
@@ -148,7 +137,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         {
             // The caching override flag passed here must agree with the event store choice in the
             // infrastructure module, which reads the same configuration flag.
-            return new CachedExistingGamesProvider(context.Resolve<IGameDataManager>(), Configuration.OverrideExistingGamesAndEventStreamCaching);
+            return new CachedExistingGamesProvider(context.Resolve<ILocalGameRepository>(), context.Resolve<IGameDataManager>(), context.Resolve<IGameLifecycleTracker>(), Configuration.OverrideExistingGamesAndEventStreamCaching);
         }
 
         protected abstract void RegisterApplicationSpecificDependencies(ContainerBuilder builder);

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.LocalStorage.InVenueFeedLicense;
 using System.Collections.Generic;
 using System.Reflection;
 using Autofac;
@@ -63,7 +64,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
         private static IAuthDataProvider CreateAuthDataProvider(IComponentContext context)
         {
-            var repository = context.Resolve<IInVenueFeedAccessReadRepository>();
+            var repository = context.Resolve<IInVenueFeedLicenseRepository>();
 
             // Holds a single tier, default(AccessLevel); adding tiers here also needs the matching
             // list in CreateMessageSerializer kept in step.
@@ -119,8 +120,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         {
             return new AccessLevelSyncService(
                 context.Resolve<ISyncServiceTransport>(),
-                context.Resolve<IInVenueFeedAccessWriteRepository>(),
-                context.Resolve<IApplicationSettingsRepository>());
+                context.Resolve<IInVenueFeedLicenseRepository>(),
+                context.Resolve<QuadeTra.LiveStats.LocalStorage.ApplicationSettings.IApplicationSettingsRepository>());
         }
 
         /// <summary>

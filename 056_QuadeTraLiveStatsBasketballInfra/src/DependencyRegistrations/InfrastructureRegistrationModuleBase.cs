@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using System;
 using QuadeTra.LiveStats.Basketball.Domain;
 using QuadeTra.LiveStats.Configuration.Environments;
@@ -64,7 +66,6 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 .AsSelf()
                 .SingleInstance();
 
-            builder.Register(CreateArchivedGamesCleaner).AsSelf().SingleInstance();
 
             // Three named IEventStore registrations exist; an unnamed Resolve<IEventStore> gets
             // the last one registered, the in-memory store, so consumers here always resolve by
@@ -151,14 +152,14 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         private static IAggregateRepository<Fixture, string> CreatePersistentRepository(IComponentContext context)
         {
             return new AggregateRepositoryCacheDecorator<Fixture, string>(
-                new FixtureRepository(context.ResolveNamed<IEventStore>(CachedEventStoreComponentName))
+                new FixtureRepository(context.ResolveNamed<IEventStore>(CachedEventStoreComponentName), context.Resolve<IGameRulesetProvider>(), context.Resolve<IEventBackwardsResolver>())
             );
         }
 
         private static IAggregateRepository<Fixture, string> CreateInMemoryRepository(IComponentContext context)
         {
             return new AggregateRepositoryCacheDecorator<Fixture, string>(
-                new FixtureRepository(context.ResolveNamed<IEventStore>(InMemoryEventStoreComponentName))
+                new FixtureRepository(context.ResolveNamed<IEventStore>(InMemoryEventStoreComponentName), context.Resolve<IGameRulesetProvider>(), context.Resolve<IEventBackwardsResolver>())
             );
         }
 
@@ -166,7 +167,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         {
             // The configuration must be an EnvironmentConfigurationBase or this cast throws;
             // subclasses decide how events are serialized through ApplyEventSerializerOptions.
-            return new SQLiteEventStore(((EnvironmentConfigurationBase)_configuration).EventStoreDatabaseName, ApplyEventSerializerOptions);
+            return new SQLiteEventStore(((EnvironmentConfigurationBase)_configuration).EventStoreDatabaseName, ((EnvironmentConfigurationBase)_configuration).LocalStoragePassword, ApplyEventSerializerOptions);
         }
 
         private static IEventStore CreateInMemoryEventStore(IComponentContext context)
@@ -201,16 +202,11 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 context.Resolve<ISubscriptionConfigurator>(),
                 context.Resolve<IGameControllerFactory>(),
                 context.ResolveNamed<IEventStore>(CachedEventStoreComponentName),
+                TimeProvider.System,
                 10.Seconds(),
                 10.Seconds(),
                 2.Seconds(),
                 context.Resolve<IGameDescriptorProvider>(), null);
-        }
-
-        private ArchivedGamesCleaner CreateArchivedGamesCleaner(IComponentContext context)
-        {
-            // Separate retention periods apply to SE games and manual games.
-            return new ArchivedGamesCleaner(_configuration.TimeToKeepArchivedSeGame, _configuration.TimeToKeepArchivedManualGame, context.Resolve<IGameDataManager>());
         }
     }
 }

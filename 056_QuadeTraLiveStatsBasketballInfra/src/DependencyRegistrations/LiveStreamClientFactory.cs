@@ -41,7 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 MachineName = GetMachineName()
             };
 
-            var client = new LiveStreamClient(connection, _connectionAuthenticationTimeout, fixtureId, "v2/basketball/publish", connectionArgs);
+            var client = new LiveStreamClient(connection, _connectionAuthenticationTimeout, fixtureId, "v2/basketball/publish", connectionArgs, TimeProvider.System);
             return client;
         }
         

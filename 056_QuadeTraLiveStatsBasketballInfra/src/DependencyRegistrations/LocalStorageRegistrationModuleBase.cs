@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             var persistentEventStore = context.ResolveNamed<IEventStore>("EventStore");
             var inMemoryEventStore = context.ResolveNamed<IEventStore>("InMemoryEventStore");
 
-            return new GameDataManager(sqlizeRepository, persistentEventStore, inMemoryEventStore);
+            return new GameDataManager(context.Resolve<QuadeTra.LiveStats.LocalStorage.LocalGames.ILocalGameRepository>(), context.Resolve<QuadeTra.LiveStats.LocalStorage.ReportsSettings.IReportsSettingsRepository>(), persistentEventStore, inMemoryEventStore, context.Resolve<ITestGameDataManager>());
         }
 
         protected abstract Eula.Eula CreateEulaService(IComponentContext context);

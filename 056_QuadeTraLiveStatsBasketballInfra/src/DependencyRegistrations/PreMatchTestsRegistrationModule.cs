@@ -1,3 +1,5 @@
+using QuadeTra.LiveStats.DataWarehouse.Settings;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Providers;
 using System;
 using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
@@ -44,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             var preMatchTestServiceAddress = new UriBuilder(_configuration.DataWareHousePreMatchServiceHost).Uri;
             var preMatchTestRunnerTimeout = _configuration.PreMatchTestRunnerTimeout;
 
-            var preMatchTestClient = new PreMatchTestClient(preMatchTestServiceAddress, preMatchTestRunnerTimeout);
+            var preMatchTestClient = new PreMatchTestClient(Microsoft.Extensions.Options.Options.Create(new PreMatchTestSettings { BaseUri = preMatchTestServiceAddress, SportIdentifier = "basketball", Timeout = preMatchTestRunnerTimeout }));
             return preMatchTestClient;
         }
 
@@ -81,7 +83,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             var preMatchTestRunner = context.Resolve<IPreMatchTestsRunner>();
             var liveStreamController = context.Resolve<ILiveStreamController>();
             
-            var changer = new LiveStreamPortChanger(preMatchTestRunner, liveStreamController, _environment, supportedPorts);
+            var changer = new LiveStreamPortChanger(preMatchTestRunner, liveStreamController, _environment, context.Resolve<ISetupDataProvider>(), _configuration.FeatureConfiguration.AutomaticPortChangeEnabled, supportedPorts);
             return changer;
         }
     }

@@ -1,3 +1,8 @@
+using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.Basketball.Prematch;
+using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.RemoteStorage.Services;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using System;
 using System.Net.Http;
 using Autofac;
@@ -13,6 +18,7 @@ using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.RemoteDataStore.Client;
 using QuadeTra.LiveStats.RemoteDataStore.Client.Legacy;
+using QuadeTra.LiveStats.RemoteStorage.Clients;
 using Microsoft.Extensions.Options;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
@@ -37,7 +43,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             // No lifetime is set, so each resolve builds a new client with its own HttpClient.
             builder.Register(RemoteDataStoreClient).AsImplementedInterfaces();
 
-            builder.RegisterType<ResilientRdsClient>().AsImplementedInterfaces();
+            builder.RegisterType<ResilientRemoteDataStoreClient>().AsImplementedInterfaces();
 
             builder.Register(RemoteDataStoreImportExportService).AsImplementedInterfaces();
 
@@ -55,14 +61,16 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             var eventStore = context.ResolveNamed<IEventStore>("EventStore");
 
             return new RemoteDataStoreService(
+                context.Resolve<Microsoft.Extensions.Logging.ILogger<RemoteDataStoreService>>(),
                 eventStore,
-                context.Resolve<IRemoteDataStoreClient>(),
+                context.Resolve<IResilientRemoteDataStoreClient>(),
                 new RemoteDataStoreMapper(),
-                context.Resolve<ILocalGamesRepository>(),
-                context.Resolve<IPreMatchDataClient>(),
-                context.Resolve<IGameFileBackupService>(),
-                context.Resolve<ILocalRepository>().GetMachineId(),
-                context.Resolve<IPrintManager>());
+                context.Resolve<ILocalGameRepository>(),
+                context.Resolve<IPrematchService>(),
+                context.Resolve<IMachineIdProvider>(),
+                context.Resolve<IPrinterSettings>(),
+                context.Resolve<IFixtureDataProvider>(),
+                context.Resolve<IEventBackwardsResolver>());
         }
 
         private RemoteDataStoreClient RemoteDataStoreClient(IComponentContext context)
