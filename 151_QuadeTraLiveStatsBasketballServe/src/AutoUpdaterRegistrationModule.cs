@@ -2,7 +2,6 @@ using Autofac;
 using QuadeTra.LiveStats.AutoUpdater.Client.Model;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services.ReleaseNotes;
-using QuadeTra.LiveStats.AutoUpdater.Windows.Client.Service;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport.Update;
 using QuadeTra.LiveStats.Configuration.Environments;
@@ -85,7 +84,7 @@ namespace QuadeTra.LiveStats.Basketball.Server
         {
             var autoUpdaterServiceBaseUrl = _environment.Configuration.AutoUpdaterServiceBaseUrl;
             if (!_environment.Configuration.FeatureConfiguration.InternalAutoUpdaterUrlEnabled ||
-                _environment.Details.Type != EnvironmentType.Internal)
+                _environment.Details.Type != EnvironmentType.Test)
             {
                 return new AutoUpdaterService(autoUpdaterServiceBaseUrl, _environment.Configuration.AutoUpdaterBootstrapperUrl);
             }
@@ -100,7 +99,7 @@ namespace QuadeTra.LiveStats.Basketball.Server
             var licensingClient = context.Resolve<Licensing.ILicensingClient>();
             var licenseInfo = licensingClient.GetLicense(license.LicenseKey, license.LicenseData);
 
-            var options = new Hubs.Licensing.DataContracts.LicenseOptions(licenseInfo.LicenseOptions, false);
+            var options = new Hubs.Licensing.DataContracts.LicenseDetailedInfo(licenseInfo, false).LicenseOptions;
             if (options.AllowInternalEnvironmentAutoUpdate)
             {
                 autoUpdaterServiceBaseUrl = _environment.Configuration.AutoUpdaterInternalServiceBaseUrl;

@@ -11,6 +11,7 @@ using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.DesktopBase.AspNet;
 using QuadeTra.LiveStats.DesktopBase.AspNet.Server;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 using Owin;
 
 namespace QuadeTra.LiveStats.Basketball.Server
@@ -123,7 +124,7 @@ namespace QuadeTra.LiveStats.Basketball.Server
                 try
                 {
                     var accessLevelSyncService = Container.Resolve<AccessLevelSyncService>();
-                    await accessLevelSyncService.CheckAndUpdate();
+                    await accessLevelSyncService.CheckAndUpdateLicensesAsync();
                 }
                 catch (Exception exception)
                 {

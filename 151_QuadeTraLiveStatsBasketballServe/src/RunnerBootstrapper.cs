@@ -30,6 +30,9 @@ namespace QuadeTra.LiveStats.Basketball.Server
         /// <summary>
         /// Returns path to the downloaded runner
         /// </summary>
+        public Task<string> BootstrapRunner(ApplicationDetails applicationDetails, VersionDetails availableVersionDetails, CancellationToken cancellationToken)
+            => BootstrapRunner(applicationDetails, availableVersionDetails);
+
         public async Task<string> BootstrapRunner(ApplicationDetails applicationDetails, VersionDetails availableVersionDetails)
         {
             try
