@@ -62,6 +62,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         public LanguageConfiguration[] SupportedLanguages { get; }
         public bool IsDevelopment { get; }
         public bool IsServer { get; }
+        public bool IsSupport { get; }
+        public string LicenseSource { get; }
+        public string LicensingProductId { get; }
 
         string IApplicationMetadata.ProductGroup => base.ProductGroup;
     }

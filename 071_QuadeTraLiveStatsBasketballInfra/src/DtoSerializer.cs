@@ -1,6 +1,7 @@
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.DataContracts;
 using Newtonsoft.Json;
+using QuadeTra.LiveStats.Basketball.DataTransfer;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
 {

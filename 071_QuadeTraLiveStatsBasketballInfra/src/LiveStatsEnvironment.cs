@@ -21,5 +21,10 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         {
             return new DefaultEnvironmentConfigurationReader(this);
         }
+
+        public override string GetLeague()
+        {
+            return "Altavan";
+        }
     }
 }

@@ -1,6 +1,8 @@
 using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.Basketball.DataTransfer;
+using QuadeTra.LiveStats.Basketball.DataTransfer.ErrorReporting;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.DataContracts;
