@@ -1,5 +1,7 @@
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Basketball.Configuration.FeatureConfigurations;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
 {

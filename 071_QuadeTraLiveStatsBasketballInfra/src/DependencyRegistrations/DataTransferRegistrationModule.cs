@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Basketball.DataTransfer.ErrorReporting;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.DataContracts;
+using QuadeTra.LiveStats.Basketball.Configuration.Decryptors;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistrations
 {

@@ -5,7 +5,7 @@ using QuadeTra.LiveStats.Utils.Extensions;
 using QuadeTra.Logging;
 using Newtonsoft.Json;
 
-namespace QuadeTra.LiveStats.Basketball.Infrastructure.FeatureConfiguration
+namespace QuadeTra.LiveStats.Basketball.Server.Infrastructure.FeatureConfiguration
 {
     /// <summary>
     /// Reads the remote feature configuration (JSON at the configured URL). Any failure is logged and gives null,
