@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         /// stored.
         /// </summary>
         public string ProfilePathDirectory => ApplicationId;
-        public ApplicationType ApplicationType => ApplicationType.ALTAVAN;
+        public ApplicationType ApplicationType => ApplicationType.Altavan;
         /// <summary>
         /// Joined onto the auto-update runner base address to form this product's update feed
         /// folder.
@@ -42,22 +42,22 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         /// </summary>
         public new static IBasketballApplicationMetadata Instance { get; } = new BasketballApplicationMetadata();
 
-        public LanguageDto DefaultLanguage { get; } = LanguageDto.EnUS;
+        public LanguageDto DefaultLanguage { get; } = LanguageDto.EnglishAmerican;
         /// <summary>
         /// Only en-US is offered for the interface and reports; a language added here also needs an
         /// entry in LanguageMap.
         /// </summary>
         public LanguageDto[] SupportedUserInterfaceLanguages { get; } = new[]
         {
-            LanguageDto.EnUS,
+            LanguageDto.EnglishAmerican,
         };
         public LanguageDto[] SupportedReportingLanguages { get; } = new[]
         {
-            LanguageDto.EnUS,
+            LanguageDto.EnglishAmerican,
         };
         public IReadOnlyDictionary<LanguageDto, string> LanguageMap { get; } = new Dictionary<LanguageDto, string>
         {
-            { LanguageDto.EnUS, "en-US" },
+            { LanguageDto.EnglishAmerican, "en-US" },
         };
         public LanguageConfiguration[] SupportedLanguages { get; }
         public bool IsDevelopment { get; }
