@@ -141,6 +141,10 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
             }
         }
 
+        public bool IsSupport { get; }
+        public string LicenseSource { get; }
+        public string LicensingProductId { get; }
+
         /// <summary>
         /// Gets supported user interface culture codes.
         /// </summary>

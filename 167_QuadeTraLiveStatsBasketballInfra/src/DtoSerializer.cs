@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.DataContracts;
+using QuadeTra.LiveStats.Basketball.DataTransfer;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
 {

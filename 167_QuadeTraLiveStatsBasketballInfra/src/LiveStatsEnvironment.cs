@@ -28,5 +28,10 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         {
             return new DefaultEnvironmentConfigurationReader(this);
         }
+
+        public override string GetLeague()
+        {
+            return "Altavel";
+        }
     }
 }

@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Configuration.Environments;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
 {

@@ -5,6 +5,9 @@ using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.Basketball.DataTransfer;
+using QuadeTra.LiveStats.Basketball.DataTransfer.ErrorReporting;
+using QuadeTra.LiveStats.Basketball.Configuration.Decryptors;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistrations
 {
