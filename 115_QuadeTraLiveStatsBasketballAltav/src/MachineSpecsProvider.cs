@@ -25,10 +25,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
     /// </summary>
     public class MachineSpecsProvider : IMachineSpecsProvider
     {
-        private readonly IGlobalConfigManager globalConfigManager;
+        private readonly IGlobalConfigurationManager globalConfigManager;
         private readonly LiveStatsEnvironment environment;
 
-        public MachineSpecsProvider( IGlobalConfigManager globalConfigManager, LiveStatsEnvironment environment)
+        public MachineSpecsProvider( IGlobalConfigurationManager globalConfigManager, LiveStatsEnvironment environment)
         {
             this.globalConfigManager = globalConfigManager;
             this.environment = environment;
@@ -77,7 +77,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
         {
             // With no config manager or no configured language, the current thread's UI culture
             // name is used.
-            var language = globalConfigManager?.Config.UiLanguage.ToDotNetCultureName();
+            var language = globalConfigManager?.Configuration.UiLanguage.ToDotNetCultureName();
 
             if (string.IsNullOrEmpty(language))
             {

@@ -1,15 +1,16 @@
 using System;
 using System.Collections.Generic;
 using QuadeTra.LiveStats.Basketball.Configuration;
-using QuadeTra.LiveStats.Basketball.DataContracts.Licensing;
+using QuadeTra.LiveStats.Configuration.Application;
+using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.Logging;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
-    public class ApplicationMetadata : ApplicationMetadataBase, IApplicationMetadata {
-        public new static IApplicationMetadata Instance { get; } = new ApplicationMetadata(); 
+    public class ApplicationMetadata : ApplicationMetadataBase, IBasketballApplicationMetadata {
+        public static IBasketballApplicationMetadata Instance { get; } = new ApplicationMetadata(); 
 
         string IApplicationMetadata.ProductGroup => base.ProductGroup;
 
@@ -17,7 +18,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
 
         public string ApplicationId => "LiveStats.ALTAVEL";
         public string ApplicationDisplayName => "ALTAVEL LiveStats";
-        public ApplicationType ApplicationType => ApplicationType.ALTAVEL;
+        public ApplicationType ApplicationType => ApplicationType.LiveStats;
+        public string Theme => "altavel";
+        public string ProfilePathDirectory => ApplicationId;
+        public string AutoUpdateDirectory => ApplicationId;
+        public string LicenseSource => ApplicationId;
+        public string LicensingProductId => ApplicationId;
+        public LanguageConfiguration[] SupportedLanguages { get; }
+        public bool IsDevelopment { get; }
+        public bool IsServer { get; }
+        public bool IsSupport { get; }
         public Guid UpgradeCode { get; } = Guid.ParseExact("b985959a-d545-44ad-9f3c-a889c01f0d42", "D");
 
         /// <summary>

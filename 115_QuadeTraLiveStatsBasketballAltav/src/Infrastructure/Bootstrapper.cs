@@ -5,22 +5,23 @@ using System.Windows;
 using Autofac;
 using QuadeTra.LiveStats.Basketball;
 using QuadeTra.LiveStats.Basketball.Configuration;
-using QuadeTra.LiveStats.Basketball.DataContracts.DataTransfer;
-using QuadeTra.LiveStats.Basketball.DataTransfer.AsyncTasks;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
-using QuadeTra.LiveStats.Basketball.Infrastructure.AsyncTasks;
 using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Basketball.WinDesktop;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations;
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using CommandLineOptions = QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.CommandLineOptions;
+using InfrastructureRegistrationModule = QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations.InfrastructureRegistrationModule;
+using SignalRHubsRegistrationModule = QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations.SignalRHubsRegistrationModule;
+using DataWarehouseRegistrationModule = QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations.DataWarehouseRegistrationModule;
 using QuadeTra.Logging;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
     public class Bootstrapper : BootstrapperBase {
-        public Bootstrapper(IApplicationMetadata applicationMetadata, CommandLineOptions commandLineOptions) : base(applicationMetadata, commandLineOptions) { }
+        public Bootstrapper(IBasketballApplicationMetadata applicationMetadata, CommandLineOptions commandLineOptions) : base(applicationMetadata, commandLineOptions) { }
 
 
         protected override void DisplayStartupError(string errorMessage, string errorDetails) {
@@ -32,9 +33,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
             switch (environmentType) {
                 case EnvironmentType.Production:
                     return "Assets\\fls_splashscreen.jpg";
-                case EnvironmentType.UAT:
+                case EnvironmentType.Uat:
                     return "Assets\\fls_splashscreen_uat.jpg";
-                case EnvironmentType.Development:
+                case EnvironmentType.Test:
                     return "Assets\\fls_splashscreen_test.jpg";
                 default:
                     throw new NotSupportedException($"Unexpected environment type encountered: {environmentType}.");
@@ -49,7 +50,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
             Application.Current.MainWindow.Show();
         }
 
-        protected override LiveStatsEnvironmentFactoryBase<Configuration.LiveStatsEnvironment, EnvironmentConfiguration> CreateEnvironmentFactory() => new LiveStatsEnvironmentFactory();
+        protected override LiveStatsEnvironmentFactoryBase<Basketball.Configuration.LiveStatsEnvironment, Basketball.Configuration.EnvironmentConfiguration> CreateEnvironmentFactory() => new LiveStatsEnvironmentFactory();
 
         protected override void ConfigureContainer(ContainerBuilder builder, Startup startModel) {
             base.ConfigureContainer(builder, startModel);

@@ -9,6 +9,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
 
         private const string ClientSecret = "<client-secret>";
 
-        public DefaultEnvironmentConfigurationReader(Configuration.LiveStatsEnvironment environment) : base(environment, ProdS3BaseUri, MultiSportProdS3BaseUri, ClientSecret, ProdS3BaseUri) { }
+        public DefaultEnvironmentConfigurationReader(Basketball.Configuration.LiveStatsEnvironment environment) : base(environment, League.Altavel, ProdS3BaseUri, MultiSportProdS3BaseUri, ClientSecret, ProdS3BaseUri) { }
     }
 }

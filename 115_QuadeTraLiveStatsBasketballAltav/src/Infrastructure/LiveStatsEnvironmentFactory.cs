@@ -1,9 +1,9 @@
 using QuadeTra.LiveStats.Basketball.Configuration;
-using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
-    public class LiveStatsEnvironmentFactory : LiveStatsEnvironmentFactoryBase<Configuration.LiveStatsEnvironment, EnvironmentConfiguration> {
-        public override Configuration.LiveStatsEnvironment CreateLiveStatsEnvironment(EnvironmentDetails details, string environmentDirectoryPath) =>
+    public class LiveStatsEnvironmentFactory : LiveStatsEnvironmentFactoryBase<Basketball.Configuration.LiveStatsEnvironment, Basketball.Configuration.EnvironmentConfiguration> {
+        public override Basketball.Configuration.LiveStatsEnvironment CreateLiveStatsEnvironment(EnvironmentDetails details, string environmentDirectoryPath) =>
             new LiveStatsEnvironment(details, environmentDirectoryPath, ApplicationMetadata.Instance);
     }
 }

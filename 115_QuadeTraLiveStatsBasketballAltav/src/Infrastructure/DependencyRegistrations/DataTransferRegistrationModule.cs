@@ -1,7 +1,7 @@
 using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.DataTransfer.AsyncTasks;
+using QuadeTra.LiveStats.Basketball.Altavel.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;

@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
 using QuadeTra.LiveStats.DataWarehouse.RestClients;
+using PreMatchTestClient = QuadeTra.LiveStats.Basketball.DataWarehouse.RestClients.PreMatchTestClient;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations
 {

@@ -1,4 +1,4 @@
-using QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
 using QuadeTra.LiveStats.Utils.Extensions;
 using QuadeTra.Logging;
 
