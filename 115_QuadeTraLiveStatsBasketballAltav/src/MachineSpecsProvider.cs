@@ -17,6 +17,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.MachineSpecs;
 using Microsoft.VisualBasic.Devices;
 using System.Management;
+using QuadeTra.LiveStats.Configuration;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
 {

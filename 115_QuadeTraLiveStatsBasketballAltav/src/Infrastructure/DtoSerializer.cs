@@ -7,9 +7,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
-using QuadeTra.LiveStats.Basketball.DataWarehouse.Postgres;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
-using QuadeTra.LiveStats.Basketball.DataWarehouse.Mongo.EventDtoConversion;
 using QuadeTra.Logging;
 using Newtonsoft.Json.Serialization;
 

@@ -7,6 +7,9 @@ using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Basketball.WinDesktop;
 using QuadeTra.LiveStats.Domain;
+using IGameFileImporter = QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling.IGameFileImporter;
+using IGameFileExporter = QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling.IGameFileExporter;
+using IAppDataPackager = QuadeTra.LiveStats.Basketball.Altavel.DataTransfer.IAppDataPackager;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations {
     public class DataTransferRegistrationModule : Module {
