@@ -8,6 +8,7 @@ using CommandLine;
 using QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.CefSharp;
 using QuadeTra.LiveStats.Infrastructure;
 using QuadeTra.Logging;
@@ -48,7 +49,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp
             string environmentSwitch;
             switch (environmentType)
             {
-                case EnvironmentType.Prod:
+                case EnvironmentType.Production:
                     environmentSwitch = ProdEnvironmentSwitch;
 
                     break;

@@ -7,13 +7,16 @@ using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
+using LiveStatsEnvironment = QuadeTra.LiveStats.Basketball.Configuration.LiveStatsEnvironment;
 using Autofac;
 
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
 {
     public class Bootstrapper : BootstrapperBase
     {
-        public Bootstrapper(IApplicationMetadata applicationMetadata, string profileFolderPath)
+        public Bootstrapper(IBasketballApplicationMetadata applicationMetadata, string profileFolderPath)
             : base(applicationMetadata, profileFolderPath)
         {
         }
@@ -31,7 +34,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
         {
             switch (environmentType)
             {
-                case EnvironmentType.Prod:
+                case EnvironmentType.Production:
                     return @"Assets\nls_splashscreen.jpg";
                 case EnvironmentType.Uat:
                     return @"Assets\nls_splashscreen_uat.jpg";
@@ -44,7 +47,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
             }
         }
 
-        protected override DefaultLicenseType DefaultLicenseType => DefaultLicenseType.Rim;
+        protected override DefaultLicenseType DefaultLicenseType => DefaultLicenseType.Altavan;
 
         protected override void DisplayConfigurationError(IEnumerable<string> missingConfigurationKeys)
         {

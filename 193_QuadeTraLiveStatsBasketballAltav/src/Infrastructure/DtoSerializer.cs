@@ -3,6 +3,8 @@ using QuadeTra.LiveStats.DataContracts;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
+using QuadeTra.LiveStats.Basketball.DataTransfer;
+
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure {
 	public class DtoSerializer : IDtoSerializer {
 		private readonly JsonSerializerSettings serializerSettings;

@@ -10,6 +10,7 @@ using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Hubs.InstantMessaging;
+using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting;
 using QuadeTra.LiveStats.Basketball.Hubs.Scoreboard;
@@ -51,6 +52,8 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 
         protected override string ActiveFixtureId => GameManager.ActiveFixtureId;
 
+        protected virtual DefaultLicenseType DefaultLicenseType => default;
+
         /// <summary>
         /// Runs once the API is up and the window is open.
         /// </summary>
@@ -60,6 +63,7 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 
         protected override void RunAfterApiStart()
         {
+            DefaultLicenseProvider.SetDefaultLicenseType(DefaultLicenseType);
             base.RunAfterApiStart();
             OnRun();
         }

@@ -1,6 +1,8 @@
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 
+using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
+
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Configurations
 {
     public sealed class AltavanFixtureConfiguration : FixtureConfiguration

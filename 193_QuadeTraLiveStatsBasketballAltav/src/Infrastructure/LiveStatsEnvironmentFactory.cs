@@ -1,0 +1,34 @@
+using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Configuration.Persistence;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
+using LiveStatsEnvironment = QuadeTra.LiveStats.Basketball.Configuration.LiveStatsEnvironment;
+
+namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
+{
+    public class LiveStatsEnvironmentFactory : LiveStatsEnvironmentFactoryBase<LiveStatsEnvironment, EnvironmentConfiguration>
+    {
+        public override LiveStatsEnvironment CreateLiveStatsEnvironment(EnvironmentDetails details, string environmentDirectoryPath)
+        {
+            return new AltavanLiveStatsEnvironment(details, environmentDirectoryPath, ApplicationMetadata.Instance);
+        }
+
+        private sealed class AltavanLiveStatsEnvironment : LiveStatsEnvironment
+        {
+            public AltavanLiveStatsEnvironment(EnvironmentDetails details, string directoryPath, IBasketballApplicationMetadata applicationMetadata)
+                : base(details, directoryPath, applicationMetadata)
+            {
+            }
+
+            protected override IConfigurationReader GetDefaultsReader()
+            {
+                return new DefaultEnvironmentConfigurationReader(this);
+            }
+
+            public override string GetLeague()
+            {
+                return League.Altavan.ToString();
+            }
+        }
+    }
+}
