@@ -17,6 +17,7 @@ using Microsoft.AspNetCore;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using EnvironmentConfiguration = QuadeTra.eScoresheet.Volleyball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
 {
@@ -199,7 +200,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
         {
             // Runs for each message sent, so the fixture id reflects the game active at send time,
             // not at setup.
-            Action<Gelf.GelfMessage> OnPublish = message =>
+            Action<IDictionary<string, object>> OnPublish = message =>
             {
                 var metadata = Environment.ApplicationMetadata;
                 message.Add("Application", metadata.ApplicationId);
@@ -223,7 +224,9 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
                         .AddLogger(new GelfLoggerImplementation(
                                 config.GraylogHostName,
                                 config.GraylogPort,
-                                LogLevel.API,
+                                null,
+                                null,
+                                LogLevel.Info,
                                 OnPublish
                             )
                         );
@@ -237,7 +240,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
                                 config.GraylogPort,
                                 config.GraylogUserName,
                                 config.GraylogPassword,
-                                LogLevel.API,
+                                LogLevel.Info,
                                 OnPublish
                             )
                         );

@@ -36,7 +36,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
                 case TestEnvironmentArgValue:
                     return EnvironmentType.Test;
                 case UatEnvironmentArgValue:
-                    return EnvironmentType.UserAcceptance;
+                    return EnvironmentType.Uat;
                 case ProdEnvironmentArgValue:
                     return EnvironmentType.Production;
             }
@@ -53,7 +53,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
             switch (League)
             {
                 case "altavan":
-                    return VolleyballLeague.ALTAVAN;
+                    return VolleyballLeague.Altavan;
                 case "international":
                     return VolleyballLeague.International;
             }
@@ -73,7 +73,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
                 case EnvironmentType.Production:
                     result = ProdEnvironmentArgValue;
                     break;
-                case EnvironmentType.UserAcceptance:
+                case EnvironmentType.Uat:
                     result = UatEnvironmentArgValue;
                     break;
                 case EnvironmentType.Test:

@@ -79,9 +79,9 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
 
             // Controllers are discovered in this assembly, so controllers defined here (logging,
             // diagnostics) are reachable even when a derived startup lives elsewhere.
-            services.AddMvc()
+            services.AddMvc(options => options.EnableEndpointRouting = false)
                 .AddApplicationPart(Assembly.GetAssembly(typeof(StartupBase)))
-                .AddJsonOptions(options =>
+                .AddNewtonsoftJson(options =>
                 {
                     // The MVC JSON settings match the SignalR payload settings below, so REST and
                     // hub clients see the same camelCase names, enum strings and omitted nulls.
@@ -91,7 +91,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
                 });
 
             services.AddSignalR(options => { options.EnableDetailedErrors = true; })
-                .AddJsonProtocol(options =>
+                .AddNewtonsoftJsonProtocol(options =>
                 {
                     options.PayloadSerializerSettings.NullValueHandling = NullValueHandling.Ignore;
                     options.PayloadSerializerSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();
@@ -107,7 +107,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
                     return await Task.FromResult(new DependancyStatus()
                     {
                         Name = HealthCheckName,
-                        Status = StatusType.Healthy
+                        Status = StatusType.UP
                     });
                 });
             });
@@ -155,7 +155,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
 
             app.UseMvcWithDefaultRoute();
 
-            app.UseSignalR(x =>
+            app.UseRouting().UseEndpoints(x =>
             {
                 x.MapHub<GameHub>("/hubs/GameHub");
                 x.MapHub<GameActionHub>("/hubs/GameActionHub");

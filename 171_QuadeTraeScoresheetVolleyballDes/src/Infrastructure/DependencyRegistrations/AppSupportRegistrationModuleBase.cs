@@ -1,5 +1,5 @@
 using Autofac;
-using QuadeTra.eScoresheet.Volleyball.UiAggregation.AppSupport;
+using QuadeTra.eScoresheet.Volleyball.UiAggregation.ApplicationSupport;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.DependencyRegistrations
 {

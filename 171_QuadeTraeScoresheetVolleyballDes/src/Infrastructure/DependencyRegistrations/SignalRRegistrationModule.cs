@@ -3,9 +3,11 @@ using Autofac;
 using QuadeTra.eScoresheet.Volleyball.Hubs.Games;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games;
 using QuadeTra.LiveStats.Core;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
 using QuadeTra.LiveStats.Infrastructure.V2;
 using Microsoft.AspNetCore.SignalR;
+using Module = Autofac.Module;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.DependencyRegistrations
 {
