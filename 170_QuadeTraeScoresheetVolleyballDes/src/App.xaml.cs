@@ -11,6 +11,7 @@ using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Infrastructure;
 using QuadeTra.Logging;
 using Microsoft.Extensions.Configuration;
+using Key = System.Windows.Input.Key;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows
 {
@@ -145,7 +146,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows
                     : Keyboard.IsKeyDown(Key.T)
                         ? EnvironmentType.Test
                         : Keyboard.IsKeyDown(Key.U)
-                            ? EnvironmentType.UAT
+                            ? EnvironmentType.Uat
                             : null;
 
             // Falls back from held key to command-line option to the enum's default value.

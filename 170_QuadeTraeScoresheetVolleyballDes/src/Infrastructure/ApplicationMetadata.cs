@@ -43,9 +43,9 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure
             var supportedLanguages = new[]
             {
                 new LanguageConfiguration(
-                    newLanguage: LanguageDto.English,
-                    allowsSelection: true,
-                    isVisibleForUser: true)
+                    languageId: LanguageDto.English,
+                    isSupportedInUserInterface: true,
+                    isSupportedInReporting: true)
             };
 
             _instance = new ApplicationMetadata(versionInfo, supportedLanguages, LanguageDto.English);

@@ -3,6 +3,7 @@ using QuadeTra.eScoresheet.Volleyball.Configuration;
 using QuadeTra.eScoresheet.Volleyball.Configuration.ApplicationMetadata;
 using QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure;
 using QuadeTra.LiveStats.Configuration.Environments;
+using EnvironmentConfiguration = QuadeTra.eScoresheet.Volleyball.Configuration.EnvironmentConfiguration;
 using LiveStatsEnvironmentFactory = QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure.Environment.LiveStatsEnvironmentFactory;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure

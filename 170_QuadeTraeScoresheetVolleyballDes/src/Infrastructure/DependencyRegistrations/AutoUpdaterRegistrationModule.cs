@@ -7,7 +7,7 @@ using QuadeTra.LiveStats.AutoUpdater.Client.Model;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services.Presentation;
 using QuadeTra.LiveStats.AutoUpdater.Client.Services.ReleaseNotes;
-using QuadeTra.LiveStats.AutoUpdater.Windows.Client.Service;
+using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure.Services;
 using Microsoft.Extensions.Hosting;
 

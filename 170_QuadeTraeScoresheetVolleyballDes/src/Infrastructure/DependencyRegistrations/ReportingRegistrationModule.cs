@@ -3,14 +3,14 @@ using QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations;
 using QuadeTra.eScoresheet.Volleyball.Reporting;
 using QuadeTra.LiveStats.Reporting;
 using Microsoft.AspNetCore.Mvc.ApplicationParts;
-using Microsoft.AspNetCore.Mvc.Razor;
+using Microsoft.AspNetCore.Mvc.Razor.RuntimeCompilation;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Hosting.Internal;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Hosting.Internal;
 using Microsoft.Extensions.ObjectPool;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure.DependencyRegistrations
@@ -64,7 +64,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure.Depe
                                      };
             services.AddSingleton<IHostingEnvironment>(hostingEnvironment);
 
-            services.Configure<RazorViewEngineOptions>(options =>
+            services.Configure<MvcRazorRuntimeCompilationOptions>(options =>
                                                        {
                                                            // Only the current working directory is searched for
                                                            // view files, not the executable's folder.

@@ -16,6 +16,8 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure.Envi
         {
         }
 
+        public override string GetLeague() => AppConfig.League.ToString();
+
         protected override IConfigurationReader GetDefaultsReader()
         {
             // Passes itself, so defaults are read for this environment.

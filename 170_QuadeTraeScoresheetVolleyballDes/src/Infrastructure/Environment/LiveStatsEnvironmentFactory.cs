@@ -1,6 +1,7 @@
 using QuadeTra.eScoresheet.Volleyball.Configuration;
 using QuadeTra.eScoresheet.Volleyball.Configuration.ApplicationMetadata;
 using QuadeTra.LiveStats.Configuration.Environments;
+using EnvironmentConfiguration = QuadeTra.eScoresheet.Volleyball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows.Infrastructure.Environment
 {
