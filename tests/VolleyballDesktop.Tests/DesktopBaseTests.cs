@@ -1,0 +1,99 @@
+using System.Reflection;
+using Microsoft.Extensions.DependencyInjection;
+using QuadeTra.eScoresheet.Volleyball.Configuration;
+using QuadeTra.eScoresheet.Volleyball.Configuration.ApplicationMetadata;
+using QuadeTra.eScoresheet.Volleyball.DesktopBase;
+using QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Common.Ruleset;
+using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.Configuration.Persistence;
+using QuadeTra.LiveStats.Configuration.Persistence.Json;
+using QuadeTra.LiveStats.Core.Versioning;
+using QuadeTra.LiveStats.DataContracts;
+using QuadeTra.eScoresheet.Volleyball.Hubs.Games;
+using QuadeTra.eScoresheet.Volleyball.Hubs.GameActions;
+using QuadeTra.eScoresheet.Volleyball.Hubs.ExistingGames;
+using QuadeTra.eScoresheet.Volleyball.Hubs.ApplicationSupport;
+using QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream;
+using QuadeTra.eScoresheet.Volleyball.Hubs.Licensing;
+using QuadeTra.eScoresheet.Volleyball.Hubs.Reporting;
+using QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore;
+using QuadeTra.LiveStats.GameServer;
+using QuadeTra.LiveStats.Configuration;
+using Autofac;
+using Xunit;
+using StartupBase = QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.StartupBase;
+
+namespace VolleyballDesktop.Tests;
+
+public sealed class DesktopBaseTests : IDisposable
+{
+    private readonly string _profile = Directory.CreateTempSubdirectory("vb-desktop").FullName;
+
+    [Fact]
+    public void Command_line_gives_environment_league_and_profile_and_the_switch_argument_parses_back()
+    {
+        var options = CommandLineOptions.FromCommandLineArguments(["-c", "--env", "uat", "-l", "altavan", "-f", "/p"]);
+
+        Assert.True(options.ChangingEnvironment);
+        Assert.Equal(EnvironmentType.Uat, options.GetEnvironmentType());
+        Assert.Equal(VolleyballLeague.Altavan, options.GetVolleyballLeague());
+        Assert.Equal("/p", options.ProfilePath);
+        foreach (var type in new[] { EnvironmentType.Production, EnvironmentType.Uat, EnvironmentType.Test })
+            Assert.Equal(type, CommandLineOptions.FromCommandLineArguments(["-e", CommandLineOptions.GetEnvironmentTypeArg(type)]).GetEnvironmentType());
+    }
+
+    [Fact]
+    public void Unknown_values_fall_back_or_throw()
+    {
+        var none = CommandLineOptions.FromCommandLineArguments([]);
+        Assert.Null(none.GetEnvironmentType());
+        Assert.Throws<ArgumentOutOfRangeException>(() => none.GetVolleyballLeague());
+        Assert.Null(CommandLineOptions.FromCommandLineArguments(["-e", "Test"]).GetEnvironmentType());
+        Assert.Throws<Exception>(() => CommandLineOptions.FromCommandLineArguments(["--nonsense"]));
+    }
+
+    [Fact]
+    public void The_startup_builds_the_container_with_the_hubs_it_maps_and_the_game_host()
+    {
+        var environment = new TestEnvironment(_profile);
+        environment.Use();
+        using var startup = new StartupBase(environment, _profile, new ServerConfig { Cors = ["http://127.0.0.1"] });
+
+        var provider = startup.ConfigureServices(new ServiceCollection());
+
+        // The hubs themselves need registrations no module of the shell makes yet (README: open gap).
+        var scope = provider.GetRequiredService<ILifetimeScope>();
+        foreach (var hub in new[] { typeof(GameHub), typeof(GameActionHub), typeof(ExistingGamesHub), typeof(ApplicationSupportHub), typeof(LiveStreamHub), typeof(LicensingHub), typeof(ReportingHub), typeof(RemoteDataStoreHub) })
+            Assert.True(scope.IsRegistered(hub), hub.Name);
+        scope.Resolve<IGameHost>().Start();
+        Assert.NotNull(scope.Resolve<IGlobalConfigurationManager>().Configuration);
+    }
+
+    public void Dispose() => Directory.Delete(_profile, true);
+
+    /// <summary>A local environment whose settings come from a fixed reader; every service points at this machine.</summary>
+    private sealed class TestEnvironment(string directory)
+        : LiveStatsEnvironment(new EnvironmentDetails(EnvironmentType.Test, DateTime.UtcNow), directory, new Metadata())
+    {
+        public override string GetLeague() => "International";
+
+        protected override IConfigurationReader GetDefaultsReader() => JsonConfigurationReader.FromJson($$"""
+            {
+              "eventStoreDatabaseName": "{{Path.Combine(directory, "events.db").Replace("\\", "/")}}",
+              "localDataDatabaseName": "{{Path.Combine(directory, "local.db").Replace("\\", "/")}}",
+              "licenseStoreDatabaseName": "{{Path.Combine(directory, "license.db").Replace("\\", "/")}}",
+              "licensingBaseUrl": "http://127.0.0.1:9/",
+              "remoteDataStoreUrl": "http://127.0.0.1:9/",
+              "dataWareHouseLiveStreamServiceHost": "127.0.0.1",
+              "dataWareHouseLiveStreamPort": 9,
+              "dataWareHouseRestServiceHost": "http://127.0.0.1:9/",
+              "dataWareHousePreMatchServiceHost": "http://127.0.0.1:9/"
+            }
+            """);
+    }
+
+    private sealed class Metadata()
+        : ApplicationMetadataBase(VolleyballLeague.International, new VersionInformationProvider().GetAssemblyVersionInformation(Assembly.GetExecutingAssembly()), [], LanguageDto.English),
+          IApplicationMetadata;
+}
