@@ -3,9 +3,11 @@ using Autofac;
 using QuadeTra.eScoresheet.Volleyball.Hubs.Games;
 using QuadeTra.eScoresheet.Volleyball.UiAggregation.Games;
 using QuadeTra.LiveStats.Core;
+using QuadeTra.LiveStats.Hubs;
 using QuadeTra.LiveStats.Infrastructure.SignalR;
 using QuadeTra.LiveStats.Infrastructure.V2;
 using Microsoft.AspNetCore.SignalR;
+using Module = Autofac.Module;
 
 namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.DependencyRegistrations
 {
@@ -21,7 +23,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.DependencyR
             builder.RegisterAssemblyTypes(typeof(GameHub).Assembly).Where(t => t.IsAssignableTo<Hub>()).AsSelf()
                 .AsImplementedInterfaces();
 
-            builder.RegisterType<GameLifecycleManager>().AsSelf().SingleInstance();
+            builder.RegisterType<GameLifecycleManager>().AsSelf().As<IGameLifecycleManager>().SingleInstance();
 
             // Broadcasters are per lifetime scope, so each ScopedResolve scope in startup gets its
             // own instance.
