@@ -884,7 +884,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
         public async System.Threading.Tasks.Task RecordFieldGoal(RequestMetadata requestMetadata, string fixtureId, TeamIdDto teamId, bool missed, int? periodTimeInMilliseconds, ActionPositionViewModel position)
         {
             var time = new ClockTime(periodTimeInMilliseconds?.Milliseconds(), requestMetadata.TimeStampUtc);
-            var cmd = new RegisterFieldGoalCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, time, teamId.ToCommandTeamId(), missed, position.ToCommandCourtLocationInfo());
+            var cmd = new RegisterFieldGoalCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, time, teamId.ToCommandTeamId(), !missed, position.ToCommandCourtLocationInfo());
             await ExecuteCommand(cmd);
         }
 
