@@ -30,6 +30,7 @@ namespace QuadeTra.LiveStats.DataContracts
                 LanguageDto.Lithuanian => "lt-LT",
                 LanguageDto.Hungarian => "hu-HU",
                 LanguageDto.Russian => "ru-RU",
+                LanguageDto.Turkish => "tr-TR",
                 LanguageDto.Hebrew => "he-IL",
                 LanguageDto.Ukraine => "uk-UA",
                 LanguageDto.Japanese => "ja-JP",

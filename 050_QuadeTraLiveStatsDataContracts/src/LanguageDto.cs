@@ -48,6 +48,8 @@ namespace QuadeTra.LiveStats.DataContracts
         [EnumMember]
         Welsh,
         [EnumMember]
-        EnglishAfl
+        EnglishAfl,
+        [EnumMember]
+        Turkish
     }
 }

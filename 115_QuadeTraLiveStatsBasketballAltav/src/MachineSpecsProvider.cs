@@ -18,6 +18,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.MachineSpecs;
 using Microsoft.VisualBasic.Devices;
 using System.Management;
 using QuadeTra.LiveStats.Configuration;
+using static QuadeTra.LiveStats.DataContracts.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
 {
@@ -52,7 +53,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
                 ApplicationName = ApplicationMetadata.ApplicationDisplayName,
                 ApplicationVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString(),
                 ApplicationLanguage = GetAppLanguage(),
-                ApplicationEnvironment = environment.Details.Type,
+                ApplicationEnvironment = (EnvironmentType)environment.Details.Type,
                 DeviceName = computer.Name,
                 OperatingSystemName = GetOperatingSystemName(),
                 RamTotalMemoryMb = BytesToMegaBytes(computer.Info.TotalPhysicalMemory),

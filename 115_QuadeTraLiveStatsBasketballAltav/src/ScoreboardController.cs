@@ -172,7 +172,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
                     }
 
                     //refresh the window content
-                    if (page != ScoreboardPage.Off)
+                    if (page != ScoreboardPage.None)
                     {
                         // The existing window is reused and only its address changes.
                         System.Windows.Application.Current.Dispatcher.Invoke(
@@ -184,7 +184,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
                     }
                 }
 
-                if (page == ScoreboardPage.Off)
+                if (page == ScoreboardPage.None)
                 {
                     //the scoreboard is to be turned off. Close the window if there is one.
                     this.ShutDown();
@@ -220,7 +220,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
                             this.window.Closed += (sender, args) =>
                                                   {
                                                       this.window = null;
-                                                      this.Page = ScoreboardPage.Off;
+                                                      this.Page = ScoreboardPage.None;
                                                   };
                             browser.Focus();
                             // Owned by the main window, so it closes and minimizes together with
@@ -249,26 +249,26 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
                         this.window = null;
                     });
                 // Reached only when a window existed. Otherwise Page is left as it was.
-                this.Page = ScoreboardPage.Off;
+                this.Page = ScoreboardPage.None;
             }
 
             private string ConstructScoreboardPageUrl(string fixtureId)
             {
                 switch (Page)
                 {
-                    case ScoreboardPage.Off:
+                    case ScoreboardPage.None:
                         return string.Empty;
 
-                    case ScoreboardPage.Horizontal:
-                        // The route number picks the layout: Horizontal 1, Vertical 2, Custom 3.
-                        // For fixture "42", Horizontal gives "{service
+                    case ScoreboardPage.Players:
+                        // The route number picks the page: Players 1, Teams 2, Leaders 3.
+                        // For fixture "42", Players gives "{service
                         // url}/index.html#/scoreboard/1/42".
                         return String.Format("{0}/index.html#/scoreboard/1/{1}", scoreboardServiceUrl, fixtureId);
 
-                    case ScoreboardPage.Vertical:
+                    case ScoreboardPage.Teams:
                         return String.Format("{0}/index.html#/scoreboard/2/{1}", scoreboardServiceUrl, fixtureId);
 
-                    case ScoreboardPage.Custom:
+                    case ScoreboardPage.Leaders:
                         return String.Format("{0}/index.html#/scoreboard/3/{1}", scoreboardServiceUrl, fixtureId);
                 }
                 // Any other ScoreboardPage value throws.

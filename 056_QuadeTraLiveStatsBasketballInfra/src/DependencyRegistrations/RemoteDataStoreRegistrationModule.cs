@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// <summary>
     /// Wires remote data store access and game file sync.
     /// </summary>
-    internal class RemoteDataStoreRegistrationModule : Module
+    public class RemoteDataStoreRegistrationModule : Module
     {
         private readonly EnvironmentConfiguration _configuration;
 

@@ -43,7 +43,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
         }
 
         protected override DefaultLicenseType DefaultLicenseType =>
-            Hubs.Licensing.DefaultLicenseType.Altavel;
+            Basketball.Hubs.Licensing.DefaultLicenseType.Altavel;
 
         protected override void DisplayConfigurationError(IEnumerable<string> missingConfigurationKeys) {
             Application.Current.MainWindow = new ErrorWindowFactory().CreateConfigurationErrorWindow(missingConfigurationKeys);
@@ -61,7 +61,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
             builder.RegisterModule(new DataWarehouseRegistrationModule(Environment.Configuration));
             builder.RegisterModule(new LocalStorageRegistrationModule(Environment.Configuration));
             builder.RegisterModule(new DataTransferRegistrationModule(ProfileFolderPath));
-            builder.RegisterModule(new RemoteDataStoreRegistrationModule(Environment.Configuration));
+            builder.RegisterModule(new Basketball.Infrastructure.DependencyRegistrations.RemoteDataStoreRegistrationModule(Environment.Configuration));
         }
 
         protected override void OnRun() {

@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.LocalStorage.InVenueFeed;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Basketball.Licensing;
@@ -19,22 +20,19 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
     {
         private readonly GameManager gameManager;
         private readonly IInVenueFeedSettingsRepository inVenueFeedSettingsRepository;
-        private readonly ILicenseRepository licenseRepository;
+        private readonly IActiveLicenseProvider activeLicenseProvider;
         private readonly LiveStatsEnvironment environment;
-        private readonly ILicensingClient licensingClient;
 
         public AutoInVenueFeedActivator(
             GameManager gameManager,
             IInVenueFeedSettingsRepository inVenueFeedSettingsRepository,
-            ILicenseRepository licenseRepository,
-            ILicensingClient licensingClient,
+            IActiveLicenseProvider activeLicenseProvider,
             LiveStatsEnvironment environment
         )
         {
             this.gameManager = gameManager;
             this.inVenueFeedSettingsRepository = inVenueFeedSettingsRepository;
-            this.licenseRepository = licenseRepository;
-            this.licensingClient = licensingClient;
+            this.activeLicenseProvider = activeLicenseProvider;
             this.environment = environment;
 
             gameManager.GameOpening += OnGameOpening;
@@ -61,8 +59,8 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 
         private bool IsTvFeedEnabledByLicense()
         {
-            var license = licenseRepository.GetActiveLicenseDetails(licensingClient, false);
-            return license.LicenseOptions.Tvfeed;
+            var license = activeLicenseProvider.GetActiveLicense().Data;
+            return license?.LicenseOptions?.Tvfeed == true;
         }
     }
 }

@@ -7,6 +7,10 @@ using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Basketball.WinDesktop;
 using QuadeTra.LiveStats.Domain;
+using QuadeTra.LiveStats.Basketball.Configuration.Decryptors;
+using QuadeTra.LiveStats.Configuration.Application;
+using GameFileImporter = QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling.GameFileImporter;
+using GameFileExporter = QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling.GameFileExporter;
 using IGameFileImporter = QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling.IGameFileImporter;
 using IGameFileExporter = QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling.IGameFileExporter;
 using IAppDataPackager = QuadeTra.LiveStats.Basketball.Altavel.DataTransfer.IAppDataPackager;
@@ -41,12 +45,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
         }
 
         private static IGameFileImporter CreateGameFileImporter(IComponentContext context) =>
-            new GameFileImporter(context.ResolveNamed<IEventStore>(EventStoreName), context.Resolve<ILocalGamesRepository>(), context.Resolve<IPrintManager>());
+            new GameFileImporter(context.ResolveNamed<IEventStore>(EventStoreName), context.Resolve<QuadeTra.LiveStats.LocalStorage.LocalGames.ILocalGameRepository>(), context.Resolve<IPrintManager>());
 
         private static IGameFileExporter CreateGameFileExporter(IComponentContext context) =>
-            new GameFileExporter(context.ResolveNamed<IEventStore>(EventStoreName), context.Resolve<ILocalGamesRepository>(), context.Resolve<IPrintManager>(), context.Resolve<IApplicationMetadata>());
+            new GameFileExporter(context.ResolveNamed<IEventStore>(EventStoreName), context.Resolve<QuadeTra.LiveStats.LocalStorage.LocalGames.ILocalGameRepository>(), context.Resolve<IPrintManager>(), context.Resolve<IApplicationMetadata>());
 
-        private static IAppDataPublisher CreateAppDataPublisher(IComponentContext context) => new AwsAppDataPublisher(context.Resolve<IApplicationMetadata>(),
+        private static IAppDataPublisher CreateAppDataPublisher(IComponentContext context) => new AwsAppDataPublisher(
             DecryptCipher.Decrypt(AwsPostBucketFullDefaultAccessKey),
             DecryptCipher.Decrypt(AwsPostBucketFullDefaultSecretKey),
             DecryptCipher.Decrypt(AwsPostBucketFull),

@@ -76,7 +76,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
         {
             return new SocketConnection(
                 configuration.DataWareHouseLiveStreamServiceHost,
-                configuration.DataWareHouseLiveStreamPort);
+                configuration.DataWareHouseLiveStreamPort,
+                TimeProvider.System);
         }
 
         private PreMatchTestClient CreatePreMatchTestClient(IComponentContext context)
@@ -93,8 +94,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
             // The health check uses the same live stream host as the socket connection, so both
             // always target the same server.
             return new LiveStreamHealthCheckClient(
-                new UriBuilder(configuration.DataWareHouseLiveStreamServiceHost).Uri,
-                configuration.StatsEngineAuthenticationTimeout);
+                new UriBuilder(configuration.DataWareHouseLiveStreamServiceHost).Uri);
         }
 
         private PreMatchDataClient CreatePreMatchDataClient(IComponentContext context)

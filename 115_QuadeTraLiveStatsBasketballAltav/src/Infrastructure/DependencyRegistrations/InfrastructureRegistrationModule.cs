@@ -7,7 +7,7 @@ using QuadeTra.LiveStats.DataContracts;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
-    public class InfrastructureRegistrationModule : Basketball.WinDesktop.Infrastructure.DependencyRegistrations.InfrastructureRegistrationModule
+    public class InfrastructureRegistrationModule : Basketball.Infrastructure.DependencyRegistrations.InfrastructureRegistrationModuleBase
     {
         public InfrastructureRegistrationModule(EnvironmentConfiguration configuration)
             : base(configuration, "FLS")

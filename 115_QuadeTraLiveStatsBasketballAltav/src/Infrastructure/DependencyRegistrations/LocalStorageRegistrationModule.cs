@@ -47,7 +47,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
             // "InMemoryEventStore" must exist, or the first resolve of the manager fails.
             var eventStore = context.ResolveNamed<IEventStore>("EventStore");
             var rltEventStore = context.ResolveNamed<IEventStore>("InMemoryEventStore");
-            return new GameDataManager(repository, eventStore, rltEventStore);
+            return new GameDataManager(context.Resolve<QuadeTra.LiveStats.LocalStorage.LocalGames.ILocalGameRepository>(), context.Resolve<QuadeTra.LiveStats.LocalStorage.ReportsSettings.IReportsSettingsRepository>(), eventStore, rltEventStore, context.Resolve<ITestGameDataManager>());
         }
     }
 }

@@ -7,6 +7,8 @@ using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Domain;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using IReportFileWriter = QuadeTra.LiveStats.Reporting.IReportFileWriter;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
@@ -14,9 +16,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
     {
         protected override void Load(ContainerBuilder builder)
         {
-            builder.RegisterType<Basketball.ReportingService.GameDetailsAggregation.GameDetailsReadModelAggregator>()
-                .AsAggregator();
-
             builder.RegisterType<Basketball.ReportingService.ReportConfiguration.ReportConfigurationService>()
                 .SingleInstance();
 
@@ -50,6 +49,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
                 File.WriteAllBytes(fullFileName, pdfBytes);
 
                 return fullFileName;
+            }
+
+            public Task<string> WriteToFileAsync(byte[] pdfBytes, string reportName)
+            {
+                return Task.FromResult(WriteToFile(pdfBytes, reportName));
             }
 
             private string GenerateUniqueFileName(string folderName, string reportName, int? counter = null)

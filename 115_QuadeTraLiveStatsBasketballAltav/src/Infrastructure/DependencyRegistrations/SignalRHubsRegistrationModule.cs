@@ -7,7 +7,6 @@ using Autofac.Integration.SignalR;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunication;
 using QuadeTra.LiveStats.Basketball.DataWarehouse.LiveStream;
-using QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Configurations;
 using QuadeTra.LiveStats.Basketball.Hubs;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse;
@@ -20,14 +19,22 @@ using QuadeTra.LiveStats.Basketball.Hubs.InstantMessaging;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging.ActionViewModels.TimeOut;
-using QuadeTra.LiveStats.Basketball.Hubs.RemoteStore;
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting;
+using QuadeTra.LiveStats.Basketball.Hubs.SignalR;
 using QuadeTra.LiveStats.Basketball.Hubs.TvFeed;
 using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Basketball.ScoreAggregator;
+using QuadeTra.LiveStats.GameLifecycle.Remote;
+using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
+using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
+using QuadeTra.LiveStats.DataWarehouse.LiveStream;
+using QuadeTra.LiveStats.GameLifecycle;
+using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Configuration.Windows;
@@ -58,43 +65,33 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 			builder.RegisterType<GameSetupReadModelAggregator>().AsAggregator();
 			// This has no SingleInstance, so IFoulTracker and IPlayerEjectionCalculator each get a
 			// separate tracker instance per dependency.
-			builder.RegisterType<AltavelFoulTracker>().As<IFoulTracker>().As<IPlayerEjectionCalculator>();
-			builder.RegisterType<AltavelFreeThrowSuggestionCalculator>().As<IFreeThrowSuggestionCalculator>();
+			builder.RegisterType<FoulTracker>().As<IFoulTracker>().As<IPlayerEjectionCalculator>();
+			builder.RegisterType<FibaFreeThrowSuggestionCalculator>().As<IFreeThrowSuggestionCalculator>();
 			builder.RegisterType<DiagnosticsAggregator>().AsAggregator();
 			builder.Register(CachedExistingGamesProvider).AsSelf().SingleInstance();
 			builder.RegisterType<GameSetupViewModelFactory>().AsSelf();
-			builder.RegisterType<AltavelDefaultReportingConfiguration>().As<IDefaultReportingConfiguration>();
-			builder.RegisterType<AltavelLegacyScoringStatsCalculator>().As<ScoringStatisticsCalculatorBase>();
+			builder.RegisterType<ScoreCalculation.Calculators.FibaLegacyScoringStatsCalculator>().As<ScoreCalculation.Calculators.ScoringStatisticsCalculatorBase>();
 			// This replaces SignalR's performance counter manager with one shared instance.
 			builder.RegisterType<DoNothingPerformanceCounterManager>().As<IPerformanceCounterManager>().SingleInstance();
 
-			// The stream tag comes from this map, keyed by hub type. Match, messaging,
-			// existing-games and game-setup hubs share "UiStream", which is also passed to the
-			// activator on its own. The other hubs each get their own tag.
+			// Components resolved through it come from per-stream scopes; "UiStream" is the default one.
 			builder.Register(CreateScopedActivator)
 				.AsSelf().AsImplementedInterfaces().SingleInstance();
 
 			builder.RegisterType<SystemInformationProvider>().AsImplementedInterfaces().SingleInstance();
 			builder.RegisterType<PreMatchTestsRunner>().AsImplementedInterfaces().SingleInstance();
 
-			builder.RegisterType<AltavelFixtureActionConfiguration>().AsImplementedInterfaces().SingleInstance();
+			// The league's rules are the Fiba ruleset; the remote feature flags override compensation fouls
+			// and empty period insertion.
+			builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Fiba.LiveStatsRuleset(), configuration.FeatureConfiguration?.EnableCompensationFouls, configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+				.AsImplementedInterfaces().SingleInstance();
+			builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
+			builder.RegisterType<GameRulesetAggregator>().AsAggregator();
 
-			// Only one fixture configuration is registered. It is exposed under both
-			// FixtureConfiguration types, so both resolve to the same singleton.
-			if (startup.OverrideWithMeltaniaRules)
-			{
-				builder.RegisterType<MeltaniaFixtureConfiguration>().As<Hubs.Match.Configuration.FixtureConfiguration>().As<Configuration.FixtureConfiguration>().SingleInstance();
-			}
-			else
-			{
-				builder.RegisterType<AltavelFixtureConfiguration>().As<Hubs.Match.Configuration.FixtureConfiguration>().As<Configuration.FixtureConfiguration>().SingleInstance();
-			}
-
-			builder.RegisterType<AltavelDefaultGameRulesService>().As<IDefaultGameRulesService>().SingleInstance();
+			builder.Register(CreateFixtureConfiguration).As<FixtureConfiguration>().SingleInstance();
 
 			builder.Register(PostGameEditsService).AsImplementedInterfaces().SingleInstance();
-
-			builder.RegisterType<FixtureHubClientConnectionManager>().AsSelf().AsImplementedInterfaces().SingleInstance();
+			builder.RegisterType<Basketball.Hubs.Licensing.ActiveLicenseProvider>().As<Basketball.Hubs.Licensing.IActiveLicenseProvider>();
 
 			// Every closed HubBroadcaster type in the hub assembly is registered per lifetime
 			// scope, alongside the hubs from that same assembly.
@@ -106,11 +103,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 			// them the warehouse stream instead of the UI one.
 			builder.RegisterType<ApplicationSupportHub>().AsSelf().AsImplementedInterfaces()
 				.ExternallyOwned()
-				.WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>(typeof(DataWarehouseHub)))
+				.WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>("DwhStream"))
 				.WithParameter(new TypedParameter(typeof(bool), startup.IsSupportMode));
 			builder.RegisterType<ExistingGamesHub>().AsSelf().AsImplementedInterfaces()
 				.ExternallyOwned()
-				.WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>(typeof(DataWarehouseHub)));
+				.WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>("DwhStream"));
 			builder.RegisterType<GameManager>().AsSelf().SingleInstance();
 			builder.RegisterType<LiveStatsWebcastUrlFormatter>().AsSelf();
 
@@ -124,24 +121,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 		/// </summary>
 		private InstantMessagingClient InstantMessagingClient(IComponentContext context)
 		{
-			return new InstantMessagingClient(configuration.InstantMessagingApiUrl, 30.Seconds());
+			return new InstantMessagingClient(context.Resolve<Microsoft.Extensions.Logging.ILogger<InstantMessagingClient>>(), configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
 		}
 
 		/// <summary>
-		/// As a singleton, this is built once, and the machine id is read only at that point. The
-		/// cast throws InvalidCastException unless the ILocalRepository implementation is also an
-		/// ILicenseRepository.
+		/// As a singleton, this is built once. No remote data publisher is handed over.
 		/// </summary>
-		private static PostGameEditsService PostGameEditsService(IComponentContext context)
+		private static PostGameEditService PostGameEditsService(IComponentContext context)
 		{
-			return new PostGameEditsService(
-				context.Resolve<ILicensingClient>(),
-				context.Resolve<IGameDataManager>(),
-				context.Resolve<GameManager>(),
-				context.ScopedResolve<ILiveStreamController>(typeof(DataWarehouseHub)),
-				((ILicenseRepository)context.Resolve<ILocalRepository>()).GetMachineId(),
-				context.Resolve<IRemoteDataStoreService>(),
-				context.Resolve<ExistingGamesReadModelAggregator>());
+			return new PostGameEditService(
+				context.Resolve<Microsoft.Extensions.Logging.ILogger<PostGameEditService>>(),
+				context.Resolve<ILocalGameRepository>(),
+				context.Resolve<QuadeTra.LiveStats.RemoteStorage.Services.IRemoteFixtureService>(),
+				context.Resolve<QuadeTra.LiveStats.Connection.IPublishStateHandler>(),
+				context.Resolve<QuadeTra.LiveStats.LocalStorage.Streaming.IRemotePublisherPublishStatusRepository>(),
+				null,
+				context.ScopedResolve<ILiveStreamController>("DwhStream"));
 		}
 
 		/// <summary>
@@ -150,24 +145,81 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 		/// </summary>
 		private CachedExistingGamesProvider CachedExistingGamesProvider(IComponentContext context)
 		{
-			return new CachedExistingGamesProvider(context.Resolve<IGameDataManager>(), configuration.OverrideExistingGamesAndEventStreamCaching);
+			return new CachedExistingGamesProvider(context.Resolve<ILocalGameRepository>(), context.Resolve<IGameDataManager>(), context.Resolve<IGameLifecycleTracker>(), configuration.OverrideExistingGamesAndEventStreamCaching);
+		}
+
+		/// <summary>
+		/// Built from the default game ruleset when first resolved, as the application support hub
+		/// builds its global rules.
+		/// </summary>
+		private static FixtureConfiguration CreateFixtureConfiguration(IComponentContext context)
+		{
+			var gameRuleset = context.Resolve<IGameRulesetProvider>().GetDefaultGameRuleset();
+			return new FixtureConfiguration
+			{
+				IsTeamAdvantageEnabled = gameRuleset.Setup.Configuration.IsTeamAdvantageEnabled,
+				AreHomeAwayShirtNumbersUsed = gameRuleset.Setup.Configuration.AreHomeAwayShirtNumbersUsed,
+				UseExternalIdForLeagueMatchId = gameRuleset.Setup.Configuration.UseExternalIdForLeagueMatchId,
+				MaxRosterSize = gameRuleset.Setup.Configuration.MaxRosterSize,
+				IsCaptainMandatory = gameRuleset.Setup.Configuration.IsCaptainMandatory,
+				IsConferenceGameEnabled = gameRuleset.Setup.Configuration.IsConferenceGameEnabled,
+				IsPlayersYearEnabled = gameRuleset.Setup.Configuration.IsPlayersYearEnabled,
+				IsNeutralVenueEnabled = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled,
+				IsExhibitionTeamTypeEnabled = gameRuleset.Setup.Configuration.IsExhibitionTeamTypeEnabled,
+				IsGameNumberMandatory = gameRuleset.Setup.Configuration.IsGameNumberMandatory,
+				IsWheelchairBasketballAvailable = gameRuleset.Setup.Configuration.IsWheelchairBasketballAvailable,
+				IsGenderSelectionEnabled = gameRuleset.Setup.Configuration.IsGenderSelectionEnabled,
+				IsTeamRecordEnabled = gameRuleset.Setup.Configuration.IsTeamRecordEnabled,
+				AreTimeoutNotificationsEnabled = gameRuleset.Game.Configuration.AreTimeoutNotificationsEnabled,
+				HeightFormat = gameRuleset.Setup.Configuration.HeightFormat.ToHubHeightFormat(),
+				DisplayTimeoutsRegistered = gameRuleset.Game.Configuration.DisplayTimeoutsRegistered,
+				IsCommentsEnabled = gameRuleset.Game.Configuration.IsCommentsEnabled,
+				IsCourtSelectionEnabled = gameRuleset.Game.Configuration.IsCourtSelectionEnabled,
+				TimeBeforePeriodEndToEnableNoReboundInMilliseconds = (int)gameRuleset.Game.Configuration.TimeBeforePeriodEndToEnableNoReboundInSeconds.Seconds().TotalMilliseconds,
+				IsDeadBallAfterJumpBallTeamRebound = gameRuleset.Game.IsDeadBallAfterJumpBallTeamRebound,
+				IsEmptyPeriodInsertionEnabled = gameRuleset.Game.Configuration.IsEmptyPeriodInsertionEnabled,
+				IsScoreboardEnabled = gameRuleset.Scoreboard.Configuration.IsScoreboardEnabled,
+				DoesScoreboardViewExist = gameRuleset.Scoreboard.Configuration.DoesScoreboardViewExist,
+				IsDeadBallReboundAfterShotClockViolation = gameRuleset.Game.IsDeadBallReboundAfterShotClockViolation,
+				IsReselectStartersButtonAllowed = gameRuleset.Game.Configuration.IsReselectStartersButtonAllowed,
+				IsNoReboundEnabled = gameRuleset.Game.IsNoReboundEnabled,
+				IsWrongBasketAllowed = gameRuleset.Game.IsWrongBasketAllowed,
+				ShouldMarkTimeoutsDeficiency = gameRuleset.Game.Configuration.ShouldMarkTimeoutsDeficiency,
+				DefaultCourtType = gameRuleset.Game.Configuration.DefaultCourtType.ToEventCourtType(),
+				JumpBallStartsGame = gameRuleset.Game.JumpBallStartsGame,
+				JumpBallStartsOvertimePeriods = gameRuleset.Game.JumpBallStartsOvertimePeriods,
+				AvailableCourtTypes = gameRuleset.Game.ToEventAvailableCourtTypes(),
+				JumpBallSituationReasons = gameRuleset.Game.ToHubJumpBallSituationReasons(),
+				JumpBallSituationReasonsTurnoverWithSteal = gameRuleset.Game.ToHubJumpBallSituationReasonsTurnoverWithSteal(),
+				UseCompensationFouls = gameRuleset.Foul.Configuration.UseCompensationFouls,
+				ShowFoulDescriptions = gameRuleset.Foul.Configuration.ShowFoulDescriptions,
+				IsLegacyFoulTypesAvailable = gameRuleset.Foul.Configuration.IsLegacyFoulTypesAvailable,
+				IsTechnicalFoulButtonVisible = gameRuleset.Foul.Configuration.IsTechnicalFoulButtonVisible,
+				ShouldDisplayFoulsLimitWarning = gameRuleset.Foul.Configuration.ShouldDisplayFoulsLimitWarning,
+				ShouldMarkLastFoulBeforeBonus = gameRuleset.Foul.Configuration.ShouldMarkLastFoulBeforeBonus,
+				IsAssistEnabledForFreeThrow = gameRuleset.FreeThrow.Configuration.IsAssistEnabledForFreeThrow,
+				ShouldResumeClockAfterFreeThrow = gameRuleset.FreeThrow.Configuration.ShouldResumeClockAfterFreeThrow,
+				InkConfiguration = new InkConfiguration
+				{
+					RedInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.RedInk.ToHex(),
+					BlueInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlueInk.ToHex(),
+					BlackInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlackInk.ToHex(),
+					FirstPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FirstPeriodInk.ToHex(),
+					SecondPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.SecondPeriodInk.ToHex(),
+					ThirdPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.ThirdPeriodInk.ToHex(),
+					FourthPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FourthPeriodInk.ToHex(),
+					OvertimePeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.OvertimePeriodsInk.ToHex()
+				},
+				IsFightingFoulEnabled = gameRuleset.FightingFoul.FightingFoulEnabled,
+				IsReportFooterEnabled = gameRuleset.Setup.Configuration.IsReportFooterEnabled,
+				IsReportInternationalNamesEnabled = gameRuleset.Setup.Configuration.IsReportInternationalNamesEnabled,
+				IsPregamePlayerAsCoachSelectionEnabled = gameRuleset.Setup.Configuration.IsPregamePlayerAsCoachSelectionEnabled
+			};
 		}
 
 		private static ScopedActivator CreateScopedActivator(IComponentContext context)
 		{
-			var scope = new Dictionary<Type, string>
-			{
-				{typeof(TvFeedHub), "TvFeedStream"},
-				{typeof(DataWarehouseHub), "DwhStream"},
-				{typeof(ReportingHub), "ReportingStream"},
-				{typeof(MatchHub), "UiStream"},
-				{typeof(InstantMessagingHub), "UiStream"},
-				{typeof(ExistingGamesHub), "UiStream"},
-				{typeof(GameSetupHub), "UiStream"},
-				{typeof(RemoteStoreHub), "RemoteDataStoreStream"}
-			};
-			
-			return new ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream", scope);
+			return new ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream");
 		}
 	}
 }

@@ -2,6 +2,7 @@ using Autofac;
 using QuadeTra.LiveStats.Configuration.System.Windows;
 using QuadeTra.LiveStats.PreMatchTests.Runners;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
+using QuadeTra.LiveStats.Basketball.Infrastructure;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
