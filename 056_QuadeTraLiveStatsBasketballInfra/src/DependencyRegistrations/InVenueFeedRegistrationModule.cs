@@ -21,7 +21,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// Wires the in-venue feed: auth data, message serializer, client factory, listener, aggregator
     /// and the access-level sync service, all driven by the environment configuration passed in.
     /// </summary>
-    internal class InVenueFeedRegistrationModule : Autofac.Module
+    public class InVenueFeedRegistrationModule : Autofac.Module
     {
         private readonly EnvironmentConfiguration _configuration;
 

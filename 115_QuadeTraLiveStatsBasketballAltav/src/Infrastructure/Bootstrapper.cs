@@ -62,6 +62,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
             builder.RegisterModule(new LocalStorageRegistrationModule(Environment.Configuration));
             builder.RegisterModule(new DataTransferRegistrationModule(ProfileFolderPath));
             builder.RegisterModule(new Basketball.Infrastructure.DependencyRegistrations.RemoteDataStoreRegistrationModule(Environment.Configuration));
+            builder.RegisterModule(new Basketball.Infrastructure.DependencyRegistrations.InVenueFeedRegistrationModule(Environment.Configuration));
         }
 
         protected override void OnRun() {
@@ -70,7 +71,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
         }
 
         private void SetupTvFeedAutoStart() {
-            Container.Resolve<AutoInVenueFeedActivator>();
+            Container.Resolve<Basketball.Infrastructure.AutoInVenueFeedActivator>();
         }
     }
 }

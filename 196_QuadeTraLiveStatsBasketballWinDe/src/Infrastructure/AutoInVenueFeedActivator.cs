@@ -3,7 +3,6 @@ using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
-using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.LocalStorage.InVenueFeed;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Licenses;
 using QuadeTra.LiveStats.Basketball.Licensing;
@@ -20,19 +19,22 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
     {
         private readonly GameManager gameManager;
         private readonly IInVenueFeedSettingsRepository inVenueFeedSettingsRepository;
-        private readonly IActiveLicenseProvider activeLicenseProvider;
+        private readonly ILicenseRepository licenseRepository;
         private readonly LiveStatsEnvironment environment;
+        private readonly ILicensingClient licensingClient;
 
         public AutoInVenueFeedActivator(
             GameManager gameManager,
             IInVenueFeedSettingsRepository inVenueFeedSettingsRepository,
-            IActiveLicenseProvider activeLicenseProvider,
+            ILicenseRepository licenseRepository,
+            ILicensingClient licensingClient,
             LiveStatsEnvironment environment
         )
         {
             this.gameManager = gameManager;
             this.inVenueFeedSettingsRepository = inVenueFeedSettingsRepository;
-            this.activeLicenseProvider = activeLicenseProvider;
+            this.licenseRepository = licenseRepository;
+            this.licensingClient = licensingClient;
             this.environment = environment;
 
             gameManager.GameOpening += OnGameOpening;
@@ -59,8 +61,8 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 
         private bool IsTvFeedEnabledByLicense()
         {
-            var license = activeLicenseProvider.GetActiveLicense().Data;
-            return license?.LicenseOptions?.Tvfeed == true;
+            var license = licenseRepository.GetActiveLicenseDetails(licensingClient, false);
+            return license.LicenseOptions.Tvfeed;
         }
     }
 }
