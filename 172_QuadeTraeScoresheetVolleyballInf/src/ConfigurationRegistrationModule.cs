@@ -3,6 +3,8 @@ using System.IO;
 using System.Reflection;
 using Autofac;
 using QuadeTra.eScoresheet.Volleyball.Configuration;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Providers;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.DataContracts;
@@ -57,6 +59,11 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                 .AsSelf()
                 .SingleInstance();
             
+            builder
+                .Register(CreateGameFeaturesProvider)
+                .AsSelf()
+                .SingleInstance();
+
 			builder
                 .Register(CreatePowerSupplyStatusProvider)
                 .AsImplementedInterfaces()
@@ -78,6 +85,19 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                 .SingleInstance();
 
             base.Load(builder);
+        }
+
+        private GameFeaturesProvider CreateGameFeaturesProvider(IComponentContext context)
+        {
+            var featureToggle = _configuration.FeatureToggle ?? FeatureToggle.Default();
+            return new GameFeaturesProvider(new GameFeatures
+            {
+                IsChallengeEnabled = featureToggle.IsChallengeEnabled,
+                IsCoinTossCaptainSelectionEnabled = featureToggle.IsCoinTossCaptainSelectionEnabled,
+                IsMedicalAssistanceEnabled = featureToggle.IsMedicalAssistanceEnabled,
+                IsProtestEnabled = featureToggle.IsProtestEnabled,
+                IsPrintSettingsEnabled = featureToggle.IsPrintSettingsEnabled
+            });
         }
 
         private static GlobalConfiguration GetDefaultGlobalConfiguration()

@@ -5,6 +5,7 @@ using QuadeTra.eScoresheet.Volleyball.Reporting.Publishing;
 using QuadeTra.LiveStats.Reporting;
 using System;
 using System.IO;
+using RazorLight;
 
 namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
 {
@@ -18,6 +19,11 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
             // Singleton, so the reports directory is worked out once per container.
             builder.Register(CreateReportFileWriter)
                    .As<IReportFileWriter>()
+                   .SingleInstance();
+
+            // The default header and footer images lie in Resources beside the program.
+            builder.Register(_ => new ReportingDefaultImageProvider(System.Reflection.Assembly.GetEntryAssembly()))
+                   .As<IReportingDefaultImageProvider>()
                    .SingleInstance();
 
             builder.RegisterType<PrintManager>()
@@ -40,6 +46,10 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
                    .As<IRazorTemplateCompiler>()
                    .SingleInstance();
 
+            builder.Register(CreateRazorLightEngine)
+                   .As<IRazorLightEngine>()
+                   .SingleInstance();
+
             builder.RegisterType<PdfPrinter>()
                    .As<IPdfPrinter>()
                    .SingleInstance();
@@ -57,6 +67,18 @@ namespace QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations
             // C:\Users\<user>\Documents\QuadeTra\Reports. Nothing here creates the directory.
             var documentsDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "QuadeTra", "Reports");
             return new ReportFileWriter(documentsDirectory);
+        }
+
+        private static RazorLightEngine CreateRazorLightEngine(IComponentContext context)
+        {
+            // The report views are resources embedded in the assembly of ReportGeneratorBase.
+            return new RazorLightEngineBuilder()
+                .SetOperatingAssembly(typeof(ReportGeneratorBase).Assembly)
+                .UseEmbeddedResourcesProject(typeof(ReportGeneratorBase))
+                // A framework assembly that the reference walk names but the runtime does not ship.
+                .ExcludeAssemblies("System.Formats.Nrbf")
+                .UseMemoryCachingProvider()
+                .Build();
         }
 
         /// <summary>

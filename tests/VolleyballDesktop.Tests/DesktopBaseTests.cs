@@ -21,6 +21,13 @@ using QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore;
 using QuadeTra.LiveStats.GameServer;
 using QuadeTra.LiveStats.Configuration;
 using Autofac;
+using RazorLight;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameSetup;
+using QuadeTra.eScoresheet.Volleyball.Infrastructure.DependencyRegistrations;
+using QuadeTra.eScoresheet.Volleyball.Reporting;
+using QuadeTra.eScoresheet.Volleyball.Reporting.ReportHeader;
+using QuadeTra.eScoresheet.Volleyball.Reporting.Services;
+using QuadeTra.LiveStats.Reporting;
 using Xunit;
 using StartupBase = QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.StartupBase;
 
@@ -54,20 +61,45 @@ public sealed class DesktopBaseTests : IDisposable
     }
 
     [Fact]
-    public void The_startup_builds_the_container_with_the_hubs_it_maps_and_the_game_host()
+    public async Task The_startup_builds_the_container_with_the_hubs_it_maps_the_game_host_and_the_report_views()
     {
         var environment = new TestEnvironment(_profile);
         environment.Use();
-        using var startup = new StartupBase(environment, _profile, new ServerConfig { Cors = ["http://127.0.0.1"] });
+        using var startup = new ShellStartup(environment, _profile, new ServerConfig { Cors = ["http://127.0.0.1"] });
 
-        var provider = startup.ConfigureServices(new ServiceCollection());
+        var scope = startup.ConfigureServices(new ServiceCollection()).GetRequiredService<ILifetimeScope>();
 
-        // The hubs themselves need registrations no module of the shell makes yet (README: open gap).
-        var scope = provider.GetRequiredService<ILifetimeScope>();
+        // The other hubs and broadcasters need 044's registrations (README: open gap).
         foreach (var hub in new[] { typeof(GameHub), typeof(GameActionHub), typeof(ExistingGamesHub), typeof(ApplicationSupportHub), typeof(LiveStreamHub), typeof(LicensingHub), typeof(ReportingHub), typeof(RemoteDataStoreHub) })
             Assert.True(scope.IsRegistered(hub), hub.Name);
+        using (var ui = scope.BeginLifetimeScope("UI"))
+            foreach (var resolvable in new[] { typeof(LicensingHub), typeof(LicensingHubBroadcaster), typeof(GameHubBroadcaster), typeof(GameActionHubBroadcaster), typeof(IReportService) })
+                Assert.NotNull(ui.Resolve(resolvable));
         scope.Resolve<IGameHost>().Start();
         Assert.NotNull(scope.Resolve<IGlobalConfigurationManager>().Configuration);
+
+        var header = await scope.Resolve<IRazorLightEngine>().CompileRenderAsync("ReportHeader.ReportHeaderTemplate.cshtml", new ReportHeaderModel
+        {
+            ImageBase64 = null!, ReportType = ReportType.Scoresheet, ReportTypeName = "Scoresheet",
+            ReportGenerationDate = new DateTime(2026, 1, 2, 3, 4, 0), GameDetails = new GameDetails()
+        });
+        Assert.Contains("<h1>Scoresheet</h1>", header);
+        Assert.Contains("2026-01-02 03:04", header);
+    }
+
+    /// <summary>The shell's startup as 170 builds it, without the running WPF application.</summary>
+    private sealed class ShellStartup(LiveStatsEnvironment environment, string profile, ServerConfig config) : StartupBase(environment, profile, config)
+    {
+        protected override void ConfigureContainer(ContainerBuilder builder)
+        {
+            base.ConfigureContainer(builder);
+            builder.RegisterModule(new Reporting());
+        }
+    }
+
+    private sealed class Reporting : ReportingRegistrationModuleBase
+    {
+        protected override IRazorTemplateCompiler CreateRazorTemplateCompiler(IComponentContext context) => new RazorTemplateCompiler();
     }
 
     public void Dispose() => Directory.Delete(_profile, true);
