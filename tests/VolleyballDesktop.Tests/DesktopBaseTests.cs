@@ -69,7 +69,7 @@ public sealed class DesktopBaseTests : IDisposable
 
         var scope = startup.ConfigureServices(new ServiceCollection()).GetRequiredService<ILifetimeScope>();
 
-        // The other hubs and broadcasters need 044's registrations (README: open gap).
+        // The other hubs and broadcasters need services of the newer volleyball program (044) that the shell does not register (README: open gap).
         foreach (var hub in new[] { typeof(GameHub), typeof(GameActionHub), typeof(ExistingGamesHub), typeof(ApplicationSupportHub), typeof(LiveStreamHub), typeof(LicensingHub), typeof(ReportingHub), typeof(RemoteDataStoreHub) })
             Assert.True(scope.IsRegistered(hub), hub.Name);
         using (var ui = scope.BeginLifetimeScope("UI"))
@@ -87,7 +87,7 @@ public sealed class DesktopBaseTests : IDisposable
         Assert.Contains("2026-01-02 03:04", header);
     }
 
-    /// <summary>The shell's startup as 170 builds it, without the running WPF application.</summary>
+    /// <summary>The shell's startup with a reporting module like 170's (170 itself also registers the running WPF application).</summary>
     private sealed class ShellStartup(LiveStatsEnvironment environment, string profile, ServerConfig config) : StartupBase(environment, profile, config)
     {
         protected override void ConfigureContainer(ContainerBuilder builder)
