@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         /// stored.
         /// </summary>
         public string ProfilePathDirectory => ApplicationId;
-        public ApplicationType ApplicationType => ApplicationType.Altavan;
+        public ApplicationType ApplicationType => ApplicationType.LiveStats;
         /// <summary>
         /// Joined onto the auto-update runner base address to form this product's update feed
         /// folder.

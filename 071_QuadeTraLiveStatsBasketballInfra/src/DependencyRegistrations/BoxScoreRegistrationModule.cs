@@ -12,7 +12,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
             // Plus-minus is counted for the players on court with the team, passed as a typed
             // constructor argument.
             builder.RegisterType<BoxScoreService>()
-                .WithParameter(new TypedParameter(typeof(PlusMinusCalculationType), PlusMinusCalculationType.TeamOnCourt))
+                .WithParameter(new TypedParameter(typeof(PlusMinusCalculationType), PlusMinusCalculationType.Altavan))
                 .AsAggregator<BoxScoreService>();
 
             // One statistics service per lifetime scope, shared within that scope.

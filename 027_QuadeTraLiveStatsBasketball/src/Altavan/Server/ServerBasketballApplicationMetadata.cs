@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
 
         public string AutoUpdateDirectory { get; } = "ALTAVAN.Basketball.Electron";
 
-        public ApplicationType ApplicationType { get; } = ApplicationType.ALTAVAN;
+        public ApplicationType ApplicationType { get; } = ApplicationType.LiveStats;
 
         /// <summary>
         /// Fixed identifier for this product's upgrades; changing it makes an installed copy look
