@@ -5,6 +5,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
     using Configuration;
     using DesktopBase.AspNet;
     using LiveStats.Configuration.Environments;
+    using EnvironmentConfiguration = Basketball.Configuration.EnvironmentConfiguration;
     using Infrastructure.ALTAVAN;
     using Hubs.Licensing;
     using Basketball.Server;
@@ -46,6 +47,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
         /// <summary>
         /// Selects the ALTAVAN licence type used when no other licence applies.
         /// </summary>
-        protected override DefaultLicenseType DefaultLicenseType => DefaultLicenseType.ALTAVAN;
+        protected override DefaultLicenseType DefaultLicenseType => DefaultLicenseType.Altavan;
     }
 }

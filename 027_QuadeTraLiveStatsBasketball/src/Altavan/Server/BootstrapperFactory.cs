@@ -5,6 +5,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
     using DesktopBase.AspNet.Server;
     using Infrastructure.ALTAVAN;
     using LiveStats.Configuration.Environments;
+    using EnvironmentConfiguration = Basketball.Configuration.EnvironmentConfiguration;
     using Infrastructure;
     using LiveStatsEnvironment = Infrastructure.ALTAVAN.LiveStatsEnvironment;
 

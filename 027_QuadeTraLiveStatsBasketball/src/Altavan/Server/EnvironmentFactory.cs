@@ -3,6 +3,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
     using Configuration;
     using Infrastructure.ALTAVAN;
     using LiveStats.Configuration.Environments;
+    using EnvironmentConfiguration = Basketball.Configuration.EnvironmentConfiguration;
     using Environment = Infrastructure.ALTAVAN.LiveStatsEnvironment;
 
     public class EnvironmentFactory : LiveStatsEnvironmentFactoryBase<Environment, EnvironmentConfiguration>

@@ -57,6 +57,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
 
         public bool IsServer { get; }
 
+        public bool IsSupport { get; }
+
+        public string LicenseSource { get; }
+
+        public string LicensingProductId { get; }
+
         public LanguageDto[] SupportedUserInterfaceLanguages => BasketballApplicationMetadata.Instance.SupportedUserInterfaceLanguages;
 
         public LanguageDto[] SupportedReportingLanguages => BasketballApplicationMetadata.Instance.SupportedReportingLanguages;
