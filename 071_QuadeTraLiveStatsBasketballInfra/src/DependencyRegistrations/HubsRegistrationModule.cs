@@ -13,6 +13,9 @@ using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
 using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
+using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation.Calculators;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.Utils.Extensions;
@@ -33,6 +36,14 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
         {
             builder.Register(AltavanFixtureConfiguration)
                 .As<Hubs.Match.Configuration.FixtureConfiguration>().SingleInstance();
+
+            // The league's rules are the Altavan ruleset; the remote feature flags override
+            // compensation fouls and empty period insertion.
+            builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Altavan.LiveStatsRuleset(), Configuration.FeatureConfiguration?.EnableCompensationFouls, Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+                .AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
+            builder.RegisterType<GameRulesetAggregator>().AsAggregator();
+            builder.RegisterType<EventV1BackwardsResolver>().AsImplementedInterfaces().SingleInstance();
 
             // The same foul tracker answers both foul tracking and player ejection, with a new
             // instance per resolve.
