@@ -15,6 +15,14 @@ using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
 using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
+using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.Connection;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Providers;
+using QuadeTra.LiveStats.Authentication;
+using EnvironmentType = QuadeTra.LiveStats.Configuration.Environments.EnvironmentType;
+using QuadeTra.LiveStats.GameLifecycle.Services;
+using QuadeTra.LiveStats.GameLifecycle.Services.Settings;
+using Microsoft.Extensions.Options;
 using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation.Calculators;
 using QuadeTra.LiveStats.DataContracts;
@@ -44,6 +52,19 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
             builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
             builder.RegisterType<GameRulesetAggregator>().AsAggregator();
             builder.RegisterType<EventV1BackwardsResolver>().AsImplementedInterfaces().SingleInstance();
+
+            // The game manager is also the game lifecycle tracker and manager; its lifecycle
+            // services, setup data and statistician session, as the desktop registers them.
+            builder.RegisterType<GameManager>().AsSelf().AsImplementedInterfaces().SingleInstance();
+            builder.Register(_ => Options.Create(new GameLifecycleManagerSettings { IsGameDeleteRestricted = Startup.EnvironmentType == EnvironmentType.Production, IsStatisticianIdentityPersisted = false })).SingleInstance();
+            builder.Register(_ => Options.Create(new GameDeleteSettings { IsRestricted = Startup.EnvironmentType == EnvironmentType.Production, IsRemoteDataStoreCheckRequired = true, IsRefereeSignOffRepositoryEnabled = false, IsReportStorePublishStatusRepositoryEnabled = false })).SingleInstance();
+            builder.Register(_ => Options.Create(new GameStatusSettings { IsGameTakeoverEnabled = false })).SingleInstance();
+            builder.RegisterType<GameLifecycleDeleteService>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<GameLifecycleStatusService>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<DisabledRemoteDataStoreTracker>().AsImplementedInterfaces().SingleInstance();
+            builder.Register(context => new SetupDataV1Provider(context.Resolve<LiveStats.LocalStorage.LocalGames.ILocalGameRepository>())).AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<PublishingFixtureIdHelper>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<UserAuthenticationSession>().AsImplementedInterfaces().SingleInstance();
 
             // The same foul tracker answers both foul tracking and player ejection, with a new
             // instance per resolve.
