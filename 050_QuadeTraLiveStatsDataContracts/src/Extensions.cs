@@ -38,6 +38,8 @@ namespace QuadeTra.LiveStats.DataContracts
                 LanguageDto.Arabic => "ar",
                 LanguageDto.Welsh => "cy-GB",
                 LanguageDto.EnglishAfl => "en-AU",
+                LanguageDto.Slovak => "sk-SK",
+                LanguageDto.Persian => "fa-IR",
                 _ => throw new NotSupportedException($"Language {language} is not supported.")
             };
         }

@@ -48,6 +48,10 @@ namespace QuadeTra.LiveStats.DataContracts
         [EnumMember]
         Welsh,
         [EnumMember]
-        EnglishAfl
+        EnglishAfl,
+        [EnumMember]
+        Slovak,
+        [EnumMember]
+        Persian
     }
 }

@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         {
             get
             {
-                return ApplicationType.Altavel;
+                return ApplicationType.LiveStats;
             }
         }
 
@@ -109,14 +109,14 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         /// </summary>
         public LanguageConfiguration[] SupportedLanguages { get; } =
             {
-                LanguageConfiguration.FindByType(LanguageDto.English),
-                LanguageConfiguration.FindByType(LanguageDto.French),
-                LanguageConfiguration.FindByType(LanguageDto.Russian),
-                LanguageConfiguration.FindByType(LanguageDto.Polish),
-                LanguageConfiguration.FindByType(LanguageDto.Slovak),
-                LanguageConfiguration.FindByType(LanguageDto.Spanish_Spain),
-                LanguageConfiguration.FindByType(LanguageDto.Lithuanian),
-                LanguageConfiguration.FindByType(LanguageDto.Persian)
+                new LanguageConfiguration(LanguageDto.English, true, true),
+                new LanguageConfiguration(LanguageDto.French, true, true),
+                new LanguageConfiguration(LanguageDto.Russian, true, true),
+                new LanguageConfiguration(LanguageDto.Polish, true, true),
+                new LanguageConfiguration(LanguageDto.Slovak, true, true),
+                new LanguageConfiguration(LanguageDto.Spanish, true, true),
+                new LanguageConfiguration(LanguageDto.Lithuanian, true, true),
+                new LanguageConfiguration(LanguageDto.Persian, true, true)
             };
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         {
             get
             {
-                return this.SupportedLanguages.Select(x => x.Language).ToArray();
+                return this.SupportedLanguages.Select(x => x.LanguageId).ToArray();
             }
         }
 
@@ -169,7 +169,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         {
             get
             {
-                return this.SupportedLanguages.Where(x => x.HasCdfSqlResource).Select(x => x.Language).ToArray();
+                return this.SupportedLanguages.Where(x => x.IsSupportedInReporting).Select(x => x.LanguageId).ToArray();
             }
         }
 
@@ -181,7 +181,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
         {
             get
             {
-                return this.SupportedLanguages.DictionaryMap(x => x.Language, x => x.LanguageCode);
+                return this.SupportedLanguages.ToDictionary(x => x.LanguageId, x => x.LanguageId.ToDotNetCultureName());
             }
         }
 

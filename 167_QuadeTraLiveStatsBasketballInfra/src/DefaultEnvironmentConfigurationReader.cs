@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Basketball.Configuration.FeatureConfigurations;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
 {

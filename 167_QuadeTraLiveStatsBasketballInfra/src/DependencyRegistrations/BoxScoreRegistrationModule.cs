@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistr
         {
             builder
                 .RegisterType<BoxScoreService>()
-                .WithParameter(new TypedParameter(typeof(PlusMinusCalculationType), PlusMinusCalculationType.PlayersOnCourtStartedCurrentPeriod))
+                .WithParameter(new TypedParameter(typeof(PlusMinusCalculationType), PlusMinusCalculationType.Fiba))
                 .AsAggregator();
 
             builder

@@ -5,8 +5,14 @@ using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
-using QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.Configurations;
+using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
+using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
+using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
+using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Basketball.ScoreCalculation.Calculators;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
+using QuadeTra.LiveStats.Utils.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistrations
 {
@@ -20,35 +26,93 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistr
         protected override void RegisterApplicationSpecificDependencies(ContainerBuilder builder)
         {
             builder
-                .RegisterType<AltavelFoulTracker>()
+                .RegisterType<FoulTracker>()
                 .As<IFoulTracker>()
                 .As<IPlayerEjectionCalculator>();
 
-            builder.RegisterType<AltavelFreeThrowSuggestionCalculator>().As<IFreeThrowSuggestionCalculator>();
+            builder.RegisterType<FibaFreeThrowSuggestionCalculator>().As<IFreeThrowSuggestionCalculator>();
             
-            builder.RegisterType<AltavelDefaultReportingConfiguration>().As<IDefaultReportingConfiguration>();
-            
-            builder.RegisterType<AltavelLegacyScoringStatsCalculator>().As<ScoringStatisticsCalculatorBase>();
+            builder.RegisterType<FibaLegacyScoringStatsCalculator>().As<ScoringStatisticsCalculatorBase>();
 
-            builder.RegisterType<AltavelFixtureActionConfiguration>().AsImplementedInterfaces().SingleInstance();
+            // The league's rules (four ten-minute periods, five fouls, bonus after four) are the Fiba
+            // ruleset; the remote feature flags override compensation fouls and empty period insertion.
+            builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Fiba.LiveStatsRuleset(), Configuration.FeatureConfiguration?.EnableCompensationFouls, Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+                .AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
+            builder.RegisterType<GameRulesetAggregator>().AsAggregator();
 
-            if (Startup.OverrideWithMeltaniaRules)
-            {
-                builder.RegisterType<MeltaniaFixtureConfiguration>().As<Hubs.Match.Configuration.FixtureConfiguration>().As<Configuration.FixtureConfiguration>().SingleInstance();
-            }
-            else
-            {
-                builder.Register(c => AltavelFixtureConfiguration(c)).As<Hubs.Match.Configuration.FixtureConfiguration>().As<Configuration.FixtureConfiguration>().SingleInstance();
-            }
+            builder.Register(AltavelFixtureConfiguration).As<FixtureConfiguration>().SingleInstance();
 
-            builder.RegisterType<AltavelDefaultGameRulesService>().As<IDefaultGameRulesService>().SingleInstance();
-            builder.RegisterType<ApplicationErrorDataProvider>().As<IApplicationErrorDataProvider>();
             builder.RegisterType<ApplicationScreenShotProvider>().As<IApplicationScreenShotProvider>();
         }
 
-        private AltavelFixtureConfiguration AltavelFixtureConfiguration(IComponentContext context)
+        /// <summary>
+        /// Built from the default game ruleset when first resolved, as the application support hub
+        /// builds its global rules.
+        /// </summary>
+        private static FixtureConfiguration AltavelFixtureConfiguration(IComponentContext context)
         {
-            return new AltavelFixtureConfiguration(Configuration.FeatureConfiguration);
+            var gameRuleset = context.Resolve<IGameRulesetProvider>().GetDefaultGameRuleset();
+            return new FixtureConfiguration
+            {
+                IsTeamAdvantageEnabled = gameRuleset.Setup.Configuration.IsTeamAdvantageEnabled,
+                AreHomeAwayShirtNumbersUsed = gameRuleset.Setup.Configuration.AreHomeAwayShirtNumbersUsed,
+                UseExternalIdForLeagueMatchId = gameRuleset.Setup.Configuration.UseExternalIdForLeagueMatchId,
+                MaxRosterSize = gameRuleset.Setup.Configuration.MaxRosterSize,
+                IsCaptainMandatory = gameRuleset.Setup.Configuration.IsCaptainMandatory,
+                IsConferenceGameEnabled = gameRuleset.Setup.Configuration.IsConferenceGameEnabled,
+                IsPlayersYearEnabled = gameRuleset.Setup.Configuration.IsPlayersYearEnabled,
+                IsNeutralVenueEnabled = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled,
+                IsExhibitionTeamTypeEnabled = gameRuleset.Setup.Configuration.IsExhibitionTeamTypeEnabled,
+                IsGameNumberMandatory = gameRuleset.Setup.Configuration.IsGameNumberMandatory,
+                IsWheelchairBasketballAvailable = gameRuleset.Setup.Configuration.IsWheelchairBasketballAvailable,
+                IsGenderSelectionEnabled = gameRuleset.Setup.Configuration.IsGenderSelectionEnabled,
+                IsTeamRecordEnabled = gameRuleset.Setup.Configuration.IsTeamRecordEnabled,
+                AreTimeoutNotificationsEnabled = gameRuleset.Game.Configuration.AreTimeoutNotificationsEnabled,
+                HeightFormat = gameRuleset.Setup.Configuration.HeightFormat.ToHubHeightFormat(),
+                DisplayTimeoutsRegistered = gameRuleset.Game.Configuration.DisplayTimeoutsRegistered,
+                IsCommentsEnabled = gameRuleset.Game.Configuration.IsCommentsEnabled,
+                IsCourtSelectionEnabled = gameRuleset.Game.Configuration.IsCourtSelectionEnabled,
+                TimeBeforePeriodEndToEnableNoReboundInMilliseconds = (int)gameRuleset.Game.Configuration.TimeBeforePeriodEndToEnableNoReboundInSeconds.Seconds().TotalMilliseconds,
+                IsDeadBallAfterJumpBallTeamRebound = gameRuleset.Game.IsDeadBallAfterJumpBallTeamRebound,
+                IsEmptyPeriodInsertionEnabled = gameRuleset.Game.Configuration.IsEmptyPeriodInsertionEnabled,
+                IsScoreboardEnabled = gameRuleset.Scoreboard.Configuration.IsScoreboardEnabled,
+                DoesScoreboardViewExist = gameRuleset.Scoreboard.Configuration.DoesScoreboardViewExist,
+                IsDeadBallReboundAfterShotClockViolation = gameRuleset.Game.IsDeadBallReboundAfterShotClockViolation,
+                IsReselectStartersButtonAllowed = gameRuleset.Game.Configuration.IsReselectStartersButtonAllowed,
+                IsNoReboundEnabled = gameRuleset.Game.IsNoReboundEnabled,
+                IsWrongBasketAllowed = gameRuleset.Game.IsWrongBasketAllowed,
+                ShouldMarkTimeoutsDeficiency = gameRuleset.Game.Configuration.ShouldMarkTimeoutsDeficiency,
+                DefaultCourtType = gameRuleset.Game.Configuration.DefaultCourtType.ToEventCourtType(),
+                JumpBallStartsGame = gameRuleset.Game.JumpBallStartsGame,
+                JumpBallStartsOvertimePeriods = gameRuleset.Game.JumpBallStartsOvertimePeriods,
+                AvailableCourtTypes = gameRuleset.Game.ToEventAvailableCourtTypes(),
+                JumpBallSituationReasons = gameRuleset.Game.ToHubJumpBallSituationReasons(),
+                JumpBallSituationReasonsTurnoverWithSteal = gameRuleset.Game.ToHubJumpBallSituationReasonsTurnoverWithSteal(),
+                UseCompensationFouls = gameRuleset.Foul.Configuration.UseCompensationFouls,
+                ShowFoulDescriptions = gameRuleset.Foul.Configuration.ShowFoulDescriptions,
+                IsLegacyFoulTypesAvailable = gameRuleset.Foul.Configuration.IsLegacyFoulTypesAvailable,
+                IsTechnicalFoulButtonVisible = gameRuleset.Foul.Configuration.IsTechnicalFoulButtonVisible,
+                ShouldDisplayFoulsLimitWarning = gameRuleset.Foul.Configuration.ShouldDisplayFoulsLimitWarning,
+                ShouldMarkLastFoulBeforeBonus = gameRuleset.Foul.Configuration.ShouldMarkLastFoulBeforeBonus,
+                IsAssistEnabledForFreeThrow = gameRuleset.FreeThrow.Configuration.IsAssistEnabledForFreeThrow,
+                ShouldResumeClockAfterFreeThrow = gameRuleset.FreeThrow.Configuration.ShouldResumeClockAfterFreeThrow,
+                InkConfiguration = new InkConfiguration
+                {
+                    RedInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.RedInk.ToHex(),
+                    BlueInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlueInk.ToHex(),
+                    BlackInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlackInk.ToHex(),
+                    FirstPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FirstPeriodInk.ToHex(),
+                    SecondPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.SecondPeriodInk.ToHex(),
+                    ThirdPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.ThirdPeriodInk.ToHex(),
+                    FourthPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FourthPeriodInk.ToHex(),
+                    OvertimePeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.OvertimePeriodsInk.ToHex()
+                },
+                IsFightingFoulEnabled = gameRuleset.FightingFoul.FightingFoulEnabled,
+                IsReportFooterEnabled = gameRuleset.Setup.Configuration.IsReportFooterEnabled,
+                IsReportInternationalNamesEnabled = gameRuleset.Setup.Configuration.IsReportInternationalNamesEnabled,
+                IsPregamePlayerAsCoachSelectionEnabled = gameRuleset.Setup.Configuration.IsPregamePlayerAsCoachSelectionEnabled
+            };
         }
     }
 }
