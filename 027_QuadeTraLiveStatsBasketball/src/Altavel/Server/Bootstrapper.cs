@@ -8,6 +8,7 @@ using QuadeTra.LiveStats.Basketball.Server;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.DesktopBase.AspNet;
 using LiveStatsEnvironment = QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.LiveStatsEnvironment;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Server
 {
@@ -50,7 +51,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Server
         {
             get
             {
-                return DefaultLicenseType.Free;
+                return DefaultLicenseType.Altavel;
             }
         }
     }

@@ -5,6 +5,7 @@ using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.DesktopBase.AspNet;
 using QuadeTra.LiveStats.DesktopBase.AspNet.Server;
 using LiveStatsEnvironment = QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.LiveStatsEnvironment;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Server
 {

@@ -2,6 +2,7 @@ using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL;
 using QuadeTra.LiveStats.Configuration.Environments;
 using LiveStatsEnvironment = QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.LiveStatsEnvironment;
+using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Server
 {

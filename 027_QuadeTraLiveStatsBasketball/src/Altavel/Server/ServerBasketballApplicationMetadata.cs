@@ -36,7 +36,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Server
         /// </summary>
         public Guid UpgradeCode { get; } = new Guid("A16CA702-D144-4AA6-8D59-BCE7B2714EF5");
 
-        public ApplicationType ApplicationType => ApplicationType.ALTAVEL;
+        public ApplicationType ApplicationType => ApplicationType.LiveStats;
 
         /// <summary>
         /// Private so that the only instance is Instance below.
@@ -60,6 +60,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Server
         public bool IsDevelopment { get; }
 
         public bool IsServer { get; }
+
+        public bool IsSupport { get; }
+
+        public string LicenseSource { get; }
+
+        public string LicensingProductId { get; }
 
         public LanguageDto[] SupportedUserInterfaceLanguages => BasketballApplicationMetadata.Instance.SupportedUserInterfaceLanguages;
 
