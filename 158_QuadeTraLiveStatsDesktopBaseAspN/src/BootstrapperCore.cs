@@ -187,7 +187,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
 
         private void StartAggregation()
         {
-            Container.Resolve<IEnumerable<IEventStreamSubscriber>>().ForEach(stream => stream.Start());
+            Container.Resolve<IEnumerable<Aggregation.V2.IEventStreamSubscriber>>().ForEach(stream => stream.Start());
         }
 
         private void ConfigureSignalR(IAppBuilder appBuilder)

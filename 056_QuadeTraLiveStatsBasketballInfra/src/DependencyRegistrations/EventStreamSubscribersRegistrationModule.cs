@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Autofac;
-using QuadeTra.LiveStats.Aggregation;
+using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Messaging.ServiceBus;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations

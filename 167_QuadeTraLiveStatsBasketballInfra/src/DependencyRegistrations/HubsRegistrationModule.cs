@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
+using QuadeTra.LiveStats.Basketball.DataContracts.Resolvers;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
 using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
@@ -40,6 +41,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistr
                 .AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
             builder.RegisterType<GameRulesetAggregator>().AsAggregator();
+            builder.RegisterType<EventV1BackwardsResolver>().AsImplementedInterfaces().SingleInstance();
 
             builder.Register(AltavelFixtureConfiguration).As<FixtureConfiguration>().SingleInstance();
 

@@ -3,6 +3,10 @@ using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.Eula;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Basketball.LocalStorage.ApplicationSettings;
+using QuadeTra.LiveStats.Basketball.LocalStorage;
+using QuadeTra.LiveStats.Basketball.LocalStorage.Sqlite;
+using QuadeTra.LiveStats.LocalStorage.SQLite;
+using Microsoft.Extensions.Options;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.Server.DependencyRegistrations
 {
@@ -11,6 +15,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Server.DependencyRegistrations
         public LocalStorageRegistrationModule(EnvironmentConfiguration configuration)
             : base(configuration)
         {
+        }
+
+        /// <summary>
+        /// The local data store answers both the basketball repositories (games, licences,
+        /// application settings) and the shared ones the game data manager reads.
+        /// </summary>
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+            builder.Register(_ => new Repository(Configuration.LocalDataDatabaseName)).AsImplementedInterfaces().SingleInstance();
+            builder.Register(_ => new SQLiteRepository(Options.Create(new SQLiteConfig(Configuration.LocalDataDatabaseName, Configuration.LocalStoragePassword))))
+                .AsSelf().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterAssemblyTypes(typeof(SQLiteRepository).Assembly)
+                .Where(type => type.Name.StartsWith("SQLite") && type.Name.EndsWith("Repository") && type != typeof(SQLiteRepository))
+                .AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<TestGameDataManager>().AsImplementedInterfaces().SingleInstance();
         }
 
         /// <summary>
