@@ -1,6 +1,7 @@
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
+using Autofac;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistrations
@@ -10,6 +11,13 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistr
         public InfrastructureRegistrationModule(EnvironmentConfiguration configuration)
             : base(configuration, "FLS")
         {
+        }
+
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+            // The services written for Microsoft.Extensions.Logging log through the program's logger.
+            builder.RegisterGeneric(typeof(MicrosoftLoggerWrapper<>)).As(typeof(Microsoft.Extensions.Logging.ILogger<>)).SingleInstance();
         }
 
         protected override void ApplyEventSerializerOptions(JsonSerializerSettings settings)

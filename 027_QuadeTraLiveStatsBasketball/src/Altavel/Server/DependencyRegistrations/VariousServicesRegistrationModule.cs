@@ -16,8 +16,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Server.DependencyRegistrations
             builder.RegisterType<WindowsSystemInformationProvider>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<PreMatchTestsRunner>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ClipboardTextProvider>().AsImplementedInterfaces().SingleInstance();
-            // Components written against Microsoft.Extensions.Logging log through the program's logger.
-            builder.RegisterGeneric(typeof(Infrastructure.DependencyRegistrations.MicrosoftLoggerWrapper<>)).As(typeof(Microsoft.Extensions.Logging.ILogger<>)).SingleInstance();
         }
     }
 }
