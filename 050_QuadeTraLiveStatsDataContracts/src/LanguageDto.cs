@@ -50,6 +50,10 @@ namespace QuadeTra.LiveStats.DataContracts
         [EnumMember]
         EnglishAfl,
         [EnumMember]
-        Turkish
+        Turkish,
+        [EnumMember]
+        Slovak,
+        [EnumMember]
+        Persian
     }
 }
