@@ -101,7 +101,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp
             // With no arguments the options keep their defaults.
             if (args != null && args.Args.Any())
             {
-                Parser.Default.ParseArguments(args.Args, options);
+                Parser.Default.ParseArguments(() => options, args.Args);
             }
 
             // Checked before any handler is hooked or bootstrapper built, so a rejected copy shuts

@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
+using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Environments;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;

@@ -36,8 +36,12 @@ using QuadeTra.LiveStats.Utils.Windows.PowerManagement;
 using ICommandExecutor = QuadeTra.LiveStats.GameServer.Commanding.ICommandExecutor;
 using IGameControllerFactory = QuadeTra.LiveStats.GameServer.IGameControllerFactory;
 using IServiceBus = QuadeTra.LiveStats.Messaging.ServiceBus.IServiceBus;
+using Event = QuadeTra.LiveStats.Domain.Events.Event;
+using GameHost = QuadeTra.LiveStats.GameServer.GameHost;
+using SubscriptionConfigurator = QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.SubscriptionConfigurator;
+using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Basketball.Hubs.Diagnostics.DiagnosticsCommandSenderDecorator;
 using QuadeTra.LiveStats.Basketball.Hubs.Diagnostics;
-using QuadeTra.LiveStats.Infrastructure.Commanding.Core;
+
 
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
@@ -265,8 +269,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
         {
             return new SQLiteEventStore(
                 this.configuration.EventStoreDatabaseName,
-                                        context.Resolve<ITwoWayTranslator<Event, EventDto>>(),
-                                        context.Resolve<IEventSerializer>());
+                                        this.configuration.LocalStoragePassword);
         }
         
         private IEventStore CreateInMemoryEventStore(IComponentContext context)
@@ -289,9 +292,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
                 context.Resolve<IServiceBus>(),
                 context.Resolve<ISubscriptionConfigurator>(),
                 context.Resolve<IGameControllerFactory>(),
-                context.Resolve<ITranslator<Event, EventDto>>(),
-                context.Resolve<ITranslator<EventDto, Event>>(),
                 context.ResolveNamed<IEventStore>(CachedEventStoreComponentName),
+                TimeProvider.System,
                 10.Seconds(),
                 10.Seconds(),
                 2.Seconds(),
@@ -300,7 +302,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
 
         private static IEventPublisher CreateEventPublisher(IComponentContext context)
         {
-            return new ServiceBusEventPublisher(context.Resolve<IServiceBusPublisher>(), context.Resolve<ITranslator<Event, EventDto>>());
+            return new ServiceBusEventPublisher(context.Resolve<IServiceBusPublisher>());
         }
 
         private IPowerSupplyStatusProvider CreatePowerSupplyStatusProvider(IComponentContext context)
@@ -355,7 +357,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
                 // repository and event store as the controller.
                 var processManagerExecutor = new ProcessManagerCommandExecutorDecorator(commandExecutor, repository, processManagers, eventStore);
 
-                return new GameController(fixtureId, processManagerExecutor, repository, eventStore, eventPublisher);
+                return new GameController(fixtureId, processManagerExecutor, eventStore, eventPublisher);
             }
         }
     }

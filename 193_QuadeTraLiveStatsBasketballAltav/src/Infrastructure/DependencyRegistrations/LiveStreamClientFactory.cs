@@ -1,3 +1,4 @@
+using System;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
 using QuadeTra.LiveStats.Utils.Extensions;
 
@@ -10,7 +11,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
     {
         public ILiveStreamClient CreateClient(ILiveStreamConnection connection, string fixtureId)
         {
-            return new LiveStreamClient(connection, 10.Seconds(), fixtureId, "basketball");
+            return new LiveStreamClient(connection, 10.Seconds(), fixtureId, "basketball", (InformativeConnectionArguments)null, TimeProvider.System);
         }
     }
 }

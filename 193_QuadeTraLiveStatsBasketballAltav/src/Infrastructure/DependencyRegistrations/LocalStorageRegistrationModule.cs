@@ -14,6 +14,8 @@ using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.GameServer.Commanding;
 using QuadeTra.LiveStats.Infrastructure.Commanding;
 using IEventStore = QuadeTra.LiveStats.Domain.IEventStore;
+using QuadeTra.LiveStats.LocalStorage.LocalGames;
+using QuadeTra.LiveStats.LocalStorage.ReportsSettings;
 using IServiceBus = QuadeTra.LiveStats.Messaging.ServiceBus.IServiceBus;
 
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations
@@ -30,17 +32,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
         {
             this.configuration = configuration;
         }
+        protected override void Load(ContainerBuilder builder)
+        {
+            builder.Register(CreateGameDataManager).As<IGameDataManager>().SingleInstance();
+        }
+
         /// <summary>
-        /// Local game data lives in its own database, LocalDataDatabaseName, apart from the event
-        /// store database. Both store lookups return the shared singleton instances.
+        /// Both store lookups return the shared singleton instances.
         /// </summary>
         private IGameDataManager CreateGameDataManager(IComponentContext context)
         {
             return new GameDataManager(
-                new Repository(this.configuration.LocalDataDatabaseName),
+                context.Resolve<ILocalGameRepository>(),
+                context.Resolve<IReportsSettingsRepository>(),
                 context.ResolveNamed<IEventStore>(InfrastructureRegistrationModule.CachedEventStoreComponentName),
                 context.ResolveNamed<IEventStore>(InfrastructureRegistrationModule.InMemoryEventStoreComponentName),
-                context.Resolve<ITwoWayTranslator<Event, EventDto>>());
+                context.Resolve<ITestGameDataManager>());
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Autofac;
 
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting;
@@ -9,7 +10,8 @@ using QuadeTra.LiveStats.Core.Extensions;
 using QuadeTra.LiveStats.Messaging.ServiceBus;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
-using QuadeTra.LiveStats.Basketball.ReportingService.GameDetailsAggregation;
+using QuadeTra.LiveStats.Basketball.SharedAggregators;
+using QuadeTra.LiveStats.Reporting;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations;
 
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations
@@ -18,7 +20,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
     {
         protected override void Load(ContainerBuilder builder)
         {
-            builder.RegisterType<GameDetailsReadModelAggregator>()
+            builder.RegisterType<GameAggregator>()
                 .AsAggregator();
 
             builder.RegisterType<ReportFileWriter>().AsImplementedInterfaces().SingleInstance();
@@ -27,6 +29,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
             builder.RegisterType<ReportsManager>().AsSelf().InstancePerLifetimeScope();
             builder.RegisterType<ReportingService.PrintManager>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<PdfGeneratorToolProvider>().AsImplementedInterfaces().SingleInstance();
+            builder.Register(c => new ReportingDefaultImageProvider(typeof(ReportingServiceRegistrationModule).Assembly)).AsImplementedInterfaces().SingleInstance();
             base.Load(builder);
         }
 
@@ -52,6 +55,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
 
                 return reportFilePath;
             }
+
+            public Task<string> WriteToFileAsync(byte[] pdfBytes, string reportName) => Task.FromResult(WriteToFile(pdfBytes, reportName));
 
             /// <summary>
             /// Example: with "Box Score.pdf" and "Box Score (1).pdf" already present, this returns

@@ -10,13 +10,17 @@ using QuadeTra.LiveStats.Basketball.Hubs.DataWarehouse;
 using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
 using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.Hubs.SignalR;
+using QuadeTra.LiveStats.Basketball.Aggregators.Common.FoulTracking;
+using QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Configurations;
 using QuadeTra.LiveStats.Basketball.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.CourtConfiguration;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.Diagnostics;
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting;
 using QuadeTra.LiveStats.Basketball.Hubs.TvFeed;
-using QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Configurations;
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
+using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
 using QuadeTra.LiveStats.Basketball.ScoreAggregator;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Infrastructure;
@@ -51,7 +55,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
         {
             builder.RegisterType<ExistingGamesReadModelAggregator>().AsAggregator();
             builder.RegisterType<GameSetupReadModelAggregator>().AsAggregator();
-            builder.RegisterType<AltavanFoulTracker>().As<IFoulTracker>();
+            builder.RegisterType<FoulTracker>().As<IFoulTracker>();
             builder.RegisterType<MatchReadModelAggregator>().AsAggregator();
             builder.RegisterType<DiagnosticsAggregator>().AsAggregator();
             builder.RegisterType<ReportImagesConfiguration>().As<ReportImages>();
@@ -76,18 +80,18 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
             builder.RegisterType<PreMatchTestsRunner>()
                    .AsImplementedInterfaces()
                     .SingleInstance();
-            builder.RegisterType<TurnoverConfigurations>().As<FixtureTurnoverConfiguration>();
-            builder.RegisterType<FoulConfigurations>().As<FixtureFoulConfiguration>();
-            builder.RegisterType<AltavanFixtureConfiguration>()
-                .As<FixtureConfiguration>()
+            // The fixture, foul, field-goal and turnover rules come from the Altavan ruleset.
+            builder.Register(c => new DefaultGameRulesetProvider(
+                    new Rulesets.Defaults.Altavan.LiveStatsRuleset(),
+                    configuration.FeatureConfiguration?.EnableCompensationFouls,
+                    configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+                .AsImplementedInterfaces()
                 .SingleInstance();
-            builder.RegisterType<FieldGoalConfigurations>()
-                .As<FixtureFieldGoalConfiguration>()
-                .SingleInstance();
+            builder.RegisterType<GameRulesetAggregator>().AsAggregator();
 
             // Register hub broadcasters.
             builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
-                .AssignableTo<HubBroadcaster>()
+                .AsClosedTypesOf(typeof(HubBroadcaster<,>))
                 .AsSelf()
                 .AsImplementedInterfaces()
                 .InstancePerLifetimeScope();
@@ -97,52 +101,29 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
 
             // These explicit registrations come after RegisterHubs, so under Autofac's last-wins
             // rule they override the defaults for these hubs. ExternallyOwned keeps the container
-            // from disposing them. The live stream controller is resolved in DataWarehouseHub's
-            // scope, and any bool constructor parameter receives startup.IsSupportMode.
+            // from disposing them. Any bool constructor parameter receives startup.IsSupportMode.
             builder.RegisterType<ApplicationSupportHub>().AsSelf().AsImplementedInterfaces().ExternallyOwned()
-                .WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>(typeof(DataWarehouseHub)))
                 .WithParameter(new TypedParameter(typeof(bool), startup.IsSupportMode));
-            // Shares the same DataWarehouseHub-scoped live stream controller as
-            // ApplicationSupportHub.
-            builder.RegisterType<ExistingGamesHub>().AsSelf().AsImplementedInterfaces().ExternallyOwned()
-                .WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>(typeof(DataWarehouseHub)));
+            builder.RegisterType<ExistingGamesHub>().AsSelf().AsImplementedInterfaces().ExternallyOwned();
 
             // Always have one instance of game manager.
             builder.RegisterType<GameManager>().AsSelf().SingleInstance();
 
             builder.RegisterType<LiveStatsWebcastUrlFormatter>().AsSelf();
 
-            // The court configuration is built by ConstructAltavan on every resolve rather than
-            // taken from the container.
             builder.RegisterType<MatchHub>()
                 .AsSelf()
                 .AsImplementedInterfaces()
-                .ExternallyOwned()
-                .WithParameter((info, context) => info.ParameterType == typeof(CourtConfigurationViewModel),
-                               (info, context) => CourtConfigurationViewModel.ConstructAltavan());
+                .ExternallyOwned();
 
             base.Load(builder);
         }
 
 
-        /// <summary>
-        /// MatchHub, ExistingGamesHub and GameSetupHub share the "UiStream" group, while the TV
-        /// feed, data warehouse and reporting hubs each get their own group.
-        /// </summary>
         private static ScopedActivator CreateScopedActivator(IComponentContext context)
         {
-            var hubsGroupMappings = new Dictionary<Type, string>
-            {
-                { typeof(TvFeedHub), "TvFeedStream" },
-                { typeof(DataWarehouseHub), "DwhStream" },
-                { typeof(ReportingHub), "ReportingStream" },
-                { typeof(MatchHub), "UiStream" },
-                { typeof(ExistingGamesHub), "UiStream" },
-                { typeof(GameSetupHub), "UiStream" }
-            };
-
             // The activator is a singleton, so the ILifetimeScope resolved here is the root scope.
-            return new ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream", hubsGroupMappings);
+            return new ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream");
         }
     }
 }
