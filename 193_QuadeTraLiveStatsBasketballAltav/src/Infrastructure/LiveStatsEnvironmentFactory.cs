@@ -1,4 +1,6 @@
 using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfigurationReaders.LiveStats;
+using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.Configuration.Persistence;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
@@ -22,12 +24,26 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
 
             protected override IConfigurationReader GetDefaultsReader()
             {
-                return new DefaultEnvironmentConfigurationReader(this);
+                return new AltavanDefaultsReader(this, ApplicationMetadata);
             }
 
             public override string GetLeague()
             {
                 return League.Altavan.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The Altavan defaults, with the Altavan feature configuration as the default one; a remote
+        /// feature configuration, when enabled, replaces it once loaded.
+        /// </summary>
+        private sealed class AltavanDefaultsReader : AltavanDefaultEnvironmentConfigReader
+        {
+            public AltavanDefaultsReader(LiveStatsEnvironmentBase environment, IApplicationMetadata applicationMetadata)
+                : base(environment, applicationMetadata)
+            {
+                DefaultValues[nameof(EnvironmentConfiguration.FeatureConfiguration)] =
+                    GetDefaultFeatureConfiguration(League.Altavan, applicationMetadata.ApplicationType);
             }
         }
     }

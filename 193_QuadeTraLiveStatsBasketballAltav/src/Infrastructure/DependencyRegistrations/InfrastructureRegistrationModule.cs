@@ -115,8 +115,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
 
             builder.RegisterType<EventDtoTranslator>()
                 .As<ITwoWayTranslator<Event, EventDto>>()
-                .As<ITranslator<Event, EventDto>>()
-                .As<ITranslator<EventDto, Event>>()
                 .SingleInstance();
 
             // One bus instance serves all three interfaces, so publishers and listeners share the

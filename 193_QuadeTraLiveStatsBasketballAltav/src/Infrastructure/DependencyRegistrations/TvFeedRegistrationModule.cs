@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using Autofac.Core;
@@ -44,13 +45,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
                 .AsImplementedInterfaces()
                 .InstancePerDependency();
 
-            // The builder is the first TvFeedClientBuilder in the WPF application's merged
-            // resource dictionaries. First() throws if none exists, and Application.Current must
-            // be set at resolve time. As a singleton, the lookup runs once.
+            // Each accepted connection becomes a client with the serializer and a fresh set of the
+            // behaviours registered above.
             builder.RegisterType<AsyncTcpTvFeedListener>().AsImplementedInterfaces()
                 .WithParameter((x, context) => x.ParameterType == typeof(TvFeedClientBuilder),
-                               (info, context) => WindowsApplication.Current.Resources.MergedDictionaries
-                                                                    .OfType<TvFeedClientBuilder>().First())
+                               (info, context) =>
+                               {
+                                   var scope = context.Resolve<IComponentContext>();
+                                   return AsyncTvFeedClient.ThreadedTvFeedClientBuilder(scope.Resolve<IMessageSerializer>, scope.Resolve<IEnumerable<ITvFeedClientBehaviour>>);
+                               })
                 .SingleInstance();
 
             // One client manager is shared by the listener and every other consumer.
