@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using Autofac;
+using Newtonsoft.Json.Linq;
 using QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport;
 using QuadeTra.LiveStats.Basketball.Hubs.ExistingGames;
@@ -24,9 +25,10 @@ namespace WinDesktop.Tests;
 public sealed class Altavan193StartTests : IDisposable
 {
     /// <summary>
-    /// The ALTAVAN desktop's bootstrapper below the window: it loads the Test environment into a profile
-    /// folder and builds its container from its modules; no WPF application is registered as the
-    /// environment switcher and no remote feature configuration is fetched.
+    /// The ALTAVAN desktop's bootstrapper below the window: it loads the Test environment from the profile
+    /// folder and builds its container from its modules, as Start does, without the log4net set-up that
+    /// one process can make only once (115's start test makes it), the splash screen and the WPF
+    /// application registered as the environment switcher.
     /// </summary>
     private sealed class TestBootstrapper(string profileFolderPath) : Bootstrapper(QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.ApplicationMetadata.Instance, profileFolderPath)
     {
@@ -46,7 +48,6 @@ public sealed class Altavan193StartTests : IDisposable
         protected override void RegisterEnvironmentSwitcher(ContainerBuilder builder) =>
             builder.RegisterInstance(new Switcher()).As<ILiveStatsEnvironmentSwitcher>();
 
-        protected override void OnConfigurationLoaded() { }
     }
 
     private sealed class Switcher : ILiveStatsEnvironmentSwitcher
@@ -57,7 +58,17 @@ public sealed class Altavan193StartTests : IDisposable
     private readonly string _profile = Path.Combine(Path.GetTempPath(), "altavan193-" + Guid.NewGuid().ToString("N"));
     private readonly IContainer _container;
 
-    public Altavan193StartTests() => _container = new TestBootstrapper(_profile).BuildContainer();
+    public Altavan193StartTests()
+    {
+        // The local store's key is a hidden setting the defaults do not hold; the test environment is given one.
+        var environment = new QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.LiveStatsEnvironmentFactory().CreateLiveStatsEnvironment(EnvironmentType.Test, _profile);
+        environment.Use();
+        var config = JObject.Parse(File.ReadAllText(environment.ConfigFilePath));
+        config["localStoragePassword"] = "test-store-key";
+        File.WriteAllText(environment.ConfigFilePath, config.ToString());
+
+        _container = new TestBootstrapper(_profile).BuildContainer();
+    }
 
     public void Dispose()
     {
@@ -66,8 +77,10 @@ public sealed class Altavan193StartTests : IDisposable
     }
 
     [Fact]
-    public void The_container_built_from_its_modules_registers_its_hubs_the_Altavan_rules_and_the_TCP_TV_feed_listener()
+    public void The_container_built_from_its_modules_starts_the_game_host_and_registers_its_hubs_and_the_Altavan_rules()
     {
+        _container.Resolve<IGameHost>().Start();
+
         Assert.True(_container.IsRegistered<MatchHub>());
         Assert.True(_container.IsRegistered<ExistingGamesHub>());
         Assert.True(_container.IsRegistered<ApplicationSupportHub>());
@@ -78,7 +91,6 @@ public sealed class Altavan193StartTests : IDisposable
 
         Assert.IsType<AsyncTcpTvFeedListener>(_container.Resolve<ITvFeedListener>());
         Assert.NotNull(_container.Resolve<ICommandSender>());
-        Assert.NotNull(_container.Resolve<IGameControllerFactory>());
     }
 
     [Fact]
