@@ -42,7 +42,6 @@ using SubscriptionConfigurator = QuadeTra.LiveStats.Basketball.WinDesktop.Infras
 using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Basketball.Hubs.Diagnostics.DiagnosticsCommandSenderDecorator;
 using QuadeTra.LiveStats.Basketball.Hubs.Diagnostics;
 
-
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
     /// <summary>
