@@ -23,14 +23,15 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions
 
         /// <summary>
         /// Maps a rules-engine foul subtype to the stats feed's subtype. A value without an arm
-        /// throws ArgumentOutOfRangeException: None, which is no foul, and the subtypes the feed has
-        /// no counterpart for. Adding a member to FoulSubtype therefore needs a matching arm here
+        /// throws ArgumentOutOfRangeException: the subtypes the feed has no counterpart for. Adding a member to FoulSubtype therefore needs a matching arm here
         /// and the reverse arm in ToRuleSubtype.
         /// </summary>
         public static ActionSubtypeDto ToActionSubtype(this FoulSubtype value)
         {
             switch (value)
             {
+                case FoulSubtype.None:
+                    return ActionSubtypeDto.None;
                 case FoulSubtype.Offensive:
                     return ActionSubtypeDto.Offensive;
                 case FoulSubtype.Shooting:
@@ -151,6 +152,8 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions
         {
             switch (value)
             {
+                case ActionSubtypeDto.None:
+                    return FoulSubtype.None;
                 case ActionSubtypeDto.Offensive:
                     return FoulSubtype.Offensive;
                 case ActionSubtypeDto.Shooting:
