@@ -171,18 +171,21 @@ public sealed class ProgramHost : IAsyncLifetime
 
     private sealed class Recording(IReportPdfGenerator inner, List<string> bodies) : IReportPdfGenerator
     {
-        public byte[] GeneratePdfReport(string headerHtml, string footerHtml, string bodyHtml)
+        public byte[] GeneratePdfReport(string headerHtml, string footerHtml, string bodyHtml) =>
+            inner.GeneratePdfReport(headerHtml, footerHtml, Add(bodyHtml));
+
+        public byte[] GeneratePdfReport(string headerHtml, string footerHtml, string bodyHtml, PageOrientation pageOrientation,
+            PaperKind paperKind, PageMargins pageMargins = null) =>
+            inner.GeneratePdfReport(headerHtml, footerHtml, Add(bodyHtml), pageOrientation, paperKind, pageMargins);
+
+        private string Add(string bodyHtml)
         {
             lock (bodies)
             {
                 bodies.Add(bodyHtml);
             }
-            return inner.GeneratePdfReport(headerHtml, footerHtml, bodyHtml);
+            return bodyHtml;
         }
-
-        public byte[] GeneratePdfReport(string headerHtml, string footerHtml, string bodyHtml, PageOrientation pageOrientation,
-            PaperKind paperKind, PageMargins pageMargins = null) =>
-            inner.GeneratePdfReport(headerHtml, footerHtml, bodyHtml, pageOrientation, paperKind, pageMargins);
     }
 
     private static int FreePort()

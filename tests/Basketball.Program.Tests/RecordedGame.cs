@@ -29,8 +29,8 @@ public sealed class RecordedGame
     }
 
     /// <summary>
-    /// Sets up the teams and players as a statistician fills the setup screens (team colours that
-    /// differ, players active), starts the match and records a made field goal, a non-shooting foul
+    /// Sets up the game, teams, players and print settings as a statistician fills the setup screens
+    /// (team colours that differ, players active), starts the match and records a made field goal, a non-shooting foul
     /// on an away starter, a home substitution and a home time-out through MatchHub; the match is
     /// read back once the read model holds the time-out.
     /// </summary>
@@ -50,6 +50,7 @@ public sealed class RecordedGame
         {
             await setup.InvokeCoreAsync(save, [ProgramHost.Request(), Id, Setup]);
         }
+        await setup.InvokeCoreAsync("SavePrintSettings", [ProgramHost.Request(), Id, Setup["printSettings"]!]);
         await using var hub = await host.ConnectAsync("MatchHub");
         Task Call(string method, params object[] args) => hub.InvokeCoreAsync(method, [ProgramHost.Request(), Id, .. args]);
         await Task.Delay(1000);
