@@ -29,10 +29,10 @@ public sealed class RecordedGame
     }
 
     /// <summary>
-    /// Sets up the game, teams, players and print settings as a statistician fills the setup screens
-    /// (team colours that differ, players active), starts the match and records a made field goal, a non-shooting foul
-    /// on an away starter, a home substitution and a home time-out through MatchHub; the match is
-    /// read back once the read model holds the time-out.
+    /// Sets up the game, teams, players and print settings as a statistician fills the setup
+    /// screens (team colours that differ, players active), starts the match and records a made
+    /// field goal, a non-shooting foul on an away starter, a home substitution and a home time-out
+    /// through MatchHub; the match is read back once the read model holds the time-out.
     /// </summary>
     public async Task PlayAsync(ProgramHost host)
     {
