@@ -23,7 +23,8 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common.Extensions
 
         /// <summary>
         /// Maps a rules-engine foul subtype to the stats feed's subtype. A value without an arm
-        /// throws ArgumentOutOfRangeException: the subtypes the feed has no counterpart for. Adding a member to FoulSubtype therefore needs a matching arm here
+        /// throws ArgumentOutOfRangeException: the subtypes the feed has no counterpart for.
+        /// Adding a member to FoulSubtype therefore needs a matching arm here
         /// and the reverse arm in ToRuleSubtype.
         /// </summary>
         public static ActionSubtypeDto ToActionSubtype(this FoulSubtype value)
