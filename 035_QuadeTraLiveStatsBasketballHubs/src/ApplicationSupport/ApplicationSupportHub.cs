@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.Properties;
 using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
+using QuadeTra.LiveStats.Basketball.Rulesets;
 using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Application;
@@ -53,6 +54,74 @@ public sealed class ApplicationSupportHub : Hub
     }
 
     /// <summary>
+    /// The global rules the scoring screen takes, built from a game ruleset; the servers and
+    /// desktops register the default ruleset's as their fixture configuration.
+    /// </summary>
+    public static FixtureConfiguration CreateGlobalRules(IGameRuleset gameRuleset)
+    {
+        return new FixtureConfiguration
+        {
+            IsTeamAdvantageEnabled = gameRuleset.Setup.Configuration.IsTeamAdvantageEnabled,
+            AreHomeAwayShirtNumbersUsed = gameRuleset.Setup.Configuration.AreHomeAwayShirtNumbersUsed,
+            UseExternalIdForLeagueMatchId = gameRuleset.Setup.Configuration.UseExternalIdForLeagueMatchId,
+            MaxRosterSize = gameRuleset.Setup.Configuration.MaxRosterSize,
+            IsCaptainMandatory = gameRuleset.Setup.Configuration.IsCaptainMandatory,
+            IsConferenceGameEnabled = gameRuleset.Setup.Configuration.IsConferenceGameEnabled,
+            IsPlayersYearEnabled = gameRuleset.Setup.Configuration.IsPlayersYearEnabled,
+            IsNeutralVenueEnabled = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled,
+            IsExhibitionTeamTypeEnabled = gameRuleset.Setup.Configuration.IsExhibitionTeamTypeEnabled,
+            IsGameNumberMandatory = gameRuleset.Setup.Configuration.IsGameNumberMandatory,
+            IsWheelchairBasketballAvailable = gameRuleset.Setup.Configuration.IsWheelchairBasketballAvailable,
+            IsGenderSelectionEnabled = gameRuleset.Setup.Configuration.IsGenderSelectionEnabled,
+            IsTeamRecordEnabled = gameRuleset.Setup.Configuration.IsTeamRecordEnabled,
+            AreTimeoutNotificationsEnabled = gameRuleset.Game.Configuration.AreTimeoutNotificationsEnabled,
+            HeightFormat = gameRuleset.Setup.Configuration.HeightFormat.ToHubHeightFormat(),
+            DisplayTimeoutsRegistered = gameRuleset.Game.Configuration.DisplayTimeoutsRegistered,
+            IsCommentsEnabled = gameRuleset.Game.Configuration.IsCommentsEnabled,
+            IsCourtSelectionEnabled = gameRuleset.Game.Configuration.IsCourtSelectionEnabled,
+            TimeBeforePeriodEndToEnableNoReboundInMilliseconds = (int)gameRuleset.Game.Configuration.TimeBeforePeriodEndToEnableNoReboundInSeconds.Seconds().TotalMilliseconds,
+            IsDeadBallAfterJumpBallTeamRebound = gameRuleset.Game.IsDeadBallAfterJumpBallTeamRebound,
+            IsEmptyPeriodInsertionEnabled = gameRuleset.Game.Configuration.IsEmptyPeriodInsertionEnabled,
+            IsScoreboardEnabled = gameRuleset.Scoreboard.Configuration.IsScoreboardEnabled,
+            DoesScoreboardViewExist = gameRuleset.Scoreboard.Configuration.DoesScoreboardViewExist,
+            IsDeadBallReboundAfterShotClockViolation = gameRuleset.Game.IsDeadBallReboundAfterShotClockViolation,
+            IsReselectStartersButtonAllowed = gameRuleset.Game.Configuration.IsReselectStartersButtonAllowed,
+            IsNoReboundEnabled = gameRuleset.Game.IsNoReboundEnabled,
+            IsWrongBasketAllowed = gameRuleset.Game.IsWrongBasketAllowed,
+            ShouldMarkTimeoutsDeficiency = gameRuleset.Game.Configuration.ShouldMarkTimeoutsDeficiency,
+            DefaultCourtType = gameRuleset.Game.Configuration.DefaultCourtType.ToEventCourtType(),
+            JumpBallStartsGame = gameRuleset.Game.JumpBallStartsGame,
+            JumpBallStartsOvertimePeriods = gameRuleset.Game.JumpBallStartsOvertimePeriods,
+            AvailableCourtTypes = gameRuleset.Game.ToEventAvailableCourtTypes(),
+            JumpBallSituationReasons = gameRuleset.Game.ToHubJumpBallSituationReasons(),
+            JumpBallSituationReasonsTurnoverWithSteal = gameRuleset.Game.ToHubJumpBallSituationReasonsTurnoverWithSteal(),
+            UseCompensationFouls = gameRuleset.Foul.Configuration.UseCompensationFouls,
+            ShowFoulDescriptions = gameRuleset.Foul.Configuration.ShowFoulDescriptions,
+            IsLegacyFoulTypesAvailable = gameRuleset.Foul.Configuration.IsLegacyFoulTypesAvailable,
+            IsTechnicalFoulButtonVisible = gameRuleset.Foul.Configuration.IsTechnicalFoulButtonVisible,
+            ShouldDisplayFoulsLimitWarning = gameRuleset.Foul.Configuration.ShouldDisplayFoulsLimitWarning,
+            ShouldMarkLastFoulBeforeBonus = gameRuleset.Foul.Configuration.ShouldMarkLastFoulBeforeBonus,
+            IsAssistEnabledForFreeThrow = gameRuleset.FreeThrow.Configuration.IsAssistEnabledForFreeThrow,
+            ShouldResumeClockAfterFreeThrow = gameRuleset.FreeThrow.Configuration.ShouldResumeClockAfterFreeThrow,
+            InkConfiguration = new InkConfiguration
+            {
+                RedInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.RedInk.ToHex(),
+                BlueInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlueInk.ToHex(),
+                BlackInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlackInk.ToHex(),
+                FirstPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FirstPeriodInk.ToHex(),
+                SecondPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.SecondPeriodInk.ToHex(),
+                ThirdPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.ThirdPeriodInk.ToHex(),
+                FourthPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FourthPeriodInk.ToHex(),
+                OvertimePeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.OvertimePeriodsInk.ToHex()
+            },
+            IsFightingFoulEnabled = gameRuleset.FightingFoul.FightingFoulEnabled,
+            IsReportFooterEnabled = gameRuleset.Setup.Configuration.IsReportFooterEnabled,
+            IsReportInternationalNamesEnabled = gameRuleset.Setup.Configuration.IsReportInternationalNamesEnabled,
+            IsPregamePlayerAsCoachSelectionEnabled = gameRuleset.Setup.Configuration.IsPregamePlayerAsCoachSelectionEnabled
+        };
+    }
+
+    /// <summary>
     /// The requestMetadata parameter is accepted but not read here.
     /// </summary>
     public ApplicationInfoModel GetApplicationInfo(RequestMetadata requestMetadata)
@@ -85,66 +154,7 @@ public sealed class ApplicationSupportHub : Hub
                 VersionInfo = _applicationMetadata.GetVersionInformation(),
                 LanguageSettings = languageSettings,
                 EnvironmentType = _environment.Details.Type,
-                GlobalRules = new FixtureConfiguration
-                {
-                    IsTeamAdvantageEnabled = gameRuleset.Setup.Configuration.IsTeamAdvantageEnabled,
-                    AreHomeAwayShirtNumbersUsed = gameRuleset.Setup.Configuration.AreHomeAwayShirtNumbersUsed,
-                    UseExternalIdForLeagueMatchId = gameRuleset.Setup.Configuration.UseExternalIdForLeagueMatchId,
-                    MaxRosterSize = gameRuleset.Setup.Configuration.MaxRosterSize,
-                    IsCaptainMandatory = gameRuleset.Setup.Configuration.IsCaptainMandatory,
-                    IsConferenceGameEnabled = gameRuleset.Setup.Configuration.IsConferenceGameEnabled,
-                    IsPlayersYearEnabled = gameRuleset.Setup.Configuration.IsPlayersYearEnabled,
-                    IsNeutralVenueEnabled = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled,
-                    IsExhibitionTeamTypeEnabled = gameRuleset.Setup.Configuration.IsExhibitionTeamTypeEnabled,
-                    IsGameNumberMandatory = gameRuleset.Setup.Configuration.IsGameNumberMandatory,
-                    IsWheelchairBasketballAvailable = gameRuleset.Setup.Configuration.IsWheelchairBasketballAvailable,
-                    IsGenderSelectionEnabled = gameRuleset.Setup.Configuration.IsGenderSelectionEnabled,
-                    IsTeamRecordEnabled = gameRuleset.Setup.Configuration.IsTeamRecordEnabled,
-                    AreTimeoutNotificationsEnabled = gameRuleset.Game.Configuration.AreTimeoutNotificationsEnabled,
-                    HeightFormat = gameRuleset.Setup.Configuration.HeightFormat.ToHubHeightFormat(),
-                    DisplayTimeoutsRegistered = gameRuleset.Game.Configuration.DisplayTimeoutsRegistered,
-                    IsCommentsEnabled = gameRuleset.Game.Configuration.IsCommentsEnabled,
-                    IsCourtSelectionEnabled = gameRuleset.Game.Configuration.IsCourtSelectionEnabled,
-                    TimeBeforePeriodEndToEnableNoReboundInMilliseconds = (int)gameRuleset.Game.Configuration.TimeBeforePeriodEndToEnableNoReboundInSeconds.Seconds().TotalMilliseconds,
-                    IsDeadBallAfterJumpBallTeamRebound = gameRuleset.Game.IsDeadBallAfterJumpBallTeamRebound,
-                    IsEmptyPeriodInsertionEnabled = gameRuleset.Game.Configuration.IsEmptyPeriodInsertionEnabled,
-                    IsScoreboardEnabled = gameRuleset.Scoreboard.Configuration.IsScoreboardEnabled,
-                    DoesScoreboardViewExist = gameRuleset.Scoreboard.Configuration.DoesScoreboardViewExist,
-                    IsDeadBallReboundAfterShotClockViolation = gameRuleset.Game.IsDeadBallReboundAfterShotClockViolation,
-                    IsReselectStartersButtonAllowed = gameRuleset.Game.Configuration.IsReselectStartersButtonAllowed,
-                    IsNoReboundEnabled = gameRuleset.Game.IsNoReboundEnabled,
-                    IsWrongBasketAllowed = gameRuleset.Game.IsWrongBasketAllowed,
-                    ShouldMarkTimeoutsDeficiency = gameRuleset.Game.Configuration.ShouldMarkTimeoutsDeficiency,
-                    DefaultCourtType = gameRuleset.Game.Configuration.DefaultCourtType.ToEventCourtType(),
-                    JumpBallStartsGame = gameRuleset.Game.JumpBallStartsGame,
-                    JumpBallStartsOvertimePeriods = gameRuleset.Game.JumpBallStartsOvertimePeriods,
-                    AvailableCourtTypes = gameRuleset.Game.ToEventAvailableCourtTypes(),
-                    JumpBallSituationReasons = gameRuleset.Game.ToHubJumpBallSituationReasons(),
-                    JumpBallSituationReasonsTurnoverWithSteal = gameRuleset.Game.ToHubJumpBallSituationReasonsTurnoverWithSteal(),
-                    UseCompensationFouls = gameRuleset.Foul.Configuration.UseCompensationFouls,
-                    ShowFoulDescriptions = gameRuleset.Foul.Configuration.ShowFoulDescriptions,
-                    IsLegacyFoulTypesAvailable = gameRuleset.Foul.Configuration.IsLegacyFoulTypesAvailable,
-                    IsTechnicalFoulButtonVisible = gameRuleset.Foul.Configuration.IsTechnicalFoulButtonVisible,
-                    ShouldDisplayFoulsLimitWarning = gameRuleset.Foul.Configuration.ShouldDisplayFoulsLimitWarning,
-                    ShouldMarkLastFoulBeforeBonus = gameRuleset.Foul.Configuration.ShouldMarkLastFoulBeforeBonus,
-                    IsAssistEnabledForFreeThrow = gameRuleset.FreeThrow.Configuration.IsAssistEnabledForFreeThrow,
-                    ShouldResumeClockAfterFreeThrow = gameRuleset.FreeThrow.Configuration.ShouldResumeClockAfterFreeThrow,
-                    InkConfiguration = new InkConfiguration
-                    {
-                        RedInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.RedInk.ToHex(),
-                        BlueInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlueInk.ToHex(),
-                        BlackInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlackInk.ToHex(),
-                        FirstPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FirstPeriodInk.ToHex(),
-                        SecondPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.SecondPeriodInk.ToHex(),
-                        ThirdPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.ThirdPeriodInk.ToHex(),
-                        FourthPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FourthPeriodInk.ToHex(),
-                        OvertimePeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.OvertimePeriodsInk.ToHex()
-                    },
-                    IsFightingFoulEnabled = gameRuleset.FightingFoul.FightingFoulEnabled,
-                    IsReportFooterEnabled = gameRuleset.Setup.Configuration.IsReportFooterEnabled,
-                    IsReportInternationalNamesEnabled = gameRuleset.Setup.Configuration.IsReportInternationalNamesEnabled,
-                    IsPregamePlayerAsCoachSelectionEnabled = gameRuleset.Setup.Configuration.IsPregamePlayerAsCoachSelectionEnabled
-                },
+                GlobalRules = CreateGlobalRules(gameRuleset),
                 ApplicationType = _environment.League.ToHubApplicationType(),
                 Configuration = new ApplicationConfiguration
                 {
