@@ -11,6 +11,7 @@ using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Environments;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
 using LiveStatsEnvironment = QuadeTra.LiveStats.Basketball.Configuration.LiveStatsEnvironment;
+using DataTransferRegistrationModule = QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistrations.DataTransferRegistrationModule;
 using Autofac;
 
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
