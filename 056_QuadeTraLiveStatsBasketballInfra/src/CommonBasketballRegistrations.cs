@@ -84,6 +84,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
             builder.RegisterModule(new RemoteDataStoreRegistrationModule(environment.Configuration));
             builder.RegisterModule(new ReportingServiceRegistrationModule());
             builder.RegisterModule(new DataWarehouseRegistrationModule(environment.Configuration));
+            builder.RegisterModule(new GameServicesRegistrationModule(environment));
         }
     }
 }

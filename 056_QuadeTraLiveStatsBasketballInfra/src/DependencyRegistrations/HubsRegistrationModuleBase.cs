@@ -98,7 +98,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                     new ResolvedParameter((info, context) => info.ParameterType == typeof(ILiveStreamController),
                         (info, context) => context.Resolve<ILiveStreamController>()));
 
-            builder.RegisterType<GameManager>().AsSelf().SingleInstance();
+            builder.RegisterType<GameManager>().AsSelf().AsImplementedInterfaces().SingleInstance();
 
             builder.RegisterType<LiveStatsWebcastUrlFormatter>().AsSelf();
             
@@ -128,9 +128,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             return new InstantMessagingClient(context.Resolve<Microsoft.Extensions.Logging.ILogger<InstantMessagingClient>>(), Configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
         }
 
-        private static ScopedActivator CreateScopedActivator(IComponentContext context)
+        private static QuadeTra.LiveStats.Infrastructure.V2.ScopedActivator CreateScopedActivator(IComponentContext context)
         {
-            return new ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream");
+            return new QuadeTra.LiveStats.Infrastructure.V2.ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream");
         }
 
         private CachedExistingGamesProvider CachedExistingGamesProvider(IComponentContext context)

@@ -28,8 +28,8 @@ using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Utils.Extensions;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
-using CommandTracker = QuadeTra.LiveStats.Infrastructure.Commanding.CommandTracker;
-using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Infrastructure.Commanding.DiagnosticsCommandSenderDecorator;
+using CommandTracker = QuadeTra.LiveStats.Infrastructure.Diagnostics.CommandTracker;
+using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Infrastructure.Diagnostics.DiagnosticsCommandSenderDecorator;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {

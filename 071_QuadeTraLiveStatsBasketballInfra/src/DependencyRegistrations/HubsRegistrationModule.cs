@@ -42,6 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
 
         protected override void RegisterApplicationSpecificDependencies(ContainerBuilder builder)
         {
+            builder.Register(_ => Microsoft.Extensions.Options.Options.Create(new LiveStats.Licensing.Models.LicenseConfig(overrideTvFeedToEnabled: true))).SingleInstance();
             builder.Register(AltavanFixtureConfiguration)
                 .As<Hubs.Match.Configuration.FixtureConfiguration>().SingleInstance();
 
@@ -52,19 +53,6 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
             builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
             builder.RegisterType<GameRulesetAggregator>().AsAggregator();
             builder.RegisterType<EventV1BackwardsResolver>().AsImplementedInterfaces().SingleInstance();
-
-            // The game manager is also the game lifecycle tracker and manager; its lifecycle
-            // services, setup data and statistician session, as the desktop registers them.
-            builder.RegisterType<GameManager>().AsSelf().AsImplementedInterfaces().SingleInstance();
-            builder.Register(_ => Options.Create(new GameLifecycleManagerSettings { IsGameDeleteRestricted = Startup.EnvironmentType == EnvironmentType.Production, IsStatisticianIdentityPersisted = false })).SingleInstance();
-            builder.Register(_ => Options.Create(new GameDeleteSettings { IsRestricted = Startup.EnvironmentType == EnvironmentType.Production, IsRemoteDataStoreCheckRequired = true, IsRefereeSignOffRepositoryEnabled = false, IsReportStorePublishStatusRepositoryEnabled = false })).SingleInstance();
-            builder.Register(_ => Options.Create(new GameStatusSettings { IsGameTakeoverEnabled = false })).SingleInstance();
-            builder.RegisterType<GameLifecycleDeleteService>().AsImplementedInterfaces().SingleInstance();
-            builder.RegisterType<GameLifecycleStatusService>().AsImplementedInterfaces().SingleInstance();
-            builder.RegisterType<DisabledRemoteDataStoreTracker>().AsImplementedInterfaces().SingleInstance();
-            builder.Register(context => new SetupDataV1Provider(context.Resolve<LiveStats.LocalStorage.LocalGames.ILocalGameRepository>())).AsImplementedInterfaces().SingleInstance();
-            builder.RegisterType<PublishingFixtureIdHelper>().AsImplementedInterfaces().SingleInstance();
-            builder.RegisterType<UserAuthenticationSession>().AsImplementedInterfaces().SingleInstance();
 
             // The same foul tracker answers both foul tracking and player ejection, with a new
             // instance per resolve.

@@ -26,6 +26,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistr
 
         protected override void RegisterApplicationSpecificDependencies(ContainerBuilder builder)
         {
+            builder.Register(_ => Microsoft.Extensions.Options.Options.Create(new LiveStats.Licensing.Models.LicenseConfig(overrideTvFeedToEnabled: false))).SingleInstance();
             builder
                 .RegisterType<FoulTracker>()
                 .As<IFoulTracker>()
