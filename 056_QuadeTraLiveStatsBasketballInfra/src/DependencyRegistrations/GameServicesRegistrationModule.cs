@@ -96,8 +96,21 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             builder.RegisterType<Connection.ConnectionStateAggregator>().WithParameter(new TypedParameter(typeof(IOptions<ConnectionSettings>), connectionSettings))
                 .AsSelf().AsImplementedInterfaces().SingleInstance();
 
+            // Report images and fonts come from the league's folder beside the program, as the desktop finds them.
+            var reportAssetsFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "LiveStats", _environment.GetLeague());
+            builder.RegisterInstance(new LiveStats.Reporting.ReportingDefaultImageProvider(reportAssetsFolder)).AsImplementedInterfaces();
+            builder.RegisterInstance(new ReportFontsProvider(reportAssetsFolder)).AsImplementedInterfaces();
             builder.RegisterType<ReportsGeneratorFactory>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ReportsCreator>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<SharedAggregators.GameAggregator>().AsAggregator();
+            builder.RegisterType<SharedAggregators.States.GameStateAggregator>().AsAggregator();
+            builder.RegisterType<SharedAggregators.Setups.GameSetupAggregator>().AsAggregator();
+            builder.RegisterType<ReportingService.Scoresheet.ScoresheetService>().AsAggregator();
+            builder.RegisterType<LiveStats.Reporting.ReportPdfGenerator>().As<LiveStats.Reporting.IReportPdfGenerator>().SingleInstance();
+            builder.RegisterType<Aggregators.Common.FoulTracking.FoulNotationCalculator>().As<Aggregators.Common.FoulTracking.IFoulNotationCalculator>().InstancePerLifetimeScope();
+            builder.RegisterType<Aggregators.Common.FoulTracking.DisqualificationProcessor>().As<Aggregators.Common.FoulTracking.IDisqualificationProcessor>();
+            builder.RegisterType<LiveStats.Signatures.SignatureService>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<SharedAggregators.Services.HeadCoachChallengeCountingService>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<GameSignatureService>().AsImplementedInterfaces().SingleInstance();
             var storageSettings = new Basketball.ReportingStorage.ReportsStorageSettings { IsReportsStorageEnabled = false, ReportsStorageTimeout = TimeSpan.Zero, MaxRetries = 0, MaxRetryInterval = TimeSpan.Zero, ReportsTimeZone = TimeZoneInfo.Local };
             builder.Register(context => new ReportsUploadService(

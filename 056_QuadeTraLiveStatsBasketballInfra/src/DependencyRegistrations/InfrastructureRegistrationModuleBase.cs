@@ -189,7 +189,15 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
         private IPowerSupplyStatusProvider CreatePowerSupplyStatusProvider(IComponentContext context)
         {
-            return new PowerSupplyStatusProviderFactory().CreateForCurrentOperatingSystem(((EnvironmentConfigurationBase)_configuration).PowerSupplyStatusQueryInterval);
+            // As the desktop does: where the system has no provider, the server runs without power status.
+            try
+            {
+                return new PowerSupplyStatusProviderFactory().CreateForCurrentOperatingSystem(((EnvironmentConfigurationBase)_configuration).PowerSupplyStatusQueryInterval);
+            }
+            catch (NotImplementedException)
+            {
+                return new QuadeTra.LiveStats.Configuration.System.EmptyPowerSupplyStatusProvider();
+            }
         }
 
         private IGameHost CreateGameHost(IComponentContext context)

@@ -19,7 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         {
             // RegisterInstance shares this exact object; every consumer sees the same environment
             // and its configuration.
-            builder.RegisterInstance(_environment).As<LiveStatsEnvironment>();
+            builder.RegisterInstance(_environment).As<LiveStatsEnvironment>().As<QuadeTra.LiveStats.Configuration.Environments.ILiveStatsEnvironment>();
 
             base.Load(builder);
         }
