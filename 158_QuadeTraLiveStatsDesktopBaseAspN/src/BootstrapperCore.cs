@@ -48,6 +48,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
         protected readonly string ProfileFolderPath;
         private bool isRunning;
         private IDisposable webApp;
+        private IServiceProvider hostServices;
 
         protected abstract string LogFileName { get; }
         protected abstract string LiveStreamLogFileName { get; }
@@ -208,6 +209,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
             config.Resolver.Resolve<IHubPipeline>().AddModule(new HubErrorPipelineModule());
 
             appBuilder.MapSignalR(config);
+            appBuilder.ConfigureApp(app => hostServices = app.Services);
         }
 
         private void ConfigureWebApi(IAppBuilder appBuilder)
@@ -241,6 +243,8 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
             RegisterEnvironmentSwitcher(builder);
             RegisterMetadata(builder);
             builder.RegisterModule(GetEventStreamSubscriberRegistrationModule());
+            builder.RegisterGeneric(typeof(HostHubContext<,>)).As(typeof(Microsoft.AspNetCore.SignalR.IHubContext<,>))
+                .WithParameter(new TypedParameter(typeof(Func<IServiceProvider>), (Func<IServiceProvider>)(() => hostServices))).SingleInstance();
             builder.RegisterModule(new RegistrationModules.WebApiRegistrationModule());
         }
 

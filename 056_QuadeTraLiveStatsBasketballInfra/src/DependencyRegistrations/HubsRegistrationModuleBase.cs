@@ -73,9 +73,12 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
             // Every closed HubBroadcaster<,> type in the hub assembly is registered per scope, so
             // a new broadcaster needs no explicit registration here.
-            builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
-                .AsClosedTypesOf(typeof(HubBroadcaster<,>))
-                .AsSelfAndInterfacesPerScope();
+            foreach (var broadcaster in new[] { typeof(HubBroadcaster<,>), typeof(QuadeTra.LiveStats.Hubs.HubBroadcaster<,>) })
+            {
+                builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
+                    .AsClosedTypesOf(broadcaster)
+                    .AsSelfAndInterfacesPerScope();
+            }
 
             builder.RegisterHubs(typeof(GameSetupHub).Assembly);
 
