@@ -60,6 +60,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                     [], new LiveStats.Configuration.Environments.EnvironmentConfiguration(), _environment.Details, _environment.DirectoryPath,
                     _environment.ApplicationMetadata, Enum.Parse<League>(_environment.GetLeague())))
                 .AsSelf().SingleInstance();
+            builder.Register(context => context.Resolve<LiveStats.Configuration.Environments.LiveStatsEnvironment<League>>().Configuration).SingleInstance();
             builder.RegisterInstance(TimeProvider.System).As<TimeProvider>();
             builder.Register(_ => new Microsoft.Extensions.DependencyInjection.ServiceCollection().AddHttpClient().BuildServiceProvider().GetRequiredService<System.Net.Http.IHttpClientFactory>())
                 .As<System.Net.Http.IHttpClientFactory>().SingleInstance();
@@ -100,6 +101,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             var reportAssetsFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "LiveStats", _environment.GetLeague());
             builder.RegisterInstance(new LiveStats.Reporting.ReportingDefaultImageProvider(reportAssetsFolder)).AsImplementedInterfaces();
             builder.RegisterInstance(new ReportFontsProvider(reportAssetsFolder)).AsImplementedInterfaces();
+            builder.RegisterInstance(Options.Create(new ReportsManagerSettings { ReportsTimeZone = TimeZoneInfo.Local }));
             builder.RegisterType<ReportsGeneratorFactory>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ReportsCreator>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<SharedAggregators.GameAggregator>().AsAggregator();

@@ -24,8 +24,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server.DependencyRegistrations
         protected override void Load(ContainerBuilder builder)
         {
             base.Load(builder);
+            // The two stores keep tables of the same names in different forms: each has its own file.
             builder.Register(_ => new Repository(Configuration.LocalDataDatabaseName)).AsImplementedInterfaces().SingleInstance();
-            builder.Register(_ => new SQLiteRepository(Options.Create(new SQLiteConfig(Configuration.LocalDataDatabaseName, Configuration.LocalStoragePassword))))
+            builder.Register(_ => new SQLiteRepository(Options.Create(new SQLiteConfig(System.IO.Path.ChangeExtension(Configuration.LocalDataDatabaseName, ".shared.sqlite"), Configuration.LocalStoragePassword))))
                 .AsSelf().AsImplementedInterfaces().SingleInstance();
             builder.RegisterAssemblyTypes(typeof(SQLiteRepository).Assembly)
                 .Where(type => type.Name.StartsWith("SQLite") && type.Name.EndsWith("Repository") && type != typeof(SQLiteRepository))
