@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -209,6 +210,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
             config.Resolver.Resolve<IHubPipeline>().AddModule(new HubErrorPipelineModule());
 
             appBuilder.MapSignalR(config);
+            appBuilder.ConfigureHost(host => host.Services.AddSingleton(new HubContainer(Container)).AddSingleton(typeof(Microsoft.AspNetCore.SignalR.IHubActivator<>), typeof(ContainerHubActivator<>)));
             appBuilder.ConfigureApp(app => hostServices = app.Services);
         }
 

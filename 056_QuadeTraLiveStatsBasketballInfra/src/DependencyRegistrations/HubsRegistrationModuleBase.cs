@@ -81,6 +81,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             }
 
             builder.RegisterHubs(typeof(GameSetupHub).Assembly);
+            builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
+                .Where(type => typeof(Microsoft.AspNetCore.SignalR.Hub).IsAssignableFrom(type))
+                .ExternallyOwned();
 
             // Hubs are ExternallyOwned so the container never disposes them; SignalR creates and
             // disposes hub instances itself.
