@@ -73,11 +73,17 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
             // Every closed HubBroadcaster<,> type in the hub assembly is registered per scope, so
             // a new broadcaster needs no explicit registration here.
-            builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
-                .AsClosedTypesOf(typeof(HubBroadcaster<,>))
-                .AsSelfAndInterfacesPerScope();
+            foreach (var broadcaster in new[] { typeof(HubBroadcaster<,>), typeof(QuadeTra.LiveStats.Hubs.HubBroadcaster<,>) })
+            {
+                builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
+                    .AsClosedTypesOf(broadcaster)
+                    .AsSelfAndInterfacesPerScope();
+            }
 
             builder.RegisterHubs(typeof(GameSetupHub).Assembly);
+            builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
+                .Where(type => typeof(Microsoft.AspNetCore.SignalR.Hub).IsAssignableFrom(type))
+                .ExternallyOwned();
 
             // Hubs are ExternallyOwned so the container never disposes them; SignalR creates and
             // disposes hub instances itself.
@@ -98,7 +104,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                     new ResolvedParameter((info, context) => info.ParameterType == typeof(ILiveStreamController),
                         (info, context) => context.Resolve<ILiveStreamController>()));
 
-            builder.RegisterType<GameManager>().AsSelf().SingleInstance();
+            builder.RegisterType<GameManager>().AsSelf().AsImplementedInterfaces().SingleInstance();
 
             builder.RegisterType<LiveStatsWebcastUrlFormatter>().AsSelf();
             
@@ -128,9 +134,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             return new InstantMessagingClient(context.Resolve<Microsoft.Extensions.Logging.ILogger<InstantMessagingClient>>(), Configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
         }
 
-        private static ScopedActivator CreateScopedActivator(IComponentContext context)
+        private static QuadeTra.LiveStats.Infrastructure.V2.ScopedActivator CreateScopedActivator(IComponentContext context)
         {
-            return new ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream");
+            return new QuadeTra.LiveStats.Infrastructure.V2.ScopedActivator(context.Resolve<ILifetimeScope>(), "UiStream");
         }
 
         private CachedExistingGamesProvider CachedExistingGamesProvider(IComponentContext context)

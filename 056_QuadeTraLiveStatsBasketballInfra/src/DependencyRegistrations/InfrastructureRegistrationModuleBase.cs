@@ -28,8 +28,8 @@ using Autofac;
 using QuadeTra.LiveStats.Basketball.Configuration;
 using QuadeTra.LiveStats.Utils.Extensions;
 using EnvironmentConfiguration = QuadeTra.LiveStats.Basketball.Configuration.EnvironmentConfiguration;
-using CommandTracker = QuadeTra.LiveStats.Infrastructure.Commanding.CommandTracker;
-using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Infrastructure.Commanding.DiagnosticsCommandSenderDecorator;
+using CommandTracker = QuadeTra.LiveStats.Infrastructure.Diagnostics.CommandTracker;
+using DiagnosticsCommandSenderDecorator = QuadeTra.LiveStats.Infrastructure.Diagnostics.DiagnosticsCommandSenderDecorator;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {
@@ -189,7 +189,15 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
         private IPowerSupplyStatusProvider CreatePowerSupplyStatusProvider(IComponentContext context)
         {
-            return new PowerSupplyStatusProviderFactory().CreateForCurrentOperatingSystem(((EnvironmentConfigurationBase)_configuration).PowerSupplyStatusQueryInterval);
+            // As the desktop does: where the system has no provider, the server runs without power status.
+            try
+            {
+                return new PowerSupplyStatusProviderFactory().CreateForCurrentOperatingSystem(((EnvironmentConfigurationBase)_configuration).PowerSupplyStatusQueryInterval);
+            }
+            catch (NotImplementedException)
+            {
+                return new QuadeTra.LiveStats.Configuration.System.EmptyPowerSupplyStatusProvider();
+            }
         }
 
         private IGameHost CreateGameHost(IComponentContext context)
