@@ -43,7 +43,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
         protected override void RegisterApplicationSpecificDependencies(ContainerBuilder builder)
         {
             builder.Register(_ => Microsoft.Extensions.Options.Options.Create(new LiveStats.Licensing.Models.LicenseConfig(overrideTvFeedToEnabled: true))).SingleInstance();
-            builder.Register(AltavanFixtureConfiguration)
+            builder.Register(context => ApplicationSupportHub.CreateGlobalRules(context.Resolve<IGameRulesetProvider>().GetDefaultGameRuleset()))
                 .As<Hubs.Match.Configuration.FixtureConfiguration>().SingleInstance();
 
             // The league's rules are the Altavan ruleset; the remote feature flags override
@@ -69,75 +69,6 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN.DependencyRegistr
 
             builder.RegisterType<ApplicationScreenShotProvider>()
                 .As<IApplicationScreenShotProvider>();
-        }
-
-        /// <summary>
-        /// Built from the default game ruleset when first resolved, as the application support hub
-        /// builds its global rules.
-        /// </summary>
-        private static FixtureConfiguration AltavanFixtureConfiguration(IComponentContext context)
-        {
-            var gameRuleset = context.Resolve<IGameRulesetProvider>().GetDefaultGameRuleset();
-            return new FixtureConfiguration
-            {
-                IsTeamAdvantageEnabled = gameRuleset.Setup.Configuration.IsTeamAdvantageEnabled,
-                AreHomeAwayShirtNumbersUsed = gameRuleset.Setup.Configuration.AreHomeAwayShirtNumbersUsed,
-                UseExternalIdForLeagueMatchId = gameRuleset.Setup.Configuration.UseExternalIdForLeagueMatchId,
-                MaxRosterSize = gameRuleset.Setup.Configuration.MaxRosterSize,
-                IsCaptainMandatory = gameRuleset.Setup.Configuration.IsCaptainMandatory,
-                IsConferenceGameEnabled = gameRuleset.Setup.Configuration.IsConferenceGameEnabled,
-                IsPlayersYearEnabled = gameRuleset.Setup.Configuration.IsPlayersYearEnabled,
-                IsNeutralVenueEnabled = gameRuleset.Setup.Configuration.IsNeutralVenueEnabled,
-                IsExhibitionTeamTypeEnabled = gameRuleset.Setup.Configuration.IsExhibitionTeamTypeEnabled,
-                IsGameNumberMandatory = gameRuleset.Setup.Configuration.IsGameNumberMandatory,
-                IsWheelchairBasketballAvailable = gameRuleset.Setup.Configuration.IsWheelchairBasketballAvailable,
-                IsGenderSelectionEnabled = gameRuleset.Setup.Configuration.IsGenderSelectionEnabled,
-                IsTeamRecordEnabled = gameRuleset.Setup.Configuration.IsTeamRecordEnabled,
-                AreTimeoutNotificationsEnabled = gameRuleset.Game.Configuration.AreTimeoutNotificationsEnabled,
-                HeightFormat = gameRuleset.Setup.Configuration.HeightFormat.ToHubHeightFormat(),
-                DisplayTimeoutsRegistered = gameRuleset.Game.Configuration.DisplayTimeoutsRegistered,
-                IsCommentsEnabled = gameRuleset.Game.Configuration.IsCommentsEnabled,
-                IsCourtSelectionEnabled = gameRuleset.Game.Configuration.IsCourtSelectionEnabled,
-                TimeBeforePeriodEndToEnableNoReboundInMilliseconds = (int)gameRuleset.Game.Configuration.TimeBeforePeriodEndToEnableNoReboundInSeconds.Seconds().TotalMilliseconds,
-                IsDeadBallAfterJumpBallTeamRebound = gameRuleset.Game.IsDeadBallAfterJumpBallTeamRebound,
-                IsEmptyPeriodInsertionEnabled = gameRuleset.Game.Configuration.IsEmptyPeriodInsertionEnabled,
-                IsScoreboardEnabled = gameRuleset.Scoreboard.Configuration.IsScoreboardEnabled,
-                DoesScoreboardViewExist = gameRuleset.Scoreboard.Configuration.DoesScoreboardViewExist,
-                IsDeadBallReboundAfterShotClockViolation = gameRuleset.Game.IsDeadBallReboundAfterShotClockViolation,
-                IsReselectStartersButtonAllowed = gameRuleset.Game.Configuration.IsReselectStartersButtonAllowed,
-                IsNoReboundEnabled = gameRuleset.Game.IsNoReboundEnabled,
-                IsWrongBasketAllowed = gameRuleset.Game.IsWrongBasketAllowed,
-                ShouldMarkTimeoutsDeficiency = gameRuleset.Game.Configuration.ShouldMarkTimeoutsDeficiency,
-                DefaultCourtType = gameRuleset.Game.Configuration.DefaultCourtType.ToEventCourtType(),
-                JumpBallStartsGame = gameRuleset.Game.JumpBallStartsGame,
-                JumpBallStartsOvertimePeriods = gameRuleset.Game.JumpBallStartsOvertimePeriods,
-                AvailableCourtTypes = gameRuleset.Game.ToEventAvailableCourtTypes(),
-                JumpBallSituationReasons = gameRuleset.Game.ToHubJumpBallSituationReasons(),
-                JumpBallSituationReasonsTurnoverWithSteal = gameRuleset.Game.ToHubJumpBallSituationReasonsTurnoverWithSteal(),
-                UseCompensationFouls = gameRuleset.Foul.Configuration.UseCompensationFouls,
-                ShowFoulDescriptions = gameRuleset.Foul.Configuration.ShowFoulDescriptions,
-                IsLegacyFoulTypesAvailable = gameRuleset.Foul.Configuration.IsLegacyFoulTypesAvailable,
-                IsTechnicalFoulButtonVisible = gameRuleset.Foul.Configuration.IsTechnicalFoulButtonVisible,
-                ShouldDisplayFoulsLimitWarning = gameRuleset.Foul.Configuration.ShouldDisplayFoulsLimitWarning,
-                ShouldMarkLastFoulBeforeBonus = gameRuleset.Foul.Configuration.ShouldMarkLastFoulBeforeBonus,
-                IsAssistEnabledForFreeThrow = gameRuleset.FreeThrow.Configuration.IsAssistEnabledForFreeThrow,
-                ShouldResumeClockAfterFreeThrow = gameRuleset.FreeThrow.Configuration.ShouldResumeClockAfterFreeThrow,
-                InkConfiguration = new InkConfiguration
-                {
-                    RedInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.RedInk.ToHex(),
-                    BlueInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlueInk.ToHex(),
-                    BlackInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.BlackInk.ToHex(),
-                    FirstPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FirstPeriodInk.ToHex(),
-                    SecondPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.SecondPeriodInk.ToHex(),
-                    ThirdPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.ThirdPeriodInk.ToHex(),
-                    FourthPeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.FourthPeriodInk.ToHex(),
-                    OvertimePeriodInkHex = gameRuleset.Report.Configuration.Scoresheet.ReportInk.OvertimePeriodsInk.ToHex()
-                },
-                IsFightingFoulEnabled = gameRuleset.FightingFoul.FightingFoulEnabled,
-                IsReportFooterEnabled = gameRuleset.Setup.Configuration.IsReportFooterEnabled,
-                IsReportInternationalNamesEnabled = gameRuleset.Setup.Configuration.IsReportInternationalNamesEnabled,
-                IsPregamePlayerAsCoachSelectionEnabled = gameRuleset.Setup.Configuration.IsPregamePlayerAsCoachSelectionEnabled
-            };
         }
     }
 }
