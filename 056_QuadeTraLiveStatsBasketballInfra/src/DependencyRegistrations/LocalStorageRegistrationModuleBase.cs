@@ -9,6 +9,8 @@ using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.EventStore.SQLite;
 using QuadeTra.LiveStats.Infrastructure;
+using QuadeTra.LiveStats.LocalStorage.SQLite;
+using Microsoft.Extensions.Options;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {
@@ -29,6 +31,17 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             builder.Register(CreateGameDataManager).AsSelf().AsImplementedInterfaces().SingleInstance();
 
             builder.Register(CreateEulaService).AsSelf().SingleInstance();
+
+            // The local data store answers both the basketball repositories (games, licences, application
+            // settings) and the shared ones the game data manager reads. The two stores keep tables of the
+            // same names in different forms: each has its own file.
+            builder.Register(_ => new Repository(Configuration.LocalDataDatabaseName)).AsImplementedInterfaces().SingleInstance();
+            builder.Register(_ => new SQLiteRepository(Options.Create(new SQLiteConfig(System.IO.Path.ChangeExtension(Configuration.LocalDataDatabaseName, ".shared.sqlite"), Configuration.LocalStoragePassword))))
+                .AsSelf().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterAssemblyTypes(typeof(SQLiteRepository).Assembly)
+                .Where(type => type.Name.StartsWith("SQLite") && type.Name.EndsWith("Repository") && type != typeof(SQLiteRepository))
+                .AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<TestGameDataManager>().AsImplementedInterfaces().SingleInstance();
 
             base.Load(builder);
         }
