@@ -59,7 +59,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
         {
             { LanguageDto.EnglishAmerican, "en-US" },
         };
-        public LanguageConfiguration[] SupportedLanguages { get; }
+        public LanguageConfiguration[] SupportedLanguages { get; } = { new LanguageConfiguration(LanguageDto.EnglishAmerican, true, true) };
         public bool IsDevelopment { get; }
         public bool IsServer { get; }
         public bool IsSupport { get; }

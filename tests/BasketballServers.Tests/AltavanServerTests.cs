@@ -22,4 +22,14 @@ public sealed class AltavanServerTests : ServerTestsBase<QuadeTra.LiveStats.Bask
         await connection.InvokeAsync("SignEula", Request());
         Assert.False((bool)(await connection.InvokeAsync<JObject>("GetEula", Request()))["eulaAgreementRequired"]);
     }
+
+    /// <summary>A SignalR 2 hub method that throws comes back as the hub's error, and the server's error pipeline module logs the call.</summary>
+    [Fact]
+    public async Task A_failing_LicensingHub_call_is_refused_and_logged_by_the_error_pipeline()
+    {
+        await using var connection = await Connect("LicensingHub");
+
+        await Assert.ThrowsAsync<Microsoft.AspNetCore.SignalR.HubException>(() => connection.InvokeAsync("SetActiveLicense", Request(), "no-such-licence"));
+        Assert.Contains("Failed to call LicensingHub.SetActiveLicense(", Output());
+    }
 }

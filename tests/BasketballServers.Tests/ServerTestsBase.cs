@@ -87,5 +87,51 @@ public abstract class ServerTestsBase<TApplication> : IAsyncLifetime
         return connection;
     }
 
+    /// <summary>
+    /// A game created on GameSetupHub and given two teams of five, then started and given a time-out on MatchHub,
+    /// which the match read model shows; a time-out before the game is refused.
+    /// </summary>
+    [Fact]
+    public async Task GameSetupHub_creates_a_game_that_MatchHub_records_a_time_out_in()
+    {
+        await using var setup = await Connect("GameSetupHub");
+        var game = (JObject)(await setup.InvokeAsync<JObject>("CreateNewSetup", Request()))["gameSetup"];
+        var id = (string)game["fixtureId"];
+        game["generalInfo"]["competitionName"] = "Test Cup";
+        foreach (var (team, code, color) in new[] { ("team1", "HOM", "FF0000"), ("team2", "AWA", "0000FF") })
+        {
+            game[team + "Info"]["name"] = game[team + "Info"]["shortName"] = game[team + "Info"]["shortCode"] = code;
+            game[team + "Info"]["primaryColor"] = color;
+            game[team + "Info"]["secondaryColor"] = "FFFFFF";
+            foreach (var (player, number) in game[team + "Players"].Select((player, index) => (player, index + 4)))
+            {
+                player["name"] = "Player";
+                player["surname"] = team + number;
+                player["shirtNumber"] = number.ToString();
+                player["isActive"] = true;
+            }
+        }
+        foreach (var save in new[] { "SaveGameInformation", "SaveTeamsInformation", "SavePlayersInformation" })
+        {
+            await setup.InvokeCoreAsync(save, [Request(), id, game]);
+        }
+
+        await using var hub = await Connect("MatchHub");
+        Task Call(string method, params object[] args) => hub.InvokeCoreAsync(method, [Request(), id, .. args]);
+        var refused = await Assert.ThrowsAsync<Microsoft.AspNetCore.SignalR.HubException>(() => Call("RecordTimeOut", 600000, "full", "team1"));
+        Assert.Contains("Not in game state", refused.Message);
+        await Call("StartPreGame");
+        var match = await hub.InvokeAsync<JObject>("Get", Request(), id);
+        await Call("SetStartingFive", match["team1Players"].Select(p => (long)p["id"]).ToArray(), match["team2Players"].Select(p => (long)p["id"]).ToArray());
+        await Call("StartMatch");
+        await Call("RecordTimeOut", 600000, "full", "team1");
+        for (var attempt = 0; (int)match["team1Scoreboard"]["fullTimeoutsTaken"] != 1 && attempt < 50; attempt++)
+        {
+            await Task.Delay(100);
+            match = await hub.InvokeAsync<JObject>("Get", Request(), id);
+        }
+        Assert.Equal(1, (int)match["team1Scoreboard"]["fullTimeoutsTaken"]);
+    }
+
     protected static JObject Request() => new() { ["correlationId"] = Guid.NewGuid(), ["timeStampUtc"] = DateTime.UtcNow };
 }

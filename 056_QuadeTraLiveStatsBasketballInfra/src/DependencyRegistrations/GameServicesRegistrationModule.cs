@@ -70,6 +70,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             builder.RegisterType<LiveStats.Licensing.Services.DefaultLicenseProvider>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<LiveStats.Licensing.Services.LicenseDataProvider>().AsImplementedInterfaces();
             builder.RegisterType<LiveStats.Configuration.MachineIdProvider>().AsImplementedInterfaces();
+            builder.RegisterType<Hubs.GameSetup.GameImagesLicenseHandler>().AsImplementedInterfaces();
+            builder.RegisterInstance(Options.Create(new LiveStats.Licensing.Settings.LicenseSettings { SportId = 4, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType }));
+            builder.RegisterType<LiveStats.Licensing.Services.LicenseDataService>().AsImplementedInterfaces();
 
             builder.Register(context => AuthenticationHandlerFactory.CreateStreamKey(WebapiClientSettings(), context.Resolve<System.Net.Http.IHttpClientFactory>(), context.Resolve<ILogger<IAuthenticationHandler>>()))
                 .AsImplementedInterfaces().SingleInstance();
@@ -82,6 +85,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 .AsImplementedInterfaces().SingleInstance();
             builder.Register(context => new LiveStats.Prematch.Client.V1.PrematchClient(context.Resolve<IWebapiClient>())).AsImplementedInterfaces().SingleInstance();
             builder.Register(context => new LiveStats.Reports.Client.V1.ReportsUploadClient(context.Resolve<IWebapiClient>())).AsImplementedInterfaces().SingleInstance();
+            builder.Register(context => new LiveStats.License.Client.V1.LicenseClient(context.Resolve<IWebapiClient>())).AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<LiveStats.Api.Clients.ImageClient>().AsImplementedInterfaces().SingleInstance();
             builder.Register(context => new PrematchService(context.Resolve<LiveStats.Prematch.Client.V1.IPrematchClient>(), context.Resolve<ILogger<PrematchService>>(),
                     Options.Create(new PrematchSettings { SportId = 4, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType })))
                 .AsImplementedInterfaces().SingleInstance();

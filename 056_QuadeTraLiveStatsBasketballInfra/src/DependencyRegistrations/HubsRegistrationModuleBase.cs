@@ -71,6 +71,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             // scope of the caller.
             builder.Register(CreateScopedActivator).AsSelf().AsImplementedInterfaces().SingleInstance();
 
+            builder.Register(PostGameEditsService).AsImplementedInterfaces().SingleInstance();
+
             // Every closed HubBroadcaster<,> type in the hub assembly is registered per scope, so
             // a new broadcaster needs no explicit registration here.
             foreach (var broadcaster in new[] { typeof(HubBroadcaster<,>), typeof(QuadeTra.LiveStats.Hubs.HubBroadcaster<,>) })
@@ -132,6 +134,18 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             // The request timeout is 30 seconds; the trailing 30 is a separate numeric setting
             // passed to the client constructor.
             return new InstantMessagingClient(context.Resolve<Microsoft.Extensions.Logging.ILogger<InstantMessagingClient>>(), Configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
+        }
+
+        private static GameLifecycle.Remote.PostGameEditService PostGameEditsService(IComponentContext context)
+        {
+            return new GameLifecycle.Remote.PostGameEditService(
+                context.Resolve<Microsoft.Extensions.Logging.ILogger<GameLifecycle.Remote.PostGameEditService>>(),
+                context.Resolve<ILocalGameRepository>(),
+                context.Resolve<RemoteStorage.Services.IRemoteFixtureService>(),
+                context.Resolve<LiveStats.Connection.IPublishStateHandler>(),
+                context.Resolve<LiveStats.LocalStorage.Streaming.IRemotePublisherPublishStatusRepository>(),
+                null,
+                context.Resolve<ILiveStreamController>());
         }
 
         private static QuadeTra.LiveStats.Infrastructure.V2.ScopedActivator CreateScopedActivator(IComponentContext context)

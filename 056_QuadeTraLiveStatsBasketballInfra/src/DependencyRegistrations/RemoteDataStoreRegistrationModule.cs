@@ -73,20 +73,12 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 context.Resolve<IEventBackwardsResolver>());
         }
 
-        private RemoteDataStoreClient RemoteDataStoreClient(IComponentContext context)
+        private RemoteDataStore.Client.V1.RemoteDataStoreClient RemoteDataStoreClient(IComponentContext context)
         {
-            // RemoteDataStoreUrl must be an absolute URI or the Uri constructor throws during
-            // resolve.
-            var httpClient = new HttpClient
-            {
-                BaseAddress = new Uri(_configuration.RemoteDataStoreUrl)
-            };
-            
-            return new RemoteDataStoreClient(
-                httpClient,
-                new MicrosoftLoggerWrapper<RemoteDataStoreClient>(), 
-                new OptionsWrapper<RemoteDataStoreClientOptions>(
-                    new RemoteDataStoreClientOptions() {ApiKey = _configuration.ApplicationKey, IsHashCheckEnforced = false}));
+            return new RemoteDataStore.Client.V1.RemoteDataStoreClient(
+                context.Resolve<Webapi.Client.IWebapiClient>(),
+                context.Resolve<Microsoft.Extensions.Logging.ILogger<RemoteDataStore.Client.V1.RemoteDataStoreClient>>(),
+                Options.Create(new RemoteDataStore.Client.V1.RemoteDataStoreClientOptions { ApplicationKey = _configuration.ApplicationKey, IsHashCheckEnforced = false }));
         }
     }
 }

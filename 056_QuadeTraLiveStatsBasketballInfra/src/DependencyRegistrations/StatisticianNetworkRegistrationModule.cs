@@ -1,12 +1,12 @@
 using Autofac;
 
 using QuadeTra.LiveStats.Basketball.Configuration;
+using QuadeTra.LiveStats.StatisticianNetwork;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {
     /// <summary>
-    /// Holds the environment configuration; Load is not overridden, so this module registers
-    /// nothing.
+    /// Registers the statistician network client at the configured base URL.
     /// </summary>
     internal class StatisticianNetworkRegistrationModule : Module
     {
@@ -15,6 +15,11 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         public StatisticianNetworkRegistrationModule(EnvironmentConfiguration configuration)
         {
             _configuration = configuration;
+        }
+
+        protected override void Load(ContainerBuilder builder)
+        {
+            builder.RegisterType<StatisticianNetworkHttpClient>().WithParameter(new TypedParameter(typeof(string), _configuration.StatisticianNetworkBaseUrl)).AsImplementedInterfaces().SingleInstance();
         }
     }
 }

@@ -37,6 +37,8 @@ namespace Owin
                     host.Services.AddSignalR(options =>
                         {
                             options.EnableDetailedErrors = configuration.EnableDetailedErrors;
+                            // SignalR 2 binds every hub method argument from the message, none from the container.
+                            options.DisableImplicitFromServicesParameters = true;
                             options.KeepAliveInterval = settings.KeepAlive ?? options.KeepAliveInterval;
                             options.MaximumReceiveMessageSize = settings.MaxIncomingWebSocketMessageSize;
                             options.AddFilter(new HubPipelineFilter((HubPipeline)resolver.Resolve<IHubPipeline>()));

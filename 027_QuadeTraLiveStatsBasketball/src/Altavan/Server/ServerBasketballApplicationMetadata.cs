@@ -47,11 +47,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.Server
 
         string IApplicationMetadata.ProductGroup => ProductGroup;
 
+        public LanguageConfiguration[] SupportedLanguages => BasketballApplicationMetadata.Instance.SupportedLanguages;
+
         /// <summary>
-        /// These three properties have no setter or initialiser, so they always hold their
-        /// defaults: null, false and false.
+        /// These two properties have no setter or initialiser, so they always hold their
+        /// default: false.
         /// </summary>
-        public LanguageConfiguration[] SupportedLanguages { get; }
 
         public bool IsDevelopment { get; }
 

@@ -51,11 +51,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Server
 
         public LanguageDto DefaultLanguage => ((IApplicationMetadata)BasketballApplicationMetadata.Instance).DefaultLanguage;
 
+        public LanguageConfiguration[] SupportedLanguages => BasketballApplicationMetadata.Instance.SupportedLanguages;
+
         /// <summary>
-        /// The next three properties are never assigned in this class, so they keep their defaults:
-        /// null and false.
+        /// The next two properties are never assigned in this class, so they keep their default:
+        /// false.
         /// </summary>
-        public LanguageConfiguration[] SupportedLanguages { get; }
 
         public bool IsDevelopment { get; }
 

@@ -2,11 +2,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Licensing.Contracts;
 using QuadeTra.LiveStats.Licensing.Services;
 
-namespace QuadeTra.LiveStats.Basketball.DesktopApp;
+namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 
 /// <summary>
 /// Takes a game's report header and footer from the active licence: the licensed match whose id is

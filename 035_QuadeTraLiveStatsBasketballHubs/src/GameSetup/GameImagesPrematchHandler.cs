@@ -3,12 +3,11 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using QuadeTra.LiveStats.Api.Clients;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Models.V2;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Providers;
 using ImageInfo = QuadeTra.LiveStats.Basketball.DataContracts.Printing.ImageInfo;
 
-namespace QuadeTra.LiveStats.Basketball.DesktopApp;
+namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup;
 
 /// <summary>
 /// Takes a game's report header and footer from its pre-game setup: the competition's images of
