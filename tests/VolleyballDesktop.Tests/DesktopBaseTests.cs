@@ -18,7 +18,6 @@ using QuadeTra.eScoresheet.Volleyball.Hubs.LiveStream;
 using QuadeTra.eScoresheet.Volleyball.Hubs.Licensing;
 using QuadeTra.eScoresheet.Volleyball.Hubs.Reporting;
 using QuadeTra.eScoresheet.Volleyball.Hubs.RemoteDataStore;
-using QuadeTra.LiveStats.GameServer;
 using QuadeTra.LiveStats.Configuration;
 using Autofac;
 using RazorLight;
@@ -28,6 +27,11 @@ using QuadeTra.eScoresheet.Volleyball.Reporting;
 using QuadeTra.eScoresheet.Volleyball.Reporting.ReportHeader;
 using QuadeTra.eScoresheet.Volleyball.Reporting.Services;
 using QuadeTra.LiveStats.Reporting;
+using System.Net;
+using Microsoft.AspNetCore.Hosting;
+using QuadeTra.LiveStats.Configuration.System;
+using SecretsProvider = QuadeTra.LiveStats.DesktopBase.SecretsProvider;
+using QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.DependencyRegistrations;
 using Xunit;
 using StartupBase = QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.StartupBase;
 
@@ -61,22 +65,24 @@ public sealed class DesktopBaseTests : IDisposable
     }
 
     [Fact]
-    public async Task The_startup_builds_the_container_with_the_hubs_it_maps_the_game_host_and_the_report_views()
+    public async Task The_startup_builds_the_container_and_starts_the_game_host_aggregators_and_broadcasters_with_every_hub_it_maps()
     {
         var environment = new TestEnvironment(_profile);
         environment.Use();
         using var startup = new ShellStartup(environment, _profile, new ServerConfig { Cors = ["http://127.0.0.1"] });
 
-        var scope = startup.ConfigureServices(new ServiceCollection()).GetRequiredService<ILifetimeScope>();
+        using var host = Microsoft.AspNetCore.WebHost.CreateDefaultBuilder()
+            .UseKestrel(o => o.Listen(IPAddress.Loopback, 0))
+            .ConfigureServices(s => s.AddSingleton<IStartup>(startup))
+            .Build();
+        await host.StartAsync();
 
-        // The other hubs and broadcasters need services of the newer volleyball program (044) that the shell does not register (README: open gap).
-        foreach (var hub in new[] { typeof(GameHub), typeof(GameActionHub), typeof(ExistingGamesHub), typeof(ApplicationSupportHub), typeof(LiveStreamHub), typeof(LicensingHub), typeof(ReportingHub), typeof(RemoteDataStoreHub) })
-            Assert.True(scope.IsRegistered(hub), hub.Name);
+        var scope = host.Services.GetRequiredService<ILifetimeScope>();
         using (var ui = scope.BeginLifetimeScope("UI"))
-            foreach (var resolvable in new[] { typeof(LicensingHub), typeof(LicensingHubBroadcaster), typeof(GameHubBroadcaster), typeof(GameActionHubBroadcaster), typeof(IReportService) })
-                Assert.NotNull(ui.Resolve(resolvable));
-        scope.Resolve<IGameHost>().Start();
-        Assert.NotNull(scope.Resolve<IGlobalConfigurationManager>().Configuration);
+            foreach (var type in new[] { typeof(GameHub), typeof(GameActionHub), typeof(ExistingGamesHub), typeof(ApplicationSupportHub), typeof(LiveStreamHub), typeof(LicensingHub),
+                         typeof(ReportingHub), typeof(RemoteDataStoreHub), typeof(GameHubBroadcaster), typeof(GameActionHubBroadcaster), typeof(LiveStreamHubBroadcaster),
+                         typeof(LicensingHubBroadcaster), typeof(ReportingHubBroadcaster), typeof(RemoteDataStoreHubBroadcaster), typeof(ApplicationSupportHubBroadcaster), typeof(IReportService) })
+                Assert.NotNull(ui.Resolve(type));
 
         var header = await scope.Resolve<IRazorLightEngine>().CompileRenderAsync("ReportHeader.ReportHeaderTemplate.cshtml", new ReportHeaderModel
         {
@@ -88,12 +94,25 @@ public sealed class DesktopBaseTests : IDisposable
     }
 
     /// <summary>The shell's startup with a reporting module like 170's (170 itself also registers the running WPF application).</summary>
-    private sealed class ShellStartup(LiveStatsEnvironment environment, string profile, ServerConfig config) : StartupBase(environment, profile, config)
+    private sealed class ShellStartup(LiveStatsEnvironment environment, string profile, ServerConfig config) : StartupBase(environment, profile, config), IEnvironmentConfigurationReaderFactory<League>
     {
+        /// <summary>The league environment with this test's defaults in place of the program's hidden ones, and no web API key.</summary>
+        protected override LeagueServicesRegistrationModule CreateLeagueServicesModule() => new(LeagueEnvironment.Create(Environment, this), new SecretsProvider());
+
+        public IConfigurationReader Create(League league, LiveStatsEnvironmentBase environment, QuadeTra.LiveStats.Configuration.Application.IApplicationMetadata _) =>
+            JsonConfigurationReader.FromJson($$"""
+                {
+                  "localDataDatabaseName": "{{Path.Combine(environment.StorageDirectoryPath, "LocalData.db").Replace("\\", "/")}}",
+                  "webapiUrl": "http://127.0.0.1:9/", "isRemoteDataStoreEnabled": true, "isStreamKeyAuthenticationEnabled": true
+                }
+                """);
+
         protected override void ConfigureContainer(ContainerBuilder builder)
         {
             base.ConfigureContainer(builder);
             builder.RegisterModule(new Reporting());
+            // The shell reads the power supply status from Windows only.
+            builder.RegisterType<EmptyPowerSupplyStatusProvider>().AsImplementedInterfaces();
         }
     }
 

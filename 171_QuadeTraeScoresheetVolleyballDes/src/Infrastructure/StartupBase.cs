@@ -25,8 +25,10 @@ using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services;
 using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Configuration;
+using QuadeTra.LiveStats.Configuration.Remote.Environments;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts;
+using QuadeTra.LiveStats.DesktopBase;
 using QuadeTra.LiveStats.GameServer;
 using QuadeTra.LiveStats.Infrastructure.V2;
 using QuadeTra.Logging;
@@ -76,6 +78,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
         public IServiceProvider ConfigureServices(IServiceCollection services)
         {
             services.AddRouting();
+            services.AddHttpClient();
 
             // Controllers are discovered in this assembly, so controllers defined here (logging,
             // diagnostics) are reachable even when a derived startup lives elsewhere.
@@ -199,8 +202,21 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure
 
         protected virtual void ConfigureContainer(ContainerBuilder builder)
         {
+            builder.RegisterModule(CreateLeagueServicesModule());
             builder.RegisterInfrastructureModules(Environment, ProfileFolderPath);
             builder.RegisterModule(new SignalRRegistrationModule());
+        }
+
+        /// <summary>
+        /// The newer program's services on its league environment, whose defaults come from that program's reader
+        /// for the league and its remote configuration; the web API key is the program's own hidden one.
+        /// </summary>
+        protected virtual LeagueServicesRegistrationModule CreateLeagueServicesModule()
+        {
+            var secrets = new SecretsProvider();
+            secrets.Add(LiveStats.DesktopBase.Constants.Secret.WebapiKeyIndex, type => ByteDecrypter.Decrypt(Key.Webapi, type));
+            var environment = LeagueEnvironment.Create(Environment, new EnvironmentConfigurationReaderFactory(), new RemoteConfigurationReaderFactory<League>());
+            return new LeagueServicesRegistrationModule(environment, secrets);
         }
 
         private void InitializeCultures()

@@ -23,7 +23,7 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopBase.Infrastructure.DependencyR
             builder.RegisterAssemblyTypes(typeof(GameHub).Assembly).Where(t => t.IsAssignableTo<Hub>()).AsSelf()
                 .AsImplementedInterfaces();
 
-            builder.RegisterType<GameLifecycleManager>().AsSelf().As<IGameLifecycleManager>().SingleInstance();
+            builder.RegisterType<GameLifecycleManager>().AsSelf().AsImplementedInterfaces().SingleInstance();
 
             // Broadcasters are per lifetime scope, so each ScopedResolve scope in startup gets its
             // own instance.
