@@ -65,6 +65,8 @@ public sealed class Altavan193StartTests : IDisposable
         environment.Use();
         var config = JObject.Parse(File.ReadAllText(environment.ConfigFilePath));
         config["localStoragePassword"] = "test-store-key";
+        // The Altavan defaults name no licensing service; the test's points at this machine.
+        config["licensingBaseUrl"] = "http://127.0.0.1:9/";
         File.WriteAllText(environment.ConfigFilePath, config.ToString());
 
         _container = new TestBootstrapper(_profile).BuildContainer();
@@ -85,6 +87,8 @@ public sealed class Altavan193StartTests : IDisposable
         Assert.True(_container.IsRegistered<ExistingGamesHub>());
         Assert.True(_container.IsRegistered<ApplicationSupportHub>());
         Assert.True(_container.IsRegistered<GameManager>());
+        using var scope = _container.BeginLifetimeScope();
+        Assert.All(RegisteredHubs.Of(_container), hub => scope.Resolve(hub));
 
         var rules = _container.Resolve<IDefaultGameRulesetProvider>().Get();
         Assert.True(rules.Setup.Configuration.IsExhibitionTeamTypeEnabled);

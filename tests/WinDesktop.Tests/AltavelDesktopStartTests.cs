@@ -35,6 +35,8 @@ public class AltavelDesktopStartTests
         environment.Use();
         var config = JObject.Parse(File.ReadAllText(environment.ConfigFilePath));
         config["localStoragePassword"] = "test-store-key";
+        // The feature configuration the remote feature service would give (the in-venue feed's client factory reads it).
+        config["featureConfiguration"] = new JObject();
         File.WriteAllText(environment.ConfigFilePath, config.ToString());
         using var bootstrapper = new WindowlessBootstrapper(profile);
 
@@ -43,5 +45,7 @@ public class AltavelDesktopStartTests
         Assert.Equal(EnvironmentType.Test, bootstrapper.EnvironmentType);
         Assert.True(bootstrapper.Built.IsRegistered<Basketball.Infrastructure.AutoInVenueFeedActivator>());
         Assert.NotNull(bootstrapper.Built.Resolve<IGameHost>());
+        using var scope = bootstrapper.Built.BeginLifetimeScope();
+        Assert.All(RegisteredHubs.Of(bootstrapper.Built), hub => scope.Resolve(hub));
     }
 }

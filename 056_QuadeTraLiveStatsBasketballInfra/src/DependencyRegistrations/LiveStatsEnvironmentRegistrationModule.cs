@@ -6,7 +6,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// <summary>
     /// Makes the one LiveStatsEnvironment passed in at startup available for injection.
     /// </summary>
-    internal class LiveStatsEnvironmentRegistrationModule : Module
+    public class LiveStatsEnvironmentRegistrationModule : Module
     {
         private readonly LiveStatsEnvironment _environment;
 

@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// Wires the pre-match connection tests; only the port changer is a singleton, the clients are
     /// created anew on each resolve.
     /// </summary>
-    internal class PreMatchTestsRegistrationModule : Module
+    public class PreMatchTestsRegistrationModule : Module
     {
         private readonly LiveStatsEnvironment _environment;
         private readonly EnvironmentConfiguration _configuration;

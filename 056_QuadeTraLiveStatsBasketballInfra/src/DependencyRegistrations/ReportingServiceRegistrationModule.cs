@@ -16,7 +16,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// <summary>
     /// Registers report generation, report file output and PDF printing services.
     /// </summary>
-    internal class ReportingServiceRegistrationModule : Module
+    public class ReportingServiceRegistrationModule : Module
     {
         protected override void Load(ContainerBuilder builder)
         {

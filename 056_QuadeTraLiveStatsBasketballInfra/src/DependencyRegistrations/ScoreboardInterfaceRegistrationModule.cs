@@ -20,7 +20,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// Registers the scoreboard link only when the feature configuration enables it; otherwise none
     /// of these services exist in the container.
     /// </summary>
-    internal class ScoreboardInterfaceRegistrationModule : Module
+    public class ScoreboardInterfaceRegistrationModule : Module
     {
         private readonly LiveStatsEnvironment _environment;
 

@@ -8,7 +8,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
     /// <summary>
     /// Registers the statistician network client at the configured base URL.
     /// </summary>
-    internal class StatisticianNetworkRegistrationModule : Module
+    public class StatisticianNetworkRegistrationModule : Module
     {
         private readonly EnvironmentConfiguration _configuration;
 

@@ -57,6 +57,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
 
             builder.RegisterModule(new InfrastructureRegistrationModule(Environment.Configuration));
             builder.RegisterModule(new SignalRHubsRegistrationModule(Environment.Configuration, startModel));
+            // After the hubs module, whose hub scan would replace the update hub this module builds.
+            builder.RegisterModule(new AutoUpdaterRegistrationModule(ApplicationMetadata, Environment));
+            builder.RegisterModule(new Basketball.Infrastructure.ALTAVEL.DependencyRegistrations.BoxScoreRegistrationModule());
             builder.RegisterModule(new ReportingServiceRegistrationModule());
             builder.RegisterModule(new DataWarehouseRegistrationModule(Environment.Configuration));
             builder.RegisterModule(new LocalStorageRegistrationModule(Environment.Configuration));

@@ -70,10 +70,17 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
             // Base registrations go first; with Autofac a later registration of the same service
             // wins, so the modules below can replace them.
             base.ConfigureContainer(builder, startModel);
+            // The league's shared infrastructure (the game repository today's hubs take) under the desktop's own.
+            builder.RegisterModule(new Basketball.Infrastructure.ALTAVAN.DependencyRegistrations.InfrastructureRegistrationModule(this.Environment.Configuration));
             builder.RegisterModule(new InfrastructureRegistrationModule(this.Environment.Configuration));
             builder.RegisterModule(new SignalRHubsRegistrationModule(this.Environment.Configuration, startModel));
+            // After the hubs module, whose hub scan would replace the update hub this module builds.
+            builder.RegisterModule(new AutoUpdaterRegistrationModule(this.ApplicationMetadata, this.Environment));
+            builder.RegisterModule(new Basketball.Infrastructure.ALTAVAN.DependencyRegistrations.BoxScoreRegistrationModule());
             builder.RegisterModule(new ReportingServiceRegistrationModule());
             builder.RegisterModule(new DataWarehouseRegistrationModule(this.Environment.Configuration));
+            builder.RegisterModule(new Basketball.Infrastructure.DependencyRegistrations.RemoteDataStoreRegistrationModule(this.Environment.Configuration));
+            builder.RegisterModule(new Basketball.Infrastructure.DependencyRegistrations.InVenueFeedRegistrationModule(this.Environment.Configuration));
             builder.RegisterModule(new TvFeedRegistrationModule(this.Environment.Configuration));
             builder.RegisterModule(new LocalStorageRegistrationModule(this.Environment.Configuration));
             // This module is the only one given the profile folder path instead of the environment

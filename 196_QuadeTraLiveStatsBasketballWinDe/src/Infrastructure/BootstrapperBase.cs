@@ -21,6 +21,7 @@ using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.FeatureConfigurati
 using QuadeTra.LiveStats.CefSharp;
 using ILiveStatsEnvironmentSwitcher = QuadeTra.LiveStats.Configuration.Environments.ILiveStatsEnvironmentSwitcher;
 using QuadeTra.LiveStats.DesktopBase.AspNet.CefSharp;
+using Shared = QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations;
 
 namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 {
@@ -70,14 +71,23 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure
 
         protected override void ConfigureContainer(ContainerBuilder builder, Startup startModel)
         {
-            builder.RegisterModule(new LiveStatsEnvironmentRegistrationModule(Environment));
+            builder.RegisterModule(new Shared.LiveStatsEnvironmentRegistrationModule(Environment));
             builder.RegisterModule(new GlobalConfigManagerRegistrationModule(Environment.ConfigDirectoryPath));
             builder.RegisterModule(new LicensingRegistrationModule(Environment.Configuration));
-            builder.RegisterModule(new StatisticianNetworkRegistrationModule(Environment.Configuration));
-            builder.RegisterModule(new AutoUpdaterRegistrationModule(ApplicationMetadata, Environment));
+            builder.RegisterModule(new Shared.StatisticianNetworkRegistrationModule(Environment.Configuration));
             builder.RegisterModule(new PlayByPlayRegistrationModule());
             builder.RegisterModule(new SupportAggregatorsRegistrationModule());
             builder.RegisterModule(new WebApiRegistrationModule());
+
+            // The services of the hubs, as the basketball servers register them; the programs' modules
+            // that follow replace what they register again.
+            builder.RegisterModule(new Shared.EventStreamSubscribersRegistrationModule());
+            builder.RegisterModule(new Shared.PreMatchTestsRegistrationModule(Environment));
+            builder.RegisterModule(new Shared.ScoreboardInterfaceRegistrationModule(Environment));
+            builder.RegisterModule(new Shared.ReportingServiceRegistrationModule());
+            builder.RegisterModule(new Shared.GameServicesRegistrationModule(Environment));
+            // The services written for Microsoft.Extensions.Logging log through the program's logger.
+            builder.RegisterGeneric(typeof(Shared.MicrosoftLoggerWrapper<>)).As(typeof(Microsoft.Extensions.Logging.ILogger<>)).SingleInstance();
         }
 
         /// <summary>

@@ -14,6 +14,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
         {
         }
 
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+            // The desktop has event stream subscribers of both generations; the command tracker follows today's.
+            builder.RegisterType<LiveStats.Infrastructure.Diagnostics.CommandTracker>().UsingConstructor(typeof(Aggregation.V2.IEventStreamSubscriber)).AsAggregator();
+        }
+
         protected override void ApplyEventSerializerOptions(Newtonsoft.Json.JsonSerializerSettings settings)
         {
             // This replaces any binder already set on these settings. Event types are bound

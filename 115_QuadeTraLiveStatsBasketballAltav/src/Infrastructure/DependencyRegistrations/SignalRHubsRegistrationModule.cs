@@ -48,28 +48,24 @@ using QuadeTra.LiveStats.Utils.Extensions;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
-	public class SignalRHubsRegistrationModule : Autofac.Module
+	/// <summary>
+	/// The desktop's hubs on the league's hub registrations; its own registrations follow and replace them.
+	/// </summary>
+	public class SignalRHubsRegistrationModule : Basketball.Infrastructure.ALTAVEL.DependencyRegistrations.HubsRegistrationModule
 	{
-		private readonly EnvironmentConfiguration configuration;
-		private readonly Startup startup;
-
 		public SignalRHubsRegistrationModule(EnvironmentConfiguration configuration, Startup startup)
+			: base(configuration, new Basketball.Infrastructure.Startup(startup.EnvironmentType, startup.IsSupportMode, startup.OverrideWithMeltaniaRules))
 		{
-			this.configuration = configuration;
-			this.startup = startup;
 		}
 
-		protected override void Load(ContainerBuilder builder)
+		protected override void RegisterApplicationSpecificDependencies(ContainerBuilder builder)
 		{
-			builder.RegisterType<ExistingGamesReadModelAggregator>().AsSelf().AsImplementedInterfaces().SingleInstance();
-			builder.RegisterType<GameSetupReadModelAggregator>().AsAggregator();
+			base.RegisterApplicationSpecificDependencies(builder);
 			// This has no SingleInstance, so IFoulTracker and IPlayerEjectionCalculator each get a
 			// separate tracker instance per dependency.
 			builder.RegisterType<FoulTracker>().As<IFoulTracker>().As<IPlayerEjectionCalculator>();
 			builder.RegisterType<FibaFreeThrowSuggestionCalculator>().As<IFreeThrowSuggestionCalculator>();
 			builder.RegisterType<DiagnosticsAggregator>().AsAggregator();
-			builder.Register(CachedExistingGamesProvider).AsSelf().SingleInstance();
-			builder.RegisterType<GameSetupViewModelFactory>().AsSelf();
 			builder.RegisterType<ScoreCalculation.Calculators.FibaLegacyScoringStatsCalculator>().As<ScoreCalculation.Calculators.ScoringStatisticsCalculatorBase>();
 			// This replaces SignalR's performance counter manager with one shared instance.
 			builder.RegisterType<DoNothingPerformanceCounterManager>().As<IPerformanceCounterManager>().SingleInstance();
@@ -83,7 +79,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 
 			// The league's rules are the Fiba ruleset; the remote feature flags override compensation fouls
 			// and empty period insertion.
-			builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Fiba.LiveStatsRuleset(), configuration.FeatureConfiguration?.EnableCompensationFouls, configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+			builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Fiba.LiveStatsRuleset(), Configuration.FeatureConfiguration?.EnableCompensationFouls, Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
 				.AsImplementedInterfaces().SingleInstance();
 			builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
 			builder.RegisterType<GameRulesetAggregator>().AsAggregator();
@@ -91,12 +87,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 			builder.Register(context => ApplicationSupportHub.CreateGlobalRules(context.Resolve<IGameRulesetProvider>().GetDefaultGameRuleset())).As<FixtureConfiguration>().SingleInstance();
 
 			builder.Register(PostGameEditsService).AsImplementedInterfaces().SingleInstance();
-			builder.RegisterType<Basketball.Hubs.Licensing.ActiveLicenseProvider>().As<Basketball.Hubs.Licensing.IActiveLicenseProvider>();
-
-			// Every closed HubBroadcaster type in the hub assembly is registered per lifetime
-			// scope, alongside the hubs from that same assembly.
-			builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly).AsClosedTypesOf(typeof(HubBroadcaster<,>)).AsSelfAndInterfacesPerScope();
-			builder.RegisterHubs(typeof(GameSetupHub).Assembly);
+			builder.RegisterType<Basketball.Hubs.Scoreboard.ScoreboardReadModelAggregator>().AsAggregator();
+			builder.RegisterGameManager();
 
 			// These hubs are externally owned, so Autofac never disposes them. Their
 			// ILiveStreamController is resolved through the DataWarehouseHub entry, which gives
@@ -104,24 +96,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 			builder.RegisterType<ApplicationSupportHub>().AsSelf().AsImplementedInterfaces()
 				.ExternallyOwned()
 				.WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>("DwhStream"))
-				.WithParameter(new TypedParameter(typeof(bool), startup.IsSupportMode));
+				.WithParameter(new TypedParameter(typeof(bool), Startup.IsSupportMode));
 			builder.RegisterType<ExistingGamesHub>().AsSelf().AsImplementedInterfaces()
 				.ExternallyOwned()
 				.WithParameter((info, context) => info.ParameterType == typeof(ILiveStreamController), (info, context) => context.ScopedResolve<ILiveStreamController>("DwhStream"));
-			builder.RegisterType<GameManager>().AsSelf().SingleInstance();
-			builder.RegisterType<LiveStatsWebcastUrlFormatter>().AsSelf();
-
-			builder.Register(InstantMessagingClient).AsImplementedInterfaces().SingleInstance();
-
-			base.Load(builder);
-		}
-
-		/// <summary>
-		/// A single client is shared. It is built from the configured URL with a 30-second value.
-		/// </summary>
-		private InstantMessagingClient InstantMessagingClient(IComponentContext context)
-		{
-			return new InstantMessagingClient(context.Resolve<Microsoft.Extensions.Logging.ILogger<InstantMessagingClient>>(), configuration.InstantMessagingApiUrl, 30.Seconds(), 30);
 		}
 
 		/// <summary>
@@ -137,15 +115,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 				context.Resolve<QuadeTra.LiveStats.LocalStorage.Streaming.IRemotePublisherPublishStatusRepository>(),
 				null,
 				context.ScopedResolve<ILiveStreamController>("DwhStream"));
-		}
-
-		/// <summary>
-		/// The caching override comes from environment configuration, so it is fixed for the life
-		/// of this singleton.
-		/// </summary>
-		private CachedExistingGamesProvider CachedExistingGamesProvider(IComponentContext context)
-		{
-			return new CachedExistingGamesProvider(context.Resolve<ILocalGameRepository>(), context.Resolve<IGameDataManager>(), context.Resolve<IGameLifecycleTracker>(), configuration.OverrideExistingGamesAndEventStreamCaching);
 		}
 
 		private static ScopedActivator CreateScopedActivator(IComponentContext context)

@@ -21,33 +21,29 @@ using IServiceBus = QuadeTra.LiveStats.Messaging.ServiceBus.IServiceBus;
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
     /// <summary>
-    /// The game data manager uses the stores registered under InfrastructureRegistrationModule's
-    /// names, so both modules must agree on them.
+    /// The shared local store, whose game data manager uses the stores registered under
+    /// InfrastructureRegistrationModule's names, so both modules must agree on them; with the
+    /// desktop's EULA service.
     /// </summary>
-    public class LocalStorageRegistrationModule : Module
+    public class LocalStorageRegistrationModule : Basketball.Infrastructure.DependencyRegistrations.LocalStorageRegistrationModuleBase
     {
-        private readonly EnvironmentConfiguration configuration;
-
         public LocalStorageRegistrationModule(EnvironmentConfiguration configuration)
+            : base(configuration)
         {
-            this.configuration = configuration;
-        }
-        protected override void Load(ContainerBuilder builder)
-        {
-            builder.Register(CreateGameDataManager).As<IGameDataManager>().SingleInstance();
         }
 
         /// <summary>
-        /// Both store lookups return the shared singleton instances.
+        /// The agreement's URLs come from the environment configuration, its default text from the
+        /// program's resources; declining it closes the program.
         /// </summary>
-        private IGameDataManager CreateGameDataManager(IComponentContext context)
+        protected override Eula.Eula CreateEulaService(IComponentContext context)
         {
-            return new GameDataManager(
-                context.Resolve<ILocalGameRepository>(),
-                context.Resolve<IReportsSettingsRepository>(),
-                context.ResolveNamed<IEventStore>(InfrastructureRegistrationModule.CachedEventStoreComponentName),
-                context.ResolveNamed<IEventStore>(InfrastructureRegistrationModule.InMemoryEventStoreComponentName),
-                context.Resolve<ITestGameDataManager>());
+            return new Eula.Eula(
+                Configuration.EulaHashUrl,
+                Configuration.EulaContentUrl,
+                context.Resolve<LocalStorage.ApplicationSettings.IApplicationSettingsRepository>(),
+                Properties.Resources.EulaContent,
+                () => Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown(1)));
         }
     }
 }

@@ -33,30 +33,24 @@ using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistra
 namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.DependencyRegistrations
 {
     /// <summary>
-    /// Represents Autofac registration module for SignalR hubs and related types.
+    /// Represents Autofac registration module for SignalR hubs and related types: the league's hub registrations,
+    /// then the desktop's own, which replace them.
     /// </summary>
-    public class SignalRHubsRegistrationModule : Module
+    public class SignalRHubsRegistrationModule : Basketball.Infrastructure.ALTAVAN.DependencyRegistrations.HubsRegistrationModule
     {
-        private readonly EnvironmentConfiguration configuration;
-        private readonly Startup startup;
-
-
         /// <summary>
-        /// Startup supplies the support-mode flag passed to ApplicationSupportHub below.
+        /// Startup supplies the support-mode flag passed to ApplicationSupportHub.
         /// </summary>
         public SignalRHubsRegistrationModule(EnvironmentConfiguration configuration, Startup startup)
+            : base(configuration, new Basketball.Infrastructure.Startup(startup.EnvironmentType, startup.IsSupportMode, startup.OverrideWithMeltaniaRules))
         {
-            this.configuration = configuration;
-            this.startup = startup;
         }
 
 
-        protected override void Load(ContainerBuilder builder)
+        protected override void RegisterApplicationSpecificDependencies(ContainerBuilder builder)
         {
-            builder.RegisterType<ExistingGamesReadModelAggregator>().AsAggregator();
-            builder.RegisterType<GameSetupReadModelAggregator>().AsAggregator();
+            base.RegisterApplicationSpecificDependencies(builder);
             builder.RegisterType<FoulTracker>().As<IFoulTracker>();
-            builder.RegisterType<MatchReadModelAggregator>().AsAggregator();
             builder.RegisterType<DiagnosticsAggregator>().AsAggregator();
             builder.RegisterType<ReportImagesConfiguration>().As<ReportImages>();
             // Lead-change statistics come from the calculator that does not count a tie as a lead
@@ -83,40 +77,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
             // The fixture, foul, field-goal and turnover rules come from the Altavan ruleset.
             builder.Register(c => new DefaultGameRulesetProvider(
                     new Rulesets.Defaults.Altavan.LiveStatsRuleset(),
-                    configuration.FeatureConfiguration?.EnableCompensationFouls,
-                    configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+                    Configuration.FeatureConfiguration?.EnableCompensationFouls,
+                    Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
                 .AsImplementedInterfaces()
                 .SingleInstance();
             builder.RegisterType<GameRulesetAggregator>().AsAggregator();
-
-            // Register hub broadcasters.
-            builder.RegisterAssemblyTypes(typeof(GameSetupHub).Assembly)
-                .AsClosedTypesOf(typeof(HubBroadcaster<,>))
-                .AsSelf()
-                .AsImplementedInterfaces()
-                .InstancePerLifetimeScope();
-
-            // Register SignalR hubs.
-            builder.RegisterHubs(typeof(GameSetupHub).Assembly);
-
-            // These explicit registrations come after RegisterHubs, so under Autofac's last-wins
-            // rule they override the defaults for these hubs. ExternallyOwned keeps the container
-            // from disposing them. Any bool constructor parameter receives startup.IsSupportMode.
-            builder.RegisterType<ApplicationSupportHub>().AsSelf().AsImplementedInterfaces().ExternallyOwned()
-                .WithParameter(new TypedParameter(typeof(bool), startup.IsSupportMode));
-            builder.RegisterType<ExistingGamesHub>().AsSelf().AsImplementedInterfaces().ExternallyOwned();
-
-            // Always have one instance of game manager.
-            builder.RegisterType<GameManager>().AsSelf().SingleInstance();
-
-            builder.RegisterType<LiveStatsWebcastUrlFormatter>().AsSelf();
-
-            builder.RegisterType<MatchHub>()
-                .AsSelf()
-                .AsImplementedInterfaces()
-                .ExternallyOwned();
-
-            base.Load(builder);
+            builder.RegisterType<Basketball.Hubs.Scoreboard.ScoreboardReadModelAggregator>().AsAggregator();
+            builder.RegisterGameManager();
         }
 
 

@@ -1,6 +1,7 @@
 using Autofac;
 using Autofac.Builder;
 using Autofac.Features.Scanning;
+using ScoreboardInterfaceController = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers.IScoreboardInterfaceController<QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output.Sports.BasketballScoreboardModel>;
 
 namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegistrations
 {
@@ -10,6 +11,15 @@ namespace QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure.DependencyRegi
     /// </summary>
     public static class RegistrationExtensions
     {
+        /// <summary>
+        /// The program's one game manager. The scoreboard interface's controller is registered only while that
+        /// feature is on; without it the manager runs with none.
+        /// </summary>
+        public static void RegisterGameManager(this ContainerBuilder builder) =>
+            builder.RegisterType<Hubs.Infrastructure.GameManager>().AsSelf().AsImplementedInterfaces().SingleInstance()
+                .WithParameter((parameter, _) => parameter.ParameterType == typeof(ScoreboardInterfaceController),
+                    (_, context) => context.ResolveOptional<ScoreboardInterfaceController>());
+
         /// <summary>
         /// InstancePerLifetimeScope means the type and all its interfaces resolve to the same
         /// object within a scope, so every consumer in that scope shares one aggregator's state.
