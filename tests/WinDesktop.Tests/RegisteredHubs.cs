@@ -9,8 +9,7 @@ internal static class RegisteredHubs
 {
     /// <summary>
     /// The 035 hubs (ASP.NET Core and SignalR 2) that the container's registrations offer as themselves, but the
-    /// scoreboard interface's hub, whose services are registered only while that feature is on (the test environments
-    /// leave it off).
+    /// scoreboard interface's hub, whose scoreboard state service only the FIBA desktop (059) registers.
     /// </summary>
     public static Type[] Of(IContainer container) => container.ComponentRegistry.Registrations
         .SelectMany(registration => registration.Services).OfType<TypedService>().Select(service => service.ServiceType)
