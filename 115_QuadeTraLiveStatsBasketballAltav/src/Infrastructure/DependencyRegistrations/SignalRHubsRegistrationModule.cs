@@ -30,8 +30,6 @@ using QuadeTra.LiveStats.Basketball.ScoreAggregator;
 using QuadeTra.LiveStats.GameLifecycle.Remote;
 using QuadeTra.LiveStats.Basketball.Hubs.Extensions;
 using QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Extensions;
-using QuadeTra.LiveStats.Basketball.Rulesets.Services;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream;
 using QuadeTra.LiveStats.GameLifecycle;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
@@ -76,15 +74,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
 
 			builder.RegisterType<SystemInformationProvider>().AsImplementedInterfaces().SingleInstance();
 			builder.RegisterType<PreMatchTestsRunner>().AsImplementedInterfaces().SingleInstance();
-
-			// The league's rules are the Fiba ruleset; the remote feature flags override compensation fouls
-			// and empty period insertion.
-			builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Fiba.LiveStatsRuleset(), Configuration.FeatureConfiguration?.EnableCompensationFouls, Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
-				.AsImplementedInterfaces().SingleInstance();
-			builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
-			builder.RegisterType<GameRulesetAggregator>().AsAggregator();
-
-			builder.Register(context => ApplicationSupportHub.CreateGlobalRules(context.Resolve<IGameRulesetProvider>().GetDefaultGameRuleset())).As<FixtureConfiguration>().SingleInstance();
 
 			builder.Register(PostGameEditsService).AsImplementedInterfaces().SingleInstance();
 			builder.RegisterType<Basketball.Hubs.Scoreboard.ScoreboardReadModelAggregator>().AsAggregator();

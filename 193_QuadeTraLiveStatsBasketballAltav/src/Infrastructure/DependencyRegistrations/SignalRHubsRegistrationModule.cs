@@ -19,8 +19,6 @@ using QuadeTra.LiveStats.Basketball.Hubs.Match.Configuration;
 using QuadeTra.LiveStats.Basketball.Hubs.Diagnostics;
 using QuadeTra.LiveStats.Basketball.Hubs.Reporting;
 using QuadeTra.LiveStats.Basketball.Hubs.TvFeed;
-using QuadeTra.LiveStats.Basketball.Rulesets.Services;
-using QuadeTra.LiveStats.Basketball.SharedAggregators.Rulesets;
 using QuadeTra.LiveStats.Basketball.ScoreAggregator;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Infrastructure;
@@ -74,14 +72,6 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure.Dep
             builder.RegisterType<PreMatchTestsRunner>()
                    .AsImplementedInterfaces()
                     .SingleInstance();
-            // The fixture, foul, field-goal and turnover rules come from the Altavan ruleset.
-            builder.Register(c => new DefaultGameRulesetProvider(
-                    new Rulesets.Defaults.Altavan.LiveStatsRuleset(),
-                    Configuration.FeatureConfiguration?.EnableCompensationFouls,
-                    Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
-                .AsImplementedInterfaces()
-                .SingleInstance();
-            builder.RegisterType<GameRulesetAggregator>().AsAggregator();
             builder.RegisterType<Basketball.Hubs.Scoreboard.ScoreboardReadModelAggregator>().AsAggregator();
             builder.RegisterGameManager();
         }
