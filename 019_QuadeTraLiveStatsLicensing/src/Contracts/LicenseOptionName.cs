@@ -114,6 +114,11 @@ namespace QuadeTra.LiveStats.Licensing.Contracts
         [EnumMember(Value = "ENABLE_TRADING_FEATURE_SET")]
         EnableTradingFeatureSet,
 
+        /// <summary>
+        /// Whether the scoreboard shows assists. It has no EnumMember, so its key is the member name.
+        /// </summary>
+        ViewAssistsStats,
+
     }
 
 

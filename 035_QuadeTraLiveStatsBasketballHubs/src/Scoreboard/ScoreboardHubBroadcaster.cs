@@ -40,7 +40,7 @@ public class ScoreboardHubBroadcaster : HubBroadcaster<ScoreboardHub, IScoreboar
         var active = _activeLicenseProvider.GetActiveLicense();
         // An update is dropped only when both checks fail: the license lacks the assists option
         // and the fixture's ruleset hides player points. Either one alone lets it through.
-        if (!active.Allow(LicenseOptionName.Scoreboard) &&
+        if (!active.Allow(LicenseOptionName.ViewAssistsStats) &&
             !_gameRulesetProvider.GetGameRuleset(e.FixtureId).Game.Configuration.IsPlayerPointsVisible)
             return;
 

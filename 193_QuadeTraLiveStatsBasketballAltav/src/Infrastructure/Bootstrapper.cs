@@ -70,7 +70,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp.Infrastructure
             // Base registrations go first; with Autofac a later registration of the same service
             // wins, so the modules below can replace them.
             base.ConfigureContainer(builder, startModel);
-            // The league's shared infrastructure (the game repository today's hubs take) under the desktop's own.
+            // The league's shared infrastructure (the game repository the hubs take) under the desktop's own.
             builder.RegisterModule(new Basketball.Infrastructure.ALTAVAN.DependencyRegistrations.InfrastructureRegistrationModule(this.Environment.Configuration));
             builder.RegisterModule(new InfrastructureRegistrationModule(this.Environment.Configuration));
             builder.RegisterModule(new SignalRHubsRegistrationModule(this.Environment.Configuration, startModel));

@@ -17,7 +17,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Dep
         protected override void Load(ContainerBuilder builder)
         {
             base.Load(builder);
-            // The desktop has event stream subscribers of both generations; the command tracker follows today's.
+            // The desktop has event stream subscribers of both generations; the command tracker follows the V2 ones.
             builder.RegisterType<LiveStats.Infrastructure.Diagnostics.CommandTracker>().UsingConstructor(typeof(Aggregation.V2.IEventStreamSubscriber)).AsAggregator();
         }
 

@@ -1,8 +1,8 @@
 namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.CourtConfiguration
 {
     /// <summary>
-    /// The court overlay pictures of the default court. The first commit holds none of them, so
-    /// each is empty and the client draws the court without an overlay.
+    /// The court overlay pictures of the default court. No picture ships with the code, so each
+    /// is empty and the client draws the court without an overlay.
     /// </summary>
     internal static class CourtImages
     {
