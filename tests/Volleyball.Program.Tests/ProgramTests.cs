@@ -198,6 +198,30 @@ public sealed class ProgramTests(ProgramTests.Host host) : IClassFixture<Program
     }
 
     [Fact]
+    public async Task The_last_sanction_is_cancelled_with_the_earlier_ones_linked_to_it_and_the_game_reads_back_without_them()
+    {
+        await using var game = await Game.Open(host.Program);
+        await game.CoinTossAndLineups();
+        await game.Send("StartSanction", "teamOne", "warning");
+        var kept = (Guid)(await game.Last("sanction"))["id"];
+        // Once the set is finished by score, a sanction that follows a sanction is linked to it.
+        for (var i = 0; i < 25; i++) await game.Point("teamTwo");
+        await game.Send("StartSanction", "teamOne", "warning");
+        var first = (Guid)(await game.Last("sanction", s => (Guid)s["id"] != kept))["id"];
+        await game.Send("StartSanction", "teamTwo", "warning");
+        var last = (Guid)(await game.Last("sanction", s => (Guid)s["id"] != kept && (Guid)s["id"] != first))["id"];
+
+        await game.Send("CancelAndDeleteLastSanctions", last);
+
+        var reopened = new TaskCompletionSource<JObject>();
+        game.GameHub.On<Guid, JObject>("OnGameOpened", (_, g) => reopened.TrySetResult(g));
+        await game.GameHub.InvokeAsync("CloseGame", Metadata, game.FixtureId);
+        await game.GameHub.InvokeAsync("OpenExistingGameWithFixtureId", Metadata, game.FixtureId);
+        var actionLog = (await reopened.Task.WaitAsync(TimeSpan.FromSeconds(30)))["actionLog"];
+        Assert.Equal([kept], actionLog.Where(a => (string)a["type"] == "sanction").Select(a => (Guid)a["id"]));
+    }
+
+    [Fact]
     public async Task A_player_cannot_be_substituted_in_before_the_player_going_out_is_set()
     {
         await using var game = await Game.Open(host.Program);
