@@ -5,15 +5,20 @@ using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts;
 using QuadeTra.LiveStats.DataWarehouse.LiveStream.Client;
 using QuadeTra.LiveStats.LocalStorage.LocalGames;
 using QuadeTra.LiveStats.LocalStorage.Streaming;
+using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Common;
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.CourtSwitch;
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Gamesets;
 using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Protest;
+using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Protest;
+using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.CourtSwitch;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Protest;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.Containers;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Protest;
 using Xunit;
 using LocalGame = QuadeTra.eScoresheet.Volleyball.LocalStorage.LocalGame;
@@ -81,6 +86,22 @@ public class StatsEngineTests
         var last = FeedMessages().TakeLast(2).Select(m => (m.ActionType, m.SubType));
 
         Assert.Equal([(ActionType.Point, ActionSubtype.None), (ActionType.Court, ActionSubtype.Switch)], last);
+    }
+
+    [Fact]
+    public void A_court_switch_after_a_reversing_challenge_is_published_under_the_point_it_corrects()
+    {
+        var rally = _set.Rally(TeamId.TeamOne, 11, TeamId.TeamOne);
+        var challenge = _set.Game.Send(r => new AddChallengeCommandHandler(r), new AddChallengeCommand { ChallengedActionId = rally })
+            .OfType<ChallengeAddedEvent>().Single().AggregateId;
+        _set.Game.Send(r => new EditChallengeCommandHandler(r), new EditChallengeCommand { ActionId = challenge, Challenge = new ChallengeContainer
+            { Caller = ChallengeCaller.TeamTwo, Reason = ChallengeReason.BallInOut, Outcome = ChallengeOutcome.Successful, PointOutcome = ChallengePointOutcome.ReverseDecision } });
+        _set.Game.Send(r => new ConfirmActionCommandHandler(r), new ConfirmActionCommand { ActionId = challenge });
+        _set.Game.Send(r => new AddCourtSwitchCommandHandler(r), new AddCourtSwitchCommand { CurrentTeamOnLeft = TeamId.TeamOne });
+
+        var last = FeedMessages().TakeLast(2).Select(m => (m.ActionType, m.SubType, m.TeamNumber));
+
+        Assert.Equal([(ActionType.Point, ActionSubtype.None, 2), (ActionType.Court, ActionSubtype.Switch, null)], last);
     }
 
     [Fact]

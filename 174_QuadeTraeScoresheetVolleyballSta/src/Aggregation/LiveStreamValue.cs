@@ -131,7 +131,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
             var medicalAssistanceHandler = new MedicalAssistanceHandler(_liveStreamContext, _sharedActionAggregator, substitutionHandler);
             // Challenge and medical assistance handlers reuse the rally and substitution handlers,
             // so those are created first.
-            var challengeHandler = new ChallengeHandler(_liveStreamContext, rallyHandler);
+            var challengeHandler = new ChallengeHandler(_liveStreamContext, rallyHandler, _sharedActionAggregator);
 
             // push action types to handlers map
             _gameActionHandlers.Add(ActionType.Lineup, lineupHandler);

@@ -4,6 +4,7 @@ using System.Linq;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions.Interfaces;
+using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Value;
 using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Models;
 using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts;
 using QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Translators;
@@ -17,11 +18,13 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
     public class ChallengeHandler : GameActionHandler
     {
         private readonly RallyHandler _rallyHandler;
+        private readonly ISharedActionAggregator _sharedActionAggregator;
 
-        public ChallengeHandler(LiveStreamContext context, RallyHandler rallyHandler)
+        public ChallengeHandler(LiveStreamContext context, RallyHandler rallyHandler, ISharedActionAggregator sharedActionAggregator)
             : base(context)
         {
             _rallyHandler = rallyHandler;
+            _sharedActionAggregator = sharedActionAggregator;
         }
 
         public override void Handle(IGameAction gameAction, DateTime timeActual)
@@ -40,8 +43,40 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation.Han
 
             HandleChallengeOutcome(actionParent, challenge, timeActual);
 
-            // A score change lands on the challenged rally's point, which the rally handler
-            // publishes when that rally is updated.
+            LiveStreamAction pointAction = null;
+            // A score change needs the point that this challenge created or modified (the
+            // challenged rally's point); otherwise only the outcome is sent.
+            var actionLog = _sharedActionAggregator.GetSharedValue(Context.FixtureId).ActionLog;
+            var point = actionLog.GetGameActions<IScoreChangingGameAction>().Select(x => x.Point)
+                .FirstOrDefault(x => x != null && (x.CreatedByActionId == challenge.Id || x.ModifiedByActions.ContainsKey(challenge.Id)));
+            if (point != null)
+            {
+                pointAction = _rallyHandler.HandlePointOnLinkedAction(
+                    actionParent,
+                    challenge.Id,
+                    point.WinnerTeamId,
+                    timeActual);
+            }
+
+            if (pointAction == null)
+            {
+                return;
+            }
+
+            // When the corrected score forces a court switch (the switch follows the challenge),
+            // the switch is attached to the new point; otherwise any existing child of that point,
+            // such as an earlier switch, is deleted.
+            if (actionLog.GetNextGameAction(challenge.Id) is CourtSwitchAction)
+            {
+                _rallyHandler.HandleCourtSwitch(pointAction, timeActual);
+            }
+            else
+            {
+                if (pointAction.ChildActions.Any())
+                {
+                    Delete(pointAction.ChildActions.First().Value, timeActual);
+                }
+            }
         }
 
         private LiveStreamAction HandleChallengeRequest(ChallengeAction challenge, DateTime timeActual)
