@@ -17,7 +17,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace QuadeTra.eScoresheet.Volleyball.DesktopApp;
 
 [ExcludeFromCodeCoverage]
-internal sealed class Bootstrapper : BootstrapperBase<League>
+internal class Bootstrapper : BootstrapperBase<League>
 {
     /// <summary>
     /// Defaults apply until ConfigureFeatures supplies a configured toggle, so modules registered

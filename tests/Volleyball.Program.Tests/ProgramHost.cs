@@ -2,23 +2,15 @@ using System.Net;
 using System.Reflection;
 using System.Net.Sockets;
 using Autofac;
-using AutoMapper.Contrib.Autofac.DependencyInjection;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
-using QuadeTra.DateProviders;
-using QuadeTra.DateProviders.Providers;
-using FeatureToggle = QuadeTra.eScoresheet.Volleyball.Configuration.FeatureToggle;
 using QuadeTra.eScoresheet.Volleyball.Connection;
 using QuadeTra.eScoresheet.Volleyball.DesktopApp;
-using QuadeTra.eScoresheet.Volleyball.DesktopApp.Infrastructure;
-using QuadeTra.eScoresheet.Volleyball.DesktopApp.Modules;
 using QuadeTra.eScoresheet.Volleyball.Domain;
-using QuadeTra.eScoresheet.Volleyball.Prematch.Mappers;
 using QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Services;
-using QuadeTra.LiveStats.Configuration;
 using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Configuration.Configs;
 using QuadeTra.LiveStats.Configuration.Environments;
@@ -26,23 +18,25 @@ using QuadeTra.LiveStats.Configuration.Persistence;
 using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.DataContracts;
 using QuadeTra.LiveStats.DesktopBase;
-using QuadeTra.LiveStats.DesktopBase.Modules;
+using QuadeTra.LiveStats.Reporting;
 using Xunit;
 using League = QuadeTra.eScoresheet.Volleyball.Configuration.League;
 
 namespace Volleyball.Program.Tests;
 
 /// <summary>
-/// The volleyball program on a free 127.0.0.1 port: the league and application files it ships,
-/// 044's modules and Startup on 160's bootstrapper base. 092's default configuration reader cannot
-/// be built here (its constructor decrypts the local store password, which fails without the
-/// program's key), so the test begins behind it with the base reader's defaults, the web API on
-/// this machine and no secrets.
+/// The volleyball program on a free 127.0.0.1 port: the league and application files it ships and
+/// 044's own Bootstrapper (its modules and Startup on 160's bootstrapper base). Only the default
+/// configuration reader is the test's: 092's cannot be built here (its constructor decrypts the
+/// local store password, which fails without the program's key), so the test begins behind it
+/// with the base reader's defaults, its own local store password, the web API on this machine and
+/// no secrets.
 /// </summary>
 public sealed class ProgramHost : IAsyncDisposable
 {
     private readonly CancellationTokenSource _cancellation = new();
     private readonly Task _run;
+    private readonly TestBootstrapper _bootstrapper;
     private readonly string _profile = Directory.CreateTempSubdirectory("volleyball-").FullName;
 
     public ProgramHost()
@@ -61,13 +55,12 @@ public sealed class ProgramHost : IAsyncDisposable
         Assembly[] assemblies = [typeof(RemoteDataStoreSendingService).Assembly, typeof(VolleyballCommandHandler<>).Assembly, typeof(ConnectionStateAggregator).Assembly];
         var settings = new BootstrapperSettings<League>(EnvironmentType.Test, _profile, assemblies, new SecretsProvider(),
             Config<League>.LeagueConfig.League, typeof(Startup).Assembly, Port);
-        Bootstrapper = new TestBootstrapper(settings, _cancellation, metadata);
-        _run = Task.Run(Bootstrapper.Start);
+        _bootstrapper = new TestBootstrapper(settings, _cancellation, metadata);
+        _bootstrapper.RegisterModule(new WkHtmlToPdfOnPath());
+        _run = Task.Run(_bootstrapper.Start);
     }
 
     public int Port { get; }
-
-    internal TestBootstrapper Bootstrapper { get; }
 
     public async Task<HubConnection> ConnectAsync(string hub)
     {
@@ -99,51 +92,23 @@ public sealed class ProgramHost : IAsyncDisposable
         // The container owns the cancellation source once the program has started and disposes it.
         try { _cancellation.Cancel(); } catch (ObjectDisposedException) { }
         await Record.ExceptionAsync(() => _run);
-        Bootstrapper.Dispose();
+        _bootstrapper.Dispose();
         try { Directory.Delete(_profile, true); } catch (IOException) { }
     }
 
-    /// <summary>044's Bootstrapper with the test's configuration reader and the local clock.</summary>
-    internal sealed class TestBootstrapper(BootstrapperSettings<League> settings, CancellationTokenSource cancellation, IApplicationMetadata metadata)
-        : BootstrapperBase<League>(settings, cancellation, metadata)
+    /// <summary>044's Bootstrapper with the test's default configuration reader.</summary>
+    private sealed class TestBootstrapper(BootstrapperSettings<League> settings, CancellationTokenSource cancellation, IApplicationMetadata metadata)
+        : Bootstrapper(settings, cancellation, metadata)
     {
-        public Startup Startup { get; private set; }
-
-        protected override void ConfigureServices()
-        {
-            RegisterModule(new AppRegistrationModule(Environment, Environment.League, FeatureToggle.Default()));
-            RegisterModule(new ReportingRegistrationModule(Environment, BootstrapperSettings.ExecutingAssembly));
-            RegisterModule(new HealthCheckClientRegistrationModule(Environment));
-            ContainerBuilder.RegisterAutoMapper(false, typeof(PrematchProfile).Assembly);
-            // The program looks for wkhtmltopdf in /usr/local/bin off Windows; the test uses the one on the PATH.
-            ContainerBuilder.RegisterType<WkHtmlToPdfOnPath>().As<QuadeTra.LiveStats.Reporting.IPdfGeneratorToolProvider>().SingleInstance();
-        }
-
-        protected override void ConfigureSignalR() => RegisterModule(new QuadeTra.eScoresheet.Volleyball.DesktopApp.Modules.SignalRRegistrationModule(Environment.Configuration));
-
-        protected override void ConfigureGlobalConfigurationManager() =>
-            RegisterModule(new LocalClockModule(Environment.Configuration, BootstrapperSettings.ProfileFolderPath));
-
-        protected override StartupBase CreateStartup() => Startup = new Startup(ContainerBuilder, Environment, Environment.ApplicationMetadata);
-
         protected override IEnvironmentConfigurationReaderFactory<League> CreateDefaultEnvironmentConfigurationReader() => new ReaderFactory();
     }
 
-    private sealed class WkHtmlToPdfOnPath : QuadeTra.LiveStats.Reporting.IPdfGeneratorToolProvider
+    /// <summary>The program looks for wkhtmltopdf in /usr/local/bin off Windows; the test uses the one on the PATH.</summary>
+    private sealed class WkHtmlToPdfOnPath : Autofac.Module, IPdfGeneratorToolProvider
     {
         public string GetPdfGeneratorToolPath() => "wkhtmltopdf";
-    }
 
-    private sealed class LocalClockModule(EnvironmentConfiguration configuration, string profileFolderPath)
-        : GlobalConfigurationManagerRegistrationModule(configuration, profileFolderPath)
-    {
-        protected override void Load(ContainerBuilder builder)
-        {
-            base.Load(builder);
-            builder.RegisterType<ResourceCultureManager>().AsImplementedInterfaces().SingleInstance();
-        }
-
-        protected override IDateTimeSource CreateDateTimeSource() => new SimpleDateTimeSource();
+        protected override void Load(ContainerBuilder builder) => builder.RegisterDecorator<IPdfGeneratorToolProvider>((_, _, _) => this);
     }
 
     private sealed class ReaderFactory : IEnvironmentConfigurationReaderFactory<League>

@@ -64,6 +64,13 @@ public sealed class DesktopBaseTests : IDisposable
         Assert.Throws<Exception>(() => CommandLineOptions.FromCommandLineArguments(["--nonsense"]));
     }
 
+    /// <summary>
+    /// 170's own Startup and ReportingRegistrationModule can't run here: they are built into the WPF shell's
+    /// assembly (net10.0-windows with WPF, whose desktop runtime Linux lacks), and the startup registers the running
+    /// WPF Application and the auto-updater's windows, starts CefSharp and follows Windows power events. So the test
+    /// runs what lies below them: 171's StartupBase (configured and started on a web host) with the reporting module
+    /// base 170's module derives from, 172's ReportingRegistrationModuleBase.
+    /// </summary>
     [Fact]
     public async Task The_startup_builds_the_container_and_starts_the_game_host_aggregators_and_broadcasters_with_every_hub_it_maps()
     {
@@ -93,10 +100,12 @@ public sealed class DesktopBaseTests : IDisposable
         Assert.Contains("2026-01-02 03:04", header);
     }
 
-    /// <summary>The shell's startup with a reporting module like 170's (170 itself also registers the running WPF application).</summary>
+    /// <summary>
+    /// 171's StartupBase with what 170's Startup adds that runs here. Its league services module takes this test's
+    /// defaults in place of the program's hidden ones (092's reader decrypts them), and no web API key.
+    /// </summary>
     private sealed class ShellStartup(LiveStatsEnvironment environment, string profile, ServerConfig config) : StartupBase(environment, profile, config), IEnvironmentConfigurationReaderFactory<League>
     {
-        /// <summary>The league environment with this test's defaults in place of the program's hidden ones, and no web API key.</summary>
         protected override LeagueServicesRegistrationModule CreateLeagueServicesModule() => new(LeagueEnvironment.Create(Environment, this), new SecretsProvider());
 
         public IConfigurationReader Create(League league, LiveStatsEnvironmentBase environment, QuadeTra.LiveStats.Configuration.Application.IApplicationMetadata _) =>
@@ -111,11 +120,15 @@ public sealed class DesktopBaseTests : IDisposable
         {
             base.ConfigureContainer(builder);
             builder.RegisterModule(new Reporting());
-            // The shell reads the power supply status from Windows only.
+            // 172 reads the power supply status from Windows only.
             builder.RegisterType<EmptyPowerSupplyStatusProvider>().AsImplementedInterfaces();
         }
     }
 
+    /// <summary>
+    /// 172's reporting module base with 118's template compiler, where 170's module (in the WPF assembly) gives it its
+    /// WindowsRazorTemplateCompiler over a precompiled QuadeTra.eScoresheet.Volleyball.Reporting.Views assembly.
+    /// </summary>
     private sealed class Reporting : ReportingRegistrationModuleBase
     {
         protected override IRazorTemplateCompiler CreateRazorTemplateCompiler(IComponentContext context) => new RazorTemplateCompiler();
