@@ -1,20 +1,24 @@
 using QuadeTra.LiveStats.Domain;
 using QuadeTra.LiveStats.Domain.CommandHandlers;
 using QuadeTra.LiveStats.Football.Domain;
+using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Clocks;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Goals;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Football.Cards;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Bookings;
+using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Clocks;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.FreeKick;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Cards;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
+using QuadeTra.LiveStats.Football.Domain.Commands.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using Xunit;
+using InjuryTimeAction = QuadeTra.LiveStats.Football.Domain.Clocks.InjuryTimeAction;
 using Player = QuadeTra.LiveStats.Football.Domain.Setup.Player;
 using Rules = QuadeTra.LiveStats.Football.Domain.Setup.Rules;
 
@@ -98,6 +102,21 @@ public class CommandHandlersTests
         Send(new AllocateCardToTeamMemberCommandHandler(repository, new FootballAllocateCardToTeamMemberCommandValidation()),
             new AllocateCardToTeamMemberCommand { GameActionId = bookingId, TeamMemberId = 7 });
         Assert.Contains(repository.Stored, e => e is CardAllocatedToTeamMemberEvent c && c.TeamMemberId == 7);
+    }
+
+    [Fact]
+    public void Injury_time_commands_add_and_edit_the_injury_time_under_the_international_rules()
+    {
+        var repository = KickedOff();
+        var fixture = repository.Get("f1", "f1");
+        Send(new AddInjuryTimeCommandHandler(repository, new FootballAddInjuryTimeCommandValidation()),
+            new AddInjuryTimeCommand { GameTime = TimeSpan.FromMinutes(44), InjuryTime = TimeSpan.FromMinutes(2) });
+        var id = fixture.ActionLog.OfType<InjuryTimeAction>().Single().Id;
+        Send(new EditInjuryTimeCommandHandler(repository, new FootballEditInjuryTimeCommandValidation()),
+            new EditInjuryTimeCommand { GameActionId = id, GameTime = TimeSpan.FromMinutes(45), InjuryTime = TimeSpan.FromMinutes(3) });
+
+        var injuryTime = fixture.ActionLog.OfType<InjuryTimeAction>().Single();
+        Assert.Equal((TimeSpan.FromMinutes(3), TimeSpan.FromMinutes(45)), (injuryTime.InjuryTime, injuryTime.GameTime.Time));
     }
 
     [Theory]
