@@ -160,6 +160,7 @@ namespace QuadeTra.LiveStats.Football.DesktopApp
             RegisterModule(new DataWarehouseRegistrationModule(Environment.Configuration));
             RegisterModule(new InVenueFeedRegistrationModule(Environment.Configuration));
             RegisterModule(new DesktopBase.Modules.PostGameEditRegistrationModule(Environment));
+            RegisterModule(new GameLifecycleModule(Environment));
             RegisterModule(new ReleaseNotesRegistrationModule(Environment.Configuration));
             RegisterModule(new ReportingServiceRegistrationModule(BootstrapperSettings.ExecutingAssembly, Environment.League));
             RegisterModule(new StatisticianNetworkRegistrationModule(Environment.Configuration));

@@ -92,6 +92,64 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
     }
 
     [Fact]
+    public async Task GameHub_records_a_corner_with_its_pitch_corner_and_a_booking_reason_and_refuses_injury_time()
+    {
+        await using var hub = await host.ConnectAsync("GameHub");
+        var id = (string)(await hub.InvokeAsync<JObject>("CreateNewTrainingGame", ProgramHost.Request()))["descriptor"]!["id"]!;
+        Task Send(string method, params object[] args) => hub.InvokeCoreAsync(method, [ProgramHost.Request(), id, .. args]);
+        // Actions are applied by the game aggregator after the call returns: wait for the action.
+        async Task<JToken> Action(string type, Func<JToken, bool> done)
+        {
+            for (var attempt = 0; ; attempt++)
+            {
+                var game = await hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), id);
+                var action = game["actionContainers"]!.FirstOrDefault(c => (string)c["type"]! == type)?[type.ToLowerInvariant()];
+                if (action != null && done(action) || attempt == 100)
+                {
+                    return action!;
+                }
+                await Task.Delay(50);
+            }
+        }
+
+        foreach (var (method, args) in new (string, object[])[] { ("ConfirmGameSetup", [false]), ("DeclarePlayersOnPitch", []),
+            ("ChooseTeamForKickOff", ["Team1"]), ("UpdateKickOffTeamAttackDirection", ["ToRight"]), ("PreparedForKickOff", [true]), ("KickOffGame", []) })
+        {
+            await Send(method, args);
+        }
+        await Send("AddCorner", 60000, "Team1");
+        await Send("AssignPitchCorner", (int)(await Action("Corner", _ => true))["id"]!, new { x = 100, y = 0 });
+        await Send("AwardYellowCard", 120000, "Team2");
+        await Send("AssignBookingReason", (int)(await Action("Booking", _ => true))["id"]!, "Unsporting");
+
+        // The ALTAVAN rules keep no injury time: the league's validation refuses it.
+        var refused = await Assert.ThrowsAsync<HubException>(() => Send("AddInjuryTime", 90000, 120000));
+        var corner = await Action("Corner", c => c["pitchLocation"]!.HasValues);
+        var booking = await Action("Booking", b => b["reason"]!.Type != JTokenType.Null);
+        Assert.Equal(("Team1", 100, 0), ((string)corner["teamId"]!, (int)corner["pitchLocation"]!["x"]!, (int)corner["pitchLocation"]!["y"]!));
+        Assert.Equal(("Yellow", "Unsporting"), ((string)booking["cardType"]!, (string)booking["reason"]!));
+        Assert.Contains("Cannot add injury time", refused.Message);
+    }
+
+    [Fact]
+    public async Task ApplicationSupportHub_describes_the_program_and_GameLifecycleHub_deletes_a_game()
+    {
+        await using var support = await host.ConnectAsync("ApplicationSupportHub");
+        await using var games = await host.ConnectAsync("GameHub");
+        await using var lifecycle = await host.ConnectAsync("GameLifecycleHub");
+        await using var existing = await host.ConnectAsync("ExistingGamesHub");
+
+        var information = await support.InvokeAsync<JObject>("GetApplicationInformation", ProgramHost.Request());
+        var id = (string)(await games.InvokeAsync<JObject>("CreateNewTrainingGame", ProgramHost.Request()))["descriptor"]!["id"]!;
+        await lifecycle.InvokeAsync("DeleteGame", ProgramHost.Request(), id);
+
+        Assert.Equal(("LiveStats Football", "Test", false), ((string)information["name"]!, (string)information["environmentType"]!,
+            (bool)information["fixtureConfiguration"]!["isInjuryTimeEnabled"]!));
+        Assert.DoesNotContain(await existing.InvokeAsync<JArray>("GetGames", ProgramHost.Request()), g => g.ToString().Contains(id));
+        await Assert.ThrowsAsync<HubException>(() => games.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), id));
+    }
+
+    [Fact]
     public async Task Opening_a_game_that_does_not_exist_is_refused_with_a_message()
     {
         await using var hub = await host.ConnectAsync("GameHub");

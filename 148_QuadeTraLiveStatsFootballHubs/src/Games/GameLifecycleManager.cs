@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using QuadeTra.LiveStats.Aggregation.V2;
+using QuadeTra.LiveStats.Api;
+using QuadeTra.LiveStats.Authentication;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.DataContracts.Commands;
 using QuadeTra.LiveStats.DataContracts.InfrastructureCommands;
@@ -16,6 +19,10 @@ using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using QuadeTra.LiveStats.Football.Hubs.Games.Printing;
 using QuadeTra.LiveStats.Football.Hubs.Games.Training;
 using QuadeTra.LiveStats.Football.Hubs.Instrumentation;
+using QuadeTra.LiveStats.GameLifecycle;
+using QuadeTra.LiveStats.GameLifecycle.Models;
+using QuadeTra.LiveStats.GameLifecycle.Services;
+using QuadeTra.LiveStats.GameLifecycle.Services.Settings;
 using QuadeTra.LiveStats.Football.LocalStorage.PreGameData;
 using QuadeTra.LiveStats.Football.ReportingService;
 using QuadeTra.LiveStats.Football.ReportingService.DataContracts;
@@ -34,13 +41,18 @@ using QuadeTra.LiveStats.PreMatchTests;
 using QuadeTra.LiveStats.Publish.Interfaces;
 using QuadeTra.Logging;
 using QuadeTra.LiveStats.Utils.Extensions;
+using Microsoft.Extensions.Options;
 using Serilog.Context;
 using LocalGame = QuadeTra.LiveStats.LocalStorage.LocalGames.LocalGame;
 using ImageInfo = QuadeTra.LiveStats.Football.ReportingService.DataContracts.ImageInfo;
 
 namespace QuadeTra.LiveStats.Football.Hubs.Games
 {
-    public sealed class GameLifecycleManager : IGameLifecycleManager
+    /// <summary>
+    /// The football game manager, and the program's general game lifecycle manager: deleting games,
+    /// checking a stream key's game before it is opened.
+    /// </summary>
+    public sealed class GameLifecycleManager : GameLifecycleGeneralManager, IGameLifecycleManager
     {
         private static readonly ILogger _logger = LoggerManager.GetLogger<GameLifecycleManager>();
 
@@ -67,7 +79,10 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
 
         private readonly object _syncRoot = new();
 
-        public GameLifecycleManager(ILocalGameRepository localGamesRepository, IEventStore eventStore, IGameProvider gameProvider, IPreMatchDataClient preMatchDataClient, IEnumerable<IEventStreamSubscriber> eventStreamSubscribers, ICommandSender commandSender, ILiveStreamPublishStatusRepository fixturePublishStatusRepository, IRemoteStorePublishStatusRepository remoteStorePublishStatusRepository, IReportsSettingsRepository printSettingsRepository, ExistingGamesHubBroadcaster existingGamesHubBroadcaster, IPreMatchTestsRunner preMatchTestsRunner, TrainingGameEventsGenerator trainingGameEventsGenerator, IInVenueFeedClientManager inVenueFeedClientManager, IInVenueFeedListener inVenueFeedListener, DefaultPrintSettingsFactory defaultPrintSettingsFactory, ILicenseImagesClient licensingClient, IPublishStateHandler publishStateHandler, IAggregateRepository<Fixture, string> aggregateRepository)
+        public GameLifecycleManager(ILocalGameRepository localGamesRepository, IEventStore eventStore, IGameProvider gameProvider, IPreMatchDataClient preMatchDataClient, IEnumerable<IEventStreamSubscriber> eventStreamSubscribers, ICommandSender commandSender, ILiveStreamPublishStatusRepository fixturePublishStatusRepository, IRemoteStorePublishStatusRepository remoteStorePublishStatusRepository, IReportsSettingsRepository printSettingsRepository, ExistingGamesHubBroadcaster existingGamesHubBroadcaster, IPreMatchTestsRunner preMatchTestsRunner, TrainingGameEventsGenerator trainingGameEventsGenerator, IInVenueFeedClientManager inVenueFeedClientManager, IInVenueFeedListener inVenueFeedListener, DefaultPrintSettingsFactory defaultPrintSettingsFactory, ILicenseImagesClient licensingClient, IPublishStateHandler publishStateHandler, IAggregateRepository<Fixture, string> aggregateRepository,
+            Microsoft.Extensions.Logging.ILogger<GameLifecycleGeneralManager> logger, IOptions<GameLifecycleManagerSettings> options, IGameLifecycleDeleteService gameLifecycleDeleteService,
+            IGameLifecycleStatusService gameLifecycleStatusService, IAuthenticationService authenticationService, IPrematchProvider prematchProvider)
+            : base(logger, options, gameLifecycleDeleteService, gameLifecycleStatusService, authenticationService, localGamesRepository, prematchProvider)
         {
             _localGamesRepository = localGamesRepository;
             _eventStore = eventStore;
@@ -459,6 +474,15 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
         private bool IsGameOpened(string fixtureId)
         {
             return _openedGames.Contains(fixtureId);
+        }
+
+        protected override Task<bool> IsGameOpenedAsync(GameLifecycleContext context, CancellationToken cancellationToken) =>
+            Task.FromResult(IsGameOpened(context.FixtureId));
+
+        public override Task CloseGameAsync(GameLifecycleContext context, CancellationToken cancellationToken)
+        {
+            CloseGame(context.FixtureId);
+            return Task.CompletedTask;
         }
 
         private void InitializeGameInfrastructure(string fixtureId)

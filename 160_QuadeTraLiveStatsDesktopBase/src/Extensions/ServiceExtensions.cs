@@ -259,7 +259,8 @@ namespace QuadeTra.LiveStats.DesktopBase.Extensions
             // global configuration manager.
             bootstrapper.RegisterModule(new ErrorReportRegistrationModule(
                 bootstrapper.Environment,
-                bootstrapper.BootstrapperSettings.ProfileFolderPath));
+                bootstrapper.BootstrapperSettings.ProfileFolderPath,
+                bootstrapper.BootstrapperSettings.SecretsProvider));
         }
 
         /// <summary>

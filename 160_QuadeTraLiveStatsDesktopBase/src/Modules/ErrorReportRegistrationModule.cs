@@ -15,16 +15,18 @@ using System.Net.Http;
 namespace QuadeTra.LiveStats.DesktopBase.Modules
 {
     /// <summary>
-    /// Always registers both error-report services; there is no configuration switch here.
+    /// Always registers the error-report services; there is no configuration switch here.
     /// </summary>
     [ExcludeFromCodeCoverage]
     public sealed class ErrorReportRegistrationModule : EnvironmentRegistrationModule
     {
         private readonly string _directoryPath;
+        private readonly SecretsProvider _secretsProvider;
 
-        public ErrorReportRegistrationModule(ILiveStatsEnvironment environment, string directoryPath) : base(environment)
+        public ErrorReportRegistrationModule(ILiveStatsEnvironment environment, string directoryPath, SecretsProvider secretsProvider) : base(environment)
         {
             _directoryPath = directoryPath;
+            _secretsProvider = secretsProvider;
         }
         
         protected override void Load(ContainerBuilder builder)
@@ -36,6 +38,37 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
             builder.Register(CreateErrorReportsUploadService)
                 .AsImplementedInterfaces()
                 .SingleInstance();
+
+            // As itself only: the upload service interface it also carries stays the service above.
+            builder.Register(_ => new ApplicationErrorReporter(new ZipFilePackager(), new DeferredFileSender(CreateFileSender)))
+                .AsSelf()
+                .SingleInstance();
+        }
+
+        /// <summary>
+        /// The S3 upload of application error reports, from the error-report secrets of this
+        /// environment.
+        /// </summary>
+        private IFileSender CreateFileSender()
+        {
+            var environmentType = Environment.Details.Type;
+            return new AwsS3FileUploader(
+                _secretsProvider.Get(Constants.Secret.ErrorReportAccessKeyIndex, environmentType),
+                _secretsProvider.Get(Constants.Secret.ErrorReportSecretKeyIndex, environmentType),
+                _secretsProvider.Get(Constants.Secret.ErrorReportRegionIndex, environmentType),
+                _secretsProvider.Get(Constants.Secret.ErrorReportBucketIndex, environmentType),
+                string.Empty);
+        }
+
+        /// <summary>
+        /// Reads the secrets and makes the uploader when the first report is sent, so the hubs
+        /// holding the reporter are made where the secrets can't be read.
+        /// </summary>
+        private sealed class DeferredFileSender(Func<IFileSender> create) : IFileSender
+        {
+            private readonly Lazy<IFileSender> _sender = new(create);
+
+            public Task SendFile(string name, Stream content) => _sender.Value.SendFile(name, content);
         }
 
         /// <summary>

@@ -50,6 +50,21 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
                 builder.RegisterType<NoOpGameTakeoverService>().AsImplementedInterfaces().SingleInstance();
             }
 
+            RegisterPostGameEditService(builder);
+
+            // When the remote data store is enabled, no tracker is registered here; that case
+            // relies on a registration made elsewhere.
+            if (!Configuration.IsRemoteDataStoreEnabled)
+            {
+                builder.RegisterType<DisabledRemoteDataStoreTracker>().AsImplementedInterfaces().SingleInstance();
+            }
+        }
+
+        /// <summary>
+        /// A program that registers its post-game edit service in a module of its own leaves this out.
+        /// </summary>
+        protected virtual void RegisterPostGameEditService(ContainerBuilder builder)
+        {
             if (Configuration.IsPostGameEditsEnabled)
             {
                 builder.Register(CreatePostGameEditService).AsImplementedInterfaces().SingleInstance();
@@ -57,13 +72,6 @@ namespace QuadeTra.LiveStats.DesktopBase.Modules
             else
             {
                 builder.RegisterType<NoOpPostGameEditService>().AsImplementedInterfaces().SingleInstance();
-            }
-
-            // When the remote data store is enabled, no tracker is registered here; that case
-            // relies on a registration made elsewhere.
-            if (!Configuration.IsRemoteDataStoreEnabled)
-            {
-                builder.RegisterType<DisabledRemoteDataStoreTracker>().AsImplementedInterfaces().SingleInstance();
             }
         }
 
