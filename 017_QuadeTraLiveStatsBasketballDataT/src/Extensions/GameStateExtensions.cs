@@ -19,8 +19,14 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
             {
                 case GDTO.MatchStateDto.NotStarted:
                     return GLS.GameState.NotStarted;
+                case GDTO.MatchStateDto.PreGame:
+                    return GLS.GameState.PreGame;
                 case GDTO.MatchStateDto.InGame:
-                    return GLS.GameState.InProgress;
+                    return GLS.GameState.InGame;
+                case GDTO.MatchStateDto.Cancelled:
+                    return GLS.GameState.Cancelled;
+                case GDTO.MatchStateDto.Finished:
+                    return GLS.GameState.Finished;
                 case GDTO.MatchStateDto.Completed:
                     switch (type)
                     {
@@ -49,8 +55,15 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
                 case GLS.GameState.NotStarted:
                 case GLS.GameState.Setup:
                     return GDTO.MatchStateDto.NotStarted;
+                case GLS.GameState.PreGame:
+                    return GDTO.MatchStateDto.PreGame;
                 case GLS.GameState.InProgress:
+                case GLS.GameState.InGame:
                     return GDTO.MatchStateDto.InGame;
+                case GLS.GameState.Cancelled:
+                    return GDTO.MatchStateDto.Cancelled;
+                case GLS.GameState.Finished:
+                    return GDTO.MatchStateDto.Finished;
                 case GLS.GameState.Completed:
                 case GLS.GameState.EndedEarly:
                     return GDTO.MatchStateDto.Completed;
@@ -65,12 +78,16 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Extensions
         /// </summary>
         public static GDTO.FinishStateDto? ToGameFileFinishType(this GLS.GameState value)
         {
-            // Only finished states carry a finish type; all the others give null.
+            // Only completed states carry a finish type (the local game keeps none beside Finished); all the others give null.
             switch (value)
             {
                 case GLS.GameState.NotStarted:
                 case GLS.GameState.Setup:
+                case GLS.GameState.PreGame:
                 case GLS.GameState.InProgress:
+                case GLS.GameState.InGame:
+                case GLS.GameState.Cancelled:
+                case GLS.GameState.Finished:
                     return null;
                 case GLS.GameState.EndedEarly:
                     return GDTO.FinishStateDto.Early;
