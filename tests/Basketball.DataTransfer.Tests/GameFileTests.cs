@@ -1,17 +1,14 @@
 using System.Reflection;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
-using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
-using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba;
 using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Core.Versioning;
 using QuadeTra.LiveStats.DataContracts.Events;
@@ -24,23 +21,6 @@ using ApplicationType = QuadeTra.LiveStats.Configuration.Application.Application
 using VersionInformation = QuadeTra.LiveStats.Core.Versioning.VersionInformation;
 
 namespace Basketball.DataTransfer.Tests;
-
-/// <summary>
-/// The desktop program's serializers (059 Fiba): game data as JSON with its .NET types, enums by name.
-/// </summary>
-internal sealed class JsonDtoSerializer : IDtoSerializer, IGameFileSerializerFactory
-{
-    private static readonly JsonSerializerSettings Settings = new()
-    {
-        TypeNameHandling = TypeNameHandling.Objects,
-        Converters = { new StringEnumConverter() }
-    };
-
-    public TDto Deserialize<TDto>(string json) where TDto : class => JsonConvert.DeserializeObject<TDto>(json, Settings);
-    public string Serialize<TDto>(TDto dto) where TDto : class => JsonConvert.SerializeObject(dto, Settings);
-    public JsonSerializer CreateDefaultSerializer() => JsonSerializer.Create(CommonSerializerSettings.DefaultSerializerSettings);
-    public JsonSerializer CreateVersionZeroSerializer() => JsonSerializer.Create(CommonSerializerSettings.DefaultSerializerSettings);
-}
 
 /// <summary>Print settings per fixture; the print manager's other members are never called here.</summary>
 public class PrintSettingsProxy : DispatchProxy
@@ -66,8 +46,8 @@ internal sealed class Station : IDisposable
     public PrintSettingsProxy Print { get; }
     public GameFileExporter Exporter { get; }
     public GameFileImporter Importer { get; }
-    public GameFileWriter Writer { get; } = new(new JsonDtoSerializer());
-    public GameFileReader Reader { get; } = new(new JsonDtoSerializer());
+    public GameFileWriter Writer { get; } = new(new FibaDtoSerializer());
+    public GameFileReader Reader { get; } = new(new FibaGameFileSerializerFactory());
 
     public Station()
     {
@@ -154,17 +134,22 @@ public class GameFileTests
 
     [Theory]
     [InlineData(GameState.NotStarted, MatchStateDto.NotStarted, null)]
-    [InlineData(GameState.InProgress, MatchStateDto.InGame, null)]
+    [InlineData(GameState.PreGame, MatchStateDto.PreGame, null)]
+    [InlineData(GameState.InGame, MatchStateDto.InGame, null)]
+    [InlineData(GameState.Cancelled, MatchStateDto.Cancelled, null)]
+    [InlineData(GameState.Finished, MatchStateDto.Finished, null)]
     [InlineData(GameState.Completed, MatchStateDto.Completed, FinishStateDto.Regular)]
     [InlineData(GameState.EndedEarly, MatchStateDto.Completed, FinishStateDto.Early)]
-    public void Local_game_state_is_written_as_match_state_and_finish(GameState state, MatchStateDto mode, FinishStateDto? finish)
+    public void Local_game_state_is_written_as_match_state_and_finish_and_read_back(GameState state, MatchStateDto mode, FinishStateDto? finish)
     {
         using var station = new Station();
+        using var target = new Station();
         RecordGame(station, state);
 
         var file = station.Exporter.Export(FixtureId);
+        target.Importer.Import(file);
 
-        Assert.Equal((mode, finish), (file.Mode, file.MatchFinish));
+        Assert.Equal((mode, finish, state), (file.Mode, file.MatchFinish, target.Games.Get(FixtureId)!.GameState));
     }
 
     [Fact]
