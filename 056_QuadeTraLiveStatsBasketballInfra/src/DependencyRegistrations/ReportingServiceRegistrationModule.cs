@@ -38,7 +38,9 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
-            builder.RegisterType<PdfGeneratorToolProvider>()
+            // 118's provider finds wkhtmltopdf as this part's PdfGeneratorToolProvider does (a bundled
+            // copy, then the registry) and also off Windows, where there is no registry.
+            builder.RegisterType<RegistryBasedPdfToolProvider>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
@@ -71,13 +73,15 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         /// <summary>
         /// Templates are read from embedded resources in the assembly holding ReportGeneratorBase,
         /// so they must be compiled in as embedded resources; compiled templates are cached in
-        /// memory for the engine's lifetime.
+        /// memory for the engine's lifetime. System.Formats.Nrbf, which System.Drawing.Common
+        /// names and the servers don't ship, stays out of the views' references.
         /// </summary>
         private static RazorLightEngine CreateRazorLightEngine(IComponentContext context)
         {
             return new RazorLightEngineBuilder()
                 .SetOperatingAssembly(typeof(ReportGeneratorBase).Assembly)
                 .UseEmbeddedResourcesProject(typeof(ReportGeneratorBase))
+                .ExcludeAssemblies("System.Formats.Nrbf")
                 .UseMemoryCachingProvider()
                 .Build();
         }
