@@ -8,9 +8,9 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
 {
     /// <summary>
     /// Built-in defaults of a single-reader basketball environment (the ALTAVAN and ALTAVEL servers) for
-    /// the Production, Uat and Test stages: the update, EULA and application-key values of the product and
-    /// the keys a product reader adds to DefaultValues, else the stage defaults of
-    /// DefaultEnvironmentConfigurationReader.
+    /// the Production, Uat and Test stages: the update, EULA and application-key values of the product, the
+    /// sport id of basketball (as 080's publisher defaults give it) and the keys a product reader adds to
+    /// DefaultValues, else the stage defaults of DefaultEnvironmentConfigurationReader.
     /// </summary>
     public abstract class DefaultEnvironmentConfigurationReaderBase : IConfigurationReader
     {
@@ -36,7 +36,8 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
                 { "ApplicationKey", applicationKey },
                 { "EulaContentUrl", eulaBaseUri + "eula" },
                 { "EulaHashUrl", eulaBaseUri + "eula/hash" },
-                { "RemoteFeatureConfigurationEnabled", false }
+                { "RemoteFeatureConfigurationEnabled", false },
+                { "SportId", 4 }
             };
         }
 

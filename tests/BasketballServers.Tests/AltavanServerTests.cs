@@ -11,6 +11,8 @@ namespace BasketballServers.Tests;
 /// <summary>The ALTAVAN server as its Program starts it.</summary>
 public sealed class AltavanServerTests : ServerTestsBase<QuadeTra.LiveStats.Basketball.Altavan.Server.Application>
 {
+    protected override string BoxScoreReport => "CreateAltavanBoxScoreReport";
+
     [Fact]
     public async Task EulaHub_answers_the_bundled_licence_text_and_takes_the_signature()
     {

@@ -7,6 +7,8 @@ namespace BasketballServers.Tests;
 /// <summary>The ALTAVEL server as its Program starts it.</summary>
 public sealed class AltavelServerTests : ServerTestsBase<QuadeTra.LiveStats.Basketball.Altavel.Server.Application>
 {
+    protected override string BoxScoreReport => "CreateBoxScoreReport";
+
     [Fact]
     public async Task EulaHub_answers_the_bundled_licence_text()
     {

@@ -80,6 +80,9 @@ public abstract class ServerTestsBase<TApplication> : IAsyncLifetime
         return port;
     }
 
+    /// <summary>The server's box score on ReportingHub.</summary>
+    protected abstract string BoxScoreReport { get; }
+
     protected async Task<HubConnection> Connect(string hub)
     {
         var connection = new HubConnectionBuilder().WithUrl(Url + "hubs/" + hub).AddNewtonsoftJsonProtocol().Build();
@@ -88,15 +91,17 @@ public abstract class ServerTestsBase<TApplication> : IAsyncLifetime
     }
 
     /// <summary>
-    /// A game created on GameSetupHub and given two teams of five, then started and given a time-out on MatchHub,
-    /// which the match read model shows; a time-out before the game is refused.
+    /// A game created on GameSetupHub, opened again by the set-up screen and given two teams of five, then started and
+    /// given a time-out and a three-pointer on MatchHub, which the match read model and the box score PDF show; a
+    /// time-out before the game is refused.
     /// </summary>
     [Fact]
-    public async Task GameSetupHub_creates_a_game_that_MatchHub_records_a_time_out_in()
+    public async Task GameSetupHub_creates_a_game_that_MatchHub_records_and_ReportingHub_reports()
     {
         await using var setup = await Connect("GameSetupHub");
         var game = (JObject)(await setup.InvokeAsync<JObject>("CreateNewSetup", Request()))["gameSetup"];
         var id = (string)game["fixtureId"];
+        Assert.Equal(id, (string)(await setup.InvokeAsync<JObject>("GetSetup", Request(), id))["gameSetup"]["fixtureId"]);
         game["generalInfo"]["competitionName"] = "Test Cup";
         foreach (var (team, code, color) in new[] { ("team1", "HOM", "FF0000"), ("team2", "AWA", "0000FF") })
         {
@@ -115,6 +120,7 @@ public abstract class ServerTestsBase<TApplication> : IAsyncLifetime
         {
             await setup.InvokeCoreAsync(save, [Request(), id, game]);
         }
+        await setup.InvokeAsync("SavePrintSettings", Request(), id, game["printSettings"]);
 
         await using var hub = await Connect("MatchHub");
         Task Call(string method, params object[] args) => hub.InvokeCoreAsync(method, [Request(), id, .. args]);
@@ -131,6 +137,27 @@ public abstract class ServerTestsBase<TApplication> : IAsyncLifetime
             match = await hub.InvokeAsync<JObject>("Get", Request(), id);
         }
         Assert.Equal(1, (int)match["team1Scoreboard"]["fullTimeoutsTaken"]);
+
+        await Call("StartClock", 600000);
+        await Call("RecordFieldGoal", "team1", false, 590000, new JObject { ["x"] = 80, ["y"] = 50, ["area"] = "outsideCenter", ["scoringPoints"] = "three" });
+        for (var attempt = 0; !match["gameActions"].Any(a => a["shot"] is JObject) && attempt < 50; attempt++)
+        {
+            await Task.Delay(100);
+            match = await hub.InvokeAsync<JObject>("Get", Request(), id);
+        }
+        await Call("AllocateFieldGoalToPlayer", (int)match["gameActions"].First(a => a["shot"] is JObject)["shot"]["id"], (int)match["team1Players"].First(p => (string)p["shirtNumber"] == "4")["id"]);
+
+        await using var reporting = await Connect("ReportingHub");
+        var generated = new TaskCompletionSource<JObject>();
+        reporting.On<string, JObject>("OnReportGenerated", (_, report) => generated.TrySetResult(report));
+        await reporting.InvokeAsync(BoxScoreReport, Request(), new JObject { ["fixtureId"] = id, ["configuration"] = new JObject() });
+        var pdf = Convert.FromBase64String((string)(await generated.Task.WaitAsync(TimeSpan.FromSeconds(60)))["data"]);
+        using var document = UglyToad.PdfPig.PdfDocument.Open(pdf);
+        var text = string.Join(" ", document.GetPages().SelectMany(page => page.GetWords()).Select(word => word.Text));
+        // The scorer's row (up to the next player's name): one field goal and one three-pointer made of one, 3 points.
+        var row = text[text.IndexOf("team14")..text.IndexOf("team15")].Split(' ');
+        Assert.Equal(2, row.Count(value => value is "1-1" or "1/1"));
+        Assert.Contains("3", row);
     }
 
     protected static JObject Request() => new() { ["correlationId"] = Guid.NewGuid(), ["timeStampUtc"] = DateTime.UtcNow };

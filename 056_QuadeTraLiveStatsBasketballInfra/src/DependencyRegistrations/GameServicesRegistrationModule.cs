@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using Microsoft.Extensions.DependencyInjection;
@@ -29,8 +30,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 {
     /// <summary>
     /// The services the game manager and the connection state rest on, built as the desktop builds them, from the
-    /// values the server's environment configuration holds. Switches it does not hold (stream key and user sign-in,
-    /// the publish feeds, report storage) are off; the web API client has no base address here.
+    /// values the server's environment configuration holds (stream key sign-in, the feeds, report storage, the sport);
+    /// the web API client has no base address here.
     /// </summary>
     public sealed class GameServicesRegistrationModule : Module
     {
@@ -42,6 +43,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
         }
 
         private bool IsProduction => _environment.Details.Type == EnvironmentType.Production;
+
+        private LiveStats.Configuration.Environments.EnvironmentConfiguration Configuration => ((LiveStats.Configuration.Environments.ILiveStatsEnvironment)_environment).Configuration;
 
         protected override void Load(ContainerBuilder builder)
         {
@@ -57,7 +60,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
             // The game setup screens read the league from an environment of the desktop's kind, made from the server's.
             builder.Register(_ => new LiveStats.Configuration.Environments.LiveStatsEnvironment<League>(
-                    [], new LiveStats.Configuration.Environments.EnvironmentConfiguration(), _environment.Details, _environment.DirectoryPath,
+                    [], Configuration, _environment.Details, _environment.DirectoryPath,
                     _environment.ApplicationMetadata, Enum.Parse<League>(_environment.GetLeague())))
                 .AsSelf().SingleInstance();
             builder.Register(context => context.Resolve<LiveStats.Configuration.Environments.LiveStatsEnvironment<League>>().Configuration).SingleInstance();
@@ -71,13 +74,17 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             builder.RegisterType<LiveStats.Licensing.Services.LicenseDataProvider>().AsImplementedInterfaces();
             builder.RegisterType<LiveStats.Configuration.MachineIdProvider>().AsImplementedInterfaces();
             builder.RegisterType<Hubs.GameSetup.GameImagesLicenseHandler>().AsImplementedInterfaces();
-            builder.RegisterInstance(Options.Create(new LiveStats.Licensing.Settings.LicenseSettings { SportId = 4, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType }));
+            builder.RegisterInstance(Options.Create(new LiveStats.Licensing.Settings.LicenseSettings { SportId = _environment.SportId, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType }));
             builder.RegisterType<LiveStats.Licensing.Services.LicenseDataService>().AsImplementedInterfaces();
 
             builder.Register(context => AuthenticationHandlerFactory.CreateStreamKey(WebapiClientSettings(), context.Resolve<System.Net.Http.IHttpClientFactory>(), context.Resolve<ILogger<IAuthenticationHandler>>()))
                 .AsImplementedInterfaces().SingleInstance();
             builder.Register(context => new StreamKeyAuthenticationService(
-                    Options.Create(new StreamKeyAuthenticationSettings { Enabled = false, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType }),
+                    Options.Create(new StreamKeyAuthenticationSettings
+                    {
+                        Enabled = Configuration.IsStreamKeyAuthenticationEnabled, IsSupport = _environment.ApplicationMetadata.IsSupport, RetryInterval = Configuration.StreamKeyAuthenticationRetryInterval,
+                        League = _environment.GetLeague(), SportId = _environment.SportId, ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType
+                    }),
                     context.Resolve<ILogger<StreamKeyAuthenticationService>>(),
                     context.Resolve<IStreamKeyAuthenticationHandler>()))
                 .AsImplementedInterfaces().SingleInstance();
@@ -88,16 +95,25 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             builder.Register(context => new LiveStats.License.Client.V1.LicenseClient(context.Resolve<IWebapiClient>())).AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<LiveStats.Api.Clients.ImageClient>().AsImplementedInterfaces().SingleInstance();
             builder.Register(context => new PrematchService(context.Resolve<LiveStats.Prematch.Client.V1.IPrematchClient>(), context.Resolve<ILogger<PrematchService>>(),
-                    Options.Create(new PrematchSettings { SportId = 4, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType })))
+                    Options.Create(new PrematchSettings { SportId = _environment.SportId, League = _environment.GetLeague(), ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType })))
                 .AsImplementedInterfaces().SingleInstance();
 
+            // Each feed publishes when its switch is on, and only the data platform subscribes, as the desktop has it.
             var feeds = Enum.GetValues<FeedType>();
+            var publishing = new Dictionary<FeedType, bool>
+            {
+                [FeedType.RemoteDataPublisher] = Configuration.IsPublisherEnabled,
+                [FeedType.Heartbeat] = Configuration.IsHeartbeatEnabled || Configuration.IsDataPlatformHeartbeatEnabled,
+                [FeedType.RemoteDataStore] = Configuration.IsRemoteDataStoreEnabled,
+                [FeedType.LiveStream] = Configuration.IsDataWareHouseLiveStreamEnabled,
+                [FeedType.DataPlatform] = Configuration.IsDataPlatformPublisherEnabled,
+            };
             var connectionSettings = Options.Create(new ConnectionSettings
             {
-                PublishTimesBeforeGameStart = feeds.ToDictionary(feed => feed, _ => TimeSpan.Zero),
-                SubscribeTimesBeforeGameStart = feeds.ToDictionary(feed => feed, _ => TimeSpan.Zero),
-                ArePublishServicesEnabled = feeds.ToDictionary(feed => feed, _ => false),
-                AreSubscriberServicesEnabled = feeds.ToDictionary(feed => feed, _ => false),
+                PublishTimesBeforeGameStart = feeds.ToDictionary(feed => feed, _ => Configuration.PublishTimeBeforeGameStart),
+                SubscribeTimesBeforeGameStart = feeds.ToDictionary(feed => feed, _ => Configuration.SubscribeTimeBeforeGameStart),
+                ArePublishServicesEnabled = feeds.ToDictionary(feed => feed, feed => publishing.GetValueOrDefault(feed)),
+                AreSubscriberServicesEnabled = feeds.ToDictionary(feed => feed, feed => feed == FeedType.DataPlatform && Configuration.IsDataPlatformSubscriberEnabled),
             });
             builder.RegisterType<Connection.ConnectionStateAggregator>().WithParameter(new TypedParameter(typeof(IOptions<ConnectionSettings>), connectionSettings))
                 .AsSelf().AsImplementedInterfaces().SingleInstance();
@@ -119,9 +135,19 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             builder.RegisterType<LiveStats.Signatures.SignatureService>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<SharedAggregators.Services.HeadCoachChallengeCountingService>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<GameSignatureService>().AsImplementedInterfaces().SingleInstance();
-            var storageSettings = new Basketball.ReportingStorage.ReportsStorageSettings { IsReportsStorageEnabled = false, ReportsStorageTimeout = TimeSpan.Zero, MaxRetries = 0, MaxRetryInterval = TimeSpan.Zero, ReportsTimeZone = TimeZoneInfo.Local };
+            var storageSettings = new Basketball.ReportingStorage.ReportsStorageSettings
+            {
+                IsReportsStorageEnabled = Configuration.IsReportsStorageEnabled, ReportsStorageTimeout = Configuration.ReportsStorageTimeout,
+                MaxRetries = Configuration.ReportsUploadMaxRetries, MaxRetryInterval = Configuration.ReportsUploadMaxRetryInterval, ReportsTimeZone = TimeZoneInfo.Local
+            };
             builder.Register(context => new ReportsUploadService(
-                    Options.Create(new ReportsUploadSettings { IsReportsStorageEnabled = false, ReportsStorageTimeout = TimeSpan.Zero, MaxRetries = 0, MaxRetryInterval = TimeSpan.Zero, MaxUploadSizeInMegabytes = 0, League = _environment.GetLeague(), SportId = 4, ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType }),
+                    Options.Create(new ReportsUploadSettings
+                    {
+                        IsReportsStorageEnabled = Configuration.IsReportsStorageEnabled, ReportsStorageTimeout = Configuration.ReportsStorageTimeout,
+                        MaxRetries = Configuration.ReportsUploadMaxRetries, MaxRetryInterval = Configuration.ReportsUploadMaxRetryInterval,
+                        MaxUploadSizeInMegabytes = Configuration.ReportsMaxUploadSizeInMegabytes, League = _environment.GetLeague(), SportId = _environment.SportId,
+                        ApplicationId = (int)_environment.ApplicationMetadata.ApplicationType
+                    }),
                     context.Resolve<ILogger<ReportsUploadService>>(), context.Resolve<LiveStats.Reports.Client.V1.IReportsUploadClient>(), context.Resolve<System.Net.Http.IHttpClientFactory>()))
                 .AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ReportsStorageService>().WithParameter(new TypedParameter(typeof(IOptions<Basketball.ReportingStorage.ReportsStorageSettings>), Options.Create(storageSettings)))

@@ -55,20 +55,25 @@ namespace QuadeTra.LiveStats.Configuration.Environments
 		protected sealed override void WriteConfiguration(IConfigurationWriter writer)
 		{
 			// Configuration is set only by ClearConfiguration, so that must have run before any
-			// read or write.
+			// read or write. The base configuration follows, so a value changed through
+			// ILiveStatsEnvironment.Configuration is what gets saved.
 			Configuration.Save(writer);
+			base.Configuration.Save(writer);
 		}
 
 		protected sealed override void ReadConfiguration(IConfigurationReader reader)
 		{
 			Configuration.Load(reader);
+			base.Configuration.Load(reader);
 		}
 
 		protected override void ClearConfiguration()
 		{
-			// Replaces the object rather than resetting it, so Load then overlays onto the new
-			// instance's default values.
+			// Replaces the objects rather than resetting them, so Load then overlays onto the new
+			// instances' default values. The base configuration, which ILiveStatsEnvironment gives,
+			// is filled from the same readers.
 			Configuration = new TEnvironmentConfiguration();
+			base.Configuration = new EnvironmentConfiguration();
 		}
 	}
 }
