@@ -1,4 +1,5 @@
 using QuadeTra.LiveStats.Basketball.Hubs.Infrastructure;
+using QuadeTra.LiveStats.Basketball.LocalStorage;
 using QuadeTra.LiveStats.Basketball.ScoreboardInterface;
 using System;
 
@@ -11,11 +12,13 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
     public class ActiveFixtureProvider : IActiveFixtureProvider, IDisposable
     {
         private readonly GameManager _gameManager;
+        private readonly IGameDataManager _gameDataManager;
         private string _activeFixtureId;
 
-        public ActiveFixtureProvider(GameManager gameManager)
+        public ActiveFixtureProvider(GameManager gameManager, IGameDataManager gameDataManager)
         {
             _gameManager = gameManager;
+            _gameDataManager = gameDataManager;
             _activeFixtureId = null;
 
             gameManager.GameOpening += GameManagerOnGameOpening;
@@ -24,6 +27,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
         private void GameManagerOnGameOpening(object sender, string fixtureId)
         {
             _activeFixtureId = fixtureId;
+            IsRemote = _gameDataManager.IsRemoteGame(fixtureId);
         }
 
         public string GetActiveFixtureId()
@@ -33,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure
 
         public string FixtureId => GetActiveFixtureId();
 
-        public bool IsRemote => false;
+        public bool IsRemote { get; private set; }
 
         /// <summary>
         /// Unsubscribes from GameManager so the manager's event no longer references this instance.
