@@ -189,15 +189,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
 
         private IPowerSupplyStatusProvider CreatePowerSupplyStatusProvider(IComponentContext context)
         {
-            // As the desktop does: where the system has no provider, the server runs without power status.
-            try
-            {
-                return new PowerSupplyStatusProviderFactory().CreateForCurrentOperatingSystem(((EnvironmentConfigurationBase)_configuration).PowerSupplyStatusQueryInterval);
-            }
-            catch (NotImplementedException)
-            {
-                return new QuadeTra.LiveStats.Configuration.System.EmptyPowerSupplyStatusProvider();
-            }
+            return new PowerSupplyStatusProviderFactory().CreateForCurrentOperatingSystem(((EnvironmentConfigurationBase)_configuration).PowerSupplyStatusQueryInterval);
         }
 
         private IGameHost CreateGameHost(IComponentContext context)

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using QuadeTra.LiveStats.Configuration.System;
 using QuadeTra.LiveStats.Utils.PowerManagement;
 using QuadeTra.LiveStats.Utils.Windows.PowerManagement;
 
@@ -7,7 +8,7 @@ namespace QuadeTra.LiveStats.Utils.CrossPlatform.PowerManagement
 {
     /// <summary>
     /// Creates the power supply status provider of the current operating system. Only Windows has one;
-    /// elsewhere NotImplementedException tells the caller to go on without power status.
+    /// elsewhere the program goes on without power status (159's empty provider).
     /// </summary>
     public sealed class PowerSupplyStatusProviderFactory
     {
@@ -18,7 +19,7 @@ namespace QuadeTra.LiveStats.Utils.CrossPlatform.PowerManagement
                 return new WinDesktopPowerSupplyStatusProvider(queryInterval);
             }
 
-            throw new NotImplementedException($"No power supply status provider for {RuntimeInformation.OSDescription}.");
+            return new EmptyPowerSupplyStatusProvider();
         }
     }
 }
