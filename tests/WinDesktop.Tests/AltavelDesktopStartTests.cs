@@ -1,6 +1,8 @@
 using Autofac;
 using Newtonsoft.Json.Linq;
 using QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure;
+using QuadeTra.LiveStats.Basketball.Rulesets.Models.Games;
+using QuadeTra.LiveStats.Basketball.Rulesets.Services;
 using QuadeTra.LiveStats.Basketball.WinDesktop.Infrastructure;
 using QuadeTra.LiveStats.Configuration.Environments;
 using QuadeTra.LiveStats.GameServer;
@@ -25,6 +27,7 @@ public class AltavelDesktopStartTests
         protected override void RunBeforeApiStart() => throw new StoppedBeforeTheApi();
     }
 
+    /// <summary>Started with --nbarules, its default rules follow the Meltania possession handling.</summary>
     [Fact]
     public void The_bootstrapper_builds_the_container_from_its_modules_and_starts_the_game_host()
     {
@@ -40,11 +43,12 @@ public class AltavelDesktopStartTests
         File.WriteAllText(environment.ConfigFilePath, config.ToString());
         using var bootstrapper = new WindowlessBootstrapper(profile);
 
-        Assert.Throws<StoppedBeforeTheApi>(() => bootstrapper.Start(new Startup(EnvironmentType.Test, false, false)));
+        Assert.Throws<StoppedBeforeTheApi>(() => bootstrapper.Start(new Startup(EnvironmentType.Test, false, true)));
 
         Assert.Equal(EnvironmentType.Test, bootstrapper.EnvironmentType);
         Assert.True(bootstrapper.Built.IsRegistered<Basketball.Infrastructure.AutoInVenueFeedActivator>());
         Assert.NotNull(bootstrapper.Built.Resolve<IGameHost>());
+        Assert.Equal(PossessionHandling.Meltania, bootstrapper.Built.Resolve<IDefaultGameRulesetProvider>().Get().Game.PossessionHandling);
         using var scope = bootstrapper.Built.BeginLifetimeScope();
         Assert.All(RegisteredHubs.Of(bootstrapper.Built), hub => scope.Resolve(hub));
     }

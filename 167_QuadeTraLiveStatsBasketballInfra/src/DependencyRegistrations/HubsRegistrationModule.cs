@@ -38,7 +38,15 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL.DependencyRegistr
 
             // The league's rules (four ten-minute periods, five fouls, bonus after four) are the Fiba
             // ruleset; the remote feature flags override compensation fouls and empty period insertion.
-            builder.Register(_ => new DefaultGameRulesetProvider(new Rulesets.Defaults.Fiba.LiveStatsRuleset(), Configuration.FeatureConfiguration?.EnableCompensationFouls, Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
+            // With --nbarules possession follows the Meltania rules; their jump-ball turnover stays the
+            // league's own, as the older Meltania and ALTAVEL configurations had the same one.
+            var ruleset = new Rulesets.Defaults.Fiba.LiveStatsRuleset();
+            if (Startup.OverrideWithMeltaniaRules)
+            {
+                ruleset = ruleset with { Game = ruleset.Game with { PossessionHandling = Rulesets.Models.Games.PossessionHandling.Meltania } };
+            }
+
+            builder.Register(_ => new DefaultGameRulesetProvider(ruleset, Configuration.FeatureConfiguration?.EnableCompensationFouls, Configuration.FeatureConfiguration?.IsEmptyPeriodInsertionEnabled))
                 .AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<FoulTypesProvider>().As<IFoulTypesProvider>().SingleInstance();
             builder.RegisterType<GameRulesetAggregator>().AsAggregator();
