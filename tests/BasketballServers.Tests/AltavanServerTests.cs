@@ -25,13 +25,18 @@ public sealed class AltavanServerTests : ServerTestsBase<QuadeTra.LiveStats.Bask
         Assert.False((bool)(await connection.InvokeAsync<JObject>("GetEula", Request()))["eulaAgreementRequired"]);
     }
 
-    /// <summary>A SignalR 2 hub method that throws comes back as the hub's error, and the server's error pipeline module logs the call.</summary>
+    /// <summary>
+    /// A league licence that the licence service doesn't give is refused and not added; the SignalR 2 hub's error comes
+    /// back to the client, and the server's error pipeline module logs the call.
+    /// </summary>
     [Fact]
-    public async Task A_failing_LicensingHub_call_is_refused_and_logged_by_the_error_pipeline()
+    public async Task A_league_licence_the_licence_service_does_not_give_is_refused_logged_and_not_added()
     {
         await using var connection = await Connect("LicensingHub");
 
-        await Assert.ThrowsAsync<Microsoft.AspNetCore.SignalR.HubException>(() => connection.InvokeAsync("SetActiveLicense", Request(), "no-such-licence"));
-        Assert.Contains("Failed to call LicensingHub.SetActiveLicense(", Output());
+        var refused = await Assert.ThrowsAsync<Microsoft.AspNetCore.SignalR.HubException>(() => connection.InvokeAsync("AddLeagueLicense", Request(), "KEY-1"));
+        Assert.Contains("cannot get license", refused.Message);
+        Assert.Contains("Failed to call LicensingHub.AddLeagueLicense(", Output());
+        Assert.Empty((JArray)(await connection.InvokeAsync<JObject>("GetAll", Request()))["data"]);
     }
 }
