@@ -120,8 +120,6 @@ public sealed class DesktopBaseTests : IDisposable
         {
             base.ConfigureContainer(builder);
             builder.RegisterModule(new Reporting());
-            // 172 reads the power supply status from Windows only.
-            builder.RegisterType<EmptyPowerSupplyStatusProvider>().AsImplementedInterfaces();
         }
     }
 
