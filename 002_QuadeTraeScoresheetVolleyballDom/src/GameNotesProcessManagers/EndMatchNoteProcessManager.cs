@@ -27,11 +27,12 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.ProcessManagers.GameNotesProces
         }
 
         /// <summary>
-        /// Does not call the base registration, so this class handles only MatchEndedEvent here and
-        /// never the confirmed or cancelled events the base registers.
+        /// Calls the base registration for the confirmed and cancelled events and also handles
+        /// MatchEndedEvent here.
         /// </summary>
         protected override void RegisterEvents(Dispatcher dispatcher)
         {
+            base.RegisterEvents(dispatcher);
             dispatcher.Register<MatchEndedEvent>(this, HandleMatchEndedEvent);
         }
 
