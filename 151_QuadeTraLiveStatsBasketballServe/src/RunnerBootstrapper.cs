@@ -30,10 +30,10 @@ namespace QuadeTra.LiveStats.Basketball.Server
         /// <summary>
         /// Returns path to the downloaded runner
         /// </summary>
-        public Task<string> BootstrapRunner(ApplicationDetails applicationDetails, VersionDetails availableVersionDetails, CancellationToken cancellationToken)
-            => BootstrapRunner(applicationDetails, availableVersionDetails);
+        public Task<string> BootstrapRunner(ApplicationDetails applicationDetails, VersionDetails availableVersionDetails)
+            => BootstrapRunner(applicationDetails, availableVersionDetails, CancellationToken.None);
 
-        public async Task<string> BootstrapRunner(ApplicationDetails applicationDetails, VersionDetails availableVersionDetails)
+        public async Task<string> BootstrapRunner(ApplicationDetails applicationDetails, VersionDetails availableVersionDetails, CancellationToken cancellationToken)
         {
             try
             {
@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.Server
 
                 var packageFileName = $"{AutoUpdaterDirectoryName}.{latestUpdaterVersion.Version}.zip";
                 var packageFilePath = Path.Combine(runnerDirectoryPath, packageFileName);
-                var token = new CancellationToken();
+                var token = cancellationToken;
 
                 await _fileDownloader.DownloadAsync(packageFilePath, latestUpdaterVersion.PackageDownloadUrl, latestUpdaterVersion.PackageSizeBytes, token);
 

@@ -78,7 +78,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Client.Services
                 // Download the package.
                 var packageFilename = string.Format("{0}.{1}.zip", AutoUpdaterDirectoryName, latestFullVersion.Version);
                 var packageFilePath = Path.Combine(runnerDirectoryPath, packageFilename);
-                await fileDownloader.DownloadAsync(packageFilePath, latestFullVersion.PackageDownloadUrl, latestFullVersion.PackageSizeBytes, viewModel.CancellationToken);
+                await fileDownloader.DownloadAsync(packageFilePath, latestFullVersion.PackageDownloadUrl, latestFullVersion.PackageSizeBytes, cancellationToken);
 
                 // Extract to target directory.
                 await Task.Run(() =>
