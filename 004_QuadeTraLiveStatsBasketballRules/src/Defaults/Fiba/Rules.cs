@@ -40,7 +40,7 @@ internal static class Rules
 
     internal static Rule<int> ShotClockLengthInSeconds => new()
     {
-        Value = 25
+        Value = 24
     };
 
     internal static Rule<int> BreakHalfLengthInSeconds => new()
