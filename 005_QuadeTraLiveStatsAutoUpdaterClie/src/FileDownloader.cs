@@ -34,6 +34,8 @@ namespace QuadeTra.LiveStats.AutoUpdater.Client.Services
 
                                                while ((bytesRead = stream.Read(bytes, 0, bytes.Length)) > 0)
                                                {
+                                                  cancellationToken.ThrowIfCancellationRequested();
+
                                                   bytesReadTotal += bytesRead;
 
                                                   fileStream.Write(bytes, 0, bytesRead); //write the buffer to file system

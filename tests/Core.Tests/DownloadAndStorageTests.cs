@@ -31,6 +31,25 @@ public class DownloadAndStorageTests
     }
 
     [Fact]
+    public async Task A_download_stops_when_it_is_cancelled()
+    {
+        var content = new string('x', 3 * 1024 * 1024);
+        using var server = new RecordingHttpServer { Answer = _ => (200, content) };
+        var target = Path.GetTempFileName();
+        var downloader = new FileDownloader();
+        using var cancellation = new CancellationTokenSource();
+        downloader.ProgressChanged += (_, _) => cancellation.Cancel();
+        try
+        {
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => downloader.DownloadAsync(target, server.Url + "setup.zip", content.Length, cancellation.Token));
+        }
+        finally
+        {
+            File.Delete(target);
+        }
+    }
+
+    [Fact]
     public async Task Release_notes_come_back_per_version_in_the_asked_order()
     {
         using var server = new RecordingHttpServer
