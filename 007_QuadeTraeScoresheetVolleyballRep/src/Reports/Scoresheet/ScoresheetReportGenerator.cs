@@ -320,9 +320,21 @@ public class ScoresheetReportGenerator : ReportGeneratorBase
         {
             if (action.Point.ScoreDelta.TeamOneScore > 0 || action.Point.ScoreDelta.TeamTwoScore > 0)
             {
-                // A sanction point is always treated as a serve change for the awarded team, even
-                // if that team was already serving.
-                UpdateServiceRounds(sharedActionValue, details, action.Point.AwardedTo, action.Score, true);
+                // The team serving before the sanction is the winner of the previous point of this
+                // set, or the first serving team. Only a point to the other team changes the serve.
+                var previousPointWinner = sharedActionValue.ActionLog.Actions
+                    .TakeWhile(x => x.Id != action.Id)
+                    .Where(x => x.GamesetNumber == action.GamesetNumber)
+                    .Select(x => x switch
+                    {
+                        RallyAction { IsWorkflowFinished: true, IsDisabled: false, Point: not null } rally => (TeamId?)rally.Point.AwardedTo,
+                        SanctionAction { IsWorkflowFinished: true, Point: not null } sanction
+                            when sanction.Point.ScoreDelta.TeamOneScore > 0 || sanction.Point.ScoreDelta.TeamTwoScore > 0 => (TeamId?)sanction.Point.AwardedTo,
+                        _ => null
+                    })
+                    .LastOrDefault(x => x != null);
+                var servingTeamBeforeSanction = previousPointWinner ?? details.FirstServingTeam;
+                UpdateServiceRounds(sharedActionValue, details, action.Point.AwardedTo, action.Score, action.Point.AwardedTo != servingTeamBeforeSanction);
 
                 // Records the awarded team's total after the sanction point, not the delta.
                 var sanctionPoints = action.Score.GetTeamScore(action.Point.AwardedTo);
