@@ -130,6 +130,7 @@ public sealed class PreMatchTestsRunner : IPreMatchTestsRunner, IDisposable
     public async Task RunTests(string fixtureId, Guid correlationId)
     {
         TestSuite suite;
+        CancellationTokenSource runSource;
 
         lock (_testSuites)
         {
@@ -141,15 +142,16 @@ public sealed class PreMatchTestsRunner : IPreMatchTestsRunner, IDisposable
             }
 
             CancelTestRunIfAny(suite);
+
+            // This source is created while the lock is held, so it replaces the one just
+            // cancelled.
+            runSource = new CancellationTokenSource(_runnerTimeout);
+            suite.CancellationSource = runSource;
         }
 
-        // This source is created after the lock is released, so it replaces the one just
-        // cancelled.
-        suite.CancellationSource = new CancellationTokenSource(_runnerTimeout);
-
-        using (suite.CancellationSource)
+        using (runSource)
         {
-            var fixtureCancellationToken = suite.CancellationSource.Token;
+            var fixtureCancellationToken = runSource.Token;
 
             _logger.Info("System diagnostic tests run has started for fixture {0}. Request ID: {1}.", fixtureId, correlationId);
 
@@ -187,7 +189,13 @@ public sealed class PreMatchTestsRunner : IPreMatchTestsRunner, IDisposable
 
             // Clearing the source marks the suite as no longer running, and the using block then
             // disposes it.
-            suite.CancellationSource = null;
+            lock (_testSuites)
+            {
+                if (ReferenceEquals(suite.CancellationSource, runSource))
+                {
+                    suite.CancellationSource = null;
+                }
+            }
         }
     }
 
