@@ -169,14 +169,15 @@ namespace CalreRix
         private async Task GetStreamFromBot()
         {
             int packets = 0;
+            var receiveCancellationTokenSource = _receiveCancellationTokenSource;
 
             // Loops until Disconnect cancels the token; each pass finds the bot server, connects
             // and streams until the connection fails.
-            while (!_receiveCancellationTokenSource.IsCancellationRequested)
+            while (!receiveCancellationTokenSource.IsCancellationRequested)
             {
                 try
                 {
-                    string botServer = await FindBotServer(_receiveCancellationTokenSource);
+                    string botServer = await FindBotServer(receiveCancellationTokenSource);
                     // An empty result means unauthorized, not found or error; FindBotServer has
                     // already waited the retry delay in those cases, so this does not spin.
                     if (string.IsNullOrEmpty(botServer)) continue;
@@ -195,7 +196,7 @@ namespace CalreRix
 
                     byte[] readBuffer = new byte[384];
 
-                    while (!_receiveCancellationTokenSource.IsCancellationRequested && client.Connected)
+                    while (!receiveCancellationTokenSource.IsCancellationRequested && client.Connected)
                     {
                         var readTask = stream.ReadAsync(readBuffer, 0, readBuffer.Length);
                         await Task.WhenAny(readTask, Task.Delay(_configuration.ServerConfiguration.ReadTimeOut));
@@ -481,10 +482,11 @@ namespace CalreRix
             // Each data change releases the semaphore once, so several changes between sends are
             // queued and lead to that many sends.
             var semaphore = new SemaphoreSlim(0);
+            var sendCancellationTokenSource = _sendCancellationTokenSource;
 
             var onDataChangedSubscription = SBData.OnDataChanged.Subscribe((bool x) => { semaphore.Release(); });
 
-            while (!_sendCancellationTokenSource.IsCancellationRequested)
+            while (!sendCancellationTokenSource.IsCancellationRequested)
             {
                 try
                 {
@@ -495,7 +497,7 @@ namespace CalreRix
                     packets = await SendSbData(authForDataStream, packets, stream);
                     await Task.Delay(500);
 
-                    while (!_sendCancellationTokenSource.IsCancellationRequested && client.Connected && stream.CanWrite)
+                    while (!sendCancellationTokenSource.IsCancellationRequested && client.Connected && stream.CanWrite)
                     {
                         // The timeout result is ignored on purpose: a send happens after 2 seconds
                         // even when nothing changed, keeping the stream alive.
