@@ -302,9 +302,9 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             var group = _substitutionGroups[groupId];
             var time = new GameTime(gameTime, GameRules);
             group.GameTime = time;
-            AddSubstitutions(addedSubstitutions, group, time, teamId);
-            ModifySubstitutions(modifiedSubstitutions);
-            RemoveSubstitutions(deletedSubstitutions, group);
+            AddSubstitutions(addedSubstitutions ?? [], group, time, teamId);
+            ModifySubstitutions(modifiedSubstitutions ?? []);
+            RemoveSubstitutions(deletedSubstitutions ?? [], group);
             UpdateSubstitutionsTime(group, time);
             Recalculate();
         }
@@ -357,13 +357,13 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             long[] team1PlayersOnCourt, long[] team2PlayersOnCourt,
             GameActionRelativePositionDto position, GameActionTimeInfoDto gameTime)
         {
-            // Both orders are reduced to an After anchor. Inserting after the anchor's last child
+            // Both orders are reduced to an After anchor where an earlier action exists. Inserting after the anchor's last child
             // keeps a parent and its child actions next to each other.
             var addAfter = GetActionToAddAfter(position);
             // The new group goes into the group list just ahead of the group of the next
             // substitution in the action log. That keeps group order the same as action order,
             // which lookups by preceding group rely on.
-            var followingSubstitution = GetFollowingSubstitution(addAfter);
+            var followingSubstitution = addAfter != null ? GetFollowingSubstitution(addAfter) : _gameActions.FirstOrDefault(a => a is Substitution) as Substitution;
             var time = new GameTime(gameTime, GameRules);
             var group = new SubstitutionGroup(groupId, time);
             if (followingSubstitution == null)
@@ -375,7 +375,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
                 _substitutionGroups.AddBefore(followingSubstitution.GroupId, group);
             }
 
-            var gameActionRelativePositionDto = new GameActionRelativePositionDto { Order = RelativeOrderDto.After, GameActionId = addAfter.Id};
+            var gameActionRelativePositionDto = addAfter != null ? new GameActionRelativePositionDto { Order = RelativeOrderDto.After, GameActionId = addAfter.Id} : position;
             var position2 = gameActionRelativePositionDto;
             var position1 = gameActionRelativePositionDto;
             InsertSubstitutions(team1Subs, group, TeamIdDto.Team1, position1);
@@ -397,7 +397,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
         {
             _containsLegacyGroups = true;
             var addAfter = GetActionToAddAfter(position);
-            var followingSubstitution = GetFollowingSubstitution(addAfter);
+            var followingSubstitution = addAfter != null ? GetFollowingSubstitution(addAfter) : _gameActions.FirstOrDefault(a => a is Substitution) as Substitution;
             var time = new GameTime(gameTime, GameRules);
             if (!_substitutionGroups.TryGetItem(groupId, out var group))
             {
@@ -412,7 +412,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
                 }
             }
 
-            InsertSubstitutions(subs, group, teamId, position);
+            InsertSubstitutions(subs, group, teamId, position.Order == RelativeOrderDto.After ? new GameActionRelativePositionDto { Order = RelativeOrderDto.After, GameActionId = addAfter.Id } : position);
 
             Recalculate();
         }
