@@ -123,9 +123,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Calculators
                     currentPeriod.Is(1, false))
                 {
                     team.Score.FirstPeriodScore = team.Score.LastScore;
-                    // This index needs LastScore within the cell array, which the running-score
-                    // capping does not ensure.
-                    team.Score.PointCells[team.Score.LastScore].IsLastActionInPeriod = true;
+                    // The cell is marked only when LastScore is within the cell array.
+                    MarkLastActionInPeriod(team);
                 }
 
                 if (team.Score.SecondPeriodScore == null &&
@@ -135,7 +134,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Calculators
                     currentPeriod.Is(2, false))
                 {
                     team.Score.SecondPeriodScore = team.Score.LastScore;
-                    team.Score.PointCells[team.Score.LastScore].IsLastActionInPeriod = true;
+                    MarkLastActionInPeriod(team);
                 }
 
                 if (team.Score.ThirdPeriodScore == null &&
@@ -145,7 +144,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Calculators
                     currentPeriod.Is(3, false))
                 {
                     team.Score.ThirdPeriodScore = team.Score.LastScore;
-                    team.Score.PointCells[team.Score.LastScore].IsLastActionInPeriod = true;
+                    MarkLastActionInPeriod(team);
                 }
 
                 if (team.Score.FourthPeriodScore == null &&
@@ -155,7 +154,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Calculators
                     currentPeriod.Is(4, false))
                 {
                     team.Score.FourthPeriodScore = team.Score.LastScore;
-                    team.Score.PointCells[team.Score.LastScore].IsLastActionInPeriod = true;
+                    MarkLastActionInPeriod(team);
                 }
 
                 // One overtime total is added per new overtime number, and another at match end.
@@ -165,12 +164,20 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Calculators
                     team.Score.OvertimesScore.Count > 0 && matchEnded)
                 {
                     team.Score.OvertimesScore.Add(team.Score.LastScore);
-                    team.Score.PointCells[team.Score.LastScore].IsLastActionInPeriod = true;
+                    MarkLastActionInPeriod(team);
                 }
             }
 
             HandlePeriodEndForTeam(model.HomeTeam);
             HandlePeriodEndForTeam(model.AwayTeam);
+        }
+
+        private static void MarkLastActionInPeriod(Team team)
+        {
+            if (team.Score.LastScore < team.Score.PointCells.Length)
+            {
+                team.Score.PointCells[team.Score.LastScore].IsLastActionInPeriod = true;
+            }
         }
         
         public static void HandleGameEnd(ScoresheetModel model, GameValue gameValue)
@@ -200,8 +207,15 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.Scoresheet.Calculators
             if (gameValue.GameState.MatchInfo.IsFinished)
             {
                 // Marks the cell of each team's final score as the game's last action.
-                model.HomeTeam.Score.PointCells[model.HomeTeam.Score.LastScore].IsLastActionInGame = true;
-                model.AwayTeam.Score.PointCells[model.AwayTeam.Score.LastScore].IsLastActionInGame = true;
+                if (model.HomeTeam.Score.LastScore < model.HomeTeam.Score.PointCells.Length)
+                {
+                    model.HomeTeam.Score.PointCells[model.HomeTeam.Score.LastScore].IsLastActionInGame = true;
+                }
+
+                if (model.AwayTeam.Score.LastScore < model.AwayTeam.Score.PointCells.Length)
+                {
+                    model.AwayTeam.Score.PointCells[model.AwayTeam.Score.LastScore].IsLastActionInGame = true;
+                }
             }
         }
     }
