@@ -9,11 +9,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Events
     [DataContract]
     public enum TeamAdvantage
     {
-        [DataMember(Name = "UNKNOWN")]
+        [EnumMember(Value = "UNKNOWN")]
         Unknown,
-        [DataMember(Name = "HOME")]
+        [EnumMember(Value = "HOME")]
         Home,
-        [DataMember(Name = "AWAY")]
+        [EnumMember(Value = "AWAY")]
         Away
     }
 }
