@@ -76,7 +76,8 @@ internal sealed class FightingPerson
 
         if (teamMemberComparison != 0) return teamMemberComparison;
 
-        if (FoulType == ActionSubtypeDto.TechnicalFreeThrow) return -1;
+        if (FoulType == ActionSubtypeDto.TechnicalFreeThrow)
+            return other?.FoulType == ActionSubtypeDto.TechnicalFreeThrow ? 0 : -1;
 
         return other?.FoulType != ActionSubtypeDto.TechnicalFreeThrow 
             ? FoulType.CompareTo(other?.FoulType) 
