@@ -536,7 +536,7 @@ public sealed partial class Fixture : AggregateRoot<string>
         // Making sure Free Throw Rebounds logic is consistent
         var isMadeFreeThrow = !freeThrow.Succeeded;
         var hasRebound = freeThrow.Rebound is not null;
-        var isLastInSequence = !freeThrow.IsLastInSequence();
+        var isLastInSequence = freeThrow.IsLastInSequence();
 
         // We apply rules *if* properly configured
         if (isMadeFreeThrow && !hasRebound && isLastInSequence && _licenseOptions.ApplyAutoReboundsForFreeThrows)
