@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             // before the shot, so an edited or inserted action upstream can change both flags.
             bool isSecondChance = IsSecondChanceOpportunity(shot.Team.Id, shot.Period, followingShot);
             bool isPointsFromTurnover =
-                IsPointsFromTurnoverOpportunity(shot.Team.Id, shot.Period, followingShot);
+                IsPointsFromTurnoverOpportunity(shot.Team.Id, shot.Period, followingShot, shot is FreeThrow);
 
             // An edit event is published only when at least one flag actually changes, which keeps
             // edits from producing no-op events.
