@@ -111,11 +111,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain
 
 			// The lineup in force at the insert point comes from the last substitution at or
 			// before the anchor action; with none, both starting fives apply.
-			var mostRecentSub = (gameAction == null
-					? _gameActions.ReverseEnumerate()
-					: _gameActions.ReverseEnumerateFrom(gameAction.Id))
-				.OfType<Substitution>()
-				.FirstOrDefault();
+			var mostRecentSub = gameAction == null
+				? null
+				: _gameActions.ReverseEnumerateFrom(gameAction.Id)
+					.OfType<Substitution>()
+					.FirstOrDefault();
 
 			long[] currentPlayerIdsTeam1 = mostRecentSub != null
 				? _substitutionGroups[mostRecentSub.GroupId].Team1PlayersOnCourt

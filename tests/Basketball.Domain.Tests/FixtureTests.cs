@@ -6,6 +6,7 @@ using QuadeTra.LiveStats.Basketball.Domain;
 using QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.Fouls;
 using QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.Shots;
 using QuadeTra.LiveStats.Basketball.Domain.CommandHandlers.Substitutions;
+using QuadeTra.LiveStats.Basketball.Domain.Commands;
 using QuadeTra.LiveStats.Basketball.Domain.Commands.Fouls;
 using QuadeTra.LiveStats.Basketball.Domain.Commands.Shots;
 using QuadeTra.LiveStats.Basketball.Domain.Commands.Substitutions;
@@ -131,6 +132,27 @@ public class FixtureTests
         });
 
         var subs = Assert.Single(events.OfType<SubstitutionsRegisteredEventDto>()).Team1PlayerSubstitutions;
+        Assert.Equal([(SubstitutionTypeDto.Out, team1[4]), (SubstitutionTypeDto.In, team1[5])], subs.Select(s => (s.Type, s.PlayerId)));
+    }
+
+    [Fact]
+    public void A_substitution_inserted_before_the_first_action_starts_from_the_starting_fives()
+    {
+        var team1 = FixtureGame.Team1;
+        var shot = Shoot(TeamId.Team1, made: true);
+        game.Send<RegisterSubstitutionCommandHandler>(new RegisterSubstitutionCommand
+        {
+            ClockTime = FixtureGame.At(8, 0), Team1OnCourtIds = [.. team1[..4], team1[5]], Team2OnCourtIds = FixtureGame.Team2[..5]
+        });
+
+        var events = game.Events<InsertSubstitutionCommandHandler>(new InsertSubstitutionCommand
+        {
+            Position = new GameActionRelativePosition(shot.GameActionId, RelativeOrder.Before),
+            InsertTime = new InsertTime { Period = new Period(1, false), ClockTime = FixtureGame.At(9, 45) },
+            Team1PlayersOnCourt = [.. team1[..4], team1[5]], Team2PlayersOnCourt = FixtureGame.Team2[..5]
+        });
+
+        var subs = Assert.Single(events.OfType<SubstitutionsInsertedEventDto>()).Team1PlayerSubstitutions;
         Assert.Equal([(SubstitutionTypeDto.Out, team1[4]), (SubstitutionTypeDto.In, team1[5])], subs.Select(s => (s.Type, s.PlayerId)));
     }
 
