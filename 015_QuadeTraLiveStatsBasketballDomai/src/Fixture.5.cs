@@ -200,13 +200,9 @@ public sealed partial class Fixture : AggregateRoot<String>
             return _possessionArrow;
         }
 
-        IEnumerable<GameAction> reverseEnumerateFrom = _gameActions.ReverseEnumerateFrom(targetAction.Id);
-        // For an After position, the first element of the reverse enumeration is skipped before
-        // searching.
-        if (position.Order == RelativeOrderDto.After)
-        {
-            reverseEnumerateFrom = reverseEnumerateFrom.Skip(1);
-        }
+        // In either order the target is the action that will follow the inserted one, so it is
+        // skipped before searching.
+        IEnumerable<GameAction> reverseEnumerateFrom = _gameActions.ReverseEnumerateFrom(targetAction.Id).Skip(1);
 
         TeamIdDto? teamWithPossessionArrow = reverseEnumerateFrom.Where(gameAction => gameAction.Period == targetAction.Period && gameAction is InitialJumpBall or JumpBallSituation)
                                                                  .Select(gameAction => gameAction.GetBallPossession())
@@ -330,7 +326,10 @@ public sealed partial class Fixture : AggregateRoot<String>
 
         CheckCanInsertOrEditGameActions();
         JumpBallSituation jumpBallSituation = GetGameAction<JumpBallSituation>(jumpBallSituationId);
-        jumpBallSituation.ValidateGameClockTime(clockTime.GameTime.Value);
+        if (clockTime.GameTime.HasValue)
+        {
+            jumpBallSituation.ValidateGameClockTime(clockTime.GameTime.Value);
+        }
 
         // The old game time is captured before the edit so actions can be reordered around it
         // afterwards.
