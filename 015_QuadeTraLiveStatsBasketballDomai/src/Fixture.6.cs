@@ -249,6 +249,8 @@ public sealed partial class Fixture : AggregateRoot<string>
         // at its original clock time instead.
         if (jumpBall.Won is null)
         {
+            if (Team1.JumpBallPlayerId != team1PlayerId || Team2.JumpBallPlayerId != team2PlayerId)
+                PublishEvent(new PlayersForJumpBallSelectedEventDto(Id, team1PlayerId, team2PlayerId));
             RecoverJumpBall(new ClockTime(jumpBall.GameTime.InGameTime, jumpBall.GameTime.ActualTimeUtc), winnerTeamId);
             SwapPossessionArrowAfterJumpBallEdit(winnerTeamId, jumpBall.Period.Length);
 
