@@ -416,12 +416,12 @@ namespace QuadeTra.LiveStats.Basketball.Domain
             // The shot's action number is drawn before the assist's number. This lets the assist
             // event point back at the shot, and the shot always gets the lower number.
             var shotActionId = NextActionNo();
-            // Inserting Before means the anchor action itself becomes the previous primary action.
-            // Inserting after it looks one primary action further back from the anchor. The
+            // Inserting After means the anchor action itself becomes the previous primary action.
+            // Inserting before it looks one primary action further back from the anchor. The
             // qualifiers are judged against that action and the anchor's period, not the current
             // period.
             var previousPrimaryAction =
-                position.Order == RelativeOrderDto.Before ? gameAction : _gameActions.PreviousPrimary(gameAction);
+                position.Order == RelativeOrderDto.Before ? _gameActions.PreviousPrimary(gameAction) : gameAction;
 
             var fieldGoalInserted = new FieldGoalInsertedEventDto(
                 Id,
