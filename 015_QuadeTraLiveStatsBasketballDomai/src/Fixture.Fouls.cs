@@ -578,7 +578,10 @@ public sealed partial class Fixture
             ReCalculatePossession();
         }
 
-        var nextActionNo = NextActionNo();
-        PublishEvent(new FoulOnRegisteredEventDto(Id, nextActionNo, nextFoulOnActionNo, foul.PlayerId.GetValueOrDefault()));
+        if (foul.PlayerId.HasValue)
+        {
+            var nextActionNo = NextActionNo();
+            PublishEvent(new FoulOnRegisteredEventDto(Id, nextActionNo, nextFoulOnActionNo, foul.PlayerId.Value));
+        }
     }
 }
