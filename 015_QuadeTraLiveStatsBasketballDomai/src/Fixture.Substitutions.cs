@@ -56,7 +56,7 @@ public sealed partial class Fixture
             oldPlayersOnCourtTeam2 = Team2.GetStartingFive().ToArray();
         }
 
-        var isGameClockChanged = false;
+        var isGameClockChanged = clockTime.GameTime != subs.First().GameTime.InGameTime;
 
         // With automatic ordering on, a changed clock can move the whole group to a new place
         // among the game actions. The move is published before the edit event, so it is applied
@@ -64,7 +64,6 @@ public sealed partial class Fixture
         if (GameRuleset.Game.ActionsWithGameTimeAutomaticOrderingEnabled)
         {
             var firstSubstitution = subs.First();
-            isGameClockChanged = clockTime.GameTime != firstSubstitution.GameTime.InGameTime;
 
             var shouldPublishMoveEvent = false;
             GameAction targetFirstSubstitution = _gameActions.PreviousPrimary(firstSubstitution);
