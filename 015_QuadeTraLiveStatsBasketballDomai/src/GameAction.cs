@@ -175,9 +175,9 @@ internal abstract class GameAction : EntityBase<int>
         // rejected only when inserting after.
         insertTime.Period.ValidateGameClockTime(insertTime.ClockTime.GameTime.Value);
 
-        // The last time-editing child marks when this action really ended; with none, the action's
+        // The last time-editing descendant marks when this action really ended; with none, the action's
         // own time is used.
-        GameAction latestAction = GetChildren().LastOrDefault(item => item is IGameActionTimeEdit) ?? this;
+        GameAction latestAction = GetDescendants().LastOrDefault(item => item is IGameActionTimeEdit) ?? this;
 
         if (latestAction.OccuredAfter(insertTime))
         {
