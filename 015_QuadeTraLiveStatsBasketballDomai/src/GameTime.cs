@@ -46,9 +46,9 @@ internal sealed class GameTime : ValueObjectBase, IComparable<GameTime>
             return 0;
         }
 
-        // Null other sorts first; when this has no clock reading, it sorts before any other value,
-        // even another with no clock reading.
-        if (InGameTime == null || other == null)
+        // Null other sorts first unless this has no clock reading; within the same period, a missing
+        // clock reading sorts before a present one.
+        if (other == null)
         {
             if (InGameTime != null)
             {
@@ -70,6 +70,14 @@ internal sealed class GameTime : ValueObjectBase, IComparable<GameTime>
                     // the same period.
                     comparison = -1 * InGameTime.Value.CompareTo(other.InGameTime.Value);
                 }
+                else
+                {
+                    comparison = 1;
+                }
+            }
+            else if (other.InGameTime != null)
+            {
+                comparison = -1;
             }
         }
 
