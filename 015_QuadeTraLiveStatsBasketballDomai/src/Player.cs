@@ -163,6 +163,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain
         /// </summary>
         public void UpdateFrom(Player other)
         {
+            this.Pno = other.Pno;
             this.Name = other.Name;
             this.Surname = other.Surname;
             this.InternationalName = other.InternationalName;
