@@ -190,8 +190,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
 
             if (IsPublishEnabled(@event.FixtureId))
             {
-                // Passes AggregateId rather than FixtureId as the identifier in the raised args.
-                RaiseEventsAdded(@event.AggregateId);
+                RaiseEventsAdded(@event.FixtureId);
             }
         }
 
