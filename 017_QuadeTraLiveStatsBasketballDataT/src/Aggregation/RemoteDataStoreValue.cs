@@ -129,10 +129,10 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.Aggregation
         public Event[] GetEvents(int fromSequenceNoExclusive, int limit)
         {
             Monitor.Enter(this);
-            // Skip counts entries, not sequence numbers, and the dictionary does not guarantee
-            // order; with sequence numbers 5 to 9 and a start of 2, the result is the entries left
-            // after skipping two, not numbers 3 and up.
-            var result = _events.Values.Skip(fromSequenceNoExclusive).Take(limit).ToArray();
+            // Filters and orders by sequence number, since the dictionary does not guarantee
+            // order and sequence numbers need not start at zero.
+            var result = _events.Where(kv => kv.Key > fromSequenceNoExclusive).OrderBy(kv => kv.Key)
+                .Take(limit).Select(kv => kv.Value).ToArray();
             Monitor.Exit(this);
             return result;
         }
