@@ -30,7 +30,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling
             // local game reaches the caller instead of being logged.
             var gameFile = _gameFileExporter.Export(fixtureId);
 
-            var destinationFilePath = Path.Combine(_gamesDirectoryProvider.GetExportedGamesDirectory(), $"{fixtureId}-Backup-{SynchronizedDateTime.GetUtcNow():backupTimeFormat}");
+            var destinationFilePath = Path.Combine(_gamesDirectoryProvider.GetExportedGamesDirectory(), $"{fixtureId}-Backup-{SynchronizedDateTime.GetUtcNow():yyyyMMdd-HHmmss}");
 
 			try
 			{
