@@ -52,7 +52,13 @@ public class AblyConnectionObserver : IAblyConnectionObserver
                     modelStateInfo.Previous,
                     modelStateInfo.HasErrors);
                 
-                foreach (var subscriber in _subscribers)
+                Func<ConnectionStateInfo, Task>[] subscribers;
+                lock (_subscribers)
+                {
+                    subscribers = _subscribers.ToArray();
+                }
+
+                foreach (var subscriber in subscribers)
                 {
                     var capturedStateInfo = modelStateInfo;
                     _ = Task.Run(() => subscriber.Invoke(capturedStateInfo));
