@@ -19,7 +19,7 @@ public sealed class SetStartAction : SetAction
     /// Set start time and date.
     /// Required when <see cref="IsConfirmed"/> is true.
     /// </summary>
-    [JsonProperty("startTime", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+    [JsonProperty("startTime", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
     public DateTime? StartTime { get; set; }
 
     /// <summary>
