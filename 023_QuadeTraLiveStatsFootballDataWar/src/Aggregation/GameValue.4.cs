@@ -38,6 +38,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     conceded.ParentMessageId = 0;
 
                     LogUpdatedMessage(conceded, eventTime);
+                    DeleteFoulWon(domainActionId, eventTime);
                     LogDeletedMessage(reasonMessage, eventTime);
                 }
 
