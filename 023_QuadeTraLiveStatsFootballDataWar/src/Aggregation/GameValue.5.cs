@@ -39,9 +39,9 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             if (outcome == null)
                 return message.ContainsQualifier(ActionQualifierName.GoalMouth);
 
-            // With a zone set, the stored OffTarget qualifier has to carry the translated zone
+            // With a zone set, the stored GoalMouth qualifier has to carry the translated zone
             // value. Otherwise the zone counts as changed.
-            return !message.ContainsQualifier(ActionQualifierName.OffTarget, EventTranslator.Translate(outcome.Value));
+            return !message.ContainsQualifier(ActionQualifierName.GoalMouth, EventTranslator.Translate(outcome.Value));
         }
 
         static private void AssignPenaltyOutcomeGoalMouth(ActionMessage? message, ShotOutcomeZone? section)
