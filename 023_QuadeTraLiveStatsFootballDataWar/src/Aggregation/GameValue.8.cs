@@ -207,6 +207,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             // The out side is processed second, but the in message is linked to it afterwards, so
             // the parent link holds even when the out message was only just inserted.
             inSubstitutionMessage.ParentMessageId = outSubstitutionMessage.Id;
+            if (outMessage == null)
+                LogEditedMessage(inSubstitutionMessage, editTime);
 
             // A goalkeeper check is needed for the old out player as well as the new one.
             // Replacing a keeper with an outfield player must still remove or rewrite the
