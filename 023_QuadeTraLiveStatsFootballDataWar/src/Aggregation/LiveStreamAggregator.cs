@@ -1270,11 +1270,13 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
 
         private ILiveStreamClient GetLiveStreamClientWithoutResending(string fixtureId)
         {
+            DisposeLiveStreamClient();
             var client = GetLiveStreamClient(fixtureId, forceCreate: true, bindMessageResending: false);
             // This retries without limit, recreating the client after every 10-second
             // authentication window. The call does not return until authentication succeeds.
             while (!WaitForAuthentication(client, TimeSpan.FromSeconds(10)))
             {
+                DisposeLiveStreamClient();
                 client = GetLiveStreamClient(fixtureId, forceCreate: true, bindMessageResending: false);
             }
             return client;
@@ -1593,7 +1595,14 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
             {
                 // ContinueWith runs whether the disconnect task succeeds or faults, so the client
                 // is disposed either way.
-                _liveStreamClient.Disconnect().ContinueWith(_ => DisposeLiveStreamClient());
+                var client = _liveStreamClient;
+                client.Disconnect().ContinueWith(_ =>
+                {
+                    if (ReferenceEquals(_liveStreamClient, client))
+                    {
+                        DisposeLiveStreamClient();
+                    }
+                });
             }
         }
 
