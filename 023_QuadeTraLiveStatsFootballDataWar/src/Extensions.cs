@@ -143,6 +143,8 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream
                 AssistantCoachOne = source.AssistantCoachOne?.Copy(),
                 AssistantCoachTwo = source.AssistantCoachTwo?.Copy(),
                 Formation = source.Formation?.Copy(),
+                CompetitionStatistics = source.CompetitionStatistics?.Copy(),
+                ConferenceStatistics = source.ConferenceStatistics?.Copy(),
             };
 
         static Formation Copy(this Formation source)
