@@ -121,4 +121,17 @@ public class DataWarehouseTests
         Assert.Equal("Boss", Assert.Single(setup.TeamOne.Members).Surname.Local);
         Assert.Equal(LocalPosition.Striker, Assert.Single(setup.TeamTwo.Players).PlayingPosition);
     }
+
+    [Fact]
+    public void A_pre_match_team_without_details_keeps_its_players()
+    {
+        const string json = """
+        {"matchInformation":{"teams":{"teams":[{"teamNumber":2,"players":[{"personId":5,"shirtNumber":"9"}]}]}}}
+        """;
+        var fixture = JsonConvert.DeserializeObject<Fixture>(json, new TolerantStringEnumConverter(), new BooleanJsonConverter())!;
+
+        var setup = fixture.Translate();
+
+        Assert.Equal(5, Assert.Single(setup.TeamTwo.Players).PersonId.Id);
+    }
 }

@@ -87,7 +87,10 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse
                 Members = source.Staff?.OrderBy(s => s.StaffOrder, StaffOrderComparer.Comparer).Where(s => s.StaffType.GetValueOrDefault().NotIn(_captainTypes)).Select(Translate).ToArray() ?? Array.Empty<QuadeTra.LiveStats.Football.LocalStorage.PreGameData.TeamMember>(),
             };
 
-            result.IsHomeCompetitor = source.Details.IsHomeCompetitor;
+            if (source.Details != null)
+            {
+                result.IsHomeCompetitor = source.Details.IsHomeCompetitor;
+            }
             var captainId = GetCaptainId(source.Staff);
 
             if (captainId != null)
