@@ -65,7 +65,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Serialization
             var allowNulls = IsNullableType(objectType);
             if (reader.TokenType == JsonToken.Null)
             {
-                if (!allowNulls)
+                if (!allowNulls && objectType.IsValueType)
                     throw new JsonSerializationException("Cannot convert null value to Qualifier.");
 
                 return null;

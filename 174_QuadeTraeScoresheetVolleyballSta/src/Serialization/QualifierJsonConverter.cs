@@ -71,7 +71,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Serialization
 
             if (reader.TokenType == Newtonsoft.Json.JsonToken.Null)
             {
-                if (!isNullable)
+                if (!isNullable && objectType.IsValueType)
                 {
                     throw new Newtonsoft.Json.JsonSerializationException("Cannot convert null value to Qualifier.");
                 }
