@@ -37,14 +37,13 @@ namespace QuadeTra.LiveStats.Infrastructure.Commanding
             TrackingItem trackingItem;
             // Events from untracked chains, or arriving before tracking starts, are only logged at
             // debug.
-            if (!this.trackingItems.TryGetValue(@event.Metadata.CorrelationId, out trackingItem))
+            if (!this.trackingItems.TryRemove(@event.Metadata.CorrelationId, out trackingItem))
             {
                 Logger.Debug("Failed to find tracking item for command chain (CorrelationId={0}).", @event.Metadata.CorrelationId);
                 return;
             }
 
-            // The item is not removed, so every later event in the chain moves the end time and is
-            // timed and logged again.
+            // The item is removed, so only the first event in the chain is timed and logged.
             trackingItem.FinishTracking();
             Logger.Debug("Finished tracking command chain (CorrelationId={0})", trackingItem.CorrelationId);
 
