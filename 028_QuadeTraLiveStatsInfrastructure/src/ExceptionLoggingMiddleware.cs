@@ -16,8 +16,8 @@ namespace QuadeTra.LiveStats.Infrastructure
         }
 
         /// <summary>
-        /// Logs any exception from the rest of the pipeline and swallows it, so it does not
-        /// propagate further.
+        /// Logs any exception from the rest of the pipeline and rethrows it, so it still
+        /// propagates further.
         /// </summary>
         public async Task Invoke(HttpContext context)
         {
@@ -27,8 +27,9 @@ namespace QuadeTra.LiveStats.Infrastructure
             }
             catch (Exception exception)
             {
-                // The exception is only logged; the response is left as the pipeline left it.
+                // The exception is logged and then rethrown to the rest of the pipeline.
                 _logger.Error(exception, "System exception occurred in OWIN middleware: {0}", exception.Message);
+                throw;
             }
         }
     }

@@ -5,8 +5,7 @@ using Microsoft.Owin;
 namespace QuadeTra.LiveStats.DesktopBase.AspNet
 {
     /// <summary>
-    /// Logs any exception from later middleware and swallows it, so the request still completes
-    /// instead of failing.
+    /// Logs any exception from later middleware and rethrows it, so the request still fails.
     /// </summary>
     public class OwinExceptionLoggingMiddleware : OwinMiddleware
     {
@@ -25,6 +24,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
             catch (System.Exception ex)
             {
                 Logger.Error(ex, "System exception occurred in OWIN middleware: {0}", ex.Message);
+                throw;
             }
         }
     }
