@@ -28,7 +28,18 @@ namespace QuadeTra.LiveStats.Infrastructure
             // Waits at most 2 seconds when no timeout is given.
             timeOut = timeOut.HasValue ? timeOut.Value : TimeSpan.FromSeconds(2);
 
-            if (!_mutex.WaitOne(timeOut.Value))
+            bool acquired;
+            try
+            {
+                acquired = _mutex.WaitOne(timeOut.Value);
+            }
+            catch (AbandonedMutexException)
+            {
+                // The previous owner exited without releasing; ownership passes to this thread.
+                acquired = true;
+            }
+
+            if (!acquired)
             {
                 return false;
             }

@@ -123,6 +123,18 @@ public class GameServerTests
     }
 
     [Fact]
+    public void Single_instance_checker_takes_a_name_whose_holder_ended_without_releasing_it()
+    {
+        var name = "livestats-test-" + Guid.NewGuid();
+        var ended = new Thread(() => new SingleInstanceChecker(name).IsTheOnlyInstance());
+        ended.Start();
+        ended.Join();
+
+        using var next = new SingleInstanceChecker(name);
+        Assert.True(next.IsTheOnlyInstance());
+    }
+
+    [Fact]
     public void Connection_state_follows_enable_disable_coverage_and_its_lead_time()
     {
         var lead = new Dictionary<FeedType, TimeSpan> { [FeedType.DataPlatform] = TimeSpan.FromMinutes(30) };
