@@ -87,7 +87,15 @@ namespace QuadeTra.LiveStats.Infrastructure.V2.Commanding
                 throw new InvalidOperationException("Cannot wait on command ID, someone else is already watching this command");
             }
 
-            _serviceBus.Publish(new CommandEnvelopeDto(command.FixtureId, command), context => { context.CorrelationId = command.CorrelationId; });
+            try {
+                _serviceBus.Publish(new CommandEnvelopeDto(command.FixtureId, command), context => { context.CorrelationId = command.CorrelationId; });
+            }
+            catch {
+                CommandResultWithWaitHandle<CommandResultDto> removedContainer;
+                _commandWaitHandles.TryRemove(command.Id, out removedContainer);
+                commandResultContainer.WaitHandle.Dispose();
+                throw;
+            }
             // The waiter is registered before publishing so that a fast result cannot arrive while
             // no handle exists to receive it.
             await commandResultContainer.WaitHandle.WaitOneAsync(_commandTimeout);
@@ -117,9 +125,17 @@ namespace QuadeTra.LiveStats.Infrastructure.V2.Commanding
                 throw new InvalidOperationException("Cannot wait on command ID, someone else is already watching this command");
             }
 
-            _serviceBus.Publish(new InfrastructureCommandEnvelopeDto {
-                Command = infrastructureCommand
-            });
+            try {
+                _serviceBus.Publish(new InfrastructureCommandEnvelopeDto {
+                    Command = infrastructureCommand
+                });
+            }
+            catch {
+                CommandResultWithWaitHandle<InfrastructureCommandResultDto> removedContainer;
+                _infrastructureCommandWaitHandles.TryRemove(infrastructureCommand.Id, out removedContainer);
+                commandResultContainer.WaitHandle.Dispose();
+                throw;
+            }
             await commandResultContainer.WaitHandle.WaitOneAsync(_infrastructureCommandTimeout);
 
             _infrastructureCommandWaitHandles.TryRemove(infrastructureCommand.Id, out commandResultContainer);
