@@ -69,7 +69,8 @@ public sealed class HeartbeatService : IDataPlatformHeartbeatService, IDataPlatf
         var isConnected = false;
         // Reuses a running heartbeat when one exists; otherwise a temporary one is created here
         // and disposed again in the finally block.
-        var existed = _heartbeat is not null;
+        var heartbeat = _heartbeat;
+        var existed = heartbeat is not null;
 
         using var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
 
@@ -79,16 +80,16 @@ public sealed class HeartbeatService : IDataPlatformHeartbeatService, IDataPlatf
         {
             if (!existed)
             {
-                _heartbeat = _heartbeatFactory.Create();
+                heartbeat = _heartbeatFactory.Create();
 
-                await _heartbeat.InitializeAsync(fixtureId, cts.Token);
+                await heartbeat.InitializeAsync(fixtureId, cts.Token);
             }
 
             while (true)
             {
                 cts.Token.ThrowIfCancellationRequested();
 
-                isConnected = await _heartbeat.IsConnectedAsync();
+                isConnected = await heartbeat.IsConnectedAsync();
 
                 if (isConnected)
                 {
@@ -112,9 +113,7 @@ public sealed class HeartbeatService : IDataPlatformHeartbeatService, IDataPlatf
             // producer.
             if (!existed)
             {
-                await _heartbeat.DisposeAsync();
-
-                _heartbeat = null;
+                await heartbeat.DisposeAsync();
             }
         }
 
@@ -208,13 +207,15 @@ public sealed class HeartbeatService : IDataPlatformHeartbeatService, IDataPlatf
     {
         _cancellationTokenSource?.Cancel();
 
+        var heartbeat = _heartbeat;
+
         _pulseTask?.ContinueWith(
             async _ => {
-                if (_heartbeat is not null)
+                if (heartbeat is not null)
                 {
-                    await _heartbeat.DisposeAsync();
+                    await heartbeat.DisposeAsync();
 
-                    _heartbeat = null;
+                    Interlocked.CompareExchange(ref _heartbeat, null, heartbeat);
                 }
             }
         );
