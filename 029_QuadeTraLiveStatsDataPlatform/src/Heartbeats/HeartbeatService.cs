@@ -272,6 +272,18 @@ public sealed class HeartbeatService : IDataPlatformHeartbeatService, IDataPlatf
             }
         }
 
+        if (_statusTask is not null)
+        {
+            try
+            {
+                await _statusTask;
+            }
+            catch (OperationCanceledException)
+            {
+                // Expected after cancellation.
+            }
+        }
+
         if (_heartbeat is not null)
         {
             await _heartbeat.DisposeAsync();

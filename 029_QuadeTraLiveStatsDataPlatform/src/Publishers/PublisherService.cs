@@ -200,12 +200,13 @@ namespace QuadeTra.LiveStats.DataPlatform.Publishers
             _cancellationTokenSource?.Cancel();
             // The publisher is disposed only after the publish loop finishes, so a send in
             // progress is not cut off.
+            var publisher = _publisher;
             _ = _publishTask?.ContinueWith(async _ =>
             {
-                if (_publisher is not null)
+                if (publisher is not null)
                 {
-                    await _publisher.DisposeAsync();
-                    _publisher = null;
+                    await publisher.DisposeAsync();
+                    Interlocked.CompareExchange(ref _publisher, null, publisher);
                 }
             }).Unwrap();
 
@@ -242,7 +243,18 @@ namespace QuadeTra.LiveStats.DataPlatform.Publishers
                 _publisher = null;
             }
 
-            // Dispose here expects completed tasks; the status task is not awaited first.
+            // Dispose here expects completed tasks, so the status task is awaited first.
+            if (_statusTask is not null)
+            {
+                try
+                {
+                    await _statusTask;
+                }
+                catch (OperationCanceledException)
+                {
+                }
+            }
+
             _publishTask?.Dispose();
             _statusTask?.Dispose();
             _cancellationTokenSource?.Dispose();
