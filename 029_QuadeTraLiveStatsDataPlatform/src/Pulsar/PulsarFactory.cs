@@ -49,12 +49,12 @@ namespace QuadeTra.LiveStats.DataPlatform.Pulsar
         {
             // May replace the shared client; a consumer or producer built earlier keeps the client
             // it was created on.
-            await CreateClientAsync(context);
+            var client = await GetClientAsync(context);
             // Subscription name is the configured prefix followed by the context identifier, e.g.
             // prefix "live-" and identifier "42" give "live-42".
             var subscriptionName = $"{_options.Value.SubscriptionNamePrefix}{context.SubscriptionIdentifier}";
             // Each consumer gets a fresh GUID name so names never collide between instances.
-            var builder = _client.NewConsumer()
+            var builder = client.NewConsumer()
                 .ConsumerName(Guid.NewGuid().ToString())
                 .SubscriptionType(context.SubscriptionType)
                 .SubscriptionInitialPosition(SubscriptionInitialPosition.Latest)
@@ -77,10 +77,10 @@ namespace QuadeTra.LiveStats.DataPlatform.Pulsar
 
         public async Task<IProducer<byte[]>> CreateProducerAsync(PulsarFactoryProducerContext context)
         {
-            await CreateClientAsync(context);
+            var client = await GetClientAsync(context);
             _logger.LogInformation("Creating Pulsar producer.");
             var producerName = Guid.NewGuid().ToString();
-            var builder = _client.NewProducer().ProducerName(producerName)
+            var builder = client.NewProducer().ProducerName(producerName)
                 .Topic(_options.Value.ProducerTopic)
                 .AutoUpdatePartitions(false)
                 .AutoUpdateInterval(TimeSpan.FromSeconds(60));
@@ -101,10 +101,10 @@ namespace QuadeTra.LiveStats.DataPlatform.Pulsar
 
         public async Task<IProducer<byte[]>> CreateHeartbeatProducerAsync(PulsarFactoryHeartbeatContext context)
         {
-            await CreateClientAsync(context);
+            var client = await GetClientAsync(context);
             _logger.LogInformation("Creating Pulsar heartbeat producer.");
             var producerName = Guid.NewGuid().ToString();
-            var builder = _client.NewProducer().ProducerName(producerName)
+            var builder = client.NewProducer().ProducerName(producerName)
                 .Topic(_options.Value.HeartbeatTopic)
                 .AutoUpdatePartitions(false)
                 .AutoUpdateInterval(TimeSpan.FromSeconds(60));
@@ -179,6 +179,26 @@ namespace QuadeTra.LiveStats.DataPlatform.Pulsar
                 throw new InvalidOperationException(string.IsNullOrEmpty(fixtureId)
                     ? "Client can not be created."
                     : $"[{fixtureId}] Client can not be created.");
+            }
+        }
+
+        private async Task<PulsarClient> GetClientAsync(PulsarFactoryContext context)
+        {
+            while (true)
+            {
+                await CreateClientAsync(context);
+                await _clientSemaphoreSync.WaitAsync();
+                try
+                {
+                    if (!ShouldRecreateClient(context))
+                    {
+                        return _client;
+                    }
+                }
+                finally
+                {
+                    _clientSemaphoreSync.Release();
+                }
             }
         }
 
