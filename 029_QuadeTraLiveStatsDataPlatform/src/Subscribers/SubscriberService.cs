@@ -114,12 +114,13 @@ public sealed class SubscriberService : IDataPlatformSubscriberService, IAsyncDi
         _cancellationTokenSource?.Cancel();
         // Disposal waits until the subscribe task finishes, so the subscriber is not disposed
         // while SubscribeAsync still runs.
+        var subscriber = _subscriber;
         _subscribeTask?.ContinueWith(async _ =>
         {
-            if (_subscriber is not null)
+            if (subscriber is not null)
             {
-                await _subscriber.DisposeAsync();
-                _subscriber = null;
+                await subscriber.DisposeAsync();
+                Interlocked.CompareExchange(ref _subscriber, null, subscriber);
             }
         });
 
@@ -132,6 +133,16 @@ public sealed class SubscriberService : IDataPlatformSubscriberService, IAsyncDi
         if (InProgress)
         {
             await _cancellationTokenSource!.CancelAsync();
+        }
+
+        if (_subscribeTask is not null)
+        {
+            await _subscribeTask.ConfigureAwait(ConfigureAwaitOptions.SuppressThrowing);
+        }
+
+        if (_statusTask is not null)
+        {
+            await _statusTask.ConfigureAwait(ConfigureAwaitOptions.SuppressThrowing);
         }
 
         if (_subscriber is not null)
