@@ -137,8 +137,9 @@ namespace QuadeTra.LiveStats.Core
             var relatedNode = _dictionary[key]; // Validate the key.
 
             var node = AddToDictionary(item);
+            node.Value.Parent = relatedNode.Value.Parent;
             // Inserts into whichever list holds the related node, so the new item becomes a
-            // sibling at the same depth and has no Parent set.
+            // sibling at the same depth and shares its Parent.
             relatedNode.List.AddBefore(relatedNode, node);
         }
 
@@ -149,6 +150,7 @@ namespace QuadeTra.LiveStats.Core
             var relatedNode = _dictionary[key]; // Validate the key.
 
             var node = AddToDictionary(item);
+            node.Value.Parent = relatedNode.Value.Parent;
             relatedNode.List.AddAfter(relatedNode, node);
         }
 
