@@ -24,7 +24,7 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 
         private readonly Task[] tasks;
 
-        private readonly BlockingCollection<TMessageEnvelope> queue;
+        private BlockingCollection<TMessageEnvelope> queue;
         private CancellationTokenSource cancellationTokenSource;
 
         public string Id { get; }
@@ -62,6 +62,13 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
                     // A new token source is created for each start, so a queue could be cancelled
                     // and its workers replaced.
                     cancellationTokenSource = new CancellationTokenSource();
+
+					// A collection completed by Shutdown cannot accept messages again, so it is
+					// replaced, keeping any messages that were not yet consumed.
+					if (queue.IsAddingCompleted)
+					{
+						queue = new BlockingCollection<TMessageEnvelope>(new ConcurrentQueue<TMessageEnvelope>(queue));
+					}
 
 					// Construct and start consuming tasks
 					tasks.Length.Times(i =>
