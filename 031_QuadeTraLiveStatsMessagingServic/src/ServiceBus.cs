@@ -318,9 +318,11 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 
         public void Dispose()
         {
-            // Only sets the flag so that later calls throw; queues that are still subscribed keep
-            // running.
+            // Shuts down every queue that is still subscribed, then sets the flag so that later
+            // calls throw.
             if (disposed) return;
+            foreach (var subscriptionId in queues.Keys.ToList())
+                Unsubscribe(subscriptionId);
             disposed = true;
         }
     }
