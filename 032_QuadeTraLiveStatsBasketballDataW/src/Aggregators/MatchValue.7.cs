@@ -134,7 +134,7 @@ public sealed partial class MatchValue : AggregatedValueBase
                 if(shot.RemoveQualifier(ActionQualifier.Blocked))
                 {
                     SetMessageEdited(shot, deletedTimeUtc, true);
-                    return Wrap(message, AddActionMessage(shot, deletedTimeUtc, GetMessageDomainId(shot)));
+                    return Wrap(message, AddActionMessage(shot, deletedTimeUtc, GetMessageDomainId(shot), edit: true));
                 }
                 break;
         }
