@@ -11,19 +11,19 @@ namespace QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Responses
         /// <summary>
         /// Represents an uncategorized error.
         /// </summary>
-        [DataMember]
+        [EnumMember]
         BaseError = 1,
 
         /// <summary>
         /// Represents a sequencing violation error.
         /// </summary>
-        [DataMember]
+        [EnumMember]
         SequencingError = 101,
 
         /// <summary>
         /// Represents an archiving violation error.
         /// </summary>
-        [DataMember]
+        [EnumMember]
         ArchivingError = 102
     }
 }
