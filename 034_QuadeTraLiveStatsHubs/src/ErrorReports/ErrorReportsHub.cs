@@ -68,8 +68,9 @@ public class ErrorReportsHub : Hub<Interfaces.IErrorReportsHubClient>
             }
             catch (ErrorReportsException ex)
             {
-                // Reporting exceptions carry their own message and are passed on without being
-                // logged here.
+                // Reporting exceptions carry their own message and are logged, then passed on.
+                _logger.LogError(ex,
+                    "[{fixtureId}] Error while uploading error report.", fixtureId);
                 throw HubHelper.Failure(ex.Message);
             }
             catch (Exception ex)
