@@ -8,21 +8,21 @@ namespace QuadeTra.LiveStats.Hubs.ReportingStorage.Models;
 [DataContract]
 public enum ReportStorageStatus
 {
-    [DataMember]
+    [EnumMember]
     NotStarted,
 
-    [DataMember]
+    [EnumMember]
     InProgress,
 
-    [DataMember]
+    [EnumMember]
     Completed,
 
-    [DataMember]
+    [EnumMember]
     Canceled,
 
-    [DataMember]
+    [EnumMember]
     Failed,
 
-    [DataMember]
+    [EnumMember]
     Duplicate
 }
