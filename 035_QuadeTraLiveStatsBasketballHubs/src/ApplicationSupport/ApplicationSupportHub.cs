@@ -166,7 +166,7 @@ public sealed class ApplicationSupportHub : Hub
                     IsReportsStoreEnabled = _environment.Configuration.IsReportsStorageEnabled,
                     DateLocale = _applicationMetadata.DefaultLanguage == LanguageDto.EnglishAmerican ? "en-US" : "en-GB",
                     AreAboutLinksEnabled = _environment.Configuration.AreSupportLinksEnabled,
-                    KnowMoreUrl = _environment.Configuration.AreSupportLinksEnabled ? string.Empty : _environment.Configuration.SupportUrl,
+                    KnowMoreUrl = _environment.Configuration.AreSupportLinksEnabled ? _environment.Configuration.SupportUrl : string.Empty,
                     IsTrainingGameAvailable = _environment.Configuration.IsTrainingGameEnabled,
                     IsPostGameEditsEnabled = _environment.Configuration.IsPostGameEditsEnabled,
                     IsInVenueFeedEnabled = _environment.Configuration.IsInVenueFeedEnabled,
