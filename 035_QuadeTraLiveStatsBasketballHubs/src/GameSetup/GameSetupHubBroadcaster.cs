@@ -102,10 +102,9 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup
                             test.Data = test.Passed ? Properties.Resources.Prematch_test_date_and_time_passed : Properties.Resources.Prematch_test_date_and_time_failed;
                             break;
                         case TestType.LiveStream:
-                            // Throws KeyNotFoundException if a GameStream test carries no "port"
-                            // value, even when the test failed and the port is not used.
-                            var port = test.Values["port"];
-                            test.Data = test.Passed ? string.Format(Properties.Resources.Prematch_test_live_stream_passed, port) : Properties.Resources.Prematch_test_live_stream_failed;
+                            // The "port" value is only read for a passed GameStream test, since
+                            // the failed message does not use it.
+                            test.Data = test.Passed ? string.Format(Properties.Resources.Prematch_test_live_stream_passed, test.Values["port"]) : Properties.Resources.Prematch_test_live_stream_failed;
                             break;
                         case TestType.TvFeed:
                             test.Data = test.Passed ? Properties.Resources.Prematch_test_tv_feed_passed : Properties.Resources.Prematch_test_tv_feed_failed;
