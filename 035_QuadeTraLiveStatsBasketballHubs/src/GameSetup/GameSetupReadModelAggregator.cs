@@ -248,8 +248,9 @@ public sealed class GameSetupReadModelAggregator : ReadModelAggregator<ViewModel
                 NamePronunciation = o.NamePronunciation,
                 IsActive = !o.IsDeleted
             }).ToArray();
-            // Officials are rebuilt from Rules.OfficialCardinalities. This expects Rules to be set
-            // already; only OnGameSettingsUpdated creates Rules when it is null.
+            // Officials are rebuilt from Rules.OfficialCardinalities. Rules is created here when
+            // it is still null, as OnGameSettingsUpdated does.
+            fixtureSetup.Rules ??= new GameRulesViewModel();
             fixtureSetup.EnsureOfficials(fixtureSetup.Rules.OfficialCardinalities);
         });
         OnStateChanged(@event.Metadata.CorrelationId, @event.FixtureId);
@@ -524,9 +525,8 @@ public sealed class GameSetupReadModelAggregator : ReadModelAggregator<ViewModel
         }
         lock (aggregatedValue)
         {
-            // This assumes GetGame returns a game for the fixture, unlike GetViewModel, which
-            // allows it to be null.
-            aggregatedValue.ViewModel.GeneralInfo.FoulTypes = _gameDataManager?.GetGame(fixtureId).GetSportData<LocalData>()?.FoulTypes;
+            // As in GetViewModel, GetGame may return null for the fixture.
+            aggregatedValue.ViewModel.GeneralInfo.FoulTypes = _gameDataManager?.GetGame(fixtureId)?.GetSportData<LocalData>()?.FoulTypes;
         }
         base.RaiseStateChanged(correlationId, fixtureId);
     }
