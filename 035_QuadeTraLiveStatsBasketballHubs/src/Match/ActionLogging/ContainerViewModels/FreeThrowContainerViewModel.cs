@@ -400,13 +400,12 @@ public sealed class FreeThrowContainerViewModel : ScoringActionContainerViewMode
 
     /// <summary>
     /// Yields Shot1 and its team only when the previous container is not another free-throw set;
-    /// after a free-throw set it yields (null, None). When it does fire, Shot1 must be set, or the
-    /// null-forgiving access throws.
+    /// after a free-throw set, or when Shot1 is not set, it yields (null, None).
     /// </summary>
     public override (ActionViewModel?, TeamIdDto) GetActionAndBallPossession(IPossessionChangingActionContainer? previousActionContainer)
     {
-        var (previousFreeThrowViewModel, previousTeamId) = previousActionContainer is not FreeThrowContainerViewModel
-            ? (Shot1!, Shot1!.TeamId)
+        var (previousFreeThrowViewModel, previousTeamId) = previousActionContainer is not FreeThrowContainerViewModel && Shot1 != null
+            ? (Shot1, Shot1.TeamId)
             : ((FreeThrowViewModel?)null, TeamIdDto.Unspecified);
         return (previousFreeThrowViewModel, previousTeamId);
     }
