@@ -118,10 +118,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging
             // so the new action lands in its own period. Containers without game time skip this.
             while (relativeContainer != null && hasGameTime && relativeContainer.GameTime.Period < container.GameTime.Period)
             {
-                relativeContainer = _containers.Next(relativeContainer.Id);
+                var nextInWalk = _containers.Next(relativeContainer.Id);
+                if (nextInWalk is null)
+                    break;
+                relativeContainer = nextInWalk;
             }
 
-            // If the walk runs past the end, relativeContainer is null and this line throws.
+            // The walk stops at the last container, so the new action is appended there.
             position = new RelativePosition(relativeContainer.Id, position.Order);
 
             // make sure the container has the right shooting direction
