@@ -177,7 +177,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             FoulSubtype.Flagrant1,
             FoulSubtype.Flagrant2,
             FoulSubtype.Unsportsmanlike,
-            FoulSubtype.Disqualifying
+            FoulSubtype.Disqualifying,
+            FoulSubtype.Intentional
         };
 
         /// <summary>
