@@ -55,6 +55,12 @@ public class FreeThrowSuggestionTests
     }
 
     [Fact]
+    public void Fiba_coach_disqualifying_foul_gives_two_as_a_players_does()
+    {
+        Assert.Equal(AwardedFreeThrows.Two, Fiba(Foul(FoulSubtype.CoachDisqualifying)));
+    }
+
+    [Fact]
     public void Altavan_personal_foul_in_a_mens_game_gives_one_and_one_then_two()
     {
         AwardedFreeThrows? Altavan(int team1Fouls)

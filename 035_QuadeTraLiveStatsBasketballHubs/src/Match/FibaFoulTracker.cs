@@ -99,7 +99,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             if (foul.Subtype == FoulSubtype.CoachDisqualifying)
             {
-                return new AwardedFreeThrowsModel(true, AwardedFreeThrowsDto.One);
+                return new AwardedFreeThrowsModel(true, AwardedFreeThrowsDto.Two);
             }
 
             // Any subtype not handled above awards nothing and is not followed by free throws.

@@ -122,7 +122,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             if (foul.Subtype == FoulSubtype.CoachDisqualifying)
             {
-                return new AwardedFreeThrowsModel(true, AwardedFreeThrows.One);
+                return new AwardedFreeThrowsModel(true, AwardedFreeThrows.Two);
             }
 
             // Fallback for subtypes not handled above: a strictly greater count is needed, so with

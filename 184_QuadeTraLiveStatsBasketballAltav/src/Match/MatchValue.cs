@@ -240,7 +240,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             }
             if (foul.Subtype == FoulSubtype.CoachDisqualifying)
             {
-                return 1;
+                return 2;
             }
             return -1;
         }

@@ -101,7 +101,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
 
             if (foul.Subtype == FoulSubtype.CoachDisqualifying)
             {
-                return new AwardedFreeThrowsModel(true, AwardedFreeThrows.One);
+                return new AwardedFreeThrowsModel(true, AwardedFreeThrows.Two);
             }
             
             return new AwardedFreeThrowsModel(false, AwardedFreeThrows.None);
