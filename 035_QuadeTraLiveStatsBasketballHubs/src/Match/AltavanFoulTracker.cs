@@ -264,9 +264,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 if (foul.InGameTime.Period.Number == gameTime.Period.Number &&
                     foul.InGameTime.Period.IsOvertime == gameTime.Period.IsOvertime)
                 {
-                    // Removal decrements without the cap check used when adding, and only for
-                    // fouls in the current period, matching the add path.
-                    teamScoreboard.TeamFoulsCount--;
+                    // Removal mirrors the cap used when adding, and only for fouls in the current
+                    // period: the capped count only drops once the total no longer exceeds the cap.
+                    if (teamScoreboard.TotalTeamFoulsCount <= teamScoreboard.TeamFoulsCountBeforeBonus + 1)
+                    {
+                        teamScoreboard.TeamFoulsCount--;
+                    }
                     teamScoreboard.TotalTeamFoulsCount--;
                 }
             }
@@ -281,9 +284,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                     case FoulSubtype.IndirectCoachTechnical:
                         return false;
                     default:
-                        // The decrement mirrors the add path: the same subtypes are excluded and
-                        // the period is not checked.
-                        teamScoreboard.TeamFoulsCount--;
+                        // The decrement mirrors the add path: the same subtypes are excluded, the
+                        // period is not checked and the same cap applies.
+                        if (teamScoreboard.TotalTeamFoulsCount <= teamScoreboard.TeamFoulsCountBeforeBonus + 1)
+                        {
+                            teamScoreboard.TeamFoulsCount--;
+                        }
                         teamScoreboard.TotalTeamFoulsCount--;
                         break;
                 }

@@ -269,8 +269,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
 
                 if (foul.InGameTime.Period.Number == gameTime.Period.Number && foul.InGameTime.Period.IsOvertime == gameTime.Period.IsOvertime)
                 {
-                    // Both counts are decremented here without the cap used when adding.
-                    teamScoreboardViewModel.TeamFoulsCount--;
+                    // The period count drops only when the uncapped count no longer exceeds the
+                    // cap used when adding.
+                    if (teamScoreboardViewModel.TotalTeamFoulsCount <= teamScoreboardViewModel.TeamFoulsCountBeforeBonus + 1)
+                    {
+                        teamScoreboardViewModel.TeamFoulsCount--;
+                    }
+
                     teamScoreboardViewModel.TotalTeamFoulsCount--;
                 }
                 return true;
@@ -282,7 +287,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
                 return false;
             }
 
-            teamScoreboardViewModel.TeamFoulsCount--;
+            if (teamScoreboardViewModel.TotalTeamFoulsCount <= teamScoreboardViewModel.TeamFoulsCountBeforeBonus + 1)
+            {
+                teamScoreboardViewModel.TeamFoulsCount--;
+            }
+
             teamScoreboardViewModel.TotalTeamFoulsCount--;
 
             return true;
