@@ -187,9 +187,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
                 if (foul.InGameTime.Period.Number == gameTime.Period.Number && foul.InGameTime.Period.IsOvertime == gameTime.Period.IsOvertime)
                 {
-                    // Decrements are not capped to match the capped increment, so the two counters
-                    // can drift apart when a foul past the cap is removed.
-                    scoreboard.TeamFoulsCount--;
+                    // Mirrors the cap used when adding: the capped count only drops once the
+                    // total no longer exceeds the cap.
+                    if (scoreboard.TotalTeamFoulsCount <= scoreboard.TeamFoulsCountBeforeBonus + 1)
+                    {
+                        scoreboard.TeamFoulsCount--;
+                    }
+
                     scoreboard.TotalTeamFoulsCount--;
                 }
 
@@ -205,7 +209,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
                 default:
                     {
-                        scoreboard.TeamFoulsCount--;
+                        if (scoreboard.TotalTeamFoulsCount <= scoreboard.TeamFoulsCountBeforeBonus + 1)
+                        {
+                            scoreboard.TeamFoulsCount--;
+                        }
+
                         scoreboard.TotalTeamFoulsCount--;
 
                         break;

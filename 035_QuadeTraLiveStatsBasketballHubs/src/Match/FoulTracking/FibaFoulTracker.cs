@@ -193,9 +193,13 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
                 teamsToNotify |= (int) foul.TeamId;
                 if (foul.InGameTime.Period.Number == gameTime.Period.Number && foul.InGameTime.Period.IsOvertime == gameTime.Period.IsOvertime)
                 {
-                    // Decrements without the cap used when adding, so removing fouls above the cap
-                    // lowers the count below its true value.
-                    teamScoreboard.TeamFoulsCount--;
+                    // Mirrors the cap used when adding: the capped count only drops once the
+                    // total no longer exceeds the cap.
+                    if (teamScoreboard.TotalTeamFoulsCount <= teamScoreboard.TeamFoulsCountBeforeBonus + 1)
+                    {
+                        teamScoreboard.TeamFoulsCount--;
+                    }
+
                     teamScoreboard.TotalTeamFoulsCount--;
                 }
 
@@ -210,7 +214,11 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
                     return false;
 
                 default:
-                    teamScoreboard.TeamFoulsCount--;
+                    if (teamScoreboard.TotalTeamFoulsCount <= teamScoreboard.TeamFoulsCountBeforeBonus + 1)
+                    {
+                        teamScoreboard.TeamFoulsCount--;
+                    }
+
                     teamScoreboard.TotalTeamFoulsCount--;
                     break;
             }
