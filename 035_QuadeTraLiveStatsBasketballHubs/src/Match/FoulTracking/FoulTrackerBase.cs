@@ -25,6 +25,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
             // Captured before any recount so the eject check compares the player's state before
             // the edit with the state after it. Null when the foul had no player before the edit.
             var wasAtTheAllowedMaximumOfFouls = foul.Player?.MaximumCountOfFoulsPerGameReached;
+            var playerBeforeEdit = foul.Player;
             var teamsToNotify = 0;
 
             // Order matters: the old foul is uncounted first, then update rewrites it, then it is
@@ -33,10 +34,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.FoulTracking
             var fouledOutPlayerOnScoreboardIsFouledOut = RecalculateFoulsRemoved(foul, gameTime, ref teamsToNotify, fouls);
             update(foul);
 
-            // A foul that gains a player during the edit takes that player's state after the old
+            // A foul whose player changes during the edit takes the new player's state after the old
             // foul was uncounted, so a newly assigned player already at the limit is not reported
             // as ejected.
-            if (!wasAtTheAllowedMaximumOfFouls.HasValue && foul.Player != null)
+            if (foul.Player != null && !ReferenceEquals(foul.Player, playerBeforeEdit))
             {
                 wasAtTheAllowedMaximumOfFouls = foul.Player.MaximumCountOfFoulsPerGameReached;
             }
