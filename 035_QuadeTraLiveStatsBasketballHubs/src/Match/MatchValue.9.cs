@@ -111,10 +111,10 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
                 case PeriodEndContainerViewModel:
                     return true;
                 case FoulContainerViewModel foulContainer
-                    when foulContainer.Foul.Subtype.In(this._foulSubtypesThatAwardsPossessionToShootingTeam):
+                    when foulContainer.Foul?.Subtype.In(this._foulSubtypesThatAwardsPossessionToShootingTeam) == true:
                     return true;
                 case FreeThrowContainerViewModel freeThrowContainer
-                    when freeThrowContainer.Foul.Subtype.In(this._foulSubtypesThatAwardsPossessionToShootingTeam):
+                    when freeThrowContainer.Foul?.Subtype.In(this._foulSubtypesThatAwardsPossessionToShootingTeam) == true:
                     return true;
             }
 
