@@ -53,12 +53,15 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             };
 
         /// <summary>
-        /// The period time is left null, unlike GetStartTime, which sets the full length. This is
+        /// The period time is zero, unlike GetStartTime, which sets the full length. This is
         /// consistent with the clock counting down from LengthInMilliseconds.
         /// </summary>
         internal InGameTimeViewModel GetEndTime() =>
             new InGameTimeViewModel
-            { Period = new Period(Number, IsOvertime) };
+            {
+                Period = new Period(Number, IsOvertime),
+                PeriodTimeInMilliseconds = 0,
+            };
 
         internal InGameTimeViewModel GetStartTime() =>
             new InGameTimeViewModel
