@@ -125,7 +125,7 @@ public class ReportingHub : Hub<IReportingHubClient>
             _reportsManager.CreateBoxScorePdf(
                 request.FixtureId, 
                 request.Language.GetValueOrDefault(), 
-                GetNamesFormat(request.FixtureId, request.PersonNameFormat.GetValueOrDefault()),
+                GetNamesFormat(request.FixtureId, request.PersonNameFormat),
                 matchTimeRange, 
                 BoxScoreType.Fiba, 
                 request.Configuration?.ShowEfficiency ?? false,
@@ -172,6 +172,7 @@ public class ReportingHub : Hub<IReportingHubClient>
         await GenerateReport(request.FixtureId, ReportType.PlayByPlay, request.Configuration.Translate(), () =>
         {
             var model = request.ToFilteredPlayByPlayRequestModel(_reportsManager.GetGameRules(request.FixtureId));
+            model.PersonNameFormat = GetNamesFormat(request.FixtureId, request.PersonNameFormat);
             _reportsManager.CreatePlayByPlayPdf(model);
         });
     }
@@ -181,6 +182,7 @@ public class ReportingHub : Hub<IReportingHubClient>
         await GenerateReport(request.FixtureId, ReportType.PlayByPlayScoring, new DefaultReportConfiguration(), () =>
         {
             var model = request.ToFilteredPlayByPlayScoringRequestModel(_reportsManager.GetGameRules(request.FixtureId));
+            model.PersonNameFormat = GetNamesFormat(request.FixtureId, request.PersonNameFormat);
             _reportsManager.CreatePlayByPlayPdf(model);
         });
     }
@@ -376,6 +378,7 @@ public class ReportingHub : Hub<IReportingHubClient>
         await GenerateReport(request.FixtureId, ReportType.AltavanPlayByPlay, request.Configuration.Translate(), () =>
         {
             var model = request.ToFilteredPlayByPlayRequestModel(_reportsManager.GetGameRules(request.FixtureId));
+            model.PersonNameFormat = GetNamesFormat(request.FixtureId, request.PersonNameFormat);
             _reportsManager.CreateAltavanPlayByPlayPdf(model);
         });
     }
