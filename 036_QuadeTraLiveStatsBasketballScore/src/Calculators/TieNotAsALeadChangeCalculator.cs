@@ -32,9 +32,9 @@ public class TieNotAsALeadChangeCalculator : ScoringStatisticsCalculatorBase
     {
         Score score = new();
 
-        // A missing range or a range ending at match start means nothing comes before it, so the
-        // score starts at zero.
-        if (range == null || range.To == null || range.To.CalculateMatchTime(gameRules) == GameTime.GetMatchStartTime(gameRules).MatchTime)
+        // A missing range, a range without a start or a range starting at match start means nothing
+        // comes before it, so the score starts at zero.
+        if (range == null || range.From == null || range.From.CalculateMatchTime(gameRules) == GameTime.GetMatchStartTime(gameRules).MatchTime)
         {
             return score;
         }
