@@ -14,24 +14,24 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Formatting
         public static string ToStringOrValueIfDefault<T>(T value, string defaultValue)
         {
             // Value equality against default(T): zero, false, or a zero struct all count as
-            // default. A null reference value makes the Equals call throw.
+            // default. A null reference value also counts as default.
             var defaultT = default(T);
 
-            return !value.Equals(defaultT) ? value.ToString() : defaultValue;
+            return !Equals(value, defaultT) ? value.ToString() : defaultValue;
         }
 
         public static string ToStringOrEmptyIfDefault<T>(T value, string format)
         {
             var defaultT = default(T);
 
-            return !value.Equals(defaultT) ? string.Format(format, value) : string.Empty;
+            return !Equals(value, defaultT) ? string.Format(format, value) : string.Empty;
         }
 
         public static string ToStringOrEmptyIfAllDefault<T>(string format, params T[] values)
         {
             var defaultT = default(T);
 
-            return !values.All(v => v.Equals(defaultT))
+            return !values.All(v => Equals(v, defaultT))
                 ? string.Format(format, values.Cast<object>().ToArray())
                 : string.Empty;
         }
