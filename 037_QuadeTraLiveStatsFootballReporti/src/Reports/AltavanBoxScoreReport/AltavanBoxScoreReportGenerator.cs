@@ -226,15 +226,14 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanBoxScoreRe
                     awayTeamId,
                     goalKeepersTeamIds.GetTeamValue(awayTeamId));
 
-                // GetPersonOrDefault may return a default person; its Id is dereferenced here
-                // without a check, so a null result would throw.
-                var playerStat = playerStats.FirstOrDefault(p => p.Player.Id == homeGoalkeeper.Id);
+                // GetPersonOrDefault gives null for an unknown goalkeeper, who then matches no entry.
+                var playerStat = playerStats.FirstOrDefault(p => p.Player.Id == homeGoalkeeper?.Id);
                 // Only the entry found in this team's stats array is set; each call passes one
                 // team's array, so the other team's goalkeeper usually finds no match and is
                 // skipped.
                 if (playerStat != null) playerStat.GoalkeeperDecision = gkDecisionChar;
             
-                playerStat = playerStats.FirstOrDefault(p => p.Player.Id == awayGoalkeeper.Id);
+                playerStat = playerStats.FirstOrDefault(p => p.Player.Id == awayGoalkeeper?.Id);
                 if (playerStat != null) playerStat.GoalkeeperDecision = gkDecisionChar;
             }
 
@@ -379,8 +378,8 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanBoxScoreRe
 
             // Both goalkeepers get a draw, including when the same lookup in GetTieGameResult
             // picked them for display, so the report and the record agree.
-            homeGoalKeeper.CompetitionStatistics.Draws++;
-            awayGoalKeeper.CompetitionStatistics.Draws++;
+            if (homeGoalKeeper != null) homeGoalKeeper.CompetitionStatistics.Draws++;
+            if (awayGoalKeeper != null) awayGoalKeeper.CompetitionStatistics.Draws++;
         }
 
         private WinLossGameResultFormatter GetWinLossGameResult(Stats score, TeamsPlayers teamsPlayers)

@@ -34,7 +34,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameResult
         /// <summary>
         /// Adds one draw and no wins or losses, so 2-1-0 becomes 2-1-1 in the text.
         /// </summary>
-        private static string FormatPlayerCompetitionStats(Player player) => player.CompetitionStatistics.FormatGkWinsLossesDraws(0, 0, 1).WithPrefixAndPostfixIfNotEmpty(" (", ")");
+        private static string FormatPlayerCompetitionStats(Player player) => player.FormatIfNotNull(p => p.CompetitionStatistics.FormatGkWinsLossesDraws(0, 0, 1)).WithPrefixAndPostfixIfNotEmpty(" (", ")");
         private static string FormatGoalkeeper(Player player) => player.FormatIfNotNull(p => p.GetLastCommaFirstName()).WithPrefixIfNotEmpty("-");
     }
 }
