@@ -254,10 +254,10 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanBoxScoreRe
                 var winnerGoalkeeper = teamsPlayers.GetPersonOrDefault(winnerTeamId, playersOnPitch?.GetTeamGoalkeeper(winnerTeamId));
                 var loserGoalkeeper = teamsPlayers.GetPersonOrDefault(loserTeamId, playersOnPitch?.GetTeamGoalkeeper(loserTeamId));
 
-                var playerStat = playerStats.FirstOrDefault(p => p.Player.Id == winnerGoalkeeper.Id);
+                var playerStat = playerStats.FirstOrDefault(p => p.Player.Id == winnerGoalkeeper?.Id);
                 if (playerStat != null) playerStat.GoalkeeperDecision = 'W';
             
-                playerStat = playerStats.FirstOrDefault(p => p.Player.Id == loserGoalkeeper.Id);
+                playerStat = playerStats.FirstOrDefault(p => p.Player.Id == loserGoalkeeper?.Id);
                 if (playerStat != null) playerStat.GoalkeeperDecision = 'L';
             }
 
@@ -415,8 +415,8 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.AltavanBoxScoreRe
 
             // These counters are incremented in place on the persons in teamsPlayers, so they must
             // not be read back as a pre-match value after this runs.
-            winnerGoalKeeper.CompetitionStatistics.Wins++;
-            loserGoalKeeper.CompetitionStatistics.Losses++;
+            if (winnerGoalKeeper != null) winnerGoalKeeper.CompetitionStatistics.Wins++;
+            if (loserGoalKeeper != null) loserGoalKeeper.CompetitionStatistics.Losses++;
         }
 
 

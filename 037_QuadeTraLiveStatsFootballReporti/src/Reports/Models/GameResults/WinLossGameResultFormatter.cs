@@ -31,7 +31,7 @@ namespace QuadeTra.LiveStats.Football.ReportingService.Reports.Models.GameResult
         /// <summary>
         /// The parentheses appear only when the formatted record is non-empty.
         /// </summary>
-        private static string FormatPlayerCompetitionStats(Player player, int winDelta, int lossDelta) => player.CompetitionStatistics.FormatGkWinsLossesDraws(winDelta, lossDelta, 0).WithPrefixAndPostfixIfNotEmpty(" (", ")");
+        private static string FormatPlayerCompetitionStats(Player player, int winDelta, int lossDelta) => player.FormatIfNotNull(p => p.CompetitionStatistics.FormatGkWinsLossesDraws(winDelta, lossDelta, 0)).WithPrefixAndPostfixIfNotEmpty(" (", ")");
         private static string FormatGoalkeeper(Player player) => player.FormatIfNotNull(p => p.GetLastCommaFirstName()).WithPrefixIfNotEmpty("-");
     }
 }
