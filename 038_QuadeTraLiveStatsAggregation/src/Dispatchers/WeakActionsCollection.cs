@@ -58,14 +58,16 @@ public sealed class WeakActionsCollection<TAction> where TAction : IWeakAction
                 // than once for this type.
                 var weakAction = dictionaryValue.Select(wa => wa)
                     .SingleOrDefault(item => item != null && item.Target == recipient && item.Operation == callback);
+                ISet<TAction> remaining = dictionaryValue;
                 if (weakAction != null)
                 {
-                    // Mutates the shared set in place, unlike Add and RemoveRecipient.
-                    dictionaryValue.Remove(weakAction);
+                    // Replaces the set instead of editing it in place, like Add and RemoveRecipient.
+                    remaining = new HashSet<TAction>(dictionaryValue.Except(new[] { weakAction }));
+                    _dictionary[type] = remaining;
                 }
 
                 // A type with no subscriptions left is dropped from the dictionary.
-                if (!dictionaryValue.Any())
+                if (!remaining.Any())
                 {
                     keysToRemove.Add(type);
                 }
