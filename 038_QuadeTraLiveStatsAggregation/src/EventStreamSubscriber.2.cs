@@ -341,7 +341,7 @@ namespace QuadeTra.LiveStats.Aggregation
                 // correlation id.
                 if (eventArgs.ShouldRebootstrap || untypedEventArgs.ShouldRebootstrap)
                 {
-                    Bootstrap(fixtureId, correlationId, iteration + 1, maxRetries);
+                    return Bootstrap(fixtureId, correlationId, iteration + 1, maxRetries);
                 }
                 return true;
             }
