@@ -32,6 +32,11 @@ namespace QuadeTra.LiveStats.Aggregation
             eventStreamSubscriber.BootstrappingStarted += args =>
             {
                 var aggregatedValue = GetOrCreateAggregatedValue(args.FixtureId);
+                if (aggregatedValue == null)
+                {
+                    return;
+                }
+
                 // The read model is its own lock, so updates to one fixture are serialized while
                 // other fixtures proceed.
                 lock (aggregatedValue)
@@ -48,6 +53,11 @@ namespace QuadeTra.LiveStats.Aggregation
             eventStreamSubscriber.BootstrappingFinished += args =>
             {
                 var aggregatedValue = GetOrCreateAggregatedValue(args.FixtureId);
+                if (aggregatedValue == null)
+                {
+                    return;
+                }
+
                 // AfterRebootstrap runs inside the lock right after FinishRebootstrapping, so no
                 // other locked update sees the model in between.
                 lock (aggregatedValue)
@@ -89,6 +99,10 @@ namespace QuadeTra.LiveStats.Aggregation
         private void OnBootstrapping(BootstrappingEventArgs<TEvent> args)
         {
             var aggregatedValue = GetOrCreateAggregatedValue(args.FixtureId);
+            if (aggregatedValue == null)
+            {
+                return;
+            }
 
             lock (aggregatedValue)
             {

@@ -39,6 +39,10 @@ namespace QuadeTra.LiveStats.Aggregation
             eventStreamSubscriber.BootstrappingStarted += args =>
             {
                 var aggregatedValue = GetOrCreateAggregatedValue(args.FixtureId);
+                if (aggregatedValue == null)
+                {
+                    return;
+                }
 
                 lock (aggregatedValue)
                 {
@@ -49,6 +53,10 @@ namespace QuadeTra.LiveStats.Aggregation
             eventStreamSubscriber.Bootstrapping += e =>
             {
                 var aggregatedValue = GetOrCreateAggregatedValue(e.FixtureId);
+                if (aggregatedValue == null)
+                {
+                    return;
+                }
 
                 lock (aggregatedValue)
                 {
@@ -84,6 +92,10 @@ namespace QuadeTra.LiveStats.Aggregation
             eventStreamSubscriber.BootstrappingFinished += args =>
             {
                 var aggregatedValue = GetOrCreateAggregatedValue(args.FixtureId);
+                if (aggregatedValue == null)
+                {
+                    return;
+                }
 
                 lock (aggregatedValue)
                 {
