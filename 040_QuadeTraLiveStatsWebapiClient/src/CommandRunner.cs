@@ -183,7 +183,7 @@ public sealed class CommandRunner : ICommandRunner
         => Policy
             .Handle<WebapiResponseException>(s => _httpStatusCodesWorthRetrying.Contains((int)s.StatusCode)) // Retry if http-code is one of these
             .Or<WebapiObjectException>()
-            .WaitAndRetryAsync(_options.Value.MaxRetries, retryCount => TimeSpan.FromSeconds(_options.Value.RetryInterval.Seconds * retryCount),
+            .WaitAndRetryAsync(_options.Value.MaxRetries, retryCount => TimeSpan.FromSeconds(_options.Value.RetryInterval.TotalSeconds * retryCount),
                 (ex, _, _) =>
                 {
                     _logger.LogWarning(ex, "Failed to access: {url}. Will retry", command.Url);

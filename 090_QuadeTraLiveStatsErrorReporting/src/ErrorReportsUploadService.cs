@@ -280,7 +280,7 @@ public sealed class ErrorReportsUploadService : IErrorReportsUploadService, IErr
         return Policy
             .Handle<WebapiResponseException>()
             .Or<HttpRequestException>()
-            .WaitAndRetryAsync(_options.Value.MaxRetries, count => TimeSpan.FromSeconds(_options.Value.RetryInterval.Seconds * count));
+            .WaitAndRetryAsync(_options.Value.MaxRetries, count => TimeSpan.FromSeconds(_options.Value.RetryInterval.TotalSeconds * count));
     }
 
     private void RaiseUploadStatusChanged(string fixtureId, ErrorReportUploadStatus status)

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Net;
 using QuadeTra.LiveStats.Authentication;
 using QuadeTra.LiveStats.Authentication.Exceptions;
@@ -74,6 +75,19 @@ public class WebapiClientTests
         {
             Assert.Equal((status, body), (response.StatusCode, response.Content));
         }
+    }
+
+    [Fact]
+    public async Task Retries_wait_the_retry_interval_times_the_attempt_number()
+    {
+        var server = new FakeWebapi(_ => FakeWebapi.Json("busy", HttpStatusCode.ServiceUnavailable));
+        var (client, _, _) = server.Create();
+        var clock = Stopwatch.StartNew();
+
+        await Assert.ThrowsAsync<WebapiResponseException>(() => client.RichHttpClient.Get<Dictionary<string, object>>(Data(client, authenticated: false)));
+
+        // The default interval is 500 ms, so the two retries wait 0.5 s and 1 s.
+        Assert.True(clock.Elapsed >= TimeSpan.FromSeconds(1.4), clock.Elapsed.ToString());
     }
 
     [Fact]
