@@ -4,12 +4,13 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands;
 
 /// <summary>
-/// GameActionId carries no DataMember attribute, and the class does have DataContract, so the id is
-/// left out of data contract serialization.
+/// GameActionId carries a DataMember attribute, and the class does have DataContract, so the id is
+/// included in data contract serialization.
 /// </summary>
 [DataContract]
 public class FlagGameActionCommand : AltavelCommand
 {
+    [DataMember(Name = "gameActionId")]
     public int GameActionId { get; set; }
 
     public FlagGameActionCommand()
