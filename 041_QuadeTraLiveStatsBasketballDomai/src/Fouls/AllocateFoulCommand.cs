@@ -5,9 +5,10 @@ using QuadeTra.LiveStats.Core.DataContracts.Commands;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Fouls;
 
 /// <summary>
-/// Command that attaches an existing foul to the person who committed it. The class carries no
-/// DataContract attribute, yet its members use DataMember names.
+/// Command that attaches an existing foul to the person who committed it. The class carries a
+/// DataContract attribute, so its members go by their DataMember names.
 /// </summary>
+[DataContract]
 public sealed class AllocateFoulCommand : FibaCommand
 {
     public AllocateFoulCommand()

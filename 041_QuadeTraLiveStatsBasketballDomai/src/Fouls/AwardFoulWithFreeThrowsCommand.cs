@@ -7,6 +7,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Fouls;
 /// <summary>
 /// Sets how many free throws an existing foul awards.
 /// </summary>
+[DataContract]
 public sealed class AwardFoulWithFreeThrowsCommand : FibaCommand
 {
     public AwardFoulWithFreeThrowsCommand()

@@ -5,9 +5,10 @@ using QuadeTra.LiveStats.Core.DataContracts.Commands;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Fouls;
 
 /// <summary>
-/// Sets or clears the compensated flag on an existing foul. The class has no DataContract
+/// Sets or clears the compensated flag on an existing foul. The class has a DataContract
 /// attribute.
 /// </summary>
+[DataContract]
 public sealed class SetFoulIsCompensatedCommand : FibaCommand
 {
     public SetFoulIsCompensatedCommand()

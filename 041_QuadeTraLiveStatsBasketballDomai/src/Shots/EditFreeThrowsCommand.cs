@@ -3,10 +3,10 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Shots
 {
     /// <summary>
-    /// Free throws edited after the fact, tied to a foul by FoulId. It has no DataContract
-    /// attribute, so the serializer falls back to its no-contract rules and does not go by the
-    /// DataMember settings the way the other commands here do.
+    /// Free throws edited after the fact, tied to a foul by FoulId. Like the other commands here,
+    /// it has a DataContract attribute, so the serializer goes by the DataMember settings.
     /// </summary>
+    [DataContract]
     public sealed class EditFreeThrowsCommand : FibaCommand
     {
         [DataMember(IsRequired = true, Name = "foulId")]

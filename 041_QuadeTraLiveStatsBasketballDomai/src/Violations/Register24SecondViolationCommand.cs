@@ -8,6 +8,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Violations
     /// Records a shot-clock violation tied to a field-goal attempt; identity, correlation and
     /// fixture come from FibaCommand.
     /// </summary>
+    [DataContract]
     public class Register24SecondViolationCommand : FibaCommand
     {
         public Register24SecondViolationCommand(Guid commandId, Guid correlationId, string fixtureId, ClockTime clockTime, int fieldGoalId)

@@ -4,9 +4,10 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Violations;
 
 /// <summary>
-/// Has no DataContract attribute, so its DataMember names and IsRequired flags may not apply when
+/// Has a DataContract attribute, so its DataMember names and IsRequired flags apply when
 /// serialized.
 /// </summary>
+[DataContract]
 public class RegisterShotClockViolationCommand : AltavelCommand
 {
     public RegisterShotClockViolationCommand() {}
