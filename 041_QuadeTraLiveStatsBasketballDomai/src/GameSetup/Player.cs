@@ -25,9 +25,9 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.GameSetup
         public string InternationalSurname { get; set; }
 
         /// <summary>
-        /// Defaults to a new Id so IsEmpty can call Id.IsNew without a null check when the object
-        /// is built in code. Deserialization may still leave it null when the member is absent,
-        /// because constructors and initializers do not run then.
+        /// Defaults to a new Id when the object is built in code. Deserialization may still leave it
+        /// null when the member is absent, because constructors and initializers do not run then;
+        /// IsEmpty takes a null id as new.
         /// </summary>
         [DataMember(IsRequired = false, Name = "id")]
         public Id Id { get; set; } = new Id();
@@ -90,12 +90,12 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.GameSetup
         public string NationalityCode { get; set; }
 
         /// <summary>
-        /// True only when the id is new and name, surname and shirt number are all null or empty;
+        /// True only when the id is absent or new and name, surname and shirt number are all null or empty;
         /// any one of them filled makes the player non-empty.
         /// </summary>
         public bool IsEmpty()
         {
-            return Id.IsNew() && string.IsNullOrEmpty(Name) && string.IsNullOrEmpty(Surname) &&
+            return (Id is null || Id.IsNew()) && string.IsNullOrEmpty(Name) && string.IsNullOrEmpty(Surname) &&
                    string.IsNullOrEmpty(ShirtNumber);
         }
     }
