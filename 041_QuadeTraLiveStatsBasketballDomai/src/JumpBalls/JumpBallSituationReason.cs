@@ -26,7 +26,8 @@ public enum JumpBallSituationReason
     OutOfBoundsRebound = 5,
 
     /// <summary>
-    /// Without EnumMember, the data contract serializer cannot write LodgedBall.
+    /// With EnumMember, the data contract serializer can write LodgedBall.
     /// </summary>
+    [EnumMember]
     LodgedBall = 6,
 }
