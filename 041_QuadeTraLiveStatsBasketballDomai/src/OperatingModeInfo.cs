@@ -3,9 +3,10 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands;
 
 /// <summary>
-/// DataMember names are applied here although the class lacks a DataContract attribute; the data
-/// contract serializer ignores DataMember on types without DataContract.
+/// DataMember names are applied here and the class carries a DataContract attribute, so the data
+/// contract serializer honours them.
 /// </summary>
+[DataContract]
 public class OperatingModeInfo
 {
     [DataMember(Name = "isBackupComputer", IsRequired = true)]
