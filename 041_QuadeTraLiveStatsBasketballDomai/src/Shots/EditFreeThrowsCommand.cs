@@ -53,13 +53,13 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Shots
         /// <summary>
         /// This is used only internally and never sent by the client.
         /// </summary>
-        [DataMember(IsRequired = true, Name = "setId")]
+        [DataMember(IsRequired = false, Name = "setId")]
         public Guid SetId { get; set; }
 
         /// <summary>
         /// This is used only internally and never sent by the client.
         /// </summary>
-        [DataMember(IsRequired = true, Name = "awardedFreeThrows")]
+        [DataMember(IsRequired = false, Name = "awardedFreeThrows")]
         public Domain.Commands.Fouls.AwardedFreeThrows AwardedFreeThrows { get; set; }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Shots
         /// <summary>
         /// This is used only internally and never sent by the client.
         /// </summary>
-        [DataMember(IsRequired = true, Name = "awardedFreeThrows")]
+        [DataMember(IsRequired = false, Name = "awardedFreeThrows")]
         public Domain.Commands.Fouls.AwardedFreeThrows AwardedFreeThrows { get; set; }
 
         /// <summary>
