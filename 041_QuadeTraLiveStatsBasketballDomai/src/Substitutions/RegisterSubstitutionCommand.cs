@@ -5,8 +5,9 @@ using QuadeTra.LiveStats.Core;
 namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Substitutions;
 
 /// <summary>
-/// Has no DataContract attribute, so its DataMember settings may not apply when serialized.
+/// Has a DataContract attribute, so its DataMember settings apply when serialized.
 /// </summary>
+[DataContract]
 public sealed class RegisterSubstitutionCommand : AltavelCommand
 {
     public RegisterSubstitutionCommand()
