@@ -8,11 +8,11 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands
     {
 
         /// <summary>
-        /// ActionNo and Time have no setter, so only the constructor assigns them.
+        /// ActionNo and Time have private setters, so only the constructor and serializers assign them.
         /// </summary>
-        [DataMember(Name = "actionNo", IsRequired = true)] public int ActionNo { get; }
+        [DataMember(Name = "actionNo", IsRequired = true)] public int ActionNo { get; private set; }
 
-        [DataMember(Name = "time", IsRequired = true)] public TimeSpan Time { get; }
+        [DataMember(Name = "time", IsRequired = true)] public TimeSpan Time { get; private set; }
 
         /// <summary>
         /// The base takes commandId and correlationId first and fixtureId last, which is the

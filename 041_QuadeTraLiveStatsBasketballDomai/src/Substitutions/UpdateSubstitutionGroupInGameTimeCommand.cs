@@ -9,7 +9,7 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Substitutions
     public class UpdateSubstitutionGroupInGameTimeCommand : AltavelCommand
     {
         [DataMember(Name = "gameTime", IsRequired = true)]
-        public TimeSpan GameTime { get; }
+        public TimeSpan GameTime { get; private set; }
 
         /// <summary>
         /// The "substitutionsIds" spelling is the wire name and must match senders exactly.

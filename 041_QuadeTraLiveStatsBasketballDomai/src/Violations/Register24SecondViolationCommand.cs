@@ -23,9 +23,9 @@ namespace QuadeTra.LiveStats.Basketball.Domain.Commands.Violations
         /// the Name values fix the wire keys regardless of property renames.
         /// </summary>
         [DataMember(IsRequired = true, Name = "clockTime")]
-        public ClockTime ClockTime { get; }
+        public ClockTime ClockTime { get; private set; }
 
         [DataMember(IsRequired = true, Name = "fieldGoalId")]
-        public int FieldGoalId { get; }
+        public int FieldGoalId { get; private set; }
     }
 }
