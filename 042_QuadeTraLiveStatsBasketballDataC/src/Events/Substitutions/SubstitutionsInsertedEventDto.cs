@@ -7,6 +7,7 @@ namespace QuadeTra.LiveStats.Basketball.DataContracts.Events.Substitutions;
 /// <summary>
 /// Both teams' substitutions, placed at a relative position, with the resulting on-court lists.
 /// </summary>
+[DataContract]
 public sealed class SubstitutionsInsertedEventDto : EventDto
 {
     [DataMember(Name = "position")]
