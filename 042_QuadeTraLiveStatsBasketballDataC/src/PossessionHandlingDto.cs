@@ -3,13 +3,13 @@ using System.Runtime.Serialization;
 namespace QuadeTra.LiveStats.Basketball.DataContracts;
 
 /// <summary>
-/// These members use DataMember rather than EnumMember, so their Name values do not set the
-/// serialised string the way EnumMember does elsewhere in this namespace.
+/// These members use EnumMember without a Value, so the data contract serializer takes them
+/// under their names, the strings already stored and sent for this enum.
 /// </summary>
 [DataContract]
 public enum PossessionHandlingDto
 {
-    [DataMember(Name = "fiba")] Fiba,
-    [DataMember(Name = "meltania")] Meltania,
-    [DataMember(Name = "none")] None,
+    [EnumMember] Fiba,
+    [EnumMember] Meltania,
+    [EnumMember] None,
 }
