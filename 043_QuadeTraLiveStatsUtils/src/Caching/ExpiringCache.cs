@@ -219,7 +219,7 @@ namespace QuadeTra.LiveStats.Utils.Caching
         public void RemoveAllExpiredItems()
         {
             // ToList takes a snapshot first, so entries can be removed while looping over it.
-            foreach (var key in cache.Keys.Where(k => cache[k].IsExpired(CacheDuration)).ToList())
+            foreach (var key in cache.Where(kv => kv.Value.IsExpired(CacheDuration)).Select(kv => kv.Key).ToList())
             {
                 // The event fires only for an entry this call actually removed, never for one
                 // taken by a concurrent Remove.
