@@ -105,13 +105,13 @@ namespace QuadeTra.LiveStats.Utils.Caching
 
         /// <summary>
         /// An existing key is replaced through addOrUpdate with a new item, which restarts its
-        /// expiry clock; the old value is passed to addOrUpdate even if it has expired.
+        /// expiry clock; an expired old value is treated as absent.
         /// </summary>
         public TValue AddOrUpdateValue(TKey key, TValue value, Func<TKey, TValue, TValue> addOrUpdate)
         {
             return cache.AddOrUpdate(key, 
                 new ExpiringCacheItem<TValue>(value), 
-                (TKey newValue, ExpiringCacheItem<TValue> oldValue) => cache.TryGetValue(key, out var currentItem)
+                (TKey newValue, ExpiringCacheItem<TValue> oldValue) => cache.TryGetValue(key, out var currentItem) && !currentItem.IsExpired(CacheDuration)
                     ? new ExpiringCacheItem<TValue>(addOrUpdate(key, currentItem.Data))
                     : new ExpiringCacheItem<TValue>(value)
             ).Data;
@@ -184,9 +184,8 @@ namespace QuadeTra.LiveStats.Utils.Caching
 
         public void RemoveItems(Func<TValue, bool> predicate)
         {
-            // Looking up by key throws if a concurrent Remove takes the key out between the
-            // snapshot and the lookup.
-            IList<TKey> keysToRemove = cache.Keys.Where(k => predicate(cache[k].Data)).ToList();
+            // Keys removed concurrently are skipped by the enumeration.
+            IList<TKey> keysToRemove = cache.Where(kv => predicate(kv.Value.Data)).Select(kv => kv.Key).ToList();
             if (keysToRemove.Any())
             {
                 foreach (TKey key in keysToRemove)

@@ -103,7 +103,7 @@ namespace QuadeTra.LiveStats.Utils.Caching
             // GetData(true), which counts as an access.
             return cache.AddOrUpdate(key,
                 new LastAccessedExpiringCacheItem<TValue>(value),
-                (TKey newValue, LastAccessedExpiringCacheItem<TValue> oldValue) => cache.TryGetValue(key, out var currentItem)
+                (TKey newValue, LastAccessedExpiringCacheItem<TValue> oldValue) => cache.TryGetValue(key, out var currentItem) && !currentItem.IsExpired(CacheDuration)
                     ? new LastAccessedExpiringCacheItem<TValue>(addOrUpdate(key, currentItem.GetData(true)))
                     : new LastAccessedExpiringCacheItem<TValue>(value)
             ).GetData(true);
@@ -174,9 +174,9 @@ namespace QuadeTra.LiveStats.Utils.Caching
 
         public void RemoveItems(Func<TValue, bool> predicate)
         {
-            // Reading with false lets the predicate inspect values without refreshing them; the
-            // lookup throws if the key is removed concurrently.
-            IList<TKey> keysToRemove = cache.Keys.Where(k => predicate(cache[k].GetData(false))).ToList();
+            // Reading with false lets the predicate inspect values without refreshing them; keys
+            // removed concurrently are skipped by the enumeration.
+            IList<TKey> keysToRemove = cache.Where(x => predicate(x.Value.GetData(false))).Select(x => x.Key).ToList();
             if (keysToRemove.Any())
             {
                 foreach (TKey key in keysToRemove)
@@ -210,7 +210,7 @@ namespace QuadeTra.LiveStats.Utils.Caching
         public void RemoveAllExpiredItems()
         {
             // ToList takes a snapshot, so entries can be removed while looping over it.
-            foreach (var key in cache.Keys.Where(k => cache[k].IsExpired(CacheDuration)).ToList())
+            foreach (var key in cache.Where(x => x.Value.IsExpired(CacheDuration)).Select(x => x.Key).ToList())
             {
                 if (cache.TryRemove(key, out var item))
                 {
