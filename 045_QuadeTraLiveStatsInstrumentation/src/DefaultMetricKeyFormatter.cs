@@ -50,7 +50,7 @@ namespace QuadeTra.LiveStats.Instrumentation
             //We also have versions coming through after a "[" character, so we must strip these out to create a good common name.
             if (inputAppName.Contains("[") && inputAppName.Contains("]"))
             {
-                cleaned = inputAppName.Substring(0, inputAppName.IndexOf("[", StringComparison.Ordinal));
+                cleaned = cleaned.Substring(0, cleaned.IndexOf("[", StringComparison.Ordinal));
             }
             return cleaned;
         }
