@@ -59,14 +59,16 @@ public abstract class ReportsStorageServiceBase : IReportsStorageService, IRepor
             return;
         }
 
+        bool storeStarted = false;
         try
         {
             RaiseStorageStateChanged(fixtureId, ReportStorageStatus.InProgress);
 
             // Throws InvalidOperationException if a store is already running for this fixture. The
-            // catch-all block turns that into Failed, and then the finally block removes the
-            // running store's entry.
+            // catch-all block turns that into Failed, and the running store's entry is left in
+            // place.
             var cts = StartStore(fixtureId, cancellationToken);
+            storeStarted = true;
             byte[] report = await GenerateReport(fixtureId, reportType, cts.Token);
 
             Logger.LogInformation("[{fixtureId}] Storing report...", fixtureId);
@@ -115,7 +117,10 @@ public abstract class ReportsStorageServiceBase : IReportsStorageService, IRepor
         }
         finally
         {
-            EndStore(fixtureId);
+            if (storeStarted)
+            {
+                EndStore(fixtureId);
+            }
         }
     }
 
