@@ -110,7 +110,7 @@ namespace QuadeTra.LiveStats.GameServer
                                 "Failed to process command. FixtureId: {0}, CommandType: {1}, UserId: {2}, Source: {3}.",
                                 FixtureId, commandType, command.UserId, command.Source);
                             return CommandResult.Error(command, domainEx.Message,
-                                true, domainEx.ErrorKind);
+                                true, domainEx.ErrorKind, domainEx.Code);
                         }
                         catch (Exception ex)
                         {

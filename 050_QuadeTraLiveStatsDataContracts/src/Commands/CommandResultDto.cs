@@ -30,14 +30,14 @@ namespace QuadeTra.LiveStats.DataContracts.Commands
         public string ErrorMessage { get; set; }
 
         /// <summary>
-        /// Get-only with no setter, so these stay at their defaults (Undefined and 0) unless filled
-        /// by the serializer.
+        /// These stay at their defaults (Undefined and 0) unless set when the command fails
+        /// or filled by the serializer.
         /// </summary>
         [DataMember(Name = "errorKind", EmitDefaultValue = false)]
-        public ErrorKind ErrorKind { get; }
+        public ErrorKind ErrorKind { get; set; }
 
         [DataMember(Name = "errorCode", EmitDefaultValue = false)]
-        public int ErrorCode { get; }
+        public int ErrorCode { get; set; }
 
         public CommandResultDto(string fixtureId)
         {

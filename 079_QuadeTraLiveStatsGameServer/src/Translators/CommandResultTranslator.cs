@@ -16,6 +16,8 @@ namespace QuadeTra.LiveStats.GameServer.Translators
                 CommandId = commandResult.Command.Id,
                 CorrelationId = commandResult.Command.CorrelationId,
                 ErrorMessage = commandResult.ErrorMessage,
+                ErrorKind = commandResult.ErrorKind,
+                ErrorCode = commandResult.ErrorCode,
                 WasSuccessful = commandResult.WasSuccessful
             };
         }
