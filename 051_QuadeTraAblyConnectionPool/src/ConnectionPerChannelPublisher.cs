@@ -110,19 +110,27 @@ namespace QuadeTra.Ably.ConnectionPool
 
             var customTransportFactory = new CustomTransportFactory();
 
-            // These settings are written into the single shared ClientOptions object, so each new
-            // connection overwrites the values the previous one set.
-            _ablyOptions.Key = _options.Key;
-            _ablyOptions.TransportFactory = customTransportFactory;
+            // Each connection gets its own ClientOptions built from the shared one, so a later
+            // connection cannot overwrite the values an earlier one uses.
+            var ablyOptions = new ClientOptions
+            {
+                AutoConnect = _ablyOptions.AutoConnect,
+                QueueMessages = _ablyOptions.QueueMessages,
+                LogLevel = _ablyOptions.LogLevel,
+                TransportParams = _ablyOptions.TransportParams,
+                Environment = _ablyOptions.Environment
+            };
+            ablyOptions.Key = _options.Key;
+            ablyOptions.TransportFactory = customTransportFactory;
             // Token authentication is used only when the factory supplies a callback for this
             // channel name; otherwise the key is used.
-            _ablyOptions.AuthCallback = useTokenAuth ? async tokenParams => await callbackPerChannel.GetTokenAsync(tokenParams) : null;
-            _ablyOptions.UseTokenAuth = useTokenAuth;
+            ablyOptions.AuthCallback = useTokenAuth ? async tokenParams => await callbackPerChannel.GetTokenAsync(tokenParams) : null;
+            ablyOptions.UseTokenAuth = useTokenAuth;
             // A client id on the message takes precedence over the configured default.
-            _ablyOptions.ClientId = clientId ?? _options.ClientId;
-            _ablyOptions.LogHandler = _loggerSink;
+            ablyOptions.ClientId = clientId ?? _options.ClientId;
+            ablyOptions.LogHandler = _loggerSink;
 
-            var realtimeClient = new AblyRealtime(_ablyOptions);
+            var realtimeClient = new AblyRealtime(ablyOptions);
 
             // create a new queue monitor instance for monitoring acks for communicating FAILED eventually
             var ackQueueMonitor = new AblyAckQueueGuardian(
