@@ -66,14 +66,13 @@ namespace QuadeTra.Ably.ConnectionPool.MessageMonitor
         }
 
         /// <summary>
-        /// Reads a non-public property by reflection; a missing member throws instead of returning
-        /// null.
+        /// Reads a non-public property by reflection; a missing member returns null.
         /// </summary>
         IList GetAckQueue()
         {
             // Get the underlying State from the Realtime object and read its WaitingForAck field
-            var state = _realtime.GetType().GetProperty("State", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_realtime);
-            return state.GetType().GetField("WaitingForAck", BindingFlags.Public | BindingFlags.Instance).GetValue(state) as IList;
+            var state = _realtime.GetType().GetProperty("State", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(_realtime);
+            return state?.GetType().GetField("WaitingForAck", BindingFlags.Public | BindingFlags.Instance)?.GetValue(state) as IList;
         }
 
         public void Dispose()
