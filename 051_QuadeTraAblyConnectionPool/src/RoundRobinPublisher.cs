@@ -27,6 +27,7 @@ namespace QuadeTra.Ably.ConnectionPool
         private readonly ConcurrentDictionary<string, AblyAckQueueGuardian> _ackQueueMonitors;
         private readonly ILoggerSink? _loggerSink;
         private readonly Channel<MessagePublishFinished>? _notificationChannel;
+        private readonly System.Timers.Timer _scalingTimer;
         private int _currentPercentage = 0;
 
         public RoundRobinPublisher(
@@ -59,10 +60,10 @@ namespace QuadeTra.Ably.ConnectionPool
             }
 
             // Setup scaling and observable metrics
-            var t = new System.Timers.Timer(_publisherOptions.ScalingLoopPeriod.TotalMilliseconds);
-            // This timer is never stopped or disposed, so scaling keeps running after Dispose.
-            t.Elapsed += Elapsed;
-            t.Start();
+            _scalingTimer = new System.Timers.Timer(_publisherOptions.ScalingLoopPeriod.TotalMilliseconds);
+            // This timer is stopped and disposed in Dispose.
+            _scalingTimer.Elapsed += Elapsed;
+            _scalingTimer.Start();
 
             Static.Meter.CreateObservableGauge("ably_connection_pool_size", () => _scalingHandler.Connections.Count);
             Static.Meter.CreateObservableGauge("ably_connection_pool_utilization", () => _currentPercentage);
@@ -127,13 +128,19 @@ namespace QuadeTra.Ably.ConnectionPool
             // attached would be missed.
             realtimeClient.Connect();
 
+            string? poolKey = null;
+
             realtimeClient.Connection.On(ConnectionEvent.Connected, x =>
             {
                 _logger.LogInformation("Ably realtime client has connected with Id " + realtimeClient.Connection?.Id);
-                // Keyed by connection Id, so TryAdd keeps the first entry if the same Id connects
-                // again.
-                _scalingHandler.Connections.TryAdd(realtimeClient.Connection.Id, ablyConnection);
-                _ackQueueMonitors.TryAdd(realtimeClient.Connection.Id, ackQueueMonitor);
+                // Keyed by the first connection Id; later reconnects keep that entry and read loop.
+                if (poolKey != null)
+                {
+                    return;
+                }
+                poolKey = realtimeClient.Connection.Id;
+                _scalingHandler.Connections.TryAdd(poolKey, ablyConnection);
+                _ackQueueMonitors.TryAdd(poolKey, ackQueueMonitor);
                 // Reading starts off the event thread so the client's event callback is not held
                 // up.
                 Task.Run(async () =>
@@ -145,14 +152,17 @@ namespace QuadeTra.Ably.ConnectionPool
 
             realtimeClient.Connection.On(ConnectionEvent.Closed, x =>
             {
-                // Only the ack guardian is removed here; the connection stays in the scaling
-                // handler's Connections.
-                _ackQueueMonitors.TryRemove(realtimeClient.Connection.Id, out _);
+                // The ack guardian and the connection are both removed from the pool here.
+                if (poolKey == null) return;
+                _ackQueueMonitors.TryRemove(poolKey, out _);
+                if (_scalingHandler.Connections.TryRemove(poolKey, out var closed)) closed.Dispose();
             });
 
             realtimeClient.Connection.On(ConnectionEvent.Failed, x =>
             {
-                _ackQueueMonitors.TryRemove(realtimeClient.Connection.Id, out _);
+                if (poolKey == null) return;
+                _ackQueueMonitors.TryRemove(poolKey, out _);
+                if (_scalingHandler.Connections.TryRemove(poolKey, out var failed)) failed.Dispose();
             });
 
             realtimeClient.Connection.On(state =>
@@ -210,6 +220,8 @@ namespace QuadeTra.Ably.ConnectionPool
 
         public void Dispose()
         {
+            _scalingTimer.Stop();
+            _scalingTimer.Dispose();
             StopConnection();
         }
     }
