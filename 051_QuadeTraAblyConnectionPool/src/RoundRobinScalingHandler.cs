@@ -60,10 +60,12 @@ namespace QuadeTra.Ably.ConnectionPool
                 Series.TryRemove(item.Key, out var o);
             }
 
-            // With no recent samples utilization is reported as zero and the stored figures keep
-            // their previous values.
+            // With no recent samples utilization is reported as zero and the stored average and
+            // utilization are reset to zero.
             if (Series.IsEmpty)
             {
+                _average = 0;
+                _currentUtilizationPercentage = 0;
                 return 0;
             }
 
