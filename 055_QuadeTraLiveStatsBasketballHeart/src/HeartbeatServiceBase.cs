@@ -19,6 +19,7 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
         private readonly TimeSpan _connectionBeforeGameStartTime;
         private readonly Dictionary<string, IHeartbeatScheduler> _heartbeatSchedulers = new Dictionary<string, IHeartbeatScheduler>();
         private readonly HashSet<string> _heartbeatFixtures = new HashSet<string>();
+        private readonly object _sync = new object();
 
         protected HeartbeatServiceBase(IEventStreamSubscriber eventStreamSubscriber, IHeartbeatSource heartbeatSource, TimeSpan connectionBeforeGameStartTime) : base(eventStreamSubscriber)
         {
@@ -37,7 +38,10 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
                 return;
             }
 
-            StartScheduler(value);
+            lock (_sync)
+            {
+                StartScheduler(value);
+            }
         }
 
         /// <summary>
@@ -80,7 +84,7 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
             // key.
             StopScheduler(value.FixtureId);
             Logger.Info($"Adding scheduler to start heartbeat after {startAfterTime.TotalMinutes} minutes. FixtureId {value.FixtureId}");
-            _heartbeatSchedulers.Add(value.FixtureId, new HeartbeatScheduler(() => { StartHeartbeat(value.FixtureId, value.GameId); }, startAfterTime));
+            _heartbeatSchedulers.Add(value.FixtureId, new HeartbeatScheduler(() => { lock (_sync) { if (!value.IsFinalized) { StartHeartbeat(value.FixtureId, value.GameId); } } }, startAfterTime));
         }
 
         /// <summary>
@@ -96,7 +100,7 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
 
             StopScheduler(value.FixtureId);
             Logger.Info($"Adding scheduler to start heartbeat after {startAfterTime.TotalMinutes} minutes. FixtureId {value.FixtureId}");
-            _heartbeatSchedulers.Add(value.FixtureId, new HeartbeatScheduler(() => { StartHeartbeat(value.FixtureId, value.GameId); }, startAfterTime));
+            _heartbeatSchedulers.Add(value.FixtureId, new HeartbeatScheduler(() => { lock (_sync) { if (!value.IsFinalized) { StartHeartbeat(value.FixtureId, value.GameId); } } }, startAfterTime));
         }
 
         protected void OnMatchStarted(HeartbeatValue value)
@@ -107,7 +111,10 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
                 return;
             }
 
-            StartHeartbeat(value.FixtureId, value.GameId);
+            lock (_sync)
+            {
+                StartHeartbeat(value.FixtureId, value.GameId);
+            }
         }
 
         protected void OnMatchCompleted(HeartbeatValue value)
@@ -118,7 +125,11 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
                 return;
             }
 
-            StopHeartbeat(value.FixtureId, value.GameId, isDisposing: false);
+            lock (_sync)
+            {
+                StopScheduler(value.FixtureId);
+                StopHeartbeat(value.FixtureId, value.GameId, isDisposing: false);
+            }
         }
 
         private void StopScheduler(string fixtureId)
@@ -172,8 +183,11 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
 
         public void StopHeartbeat(string fixtureId)
         {
-            var value = GetOrCreateAggregatedValue(fixtureId);
-            StopHeartbeat(value.FixtureId, value.GameId, isDisposing: false);
+            lock (_sync)
+            {
+                var value = GetOrCreateAggregatedValue(fixtureId);
+                StopHeartbeat(value.FixtureId, value.GameId, isDisposing: false);
+            }
         }
 
         /// <summary>
@@ -211,15 +225,24 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
         /// </summary>
         protected override void AfterRebootstrap(string fixtureId, HeartbeatValue aggregatedValue)
         { 
-            if (aggregatedValue.IsStarted && !aggregatedValue.IsFinalized)
+            lock (_sync)
             {
-                Logger.Info("Starting heart beat after rebootstrap for Fixture Id " + fixtureId);
-                StartHeartbeat(fixtureId, aggregatedValue.GameId);
-            }
+                if (aggregatedValue.IsStarted && !aggregatedValue.IsFinalized)
+                {
+                    Logger.Info("Starting heart beat after rebootstrap for Fixture Id " + fixtureId);
+                    StartHeartbeat(fixtureId, aggregatedValue.GameId);
+                }
 
-            if (!aggregatedValue.IsStarted)
-            {
-                StartScheduler(aggregatedValue);
+                if (aggregatedValue.IsFinalized)
+                {
+                    StopScheduler(fixtureId);
+                    StopHeartbeat(fixtureId, aggregatedValue.GameId, isDisposing: false);
+                }
+
+                if (!aggregatedValue.IsStarted)
+                {
+                    StartScheduler(aggregatedValue);
+                }
             }
         }
 
@@ -229,18 +252,21 @@ namespace QuadeTra.LiveStats.Basketball.Heartbeat
         /// </summary>
         public void Dispose()
         {
-            foreach (var fixtureId in _heartbeatFixtures)
+            lock (_sync)
             {
-                var value = GetOrCreateAggregatedValue(fixtureId);
-                StopHeartbeat(value.FixtureId, value.GameId, isDisposing: true);
-            }
-            _heartbeatFixtures.Clear();
+                foreach (var fixtureId in _heartbeatFixtures)
+                {
+                    var value = GetOrCreateAggregatedValue(fixtureId);
+                    StopHeartbeat(value.FixtureId, value.GameId, isDisposing: true);
+                }
+                _heartbeatFixtures.Clear();
 
-            foreach (var fixtureHeartbeatScheduler in _heartbeatSchedulers)
-            {
-                fixtureHeartbeatScheduler.Value.Cancel();
+                foreach (var fixtureHeartbeatScheduler in _heartbeatSchedulers)
+                {
+                    fixtureHeartbeatScheduler.Value.Cancel();
+                }
+                _heartbeatSchedulers.Clear();
             }
-            _heartbeatSchedulers.Clear();
         }
     }
 }

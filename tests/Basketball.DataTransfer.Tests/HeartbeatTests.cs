@@ -67,6 +67,24 @@ public class HeartbeatTests
         }
     }
 
+    [Fact]
+    public void Match_played_before_its_scheduled_start_sends_no_heartbeat_after_it_is_completed()
+    {
+        var (beats, stream, service) = Start(lockedHere: true);
+        using (beats)
+        {
+            stream.Bootstrap(DwhFixtureId);
+            stream.PublishEvent(new GeneralGameDetailsUpdatedEventDto { FixtureId = DwhFixtureId, SequenceNo = 1, GameDetails = new GeneralGameInfoDto { MatchId = "4711", ScheduledOn = DateTime.UtcNow.AddMinutes(30).AddMilliseconds(300) } });
+            stream.PublishEvent(new MatchStartedEventDto { FixtureId = DwhFixtureId, SequenceNo = 2, ActionId = 1 });
+            stream.PublishEvent(new MatchCompletedEventDto { FixtureId = DwhFixtureId, SequenceNo = 3, ActionId = 2, FlaggedActionsCount = 0 });
+            var sent = Count(beats);
+            Thread.Sleep(800);
+
+            Assert.Equal(sent, Count(beats));
+            service.Dispose();
+        }
+    }
+
     [Theory]
     [InlineData("local-training-game", true)]
     [InlineData(DwhFixtureId, false)]
