@@ -27,7 +27,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
             Func<TState, Exception, string> formatter)
         {
             // The target logger has no Trace, Critical or None level, so those are folded into
-            // Debug or Warn with a text prefix to keep the original level readable.
+            // Debug or Error with a text prefix to keep the original level readable.
             switch (logLevel)
             {
                 case LogLevel.Trace:
@@ -46,7 +46,7 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.DependencyRegistrations
                     _geniusLogger.Error(exception, formatter(state, exception));
                     break;
                 case LogLevel.Critical:
-                    _geniusLogger.Warn(exception, "CRITICAL: " + formatter(state, exception));
+                    _geniusLogger.Error(exception, "CRITICAL: " + formatter(state, exception));
                     break;
                 case LogLevel.None:
                     _geniusLogger.Debug(exception, "NONE: " + formatter(state, exception));
