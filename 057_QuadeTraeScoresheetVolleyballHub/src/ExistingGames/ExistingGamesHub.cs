@@ -147,12 +147,18 @@ namespace QuadeTra.eScoresheet.Volleyball.Hubs.ExistingGames
 
         public async Task TakeGameControl(RequestMetadata requestMetadata, string fixtureId)
         {
+            var streamKey = _localGameRepository.Get(fixtureId)?.StreamKey;
+            if (streamKey is null)
+            {
+                throw HubHelper.Failure(UiResources.CouldNotFindTheGame);
+            }
+
             try
             {
                 // The takeover timeout covers both authentication and the takeover call.
                 var cancellationTokenSource = new CancellationTokenSource(TimeoutConstants.GameTakeoverTimeout);
                 //// authenticate
-                await _authenticationService.Authenticate(fixtureId, requestMetadata.CorrelationId,
+                await _authenticationService.Authenticate(streamKey, requestMetadata.CorrelationId,
                     cancellationTokenSource.Token);
                 //// Takes ownership of the game
                 await _remoteDataStoreHandler.TakeGameControl(fixtureId, requestMetadata.CorrelationId,
