@@ -74,7 +74,7 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp
                         {LanguageDto.Russian, "ru"},
                         {LanguageDto.Hebrew, "he"},
                         {LanguageDto.Ukraine, "uk" },
-                        {LanguageDto.Japanese, "jp" },
+                        {LanguageDto.Japanese, "ja" },
                         {LanguageDto.ChineseTraditional, "zh-Hant" },
                         {LanguageDto.Thai, "th" }
                     };
