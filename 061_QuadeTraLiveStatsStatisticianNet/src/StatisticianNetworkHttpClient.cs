@@ -37,7 +37,7 @@ namespace QuadeTra.LiveStats.StatisticianNetwork
                     if (string.IsNullOrEmpty(salt))
                         return StatsNetworkOperationResult.Error(StatsNetworkOperationResultType.ServiceIsNotReachable);
 
-                    var passwordEncoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(password + salt));
+                    var passwordEncoded = Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(password + salt)));
                     var request = new HttpRequestMessage(HttpMethod.Get, new Uri(_serviceBaseUrl, $"api.php/statistician/login/{email}/{passwordEncoded}/{ApiKey}"));
 
                     var response = await _client.SendAsync(request);

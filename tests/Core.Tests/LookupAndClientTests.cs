@@ -94,6 +94,20 @@ public class LookupAndClientTests
     }
 
     [Fact]
+    public async Task Login_sends_a_password_whose_encoding_holds_a_slash_as_one_path_segment()
+    {
+        using var server = new RecordingHttpServer
+        {
+            Answer = path => path.StartsWith("/api.php/salt/") ? (200, "{\"salt\":\"salt\"}")
+                : path.Split('/').Length == 7 ? (200, "{\"UserId\":42,\"FirstName\":\"Ann\",\"SecondName\":\"Lee\"}") : (404, "")
+        };
+        using var client = new StatisticianNetworkHttpClient(server.Url);
+        // "Hello?" with the salt encodes to "SGVsbG8/c2FsdA==".
+        var result = await client.Login("ann@example.com", "Hello?");
+        Assert.Equal((StatsNetworkOperationResultType.Success, 42), (result.ResultType, result.StatisticianId));
+    }
+
+    [Fact]
     public void Package_lists_are_stored_with_enum_names_and_read_back()
     {
         var accessor = new VersionDetailsAccessor();
