@@ -25,9 +25,9 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Flagging
         public IEnumerable<GameAction> UpdateGameActionFlags(string fixtureId, GameAction modifiedGameAction, GameAction[] actions)
         {
             var actionTypes = new[] { ActionType.MedicalAssistance, ActionType.Sanction, ActionType.Substitution, ActionType.Lineup };
-            // Only runs when the modified action is not itself one of these types, and only after
+            // Only runs when the modified action is itself one of these types, and only after
             // its workflow has finished.
-            if (_gameFeaturesProvider.IsMedicalAssistanceEnabled && !modifiedGameAction.Type.In(actionTypes))
+            if (_gameFeaturesProvider.IsMedicalAssistanceEnabled && modifiedGameAction.Type.In(actionTypes))
             {
                 if (!modifiedGameAction.IsWorkflowFinished)
                 {
