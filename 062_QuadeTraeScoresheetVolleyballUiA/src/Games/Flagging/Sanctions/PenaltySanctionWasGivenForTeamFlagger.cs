@@ -82,13 +82,16 @@ public class PenaltySanctionWasGivenForTeamFlagger : IGameActionFlagger
             switch (sanction.SanctionOutcome)
             {
                 case SanctionOutcome.Warning:
-                    // If the warning is already flagged, TryUpdateFlag returns false and control
-                    // falls through to the unflag call below, which then clears it.
-                    if (penaltyAlreadyGiven && sanction.TryUpdateFlag(true, FlagType.PenaltySanctionWasGivenForTeam))
+                    // If the warning is already flagged, TryUpdateFlag returns false and the flag
+                    // is kept as it is.
+                    if (penaltyAlreadyGiven)
                     {
-                        result.Add(sanction);
+                        if (sanction.TryUpdateFlag(true, FlagType.PenaltySanctionWasGivenForTeam))
+                        {
+                            result.Add(sanction);
+                        }
 
-                        // Skips the unflag below so the flag just set stays.
+                        // Skips the unflag below so the flag stays.
                         continue;
                     }
 
