@@ -247,10 +247,15 @@ public class GameActionService : IGameActionService
     {
         var context = new NotifierContext(eventArgs);
 
-        // Unlike OnScoreboardChanged, the set state is not filled in here, so CurrentGamesetState
-        // keeps whatever Translate produced.
         var scoreboard = _sharedValue!.GameScore.Scoreboard.Translate<Models.Scoreboard>();
         scoreboard.CurrentGamesetNumber = _sharedValue.Gameset.CurrentGamesetNumber;
+        // As in OnScoreboardChanged, the set state is filled in from the current gameset, once a
+        // set has begun (set number zero has no entry in Gamesets).
+        if (_sharedValue.Gameset.CurrentGamesetNumber != 0)
+        {
+            var gamesetState = _sharedValue.Gameset.Gamesets[_sharedValue.Gameset.CurrentGamesetNumber].State;
+            scoreboard.CurrentGamesetState = gamesetState.Translate<Models.GamesetState>();
+        }
         _gameActionNotifier.NotifyScoreboardChanged(context, scoreboard);
     }
 
@@ -290,11 +295,15 @@ public class GameActionService : IGameActionService
         {
             if (updatedGameAction.Flags.Any())
             {
-                // An action already present is not replaced, so the stored entry keeps the
-                // instance from when it was first flagged.
+                // An action already present is replaced in place, so the stored entry holds the
+                // latest flagged instance.
                 if (!_updatedGameActions!.Exists(x => x.Id == updatedGameAction.Id))
                 {
                     _updatedGameActions!.Add(updatedGameAction);
+                }
+                else
+                {
+                    _updatedGameActions[_updatedGameActions.FindIndex(x => x.Id == updatedGameAction.Id)] = updatedGameAction;
                 }
             }
             else
