@@ -112,10 +112,16 @@ namespace QuadeTra.eScoresheet.Volleyball.UiAggregation.Games.Services
                 GameNotes = new List<GameNote>()
             };
 
-            // Colors are always overwritten here, so any color held in local setup never reaches
-            // the pre-match view.
-            game.Setup.TeamOne.Color = TeamOneDefaultColor;
-            game.Setup.TeamTwo.Color = TeamTwoDefaultColor;
+            // Default colors are applied only where local setup holds no color.
+            if (string.IsNullOrEmpty(game.Setup.TeamOne.Color))
+            {
+                game.Setup.TeamOne.Color = TeamOneDefaultColor;
+            }
+
+            if (string.IsNullOrEmpty(game.Setup.TeamTwo.Color))
+            {
+                game.Setup.TeamTwo.Color = TeamTwoDefaultColor;
+            }
 
             return game;
         }
