@@ -21,11 +21,10 @@ public class PlayersOnPitchTracker : Shared.PlayersOnPitchTracking.PlayersOnPitc
 
     protected override void RegisterEvents(IEventSource eventSource, Func<Event, bool> eventFilter)
     {
-        // The base registrations must stay in place. Only substitution deletions and card actions
-        // are added here, and both use the same filter.
+        // The base registrations must stay in place. Only card actions are added here, with the
+        // same filter.
         base.RegisterEvents(eventSource, eventFilter);
 
-        eventSource.Register<SubstitutionDeletedEvent>(this, ApplyEvent, eventFilter);
         eventSource.Register<CardCausedActionEvent>(this, ApplyEvent, eventFilter);
     }
 }

@@ -48,6 +48,7 @@ public class PlayersOnPitchTracker
         // Substitutions
         eventSource.Register<SubstitutionRegisteredEvent>(this, ApplyEvent, eventFilter);
         eventSource.Register<PlayerDeletedFromSubstitutionEvent>(this, ApplyEvent, eventFilter);
+        eventSource.Register<SubstitutionDeletedEvent>(this, ApplyEvent, eventFilter);
         eventSource.Register<SubstitutionEditedEvent>(this, ApplyEvent, eventFilter);
         eventSource.Register<SubstitutionsConfirmedEvent>(this, ApplyEvent, eventFilter);
         eventSource.Register<PlayerSetInSubstitutionEvent>(this, ApplyEvent, eventFilter);
@@ -250,7 +251,7 @@ public class PlayersOnPitchTracker
 
     protected void ApplyEvent(GoalKeeperChangeInsertedEvent @event)
     {
-        var change = new PlayerOnPitchGoalKeeperChange(@event.GameActionId, @event.TeamId, _actionsConfirmedByDefault)
+        var change = new PlayerOnPitchGoalKeeperChange(@event.GameActionId, @event.TeamId, true)
         {
             NewGoalKeeper = @event.GoalKeeperEnteringId,
             OldGoalKeeper = @event.GoalKeeperLeavingId,
