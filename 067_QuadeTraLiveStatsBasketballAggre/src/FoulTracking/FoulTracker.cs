@@ -85,8 +85,8 @@ public sealed class FoulTracker : IFoulTracker, IPlayerEjectionCalculator
 
         // Only players' ejections are exposed by reason; coaches are reported through their
         // notations instead.
-        calculatedFouls.Team1PlayersEjected = team1PlayersDisqualified.ToDictionary(k => k.Key, v => v.Value.Reason.ToEjectionReason());
-        calculatedFouls.Team2PlayersEjected = team2PlayersDisqualified.ToDictionary(k => k.Key, v => v.Value.Reason.ToEjectionReason());
+        calculatedFouls.Team1PlayersEjected = team1PlayersDisqualified.Where(x => x.Value.IsDisqualified).ToDictionary(k => k.Key, v => v.Value.Reason.ToEjectionReason());
+        calculatedFouls.Team2PlayersEjected = team2PlayersDisqualified.Where(x => x.Value.IsDisqualified).ToDictionary(k => k.Key, v => v.Value.Reason.ToEjectionReason());
         calculatedFouls.Team1CoachesDisqualified = CalculateCoachesDisqualified(team1FoulNotations.CoachFouls).ToList();
         calculatedFouls.Team2CoachesDisqualified = CalculateCoachesDisqualified(team2FoulNotations.CoachFouls).ToList();
 
