@@ -184,6 +184,10 @@ namespace QuadeTra.LiveStats.Basketball.Aggregators.Common
 			{
 				// Halves are split at NumberOfPeriods / 2; with 4 periods, periods 1-2 form the
 				// first half and 3-4 the second.
+				if (a.IsOvertime || b.IsOvertime)
+				{
+					return a == b;
+				}
 				bool num = a.Number <= gameRules.NumberOfPeriods / 2;
 				bool flag = b.Number <= gameRules.NumberOfPeriods / 2;
 				return num == flag;
