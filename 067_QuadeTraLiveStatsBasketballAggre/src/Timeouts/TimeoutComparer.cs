@@ -33,7 +33,14 @@ internal sealed class TimeoutComparer : IComparer<Timeout>
             return x.Period.Number.CompareTo(y.Period.Number);
         }
 
-        // Throws if either Time is null; negated because the clock counts down.
+        // A missing Time sorts first.
+        if (x.Time == null
+            || y.Time == null)
+        {
+            return x.Time == null ? (y.Time == null ? 0 : -1) : 1;
+        }
+
+        // Negated because the clock counts down.
         return -x.Time.Value.CompareTo(y.Time.Value);
     }
 }
