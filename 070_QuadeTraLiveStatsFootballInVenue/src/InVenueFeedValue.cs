@@ -557,90 +557,125 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
 
         public MessageType[] AddGoal(int gameActionId, GameTime gameTime, DateTime actualTimeUtc, TeamId goalForTeam)
         {
-            // This runs before the goal message is built so that its clearing of _gameInterrupted
-            // and the goal share one event time and game clock.
-            var statusMessage = CancelGameInterruption(gameTime.Phase.Type.Translate(), gameTime.Phase.Number, gameTime.Time, actualTimeUtc);
-
-            // The goal message is booked to the opponent of goalForTeam, not to goalForTeam
-            // itself.
-            var scorerTeamId = goalForTeam.Opponent();
-            var goalMessage = CreateActionMessage(ActionType.Goal, ActionSubType.Unspecified,
-                actualTimeUtc, scorerTeamId, gameTime);
-
-            // Scores are refreshed from the score calculator before registration, because
-            // OnRegistering stamps the current Score1 and Score2 onto every message.
-            UpdateScore();
-
-            // The InProgress status goes into the log before the goal, so consumers see play
-            // resume first and then the goal.
-            if (statusMessage != null)
+            lock (_sync)
             {
-                RegisterActionMessage(statusMessage);
-            }
-            RegisterActionMessage(goalMessage, gameActionId);
+                // This runs before the goal message is built so that its clearing of _gameInterrupted
+                // and the goal share one event time and game clock.
+                var statusMessage = CancelGameInterruption(gameTime.Phase.Type.Translate(), gameTime.Phase.Number, gameTime.Time, actualTimeUtc);
 
-            return Wrap(MessageType.Action);
+                // The goal message is booked to the opponent of goalForTeam, not to goalForTeam
+                // itself.
+                var scorerTeamId = goalForTeam.Opponent();
+                var goalMessage = CreateActionMessage(ActionType.Goal, ActionSubType.Unspecified,
+                    actualTimeUtc, scorerTeamId, gameTime);
+
+                // Scores are refreshed from the score calculator before registration, because
+                // OnRegistering stamps the current Score1 and Score2 onto every message.
+                UpdateScore();
+
+                // The InProgress status goes into the log before the goal, so consumers see play
+                // resume first and then the goal.
+                if (statusMessage != null)
+                {
+                    RegisterActionMessage(statusMessage);
+                }
+                RegisterActionMessage(goalMessage, gameActionId);
+
+                return Wrap(MessageType.Action);
+            }
         }
 
         public MessageType[] AssignGoalPitchLocation(int gameActionId, DateTime utcEventTime, Location goalLocation)
         {
-            var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+            lock (_sync)
+            {
+                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
 
-            goalMessage.AddLocation(goalLocation);
+                if (goalMessage == null)
+                {
+                    return NoMessageTypes;
+                }
 
-            EditActionMessage(goalMessage, utcEventTime, gameActionId);
+                goalMessage.AddLocation(goalLocation);
 
-            return Wrap(MessageType.Action);
+                EditActionMessage(goalMessage, utcEventTime, gameActionId);
+
+                return Wrap(MessageType.Action);
+            }
         }
 
         public MessageType[] AssignGoalScorer(int gameActionId, DateTime utcEventTime, TeamId scorerTeamId, int? scorerPlayerId)
         {
-            var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
-
-            var translatedTeamId = scorerTeamId.Translate();
-
-            // Changing the scorer's team flips the own-goal flag, and keeping the same team keeps
-            // it. Same team and not Own stays Unspecified; same team and Own stays Own. Other team
-            // and not Own becomes Own; other team and Own becomes Unspecified.
-            if ((goalMessage.TeamNumber == translatedTeamId) != (goalMessage.SubType == ActionSubType.Own))
+            lock (_sync)
             {
-                goalMessage.SubType = ActionSubType.Unspecified;
+                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+
+                if (goalMessage == null)
+                {
+                    return NoMessageTypes;
+                }
+
+                var translatedTeamId = scorerTeamId.Translate();
+
+                // Changing the scorer's team flips the own-goal flag, and keeping the same team keeps
+                // it. Same team and not Own stays Unspecified; same team and Own stays Own. Other team
+                // and not Own becomes Own; other team and Own becomes Unspecified.
+                if ((goalMessage.TeamNumber == translatedTeamId) != (goalMessage.SubType == ActionSubType.Own))
+                {
+                    goalMessage.SubType = ActionSubType.Unspecified;
+                }
+                else
+                {
+                    goalMessage.SubType = ActionSubType.Own;
+                }
+
+                // TeamNumber is overwritten only after the comparison above, because that comparison
+                // needs the previous team.
+                goalMessage.TeamNumber = translatedTeamId;
+                goalMessage.Pno = scorerPlayerId;
+
+                EditActionMessage(goalMessage, utcEventTime, gameActionId);
+
+                return Wrap(MessageType.Action);
             }
-            else
-            {
-                goalMessage.SubType = ActionSubType.Own;
-            }
-
-            // TeamNumber is overwritten only after the comparison above, because that comparison
-            // needs the previous team.
-            goalMessage.TeamNumber = translatedTeamId;
-            goalMessage.Pno = scorerPlayerId;
-
-            EditActionMessage(goalMessage, utcEventTime, gameActionId);
-
-            return Wrap(MessageType.Action);
         }
 
         public MessageType[] AssignGoalNetSection(int gameActionId, DateTime utcEventTime, GoalNetSection section)
         {
-            var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+            lock (_sync)
+            {
+                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
 
-            goalMessage.AddQualifier(QualifierName.GoalMouth, section.Translate());
+                if (goalMessage == null)
+                {
+                    return NoMessageTypes;
+                }
 
-            EditActionMessage(goalMessage, utcEventTime, gameActionId);
+                goalMessage.AddQualifier(QualifierName.GoalMouth, section.Translate());
 
-            return Wrap(MessageType.Action);
+                EditActionMessage(goalMessage, utcEventTime, gameActionId);
+
+                return Wrap(MessageType.Action);
+            }
         }
 
         public MessageType[] AssignGoalScoringBodyPart(int gameActionId, DateTime utcEventTime, GoalScoringBodyPart scoringBodyPart)
         {
-            var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+            lock (_sync)
+            {
+                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
 
-            goalMessage.AddQualifier(QualifierName.From, scoringBodyPart.Translate());
+                if (goalMessage == null)
+                {
+                    return NoMessageTypes;
+                }
 
-            EditActionMessage(goalMessage, utcEventTime, gameActionId);
+                goalMessage.AddQualifier(QualifierName.From, scoringBodyPart.Translate());
 
-            return Wrap(MessageType.Action);
+                EditActionMessage(goalMessage, utcEventTime, gameActionId);
+
+                return Wrap(MessageType.Action);
+            }
         }
 
         public MessageType[] AddFirstAssist(int gameActionId, TeamId teamId, int? playerId, DateTime utcEventTime)
@@ -657,29 +692,38 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
 
         private MessageType[] AddAssist(int gameActionId, TeamId teamId, int? playerId, DateTime utcEventTime, DomainToSequenceKey key)
         {
-            var assistMessage = GetActionMessage(key);
+            lock (_sync)
+            {
+                var assistMessage = GetActionMessage(key);
 
-            if (assistMessage != null)
-            {
-                assistMessage.Pno = playerId;
-                assistMessage.TeamNumber = teamId.Translate();
-                EditActionMessage(assistMessage, utcEventTime, gameActionId);
-            }
-            else
-            {
-                // Without an existing assist there is nothing to edit, and TeamId.None creates no
-                // new one.
-                if (teamId == TeamId.None)
+                if (assistMessage != null)
                 {
-                    return Wrap(NoMessageTypes);
+                    assistMessage.Pno = playerId;
+                    assistMessage.TeamNumber = teamId.Translate();
+                    EditActionMessage(assistMessage, utcEventTime, gameActionId);
+                }
+                else
+                {
+                    // Without an existing assist there is nothing to edit, and TeamId.None creates no
+                    // new one.
+                    if (teamId == TeamId.None)
+                    {
+                        return Wrap(NoMessageTypes);
+                    }
+
+                    var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+
+                    if (goalMessage == null)
+                    {
+                        return NoMessageTypes;
+                    }
+
+                    assistMessage = CreateAssistActionMessage(goalMessage, teamId, playerId);
+                    RegisterChildActionMessage(assistMessage, key);
                 }
 
-                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
-                assistMessage = CreateAssistActionMessage(goalMessage, teamId, playerId);
-                RegisterChildActionMessage(assistMessage, key);
+                return Wrap(MessageType.Action);
             }
-
-            return Wrap(MessageType.Action);
         }
 
         private ActionMessage CreateAssistActionMessage(ActionMessage goalMessage, TeamId? teamId, int? playerId)
@@ -698,23 +742,32 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
 
         public MessageType[] AddKickOffAfterGoal(int gameActionId, DateTime actualTime, GameTime gameTime)
         {
-            var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
-            // The kick-off goes to the opponent of the goal message's team. For an own goal the
-            // team is flipped back. Example: an own goal booked to team 1 gives the kick-off to
-            // team 1.
-            var kickOffTeam = goalMessage.TeamNumber.Translate().Opponent();
-
-            if (goalMessage.SubType == ActionSubType.Own)
+            lock (_sync)
             {
-                kickOffTeam = kickOffTeam.Opponent();
+                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+
+                if (goalMessage == null)
+                {
+                    return NoMessageTypes;
+                }
+
+                // The kick-off goes to the opponent of the goal message's team. For an own goal the
+                // team is flipped back. Example: an own goal booked to team 1 gives the kick-off to
+                // team 1.
+                var kickOffTeam = goalMessage.TeamNumber.Translate().Opponent();
+
+                if (goalMessage.SubType == ActionSubType.Own)
+                {
+                    kickOffTeam = kickOffTeam.Opponent();
+                }
+
+                var kickOffActionMessage = CreateKickOffAfterGoalMessage(goalMessage,
+                    actualTime, gameTime, kickOffTeam);
+
+                RegisterChildActionMessage(kickOffActionMessage, gameActionId);
+
+                return Wrap(MessageType.Action);
             }
-
-            var kickOffActionMessage = CreateKickOffAfterGoalMessage(goalMessage,
-                actualTime, gameTime, kickOffTeam);
-
-            RegisterChildActionMessage(kickOffActionMessage, gameActionId);
-
-            return Wrap(MessageType.Action);
         }
 
         private ActionMessage CreateKickOffAfterGoalMessage(ActionMessage goalMessage, DateTime actualTime, GameTime gameTime, TeamId kickOffTeam)
@@ -736,52 +789,55 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             TeamId? assistedByTeamId, int? assistedByPlayerId,
             int? secondAssistPlayerId)
         {
-            // The score is refreshed before any early return, so _teamOneScore and _teamTwoScore
-            // change even when the goal is not found.
-            UpdateScore();
-
-            var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
-
-            if (goalMessage == null)
+            lock (_sync)
             {
-                return NoMessageTypes;
+                // The score is refreshed before any early return, so _teamOneScore and _teamTwoScore
+                // change even when the goal is not found.
+                UpdateScore();
+
+                var goalMessage = GetActionMessage(gameActionId, ActionType.Goal);
+
+                if (goalMessage == null)
+                {
+                    return NoMessageTypes;
+                }
+
+                // Here an own goal means the scorer's team equals goalForTeamId. InsertGoal compares
+                // against the opponent of goalForTeamId instead.
+                goalMessage.SubType = goalForTeamId == scorerTeamId
+                    ? ActionSubType.Own
+                    : ActionSubType.Unspecified;
+
+                goalMessage.Clock = phaseTime;
+                goalMessage.TeamNumber = scorerTeamId.Translate();
+                goalMessage.Pno = scorerPlayerId;
+
+                goalMessage.AddLocation(pitchLocation);
+
+                if (goalNetSection != null)
+                {
+                    goalMessage.AddQualifier(QualifierName.GoalMouth, goalNetSection.Value.Translate());
+                }
+
+                if (scoringBodyPart != null)
+                {
+                    goalMessage.AddQualifier(QualifierName.From, scoringBodyPart.Value.Translate());
+                }
+
+                EditActionMessage(goalMessage, editTimeUtc, gameActionId);
+
+                HandleGoalAssist(goalMessage, assistedByTeamId, assistedByPlayerId, editTimeUtc,
+                    DomainToSequenceKey.CreateGoalFirstAssistKey(gameActionId));
+
+                // The second assist reuses the first assist's team. Without an assisting team it is
+                // never created, and an existing one is deleted.
+                HandleGoalAssist(goalMessage, assistedByTeamId, secondAssistPlayerId, editTimeUtc,
+                    DomainToSequenceKey.CreateGoalSecondAssistKey(gameActionId));
+
+                HandleKickOffAfterGoal(gameActionId, goalMessage, scorerTeamId, editTimeUtc);
+
+                return Wrap(MessageType.Action);
             }
-
-            // Here an own goal means the scorer's team equals goalForTeamId. InsertGoal compares
-            // against the opponent of goalForTeamId instead.
-            goalMessage.SubType = goalForTeamId == scorerTeamId
-                ? ActionSubType.Own
-                : ActionSubType.Unspecified;
-
-            goalMessage.Clock = phaseTime;
-            goalMessage.TeamNumber = scorerTeamId.Translate();
-            goalMessage.Pno = scorerPlayerId;
-
-            goalMessage.AddLocation(pitchLocation);
-
-            if (goalNetSection != null)
-            {
-                goalMessage.AddQualifier(QualifierName.GoalMouth, goalNetSection.Value.Translate());
-            }
-
-            if (scoringBodyPart != null)
-            {
-                goalMessage.AddQualifier(QualifierName.From, scoringBodyPart.Value.Translate());
-            }
-
-            EditActionMessage(goalMessage, editTimeUtc, gameActionId);
-
-            HandleGoalAssist(goalMessage, assistedByTeamId, assistedByPlayerId, editTimeUtc,
-                DomainToSequenceKey.CreateGoalFirstAssistKey(gameActionId));
-
-            // The second assist reuses the first assist's team. Without an assisting team it is
-            // never created, and an existing one is deleted.
-            HandleGoalAssist(goalMessage, assistedByTeamId, secondAssistPlayerId, editTimeUtc,
-                DomainToSequenceKey.CreateGoalSecondAssistKey(gameActionId));
-
-            HandleKickOffAfterGoal(gameActionId, goalMessage, scorerTeamId, editTimeUtc);
-
-            return Wrap(MessageType.Action);
         }
 
         private void HandleGoalAssist(ActionMessage goalMessage, TeamId? assistedByTeamId, int? assistedByPlayerId,
@@ -828,6 +884,12 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             // A null scorer team becomes the default TeamId before Opponent is applied.
             var kickOffTeam = scorerTeamId.GetValueOrDefault().Opponent();
 
+            // For an own goal the team is flipped back, as in AddKickOffAfterGoal.
+            if (goalMessage.SubType == ActionSubType.Own)
+            {
+                kickOffTeam = kickOffTeam.Opponent();
+            }
+
             if (kickOffActionMessage != null)
             {
                 kickOffActionMessage.TeamNumber = kickOffTeam.Translate();
@@ -853,49 +915,54 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             TeamId? assistedByTeamId, int? assistedByPlayerId, int? secondAssistPlayerId)
 
         {
-            UpdateScore();
-
-            // Null when goalForTeamId is null. A non-null scorerTeamId then differs, so the insert
-            // is marked Own.
-            var scorerTeam = goalForTeamId?.Opponent();
-
-            var goalMessage = CreateActionMessage(ActionType.Goal,
-                scorerTeam != scorerTeamId ? ActionSubType.Own : ActionSubType.Unspecified,
-                insertTimeUtc, scorerTeamId, gameTime);
-
-            goalMessage.AddLocation(pitchLocation);
-            goalMessage.Pno = scorerPlayerId;
-
-            if (goalNetSection != null)
+            lock (_sync)
             {
-                goalMessage.AddQualifier(QualifierName.GoalMouth, goalNetSection.Value.Translate());
+                UpdateScore();
+
+                // Null when goalForTeamId is null. A non-null scorerTeamId then differs, so the insert
+                // is marked Own.
+                var scorerTeam = goalForTeamId?.Opponent();
+
+                var goalMessage = CreateActionMessage(ActionType.Goal,
+                    scorerTeam != scorerTeamId ? ActionSubType.Own : ActionSubType.Unspecified,
+                    insertTimeUtc, scorerTeamId, gameTime);
+
+                goalMessage.AddLocation(pitchLocation);
+                goalMessage.Pno = scorerPlayerId;
+
+                if (goalNetSection != null)
+                {
+                    goalMessage.AddQualifier(QualifierName.GoalMouth, goalNetSection.Value.Translate());
+                }
+
+                if (scoringBodyPart != null)
+                {
+                    goalMessage.AddQualifier(QualifierName.From, scoringBodyPart.Value.Translate());
+                }
+
+                InsertActionMessage(goalMessage, insertTimeUtc, gameActionId);
+
+                if (assistedByTeamId != null && assistedByPlayerId != null)
+                {
+                    var assistActionMessage = CreateAssistActionMessage(goalMessage, assistedByTeamId, assistedByPlayerId);
+                    InsertChildActionMessage(assistActionMessage, insertTimeUtc,
+                        DomainToSequenceKey.CreateGoalFirstAssistKey(gameActionId));
+                }
+
+                if (assistedByTeamId != null && secondAssistPlayerId != null)
+                {
+                    var assistActionMessage = CreateAssistActionMessage(goalMessage, assistedByTeamId, secondAssistPlayerId);
+                    InsertChildActionMessage(assistActionMessage, insertTimeUtc,
+                        DomainToSequenceKey.CreateGoalSecondAssistKey(gameActionId));
+                }
+
+                var kickOffActionMessage = CreateKickOffAfterGoalMessage(goalMessage, insertTimeUtc,
+                    gameTime, (scorerTeamId ?? TeamId.None).Opponent());
+
+                InsertChildActionMessage(kickOffActionMessage, insertTimeUtc, gameActionId);
+
+                return Wrap(MessageType.Action);
             }
-
-            if (scoringBodyPart != null)
-            {
-                goalMessage.AddQualifier(QualifierName.From, scoringBodyPart.Value.Translate());
-            }
-
-            InsertActionMessage(goalMessage, insertTimeUtc, gameActionId);
-
-            if (assistedByTeamId != null && assistedByPlayerId != null)
-            {
-                var assistActionMessage = CreateAssistActionMessage(goalMessage, assistedByTeamId, assistedByPlayerId);
-                InsertChildActionMessage(assistActionMessage, insertTimeUtc, gameActionId);
-            }
-
-            if (assistedByTeamId != null && secondAssistPlayerId != null)
-            {
-                var assistActionMessage = CreateAssistActionMessage(goalMessage, assistedByTeamId, secondAssistPlayerId);
-                InsertChildActionMessage(assistActionMessage, insertTimeUtc, gameActionId);
-            }
-
-            var kickOffActionMessage = CreateKickOffAfterGoalMessage(goalMessage, insertTimeUtc,
-                gameTime, (scorerTeamId ?? TeamId.None).Opponent());
-
-            InsertChildActionMessage(kickOffActionMessage, insertTimeUtc, gameActionId);
-
-            return Wrap(MessageType.Action);
         }
 
         #endregion event
@@ -1010,6 +1077,12 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             lock (_sync)
             {
                 var shotMessage = GetActionMessage(gameActionId, ActionType.Shot);
+
+                if (shotMessage == null)
+                {
+                    return NoMessageTypes;
+                }
+
                 var success = HandleShotSave(shotMessage, gameActionId, utcEventTime, wasSaved);
 
                 return success ? Wrap(MessageType.Action) : NoMessageTypes;
@@ -1351,6 +1424,12 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             OnInserting(message, actualTimeUtc);
 
             var key = DomainToSequenceKey.FromActionType(gameActionId, message.ActionType);
+            _messageSequenceLog.RegisterChildActionMessage(message, key);
+        }
+
+        private void InsertChildActionMessage(ActionMessage message, DateTime actualTimeUtc, DomainToSequenceKey key)
+        {
+            OnInserting(message, actualTimeUtc);
             _messageSequenceLog.RegisterChildActionMessage(message, key);
         }
 

@@ -12,6 +12,8 @@ using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
 using QuadeTra.LiveStats.Football.InVenueFeed;
 using QuadeTra.LiveStats.Football.InVenueFeed.Clients;
+using QuadeTra.LiveStats.Football.InVenueFeed.DataContracts;
+using QuadeTra.LiveStats.Football.InVenueFeed.DataContracts.Action;
 using QuadeTra.LiveStats.Football.InVenueFeed.Serialization;
 using QuadeTra.LiveStats.InVenueFeed.Clients;
 using QuadeTra.LiveStats.InVenueFeed.Listeners;
@@ -58,6 +60,22 @@ public class InVenueFeedTests
 
         Assert.Contains("\"type\":\"action\"", line);
         Assert.Contains("\"actionType\":\"goal\"", line);
+    }
+
+    [Fact]
+    public void An_own_goal_edited_in_is_kicked_off_by_the_team_that_conceded_it()
+    {
+        var subscriber = new InMemoryEventStreamSubscriber([]);
+        var game = new InVenueFeedValue(new PlayersOnPitchAggregator(subscriber),
+            new ScoreCalculator(new PlayByPlayCalculator(new ActionLogAggregator(subscriber)), new PhaseAggregator(subscriber))) { FixtureId = Fixture };
+        subscriber.Bootstrap(Fixture);
+        var time = Goal().GameTime;
+
+        game.AddGoal(1, time, DateTime.UtcNow, TeamId.TeamOne);
+        game.EditGoal(1, DateTime.UtcNow, time.Time, TeamId.TeamOne, TeamId.TeamOne, 4, null!, null, null, null, null, null);
+
+        var actions = game.GetSequentialMessages(0, [MessageType.Action]).OfType<ActionMessage>();
+        Assert.Equal(1, actions.Last(m => m.ActionType == ActionType.KickOff).TeamNumber);
     }
 
     private static GoalAddedEvent Goal() =>
