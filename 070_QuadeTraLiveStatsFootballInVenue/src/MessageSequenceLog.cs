@@ -100,6 +100,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             lastActionNumber = 0;
             messages.Clear();
             latestActionMessageIndex.Clear();
+            latestTypedMessageIndex.Clear();
         }
 
         private void AddActionNumber(ActionMessage actionMessage)
