@@ -20,7 +20,8 @@ public sealed class EventDispatcher
 
     public void Register<TEvent>(object recipient, Action<TEvent> action, Func<TEvent, bool> filter) where TEvent : Event
     {
-        // The recipient is held weakly, but the action delegate is held strongly.
+        // The recipient is held weakly; an action that is an instance method of the recipient is
+        // kept as its method only, so it does not hold the recipient either.
         WeakAction<TEvent> weakAction = new(recipient, action, filter);
         _weakActionsDictionary.Add(weakAction);
     }
@@ -185,12 +186,22 @@ public sealed class EventDispatcher
 
     private sealed class WeakAction<T> : WeakAction
     {
-        public Action<T> Action { get; }
+        private readonly Action<T>? _action;
+        private readonly System.Reflection.MethodInfo? _method;
+
+        public Action<T> Action => _action ?? (Action<T>)Delegate.CreateDelegate(typeof(Action<T>), Target!, _method!);
 
         public WeakAction(object target, Action<T> action, Func<T, bool> filter)
             : base(target, x => filter((T)x))
         {
-            Action = action;
+            if (ReferenceEquals(action.Target, target) && action.GetInvocationList().Length == 1)
+            {
+                _method = action.Method;
+            }
+            else
+            {
+                _action = action;
+            }
         }
 
         /// <summary>
@@ -199,12 +210,13 @@ public sealed class EventDispatcher
         public override void Execute(object? obj)
         {
             var typedObj = (T)obj!;
-            if (!IsAlive)
+            var target = Target;
+            if (!IsAlive || target == null)
             {
                 return;
             }
 
-            Action(typedObj);
+            (_action ?? (Action<T>)Delegate.CreateDelegate(typeof(Action<T>), target, _method!))(typedObj);
         }
     }
 }
