@@ -10,8 +10,9 @@ namespace QuadeTra.LiveStats.Football.Domain.Commands.Setup
     public class UpdateKickOffTeamAttackDirectionCommand : FootballCommandBase
     {
         /// <summary>
-        /// Has no DataMember attribute, so the DataContract serializer does not carry this value.
+        /// Gets or sets the attack direction of the kick off team.
         /// </summary>
+        [DataMember(Name = "kickOffTeamAttackDirection")]
         public AttackDirection KickOffTeamAttackDirection { get; set; }
     }
 }
