@@ -530,6 +530,8 @@ namespace QuadeTra.LiveStats.GameServer
                         var newGames = running.NewGames?
                             .Where(x => x.IsMaster != false)
                             .ToArray() ?? Array.Empty<GameDescriptorDto>();
+                        var oldGames = running.OldGames ?? Array.Empty<GameDescriptorDto>();
+                        RemoteGames.RemoveRange(oldGames);
                         RemoteGames.RemoveRange(newGames);
                         RemoteGames.TryAddRange(newGames);
 

@@ -568,7 +568,9 @@ namespace QuadeTra.LiveStats.GameServer
                             .ToArray();
 
                         // Removing before adding replaces existing entries with the latest
-                        // descriptors rather than keeping stale ones.
+                        // descriptors rather than keeping stale ones; games only in the old set
+                        // have stopped on that host.
+                        RemoteGames.RemoveRange(dtoRunning.OldGames ?? new GameDescriptorDto[0]);
                         RemoteGames.RemoveRange(newGames);
                         RemoteGames.TryAddRange(newGames);
                         break;

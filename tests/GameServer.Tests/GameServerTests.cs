@@ -13,6 +13,7 @@ using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.GameServer;
 using QuadeTra.LiveStats.GameServer.Commanding;
 using QuadeTra.LiveStats.GameServer.Communication;
+using QuadeTra.LiveStats.GameServer.DataContracts;
 using QuadeTra.LiveStats.GameServer.EventPublishing;
 using QuadeTra.LiveStats.Infrastructure;
 using QuadeTra.LiveStats.Infrastructure.Commanding;
@@ -52,6 +53,30 @@ public class GameServerTests
             await Task.Delay(50);
         Assert.Equal("Away", setup.GetAggregatedValue("F1").TeamTwo.Details?.Name);
         Assert.Equal(1, store.Load("F1").First().SequenceNo);
+        Assert.True(host.Controllers.Get("F1").GameController.IsMaster);
+    }
+
+    [Fact]
+    public async Task A_game_a_peer_stopped_leaves_its_remote_games_and_starts_here_as_master()
+    {
+        var factory = new GameControllerFactory(id => Basketball.Controller(id, store, bus));
+        using var host = new GameHost("host-2", "eq", bus, new SubscriptionConfigurator(), factory, store, TimeProvider.System,
+            TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1), TimeSpan.FromMilliseconds(300));
+        host.Start();
+        var game = new GameDescriptorDto("F1");
+
+        // What host-1 announces when it starts F1 and then stops it.
+        bus.Publish(new GameHostMessageEnvelopeDto(new GameHostRunningDto { OriginHost = "host-1", OldGames = [], NewGames = [game] }));
+        for (var i = 0; i < 100 && !host.RemoteGames.Any(g => g.FixtureId == "F1"); i++)
+            await Task.Delay(50);
+        bus.Publish(new GameHostMessageEnvelopeDto(new GameHostRunningDto { OriginHost = "host-1", OldGames = [game], NewGames = [] }));
+        for (var i = 0; i < 100 && host.RemoteGames.Any(g => g.FixtureId == "F1"); i++)
+            await Task.Delay(50);
+        var sender = new CommandSender(bus);
+        sender.Start("conn-1");
+        var started = await sender.SendAndWait(new StartGameCommandDto { FixtureId = "F1" });
+
+        Assert.True(started.WasSuccessful, started.ErrorMessage);
         Assert.True(host.Controllers.Get("F1").GameController.IsMaster);
     }
 
