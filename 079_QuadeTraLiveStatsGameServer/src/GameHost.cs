@@ -245,9 +245,8 @@ namespace QuadeTra.LiveStats.GameServer
                             throw new GameControllerException(message);
                         }
                     }
-                    // The fixture is recorded in localGames only on this branch. Slave starts and
-                    // starts from existing local events add nothing, so the GameHostRunning sent
-                    // below may leave out the new game.
+                    // This branch and the local-event branch record the fixture in localGames;
+                    // slave starts add nothing.
                     localGames.TryAdd(_gameDescriptorProvider.CreateGameDescriptor(fixtureId));
                 }
                 else
@@ -281,6 +280,7 @@ namespace QuadeTra.LiveStats.GameServer
                     {
                         reason = "There are events in EventStore, use locally saved data";
                     }
+                    localGames.TryAdd(_gameDescriptorProvider.CreateGameDescriptor(fixtureId));
                     mode = ControllerMode.Master;
                 }
             }
@@ -789,6 +789,7 @@ namespace QuadeTra.LiveStats.GameServer
                 _subscriptionConfigurator.Unsubscribe(item.HandleCommandSubscriptionId, _serviceBus);
                 _subscriptionConfigurator.Unsubscribe(item.RebootstrapSubscriptionId, _serviceBus);
                 _subscriptionConfigurator.Unsubscribe(item.EventSubscriptionId, _serviceBus);
+                _subscriptionConfigurator.Unsubscribe(item.MasterElectedSubscriptionId, _serviceBus);
                 item.GameController.Stop();
                 // Controllers is changed while Stop() iterates over it. This is only safe if
                 // GameControllerCollection's enumerator tolerates removal.

@@ -233,8 +233,8 @@ namespace QuadeTra.LiveStats.GameServer
                     throw new GameControllerException(message);
                 }
 
-                // Only this branch adds the fixture to LocalGames; the remote-game and local-event
-                // branches leave LocalGames as it was.
+                // This branch and the local-event branch add the fixture to LocalGames; the
+                // remote-game branch leaves LocalGames as it was.
                 LocalGames.TryAdd(gameDescriptorProvider.CreateGameDescriptor(fixtureId));
             }
             else
@@ -273,6 +273,7 @@ namespace QuadeTra.LiveStats.GameServer
                     startingReason = "There are events in EventStore, use locally saved data";
                 }
 
+                LocalGames.TryAdd(gameDescriptorProvider.CreateGameDescriptor(fixtureId));
                 mode = ControllerMode.Master;
             }
 
@@ -803,6 +804,7 @@ namespace QuadeTra.LiveStats.GameServer
                 subscriptionConfigurator.Unsubscribe(item.HandleCommandSubscriptionId, serviceBus);
                 subscriptionConfigurator.Unsubscribe(item.RebootstrapSubscriptionId, serviceBus);
                 subscriptionConfigurator.Unsubscribe(item.EventSubscriptionId, serviceBus);
+                subscriptionConfigurator.Unsubscribe(item.MasterElectedSubscriptionId, serviceBus);
 
                 item.GameController.Stop();
                 Controllers.Remove(item.GameController.FixtureId);
