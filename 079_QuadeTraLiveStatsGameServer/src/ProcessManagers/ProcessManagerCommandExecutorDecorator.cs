@@ -103,10 +103,9 @@ namespace QuadeTra.LiveStats.GameServer.ProcessManagers
             {
                 Logger.Info("Rehydrating process managers. FixtureId: {0}", fixtureId);
 
-                var persistedEventStream = eventStore.Load(fixtureId);
-                // With no stored stream the managers are left as they are.
-                if (persistedEventStream != null)
-                    processManagers.ForEach(x => x.Reset(persistedEventStream.AsEnumerable()));
+                // With no stored stream the managers are reset to an empty history.
+                var persistedEventStream = eventStore.Load(fixtureId) ?? new Event[0];
+                processManagers.ForEach(x => x.Reset(persistedEventStream.AsEnumerable()));
             }
         }
     }
