@@ -113,7 +113,7 @@ public sealed class AblyRemoteDataProducer : IRemoteDataProducer
         {
             // The linked source stops the wait either when the caller cancels or when the
             // acknowledgement timeout ends, whichever comes first.
-            var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+            using var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
 
             cts.CancelAfter(_config.AcknowledgementTimeout);
 
