@@ -93,11 +93,17 @@ public sealed class RemoteDataPublishService : IRemoteDataPublishService
         // Overwrites the caller's fixture id and sequence number, so the caller-supplied values
         // are ignored.
         message.FixtureId = _fixtureId;
-        message.SequenceNo = NextMessageSequenceNo();
-        
-        if (_channel.Writer.TryWrite(message))
+        bool written;
+        // Numbered and queued under one lock, so the queue holds messages in number order and
+        // none is skipped as already published; the counter already holds the number.
+        lock (_lockObject)
         {
-            _lastWrittenMessageSequenceNo = message.SequenceNo;
+            message.SequenceNo = NextMessageSequenceNo();
+            written = _channel.Writer.TryWrite(message);
+        }
+        
+        if (written)
+        {
             if (_publishingTask != null)
             {
                 RaisePublishStatusChanged(RemoteDataType.Message);
@@ -113,10 +119,14 @@ public sealed class RemoteDataPublishService : IRemoteDataPublishService
     {
         // The number is drawn before TryWrite. If the channel is closed, the number is used up and
         // the write throws.
-        message.SequenceNo = NextMessageSequenceNo();
-        if (_channel.Writer.TryWrite(message))
+        bool written;
+        lock (_lockObject)
         {
-            _lastWrittenMessageSequenceNo = message.SequenceNo;
+            message.SequenceNo = NextMessageSequenceNo();
+            written = _channel.Writer.TryWrite(message);
+        }
+        if (written)
+        {
             if (_publishingTask != null)
             {
                 RaisePublishStatusChanged(RemoteDataType.Message);
