@@ -72,9 +72,11 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
                 RemoveGameAction(id);
             }
 
+            var insertAfter = target;
             foreach (var actionToMove in actionsToMove)
             {
-                _gameActions.AddAfter(target, actionToMove);
+                _gameActions.AddAfter(insertAfter, actionToMove);
+                insertAfter = actionToMove.Id;
             }
         }
 
