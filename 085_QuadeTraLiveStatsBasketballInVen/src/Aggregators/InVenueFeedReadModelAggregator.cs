@@ -625,7 +625,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
             => OnGameEvent(eventDto.FixtureId, value =>
             {
                 value.ApplyMatchDelay(eventDto.UtcEventTime, eventDto.Delay, eventDto.DelayReason);
-            }, default(MessageType));
+            }, MessageType.st, MessageType.ac);
         
         private void ApplyEvent(MatchDelayCanceledEventDto eventDto)
             => OnGameEvent(eventDto.FixtureId, value =>

@@ -436,7 +436,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 
 		private void ApplyEvent(MatchDelayedEventDto eventDto)
 		{
-			OnGameEvent(eventDto.FixtureId, value => value.ApplyMatchDelay(eventDto.UtcEventTime, eventDto.Delay, eventDto.DelayReason), default(MessageType));
+			OnGameEvent(eventDto.FixtureId, value => value.ApplyMatchDelay(eventDto.UtcEventTime, eventDto.Delay, eventDto.DelayReason), MessageType.st, MessageType.ac);
 		}
 
 		private void ApplyEvent(MatchDelayCanceledEventDto eventDto)
