@@ -82,7 +82,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed.Clients.Behaviours
         }
 
         // we don't need this timer anymore
-        parametersTimeoutTimer.Cancel();
+        parametersTimeoutTimer?.Cancel();
       }
     }
     

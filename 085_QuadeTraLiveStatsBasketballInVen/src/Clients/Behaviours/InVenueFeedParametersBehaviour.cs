@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Clients.Behaviours
                     _logger.Warn($"Disconnecting client due to not sending connection/parameters message in time:{_client}");
                     _client.Disconnect();
                 }
-                _parametersTimeoutTimer.Cancel();
+                _parametersTimeoutTimer?.Cancel();
             }
         }
 

@@ -57,7 +57,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Clients.Behaviours
                     client.Disconnect();
                 }
 
-                parametersTimeoutTimer.Cancel();
+                parametersTimeoutTimer?.Cancel();
             }
         }
 
