@@ -54,6 +54,36 @@ public class FeedClientTests
         Assert.False(listener.IsListening);
     }
 
+    [Fact]
+    public async Task FeedClient_ReadsANameWhoseCharacterIsSplitBetweenTwoReads()
+    {
+        var port = GetFreePort();
+        var serializer = new BasketballMessageSerializer();
+        var factory = new SocketCapturingFactory();
+        var listener = new InVenueFeedListener(factory, 10);
+        var started = new TaskCompletionSource();
+        listener.Started += (_, _) => started.TrySetResult();
+        listener.StartListenerAsync(port);
+        await started.Task.WaitAsync(Timeout);
+        var received = new TaskCompletionSource<MessageBase>();
+        var client = new FeedClientWithRequest(new LoopbackConnection(port), serializer, ParametersMessage.CreateDefault());
+        client.MessageReceived += (_, m) => received.TrySetResult(m);
+        client.Start();
+
+        using var stream = new NetworkStream(await factory.Accepted.Task.WaitAsync(Timeout), ownsSocket: true);
+        await new StreamReader(stream).ReadLineAsync().WaitAsync(Timeout);
+        var officials = new OfficialsMessage { Referee1 = new OfficialsMessageOfficial { FamilyName = "Šarić" } };
+        var bytes = Encoding.UTF8.GetBytes(serializer.Serialize(officials) + "\r\n");
+        var cut = Array.IndexOf(bytes, (byte)0xC5) + 1;
+        await stream.WriteAsync(bytes.AsMemory(0, cut));
+        await Task.Delay(500);
+        await stream.WriteAsync(bytes.AsMemory(cut));
+
+        Assert.Equal("Šarić", Assert.IsType<OfficialsMessage>(await received.Task.WaitAsync(Timeout)).Referee1.FamilyName);
+        client.Stop();
+        listener.StopListener();
+    }
+
     private static int GetFreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -47,6 +47,12 @@ namespace QuadeTra.LiveStats.InVenueFeed.Clients
         /// </summary>
         private readonly bool _isMultipleMessageMode;
 
+        /// <summary>
+        /// Keeps the bytes of a character that is cut off at the end of one read, so that the
+        /// character is decoded whole together with the next read.
+        /// </summary>
+        private readonly Decoder _utf8Decoder = Encoding.UTF8.GetDecoder();
+
         private readonly object _lastMessageSentTimeStampSync = new object();
 
         private DateTime _lastMessageSentDateTimeUtc;
@@ -308,7 +314,9 @@ namespace QuadeTra.LiveStats.InVenueFeed.Clients
             var dispatchState = (DispatchState)state;
             // The leftover from the previous read is put in front, so a message split across reads
             // is joined back together.
-            var fullJson = dispatchState.MessageLeftOver + Encoding.UTF8.GetString(dispatchState.Buffer.Array, 0, bytesReceived);
+            var decodedChars = new char[_utf8Decoder.GetCharCount(dispatchState.Buffer.Array, 0, bytesReceived)];
+            var decodedCount = _utf8Decoder.GetChars(dispatchState.Buffer.Array, 0, bytesReceived, decodedChars, 0);
+            var fullJson = dispatchState.MessageLeftOver + new string(decodedChars, 0, decodedCount);
 
             var splitMessageLeftOver = string.Empty;
             try

@@ -202,6 +202,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
     /// </summary>
     private void ReceiveMessages() {
       var byteBuffer = new byte[4096];
+      // Keeps the bytes of a character cut off at the end of one read for the next one.
+      var decoder = Encoding.UTF8.GetDecoder();
       var left = string.Empty;
 
       while (!this.cancellationToken.IsCancellationRequested && (socket != null && socket.Connected)) {
@@ -209,8 +211,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
           // Zero means the peer closed the link; the loop then ends once Connected turns false.
           var count = this.socket.Receive(byteBuffer);
           var message = left;
-          if (count > 0)
-            message += Encoding.UTF8.GetString(byteBuffer, 0, count);
+          if (count > 0) {
+            var chars = new char[decoder.GetCharCount(byteBuffer, 0, count)];
+            message += new string(chars, 0, decoder.GetChars(byteBuffer, 0, count, chars, 0));
+          }
           left = string.Empty;
 
           var messages = message.Split(new[] {MessagesDelimiter}, StringSplitOptions.RemoveEmptyEntries);

@@ -14,6 +14,9 @@ internal sealed class LiveStreamIncomingDataProcessor
     private readonly object _sync = new object();
     private string _messageLeftOver;
 
+    // Keeps the bytes of a character cut off at the end of one read for the next one.
+    private readonly Decoder _decoder = Encoding.UTF8.GetDecoder();
+
     public IEnumerable<string> Process(byte[] data, int bytesCountToRead)
     {
         var result = ReadReceivedMessages(data, bytesCountToRead);
@@ -29,11 +32,12 @@ internal sealed class LiveStreamIncomingDataProcessor
         return result;
     }
 
-    private static List<string> ReadReceivedMessages(byte[] data, int bytesCountToRead)
+    private List<string> ReadReceivedMessages(byte[] data, int bytesCountToRead)
     {
         // NUL characters are removed and empty pieces dropped, so a read that is only separators
         // gives no messages and leaves any leftover untouched.
-        var receivedMessages = Encoding.UTF8.GetString(data, 0, bytesCountToRead).Replace("\0", "")
+        var chars = new char[_decoder.GetCharCount(data, 0, bytesCountToRead)];
+        var receivedMessages = new string(chars, 0, _decoder.GetChars(data, 0, bytesCountToRead, chars, 0)).Replace("\0", "")
                                       .Split(new[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries)
                                       .ToList();
         return receivedMessages;

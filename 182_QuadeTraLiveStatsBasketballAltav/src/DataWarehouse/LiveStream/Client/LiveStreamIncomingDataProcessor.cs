@@ -12,6 +12,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
     {
         private string messageLeftOver;
 
+        // Keeps the bytes of a character cut off at the end of one read for the next one.
+        private readonly Decoder decoder = Encoding.UTF8.GetDecoder();
+
         private readonly object sync = new object();
 
         public IEnumerable<string> Proccess(byte[] data, int bytesCountToRead)
@@ -31,9 +34,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
 
         private List<string> ReadRecievedMessages(byte[] data, int bytesCountToRead)
         {
-            // A multi-byte UTF-8 character split across reads is decoded as replacement characters
-            // here.
-            return Encoding.UTF8.GetString(data, 0, bytesCountToRead)
+            var chars = new char[decoder.GetCharCount(data, 0, bytesCountToRead)];
+            return new string(chars, 0, decoder.GetChars(data, 0, bytesCountToRead, chars, 0))
                 .Replace("\0", "")
                 .Split(new[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
         }
