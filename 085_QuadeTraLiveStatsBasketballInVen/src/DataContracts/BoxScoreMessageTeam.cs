@@ -30,8 +30,8 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         {
             var copy = (BoxScoreMessageTeam) MemberwiseClone();
             copy.Total = Total?.Clone();
-            copy.Periods = new PeriodBoxScore[Periods.Length];
-            for (int i = 0; i < Periods.Length; ++i)
+            copy.Periods = Periods == null ? null : new PeriodBoxScore[Periods.Length];
+            for (int i = 0; Periods != null && i < Periods.Length; ++i)
             {
                 copy.Periods[i] = Periods[i]?.Clone();
             }
