@@ -32,10 +32,9 @@ public class CompetitionStatisticsMessageTeam
 
 		var clone = (CompetitionStatisticsMessageTeam)MemberwiseClone();
 
-		// Unlike the other clones there is no null check here, so Statistics and Players must both
-		// be set before cloning.
-		clone.Statistics = Statistics.Clone();
-		clone.Players = Players.Select(p => p.Clone()).ToArray();
+		// Like the other clones, Statistics and Players are cloned only when they are set.
+		clone.Statistics = Statistics?.Clone();
+		clone.Players = Players?.Select(p => p.Clone()).ToArray();
 
 		return clone;
 	}
