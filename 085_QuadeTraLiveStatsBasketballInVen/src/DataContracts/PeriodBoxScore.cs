@@ -24,10 +24,10 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
         {
             var clone = (PeriodBoxScore) MemberwiseClone();
             clone.Team = Team?.Clone();
-            // Throws if Players is null; Team, by contrast, is guarded with the null-conditional
+            // A null Players array stays null in the clone, as Team does with the null-conditional
             // operator.
-            clone.Players = new BoxScoreMessagePlayerStats[Players.Length];
-            for (var index = 0; index < Players.Length; index++)
+            clone.Players = Players == null ? null : new BoxScoreMessagePlayerStats[Players.Length];
+            for (var index = 0; index < (Players?.Length ?? 0); index++)
             {
                 // Each player stats object is cloned, with null entries kept as null.
                 clone.Players[index] = Players[index]?.Clone();
