@@ -27,8 +27,11 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
             var clone = (PlayByPlayMessage) MemberwiseClone();
             // The array is new but the actions inside are shared with the source; editing an
             // action through the clone changes the original.
-            clone.Actions = new PlayByPlayAction[Actions.Length];
-            Array.Copy(Actions, clone.Actions, Actions.Length);
+            if (Actions != null)
+            {
+                clone.Actions = new PlayByPlayAction[Actions.Length];
+                Array.Copy(Actions, clone.Actions, Actions.Length);
+            }
             return clone;
         }
     }
