@@ -124,8 +124,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
             InternationalReference = (teamDetails.InternationalReference ?? string.Empty);
             CountryCode = (teamDetails.CountryCode ?? string.Empty);
             CountryCodeIoc = (teamDetails.CountryCodeIoc ?? string.Empty);
-            // Country is filled from CountryCode, so both members carry the same value.
-            Country = (teamDetails.CountryCode ?? string.Empty);
+            Country = (teamDetails.Country ?? string.Empty);
             Logo = PreMatchTranslator.Translate(teamDetails.Logo);
         }
     }

@@ -89,7 +89,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
             detail.InternationalReference = teamDetails.InternationalReference;
             detail.CountryCode = teamDetails.CountryCode;
             detail.CountryCodeIoc = teamDetails.CountryCodeIoc;
-            detail.Country = teamDetails.CountryCode;
+            detail.Country = teamDetails.Country;
             detail.Logo = teamDetails.Logo?.Translate();
         }
 

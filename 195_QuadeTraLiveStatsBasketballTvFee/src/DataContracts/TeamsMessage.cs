@@ -152,9 +152,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
 			InternationalReference = teamDetails.InternationalReference;
 			CountryCode = teamDetails.CountryCode;
 			CountryCodeIoc = teamDetails.CountryCodeIoc;
-			// Country receives the country code, not a country name, so Country and CountryCode
-			// carry the same value.
-			Country = teamDetails.CountryCode;
+			Country = teamDetails.Country;
 			Logo = DataWarehouseTranslationExtensions.Translate(teamDetails.Logo);
 		}
 	}
