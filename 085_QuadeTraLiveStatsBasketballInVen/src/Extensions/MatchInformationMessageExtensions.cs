@@ -40,8 +40,8 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Extensions
                 return;
             }
 
-            // The competition name goes into the abbreviation field.
-            competition.CompetitionAbbreviation = competitionDetails.CompetitionName ?? string.Empty;
+            competition.CompetitionName = competitionDetails.CompetitionName ?? string.Empty;
+            competition.CompetitionAbbreviation = competitionDetails.CompetitionAbbrev ?? string.Empty;
             competition.CompetitionNameInternational = competitionDetails.CompetitionNameInternational ?? string.Empty;
             competition.CompetitionAbbreviationInternational = competitionDetails.CompetitionAbbrevInternational ?? string.Empty;
             // Missing ids become -1 here, unlike the 0 used for people, so an absent competition,

@@ -121,7 +121,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Extensions
             var competition = gameDetails.Competition;
             if (competition != null)
             {
-                message.Competition.CompetitionAbbreviation = competition.CompetitionName;
+                message.Competition.CompetitionName = competition.CompetitionName;
+                message.Competition.CompetitionAbbreviation = competition.CompetitionAbbrev;
                 message.Competition.CompetitionNameInternational = competition.CompetitionNameInternational;
                 message.Competition.CompetitionAbbreviationInternational = competition.CompetitionAbbrevInternational;
                 message.Competition.CompetitionId = competition.CompetitionId;

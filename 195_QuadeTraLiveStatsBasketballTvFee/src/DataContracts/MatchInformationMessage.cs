@@ -163,16 +163,13 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
             return com;
         }
 
-        /// <summary>
-        /// CompetitionName is not assigned here. It comes only from the GeneralGameInfoDto
-        /// overload.
-        /// </summary>
         public void Update(Competition competitionDetails)
         {
             if (competitionDetails == null)
                 return;
 
-            CompetitionAbbreviation = competitionDetails.CompetitionName;
+            CompetitionName = competitionDetails.CompetitionName;
+            CompetitionAbbreviation = competitionDetails.CompetitionAbbrev;
             CompetitionNameInternational = competitionDetails.CompetitionNameInternational;
             CompetitionAbbreviationInternational = competitionDetails.CompetitionAbbrevInternational;
             CompetitionId = competitionDetails.CompetitionId;
