@@ -186,7 +186,7 @@ public class RemoteDataStoreFixtureService : IRemoteFixtureService, INotifyPubli
             var getFixtureResponse = await GetFixture(fixtureId, correlationId, cancellationToken);
 
             // If fixture not found, we create a new game and submit the whole fixture
-            if (getFixtureResponse == null)
+            if (getFixtureResponse?.Fixture == null)
             {
                 Logger.LogInformation("[{fixtureId}] Creating new game in RDS as it does not exist.", fixtureId);
                 await CreateNewGame(fixtureId, localGame.StreamKey, localEvents, correlationId, cancellationToken);
