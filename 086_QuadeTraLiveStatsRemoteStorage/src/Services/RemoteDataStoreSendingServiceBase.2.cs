@@ -122,7 +122,7 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
 
             // LongRunning gives the loop its own thread because it can wait for events for the
             // whole match.
-            _processingTask = Task.Factory.StartNew(ProcessMessages, Token.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+            _processingTask = Task.Factory.StartNew(ProcessMessages, Token.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default).Unwrap();
 
             _logger.Info("RDS publishing started for fixture {0}", startingFixtureId);
         }
@@ -193,10 +193,10 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
         }
 
         /// <summary>
-        /// async void is the task's entry point, so every exception has to be caught here; failures
+        /// This is the task's entry point, so every exception has to be caught here; failures
         /// become a Disconnected state with an error type instead of escaping.
         /// </summary>
-        private async void ProcessMessages()
+        private async Task ProcessMessages()
         {
             try
             {
