@@ -196,7 +196,7 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
             this._eventAddedSemaphore = new SemaphoreSlim(0, 1);
             this.IsProcessing = true;
             this.RaiseRemoteStorageConnectionStateChanged(ConnectionState.Connected);
-            this._processingTask = Task.Factory.StartNew(this.ProcessMessages, this.Token.Token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+            this._processingTask = Task.Run(() => this.ProcessMessages(), this.Token.Token);
 
             this.Logger.LogInformation("[{0}] RDS publishing started.", startingFixtureId);
         }
@@ -265,7 +265,7 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
             };
         }
 
-        private async void ProcessMessages()
+        private async Task ProcessMessages()
         {
             try
             {
