@@ -47,6 +47,7 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
 
         private void OnRemoteDataStorePublishStarted(object sender, RemoteDataStorePublishStateEventArgs args)
         {
+            IRemoteDataStoreSendingService remoteDataStoreService = null;
             try
             {
                 // A second start for a fixture that already has a service is ignored, so a stop
@@ -61,7 +62,7 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
                 // number.
                 var status = _remoteStorePublishStatusRepository.Get(args.FixtureId);
 
-                var remoteDataStoreService = _remoteDataStoreServices.GetOrAdd(args.FixtureId,
+                remoteDataStoreService = _remoteDataStoreServices.GetOrAdd(args.FixtureId,
                     _remoteDataStoreServiceFactory.Create());
                 remoteDataStoreService.ConnectionStateChanged += RemoteDataStoreServiceOnConnectionStateChanged;
                 remoteDataStoreService.PublishStatusChanged += RemoteDataStoreServiceOnPublishStatusChanged;
@@ -74,6 +75,13 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
             catch (Exception e)
             {
                 _logger.Error(e, "Could not start RDS publishing for fixture {0}", args.FixtureId);
+                if (remoteDataStoreService != null)
+                {
+                    _remoteDataStoreServices.TryRemove(args.FixtureId, out _);
+                    remoteDataStoreService.ConnectionStateChanged -= RemoteDataStoreServiceOnConnectionStateChanged;
+                    remoteDataStoreService.PublishStatusChanged -= RemoteDataStoreServiceOnPublishStatusChanged;
+                    remoteDataStoreService.PublishStatusChanged -= UpdateLastPublishedEventSequenceNumberOnPublishStatusChanged;
+                }
             }
         }
 
