@@ -363,7 +363,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
             // The new group goes into the group list just ahead of the group of the next
             // substitution in the action log. That keeps group order the same as action order,
             // which lookups by preceding group rely on.
-            var followingSubstitution = addAfter != null ? GetFollowingSubstitution(addAfter) : _gameActions.FirstOrDefault(a => a is Substitution) as Substitution;
+            var followingSubstitution = GetFollowingSubstitution(addAfter);
             var time = new GameTime(gameTime, GameRules);
             var group = new SubstitutionGroup(groupId, time);
             if (followingSubstitution == null)
@@ -397,7 +397,7 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
         {
             _containsLegacyGroups = true;
             var addAfter = GetActionToAddAfter(position);
-            var followingSubstitution = addAfter != null ? GetFollowingSubstitution(addAfter) : _gameActions.FirstOrDefault(a => a is Substitution) as Substitution;
+            var followingSubstitution = GetFollowingSubstitution(addAfter);
             var time = new GameTime(gameTime, GameRules);
             if (!_substitutionGroups.TryGetItem(groupId, out var group))
             {
@@ -456,8 +456,9 @@ namespace QuadeTra.LiveStats.Basketball.PlayersOnCourtCalculator
                 ? _gameActions.Previous(position.GameActionId)
                 : _gameActions[position.GameActionId].GetChildActions().LastOrDefault() ?? _gameActions[position.GameActionId];
 
-        private Substitution? GetFollowingSubstitution(GameAction action)
-            => _gameActions.EnumerateFrom(action.Id).Skip(1).FirstOrDefault(a => a is Substitution) as Substitution;
+        // With no action to add after, the following substitution is the first in the log.
+        private Substitution? GetFollowingSubstitution(GameAction? action)
+            => (action == null ? _gameActions : _gameActions.EnumerateFrom(action.Id).Skip(1)).FirstOrDefault(a => a is Substitution) as Substitution;
 
         private void SetGroupPlayersOnCourt(Guid groupId, long[] team1PlayersOnCourt, long[] team2PlayersOnCourt)
             => _substitutionGroups[groupId].SetPlayersOnCourt(team1PlayersOnCourt, team2PlayersOnCourt);
