@@ -1421,10 +1421,8 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
 
         private void InsertChildActionMessage(ActionMessage message, DateTime actualTimeUtc, int gameActionId)
         {
-            OnInserting(message, actualTimeUtc);
-
             var key = DomainToSequenceKey.FromActionType(gameActionId, message.ActionType);
-            _messageSequenceLog.RegisterChildActionMessage(message, key);
+            InsertChildActionMessage(message, actualTimeUtc, key);
         }
 
         private void InsertChildActionMessage(ActionMessage message, DateTime actualTimeUtc, DomainToSequenceKey key)
