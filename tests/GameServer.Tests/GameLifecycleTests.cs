@@ -225,4 +225,29 @@ public sealed class GameLifecycleTests : IDisposable
         Assert.DoesNotContain(store.Calls, c => c.Method == "Lock");
         Assert.False(takenOver || Games().Get("F1") != null);
     }
+
+    // The remote data store refusing every append.
+    public class RefusingStore : RemoteStore
+    {
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            var result = base.Invoke(method, args);
+            return method.Name == "AppendEvents" ? Task.FromException<AppendEventsResponse>(new HttpRequestException("refused")) : result;
+        }
+    }
+
+    [Fact]
+    public async Task A_post_game_edit_whose_append_fails_still_unlocks_the_remote_fixture()
+    {
+        var client = DispatchProxy.Create<IResilientRemoteDataStoreClient, RefusingStore>();
+        var store = (RefusingStore)(object)client;
+        store.Fixture = new FixtureDto { FixtureId = "F1", EventCount = 1, LastUpdatedTimeUtc = DateTime.UtcNow };
+        Games().Store(Game("F1", GameKind.Remote, GameState.InProgress));
+        var events = new InMemoryEventStore();
+        events.Store("F1", [new CommentsUpdatedEventDto { FixtureId = "F1", SequenceNo = 1, Comments = ["a"] }, new CommentsUpdatedEventDto { FixtureId = "F1", SequenceNo = 2, Comments = ["b"] }]);
+
+        await Assert.ThrowsAsync<HttpRequestException>(() => Fixtures(client, events).SubmitPostGameEdit("F1"));
+
+        Assert.Equal(["Lock", "AppendEvents", "Unlock"], store.Calls.Select(c => c.Method).Where(m => m is "Lock" or "AppendEvents" or "Unlock"));
+    }
 }

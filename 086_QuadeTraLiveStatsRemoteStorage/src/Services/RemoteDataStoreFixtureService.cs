@@ -528,24 +528,27 @@ public class RemoteDataStoreFixtureService : IRemoteFixtureService, INotifyPubli
         // in between is made under this machine's lock.
         await _remoteDataStoreClient.Lock(lockRequest, correlationId, cancellationToken);
 
-        // Append events to remote storage
-        var appendEventsRequest = _eventDataMapper.GetAppendEventRequest(remoteFixture.FixtureId, eventsToSubmit, lockKey);
-        await _remoteDataStoreClient.AppendEvents(appendEventsRequest, correlationId, cancellationToken);
-
-        // Update fixture metadata, allows you to set keep the state of the game updated in RDS.
-        var appendMetadataRequest = new UpdateFixtureRequest
+        try
         {
-            FixtureId = remoteFixture.FixtureId,
-            LockKey = lockKey,
-            Metadata = UpdateFixtureMetadata(remoteFixture.FixtureId, remoteFixture.Metadata)
-        };
-        await _remoteDataStoreClient.UpdateFixtureMetadata(appendMetadataRequest, correlationId, cancellationToken);
+            // Append events to remote storage
+            var appendEventsRequest = _eventDataMapper.GetAppendEventRequest(remoteFixture.FixtureId, eventsToSubmit, lockKey);
+            await _remoteDataStoreClient.AppendEvents(appendEventsRequest, correlationId, cancellationToken);
 
-        // Unlock fixture
-        var unlockRequest = new LockedFixtureRequest {FixtureId = remoteFixture.FixtureId, LockKey = lockKey};
-        // Unlock is reached only if every earlier call succeeds; an exception in append or
-        // metadata update propagates with the fixture still locked.
-        await _remoteDataStoreClient.Unlock(unlockRequest, correlationId, cancellationToken);
+            // Update fixture metadata, allows you to set keep the state of the game updated in RDS.
+            var appendMetadataRequest = new UpdateFixtureRequest
+            {
+                FixtureId = remoteFixture.FixtureId,
+                LockKey = lockKey,
+                Metadata = UpdateFixtureMetadata(remoteFixture.FixtureId, remoteFixture.Metadata)
+            };
+            await _remoteDataStoreClient.UpdateFixtureMetadata(appendMetadataRequest, correlationId, cancellationToken);
+        }
+        finally
+        {
+            // Unlock fixture, also when append or metadata update fails.
+            var unlockRequest = new LockedFixtureRequest {FixtureId = remoteFixture.FixtureId, LockKey = lockKey};
+            await _remoteDataStoreClient.Unlock(unlockRequest, correlationId, cancellationToken);
+        }
 
         // Progress reports the sequence number of the last event sent, not the count of events
         // sent.

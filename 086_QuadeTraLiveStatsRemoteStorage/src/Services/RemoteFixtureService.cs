@@ -449,9 +449,15 @@ namespace QuadeTra.LiveStats.RemoteStorage.Services
             // Lock, append, metadata update and unlock all use this machine's id as the lock key
             // and run strictly in this order.
             await _remoteDataStoreClient.Lock(new LockRequest { FixtureId = remoteFixture.FixtureId, LockKey = machineId }, correlationId, cancellationToken);
-            await _remoteDataStoreClient.AppendEvents(_eventDataMapper.GetAppendEventRequest(remoteFixture.FixtureId, eventsToSubmit, machineId), correlationId, cancellationToken);
-            await _remoteDataStoreClient.UpdateFixtureMetadata(new UpdateFixtureRequest { FixtureId = remoteFixture.FixtureId, LockKey = machineId, Metadata = UpdateFixtureMetadata(remoteFixture.FixtureId, remoteFixture.Metadata) }, correlationId, cancellationToken);
-            await _remoteDataStoreClient.Unlock(new LockedFixtureRequest { FixtureId = remoteFixture.FixtureId, LockKey = machineId }, correlationId, cancellationToken);
+            try
+            {
+                await _remoteDataStoreClient.AppendEvents(_eventDataMapper.GetAppendEventRequest(remoteFixture.FixtureId, eventsToSubmit, machineId), correlationId, cancellationToken);
+                await _remoteDataStoreClient.UpdateFixtureMetadata(new UpdateFixtureRequest { FixtureId = remoteFixture.FixtureId, LockKey = machineId, Metadata = UpdateFixtureMetadata(remoteFixture.FixtureId, remoteFixture.Metadata) }, correlationId, cancellationToken);
+            }
+            finally
+            {
+                await _remoteDataStoreClient.Unlock(new LockedFixtureRequest { FixtureId = remoteFixture.FixtureId, LockKey = machineId }, correlationId, cancellationToken);
+            }
 
             // Reports the SequenceNo of the last submitted event as the published position,
             // against the total local count.
