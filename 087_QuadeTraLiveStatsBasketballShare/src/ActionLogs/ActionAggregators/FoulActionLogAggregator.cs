@@ -254,12 +254,12 @@ internal sealed class FoulActionLogAggregator
         }
 
         _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), foul, @event.UtcEventTime);
-        if (foul.OffensiveFoulTurnover is not null)
+        if (offensiveFoulTurnover is not null)
         {
             _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), offensiveFoulTurnover!, @event.UtcEventTime);
         }
 
-        if (foul.FoulOn is not null)
+        if (foulOn is not null)
         {
             _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), foulOn!, @event.UtcEventTime);
         }
