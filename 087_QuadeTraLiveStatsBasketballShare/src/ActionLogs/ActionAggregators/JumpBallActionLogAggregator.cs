@@ -162,10 +162,12 @@ internal sealed class JumpBallActionLogAggregator
             initialJumpBall.Lost.Metadata.UpdatedUtc = @event.UtcEventTime;
         }
 
-        // Won and Lost are announced even when the null checks above skipped them, so an edit
-        // arriving before the recovery event reaches RaiseActionUpdated with null models.
-        _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), initialJumpBall.Won!, @event.UtcEventTime);
-        _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), initialJumpBall.Lost!, @event.UtcEventTime);
+        // Won and Lost are announced only when present, so an edit arriving before the recovery
+        // event raises no update for the missing outcomes.
+        if (initialJumpBall.Won != null)
+            _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), initialJumpBall.Won, @event.UtcEventTime);
+        if (initialJumpBall.Lost != null)
+            _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), initialJumpBall.Lost, @event.UtcEventTime);
     }
 
     private void HandleEvent(JumpBallSituationRegisteredEventDto @event)
