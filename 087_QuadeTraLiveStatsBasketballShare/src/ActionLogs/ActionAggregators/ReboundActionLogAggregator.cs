@@ -120,6 +120,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.ActionAggre
                 Metadata = Metadata.FromRegisteredEvent(@event)
             };
 
+            freeThrow.Rebound = rebound;
             freeThrow.Metadata.UpdatedUtc = @event.UtcEventTime;
 
             // Placed straight after the free throw, the same id given as the insert position when

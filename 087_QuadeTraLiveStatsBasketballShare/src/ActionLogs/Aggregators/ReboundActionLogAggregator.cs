@@ -96,7 +96,8 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Aggregators
             };
 
             // Unlike a registered rebound, this is appended rather than placed after the free
-            // throw, and the free throw's Rebound is left unset.
+            // throw; as with a registered rebound, the free throw's Rebound is set.
+            freeThrow.Rebound = reboundModel;
             actionLog.AddGameAction(reboundModel);
         }
     }
