@@ -154,6 +154,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.ActionAggre
 
                 var substitution = new SubstitutionModel(groupId, playerSubstitution.SubstitutionId, inGameTime, playerSubstitution.Type, player)
                 {
+                    TeamId = teamId,
                     Metadata = Metadata.FromRegisteredEvent(@event),
                 };
 
