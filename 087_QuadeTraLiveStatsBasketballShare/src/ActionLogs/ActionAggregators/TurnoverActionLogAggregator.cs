@@ -128,9 +128,10 @@ internal sealed class TurnoverActionLogAggregator
         turnover.Metadata.UpdatedUtc = @event.UtcEventTime;
 
         // A linked steal copies the edited common attributes from its turnover, and NoSteal is
-        // kept consistent with whether a steal exists.
+        // cleared when a steal exists.
         turnover.Steal?.CopyCommonAttributes(turnover);
-        turnover.NoSteal = turnover.Steal == null;
+        if (turnover.Steal != null)
+            turnover.NoSteal = false;
 
         _aggregator.RaiseActionUpdated(@event.FixtureId, @event.GetCorrelationId(), turnover, @event.UtcEventTime);
 
