@@ -131,8 +131,8 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Aggregators
             {
                 var player = actionLog.GetPlayer(teamId, sub.PlayerId);
 
-                // Unlike the other creation paths, TeamId is not set on these models.
-                var newSub = new SubstitutionModel(groupId, sub.SubstitutionId, inGameTime, sub.Type, player);
+                // As in the other creation paths, TeamId is set on these models.
+                var newSub = new SubstitutionModel(groupId, sub.SubstitutionId, inGameTime, sub.Type, player) { TeamId = teamId };
                 actionLog.InsertGameAction(newSub, nextActionId, RelativeOrderDto.Previous);
                 // Chains each entry off the one just inserted, keeping the array order in the log.
                 nextActionId = newSub.Id;
