@@ -12,6 +12,7 @@ namespace QuadeTra.LiveStats.Basketball.SharedAggregators.ActionLogs.Models.Part
 /// Records the players taking part for each team as sets of ids, so adding a duplicate has no
 /// effect.
 /// </summary>
+[DataContract]
 public sealed class ParticipationModel : ParentGameAction, IConfirmableGameAction
 {
     private HashSet<long> _team1Players;
