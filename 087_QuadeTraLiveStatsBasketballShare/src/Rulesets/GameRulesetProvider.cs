@@ -88,6 +88,7 @@ public sealed class GameRulesetProvider : IGameRulesProvider, IGameRulesetProvid
             Report = defaultGameRuleset.Report,
             Scoreboard = defaultGameRuleset.Scoreboard,
             Flag = defaultGameRuleset.Flag,
+            FightingFoul = defaultGameRuleset.FightingFoul,
         };
     }
 
