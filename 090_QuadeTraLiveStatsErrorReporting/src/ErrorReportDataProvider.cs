@@ -150,7 +150,7 @@ public sealed class ErrorReportDataProvider : IErrorReportDataProvider
         // empty array, never null.
         var statisticianData = localGame is null
             ? Array.Empty<StatisticianData>()
-            : localGame.StatisticianData?.Statisticians.Select(s => new StatisticianData
+            : localGame.StatisticianData?.Statisticians?.Select(s => new StatisticianData
             {
                 Identification = s.Id.ToString(),
                 Name = s.Name,
