@@ -58,12 +58,13 @@ public sealed class ErrorReportsUploadService : IErrorReportsUploadService, IErr
     /// <inheritdoc />
     public async Task UploadErrorReportAsync(string fixtureId, ErrorReportData data, string errorReportDirectory, Guid correlationId)
     {
+        // Sits outside the try so that a rejected duplicate start does not reach the general
+        // catch, which would report Failed and remove the entry belonging to the upload already
+        // running.
+        var cts = StartUpload(fixtureId);
+
         try
         {
-            // Sits inside the try so that a rejected duplicate start also reaches the general
-            // catch. That catch calls EndUpload, which reports Failed and removes the entry
-            // belonging to the upload already running.
-            var cts = StartUpload(fixtureId);
 
             using var stream = new MemoryStream();
 
@@ -84,7 +85,7 @@ public sealed class ErrorReportsUploadService : IErrorReportsUploadService, IErr
             // is rethrown wrapped.
             EndUpload(fixtureId, ErrorReportUploadStatus.Completed);
         }
-        catch (OperationCanceledException ex)
+        catch (OperationCanceledException ex) when (cts.IsCancellationRequested)
         {
             _logger.LogWarning(ex, "[{fixtureId}] Error report upload canceled.", fixtureId);
 
@@ -247,21 +248,22 @@ public sealed class ErrorReportsUploadService : IErrorReportsUploadService, IErr
 
     private CancellationTokenSource StartUpload(string fixtureId)
     {
-        if (_errorReportUploads.ContainsKey(fixtureId))
+        var cts = new CancellationTokenSource();
+
+        if (!_errorReportUploads.TryAdd(fixtureId, cts))
         {
+            cts.Dispose();
+
             _logger.LogError("[{fixtureId}] Error report uploading is already in progress.", fixtureId);
 
             throw new ErrorReportsException("Error report upload is in progress");
         }
 
-        // InProgress is raised before the entry is added, so a listener sees the state change
-        // before cancellation becomes possible.
+        // InProgress is raised after the entry is added, so only the upload that claimed the
+        // fixture reports the state change.
         RaiseUploadStatusChanged(fixtureId, ErrorReportUploadStatus.InProgress);
 
-        return _errorReportUploads.AddOrUpdate(
-            fixtureId,
-            new CancellationTokenSource(),
-            (_, _) => new CancellationTokenSource());
+        return cts;
     }
 
     private void EndUpload(string fixtureId, ErrorReportUploadStatus status)

@@ -80,4 +80,43 @@ public class ErrorReportingTests
         Assert.Equal(["app.log", Path.Combine("games", "events.db")], zip.Entries.Select(e => e.FullName).Order());
         directory.Delete(true);
     }
+
+    /// <summary>An error reports API whose upload session never opens until the upload is cancelled.</summary>
+    private sealed class StalledApi : IErrorReportsClient
+    {
+        public async Task<ErrorReportsUpload> CreateUpload(int sportId, string league, string fixtureId, string? correlationId = null, CancellationToken cancellationToken = default)
+        {
+            await Task.Delay(Timeout.Infinite, cancellationToken);
+            return null!;
+        }
+
+        public Task<string> GetUploadUrl(int sportId, string league, string fixtureId, string uploadId, ErrorReportsUploadUrlRequest request, string? correlationId = null, CancellationToken cancellationToken = default)
+            => throw new NotSupportedException();
+
+        public Task CompleteUpload(int sportId, string league, string fixtureId, string uploadId, ErrorReportsUploadRequest request, string? correlationId = null, CancellationToken cancellationToken = default)
+            => throw new NotSupportedException();
+    }
+
+    [Fact]
+    public async Task ASecondUploadOfTheSameFixtureIsRefusedAndTheRunningOneCanStillBeCancelled()
+    {
+        var directory = Directory.CreateTempSubdirectory();
+        var service = new ErrorReportsUploadService(
+            Options.Create(new ErrorReportsSettings
+            {
+                ApplicationDataDirectory = directory.FullName, Environment = "Test", DeviceName = "pc", VersionInformation = null!,
+                MaxUploadSizeInMegabytes = 1, MaxRetries = 0, RetryInterval = TimeSpan.Zero, SportId = 1, League = "nba", ApplicationName = "LiveStats"
+            }),
+            NullLogger<ErrorReportsUploadService>.Instance, new StalledApi(), new ZipFilePackager(), new PlainHttpClientFactory());
+        var states = new List<ErrorReportUploadStatus>();
+        service.UploadStateChanged += (_, e) => states.Add(e.UploadStatus);
+
+        var first = service.UploadErrorReportAsync("fx-1", null!, directory.FullName, Guid.NewGuid());
+        await Assert.ThrowsAsync<ErrorReportsException>(() => service.UploadErrorReportAsync("fx-1", null!, directory.FullName, Guid.NewGuid()));
+        service.CancelErrorReportUploading("fx-1", Guid.NewGuid());
+        await first.WaitAsync(TimeSpan.FromSeconds(10));
+
+        Assert.Equal([ErrorReportUploadStatus.InProgress, ErrorReportUploadStatus.Canceled], states);
+        directory.Delete(true);
+    }
 }
