@@ -175,11 +175,11 @@ namespace QuadeTra.eScoresheet.Volleyball.Configuration
         /// own release manifest.
         /// </summary>
         private static string GetAutoUpdaterServiceBaseUrl(EnvironmentType envType)
-            => "http://download.volleyball.example/" + AppConfig.AppStartupConfig.ApplicationId + "/" +
+            => "https://download.volleyball.example/" + AppConfig.AppStartupConfig.ApplicationId + "/" +
                envType.GetShortName(false) + ".release.json";
 
         private static string GetAutoUpdaterBootstrapperUrl(EnvironmentType envType)
-            => "http://download.example/MultiSportLiveStats/LiveStats.AutoUpdater.Windows.Runner/" +
+            => "https://download.example/MultiSportLiveStats/LiveStats.AutoUpdater.Windows.Runner/" +
                envType.GetShortName(false) + ".release.json";
 
         /// <summary>
