@@ -9,6 +9,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Printing;
 using QuadeTra.LiveStats.DataContracts.Events;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
 {
@@ -107,6 +108,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
                 {
                     TypeNameHandling = TypeNameHandling.All,
                     Culture = System.Globalization.CultureInfo.InvariantCulture,
+                    SerializationBinder = new GameFileSerializationBinder(),
                 };
                 return JsonConvert.DeserializeObject<GameFile>(json, jsonSerializationSettings);
             }
@@ -117,6 +119,55 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer
             using (var ms = new MemoryStream(gameData))
             {
                 return FromStream(ms);
+            }
+        }
+
+        private sealed class GameFileSerializationBinder : ISerializationBinder
+        {
+            private readonly DefaultSerializationBinder _inner = new DefaultSerializationBinder();
+
+            public Type BindToType(string assemblyName, string typeName)
+            {
+                var type = _inner.BindToType(assemblyName, typeName);
+                if (!IsAllowed(type))
+                {
+                    throw new JsonSerializationException($"Type '{typeName}' is not permitted in a game file.");
+                }
+
+                return type;
+            }
+
+            public void BindToName(Type serializedType, out string assemblyName, out string typeName)
+            {
+                _inner.BindToName(serializedType, out assemblyName, out typeName);
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+
+                if (type.IsGenericType)
+                {
+                    if (!type.GetGenericArguments().All(IsAllowed))
+                    {
+                        return false;
+                    }
+
+                    type = type.GetGenericTypeDefinition();
+                }
+
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || (type.IsValueType && type.Namespace == "System"))
+                {
+                    return true;
+                }
+
+                var ns = type.Namespace ?? string.Empty;
+                return ns == "System.Collections.Generic"
+                    || ns == "System.Collections.ObjectModel"
+                    || ns.StartsWith("QuadeTra.LiveStats", StringComparison.Ordinal);
             }
         }
     }
