@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using QuadeTra.LiveStats.Basketball.Altavel.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.MatchStateControl;
@@ -62,7 +63,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataTransfer.RemoteStorage
                 if (!gameValue.IsRebootstrapping && !gameState)
                 {
                     var gameFile = gameExporter.Export(fixtureId);
-                    remoteGamesStorage.PublishGame(gameFile, null);
+                    remoteGamesStorage.PublishGame(gameFile, null).ContinueWith(
+                        t => Logger.Error(t.Exception, "Error while exporting game to remote storage"),
+                        TaskContinuationOptions.OnlyOnFaulted);
                 }
             }
             catch (Exception ex)
