@@ -108,8 +108,8 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
             var sharedValue = _sharedActionAggregator.GetSharedValue(@event.FixtureId);
             var anyPlayerUpdated = false;
 
-            // Every injured player is cleared. The recoveries are then restored by the call below,
-            // so a recovered player ends up still injured.
+            // Every injured player is cleared. Recoveries of players injured elsewhere are then
+            // undone by the call below, so those players end up injured again.
             foreach (var injury in action.Injuries)
             {
                 var player = GetPlayer(sharedValue, new TeamPlayer(injury.TeamId, injury.PlayerOutId));
@@ -142,9 +142,9 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
             {
                 foreach (var teamPlayer in injuryAction.RecoveredPlayers)
                 {
-                    // For an injury action, only players injured in this same action are
-                    // re-flagged. A recovery of a player injured elsewhere leaves the flag alone.
-                    if (injuryAction.Injuries.FirstOrDefault(x => x.TeamId == teamPlayer.TeamId && x.PlayerOutId == teamPlayer.PlayerId) != null)
+                    // For an injury action, players injured in this same action are left
+                    // cleared. Only a recovery of a player injured elsewhere is re-flagged.
+                    if (injuryAction.Injuries.FirstOrDefault(x => x.TeamId == teamPlayer.TeamId && x.PlayerOutId == teamPlayer.PlayerId) == null)
                     {
                         var player = GetPlayer(sharedValue, teamPlayer);
                         anyPlayerUpdated |= UpdateInjuredPlayerStatus(player);
