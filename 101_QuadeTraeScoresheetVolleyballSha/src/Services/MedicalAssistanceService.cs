@@ -369,6 +369,7 @@ public class MedicalAssistanceService
         return sharedValue.GetGameActions<RecoveryInterruptionAction>()
             .Exists(x =>
                 x.MedicalAssistanceType == MedicalAssistanceType.RecoveryInterruption &&
-                x.Reason == reason && x.Player.PlayerId == player.PlayerId);
+                x.Reason == reason && x.Player != null &&
+                x.Player.TeamId == player.TeamId && x.Player.PlayerId == player.PlayerId);
     }
 }
