@@ -44,9 +44,12 @@ public class CourtStateValue
         if (nextAction == null)
             return changedActions;
 
-        // Recalculation continues from the starting action's court state through the rest of its
-        // gameset only.
-        UpdateSubsequentCourtStates(actionFrom.CourtState, nextAction, changedActions);
+        // Recalculation continues from the starting action's court state, or from an empty state
+        // when the next action opens a new gameset, through the rest of that gameset only.
+        var startingCourtState = nextAction.GamesetNumber == actionFrom.GamesetNumber
+            ? actionFrom.CourtState
+            : new CourtState { GamesetNumber = nextAction.GamesetNumber };
+        UpdateSubsequentCourtStates(startingCourtState, nextAction, changedActions);
 
         return changedActions;
     }
