@@ -52,7 +52,7 @@ public class GameScoreValue
         }
 
         var nextAction = _sharedActionValue.ActionLog.GetNextGameAction(actionFromId);
-        if (nextAction == null)
+        if (nextAction == null || nextAction.GamesetNumber != actionFrom.GamesetNumber)
         {
             return changedActions;
         }
