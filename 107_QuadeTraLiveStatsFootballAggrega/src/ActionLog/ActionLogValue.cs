@@ -850,9 +850,9 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
             Var variable = GetAction<Var>(gameActionId);
             // The previously reviewed action is unlinked first, so that only one action points at
             // this review.
-            if (variable.ActionUnderReviewId.HasValue)
+            if (variable.ActionUnderReviewId.HasValue && TryGetAction(variable.ActionUnderReviewId.Value, out Action previousAction))
             {
-                GetAction<Action>(variable.ActionUnderReviewId.Value).Var = null;
+                previousAction.Var = null;
             }
 
             if (actionUnderReviewId.HasValue)
@@ -933,9 +933,9 @@ namespace QuadeTra.LiveStats.Football.Aggregators.ActionLog
             // and then re-setting the same link.
             if (variable.ActionUnderReviewId != actionUnderReviewId)
             {
-                if (variable.ActionUnderReviewId.HasValue)
+                if (variable.ActionUnderReviewId.HasValue && TryGetAction(variable.ActionUnderReviewId.Value, out Action previousAction))
                 {
-                    GetAction(variable.ActionUnderReviewId.Value).Var = null;
+                    previousAction.Var = null;
                 }
 
                 if (actionUnderReviewId.HasValue)
