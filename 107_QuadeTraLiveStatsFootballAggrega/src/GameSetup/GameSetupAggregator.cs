@@ -156,6 +156,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.GameSetup
         public TimeSpan GetPhaseLength(string fixtureId, Phase phase) =>
             GetGameRules(fixtureId) switch
             {
+                null => TimeSpan.Zero,
                 var rules => phase.Type switch
                 {
                     PhaseType.Regular => rules.HalfLength,
