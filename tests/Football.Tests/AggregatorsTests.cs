@@ -2,9 +2,11 @@ using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog;
 using QuadeTra.LiveStats.Football.Aggregators.ActionLog.Actions;
 using QuadeTra.LiveStats.Football.Aggregators.ActivePeriod;
+using QuadeTra.LiveStats.Football.Aggregators.PitchState;
 using QuadeTra.LiveStats.Football.Aggregators.PlayByPlay;
 using QuadeTra.LiveStats.Football.Aggregators.ScoreStats;
 using QuadeTra.LiveStats.Football.Domain.Events;
+using QuadeTra.LiveStats.Football.Domain.Events.BallHandling;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
@@ -94,5 +96,29 @@ public class AggregatorsTests
             new CardCausedActionEvent { GameActionId = 2, GameTime = At(50), TeamId = TeamId.TeamTwo, CardType = CardType.Yellow, EffectActionId = 1 },
             new GameActionDeletedEvent { GameActionId = 2 });
         Assert.Null(afterDelete.GetAction<FreeKick>(Fixture, 1).CausedByAction);
+    }
+
+    [Fact]
+    public void Editing_the_second_half_end_moves_the_end_of_its_own_last_possession()
+    {
+        var second = new Phase(2, PhaseType.Regular);
+        Event[] events =
+        [
+            new BallMovedEvent { GameTime = At(10), Location = new Location(), TeamInPossession = TeamId.TeamOne },
+            new PhaseEndedEvent { GameTime = At(45) },
+            new BallMovedEvent { GameTime = new(second, TimeSpan.FromMinutes(50)), Location = new Location(), TeamInPossession = TeamId.TeamTwo },
+            new PhaseEndedEvent { GameTime = new(second, TimeSpan.FromMinutes(90)) },
+            new PhaseEndEditedEvent { GameTime = TimeSpan.FromMinutes(93) }
+        ];
+        foreach (var e in events)
+        {
+            e.FixtureId = Fixture;
+        }
+
+        var subscriber = new InMemoryEventStreamSubscriber(events);
+        var balls = new BallMovementAggregator(subscriber);
+        subscriber.Bootstrap(Fixture);
+
+        Assert.Equal([45.0, 93.0], balls.GetAllBallPossessions(Fixture).Select(p => p.EndsAtGameTime.Time.TotalMinutes));
     }
 }

@@ -131,12 +131,12 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
         }
 
         /// <summary>
-        /// Edits the first possession closed by a phase end, not the latest; First throws if no
+        /// Edits the latest possession closed by a phase end; Last throws if no
         /// possession was ever ended that way.
         /// </summary>
         internal void EditPhaseEndTime(TimeSpan newTime)
         {
-            var ballPossession = _allBallPossessions.First(p => p.HappeningDueAction == ActionReason.PhaseEnd);
+            var ballPossession = _allBallPossessions.Last(p => p.HappeningDueAction == ActionReason.PhaseEnd);
             ballPossession.EditEndPossessionTime(newTime);
         }
 
@@ -146,12 +146,12 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PitchState
         }
 
         /// <summary>
-        /// Closes the current possession at its own start time, giving it zero length; throws if no
-        /// possession exists yet.
+        /// Closes the current possession at its own start time, giving it zero length; does nothing
+        /// if no possession exists yet.
         /// </summary>
         internal void FinishLastPossession()
         {
-            FinishLastPossession(currentBallPossession.StartsAtGameTime);
+            FinishLastPossession(currentBallPossession?.StartsAtGameTime);
         }
 
         private void FinishLastPossession(PhaseTime phaseTime)
