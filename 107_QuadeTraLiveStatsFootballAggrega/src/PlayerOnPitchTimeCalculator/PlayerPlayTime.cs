@@ -56,7 +56,7 @@ namespace QuadeTra.LiveStats.Football.Aggregators.PlayerOnPitchTimeCalculator
 
         internal void StartAsGoalKeeper(Phase phase, PlayTimeMark time)
         {
-            if (isFinished)
+            if (isFinished || !IsOnPitch)
             {
                 return;
             }
