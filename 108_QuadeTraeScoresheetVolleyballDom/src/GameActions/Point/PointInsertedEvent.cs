@@ -7,6 +7,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Point;
 /// Inserts a point after a given action. The point fields match PointAddedEvent, and the base class
 /// holds the position data.
 /// </summary>
+[DataContract]
 public sealed class PointInsertedEvent : ActionInsertedEventBase
 {
     [DataMember(Name = "winnerTeamId")]
