@@ -5,6 +5,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Point;
 /// <summary>
 /// Deletes a reversal; the causing action id identifies which one.
 /// </summary>
+[DataContract]
 public sealed class PointReverseDeletedEvent : VolleyballEvent
 {
     [DataMember(Name = "causedByActionId")]
