@@ -6,6 +6,7 @@ namespace QuadeTra.LiveStats.Prematch.Contracts.V1.Common;
 /// <summary>
 /// Represents a nationality.
 /// </summary>
+[DataContract]
 public sealed record NationalityDto
 {
     /// <summary>The name of the nationality.</summary>
