@@ -137,8 +137,9 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus
                     {
                         // A null intermediate object yields null instead of throwing, so a missing
                         // nested object gives an empty header value.
-                        var conditional =
-                            Expression.Condition(Expression.ReferenceEqual(innerExpression, Expression.Constant(null)),
+                        Expression conditional = innerExpression.Type.GetTypeInfo().IsValueType
+                            ? propertyExpression.PropertyValueExpression
+                            : Expression.Condition(Expression.ReferenceEqual(innerExpression, Expression.Constant(null)),
                                                  Expression.Constant(null), propertyExpression.PropertyValueExpression);
                         yield return new PropertyExpression(prop.Key.Name + "." + propertyExpression.PropertyName, conditional, propertyExpression.FormatString);
                     }
@@ -146,7 +147,9 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus
                 else
                 {
                     var convertExpression = Expression.Convert(memberExpression, typeof(object));
-                    var conditional = Expression.Condition(Expression.ReferenceEqual(innerExpression, Expression.Constant(null)),
+                    Expression conditional = innerExpression.Type.GetTypeInfo().IsValueType
+                        ? (Expression)convertExpression
+                        : Expression.Condition(Expression.ReferenceEqual(innerExpression, Expression.Constant(null)),
                                                            Expression.Constant(null), convertExpression);
                     yield return new PropertyExpression(prop.Key.Name, conditional, prop.Value.FormatString);
                 }
