@@ -48,7 +48,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure.Cef
         public bool GetAuthCredentials(IWebBrowser browserControl, IBrowser browser, IFrame frame, bool isProxy, string host, int port, string realm, string scheme,
             IAuthCallback callback)
         {
-            return true;
+            return false;
         }
 
         public bool OnSelectClientCertificate(IWebBrowser browserControl, IBrowser browser, bool isProxy, string host, int port, X509Certificate2Collection certificates,
