@@ -3,6 +3,7 @@ using QuadeTra.LiveStats.Football.Domain;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
+using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using QuadeTra.LiveStats.Football.Domain.Events.Substitutions;
 using Xunit;
@@ -53,6 +54,15 @@ public class FixtureTests
         fixture.RegisterSubstitution(Minute10, Now, TeamId.TeamOne, 12, false);
         var registered = Assert.Single(fixture.TransactionEvents.OfType<SubstitutionRegisteredEvent>());
         Assert.Equal((TeamId.TeamOne, 12, false), (registered.TeamId, registered.PlayerId, registered.IsOut));
+    }
+
+    [Fact]
+    public void Inserted_shot_keeps_its_outcome()
+    {
+        var fixture = KickedOff();
+        var after = new QuadeTra.LiveStats.Football.Domain.Actions.GameActionRelativePosition(fixture.ActionLog.EnumerateActionIds().Last(), RelativeOrder.After);
+        var shotId = fixture.InsertShot(after, Now, Minute10, TeamId.TeamOne, 9, ShotOutcome.Blocked, null, null, null, null, false);
+        Assert.Equal(ShotOutcome.Blocked, fixture.ActionLog.GetGameAction<QuadeTra.LiveStats.Football.Domain.Actions.Shots.Shot>(shotId).ShotOutcome);
     }
 
     [Theory]

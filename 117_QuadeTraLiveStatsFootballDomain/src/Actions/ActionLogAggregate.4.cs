@@ -186,6 +186,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
                                  PitchLocation = EventTranslator.Translate(@event.PitchLocation),
                                  LocationWithinOutcomeZone = EventTranslator.Translate(@event.LocationWithinSection),
                                  OutcomeZone = @event.OutcomeZone,
+                                 ShotOutcome = @event.Outcome,
                                  PlayerId = @event.PlayerId,
                                  WasSaved = @event.WasSaved,
                                  IsTeamSave = @event.IsTeamSave,
