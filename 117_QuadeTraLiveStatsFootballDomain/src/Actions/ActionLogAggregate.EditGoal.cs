@@ -114,14 +114,18 @@ partial class ActionLogAggregate
         }
 
         // Unlike the fields above, the first assist is cleared unless both team and player are
-        // given. The second assist is never applied here.
+        // given. The second assist uses the first assist's team and is cleared along with it.
         if (@event.AssistedByTeamId.HasValue && @event.AssistedByPlayerId != null)
         {
             goal.AssistedBy = new TeamPlayer(gameSetup.GetTeam(@event.AssistedByTeamId.Value), @event.AssistedByPlayerId.Value);
+            goal.SecondAssistBy = @event.SecondAssistPlayerId != null
+                ? new TeamPlayer(gameSetup.GetTeam(@event.AssistedByTeamId.Value), @event.SecondAssistPlayerId.Value)
+                : null;
         }
         else
         {
             goal.AssistedBy = null;
+            goal.SecondAssistBy = null;
         }
 
         goal.Description = @event.Description;
