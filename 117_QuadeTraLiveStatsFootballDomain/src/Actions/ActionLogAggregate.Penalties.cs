@@ -85,6 +85,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
                 PitchLocation = EventTranslator.Translate(@event.PitchLocation),
                 Reason = @event.Reason,
                 FoulCommittedByPlayerId = @event.FouledPlayerId,
+                FoulAgainstPlayerId = @event.FoulAgainstPlayerId,
                 PenaltyTakenByPlayerId = @event.TakingPlayerId,
             };
 
