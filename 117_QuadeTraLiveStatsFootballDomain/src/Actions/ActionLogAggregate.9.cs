@@ -114,9 +114,9 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
 
             penalty.ValidateVarAllowsChanges();
 
-            // A penalty that has already produced a follow-on action has that action deleted on
-            // every call, even when the reason turns out unchanged and the method returns below.
-            if (penalty.IsEffected)
+            // A penalty that has already produced a follow-on action has that action deleted when
+            // its reason changes.
+            if (penalty.IsEffected && penalty.Reason != reason)
                 DeleteGameAction(penalty.CausedAction.Id, DateTime.UtcNow);
 
             if (penalty.Reason == reason)

@@ -105,7 +105,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions
             // Changing the reason of a free kick that already produced a follow-up action deletes
             // that action first, so an outdated consequence of the old reason is not left in the
             // log. The deletion is logged at the current UTC time.
-            if (freeKick.IsEffected)
+            if (freeKick.IsEffected && freeKick.Reason != reason)
             {
                 DeleteGameAction(freeKick.CausedAction.Id, DateTime.UtcNow);
             }
