@@ -387,8 +387,7 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
         }
 
         /// <summary>
-        /// Used as a method group by Translate(TeamDetails, ...). Date of birth is not set in this
-        /// direction.
+        /// Used as a method group by Translate(TeamDetails, ...). Date of birth is copied as it is.
         /// </summary>
         private static Events.Setup.Models.Staff Translate(Domain.Setup.Staff value)
             => value == null ? null : new Events.Setup.Models.Staff
@@ -403,7 +402,8 @@ namespace QuadeTra.LiveStats.Football.Domain.Translators
                 ExternalId = value.ExternalId,
                 NationalityCodeIoc = value.NationalityCodeIoc,
                 IsActive = value.IsActive,
-                Type = value.Type
+                Type = value.Type,
+                DateOfBirth = value.DateOfBirth
             };
 
         /// <summary>
