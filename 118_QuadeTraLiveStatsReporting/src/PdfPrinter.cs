@@ -41,7 +41,7 @@ public class PdfPrinter : IPdfPrinter
         printDocument.PrintPage += (_, ev) =>
         {
             // Pages are always rendered at 300 DPI, whatever ResolutionDpi asks the printer for.
-            var printedPage = pdf.Render(currentPage, 300, 300, PdfRenderFlags.ForPrinting | PdfRenderFlags.CorrectFromDpi);
+            using var printedPage = pdf.Render(currentPage, 300, 300, PdfRenderFlags.ForPrinting | PdfRenderFlags.CorrectFromDpi);
             ev.Graphics.DrawImage(printedPage, new Point(0, 0));
             // HasMorePages is computed before the increment, so a three-page document sets it
             // true, true, false.
