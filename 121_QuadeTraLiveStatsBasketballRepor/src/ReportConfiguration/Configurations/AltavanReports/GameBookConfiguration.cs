@@ -63,7 +63,7 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService.ReportConfiguration.Con
         {
             unchecked
             {
-                return ((AdditionalReportTypes is not null ? AdditionalReportTypes.GetHashCode() : 0) * 397) ^
+                return ((AdditionalReportTypes is not null ? AdditionalReportTypes.Length.GetHashCode() : 0) * 397) ^
                        (Configuration is not null ? Configuration.GetHashCode() : 0);
             }
         }
