@@ -21,7 +21,7 @@ public class RotationStatisticsBase
     /// <summary>
     /// Uses playing time in minutes. For example, 10 points in 4 minutes gives 2.5.
     /// </summary>
-    public double PointsPerMinute => TeamPoints / PlayingTime.TotalMinutes;
+    public double PointsPerMinute => PlayingTime.TotalMinutes == 0 ? 0 : TeamPoints / PlayingTime.TotalMinutes;
     public int OffensiveRebounds { get; private set; }
     public int Rebounds { get; private set; }
     public int Steals  { get; private set; }
