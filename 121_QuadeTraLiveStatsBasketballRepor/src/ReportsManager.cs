@@ -942,8 +942,8 @@ namespace QuadeTra.LiveStats.Basketball.ReportingService
         public NamesFormat GetDefaultNamesFormat(string fixtureId)
         {
             var printSettings = _printManager.GetPrintSettings(fixtureId);
-            // Unlike GetReportSettings, this does not guard against missing print settings.
-            return printSettings.NamesFormat;
+            // Like GetReportSettings, this falls back to the default names format when print settings are missing.
+            return printSettings?.NamesFormat ?? default;
         }
         
         public void CreateAltavanLineUpAnalysisPdf(
