@@ -237,6 +237,7 @@ public sealed class LiveStreamClient : ILiveStreamClient, IDisposable
     private void StopSendQueue()
     {
         lock (_sendTaskLock)
+        lock (_sendLock)
         {
             _logger.Debug("Stopping sending task...");
             try
