@@ -631,7 +631,8 @@ public sealed class SocketConnection : ILiveStreamConnection, IDisposable
     {
         var readTask = (Task<int>)task;
 
-        // Faulted or cancelled reads are ignored, and the chain continues only while connected.
+        // Faulted or cancelled reads end the connection, and the chain continues only while connected.
+        var connectionLost = true;
         if (!readTask.IsFaulted && !readTask.IsCanceled && readTask.IsCompleted && readTask.Exception == null)
         {
             var numberOfBytesReceived = readTask.Result;
@@ -639,6 +640,7 @@ public sealed class SocketConnection : ILiveStreamConnection, IDisposable
             // Zero bytes means the peer closed the stream, and nothing is processed.
             if (numberOfBytesReceived > 0)
             {
+                connectionLost = false;
                 var receivedDataSegment = (ArraySegment<byte>)state;
                 foreach (var message in _incomingDataProcessor.Process(receivedDataSegment.Array, numberOfBytesReceived))
                 {
@@ -652,8 +654,16 @@ public sealed class SocketConnection : ILiveStreamConnection, IDisposable
             }
         }
 
-        // A closed socket left in the connected state will keep rescheduling reads until a
-        // disconnect clears it.
+        // A closed or failed socket is disconnected so the reconnect loop can establish a new one.
+        if (connectionLost)
+        {
+            if (IsConnected)
+            {
+                Task.Run(() => Disconnect(isError: true));
+            }
+            return;
+        }
+
         if (IsConnected)
         {
             StartReceiveTask();
