@@ -11,24 +11,24 @@ public enum LiveStreamStatus
     /// <summary>
     /// Publishment is connected and working fine.
     /// </summary>
-    [DataMember]
+    [EnumMember]
     Connected,
 
     /// <summary>
     /// Publishment is being connected only.
     /// </summary>
-    [DataMember]
+    [EnumMember]
     Connecting,
 
     /// <summary>
     /// Publishment has been disconnected.
     /// </summary>
-    [DataMember]
+    [EnumMember]
     Disconnected,
 
     /// <summary>
     /// Publishment is in trying to (re)connect, but enough attempts have been made and connection has been suspended.
     /// </summary>
-    [DataMember]
+    [EnumMember]
     ConnectionFailure
 }

@@ -8,15 +8,15 @@ namespace QuadeTra.LiveStats.Hubs.LiveStream.Models;
 [DataContract]
 public enum LiveStreamStatus
 {
-    [DataMember]
+    [EnumMember]
     Connected,
 
-    [DataMember]
+    [EnumMember]
     Connecting,
 
-    [DataMember]
+    [EnumMember]
     Disconnected,
 
-    [DataMember]
+    [EnumMember]
     ConnectionFailure
 }
