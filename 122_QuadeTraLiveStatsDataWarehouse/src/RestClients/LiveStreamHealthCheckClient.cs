@@ -87,7 +87,7 @@ public sealed class LiveStreamHealthCheckClient : ILiveStreamHealthCheckClient
             
             // Greedy match from the first opening brace to the last closing brace pulls the JSON
             // body out of the raw HTTP response.
-            Regex textRegex = new Regex("(\\{.*})", RegexOptions.Multiline);
+            Regex textRegex = new Regex("(\\{.*})", RegexOptions.Singleline);
             var match       = textRegex.Match(dataRcv);
             if (match.Success)
             {
