@@ -82,9 +82,8 @@ namespace QuadeTra.LiveStats.DataWarehouse.RestClients
             if (bodyContent != null)
             {
                 var jsonContent = JsonConvert.SerializeObject(bodyContent, _serializerSettings);
-                // StringContent is created without a media type argument, so the JSON is sent with
-                // the default text content type.
-                request.Content = new StringContent(jsonContent);
+                // StringContent is created with the JSON media type, so the body is labelled as JSON.
+                request.Content = new StringContent(jsonContent, System.Text.Encoding.UTF8, "application/json");
             }
 
             // Set request timeout explicitly rather than using native Timeout property.

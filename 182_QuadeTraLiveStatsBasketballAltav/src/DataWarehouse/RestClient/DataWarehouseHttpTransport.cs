@@ -123,9 +123,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.RestClient
             if (bodyContent != null)
             {
                 // Enums are serialized as names. An upload payload string becomes a quoted JSON
-                // string. StringContent sends it as text/plain in UTF-8.
+                // string. StringContent sends it as application/json in UTF-8.
                 var json = JsonConvert.SerializeObject(bodyContent, new StringEnumConverter());
-                httpRequestMessage.Content = new StringContent(json);
+                httpRequestMessage.Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
             }
             // An error status does not throw. The body is still read, so failure details can be
             // parsed.
