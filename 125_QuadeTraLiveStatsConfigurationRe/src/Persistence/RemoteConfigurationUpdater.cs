@@ -142,7 +142,7 @@ public sealed class RemoteConfigurationUpdater : IRemoteConfigurationUpdater
         catch (WebapiResponseException e)
         {
             _logger.LogError(e, "Malformed remote configuration response.");
-            return ImmutableDictionary<string, object>.Empty;
+            return null;
         }
         catch (Exception e)
         {
