@@ -208,8 +208,11 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay
         private void ApplyEvent(FixtureClearedEventDto @event)
         {
             var pbp = GetOrCreateAggregatedValue(@event.FixtureId);
-            // Clearing happens without taking the fixture lock that the other updates use.
-            pbp.Clear();
+            // Clearing takes the same fixture lock that the other updates use.
+            lock (pbp)
+            {
+                pbp.Clear();
+            }
         }
 
         private void ApplyEvent(GameRulesUpdatedEventDto @event)
