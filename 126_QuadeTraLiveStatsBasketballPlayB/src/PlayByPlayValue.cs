@@ -134,11 +134,14 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay
             
             foreach (var gameAction in gameActions)
             {
-                result.Add(gameAction);
+                if (!result.Contains(gameAction))
+                {
+                    result.Add(gameAction);
+                }
                 
                 if (!filter.OnlyScoringActions && includeChildActions)
                 {
-                    result.AddRange(gameAction.GetChildren());     
+                    result.AddRange(gameAction.GetChildren().Where(c => !result.Contains(c)));     
                 }
             }
             
@@ -275,16 +278,15 @@ namespace QuadeTra.LiveStats.Basketball.PlayByPlay
         }
 
         /// <summary>
-        /// After a move, scores are recomputed from the first action of the target's period, which
-        /// covers every shot the move could have displaced within that period.
+        /// After a move, scores are recomputed from the first action of the log, which covers every
+        /// shot the move could have displaced in any period.
         /// </summary>
         internal void MoveGameActions(int[] gameActionIds, int targetGameActionId)
         {
             actionsLog.MoveGameActions(gameActionIds, targetGameActionId);
                
-            var targetActionPeriod = actionsLog[targetGameActionId].Time.PeriodTime.Period;
-            // Getting the first action from a given period
-            GameAction go = actionsLog.First(a => a.Time.PeriodTime.Period.Equals(targetActionPeriod));
+            // Getting the first action of the log, as moved actions may come from an earlier period
+            GameAction go = actionsLog.First();
             RecalculateScores(go.Id);
         }
 
