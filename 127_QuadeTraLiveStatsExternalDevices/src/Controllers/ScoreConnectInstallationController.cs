@@ -153,7 +153,10 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
             // wait and 3 retries, it waits at most about 6 s.
             do
             {
-                statusAction();
+                if (service.Status != ServiceControllerStatus.StartPending && service.Status != ServiceControllerStatus.StopPending)
+                {
+                    statusAction();
+                }
                 await Task.Delay(_scoreConnectServiceStartStopRetryWaitTime);
 
                 service.Refresh();
