@@ -34,6 +34,7 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader
         private IDisposable _disposableOnData;
         private IDisposable _disposableOnStatus;
         private IDisposable _disposableOnError;
+        private CancellationTokenRegistration _tokenRegistration;
         /// <summary>
         /// Connected is raised on the first non-empty data message after Start, not when the cloud
         /// reports Connected.
@@ -57,6 +58,7 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader
         {
             // Reset so a restarted reader raises Connected again on its first data message.
             _fullyConnected = false;
+            _currentStatus = null;
             return StartCloudConnection(token);
         }
 
@@ -92,7 +94,8 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader
             _disposableOnError = CalreRixSubscribeToErrorUpdates();
 
             // Cancelling the token disconnects with reason Disposed and raises Disconnected.
-            token.Register(() => Disconnect(DisconnectingReason.Disposed));
+            _tokenRegistration.Dispose();
+            _tokenRegistration = token.Register(() => Disconnect(DisconnectingReason.Disposed));
             // Data is only requested when initialization reports success; on false no event is
             // raised here.
             if (await _calreRix.InitializeLibrary())
