@@ -3,8 +3,9 @@ using System.Runtime.Serialization;
 namespace QuadeTra.eScoresheet.Volleyball.LocalStorage.PreGameData.V1;
 
 /// <summary>
-/// Has no DataContract attribute, unlike Person.
+/// Has a DataContract attribute, like Person.
 /// </summary>
+[DataContract]
 public class TeamMember : Person
 {
     [DataMember(Name = "memberType")]
