@@ -32,27 +32,34 @@ namespace QuadeTra.LiveStats.EventStore
 
         public void Store(string fixtureId, Event[] events)
         {
-            try
+            lock (_cacheLock)
             {
-                _eventStore.Store(fixtureId, events);
-            }
-            catch
-            {
-                // A failed store may have written part of the batch, so every cached list is
-                // dropped and rebuilt from the inner store on next read.
-                InvalidateCache();
-                throw;
-            }
+                try
+                {
+                    _eventStore.Store(fixtureId, events);
+                }
+                catch
+                {
+                    // A failed store may have written part of the batch, so every cached list is
+                    // dropped and rebuilt from the inner store on next read.
+                    InvalidateCache();
+                    throw;
+                }
 
-            // Runs only after the inner store succeeds, so the cache never holds events the store
-            // rejected.
-            LoadCacheAndAppendEvents(fixtureId, events);
+                // Runs only after the inner store succeeds, so the cache never holds events the store
+                // rejected.
+                LoadCacheAndAppendEvents(fixtureId, events);
+            }
         }
 
         public Event[] Load(string fixtureId)
         {
             // Returns a copy so callers cannot change the cached list.
-            return GetCachedEventList(fixtureId).ToArray();
+            var eventList = GetCachedEventList(fixtureId);
+            lock (_cacheLock)
+            {
+                return eventList.ToArray();
+            }
         }
 
         public void Delete(string fixtureId)
@@ -101,6 +108,10 @@ namespace QuadeTra.LiveStats.EventStore
             var events = _eventStore.Load(fixtureId).ToList();
             lock (_cacheLock)
             {
+                if (_cache.TryGetValue(fixtureId, out var cached))
+                {
+                    return cached;
+                }
                 _cache.Add(fixtureId, events);
             }
             return events;
@@ -128,7 +139,11 @@ namespace QuadeTra.LiveStats.EventStore
         {
             // An empty fixture yields 0; the nullable cast keeps Max from throwing on an empty
             // list.
-            return GetCachedEventList(fixtureId).Max(e => (int?)e.SequenceNo) ?? 0;
+            var eventList = GetCachedEventList(fixtureId);
+            lock (_cacheLock)
+            {
+                return eventList.Max(e => (int?)e.SequenceNo) ?? 0;
+            }
         }
     }
 }
