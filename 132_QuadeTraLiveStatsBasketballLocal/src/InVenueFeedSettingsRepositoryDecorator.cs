@@ -38,8 +38,10 @@ namespace QuadeTra.LiveStats.Basketball.LocalStorage
                 }
                 else
                 {
-                    // The feed is forced on for the test game; this changes the object returned by
-                    // the inner repository, and Store ignores it for the test id.
+                    // The feed is forced on for the test game and the settings take the test id;
+                    // this changes the object returned by the inner repository, and Store ignores
+                    // it for the test id.
+                    inVenueFeedSettings.FixtureId = fixtureId;
                     inVenueFeedSettings.IsOn = true;
                 }
 
