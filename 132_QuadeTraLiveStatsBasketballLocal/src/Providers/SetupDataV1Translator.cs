@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using QuadeTra.LiveStats.Basketball.LocalStorage.Models;
 using V1 = QuadeTra.LiveStats.Basketball.LocalStorage.Models.V1;
@@ -167,7 +168,7 @@ public static class SetupDataV1Translator
             MatchNumber = source.MatchNumber,
             MatchName = source.MatchName,
             MatchTime = DateTime.TryParse(source.MatchTime, out var time) ? time : null,
-            MatchTimeUtc = DateTime.TryParse(source.MatchTimeUtc, out var utc) ? utc : null,
+            MatchTimeUtc = DateTime.TryParse(source.MatchTimeUtc, null, DateTimeStyles.AdjustToUniversal, out var utc) ? utc : null,
             PhaseName = source.PhaseName,
             PoolNumber = source.PoolNumber,
             RoundDescription = source.RoundDescription,
