@@ -21,10 +21,10 @@ namespace QuadeTra.LiveStats.RemoteDataStore.DataContracts.Responses
     [DataContract]
     public enum ErrorCode
     {
-        [DataMember] BaseError = 1,
+        [EnumMember] BaseError = 1,
 
-        [DataMember] SequencingError = 101,
+        [EnumMember] SequencingError = 101,
 
-        [DataMember] ArchivingError = 102
+        [EnumMember] ArchivingError = 102
     };
 }
