@@ -170,8 +170,8 @@ public abstract class HeartbeatProducer : IHeartbeatProducer, IHeartbeatStateRef
             // Stopping before disposing the token source keeps the loops from touching a disposed
             // source.
             StopHeartbeatAsync().Wait(_config.StopTimeout);
-            _stateTask?.Dispose();
-            _heartbeatTask?.Dispose();
+            if (_stateTask is { IsCompleted: true }) _stateTask.Dispose();
+            if (_heartbeatTask is { IsCompleted: true }) _heartbeatTask.Dispose();
             _cancellationTokenSource.Dispose();
         }
     }
