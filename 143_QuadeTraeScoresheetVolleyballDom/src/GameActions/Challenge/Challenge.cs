@@ -30,7 +30,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Challenge
 
         /// <summary>
         /// The new challenge gets a fresh id; the caller passed here is carried on the added event,
-        /// but the handler for that event does not copy it into the container.
+        /// and the handler for that event copies it into the container.
         /// </summary>
         public static Challenge AddChallenge(string fixtureId, int gamesetNumber, Guid challengedActionId, ChallengeCaller? caller)
         {
@@ -106,7 +106,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Challenge
         }
 
         /// <summary>
-        /// Starts with an empty container, so the setters and EditChallenge can read its fields
+        /// Starts with a container holding only the caller, if one was given, so the setters and EditChallenge can read its fields
         /// afterwards.
         /// </summary>
         private void HandleEvent(ChallengeAddedEvent @event)
@@ -114,6 +114,10 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Challenge
             GamesetNumber = @event.GamesetNumber;
             ChallengedActionId = @event.ChallengedActionId;
             ChallengeContainer = new ChallengeContainer();
+            if (@event.Caller.HasValue)
+            {
+                ChallengeContainer.Caller = @event.Caller.Value;
+            }
         }
 
         private void HandleEvent(ChallengeCallerSetEvent @event)
