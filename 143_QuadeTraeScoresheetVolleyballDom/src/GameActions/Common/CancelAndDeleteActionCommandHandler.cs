@@ -144,9 +144,17 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Common
                         break;
                     }
                     
-                    // A point awarded by this challenge is deleted outright, because confirming
-                    // the challenge created it.
-                    point.Delete();
+                    // A point awarded by this challenge is deleted outright when confirming
+                    // the challenge created it; otherwise only its winner change is removed.
+                    var createdPoint = Repository.GetPointCreatedByActionId(command.FixtureId, challenge.Id);
+                    if (createdPoint != null)
+                    {
+                        createdPoint.Delete();
+                        changed = new[] { createdPoint };
+                        break;
+                    }
+
+                    point.DeleteChangedWinner(challenge.Id);
                     changed = new[] { point };
                     break;
                 case ChallengePointOutcome.Resume:
