@@ -77,7 +77,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Protest
         {
             GamesetNumber = @event.GamesetNumber;
             ProtestedActionId = @event.ProtestedActionId;
-            ProtestContainer = new ProtestContainer();
+            ProtestContainer = new ProtestContainer { ProtestCallerTeamId = @event.ProtestCallerTeamId };
         }
 
         private void HandleEvent(ProtestCallerSetEvent @event)
