@@ -24,7 +24,7 @@ public class InsertSanctionCommandHandler : VolleyballCommandHandler<InsertSanct
 
         // The point records the sanction as its creating action, which lets an edit find it again
         // by the sanction id.
-        var point = Point.Point.InsertPoint(command.FixtureId, default, sanctionTeamId.Value, sanction.Id, command.AfterActionId, command.GamesetNumber, command.IsUserFlagged);
+        var point = Point.Point.InsertPoint(command.FixtureId, default, sanctionTeamId.Value, sanction.Id, sanction.Id, command.GamesetNumber, command.IsUserFlagged);
         Repository.Store(sanction, point);
     }
 }
