@@ -250,6 +250,7 @@ public class Sanction : GameActionAggregate
 
     private void HandleEvent(SanctionInsertedEvent @event)
     {
+        GamesetNumber = @event.GamesetNumber;
         SanctionContainer = @event.Sanction;
         IsConfirmed = true;
         IsUserFlagged = @event.IsUserFlagged;
