@@ -27,7 +27,7 @@ public static class CompetitionTranslator
                    Gender = TranslateGender(competitionDto.Gender),
                    Year = competitionDto.Year,
                    AgeGroup = TranslateAgeGroup(competitionDto.AgeGroup),
-                   Images = ImageTranslator.TranslateImageInfo(competitionDto.Images)
+                   Images = competitionDto.Images == null ? null : ImageTranslator.TranslateImageInfo(competitionDto.Images)
                };
     }
     
