@@ -18,10 +18,10 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
         public GoalKeeperChange GoalKeeperChange { get; private set; }
 
         /// <summary>
-        /// Unlike the other containers, this has no null guard, so it throws after the change is
+        /// Like the other containers, this returns null after the change is
         /// removed.
         /// </summary>
-        public override GameTime GameTime => GoalKeeperChange.GameTime;
+        public override GameTime GameTime => GoalKeeperChange?.GameTime;
         public override bool IsWorkflowFinished => GoalKeeperChange?.PlayerEnteringId == null ? false : true;
 
         public override IEnumerable<GameAction> GetActions()
