@@ -42,9 +42,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
 
         public override IEnumerable<GameAction> GetActions()
 		{
-			// Yields null when the change has been removed, unlike the other containers, which
-			// yield nothing.
-			yield return PenaltyShootoutPlayersChange;
+			// Yields nothing when the change has been removed, like the other containers.
+			if (PenaltyShootoutPlayersChange != null)
+				yield return PenaltyShootoutPlayersChange;
 		}
 
         public override void RemoveAction(GameAction action)
