@@ -82,6 +82,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
             {
                 this.Confirm.Container = null;
                 this.Confirm = null;
+                this.ConfirmTimeUtc = null;
             }
         }
 
