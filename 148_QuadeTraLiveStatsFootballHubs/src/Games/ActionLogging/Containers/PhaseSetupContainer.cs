@@ -45,7 +45,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.ActionLogging.Containers
                 Type = Models.Containers.ContainerType.PhaseSetup,
                 Setup = Setup,
                 Phase = Setup?.GameTime.Phase,
-                SetupTimeUtc = Setup.GameTime.ActualTimeUtc
+                SetupTimeUtc = Setup?.GameTime.ActualTimeUtc ?? default
             };
             base.ToModel(model);
             return model;
