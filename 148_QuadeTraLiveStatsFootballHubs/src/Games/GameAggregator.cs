@@ -174,8 +174,8 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
         {
             // Each team's players are sorted before storing, so the rest of the game sees them in
             // squad order.
-            var teamOnePlayers = Sort(@event.TeamOnePlayers?.Select(EventTranslator.Translate)).ToArray();
-            var teamTwoPlayers = Sort(@event.TeamTwoPlayers?.Select(EventTranslator.Translate)).ToArray();
+            var teamOnePlayers = Sort(@event.TeamOnePlayers?.Select(EventTranslator.Translate) ?? Enumerable.Empty<Player>()).ToArray();
+            var teamTwoPlayers = Sort(@event.TeamTwoPlayers?.Select(EventTranslator.Translate) ?? Enumerable.Empty<Player>()).ToArray();
 
             game.UpdatePlayersInformation(teamOnePlayers, teamTwoPlayers);
         }
