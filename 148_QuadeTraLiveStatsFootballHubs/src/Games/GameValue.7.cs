@@ -44,8 +44,8 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
             };
 
             // The anchor cannot be one of the containers being moved. When it is, the anchor steps
-            // back one container.
-            if (target != null && containersToMove.Contains(target))
+            // back until it reaches a container that is not being moved.
+            while (target != null && containersToMove.Contains(target))
             {
                 target = _actionLog.GetPreviousContainer(target.Id);
             }
