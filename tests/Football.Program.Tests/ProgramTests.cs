@@ -132,6 +132,48 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
     }
 
     [Fact]
+    public async Task GameHub_counts_a_goal_overturned_by_VAR_again_once_the_VAR_is_reassigned_to_a_booking()
+    {
+        await using var hub = await host.ConnectAsync("GameHub");
+        var id = (string)(await hub.InvokeAsync<JObject>("CreateNewTrainingGame", ProgramHost.Request()))["descriptor"]!["id"]!;
+        Task Send(string method, params object[] args) => hub.InvokeCoreAsync(method, [ProgramHost.Request(), id, .. args]);
+        // Actions are applied by the game aggregator after the call returns: wait for the container.
+        async Task<JToken> Container(string type, Func<JToken, bool> done)
+        {
+            for (var attempt = 0; ; attempt++)
+            {
+                var game = await hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), id);
+                var container = game["actionContainers"]!.FirstOrDefault(c => (string)c["type"]! == type);
+                if (container != null && done(container) || attempt == 100)
+                {
+                    return container!;
+                }
+                await Task.Delay(50);
+            }
+        }
+
+        foreach (var (method, args) in new (string, object[])[] { ("ConfirmGameSetup", [false]), ("DeclarePlayersOnPitch", []),
+            ("ChooseTeamForKickOff", ["Team1"]), ("UpdateKickOffTeamAttackDirection", ["ToRight"]), ("PreparedForKickOff", [true]), ("KickOffGame", []) })
+        {
+            await Send(method, args);
+        }
+        await Send("AddGoal", 60000, "Team1");
+        await Send("AwardYellowCard", 120000, "Team2");
+        await Send("AddVar", 180000);
+        var (goal, booking, var) = ((int)(await Container("Goal", _ => true))["masterActionId"]!,
+            (int)(await Container("Booking", _ => true))["masterActionId"]!, (int)(await Container("Var", _ => true))["masterActionId"]!);
+        await Send("AssignVarToAction", var, goal);
+        await Send("AssignVideoAssistantRefereeOutcome", var, "ActionOverturned");
+        // The game is read while the aggregator applies events: wait for the score as well as the link.
+        var overturned = await Container("Goal", c => (string)c["goal"]!["var"]?["outcome"] == "ActionOverturned" && (int)c["score"]!["team1Score"]! == 0);
+        await Send("AssignVarToAction", var, booking);
+        var counted = await Container("Goal", c => c["goal"]!["var"]?.Type is null or JTokenType.Null && (int)c["score"]!["team1Score"]! == 1);
+
+        Assert.Equal(0, (int)overturned["score"]!["team1Score"]!);
+        Assert.Equal((JTokenType.Null, 1), (counted["goal"]!["var"]?.Type ?? JTokenType.Null, (int)counted["score"]!["team1Score"]!));
+    }
+
+    [Fact]
     public async Task ApplicationSupportHub_describes_the_program_and_GameLifecycleHub_deletes_a_game()
     {
         await using var support = await host.ConnectAsync("ApplicationSupportHub");

@@ -15,7 +15,11 @@ public sealed partial class GameValue
     {
         // Detaches whatever action this VAR currently reviews before linking a new one, so a
         // reassignment never leaves two actions pointing at the same VAR.
-        UpdateReviewableAction(varActionId, a => a.Var = null);
+        UpdateReviewableAction(varActionId, a =>
+        {
+            a.Var = null;
+            RecalculateReviewableActionStatistics(a);
+        });
 
         var varAction = GetGameAction<Var>(varActionId);
 
@@ -159,9 +163,9 @@ public sealed partial class GameValue
 
     private void UpdateReviewableAction(int varActionId, Action<IReviewable> update)
     {
-        // Finds the container whose VAR has this id; its ActionUnderReview is the action being
-        // reviewed.
-        var container = _actionLog.GetContainerAs<IReviewableContainer>(c => c is VarContainer { Var.Id: var id } && id == varActionId);
+        // Finds the container whose reviewed action carries this VAR; its ActionUnderReview is the
+        // action being reviewed.
+        var container = _actionLog.GetContainerAs<IReviewableContainer>(c => c.ActionUnderReview?.Var?.Id == varActionId);
         if (container is null)
         {
             // A missing container, such as a VAR with no reviewed action, is a no-op and sends no
