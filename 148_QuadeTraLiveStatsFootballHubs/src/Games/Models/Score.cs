@@ -14,10 +14,10 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
     public sealed class Score : IEquatable<Score>
     {
         [DataMember(Name = "team1Score", IsRequired = true)]
-        public int Team1Score { [UsedImplicitly]get; }
+        public int Team1Score { [UsedImplicitly]get; private set; }
 
         [DataMember(Name = "team2Score", IsRequired = true)]
-        public int Team2Score { [UsedImplicitly]get; }
+        public int Team2Score { [UsedImplicitly]get; private set; }
 
         [UsedImplicitly]
         public Score() { }
