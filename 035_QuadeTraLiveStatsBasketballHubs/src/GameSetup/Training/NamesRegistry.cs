@@ -51,9 +51,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.GameSetup.Training
             var log = LoggerManager.GetLogger<NamesRegistry>();
             try
             {
-                // A literal "null" document deserializes to null, which is not caught here, so the
-                // Length check above would throw.
-                return JsonConvert.DeserializeObject<string[]>(loadJson());
+                return JsonConvert.DeserializeObject<string[]>(loadJson()) ?? Array.Empty<string>();
             }
             catch (Exception e)
             {

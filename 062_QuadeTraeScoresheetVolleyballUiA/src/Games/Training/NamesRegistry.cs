@@ -59,7 +59,7 @@ public class NamesRegistry
         // constructor.
         try
         {
-            return JsonConvert.DeserializeObject<string[]>(loadJson());
+            return JsonConvert.DeserializeObject<string[]>(loadJson()) ?? [];
         }
         catch (Exception ex)
         {

@@ -66,7 +66,7 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Training
             ILogger logger = LoggerManager.GetLogger<NamesRegistry>();
             try
             {
-                return JsonConvert.DeserializeObject<string[]>(loadJson());
+                return JsonConvert.DeserializeObject<string[]>(loadJson()) ?? Array.Empty<string>();
             }
             catch (Exception ex)
             {
