@@ -205,7 +205,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Translators
             team.ConferenceStatistics = Hubs.Games.Translators.PreGameDataTranslator.Translate(preGameTeam.ConferenceStatistics);
             // Home or away is set only when the two teams disagree; identical flags leave
             // TeamAdvantage unchanged.
-            if (preGameTeam.IsHomeCompetitor != opponentPreGameTeam!.IsHomeCompetitor)
+            if (opponentPreGameTeam == null)
+                return;
+            if (preGameTeam.IsHomeCompetitor != opponentPreGameTeam.IsHomeCompetitor)
                 team.TeamAdvantage = preGameTeam.IsHomeCompetitor ? TeamAdvantage.Home : TeamAdvantage.Away;
             else
                 Hubs.Games.Translators.PreGameDataTranslator._logger.Warn("Home competitor values are identical ({0}) in pre-match data. Value ignored.", (object) preGameTeam.IsHomeCompetitor);
