@@ -51,9 +51,9 @@ namespace QuadeTra.LiveStats.Football.Hubs.ReStreaming
                             return true;
                         }
 
-                        // Thread.Sleep blocks the current thread for the full wait rather than
-                        // yielding.
-                        System.Threading.Thread.Sleep((i * IncreaseWaitTimeOnEachFailureBy) + InitialMillisecondsWaitTime);
+                        // Task.Delay yields the current thread for the full wait rather than
+                        // blocking it.
+                        await Task.Delay((i * IncreaseWaitTimeOnEachFailureBy) + InitialMillisecondsWaitTime);
                     }
 
                     return false;
