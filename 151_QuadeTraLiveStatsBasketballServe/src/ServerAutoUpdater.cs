@@ -38,6 +38,11 @@ namespace QuadeTra.LiveStats.Basketball.Server
 
             var runnerExecutablePath = _runnerBootstrapper.BootstrapRunner(_applicationDetails, availableVersion).Result;
 
+            if (runnerExecutablePath == null)
+            {
+                return;
+            }
+
             _autoUpdaterProcessLauncher.StartProcess(runnerExecutablePath, _applicationDetails, availableVersion);
 
             _applicationShutdown.Shutdown();
