@@ -28,17 +28,12 @@ namespace QuadeTra.Logging
                 return DisabledLogger.Instance;
             }
 
-            // Lock-free first lookup for the common case; the check is repeated under the lock so
-            // two threads never both create and add a logger for one type, which would make Add
-            // throw.
-            if (loggersCache.TryGetValue(type, out var logger))
-            {
-                return logger;
-            }
-
+            // Looked up and created under the lock, because the dictionary is not safe to read
+            // while another thread adds, and so two threads never both create and add a logger
+            // for one type, which would make Add throw.
             lock (lockObject)
             {
-                if (loggersCache.TryGetValue(type, out logger))
+                if (loggersCache.TryGetValue(type, out var logger))
                 {
                     return logger;
                 }
