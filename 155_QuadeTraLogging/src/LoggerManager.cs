@@ -114,22 +114,20 @@ namespace QuadeTra.Logging
 
         public static ILogger GetLogger(Type type)
         {
-            // Check, lock, check again, so one facade per type exists and concurrent callers share
-            // it.
-            if (!LoggerFacades.TryGetValue(type, out var facade))
+            // Look up and create under the lock, so one facade per type exists and concurrent
+            // callers share it.
+            LoggerFacade facade;
+            lock (LoggerFacadeCreationLock)
             {
-                lock (LoggerFacadeCreationLock)
+                if (!LoggerFacades.TryGetValue(type, out facade))
                 {
-                    if (!LoggerFacades.TryGetValue(type, out facade))
+                    facade = new LoggerFacade(type);
+                    foreach (var loggerImplementation in LoggerImplementations)
                     {
-                        facade = new LoggerFacade(type);
-                        foreach (var loggerImplementation in LoggerImplementations)
-                        {
-                            facade.AddLoggerImplementation(loggerImplementation);
-                        }
-
-                        LoggerFacades.Add(type, facade);
+                        facade.AddLoggerImplementation(loggerImplementation);
                     }
+
+                    LoggerFacades.Add(type, facade);
                 }
             }
 
