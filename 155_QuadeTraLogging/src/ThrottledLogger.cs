@@ -54,7 +54,7 @@ namespace QuadeTra.Logging
         {
             this.logger = logger;
             // The window is capped at one day. The uncapped value is still used below for
-            // expireItemsAfter and the off check.
+            // the off check.
             this.throttleLength = throttleLength > TimeSpan.FromDays(1)
                 ? TimeSpan.FromDays(1)
                 : throttleLength;
@@ -62,7 +62,7 @@ namespace QuadeTra.Logging
             this.cacheExpiryInterval = cacheExpiryInterval ?? TimeSpan.FromMinutes(10);
             // Default is twice the window, e.g. a 5-minute window keeps idle entries for 10
             // minutes, so an entry is not removed while its period is running.
-            this.expireItemsAfter = expireItemsAfter ?? throttleLength + throttleLength;
+            this.expireItemsAfter = expireItemsAfter ?? this.throttleLength + this.throttleLength;
 
             // A zero or negative window, or a count of 0, turns throttling off and every message
             // passes; a negative count does not, and then a key gets only its first message after
