@@ -237,7 +237,7 @@ namespace QuadeTra.LiveStats.DesktopBase.AspNet
                 supportedMediaTypes.Remove(defaultMediaType);
             }
 
-            formatters.JsonFormatter.SerializerSettings.TypeNameHandling = Newtonsoft.Json.TypeNameHandling.Auto;
+            formatters.JsonFormatter.SerializerSettings.TypeNameHandling = Newtonsoft.Json.TypeNameHandling.None;
         }
 
         protected void ConfigureContainerDefault(ContainerBuilder builder)
