@@ -660,6 +660,7 @@ public class EnvironmentConfiguration
         writer.WriteValue(nameof(WebHostPortNumber), WebHostPortNumber);
         writer.WriteValue(nameof(Cors), Cors);
         writer.WriteValue(nameof(FallbackUiToFreePort), FallbackUiToFreePort);
+        writer.WriteValue(nameof(ExposeUi), ExposeUi);
         writer.WriteValue(nameof(LocalDataDatabaseName), LocalDataDatabaseName);
         writer.WriteValue(nameof(EventStoreDatabaseName), EventStoreDatabaseName);
         writer.WriteValue(nameof(LocalStoragePassword), LocalStoragePassword);
@@ -675,6 +676,10 @@ public class EnvironmentConfiguration
         writer.WriteValue(nameof(EnablePerformanceToolbar), EnablePerformanceToolbar);
         writer.WriteValue(nameof(StatsDHostName), StatsDHostName);
         writer.WriteValue(nameof(StatsDPort), StatsDPort);
+        writer.WriteValue(nameof(InfluxDbHostName), InfluxDbHostName);
+        writer.WriteValue(nameof(InfluxDbDatabase), InfluxDbDatabase);
+        writer.WriteValue(nameof(InfluxDbUserName), InfluxDbUserName);
+        writer.WriteValue(nameof(InfluxDbPassword), InfluxDbPassword);
 
         writer.WriteValue(nameof(IsGraylogEnabled), IsGraylogEnabled);
         writer.WriteValue(nameof(GraylogLogLevel), GraylogLogLevel);
