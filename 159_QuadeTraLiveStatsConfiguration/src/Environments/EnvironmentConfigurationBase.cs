@@ -284,6 +284,7 @@ public abstract class EnvironmentConfigurationBase
 		writer.WriteValue(nameof(WebHostPortNumber), WebHostPortNumber);
 		writer.WriteValue(nameof(Cors), Cors);
 		writer.WriteValue(nameof(FallbackUiToFreePort), FallbackUiToFreePort);
+		writer.WriteValue(nameof(ExposeUi), ExposeUi);
 
 		writer.WriteValue(nameof(LocalDataDatabaseName), LocalDataDatabaseName);
 		writer.WriteValue(nameof(EventStoreDatabaseName), EventStoreDatabaseName);
@@ -299,6 +300,11 @@ public abstract class EnvironmentConfigurationBase
 		writer.WriteValue(nameof(IsInstrumentationLoggingEnabled), IsInstrumentationLoggingEnabled);
 		writer.WriteValue(nameof(StatsDHostName), StatsDHostName);
 		writer.WriteValue(nameof(StatsDPort), StatsDPort);
+
+		writer.WriteValue(nameof(InfluxDbHostName), InfluxDbHostName);
+		writer.WriteValue(nameof(InfluxDbDatabase), InfluxDbDatabase);
+		writer.WriteValue(nameof(InfluxDbUserName), InfluxDbUserName);
+		writer.WriteValue(nameof(InfluxDbPassword), InfluxDbPassword);
 
 
 		writer.WriteValue(nameof(IsGraylogEnabled), IsGraylogEnabled);
