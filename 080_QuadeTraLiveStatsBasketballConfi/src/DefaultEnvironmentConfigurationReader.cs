@@ -116,11 +116,11 @@ namespace QuadeTra.LiveStats.Basketball.Configuration
             switch (envType)
             {
                 case EnvironmentType.Production:
-                    return string.Format("http://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", string.Empty);
+                    return string.Format("https://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", string.Empty);
                 case EnvironmentType.Uat:
-                    return string.Format("http://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", ".uat");
+                    return string.Format("https://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", ".uat");
                 case EnvironmentType.Test:
-                    return string.Format("http://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", ".test");
+                    return string.Format("https://api{0}.wh.vendorhost.example/v1/basketball/stream/prematch/", ".test");
                 default:
                     throw new NotSupportedException(string.Format("Environment '{0}' is not supported.", envType));
             }

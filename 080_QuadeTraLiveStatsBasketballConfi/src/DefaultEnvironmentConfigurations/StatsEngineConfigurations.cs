@@ -42,11 +42,11 @@ internal static class StatsEngineConfigurations
         // ".test" gives api.test.wh.
         return envType switch
         {
-            EnvironmentType.Production => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
+            EnvironmentType.Production => string.Format("https://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
                 string.Empty),
-            EnvironmentType.Uat => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
+            EnvironmentType.Uat => string.Format("https://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
                 ".uat"),
-            EnvironmentType.Test => string.Format("http://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
+            EnvironmentType.Test => string.Format("https://api{0}.wh.quadetra.com/v1/basketball/stream/prematch/",
                 ".test"),
             _ => throw new NotSupportedException($"Environment '{envType}' is not supported."),
         };

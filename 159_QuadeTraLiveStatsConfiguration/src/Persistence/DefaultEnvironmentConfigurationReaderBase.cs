@@ -198,7 +198,7 @@ namespace QuadeTra.LiveStats.Configuration.Persistence
             // ".../v1/basketball/stream/prematch/".
             string sportIdentifier = sportId.SportName().ToLowerInvariant();
             string envPrefix = EnvironmentPrefix(envType);
-            return $"http://api.{envPrefix}wh.statsplatform.example/v1/{sportIdentifier}/stream/prematch/";
+            return $"https://api.{envPrefix}wh.statsplatform.example/v1/{sportIdentifier}/stream/prematch/";
         }
 
         private static string GetDefaultDwhLiveStreamHostname(EnvironmentType envType)
