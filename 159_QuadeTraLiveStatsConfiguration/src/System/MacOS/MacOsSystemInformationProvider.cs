@@ -33,7 +33,7 @@ public class MacOsSystemInformationProvider : ISystemInformationProvider
         // call.
         LastSystemInformation = new SystemInformation
         {
-            DeviceName = Environment.UserName,
+            DeviceName = Environment.MachineName,
             DiskSizeMb = ToMegabytes(drive?.TotalSize ?? 0),
             FreeDiskSpaceMb = ToMegabytes(drive?.AvailableFreeSpace ?? 0),
             Language = CultureInfo.CurrentUICulture.Name.ToLowerInvariant(),
@@ -41,7 +41,7 @@ public class MacOsSystemInformationProvider : ISystemInformationProvider
                 .Where(n => n.OperationalStatus == OperationalStatus.Up)
                 .Select(n => n.GetIPProperties())
                 .SelectMany(p => p.UnicastAddresses)
-                .Where(a => a.Address.AddressFamily == AddressFamily.InterNetwork)
+                .Where(a => a.Address.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a.Address))
                 .Select(a => a.Address.ToString())
                 .FirstOrDefault() ?? IPAddress.Loopback.ToString(),
             LongDateFormat = cultureInfo.DateTimeFormat.LongDatePattern,
@@ -59,7 +59,7 @@ public class MacOsSystemInformationProvider : ISystemInformationProvider
             ScreenWidthPx = 0,
             ShortDateFormat = cultureInfo.DateTimeFormat.ShortDatePattern,
             ShortTimeFormat = cultureInfo.DateTimeFormat.ShortTimePattern,
-            Timezone = TimeZoneInfo.Local.BaseUtcOffset.ToString("hh\\:mm"),
+            Timezone = (TimeZoneInfo.Local.BaseUtcOffset < TimeSpan.Zero ? "-" : "") + TimeZoneInfo.Local.BaseUtcOffset.ToString("hh\\:mm"),
         };
 
         return LastSystemInformation;
