@@ -124,6 +124,7 @@ public sealed class SerilogImplementation : LoggerImplementationBase
     /// </summary>
     private void ConfigureLevel(params LogLevel[] logLevels)
     {
+        // LogLevel runs from Error to Debug, so Max is the most verbose of the sinks' levels.
         switch (logLevels.Max())
         {
             case LogLevel.Error:
@@ -172,9 +173,9 @@ public sealed class SerilogImplementation : LoggerImplementationBase
 
         // Wrapped in Async so that sending to the remote endpoint is queued off the logging
         // thread.
-        _config.WriteTo.Async(c =>
-            c.AuthenticatedGraylog(settings, webapiFactory, authenticationServiceFactory)
-                .Filter.ByExcluding(e => ShouldFilterInfrastructureLogEvent(e, infrastructureLogLevel) || ShouldFilterMicrosoftLogEvent(e, microsoftLogLevel)));
+        _config.WriteTo.Async(c => c.Logger(s =>
+            s.WriteTo.AuthenticatedGraylog(settings, webapiFactory, authenticationServiceFactory)
+                .Filter.ByExcluding(e => ShouldFilterInfrastructureLogEvent(e, infrastructureLogLevel) || ShouldFilterMicrosoftLogEvent(e, microsoftLogLevel))));
     }
 
     private void ConfigureGraylog(
@@ -186,7 +187,7 @@ public sealed class SerilogImplementation : LoggerImplementationBase
         LogEventLevel infrastructureLogLevel = LogEventLevel.Verbose,
         LogEventLevel microsoftLogLevel = LogEventLevel.Verbose)
     {
-        _config.WriteTo.Async(writeTo => writeTo.Graylog(new()
+        _config.WriteTo.Async(writeTo => writeTo.Logger(s => s.WriteTo.Graylog(new()
                 {
                     HostnameOrAddress = graylogHostname,
                     Port = graylogPort,
@@ -197,7 +198,7 @@ public sealed class SerilogImplementation : LoggerImplementationBase
                     MinimumLogEventLevel = restrictedToMinimumLevel
                 }).Filter
                 .ByExcluding(e => ShouldFilterInfrastructureLogEvent(e, infrastructureLogLevel) ||
-                                                       ShouldFilterMicrosoftLogEvent(e, microsoftLogLevel)));
+                                                       ShouldFilterMicrosoftLogEvent(e, microsoftLogLevel))));
     }
 
     private void ConfigureFile(
