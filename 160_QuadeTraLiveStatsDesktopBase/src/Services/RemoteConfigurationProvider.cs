@@ -35,8 +35,12 @@ public sealed class RemoteConfigurationProvider
                         .ReadAsStringAsync()
                         .ConfigureAwait(false);
                 _logger.Info("Received remote configuration: {0}.", responseContents);
-                // A non-success status does not throw, so its body is still deserialized. A "null"
-                // body yields null.
+                // A non-success status does not throw; it yields null without deserializing the
+                // body. A "null" body yields null.
+                if (!retVal.IsSuccessStatusCode)
+                {
+                    return null;
+                }
                 return JsonConvert.DeserializeObject<T>(responseContents);
             });
         }
