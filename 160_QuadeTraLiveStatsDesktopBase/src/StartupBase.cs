@@ -101,6 +101,7 @@ namespace QuadeTra.LiveStats.DesktopBase
                     options.SerializerSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();
                     options.SerializerSettings.Converters.Add(new StringEnumConverter());
                     options.SerializerSettings.TypeNameHandling = TypeNameHandling.Auto;
+                    options.SerializerSettings.SerializationBinder = new ApplicationTypesBinder();
                 });
 
             services.AddSignalR(ConfigureCoreSignalR)
@@ -111,6 +112,7 @@ namespace QuadeTra.LiveStats.DesktopBase
                     options.PayloadSerializerSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();
                     options.PayloadSerializerSettings.Converters.Add(new StringEnumConverter());
                     options.PayloadSerializerSettings.TypeNameHandling = TypeNameHandling.Auto;
+                    options.PayloadSerializerSettings.SerializationBinder = new ApplicationTypesBinder();
                 });
 
             services.AddCors(options =>
@@ -397,6 +399,26 @@ namespace QuadeTra.LiveStats.DesktopBase
         public void Dispose()
         {
             Container.Dispose();
+        }
+
+        private sealed class ApplicationTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                Type checkedType = type;
+                while (checkedType.IsArray)
+                {
+                    checkedType = checkedType.GetElementType();
+                }
+
+                if (checkedType.Namespace?.StartsWith("QuadeTra", StringComparison.Ordinal) != true)
+                {
+                    throw new JsonSerializationException($"Type '{typeName}' is not allowed.");
+                }
+
+                return type;
+            }
         }
 
     }
