@@ -39,6 +39,7 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		private          string                          _username;
 		private          bool                            _reconnectTaskStarted;
 		private readonly object                          _reconnectLockObject;
+		private readonly object                          _sentMessagesLockObject;
 		private          Dictionary<Guid, Message>       _sentMessages;
 		private          HashSet<int>                    _joinedChannels;
 		private          CancellationTokenSource         _reconnectTaskCancellationToken;
@@ -94,10 +95,12 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 			_keepAliveRefreshInterval = keepAliveMessageIntervalSeconds.Seconds();
 			_reconnectTaskStarted = false;
 			_reconnectLockObject = new object();
+			_sentMessagesLockObject = new object();
 		}
 
 		public void Dispose()
 		{
+			_userInitiatedDisconnect = true;
 			_client?.Close();
 			_client = null;
 		}
@@ -169,9 +172,10 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 
 				if (timeWaited > _maxWaitTimeForAuthentication)
 				{
-					// This marks the disconnect as user-initiated before the exception, so the
-					// resulting close does not itself start a reconnect.
-					await DisconnectAsync();
+					// This closes only the socket of this attempt. The resulting close does not start
+					// a second reconnect, because the reconnect loop that made this attempt is running.
+					_client?.Close();
+					_isRunning = false;
 
 					throw new InstantMessagingClientException("Failed to connect and authenticate in given time.");
 				}
@@ -261,14 +265,15 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 				// afterwards. DisconnectAsync clears the live set, but a server-side close leaves
 				// it intact.
 				var channelsToJoin = new HashSet<int>(_joinedChannels ?? Enumerable.Empty<int>());
+				var cancellationToken = _reconnectTaskCancellationToken?.Token ?? CancellationToken.None;
 
 				// Each pass waits for the throttling delay before trying. A failure increments
 				// that delay, so repeated failures back off further.
-				while (_isRunning is false && _isAuthenticated is false)
+				while (_isRunning is false && _isAuthenticated is false && cancellationToken.IsCancellationRequested is false)
 				{
 					try
 					{
-						await Task.Delay(_throttlingDelayCalculator.GetDelay());
+						await Task.Delay(_throttlingDelayCalculator.GetDelay(), cancellationToken);
 						await ConnectInternal();
 					}
 					catch (Exception ex)
@@ -283,6 +288,11 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 				lock (_reconnectLockObject)
 				{
 					_reconnectTaskStarted = false;
+				}
+
+				if (cancellationToken.IsCancellationRequested)
+				{
+					return;
 				}
 
 				// Rejoining must come after the loop because JoinFixtureAsync requires the client
@@ -715,7 +725,10 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		/// </summary>
 		private void Send<T>(T message) where T : ClientMessage.MessageBase
 		{
-			_sentMessages?.Add(message.CorrelationId, new Message(message));
+			lock (_sentMessagesLockObject)
+			{
+				_sentMessages?.Add(message.CorrelationId, new Message(message));
+			}
 
 			_client?.Send(JsonConvert.SerializeObject(message));
 		}
@@ -726,9 +739,12 @@ namespace QuadeTra.LiveStats.InstantMessaging.Client
 		/// </summary>
 		private void SetSentMessageStatus(Guid messageId, MessageStatus status)
 		{
-			if (_sentMessages is not null && _sentMessages.TryGetValue(messageId, out var message))
+			lock (_sentMessagesLockObject)
 			{
-				message.SetStatus(status);
+				if (_sentMessages is not null && _sentMessages.TryGetValue(messageId, out var message))
+				{
+					message.SetStatus(status);
+				}
 			}
 		}
 
