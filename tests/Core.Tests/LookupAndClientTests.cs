@@ -123,6 +123,7 @@ public class LookupAndClientTests
     [InlineData("host/dir", "ftp://host/dir/")]
     [InlineData("FTP://host", "FTP://host/")]
     [InlineData("ab", "ftp://ab/")]
+    [InlineData("ftp.host", "ftp://ftp.host/")]
     public void Ftp_urls_get_the_scheme_and_a_trailing_slash(string url, string expected)
     {
         Assert.Equal(expected, FtpUrlHelper.AdjustFtpUrl(url));

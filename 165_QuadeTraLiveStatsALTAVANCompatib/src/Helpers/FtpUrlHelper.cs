@@ -19,10 +19,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Helpers
                 return FtpUrlPrefix + url;
             }
 
-            // Any url starting with "ftp", in any case, is left unprefixed.
+            // Any url starting with "ftp://", in any case, is left unprefixed.
             if (!string.Equals(
-                url.Substring(0, 3),
-                "ftp",
+                url.Substring(0, FtpUrlPrefix.Length),
+                FtpUrlPrefix,
                 StringComparison.InvariantCultureIgnoreCase))
             {
                 url = FtpUrlPrefix + url;

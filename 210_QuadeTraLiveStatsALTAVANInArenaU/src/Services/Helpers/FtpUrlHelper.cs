@@ -24,8 +24,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Helpers
                 return FtpUrlPrefix + url;
             }
 
-            var urlPrefix = url.Substring(0, 3);
-            if (!string.Equals(urlPrefix, "ftp", StringComparison.InvariantCultureIgnoreCase))
+            var urlPrefix = url.Substring(0, FtpUrlPrefix.Length);
+            if (!string.Equals(urlPrefix, FtpUrlPrefix, StringComparison.InvariantCultureIgnoreCase))
             {
                 url = FtpUrlPrefix + url;
             }
