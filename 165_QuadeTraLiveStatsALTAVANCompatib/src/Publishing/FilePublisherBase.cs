@@ -80,6 +80,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
             // already running.
             LastError = string.Empty;
 
+            CancellationTokenSource cancellationTokenSource;
             lock (startupLock)
             {
                 // The lock makes a second Start return early, so only one queue loop is ever
@@ -87,6 +88,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
                 if (Status != FilePublisherStatus.Running)
                 {
                     Status = FilePublisherStatus.Running;
+                    cancellationTokenSource = new CancellationTokenSource();
+                    publishingCancellationTokenSource = cancellationTokenSource;
                 }
                 else
                 {
@@ -107,12 +110,20 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
                 RaiseStatusChanged();
             }
 
-            publishingCancellationTokenSource = new CancellationTokenSource();
-            publishingTask = Task.Factory.StartNew(
-                ProcessQueue,
-                publishingCancellationTokenSource.Token,
-                TaskCreationOptions.LongRunning,
-                TaskScheduler.Current);
+            lock (startupLock)
+            {
+                // A Stop that ran since the first lock leaves nothing to launch.
+                if (Status != FilePublisherStatus.Running || publishingCancellationTokenSource != cancellationTokenSource)
+                {
+                    return;
+                }
+
+                publishingTask = Task.Factory.StartNew(
+                    ProcessQueue,
+                    cancellationTokenSource.Token,
+                    TaskCreationOptions.LongRunning,
+                    TaskScheduler.Current);
+            }
             Logger.Notice("Publisher [{0}] started.", Title);
         }
 

@@ -83,6 +83,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
 		{
 			this.LastError = string.Empty;
 
+			CancellationTokenSource cancellationTokenSource;
 			lock (this.startupLock)
 			{
 				if (this.Status == FilePublisherStatus.Running)
@@ -91,6 +92,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
 				}
 
 				this.Status = FilePublisherStatus.Running;
+				cancellationTokenSource = new CancellationTokenSource();
+				this.publishingCancellationTokenSource = cancellationTokenSource;
 			}
 
 			// Status becomes Running before StartInternal runs; if StartInternal throws, the queue
@@ -108,12 +111,20 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
 				this.RaiseStatusChanged();
 			}
 
-			this.publishingCancellationTokenSource = new CancellationTokenSource();
-			this.publishingTask = Task.Factory.StartNew(
-				this.ProcessQueue,
-				this.publishingCancellationTokenSource.Token,
-				TaskCreationOptions.LongRunning,
-				TaskScheduler.Current);
+			lock (this.startupLock)
+			{
+				// A Stop that ran since the first lock leaves nothing to launch.
+				if (this.Status != FilePublisherStatus.Running || this.publishingCancellationTokenSource != cancellationTokenSource)
+				{
+					return;
+				}
+
+				this.publishingTask = Task.Factory.StartNew(
+					this.ProcessQueue,
+					cancellationTokenSource.Token,
+					TaskCreationOptions.LongRunning,
+					TaskScheduler.Current);
+			}
 
 			Logger.Notice("Publisher [{0}] started.", this.Title);
 		}
