@@ -17,6 +17,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
     {
         private static readonly ILogger Logger = LoggerManager.GetLogger<PublishingService>();
         private readonly ConcurrentDictionary<Guid, IFilePublisher> allPublishers = new ConcurrentDictionary<Guid, IFilePublisher>();
+        private readonly object syncRoot = new object();
         private readonly IFilePublisherFactory filePublisherFactory;
         private readonly OutputConnectionRepository outputConnectionRepository;
         private OutputConnection[] outputConnections;
@@ -48,9 +49,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
             // rebuilt. Rebuilt publishers start with empty queues.
             Task.Run(() =>
             {
-                outputConnections = outputConnectionRepository.GetConnections(sportType);
-                UpdateDisabledConnectionCount();
-                UpdatePublishers();
+                lock (syncRoot)
+                {
+                    outputConnections = outputConnectionRepository.GetConnections(sportType);
+                    UpdateDisabledConnectionCount();
+                    UpdatePublishers();
+                }
             });
         }
 
@@ -58,9 +62,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
         {
             foreach (var publisher in allPublishers.Values)
             {
-                // First throws if the publisher's id is not in the current connection list. That
+                // A publisher whose id is not in the current connection list is skipped. That
                 // list is replaced on every change.
                 var connection = GetConnection(publisher.ConnectionId);
+                if (connection == null)
+                {
+                    continue;
+                }
                 // Each publisher gets the content for its own connection's format. Formats missing
                 // from contents are logged and skipped.
                 contents.TryGetValue(connection.Format, out var content);
@@ -93,7 +101,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
 
         private OutputConnection GetConnection(Guid id)
         {
-            return outputConnections.First(c => c.Id == id);
+            return outputConnections.FirstOrDefault(c => c.Id == id);
         }
 
         public bool IsRunning { get; private set; }
@@ -106,17 +114,20 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
 
         public void Start(SportType configuredSportType)
         {
-            if (IsRunning == true)
+            lock (syncRoot)
             {
-                return;
+                if (IsRunning == true)
+                {
+                    return;
+                }
+
+                IsRunning = true;
+
+                this.sportType = configuredSportType;
+                // Uses the connection list already loaded by SetSportType or the change handler. Start
+                // does not reload it.
+                UpdatePublishers();
             }
-
-            IsRunning = true;
-
-            this.sportType = configuredSportType;
-            // Uses the connection list already loaded by SetSportType or the change handler. Start
-            // does not reload it.
-            UpdatePublishers();
         }
 
         public string GetLastErrorForConnection(Guid connectionId)
@@ -216,16 +227,19 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Shared.Publishing
 
         public void Stop()
         {
-            if (!IsRunning)
+            lock (syncRoot)
             {
-                return;
-            }
+                if (!IsRunning)
+                {
+                    return;
+                }
 
-            IsRunning = false;
+                IsRunning = false;
 
-            foreach (var publisher in allPublishers.Values)
-            {
-                RemoveFilePublisher(publisher);
+                foreach (var publisher in allPublishers.Values)
+                {
+                    RemoveFilePublisher(publisher);
+                }
             }
         }
 

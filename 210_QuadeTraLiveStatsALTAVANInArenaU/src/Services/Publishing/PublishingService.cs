@@ -23,6 +23,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
         public int DisabledCount { get; private set; }
 
         private readonly ConcurrentDictionary<Guid, IFilePublisher> allPublishers = new ConcurrentDictionary<Guid, IFilePublisher>();
+        private readonly object syncRoot = new object();
         private readonly IFilePublisherFactory filePublisherFactory;
         private readonly OutputConnectionRepository outputConnectionRepository;
         private OutputConnection[] outputConnections;
@@ -53,9 +54,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
             // connection array reference is swapped whole, not changed in place.
             Task.Run(() =>
             {
-                this.outputConnections = this.outputConnectionRepository.GetConnections(this.sportType);
-                this.UpdateDisabledConnectionCount();
-                this.UpdatePublishers();
+                lock (this.syncRoot)
+                {
+                    this.outputConnections = this.outputConnectionRepository.GetConnections(this.sportType);
+                    this.UpdateDisabledConnectionCount();
+                    this.UpdatePublishers();
+                }
             });
         }
 
@@ -63,9 +67,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
         {
             foreach (var publisher in this.allPublishers.Values)
             {
-                // First throws if a publisher's connection has vanished from the reloaded list,
-                // which aborts the rest of this publish pass.
+                // A publisher whose connection has vanished from the reloaded list is skipped.
                 var connection = this.GetConnection(publisher.ConnectionId);
+                if (connection == null)
+                {
+                    continue;
+                }
                 contents.TryGetValue(connection.Format, out var content);
                 // A format that produced no content is skipped for that connection only, so other
                 // destinations still get their files.
@@ -92,7 +99,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
 
         private OutputConnection GetConnection(Guid id)
         {
-            return this.outputConnections.First(c => c.Id == id);
+            return this.outputConnections.FirstOrDefault(c => c.Id == id);
         }
 
         /// <summary>
@@ -101,16 +108,19 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
         /// </summary>
         public void Start(SportType configuredSportType)
         {
-            if (this.IsRunning)
+            lock (this.syncRoot)
             {
-                return;
-            }
+                if (this.IsRunning)
+                {
+                    return;
+                }
 
-            this.IsRunning = true;
-            this.sportType = configuredSportType;
-            // Relies on outputConnections already loaded by SetSportType or a storage event; Start
-            // alone does not load them.
-            this.UpdatePublishers();
+                this.IsRunning = true;
+                this.sportType = configuredSportType;
+                // Relies on outputConnections already loaded by SetSportType or a storage event; Start
+                // alone does not load them.
+                this.UpdatePublishers();
+            }
         }
 
         public string GetLastErrorForConnection(Guid connectionId)
@@ -209,16 +219,19 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
 
         public void Stop()
         {
-            if (!this.IsRunning)
+            lock (this.syncRoot)
             {
-                return;
-            }
+                if (!this.IsRunning)
+                {
+                    return;
+                }
 
-            this.IsRunning = false;
+                this.IsRunning = false;
 
-            foreach (var publisher in this.allPublishers.Values)
-            {
-                this.RemoveFilePublisher(publisher);
+                foreach (var publisher in this.allPublishers.Values)
+                {
+                    this.RemoveFilePublisher(publisher);
+                }
             }
         }
 
