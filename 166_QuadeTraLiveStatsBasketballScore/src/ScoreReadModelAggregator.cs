@@ -100,8 +100,8 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
 
             lock (scoreValue)
             {
-                // Score rows are built under the lock. Only the zero-row padding below happens
-                // outside it.
+                // Score rows are built under the lock. The zero-row padding below takes the lock
+                // again.
                 result = scoreValue.GetScoresByPeriod(timeRange);
             }
 
@@ -113,30 +113,33 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
             }
             else
             {
-                // This reads the periods and game rules after the lock has been released.
-                var periods = scoreValue.Periods;
-                var filterFrom = timeRange.From.CalculateMatchTime(scoreValue.GameRules);
-                var filterTo = timeRange.To.CalculateMatchTime(scoreValue.GameRules);
-                foreach (var period in periods)
+                lock (scoreValue)
                 {
-                    var periodFrom = new PeriodTime(period.Number, period.IsOvertime, period.Length).CalculateMatchTime(scoreValue.GameRules);
-                    // A period is included when its start falls inside the half-open range [from,
-                    // to). For example, a range from the start of period 2 to the start of period
-                    // 4 adds periods 2 and 3 but not period 4. A period already present, matched
-                    // by both number and overtime flag, is never added twice.
-                    if (periodFrom >= filterFrom &&
-                        periodFrom < filterTo &&
-                        !result.Any(s => s.Period.Number == period.Number && s.Period.IsOvertime == period.IsOvertime))
+                    // This reads the periods and game rules while holding the lock.
+                    var periods = scoreValue.Periods;
+                    var filterFrom = timeRange.From.CalculateMatchTime(scoreValue.GameRules);
+                    var filterTo = timeRange.To.CalculateMatchTime(scoreValue.GameRules);
+                    foreach (var period in periods)
                     {
-                        // A period with no scoring in range still appears, with 0 to 0, so callers
-                        // get one row per period that started in the range.
-                        result.Add(new ScoreWithPeriod(new Period(period.Number, period.IsOvertime)) { Team1Score = 0, Team2Score = 0 });
+                        var periodFrom = new PeriodTime(period.Number, period.IsOvertime, period.Length).CalculateMatchTime(scoreValue.GameRules);
+                        // A period is included when its start falls inside the half-open range [from,
+                        // to). For example, a range from the start of period 2 to the start of period
+                        // 4 adds periods 2 and 3 but not period 4. A period already present, matched
+                        // by both number and overtime flag, is never added twice.
+                        if (periodFrom >= filterFrom &&
+                            periodFrom < filterTo &&
+                            !result.Any(s => s.Period.Number == period.Number && s.Period.IsOvertime == period.IsOvertime))
+                        {
+                            // A period with no scoring in range still appears, with 0 to 0, so callers
+                            // get one row per period that started in the range.
+                            result.Add(new ScoreWithPeriod(new Period(period.Number, period.IsOvertime)) { Team1Score = 0, Team2Score = 0 });
+                        }
                     }
-                }
 
-                // Rows appended for empty periods land at the end of the list, so the whole list
-                // is re-sorted by period before it is returned.
-                return result.OrderBy(s => s.Period).ToList();
+                    // Rows appended for empty periods land at the end of the list, so the whole list
+                    // is re-sorted by period before it is returned.
+                    return result.OrderBy(s => s.Period).ToList();
+                }
             }
         }
 
