@@ -29,6 +29,15 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
             // known game time.
             var lastKnownPeriodTime = timeRange?.To ?? latestKnownGameTime?.PeriodTime;
             var matchStartTime = timeRange?.From != null ? timeRange.From.CalculateMatchTime(gameRules) : TimeSpan.Zero;
+            var startLeadingTeam = GetLeadingTeamByScore(score);
+            if (startLeadingTeam == TeamIdDto.Team1)
+            {
+                lastKnownTeam1LeadTime = matchStartTime;
+            }
+            else if (startLeadingTeam == TeamIdDto.Team2)
+            {
+                lastKnownTeam2LeadTime = matchStartTime;
+            }
             foreach (var shot in shots)
             {
                 // Leader before this shot is applied; a tie leaves lastLeadingTeam unchanged so a

@@ -1,3 +1,4 @@
+using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
@@ -57,5 +58,19 @@ public class ScoreTests
         _game.Publish(new GameActionFieldLocationModifiedEventDto { GameActionId = 1, Location = new CourtLocationInfoDto { Points = newPoints } });
 
         Assert.Equal(expected, _score.GetCurrentScore(Game.FixtureId).Team1Score);
+    }
+
+    [Fact]
+    public void A_lead_held_when_the_time_range_starts_counts_as_lead_time_from_its_start()
+    {
+        FieldGoal(1, TeamIdDto.Team1, true, ScoringPointsDto.Three);
+
+        var stats = _score.GetScoringStatistics(Game.FixtureId, new MatchTimeRange
+        {
+            From = new PeriodTime(2, false, TimeSpan.FromMinutes(10)),
+            To = new PeriodTime(2, false, TimeSpan.Zero)
+        });
+
+        Assert.Equal((TimeSpan.FromMinutes(10), TimeSpan.Zero), (stats.Team1.TimeWithLeadRounded, stats.TimeTiedRounded));
     }
 }

@@ -40,6 +40,17 @@ public abstract class ScoringStatisticsCalculatorBase
         PeriodTime gameEndTime = timeRange?.To ?? latestKnownGameTime;
         TimeSpan startOfTimeRange = (timeRange?.From == null) ? TimeSpan.Zero : timeRange.From.CalculateMatchTime(gameRules);
 
+        // A lead already held in the start score runs from the start of the range.
+        TeamIdDto startLeaderTeamId = GetLeadingTeamByScore(score);
+        if (startLeaderTeamId == TeamIdDto.Team1)
+        {
+            startOfTeam1Lead = startOfTimeRange;
+        }
+        else if (startLeaderTeamId == TeamIdDto.Team2)
+        {
+            startOfTeam2Lead = startOfTimeRange;
+        }
+
 
         foreach (Shot shot in shots)
         {
