@@ -189,18 +189,23 @@ public sealed class PostGameEditService : IPostGameEditService
         // The handler is attached before the scheduler starts, so early status changes are not
         // missed.
         _publishStateHandler.StartPublishScheduler(fixtureId, FeedType.RemoteDataPublisher);
-        await Task.Run(async () =>
+        try
         {
-            // Polls every 100 ms until both messages and events report registered equal to
-            // published.
-            while (!allRemoteDataPublisherMessagesAreSent || !allRemoteDataPublisherEventsAreSent)
+            await Task.Run(async () =>
             {
-                await Task.Delay(100, cancellationToken);
-            }
-        }, cancellationToken);
-        // This stop is not in a finally block, so a cancelled or failed wait leaves the publish
-        // scheduler running.
-        _publishStateHandler.StopPublish(fixtureId, FeedType.RemoteDataPublisher);
+                // Polls every 100 ms until both messages and events report registered equal to
+                // published.
+                while (!allRemoteDataPublisherMessagesAreSent || !allRemoteDataPublisherEventsAreSent)
+                {
+                    await Task.Delay(100, cancellationToken);
+                }
+            }, cancellationToken);
+        }
+        finally
+        {
+            // Stopped even when the wait is cancelled or fails.
+            _publishStateHandler.StopPublish(fixtureId, FeedType.RemoteDataPublisher);
+        }
     }
 
     private async Task SubmitLiveStream(string fixtureId)

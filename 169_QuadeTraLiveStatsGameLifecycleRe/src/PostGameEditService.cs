@@ -214,17 +214,22 @@ public sealed class PostGameEditService : IPostGameEditService
 
         _publishStateHandler.StartPublishScheduler(fixtureId, FeedType.RemoteDataPublisher);
 
-        // Polls every 100 ms until both messages and events are fully sent. A cancellation throws
-        // out of here before StopPublish is reached.
-        await Task.Run(async () =>
+        // Polls every 100 ms until both messages and events are fully sent. StopPublish in the
+        // finally runs even when the wait is cancelled.
+        try
         {
-            while (!(allRemoteDataPublisherMessagesAreSent && allRemoteDataPublisherEventsAreSent))
+            await Task.Run(async () =>
             {
-                await Task.Delay(100, cancellationToken);
-            }
-        }, cancellationToken);
-
-        _publishStateHandler.StopPublish(fixtureId, FeedType.RemoteDataPublisher);
+                while (!(allRemoteDataPublisherMessagesAreSent && allRemoteDataPublisherEventsAreSent))
+                {
+                    await Task.Delay(100, cancellationToken);
+                }
+            }, cancellationToken);
+        }
+        finally
+        {
+            _publishStateHandler.StopPublish(fixtureId, FeedType.RemoteDataPublisher);
+        }
     }
 
     private async Task SubmitLiveStream(string fixtureId)
