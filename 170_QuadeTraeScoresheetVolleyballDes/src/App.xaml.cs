@@ -47,7 +47,9 @@ namespace QuadeTra.eScoresheet.Volleyball.DesktopApp.Windows
 
             // The -ce flag marks this as an environment change, so the new process skips the
             // single-instance check while this one is still shutting down.
-            System.Diagnostics.Process.Start(ResourceAssembly.Location, $"-ce -env {envTypeArgument}");
+            System.Diagnostics.Process.Start(
+                System.Diagnostics.Process.GetCurrentProcess().MainModule!.FileName,
+                $"-ce -env {envTypeArgument}");
 
             await Dispatcher.InvokeAsync(Shutdown);
         }

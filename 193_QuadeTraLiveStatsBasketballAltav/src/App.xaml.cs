@@ -88,7 +88,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp
                     });
 
             // Instantiate new process with environment switch
-            Process.Start(ResourceAssembly.Location, string.Format("{0} {1}", ChangeEnvironmentSwitch, environmentSwitch));
+            Process.Start(Process.GetCurrentProcess().MainModule.FileName, string.Format("{0} {1}", ChangeEnvironmentSwitch, environmentSwitch));
 
             Dispatcher.Invoke(new Action(Shutdown));
         }
