@@ -35,13 +35,13 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
 		}
 
 		/// <summary>
-		/// Returns the stored instance, not a clone; SingleOrDefault throws if two actions share a
+		/// Returns a clone of the stored instance; SingleOrDefault throws if two actions share a
 		/// number.
 		/// </summary>
 		public LiveStreamAction GetByActionNumber(int actionNumber)
 		{
 			return _actions
-				.SingleOrDefault(m => m.ActionNumber == actionNumber);
+				.SingleOrDefault(m => m.ActionNumber == actionNumber)?.Clone();
 		}
 
 		public LiveStreamAction Get(Guid id)
@@ -123,14 +123,14 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
 				.FirstOrDefault(predicate);
 		}
 		/// <summary>
-		/// Keeps a preset nonzero number and does not advance the counter for it, so a later auto
-		/// number can repeat it; for example, after preset 5, a counter at 2 assigns 3, 4 and then
-		/// 5 again.
+		/// Keeps a preset nonzero number and advances the counter to it when higher, so a later auto
+		/// number does not repeat it.
 		/// </summary>
 		private void SetActionNumber(LiveStreamAction action)
 		{
 			if (action.ActionNumber != 0)
 			{
+				_lastActionNumber = Math.Max(_lastActionNumber, action.ActionNumber);
 				return;
 			}
 
