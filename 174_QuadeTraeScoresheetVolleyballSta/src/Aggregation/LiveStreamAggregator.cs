@@ -266,8 +266,8 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
                 return;
             }
 
-            // The live stream is restored below only for games in the Finalized state.
-            if (aggregatedValue.GameState != Domain.Shared.GameState.Finalized)
+            // The live stream is restored below only for games not in the Finalized state.
+            if (aggregatedValue.GameState == Domain.Shared.GameState.Finalized)
             {
                 return;
             }
