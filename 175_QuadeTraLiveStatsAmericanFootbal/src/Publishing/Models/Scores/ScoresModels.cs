@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.Compatibility.Publishing.Models.Sc
         /// </summary>
         [XmlAttribute(AttributeName = "how")]
         [DefaultValue(TouchdownScoringType.None)]
-        public TouchdownScoringType TouchdownScoringType { get; set; }
+        public TouchdownScoringType TouchdownScoringType { get; set; } = TouchdownScoringType.None;
 
         [XmlAttribute(AttributeName = "yds")]
         public int ScoringPlayDistance { get; set; }
