@@ -88,9 +88,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             aggregatedValue.AddGameActionAfter(@event.PreviousActionId, outOfBoundsAction);
 
             var changesTracker = CreateChangesTracker(@event).AddNewActions(outOfBoundsAction);
-            // The action before this one gets its outcome recorded as a tackle, since going out of
-            // bounds ends the run like a tackle.
-            UpdateActionOutcome(aggregatedValue, @event.PreviousActionId, ActionType.Tackle, changesTracker);
+            // The action before this one gets its outcome recorded as out of bounds, since going out
+            // of bounds ends the run.
+            UpdateActionOutcome(aggregatedValue, @event.PreviousActionId, ActionType.OutOfBounds, changesTracker);
             UpdatePlayEndAndFlags(aggregatedValue, outOfBoundsAction.PlayId, changesTracker);
             RaiseChanges(aggregatedValue, changesTracker);
         }
