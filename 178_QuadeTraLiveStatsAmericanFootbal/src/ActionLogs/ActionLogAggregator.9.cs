@@ -64,6 +64,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             // line, and before RaisePlayUpdated so listeners get the final state.
             UpdatePlayEndAndFlags(value, play.Id, changesTracker);
             RaisePlayUpdated(value, @event.Metadata.CorrelationId, @event.UtcEventTime, play);
+            RaiseChanges(value, changesTracker);
 
             // A drive's start yard line follows the line of scrimmage of its first play, so a
             // change to that play is pushed to the drive as well.
