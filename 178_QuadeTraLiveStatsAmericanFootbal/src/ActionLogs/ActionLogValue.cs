@@ -518,7 +518,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             var previousActionId = PlaySandbox.AfterActionId.Value;
             foreach (var playAction in PlaySandbox.GetActions())
             {
-                _actions.AddAfter(previousActionId, playAction);
+                InsertGameAction(previousActionId, playAction);
                 previousActionId = playAction.Id;
             }
         }
@@ -572,8 +572,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs
             else if (PlaySandbox.NewPlayId == play.Id)
             {
                 // A sandbox play is not in the play list yet, so the search starts from the play
-                // it will be placed after; this needs AfterPlayId to be set.
-                lastPoint = _plays[PlaySandbox.AfterPlayId.Value];
+                // it will be placed after; with no AfterPlayId there is no earlier play.
+                lastPoint = PlaySandbox.AfterPlayId.HasValue ? _plays[PlaySandbox.AfterPlayId.Value] : null;
             }
             else
             {
