@@ -60,9 +60,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforc
             var lineOfScrimmageTeam = penalty.OffenseTeamId;
             var endZoneTeam = lineOfScrimmageTeam.GetOppositeTeam();
 
-            // When the play ends on the offense's own goal line, the yardage is the enforcement
+            // When the play ends on the defense's goal line, the yardage is the enforcement
             // yard line minus two. For example, a yard line of 30 gives 28.
-            if (endingYardLine != null && endingYardLine.IsEqual(new YardLine(lineOfScrimmageTeam, 0), fieldRules))
+            if (endingYardLine != null && endingYardLine.IsEqual(new YardLine(endZoneTeam, 0), fieldRules))
             {
                 return enforcementYardLine.Yards - 2;
             }
