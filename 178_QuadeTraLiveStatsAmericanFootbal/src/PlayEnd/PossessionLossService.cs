@@ -80,16 +80,18 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
 
         private static bool IsMuffPossessionLoss(TeamId currentTeamInPossession, GameAction action, GameAction previousAction)
         {
-            // Every muff counts as a loss of possession, whoever touched the ball.
-            return action is MuffAction;
+            // A muff alone is not a loss of possession; the recovery that follows it decides.
+            return false;
         }
 
         private static bool IsOutOfBoundsPossessionLoss(TeamId currentTeamInPossession, GameAction action,
             GameAction previousAction)
         {
-            // Out of bounds is a loss only when the action just before it was a punt.
+            // Out of bounds is a loss when the action just before it was a punt, or a muff by the
+            // other team, since that team keeps the ball then.
             return action is OutOfBoundsAction outOfBoundsAction
-                 && previousAction?.Type == ActionType.Punt;
+                 && (previousAction?.Type == ActionType.Punt
+                     || previousAction is MuffAction muffAction && muffAction.TeamId != currentTeamInPossession);
         }
 
         private static bool IsOnsideKickoffPossessionLoss(TeamId currentTeamInPossession, GameAction action, GameAction previousAction)
