@@ -148,8 +148,21 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
 
                 aggregatedValue.RemoveAndUpdateStatistics(drive, nextDrive, e.PlayStatistics.PlayId);
 
-                // When there is a next drive, only its statistics are reported; the deleted play's
-                // own drive raises no separate event.
+                // When there is a next drive, the deleted play's own drive is reported first and the
+                // next drive's statistics follow.
+                var changedDriveStatistics = aggregatedValue.GetDriveStatisticsOrDefault(driveId);
+                if (nextDrive != null && changedDriveStatistics != null)
+                {
+                    this.DriveStatisticsUpdated?.Invoke(
+                        this,
+                        new DriveStatisticUpdatedEventArgs(
+                            e.FixtureId,
+                            e.CorrelationId,
+                            e.TimeActualUtc,
+                            driveId,
+                            changedDriveStatistics));
+                }
+
                 var driveStatistics = nextDrive == null
                     ? aggregatedValue.GetDriveStatisticsOrDefault(driveId)
                     : aggregatedValue.GetDriveStatisticsOrDefault(nextDrive.Id);
