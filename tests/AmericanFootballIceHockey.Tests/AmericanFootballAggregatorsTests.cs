@@ -107,6 +107,16 @@ public class AmericanFootballAggregatorsTests
     }
 
     [Fact]
+    public void Play_with_a_declined_penalty_keeps_its_actions_for_the_statistics()
+    {
+        var play = new Play(Guid.NewGuid()) { TeamId = TeamId.TeamOne, LineOfScrimmage = new YardLine(TeamId.TeamOne, 30) };
+        var holding = new Penalty(Guid.NewGuid(), TeamId.TeamOne) { TeamId = TeamId.TeamTwo, Decision = PenaltyDecision.Declined, Reason = PenaltyReason.Holding };
+        var actions = new GameAction[] { new RushAction(Guid.NewGuid(), Guid.NewGuid(), play.Id, TeamId.TeamOne), new PenaltiesAction(Guid.NewGuid(), Guid.NewGuid(), play.Id, holding) };
+
+        Assert.Equal(actions, StatsCountActionFilter.FilterGameActionsThatStatsCount(play, actions, new AltavanLeagueRuleset().Field));
+    }
+
+    [Fact]
     public void Periods_order_by_type_then_number_and_shootout_starts_at_the_league_period()
     {
         var second = new Period { Number = 2, Type = PeriodType.Regular };

@@ -40,10 +40,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics
             if (penalty == null)
                 return playActions;
 
-            // A single declined penalty makes the whole play count for nothing, even when other
-            // penalties on it were accepted.
-            if (penalty.Penalties.Any(x => x.Decision == PenaltyDecision.Declined))
-                return Array.Empty<GameAction>();
+            // When every penalty on the play is declined, the play result stands as played.
+            if (penalty.Penalties.Any() && penalty.Penalties.All(x => x.Decision == PenaltyDecision.Declined))
+                return playActions;
 
             if (penalty.EnforcementSpot is null or PenaltyEnforcementSpot.DeadBallSpot)
                 return playActions;
