@@ -90,6 +90,14 @@ public class AggregatorTests
     }
 
     [Fact]
+    public void OffensiveEfficiencyCountsAPlayerWithoutFreeThrows()
+    {
+        PlayOpeningMinutes();
+
+        Assert.Equal(1.0, _boxScore.GetBoxScore(AltavelGame.FixtureId).Team1BoxScore.GetPlayerBoxScoreEntry(3).OffensiveEfficiency);
+    }
+
+    [Fact]
     public void PlayByPlayCarriesTheRunningScoreAndTheFoulKinds()
     {
         PlayOpeningMinutes();

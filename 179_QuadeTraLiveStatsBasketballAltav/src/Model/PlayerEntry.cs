@@ -52,8 +52,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.BoxScore.Model
         internal void CalculateOffensiveEfficiency()
         {
             OffensiveEfficiency = null;
-            // Stays null whenever there are no free-throw attempts, whatever the other shots.
-            if (FreeThrows.AttemptedShotsCount == 0)
+            // Stays null whenever there are no shot attempts and no turnovers.
+            if ((FreeThrows.AttemptedShotsCount / 2.0) + TwoPointShots.AttemptedPointsCount + ThreePointShots.AttemptedPointsCount + TurnoversCount == 0)
             {
                 return;
             }
