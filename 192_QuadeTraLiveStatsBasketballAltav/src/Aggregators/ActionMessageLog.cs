@@ -105,6 +105,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             this.domainIdToSequenceId.Clear();
             this.sequenceIdToMessage.Clear();
             this.tvFeedIdToSequenceId.Clear();
+            this.domainActionIdToLinkedActionsIdMap.Clear();
         }
 
         /// <summary>

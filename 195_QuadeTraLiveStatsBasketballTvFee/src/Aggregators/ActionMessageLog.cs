@@ -20,8 +20,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 		private readonly Dictionary<int, int> domainIdToSequenceId;
 		private readonly SortedList<int, ActionMessage> sequenceIdToMessage;
 		/// <summary>
-		/// Parent domain id to the domain ids of actions linked to it. Clear does not empty this
-		/// map.
+		/// Parent domain id to the domain ids of actions linked to it. Clear empties this map too.
 		/// </summary>
 		private readonly Dictionary<int, HashSet<int>> domainActionIdToLinkedActionsIdMap;
 		private readonly object sequenceSync = new object();
@@ -62,6 +61,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 			domainIdToSequenceId.Clear();
 			sequenceIdToMessage.Clear();
 			tvFeedIdToSequenceId.Clear();
+			domainActionIdToLinkedActionsIdMap.Clear();
 		}
 
 		/// <summary>

@@ -339,11 +339,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         /// </summary>
         public void Clear()
         {
-            // Resetting the counter restarts key numbering at 1. The linked-action map is not
-            // cleared here.
+            // Resetting the counter restarts key numbering at 1. The linked-action map is
+            // cleared as well.
             lastActionNumber = 0;
             actionMessages.Clear();
             gameActionDomainIdToDwhId.Clear();
+            domainActionIdToLinkedActionsIdMap.Clear();
         }
 
         public IEnumerator<ActionMessage> GetEnumerator()
