@@ -85,6 +85,22 @@ public sealed class DataWarehouseTests : IDisposable
     }
 
     [Fact]
+    public void DeletedMadeTwoIsStreamedWithTheScoreWithoutItsPoints()
+    {
+        StartGame(DwhFixture);
+        Publish(DwhFixture, new FieldGoalRegisteredEventDto
+        {
+            GameActionId = 1, GameTime = AltavelGame.At(1, 9), TeamId = TeamIdDto.Team1, Succeeded = true,
+            Location = new CourtLocationInfoDto { X = 10, Y = 5, Area = CourtAreaDto.InThePaint, Points = ScoringPointsDto.Two }
+        });
+        Publish(DwhFixture, new GameActionRemovedEventDto { GameActionId = 1 });
+
+        var deletion = Actions(ActionType.TwoPoints).Last();
+        Assert.NotNull(deletion.DeletedUtc);
+        Assert.Equal(("0", "0"), (deletion.Score1, deletion.Score2));
+    }
+
+    [Fact]
     public void ShootingFoulGoesOutAsPersonalWithTheShootingQualifierAndLocalGamesStreamNothing()
     {
         StartGame(DwhFixture);

@@ -109,24 +109,22 @@ public sealed partial class MatchValue : AggregatedValueBase
             return _noMessages;
         }
 
-        // The message is removed from the live log before it is sequenced, so the deletion carries
-        // the scores without this action. The same steps as SetMessageDeleted are followed here.
+        // The message is removed from the live log before it is sequenced, and a scoring action
+        // leaves the team's tally first, so the deletion carries the scores without this action.
+        // The same steps as SetMessageDeleted are followed here.
         _gameActionMessages.Remove(message.Id);
         message.DeletedUtc = deletedTimeUtc.ToUniversalTime();
         message.EditedUtc = null;
+        if(message.ActionType.In(ActionType.FreeThrow, ActionType.TwoPoints, ActionType.ThreePoints))
+        {
+            GetTeamScorer(message.TeamNumber).RemoveShot(gameActionId);
+        }
         SetCurrentScore(message);
         message.CreatedAt = deletedTimeUtc;
         AddSequenceMessage(message);
 
         switch(message.ActionType)
         {
-            case ActionType.FreeThrow:
-            case ActionType.TwoPoints:
-            case ActionType.ThreePoints:
-                // Scoring actions also leave the team's tally, and this only affects scores sent
-                // in later messages.
-                GetTeamScorer(message.TeamNumber).RemoveShot(gameActionId);
-                break;
             case ActionType.Block:
                 var shot = GetParentMessage(message);
                 // Removing a block clears the Blocked qualifier on its shot. When that qualifier

@@ -1446,6 +1446,7 @@ public class MatchValue : AggregatedValueBase
     public IdMessageBase[] AddTurnover(int turnoverId, GameActionTimeInfoDto gameTime, CourtLocationInfoDto location, TeamIdDto teamId)
     {
         var turnover = CreateActionMessage(gameTime, ActionType.Turnover, teamId);
+        turnover.SetLocation(location);
         AddActionMessage(turnover, gameTime.ActualTimeUtc, turnoverId);
         return ResumeInterruptedMatch(turnover);
     }
@@ -1526,6 +1527,10 @@ public class MatchValue : AggregatedValueBase
         action.DeletedUtc = deletedTimeUtc.ToUniversalTime();
 
         //^If the deleted Action was a FG or FT we remove the corresponding points from the MP
+        if (action.ActionType.In(ActionType.TwoPoints, ActionType.ThreePoints, ActionType.FreeThrow))
+        {
+            GetTeamScorer(action.TeamNumber).RemoveShot(gameActionId);
+        }
 
         SetCurrentScore(action);
         action.CreatedAt = deletedTimeUtc;
@@ -1533,10 +1538,6 @@ public class MatchValue : AggregatedValueBase
 
         switch (action.ActionType)
         {
-            case ActionType.TwoPoints:
-            case ActionType.ThreePoints:
-            case ActionType.FreeThrow:
-                GetTeamScorer(action.TeamNumber).RemoveShot(gameActionId);break;
             // Deleting a block takes the Blocked qualifier off its field goal. The field goal is
             // then re-sent as a system edit next to the deletion.
             case ActionType.Block:

@@ -1426,6 +1426,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
         public IdMessageBase[] AddTurnover(int turnoverId, GameActionTimeInfoDto gameTime, CourtLocationInfoDto location, TeamIdDto teamId)
         {
             var turnoverMessage = CreateActionMessage(gameTime, LiveStream.DataContracts.ActionType.Turnover, teamId);
+            turnoverMessage.SetLocation(location);
             AddActionMessage(turnoverMessage, gameTime.ActualTimeUtc, turnoverId);
             return ResumeInterruptedMatch(turnoverMessage);
         }
@@ -1517,23 +1518,24 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
             }
 
             // The action leaves the action log but is still sent once more, carrying its deletion
-            // time. The score is stamped before a deleted shot leaves the scorer, so this message
-            // still includes that shot's points.
+            // time. A deleted shot leaves the scorer before the score is stamped, so this message
+            // no longer includes that shot's points.
             gameActionMessages.Remove(actionMessage.Id);
 
             // Deletion times are sent in UTC.
             actionMessage.DeletedUtc = deletedTimeUtc.ToUniversalTime();
+            if (actionMessage.ActionType.In(LiveStream.DataContracts.ActionType.TwoPoints, LiveStream.DataContracts.ActionType.ThreePoints,
+                    LiveStream.DataContracts.ActionType.FreeThrow))
+            {
+                GetTeamScorer(actionMessage.TeamNumber).RemoveShot(gameActionId);
+            }
+
             SetCurrentScore(actionMessage);
             actionMessage.CreatedAt = deletedTimeUtc;
             AddSequenceMessage(actionMessage);
 
             switch (actionMessage.ActionType)
             {
-                case LiveStream.DataContracts.ActionType.TwoPoints:
-                case LiveStream.DataContracts.ActionType.ThreePoints:
-                case LiveStream.DataContracts.ActionType.FreeThrow:
-                    GetTeamScorer(actionMessage.TeamNumber).RemoveShot(gameActionId);
-                    break;
                 case LiveStream.DataContracts.ActionType.Block:
                 {
                     var parentMessage = GetParentMessage(actionMessage);
