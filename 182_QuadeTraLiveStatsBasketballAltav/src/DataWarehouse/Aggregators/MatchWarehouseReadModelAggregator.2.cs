@@ -1034,7 +1034,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.Aggregators
         {
             if (liveStreamClient != null && liveStreamClient.FixtureId == fixtureId)
             {
-                liveStreamClient.Disconnect(stopReason).ContinueWith(t => DisposeLiveStreamClient());
+                var client = liveStreamClient;
+                client.Disconnect(stopReason).ContinueWith(t =>
+                {
+                    if (ReferenceEquals(liveStreamClient, client))
+                    {
+                        DisposeLiveStreamClient();
+                    }
+                });
             }
         }
 
