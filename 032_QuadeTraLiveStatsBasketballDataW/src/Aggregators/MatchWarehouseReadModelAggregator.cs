@@ -994,12 +994,17 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
 
     public void Disconnect(string fixtureId)
     {
-      if (this._liveStreamClient == null || !(this._liveStreamClient.FixtureId == fixtureId))
+      var client = this._liveStreamClient;
+      if (client == null || !(client.FixtureId == fixtureId))
         return;
       // The client is disposed in a continuation after the disconnect task ends, whether it
-      // faulted or not. This call returns before that happens. A client for another fixture is
-      // left alone.
-      this._liveStreamClient.Disconnect().ContinueWith((Action<Task>) (_ => this.DisposeLiveStreamClient()));
+      // faulted or not, unless another client has replaced it by then. This call returns before
+      // that happens. A client for another fixture is left alone.
+      client.Disconnect().ContinueWith((Action<Task>) (_ =>
+      {
+        if (this._liveStreamClient == client)
+          this.DisposeLiveStreamClient();
+      }));
     }
 
     /// <summary>

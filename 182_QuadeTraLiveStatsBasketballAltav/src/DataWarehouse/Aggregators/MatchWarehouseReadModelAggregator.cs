@@ -1069,13 +1069,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWarehouse.Aggregators
 
         /// <summary>
         /// Disconnect only acts when the open client belongs to this fixture; disposal runs as a
-        /// continuation, whatever the outcome of the disconnect task.
+        /// continuation, whatever the outcome of the disconnect task, while that client is still current.
         /// </summary>
         public void Disconnect(string fixtureId)
         {
-            if (liveStreamClient != null && liveStreamClient.FixtureId == fixtureId)
-                liveStreamClient.Disconnect()
-                    .ContinueWith(t => { DisposeLiveStreamClient(); });
+            var client = liveStreamClient;
+            if (client != null && client.FixtureId == fixtureId)
+                client.Disconnect()
+                    .ContinueWith(t => { if (ReferenceEquals(liveStreamClient, client)) DisposeLiveStreamClient(); });
         }
 
         /// <summary>
