@@ -229,6 +229,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
         private void StopSendQueue()
         {
             lock (sendTaskLock)
+            lock (sendLock)
             {
                 Logger.Debug("Stopping sending task...");
                 try
@@ -430,8 +431,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
         {
             lock (sendLock)
             {
-                // sendLock orders this check against Add. StopSendQueue takes a different lock, so
-                // completion can still happen between the check and Add.
+                // sendLock orders this check against Add. StopSendQueue also takes sendLock, so
+                // completion cannot happen between the check and Add.
                 if (!CanSend())
                 {
                     return;
@@ -684,6 +685,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
                     // The server names the next ID it expects. For example, expected 57 gives
                     // confirmed 56, and the resend starts at 57.
                     LastConfirmedMessageId = invalidMessageIdError.ExpectedMessageId - 1;
+                    lock (sendLock)
+                    {
+                        LastSentMessageId = LastConfirmedMessageId;
+                    }
                     RequestResending();
                     break;
                 case ErrorKind.Unknown:
