@@ -32,6 +32,16 @@ internal sealed class LiveStreamIncomingDataProcessor
         return result;
     }
 
+    /// <summary>
+    /// Drops a fragment held from a closed connection, so the next connection's first message is
+    /// not joined to it.
+    /// </summary>
+    public void ClearLeftOver()
+    {
+        lock (_sync)
+            _messageLeftOver = string.Empty;
+    }
+
     private List<string> ReadReceivedMessages(byte[] data, int bytesCountToRead)
     {
         // NUL characters are removed and empty pieces dropped, so a read that is only separators
@@ -60,14 +70,12 @@ internal sealed class LiveStreamIncomingDataProcessor
     private void EnsureFirstMessageIsComplete(List<string> receivedMessages)
     {
         var firstMessage = receivedMessages[0];
-        // A leading fragment with no stored leftover cannot be rebuilt and is discarded.
-        if (!firstMessage.StartsWith("{"))
-        {
-            if (!string.IsNullOrWhiteSpace(_messageLeftOver))
-                receivedMessages[0] = _messageLeftOver + firstMessage;
-            else
-                receivedMessages.Remove(firstMessage);
-        }
+        // A stored leftover is continued by the first piece, even one that starts with "{". A
+        // leading fragment with no stored leftover cannot be rebuilt and is discarded.
+        if (!string.IsNullOrWhiteSpace(_messageLeftOver))
+            receivedMessages[0] = _messageLeftOver + firstMessage;
+        else if (!firstMessage.StartsWith("{"))
+            receivedMessages.Remove(firstMessage);
         // Cleared before EnsureLastMessageIsComplete runs, which may store a new fragment.
         _messageLeftOver = string.Empty;
     }

@@ -337,6 +337,7 @@ public sealed class SocketConnection : ILiveStreamConnection, IDisposable
         // The queue must exist before receiving starts, or messages read first would be dropped by
         // the null check in ConsumeData.
         StartDispatching();
+        _incomingDataProcessor.ClearLeftOver();
         StartReceiveTask();
         Connected?.Invoke(this, EventArgs.Empty);
     }

@@ -32,12 +32,25 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
             return recievedMessages;
         }
 
+        /// <summary>
+        /// Drops a fragment held from a closed connection, so the next connection's first message
+        /// is not joined to it.
+        /// </summary>
+        public void ClearLeftOver()
+        {
+            lock (sync)
+            {
+                messageLeftOver = string.Empty;
+            }
+        }
+
         private List<string> ReadRecievedMessages(byte[] data, int bytesCountToRead)
         {
             var chars = new char[decoder.GetCharCount(data, 0, bytesCountToRead)];
             return new string(chars, 0, decoder.GetChars(data, 0, bytesCountToRead, chars, 0))
                 .Replace("\0", "")
-                .Split(new[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
+                .Split(new[] { "\r\n" }, System.StringSplitOptions.RemoveEmptyEntries)
+                .Select(m => m.Trim('\r', '\n')).Where(m => m.Length > 0).ToList();
         }
 
         private void EnsureLastMessageIsComplete(List<string> recievedMessages)
@@ -60,17 +73,14 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
         private void EnsureFirstMessageIsComplete(List<string> recievedMessages)
         {
             var firstMessage = recievedMessages[0];
-            if (!firstMessage.StartsWith("{"))
+            if (!string.IsNullOrWhiteSpace(messageLeftOver))
+            {
+                recievedMessages[0] = messageLeftOver + firstMessage;
+            }
+            else if (!firstMessage.StartsWith("{"))
             {
                 // A fragment with no stored leftover cannot be rebuilt, so it is discarded.
-                if (!string.IsNullOrWhiteSpace(messageLeftOver))
-                {
-                    recievedMessages[0] = messageLeftOver + firstMessage;
-                }
-                else
-                {
-                    recievedMessages.Remove(firstMessage);
-                }
+                recievedMessages.Remove(firstMessage);
             }
             // Cleared after every non-empty batch. The last-message check then runs and may store
             // the new trailing fragment.

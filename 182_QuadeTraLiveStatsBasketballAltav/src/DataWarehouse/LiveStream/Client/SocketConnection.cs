@@ -144,6 +144,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
 			IsConnected = true;
 
 			StartDispatching();
+			incomingDataProcessor.ClearLeftOver();
 			StartReceiveTask();
 
 			Connected?.Invoke(this, EventArgs.Empty);
