@@ -401,9 +401,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
 			}
 
 			// Each completed receive starts the next one, forming a loop that ends once
-			// IsConnected turns false.
+			// IsConnected turns false or the receive reports a closed or failed connection.
 			if (IsConnected)
 			{
+				if (task.Status != TaskStatus.RanToCompletion || task.Result == 0)
+				{
+					DisconnectUnlocked(true);
+					return;
+				}
+
 				StartReceiveTask();
 			}
 		}
