@@ -6,6 +6,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.Fouls
     /// <summary>
     /// Command used to allocate or update foul to player
     /// </summary>
+    [DataContract]
     public class AllocateFoulCommand: AltavelCommand
     {
         /// <summary>
