@@ -6,6 +6,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain.Commands.Violations
     /// <summary>
     /// FieldGoalId links the violation to a field-goal action.
     /// </summary>
+    [DataContract]
     public class Register24SecondViolationCommand : AltavelCommand
     {
         [DataMember(IsRequired = true, Name = "clockTime")]
