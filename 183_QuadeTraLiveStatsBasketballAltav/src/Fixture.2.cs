@@ -472,6 +472,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             }
 
             var lastGameAction = this.gameActions.Last;
+            if (lastGameAction == null)
+            {
+                return;
+            }
 
             // A child action may carry no possession of its own, so the parent's possession is
             // used instead.
