@@ -491,6 +491,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                 if (assistPlayerId != null)
                 {
                     team.CheckPlayerIsActive(assistPlayerId.Value);
+                    if (playerId == assistPlayerId)
+                    {
+                        ErrorCode.AssistCannotBeAwaredForThePlayerWhoMadeTheShot.Throw(Properties.Resources.AssistCannotBeAwaredForThePlayerWhoMadeTheShot);
+                    }
                     if (target.Assist == null)
                     {
                         events.Add(new Events.Shots.AssistRegisteredEvent(Id, NextActionNo(), fieldGoalId, assistPlayerId.Value));
