@@ -419,9 +419,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                         throw ErrorCode.ReboundTeamAndTimeMustBeProvidedIfTheFinalFreeThrowWasMissed.Exception(Resources.ReboundTeamAndTimeMustBeProvidedIfTheFinalFreeThrowWasMissed);
                     }
 
-                    // The rebound time is taken in the current period, not the period of the
-                    // insertion point.
-                    var reboundActionTime = new GameActionTimeInfo(currentPeriod.FromDomain(), reboundTime);
+                    // The rebound time is taken in the period of the insertion point.
+                    var reboundActionTime = new GameActionTimeInfo(freeThrowInsertionPointAction.Period.FromDomain(), reboundTime);
                     PublishEvent(new ReboundRegisteredEvent(Id, NextActionNo(), reboundActionTime, insertedActionId.Value, reboundTeamId, reboundPlayerId));
                 }
             }
