@@ -194,7 +194,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
 
             var isSecondChance = IsSecondChanceOpportunity(shot.Team.Id, shot.Period, shotAction);
 
-            var isPoints = IsPointsFromTurnoverOpportunity(shot.Team.Id, shot.Period, shotAction);
+            var isPoints = IsPointsFromTurnoverOpportunity(shot.Team.Id, shot.Period, shotAction, shot is FreeThrow);
 
             // No event is published when both qualifiers are already correct.
             if (shot.IsFromTurnover == isPoints && shot.IsSecondChance == isSecondChance)
