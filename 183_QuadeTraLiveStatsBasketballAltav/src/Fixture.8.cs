@@ -163,7 +163,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
                     substitutionGroup.Count);
                 // A move is only published when the target differs from the action already in
                 // front of the group.
-                if (newTimeGameAction != null && newTimeGameAction.Id != moveSubActionsTo.Id)
+                if (newTimeGameAction != null && (moveSubActionsTo == null || newTimeGameAction.Id != moveSubActionsTo.Id))
                 {
                     move = true;
                     moveSubActionsTo = newTimeGameAction;
@@ -232,8 +232,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             }
 
             // Skip(1) leaves out the action the group was placed after; the check starts with the
-            // group itself and covers everything after it.
-            this.CheckPlayersOnCourt(gameActions.EnumerateFrom(moveSubActionsTo.Id).Skip(1).WithDescendants());
+            // group itself and covers everything after it. With no such action, every action is checked.
+            IEnumerable<GameAction> actionsToCheck = moveSubActionsTo != null
+                ? gameActions.EnumerateFrom(moveSubActionsTo.Id).Skip(1)
+                : this.gameActions.Cast<GameAction>();
+            this.CheckPlayersOnCourt(actionsToCheck.WithDescendants());
         }
 
         private void EditSubstitutions(
