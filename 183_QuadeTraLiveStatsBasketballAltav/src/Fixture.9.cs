@@ -153,6 +153,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain {
 				@event.GameTime.ToDomain(),
 				GetTeam(@event.TeamId),
 				@event.Location.ToDomain());
+			action.PlayerId = @event.PlayerId;
+			action.TurnoverType = @event.TurnoverType;
 			InsertGameAction(@event.Position, action);
 		}
 
