@@ -216,8 +216,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Domain
             {
                 case TimeoutCountingStyle.Half:
                     // With 4 periods the divisor is 2, so periods 1 and 3 reset. With 2 periods
-                    // the divisor is 1, and every number % 1 is 0, so neither half resets here.
-                    return period.Number % (NumberOfPeriods / 2) == 1;
+                    // the divisor is 1, so both halves reset.
+                    return (period.Number - 1) % (NumberOfPeriods / 2) == 0;
 
                 case TimeoutCountingStyle.Period:
                     return true;
