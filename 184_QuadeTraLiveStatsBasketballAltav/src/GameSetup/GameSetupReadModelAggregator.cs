@@ -377,6 +377,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                 default:
                     throw new ArgumentOutOfRangeException("event", string.Format("Unexpected team ID encountered: {0}.", @event.TeamId));
             }
+
+            this.OnStateChanged(correlationId: @event.CorrelationId, fixtureId: @event.FixtureId);
         }
 
         /// <summary>
