@@ -104,8 +104,10 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging
                 previousContainer = _containers.Previous(position.ContainerId);
 
                 // Midpoint between the previous container and the target, or between 0 and the
-                // target at the head. Integer division means repeated inserts into one gap
-                // eventually give equal order numbers, e.g. 1000 and 1001 give 1000.
+                // target at the head. When the gap is used up, e.g. 1000 and 1001, all containers
+                // are renumbered by the increment first.
+                if (relativeContainer.OrderNumber - (previousContainer?.OrderNumber ?? 0) < 2)
+                    RenumberContainers();
                 container.OrderNumber = ((previousContainer?.OrderNumber ?? 0) + relativeContainer.OrderNumber) / 2;
                 _containers.AddBefore(position.ContainerId, container);
                 return;
@@ -136,11 +138,23 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.ActionLogging
 
             // At the tail the order number is one increment past the anchor; otherwise it is the
             // midpoint to the next container.
+            if (nextContainer != null && nextContainer.OrderNumber - previousContainer.OrderNumber < 2)
+                RenumberContainers();
             container.OrderNumber = nextContainer is null
                           ? previousContainer.OrderNumber + OrderNumberIncrement
                           : (previousContainer.OrderNumber + nextContainer.OrderNumber) / 2;
 
             _containers.AddAfter(position.ContainerId, container);
+        }
+
+        private void RenumberContainers()
+        {
+            var orderNumber = 0;
+            foreach (var c in _containers)
+            {
+                orderNumber += OrderNumberIncrement;
+                c.OrderNumber = orderNumber;
+            }
         }
 
         /// <summary>

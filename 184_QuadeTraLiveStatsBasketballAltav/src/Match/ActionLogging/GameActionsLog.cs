@@ -94,9 +94,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
                 var afterPivotContainer = containers[position.ContainerId];
                 var beforePivotContainer = containers.Previous(position.ContainerId);
                 // Takes the midpoint between the neighbours, treating a missing predecessor as
-                // order 0. With neighbours at 1000 and 2000 the new entry gets 1500; integer
-                // division means repeated inserts into the same gap eventually produce equal order
-                // numbers.
+                // order 0. With neighbours at 1000 and 2000 the new entry gets 1500; when the gap
+                // is used up, all entries are renumbered by the increment first.
+                if (afterPivotContainer.OrderNumber - (beforePivotContainer?.OrderNumber ?? 0) < 2)
+                    RenumberContainers();
                 container.OrderNumber = ((beforePivotContainer?.OrderNumber ?? 0) + afterPivotContainer.OrderNumber) / 2;
                 containers.AddBefore(position.ContainerId, container);
             }
@@ -106,10 +107,22 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging
                 var afterPivotContainer = containers.Next(position.ContainerId);
                 // Appending after the last entry steps by the full increment, as AddContainer
                 // does; otherwise the midpoint is used, e.g. 3000 and 4000 give 3500.
+                if (afterPivotContainer != null && afterPivotContainer.OrderNumber - beforePivotContainer.OrderNumber < 2)
+                    RenumberContainers();
                 container.OrderNumber = afterPivotContainer == null
                     ? (beforePivotContainer.OrderNumber + OrderNumberIncrement)
                     : ((beforePivotContainer.OrderNumber + afterPivotContainer.OrderNumber) / 2);
                 containers.AddAfter(position.ContainerId, container);
+            }
+        }
+
+        private void RenumberContainers()
+        {
+            var orderNumber = 0;
+            foreach (var c in containers)
+            {
+                orderNumber += OrderNumberIncrement;
+                c.OrderNumber = orderNumber;
             }
         }
 
