@@ -158,7 +158,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             bool longerThan5Minnutes, MatchInterruptionReasonDto reason)
         {
             await ExecuteCommand(new InterruptMatchCommand(Guid.NewGuid(), requestMetadata.CorrelationId, 
-                fixtureId, periodTimeInMilliseonds.Seconds(), (longerThan5Minnutes ? 6 : 4).Minutes(),
+                fixtureId, periodTimeInMilliseonds.Milliseconds(), (longerThan5Minnutes ? 6 : 4).Minutes(),
                 reason.ConvertTo<MatchInterruptionReason>()));
         }
 
