@@ -316,7 +316,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 				viewModel.ReportsNamesFormat = reportSetting.NamesFormat.ConvertTo<DataContracts.NamesFormat>();
 			
 			var game = gameDataManager.GetGame(fixtureId);
-			viewModel.DisplayNamesFormat = game.UiNamesFormat;
+			if (game != null)
+				viewModel.DisplayNamesFormat = game.UiNamesFormat;
 
 			// Post-game edits need all three of the following. The match must be Completed and not
 			// a test game. The active license must allow post-game edits. The game must be a
@@ -329,7 +330,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 				if (viewModel.AllowPostGameEdits)
 				{
 					// This narrows the license result: the license permission alone is not enough.
-					viewModel.AllowPostGameEdits = (game.IsRemoteGame && game.RemoteGameLockKey != null);
+					viewModel.AllowPostGameEdits = (game != null && game.IsRemoteGame && game.RemoteGameLockKey != null);
 				}
 			}
 
