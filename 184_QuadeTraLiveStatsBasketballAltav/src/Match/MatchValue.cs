@@ -1185,7 +1185,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             RaiseContainerUpdated(foulOn.Container);
             if (container != null)
             {
-                SetFoulOnFreeThrowContainer(container.Id, playerId);
+                SetFoulOnFreeThrowContainer(container.Foul.Id, playerId);
             }
         }
         
