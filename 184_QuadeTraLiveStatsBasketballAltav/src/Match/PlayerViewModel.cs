@@ -108,8 +108,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         }
 
         /// <summary>
-        /// Copies the player with a chosen court status. MaximumCountOfFoulsPerGameReached is not
-        /// copied and starts as false.
+        /// Copies the player with a chosen court status. MaximumCountOfFoulsPerGameReached is
+        /// copied along with the foul count.
         /// </summary>
         internal PlayerViewModel MakeCopy(bool isOnCourt)
         {
@@ -118,6 +118,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
                 Id = Id,
                 TeamId = TeamId,
                 FoulsCount = FoulsCount,
+                MaximumCountOfFoulsPerGameReached = MaximumCountOfFoulsPerGameReached,
                 IsOnCourt = isOnCourt,
                 Name = Name,
                 Surname = Surname,
