@@ -359,6 +359,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.LocalStorage
                 {
                     localGame = new LocalGame {FixtureId = FixtureId};
                 }
+                else
+                {
+                    localGame.FixtureId = FixtureId;
+                }
                 GameMetadata = localGame;
 
                 GamePrintSettings = gamePrintSettings ?? new FixturePrintAndReportSettings();

@@ -69,4 +69,19 @@ public sealed class StorageTests : IDisposable
         Assert.False(manager.IsTestGame(testId));
         Assert.NotNull(repository.GetGame("f-1"));
     }
+
+    [Fact]
+    public void EditedTestGameMetadataIsNotStoredIntoTheOriginalGame()
+    {
+        var repository = StoredGame();
+        ILocalGamesRepository manager = new GameDataManager(repository, new InMemoryEventStore(), new InMemoryEventStore(), null);
+
+        var testId = ((GameDataManager)manager).CreateTestGame("f-1");
+        var metadata = manager.GetGame(testId);
+        metadata.Team1Name = "Edited";
+        manager.StoreGame(metadata);
+
+        Assert.Equal(testId, metadata.FixtureId);
+        Assert.Equal("Home", repository.GetGame("f-1").Team1Name);
+    }
 }
