@@ -148,9 +148,13 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
 
         private void ApplyEvent(FixtureClearedEventDto @event)
         {
-            // Clear runs without the per-fixture lock, unlike the handlers that go through
+            // Clear runs under the same per-fixture lock as the handlers that go through
             // UpdatePlayByPlay.
-            GetOrCreateAggregatedValue(@event.FixtureId).Clear();
+            var pbp = GetOrCreateAggregatedValue(@event.FixtureId);
+            lock (pbp)
+            {
+                pbp.Clear();
+            }
         }
 
         private void ApplyEvent(LicenseOptionsSetEventDto @event)
@@ -600,7 +604,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
                 // made.
                 if (@event.PlayerId.HasValue)
                 {
-                    pbp.AssignPlayer(turnover.Id, @event.PlayerId);
+                    pbp.AssignPlayer(turnover.Id, @event.PlayerId.Value);
                 }
             });
         }
