@@ -253,10 +253,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayByPlay
 
 			actionsLog.MoveGameActions(gameActionIds, targetGameActionId);
 
-			var targetActionPeriod = actionsLog[targetGameActionId].Time.PeriodTime.Period;
-			// Recalculation restarts at the first action of the target period, which covers moved
-			// shots whatever their new order within that period.
-			var firstMovedAction = actionsLog.First(a => a.Time.PeriodTime.Period.Equals(targetActionPeriod));
+			// Recalculation restarts at the first action of the log, which covers moved shots
+			// and every shot between their old and new positions.
+			var firstMovedAction = actionsLog.First();
 
 			RecalculateScores(firstMovedAction.Id);
 		}

@@ -113,6 +113,22 @@ public class AggregatorTests
     }
 
     [Fact]
+    public void MovingAMadeShotIntoALaterPeriodRecountsTheShotsInBetween()
+    {
+        PlayOpeningMinutes();
+        _game.Publish(new FieldGoalRegisteredEventDto
+        {
+            GameActionId = 20, GameTime = AltavelGame.At(2, 9), TeamId = TeamIdDto.Team1, Succeeded = true,
+            Location = new CourtLocationInfoDto { X = 50, Y = 20, Area = CourtAreaDto.InThePaint, Points = ScoringPointsDto.Two }
+        });
+        _game.Publish(new GameActionsMovedEventDto { GameEventIds = [1], TargetEventIdToInsertAfter = 20 });
+
+        var scores = _playByPlay.GetPlayByPlay(AltavelGame.FixtureId).PeriodsPlayByPlay
+            .SelectMany(p => p.GameActions).OfType<Shot>().Where(s => s.Succeeded).ToDictionary(s => s.Id, s => s.Team1Score);
+        Assert.Equal((2, 3, 5, 8), (scores[5], scores[8], scores[20], scores[1]));
+    }
+
+    [Fact]
     public void ScoreFollowsRemovalsAndLocationChanges()
     {
         PlayOpeningMinutes();
