@@ -136,16 +136,19 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator
             GameActionRelativePositionDto position)
         {
             // For Before, the new subs are chained after the action that precedes the target, so
-            // they end up directly in front of it. This assumes the target has a predecessor.
+            // they end up directly in front of it. With no predecessor, the first sub goes directly
+            // before the target.
             var relativeAction = position.Order == RelativeOrderDto.Before
                 ? gameActions.Previous(position.GameActionId)
                 : gameActions[position.GameActionId];
 
-            var playersOnCourt = GetPlayersOnCourtForCalculation(position.GameActionId);
+            var playersOnCourt = relativeAction is Substitution relativeSub
+                ? relativeSub.GetPlayersOnCourtAfterSub()
+                : GetPlayersOnCourtForCalculation(position.GameActionId);
             var currentTeamOnCourt = playersOnCourt[TeamIdDto.Team1];
             var currentOppTeamOnCourt = playersOnCourt[TeamIdDto.Team2];
 
-            var newSubIdAfter = relativeAction.Id;
+            int? newSubIdAfter = relativeAction?.Id;
             foreach (var sub in playerSubstitutions)
             {
                 var substitution = new Substitution(sub.SubstitutionId, groupId,
@@ -153,7 +156,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator
                     sub.Type == SubstitutionTypeDto.Out, sub.PlayerId, teamId,
                     currentTeamOnCourt, currentOppTeamOnCourt);
 
-                gameActions.AddAfter(newSubIdAfter, substitution);
+                if (newSubIdAfter.HasValue)
+                {
+                    gameActions.AddAfter(newSubIdAfter.Value, substitution);
+                }
+                else
+                {
+                    gameActions.AddBefore(position.GameActionId, substitution);
+                }
+
                 var newPlayersOnCourt = substitution.GetPlayersOnCourtAfterSub();
                 currentTeamOnCourt = newPlayersOnCourt[TeamIdDto.Team1];
                 currentOppTeamOnCourt = newPlayersOnCourt[TeamIdDto.Team2];
@@ -162,7 +173,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator
 
             // Substitutions after the inserted group were computed from the old line-up, so they
             // are rebuilt from the last new sub onwards.
-            RecalculatePlayersOnCourt(newSubIdAfter);
+            RecalculatePlayersOnCourt(newSubIdAfter ?? position.GameActionId);
         }
 
         internal void EditSubstitutionGroup(
@@ -391,9 +402,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator
 
                 foreach (var player in teamPlayers.Values)
                 {
-                    // Looks for a sub whose action id equals the player id; the match is on Id,
-                    // not PlayerId.
-                    var lastPlayerOnSub = pastSubs.LastOrDefault(p => p.Id == player.Id && p.IsOut == false);
+                    // Looks for the player's last sub-in among the earlier subs; the match is on
+                    // PlayerId.
+                    var lastPlayerOnSub = pastSubs.LastOrDefault(p => p.PlayerId == player.Id && p.IsOut == false);
                     if (lastPlayerOnSub != null)
                     {
                         player.SubIn(lastPlayerOnSub.GameTime.MatchTime, lastPlayerOnSub.Id);

@@ -169,4 +169,24 @@ public class AggregatorTests
         var later = _onCourt.GetPlayersOnCourt(AltavelGame.FixtureId, 4)[TeamIdDto.Team1];
         Assert.Equal(new[] { 2, 3, 4, 5, 6 }, later.OrderBy(p => p));
     }
+
+    [Fact]
+    public void SubstitutionInsertedAfterASubstitutionStartsFromItsLineUp()
+    {
+        FieldGoal(1, TeamIdDto.Team1, 1, true, ScoringPointsDto.Two, CourtAreaDto.InThePaint, 9);
+        _game.Publish(new SubstitutionGroupRegisteredEventDto
+        {
+            GameTime = AltavelGame.At(1, 8), TeamId = TeamIdDto.Team1, SubstitutionGroupId = Guid.NewGuid(),
+            PlayerSubstitutions = [new PlayerSubstitutionDto { SubstitutionId = 2, Type = SubstitutionTypeDto.In, PlayerId = 6 }]
+        });
+        FieldGoal(3, TeamIdDto.Team1, 6, true, ScoringPointsDto.Two, CourtAreaDto.InThePaint, 7);
+        _game.Publish(new SubstitutionGroupInsertedEventDto
+        {
+            Position = new GameActionRelativePositionDto { GameActionId = 2, Order = RelativeOrderDto.After },
+            GameTime = AltavelGame.At(1, 8), TeamId = TeamIdDto.Team1, SubstitutionGroupId = Guid.NewGuid(),
+            PlayerSubstitutions = [new PlayerSubstitutionDto { SubstitutionId = 4, Type = SubstitutionTypeDto.Out, PlayerId = 1 }]
+        });
+
+        Assert.Equal(new[] { 2, 3, 4, 5, 6 }, _onCourt.GetPlayersOnCourt(AltavelGame.FixtureId, 3)[TeamIdDto.Team1].OrderBy(p => p));
+    }
 }
