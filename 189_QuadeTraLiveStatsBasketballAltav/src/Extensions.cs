@@ -433,11 +433,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
       // Total minutes, not the Minutes component, so times over an hour keep counting, e.g. 65:00.
       int minutes = (int) playingTime.TotalMinutes;
       int seconds = playingTime.Seconds;
-      // Rounds half a second up. 59.6 seconds becomes "00:60", because the carry is not moved into
+      // Rounds half a second up. 59.6 seconds becomes "01:00", because the carry is moved into
       // minutes.
       if (playingTime.Milliseconds >= 500)
       {
         seconds += 1;
+        if (seconds == 60)
+        {
+          minutes += 1;
+          seconds = 0;
+        }
       }
 
       return string.Format("{0:D2}:{1:D2}", minutes, seconds);

@@ -350,11 +350,17 @@ namespace QuadeTra.LiveStats.Basketball.BoxScore.Services
         {
             var minutes = (int)value.TotalMinutes;
             var seconds = value.Seconds;
-            // Minutes are truncated and seconds rounded half-up on milliseconds. For example,
-            // 1:30.600 prints as "01:31" and 125 minutes prints as "125:00".
+            // Minutes are truncated and seconds rounded half-up on milliseconds, the carry moving
+            // into minutes. For example, 1:30.600 prints as "01:31", 1:59.600 as "02:00" and 125
+            // minutes as "125:00".
             if (value.Milliseconds >= 500)
             {
                 seconds += 1;
+                if (seconds == 60)
+                {
+                    minutes += 1;
+                    seconds = 0;
+                }
             }
 
             return $"{minutes:D2}:{seconds:D2}";
