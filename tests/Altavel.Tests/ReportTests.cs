@@ -128,4 +128,13 @@ public sealed class ReportTests : IPdfGeneratorToolProvider, IDisposable
         Assert.Equal(LanguageDto.PortugueseBrazil, _reports.DetermineReportsLanguage(null, AltavelGame.FixtureId));
         Assert.Equal(LanguageDto.Arabic, _reports.DetermineReportsLanguage(LanguageDto.Arabic, AltavelGame.FixtureId));
     }
+
+    [Fact]
+    public void QuarterByQuarterFromSecondToThirdOvertimeListsJustThoseOvertimes()
+    {
+        var periods = QuadeTra.LiveStats.Basketball.Altavel.ReportingService.QuarterByQuarterScoring.QuarterByQuarterModel
+            .GeneratePeriodSequence(new Period(2, true), new Period(3, true), 4);
+
+        Assert.Equal(new[] { (2, true), (3, true) }, periods.Select(p => (p.Number, p.IsOvertime)));
+    }
 }

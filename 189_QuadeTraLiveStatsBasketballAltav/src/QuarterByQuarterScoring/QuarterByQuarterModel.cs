@@ -124,16 +124,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.QuarterByQuarte
             var periodSequence = new List<Period> { start };
             
             // If the game ends in overtime, every remaining regular period is listed first.
-            var regularRangeEnd = end.IsOvertime ? maxRegularPeriodCount : end.Number;
+            var regularRangeEnd = start.IsOvertime ? 0 : (end.IsOvertime ? maxRegularPeriodCount : end.Number);
             for (int i = start.Number + 1; i <= regularRangeEnd; i++)
                periodSequence.Add(new Period(i, false));
             
             if (!end.IsOvertime)
                 return periodSequence;
 
-            // Overtimes always start from the first one, whatever the start period, so an overtime
-            // start is listed and then repeated.
-            for (int i = 1; i <= end.Number; i++)
+            // Overtimes start from the first one, or follow the start period when it is an overtime.
+            for (int i = start.IsOvertime ? start.Number + 1 : 1; i <= end.Number; i++)
                 periodSequence.Add(new Period(i, true));
 
             return periodSequence;
