@@ -477,6 +477,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService
             reportGenerator.Team2PlayerIds =
                 gameDetails.Team2.Players.Where(p => p.IsActive).Select(p => p.PlayerId).ToArray();
             reportGenerator.ShotReportType = type;
+            reportGenerator.TimeRange = null;
             reportGenerator.Show2Pointers = true;
             reportGenerator.Show3Pointers = true;
             reportGenerator.ShowMade = true;
