@@ -37,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ReportingService.ShotReports
             }
         }
 
-        public override string[] TemplatePaths => new[] {ShotAreasTemplateName, ShotAreasTemplateName};
+        public override string[] TemplatePaths => new[] {ShotChartTemplateName, ShotAreasTemplateName};
 
         public ShotReportType ShotReportType { get; set; }
 
