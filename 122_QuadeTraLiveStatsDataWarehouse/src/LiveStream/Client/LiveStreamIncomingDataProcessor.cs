@@ -44,11 +44,14 @@ internal sealed class LiveStreamIncomingDataProcessor
 
     private List<string> ReadReceivedMessages(byte[] data, int bytesCountToRead)
     {
-        // NUL characters are removed and empty pieces dropped, so a read that is only separators
-        // gives no messages and leaves any leftover untouched.
+        // NUL characters are removed, a separator cut between reads is trimmed and empty pieces
+        // dropped, so a read that is only separators gives no messages and leaves any leftover
+        // untouched.
         var chars = new char[_decoder.GetCharCount(data, 0, bytesCountToRead)];
         var receivedMessages = new string(chars, 0, _decoder.GetChars(data, 0, bytesCountToRead, chars, 0)).Replace("\0", "")
                                       .Split(new[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries)
+                                      .Select(m => m.Trim('\r', '\n'))
+                                      .Where(m => m.Length > 0)
                                       .ToList();
         return receivedMessages;
     }
