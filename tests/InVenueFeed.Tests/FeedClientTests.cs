@@ -84,6 +84,24 @@ public class FeedClientTests
         listener.StopListener();
     }
 
+    [Fact]
+    public async Task FeedClient_ReconnectsWhenTheFeedClosesTheConnection()
+    {
+        var feed = new TcpListener(IPAddress.Loopback, 0);
+        feed.Start();
+        var client = new FeedClientWithRequest(new LoopbackConnection(((IPEndPoint)feed.LocalEndpoint).Port),
+            new BasketballMessageSerializer(), ParametersMessage.CreateDefault());
+        client.Start();
+
+        using var first = await feed.AcceptSocketAsync().WaitAsync(Timeout);
+        await first.ReceiveAsync(new byte[4096]).WaitAsync(Timeout);
+        first.Shutdown(SocketShutdown.Send);
+        using var second = await feed.AcceptSocketAsync().WaitAsync(Timeout);
+
+        client.Stop();
+        feed.Stop();
+    }
+
     private static int GetFreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -208,8 +208,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
 
       while (!this.cancellationToken.IsCancellationRequested && (socket != null && socket.Connected)) {
         try {
-          // Zero means the peer closed the link; the loop then ends once Connected turns false.
           var count = this.socket.Receive(byteBuffer);
+          // Zero means the peer closed the link; the socket is dropped so the outer loop reconnects.
+          if (count == 0) {
+            DisposeSocket();
+            UpdateStatus(FeedClientStatus.Failed);
+            break;
+          }
           var message = left;
           if (count > 0) {
             var chars = new char[decoder.GetCharCount(byteBuffer, 0, count)];

@@ -251,18 +251,28 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.FeedClients
             // Holds the unfinished tail of the previous read so a message split across reads is
             // joined before parsing.
             var messageOverhead = string.Empty;
+            // Keeps the bytes of a character cut off at the end of one read for the next one.
+            var decoder = Encoding.UTF8.GetDecoder();
 
             while (!this.cancellationToken.IsCancellationRequested && (this.socket != null && this.socket.Connected))
             {
                 try
                 {
                     var size = this.socket.Receive(buffer);
+                    // A zero-byte read means the peer closed; the socket is dropped so the outer
+                    // loop reconnects.
+                    if (size == 0)
+                    {
+                        this.DisposeSocket();
+                        this.UpdateStatus(FeedClientStatus.Failed);
+                        break;
+                    }
+
                     var data = messageOverhead;
-                    // A zero-byte read means the peer closed; no data is added and the loop ends
-                    // once the socket reports disconnected.
                     if (size > 0)
                     {
-                        data += Encoding.UTF8.GetString(buffer, 0, size);
+                        var chars = new char[decoder.GetCharCount(buffer, 0, size)];
+                        data += new string(chars, 0, decoder.GetChars(buffer, 0, size, chars, 0));
                     }
 
                     messageOverhead = string.Empty;
