@@ -96,26 +96,20 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
         {
             var scoreValue = this.GetOrCreateAggregatedValue(fixtureId);
 
-            List<ScoreWithPeriod> result;
-
+            // Score rows and the zero-row padding below are built under one lock, so both see the
+            // same periods and game rules.
             lock (scoreValue)
             {
-                // Score rows are built under the lock. The zero-row padding below takes the lock
-                // again.
-                result = scoreValue.GetScoresByPeriod(timeRange);
-            }
+                var result = scoreValue.GetScoresByPeriod(timeRange);
 
-            // An undefined or missing range returns only the periods that have score rows. Zero
-            // rows for empty periods are added only when the caller asks for a concrete range.
-            if (timeRange == null || !timeRange.IsDefined())
-            {
-                return result;
-            }
-            else
-            {
-                lock (scoreValue)
+                // An undefined or missing range returns only the periods that have score rows. Zero
+                // rows for empty periods are added only when the caller asks for a concrete range.
+                if (timeRange == null || !timeRange.IsDefined())
                 {
-                    // This reads the periods and game rules while holding the lock.
+                    return result;
+                }
+                else
+                {
                     var periods = scoreValue.Periods;
                     var filterFrom = timeRange.From.CalculateMatchTime(scoreValue.GameRules);
                     var filterTo = timeRange.To.CalculateMatchTime(scoreValue.GameRules);
