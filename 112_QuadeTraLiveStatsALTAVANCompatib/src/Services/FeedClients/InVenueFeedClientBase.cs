@@ -215,11 +215,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
             UpdateStatus(FeedClientStatus.Failed);
             break;
           }
-          var message = left;
-          if (count > 0) {
-            var chars = new char[decoder.GetCharCount(byteBuffer, 0, count)];
-            message += new string(chars, 0, decoder.GetChars(byteBuffer, 0, count, chars, 0));
-          }
+          var chars = new char[decoder.GetCharCount(byteBuffer, 0, count)];
+          var message = left + new string(chars, 0, decoder.GetChars(byteBuffer, 0, count, chars, 0));
           left = string.Empty;
 
           var messages = message.Split(new[] {MessagesDelimiter}, StringSplitOptions.RemoveEmptyEntries);

@@ -268,12 +268,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.FeedClients
                         break;
                     }
 
-                    var data = messageOverhead;
-                    if (size > 0)
-                    {
-                        var chars = new char[decoder.GetCharCount(buffer, 0, size)];
-                        data += new string(chars, 0, decoder.GetChars(buffer, 0, size, chars, 0));
-                    }
+                    var chars = new char[decoder.GetCharCount(buffer, 0, size)];
+                    var data = messageOverhead + new string(chars, 0, decoder.GetChars(buffer, 0, size, chars, 0));
 
                     messageOverhead = string.Empty;
 
