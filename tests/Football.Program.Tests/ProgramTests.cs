@@ -97,26 +97,10 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
         await using var hub = await host.ConnectAsync("GameHub");
         var id = (string)(await hub.InvokeAsync<JObject>("CreateNewTrainingGame", ProgramHost.Request()))["descriptor"]!["id"]!;
         Task Send(string method, params object[] args) => hub.InvokeCoreAsync(method, [ProgramHost.Request(), id, .. args]);
-        // Actions are applied by the game aggregator after the call returns: wait for the action.
-        async Task<JToken> Action(string type, Func<JToken, bool> done)
-        {
-            for (var attempt = 0; ; attempt++)
-            {
-                var game = await hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), id);
-                var action = game["actionContainers"]!.FirstOrDefault(c => (string)c["type"]! == type)?[type.ToLowerInvariant()];
-                if (action != null && done(action) || attempt == 100)
-                {
-                    return action!;
-                }
-                await Task.Delay(50);
-            }
-        }
+        async Task<JToken> Action(string type, Func<JToken, bool> done) =>
+            (await Container(hub, id, type, c => c[type.ToLowerInvariant()] is { } action && done(action)))?[type.ToLowerInvariant()]!;
 
-        foreach (var (method, args) in new (string, object[])[] { ("ConfirmGameSetup", [false]), ("DeclarePlayersOnPitch", []),
-            ("ChooseTeamForKickOff", ["Team1"]), ("UpdateKickOffTeamAttackDirection", ["ToRight"]), ("PreparedForKickOff", [true]), ("KickOffGame", []) })
-        {
-            await Send(method, args);
-        }
+        await KickOff(Send);
         await Send("AddCorner", 60000, "Team1");
         await Send("AssignPitchCorner", (int)(await Action("Corner", _ => true))["id"]!, new { x = 100, y = 0 });
         await Send("AwardYellowCard", 120000, "Team2");
@@ -137,26 +121,9 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
         await using var hub = await host.ConnectAsync("GameHub");
         var id = (string)(await hub.InvokeAsync<JObject>("CreateNewTrainingGame", ProgramHost.Request()))["descriptor"]!["id"]!;
         Task Send(string method, params object[] args) => hub.InvokeCoreAsync(method, [ProgramHost.Request(), id, .. args]);
-        // Actions are applied by the game aggregator after the call returns: wait for the container.
-        async Task<JToken> Container(string type, Func<JToken, bool> done)
-        {
-            for (var attempt = 0; ; attempt++)
-            {
-                var game = await hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), id);
-                var container = game["actionContainers"]!.FirstOrDefault(c => (string)c["type"]! == type);
-                if (container != null && done(container) || attempt == 100)
-                {
-                    return container!;
-                }
-                await Task.Delay(50);
-            }
-        }
+        Task<JToken> Container(string type, Func<JToken, bool> done) => ProgramTests.Container(hub, id, type, done);
 
-        foreach (var (method, args) in new (string, object[])[] { ("ConfirmGameSetup", [false]), ("DeclarePlayersOnPitch", []),
-            ("ChooseTeamForKickOff", ["Team1"]), ("UpdateKickOffTeamAttackDirection", ["ToRight"]), ("PreparedForKickOff", [true]), ("KickOffGame", []) })
-        {
-            await Send(method, args);
-        }
+        await KickOff(Send);
         await Send("AddGoal", 60000, "Team1");
         await Send("AwardYellowCard", 120000, "Team2");
         await Send("AddVar", 180000);
@@ -199,5 +166,29 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
         var error = await Assert.ThrowsAsync<HubException>(() => hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), "no-such-game"));
 
         Assert.Contains("Couldn't open the game", error.Message);
+    }
+
+    private static async Task KickOff(Func<string, object[], Task> send)
+    {
+        foreach (var (method, args) in new (string, object[])[] { ("ConfirmGameSetup", [false]), ("DeclarePlayersOnPitch", []),
+            ("ChooseTeamForKickOff", ["Team1"]), ("UpdateKickOffTeamAttackDirection", ["ToRight"]), ("PreparedForKickOff", [true]), ("KickOffGame", []) })
+        {
+            await send(method, args);
+        }
+    }
+
+    // Actions are applied by the game aggregator after the call returns: wait for the container.
+    private static async Task<JToken> Container(HubConnection hub, string id, string type, Func<JToken, bool> done)
+    {
+        for (var attempt = 0; ; attempt++)
+        {
+            var game = await hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), id);
+            var container = game["actionContainers"]!.FirstOrDefault(c => (string)c["type"]! == type);
+            if (container != null && done(container) || attempt == 100)
+            {
+                return container!;
+            }
+            await Task.Delay(50);
+        }
     }
 }
