@@ -57,20 +57,15 @@ public class FeedClientTests
     [Fact]
     public async Task FeedClient_ReadsANameWhoseCharacterIsSplitBetweenTwoReads()
     {
-        var port = GetFreePort();
+        var feed = new TcpListener(IPAddress.Loopback, 0);
+        feed.Start();
         var serializer = new BasketballMessageSerializer();
-        var factory = new SocketCapturingFactory();
-        var listener = new InVenueFeedListener(factory, 10);
-        var started = new TaskCompletionSource();
-        listener.Started += (_, _) => started.TrySetResult();
-        listener.StartListenerAsync(port);
-        await started.Task.WaitAsync(Timeout);
         var received = new TaskCompletionSource<MessageBase>();
-        var client = new FeedClientWithRequest(new LoopbackConnection(port), serializer, ParametersMessage.CreateDefault());
+        var client = new FeedClientWithRequest(new LoopbackConnection(((IPEndPoint)feed.LocalEndpoint).Port), serializer, ParametersMessage.CreateDefault());
         client.MessageReceived += (_, m) => received.TrySetResult(m);
         client.Start();
 
-        using var stream = new NetworkStream(await factory.Accepted.Task.WaitAsync(Timeout), ownsSocket: true);
+        using var stream = new NetworkStream(await feed.AcceptSocketAsync().WaitAsync(Timeout), ownsSocket: true);
         await new StreamReader(stream).ReadLineAsync().WaitAsync(Timeout);
         var officials = new OfficialsMessage { Referee1 = new OfficialsMessageOfficial { FamilyName = "Šarić" } };
         var bytes = Encoding.UTF8.GetBytes(serializer.Serialize(officials) + "\r\n");
@@ -81,7 +76,7 @@ public class FeedClientTests
 
         Assert.Equal("Šarić", Assert.IsType<OfficialsMessage>(await received.Task.WaitAsync(Timeout)).Referee1.FamilyName);
         client.Stop();
-        listener.StopListener();
+        feed.Stop();
     }
 
     [Fact]
