@@ -309,9 +309,8 @@ namespace QuadeTra.LiveStats.Basketball.ScoreAggregator
 
             if (!includeMissed)
             {
-                // Keeps only shots worth more than one point, so with made shots excluded too, no
-                // shots remain.
-                shots = shots.Where(s => s.Points > 1);
+                // With made shots excluded too, no shots remain.
+                shots = shots.Where(s => s.Points > 0);
             }
 
             if (!include2Pointers)

@@ -408,9 +408,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator
                 .Where(s => s.PlayerId.HasValue && s.PlayerId.Value.In(playerIds));
 
             if (!includeMade) shots = shots.Where(s => s.Points == 0);
-            if (!includeMissed) shots = shots.Where(s => s.Points > 1);
-            if (!include2Pointers) shots = shots.Where(s => s.Location.Points != ScoringPointsDto.Two);
-            if (!include3Pointers) shots = shots.Where(s => s.Location.Points != ScoringPointsDto.Three);
+            if (!includeMissed) shots = shots.Where(s => s.Points > 0);
+            if (!include2Pointers) shots = shots.Where(s => s.Location == null || s.Location.Points != ScoringPointsDto.Two);
+            if (!include3Pointers) shots = shots.Where(s => s.Location == null || s.Location.Points != ScoringPointsDto.Three);
 
             return shots;
         }

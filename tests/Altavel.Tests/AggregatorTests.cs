@@ -144,6 +144,16 @@ public class AggregatorTests
         Assert.Equal((4, 0), Score());
     }
 
+    [Fact]
+    public void ShotsWithoutTheMissedOnesKeepTheMadeFreeThrow()
+    {
+        PlayOpeningMinutes();
+
+        var shots = _score.GetShots(AltavelGame.FixtureId, null, [1, 2, 3, 4, 5], [11, 12, 13, 14, 15], true, false, false, true);
+
+        Assert.Equal(new[] { (3, true), (1, true) }, shots.Team1Shots.Select(s => (s.Points, s.IsMade)));
+    }
+
     private (int, int) Score()
     {
         var score = _score.GetCurrentScore(AltavelGame.FixtureId);
