@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.MatchStateControl;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Shots;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Turnovers;
 using QuadeTra.LiveStats.Basketball.Altavel.LocalStorage.Sqlite;
 using QuadeTra.LiveStats.Basketball.Altavel.PlayersOnCourtCalculator;
 using QuadeTra.LiveStats.Basketball.Altavel.ScoreAggregator;
@@ -129,5 +130,18 @@ public sealed class TvFeedTests : IDisposable
         public event EventHandler<QuadeTra.LiveStats.TvFeed.TvFeedClientEventArgs> ClientConnected { add { } remove { } }
         public void StartListenerAsync(int portNumber) { }
         public void StopListener() { }
+    }
+}
+
+public class TvFeedValueTests
+{
+    [Fact]
+    public void AnEditOfAStealThatIsNotInTheFeedIsIgnored()
+    {
+        var value = new TvFeedAggregatedValue();
+
+        value.ApplyStealEdited(new StealEditedEventDto { GameActionId = 7, PlayerId = 3 });
+
+        Assert.Empty(value.GetActionMessages(0));
     }
 }

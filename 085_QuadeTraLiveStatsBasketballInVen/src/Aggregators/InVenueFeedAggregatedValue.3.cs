@@ -79,7 +79,7 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
                 // The assist keeps its link to the shot it was registered with; team and game time
                 // are taken again from that shot so an edit cannot move the assist to the other
                 // team.
-                var fieldGoalActionMessage = CloneParentActionMessage(assistActionMessage);
+                var fieldGoalActionMessage = assistActionMessage == null ? null : CloneParentActionMessage(assistActionMessage);
 
                 // Both messages must exist; an edit for an unknown assist or one whose parent shot
                 // is gone is ignored.

@@ -578,9 +578,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
         }
 
         /// <summary>
-        /// This throws when the child is null or has no parent link. Callers such as the Edited
-        /// handlers pass the lookup result directly, so an unknown id throws here before their own
-        /// null check is reached.
+        /// This throws when the child is null or has no parent link. The Edited handlers only call
+        /// it once the lookup has found the child.
         /// </summary>
         private ActionMessage CloneParentActionMessage(ActionMessage linkedChildActionMessage)
         {
@@ -2012,7 +2011,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             lock (sync)
             {
                 var steal = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var turnover = CloneParentActionMessage(steal);
+                var turnover = steal != null ? CloneParentActionMessage(steal) : null;
                 if (steal != null && turnover != null)
                 {
                     steal.TeamNumber = GetOponentTeam(turnover.TeamNumber);
@@ -2120,7 +2119,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             lock (sync)
             {
                 var foulOn = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var foul = CloneParentActionMessage(foulOn);
+                var foul = foulOn != null ? CloneParentActionMessage(foulOn) : null;
                 if (foulOn != null && foul != null)
                 {
                     foulOn.TeamNumber = GetOponentTeam(foul.TeamNumber);
@@ -2344,7 +2343,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             lock (sync)
             {
                 var block = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var fieldGoal = CloneParentActionMessage(block);
+                var fieldGoal = block != null ? CloneParentActionMessage(block) : null;
                 if (block != null && fieldGoal != null)
                 {
                     block.TeamNumber = GetOponentTeam(fieldGoal.TeamNumber);
@@ -2386,7 +2385,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
             {
                 // Get the associated field goal message
                 var assist = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var fieldGoal = CloneParentActionMessage(assist);
+                var fieldGoal = assist != null ? CloneParentActionMessage(assist) : null;
                 if (assist != null && fieldGoal != null)
                 {
                     assist.TeamNumber = fieldGoal.TeamNumber;

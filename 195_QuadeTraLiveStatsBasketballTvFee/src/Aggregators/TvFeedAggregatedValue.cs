@@ -503,8 +503,8 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         }
 
         /// <summary>
-        /// Throws when the child is null or has no parent id that is greater than zero. Callers
-        /// cannot rely on a null check after this call to cover a missing child.
+        /// Throws when the child is null or has no parent id that is greater than zero. The Edited
+        /// handlers only call it once the lookup has found the child.
         /// </summary>
         private ActionMessage CloneParentActionMessage(ActionMessage linkedChildActionMessage)
         {
@@ -1847,7 +1847,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             lock (sync)
             {
                 var stealMessage = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var turnoverMessage = CloneParentActionMessage(stealMessage);
+                var turnoverMessage = stealMessage != null ? CloneParentActionMessage(stealMessage) : null;
                 if (stealMessage != null && turnoverMessage != null)
                 {
                     stealMessage.TeamNumber = GetOponentTeam(turnoverMessage.TeamNumber);
@@ -1958,7 +1958,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             lock (sync)
             {
                 var foulOnMessage = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var foulMessage = CloneParentActionMessage(foulOnMessage);
+                var foulMessage = foulOnMessage != null ? CloneParentActionMessage(foulOnMessage) : null;
                 if (foulOnMessage != null && foulMessage != null)
                 {
                     foulOnMessage.TeamNumber = GetOponentTeam(foulMessage.TeamNumber);
@@ -2219,7 +2219,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             lock (sync)
             {
                 var blockMsg = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var fieldGoalMsg = CloneParentActionMessage(blockMsg);
+                var fieldGoalMsg = blockMsg != null ? CloneParentActionMessage(blockMsg) : null;
                 if (blockMsg != null && fieldGoalMsg != null)
                 {
                     blockMsg.TeamNumber = GetOponentTeam(fieldGoalMsg.TeamNumber);
@@ -2259,7 +2259,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
             lock (sync)
             {
                 var assistMsg = CloneActionMessageByDomainId(eventDto.GameActionId);
-                var fieldGoalMsg = CloneParentActionMessage(assistMsg);
+                var fieldGoalMsg = assistMsg != null ? CloneParentActionMessage(assistMsg) : null;
                 if (assistMsg != null && fieldGoalMsg != null)
                 {
                     assistMsg.TeamNumber = fieldGoalMsg.TeamNumber;
