@@ -79,6 +79,22 @@ public sealed class TvFeedTests : IDisposable
         Assert.Equal([(1, ActionSubType.Offensive), (2, ActionSubType.Defensive)], rebounds);
     }
 
+    [Fact]
+    public void MovingAMadeShotBehindTheArcSendsABoxScoreWithTheNewPoints()
+    {
+        var boxClient = new Client(MessageType.box);
+        _manager.Subscribe(boxClient);
+        FieldGoal(1, TeamIdDto.Team1, true, ScoringPointsDto.Two, 9);
+
+        _game.Publish(new GameActionFieldLocationModifiedEventDto
+        {
+            GameActionId = 1, Location = new CourtLocationInfoDto { X = 30, Y = 40, Area = CourtAreaDto.OutsideCenter, Points = ScoringPointsDto.Three }
+        });
+
+        Assert.Equal(3, _client.Sent.OfType<StatusMessage>().Last().Scores[0].Score);
+        Assert.Equal(3, boxClient.Sent.OfType<BoxScoreMessage>().Last().Teams[0].Total.Team.Points);
+    }
+
     private sealed class Manager : ITvFeedClientManager
     {
         public List<ITvFeedClient> Clients { get; } = [];

@@ -408,11 +408,11 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.Aggregators
             //If the score changed, push box scores, pbp and st updates.
             if (scoreChanged)
             {
-                // These sends happen outside OnGameEvent, so box is sent without being recomputed
-                // here. It resends whatever box message the value already holds.
+                // These sends happen outside OnGameEvent, so the box score is recomputed here
+                // before it is sent.
                 SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.st);
                 SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.pbp);
-                SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.box);
+                SendUpdatedBoxScore(eventDto.FixtureId);
             }
         }
 

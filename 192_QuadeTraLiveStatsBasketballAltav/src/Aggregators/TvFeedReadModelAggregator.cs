@@ -320,7 +320,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 			{
 				SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.st);
 				SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.pbp);
-				SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.box);
+				SendUpdatedBoxScore(eventDto.FixtureId);
 			}
 		}
 
