@@ -51,10 +51,10 @@ namespace QuadeTra.LiveStats.Basketball.InVenueFeed.DataContracts
             c.Coach = Coach?.Clone();
             c.AssistantCoach1 = AssistantCoach1?.Clone();
             c.AssistantCoach2 = AssistantCoach2?.Clone();
-            // A new list is built because MemberwiseClone would share the list. It throws if
-            // Players was set to null.
-            c.Players = new List<TeamsMessagePlayer>();
-            for (int i = 0; i < Players.Count; i++)
+            // A new list is built because MemberwiseClone would share the list; a null list
+            // stays null.
+            c.Players = Players == null ? null : new List<TeamsMessagePlayer>();
+            for (int i = 0; Players != null && i < Players.Count; i++)
             {
                 // Null entries are kept as null, and the player order is kept.
                 c.Players.Add(Players[i]?.Clone());

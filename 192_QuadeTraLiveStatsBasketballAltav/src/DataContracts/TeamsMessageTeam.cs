@@ -59,8 +59,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.DataContracts
 
             // The list is rebuilt because MemberwiseClone would share it; null entries are kept in
             // place, so the count always matches the original.
-            clone.Players = new List<TeamsMessagePlayer>();
-            for (var i = 0; i < Players.Count; i++)
+            clone.Players = Players == null ? null : new List<TeamsMessagePlayer>();
+            for (var i = 0; Players != null && i < Players.Count; i++)
             {
                 clone.Players.Add(Players[i]?.Clone());
             }
