@@ -145,7 +145,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp
             // the CommandLineParser.
             if (profileFolderPath.Length >= 2 && profileFolderPath[0] == '\"')
             {
-                profileFolderPath = profileFolderPath.Substring(0, profileFolderPath.Length - 2);
+                profileFolderPath = profileFolderPath.Substring(1, profileFolderPath.Length - 2);
             }
 
             return profileFolderPath;
