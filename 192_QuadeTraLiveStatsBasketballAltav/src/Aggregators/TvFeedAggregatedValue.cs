@@ -152,35 +152,38 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.TvFeed.Aggregators
 
         /// <summary>
         /// Resets every message and the per-match state to the value it had when constructed. This
-        /// method does not take the lock itself. clockState and the running Duration totals in the
+        /// method takes the lock itself. clockState and the running Duration totals in the
         /// summary are rebuilt by fresh messages or by later events.
         /// </summary>
         public void Clear()
         {
-            lastStatusMessage = new StatusMessage();
-            lastSetupMessage = new SetupMessage();
-            lastMatchInformationMessage = new MatchInformationMessage();
-            lastTeamsMessage = new TeamsMessage();
-            lastOfficialsMessage = new OfficialsMessage();
-            lastSummaryMessage = new SummaryMessage();
-            lastBoxScoreMessage = new BoxScoreMessage();
-            lastPlayByPlayMessage = new PlayByPlayMessage();
-            competitionStatisticsMessage = null;
+            lock (sync)
+            {
+                lastStatusMessage = new StatusMessage();
+                lastSetupMessage = new SetupMessage();
+                lastMatchInformationMessage = new MatchInformationMessage();
+                lastTeamsMessage = new TeamsMessage();
+                lastOfficialsMessage = new OfficialsMessage();
+                lastSummaryMessage = new SummaryMessage();
+                lastBoxScoreMessage = new BoxScoreMessage();
+                lastPlayByPlayMessage = new PlayByPlayMessage();
+                competitionStatisticsMessage = null;
 
-            standingsMessage = null;
+                standingsMessage = null;
 
-            scheduleMessage = null;
+                scheduleMessage = null;
 
-            team1Scorer.Reset();
-            team2Scorer.Reset();
+                team1Scorer.Reset();
+                team2Scorer.Reset();
 
-            actionMessageLog.Clear();
-            currentPeriodInfoDto = null;
-            currentRules = null;
-            team1ShootingDirection = ActionSide.Unspecified;
-            team2ShootingDirection = ActionSide.Unspecified;
-            matchStartTimeUtc = null;
-            licenseOptions = null;
+                actionMessageLog.Clear();
+                currentPeriodInfoDto = null;
+                currentRules = null;
+                team1ShootingDirection = ActionSide.Unspecified;
+                team2ShootingDirection = ActionSide.Unspecified;
+                matchStartTimeUtc = null;
+                licenseOptions = null;
+            }
         }
 
         /// <summary>

@@ -36,8 +36,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
     /// <summary>
     /// Holds the live broadcast-feed state of one game: the latest copy of each feed message, the
     /// numbered action log, the per-team scorers, the clock and the timeout counts. Public entry
-    /// points that read or change this state take the sync lock; Clear and StartRebootstrapping do
-    /// not.
+    /// points that read or change this state take the sync lock.
     /// </summary>
     public class TvFeedAggregatedValue : AggregatedValueBase
     {
@@ -115,30 +114,33 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
         /// <summary>
         /// Resets every piece of state to the same starting values the constructor sets, except
         /// clockState, which keeps its last value. The scorers and the log are reset in place
-        /// because they are readonly. This method does not take the lock itself.
+        /// because they are readonly. This method takes the lock itself.
         /// </summary>
         public void Clear()
         {
-            lastStatusMessage = new StatusMessage();
-            lastSetupMessage = new SetupMessage();
-            lastMatchInformationMessage = new MatchInformationMessage();
-            lastTeamsMessage = new TeamsMessage();
-            lastOfficialsMessage = new OfficialsMessage();
-            lastSummaryMessage = new SummaryMessage();
-            lastBoxScoreMessage = new BoxScoreMessage();
-            lastPlayByPlayMessage = new PlayByPlayMessage();
-            competitionStatisticsMessage = null;
-            standingsMessage = null;
-            scheduleMessage = null;
-            timeoutsCalculator = null;
-            team1Scorer.Reset();
-            team2Scorer.Reset();
-            actionMessageLog.Clear();
-            currentPeriodInfoDto = null;
-            currentRules = null;
-            team1ShootingDirection = ActionSide.Unspecified;
-            team2ShootingDirection = ActionSide.Unspecified;
-            matchStartTimeUtc = null;
+            lock (sync)
+            {
+                lastStatusMessage = new StatusMessage();
+                lastSetupMessage = new SetupMessage();
+                lastMatchInformationMessage = new MatchInformationMessage();
+                lastTeamsMessage = new TeamsMessage();
+                lastOfficialsMessage = new OfficialsMessage();
+                lastSummaryMessage = new SummaryMessage();
+                lastBoxScoreMessage = new BoxScoreMessage();
+                lastPlayByPlayMessage = new PlayByPlayMessage();
+                competitionStatisticsMessage = null;
+                standingsMessage = null;
+                scheduleMessage = null;
+                timeoutsCalculator = null;
+                team1Scorer.Reset();
+                team2Scorer.Reset();
+                actionMessageLog.Clear();
+                currentPeriodInfoDto = null;
+                currentRules = null;
+                team1ShootingDirection = ActionSide.Unspecified;
+                team2ShootingDirection = ActionSide.Unspecified;
+                matchStartTimeUtc = null;
+            }
         }
 
         /// <summary>
