@@ -338,7 +338,7 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Aggregators
 				// Only updates if values were changed
 				SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.st);
 				SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.pbp);
-				SendTvFeedLatestUpdate(eventDto.FixtureId, MessageType.box);
+				SendUpdatedBoxScore(eventDto.FixtureId);
 			}
 		}
 		
