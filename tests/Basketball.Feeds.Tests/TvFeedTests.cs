@@ -12,6 +12,7 @@ using QuadeTra.LiveStats.Basketball.ScoreAggregator;
 using QuadeTra.LiveStats.Basketball.TvFeed.Aggregators;
 using QuadeTra.LiveStats.Basketball.TvFeed.Clients;
 using QuadeTra.LiveStats.Basketball.TvFeed.DataContracts;
+using QuadeTra.LiveStats.Basketball.TvFeed.Serialization;
 using QuadeTra.LiveStats.Core;
 using QuadeTra.LiveStats.TvFeed;
 using Newtonsoft.Json;
@@ -136,5 +137,26 @@ public class TvFeedValueTests
         Assert.Equal("15", delay.Value);
         Assert.Equal([ActionQualifier.TeamLate], delay.Qualifiers);
         Assert.Throws<NotSupportedException>(() => value.ApplyMatchDelay(Game.Start, TimeSpan.FromMinutes(5), MatchStartDelayReasonDto.Equipment));
+    }
+}
+
+public class TvFeedClientTests
+{
+    [Fact]
+    public async Task A_parameters_message_that_arrives_in_two_reads_is_received_whole()
+    {
+        using var server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        using var graphics = new TcpClient { NoDelay = true };
+        graphics.Connect(IPAddress.Loopback, ((IPEndPoint)server.LocalEndpoint).Port);
+        using var client = AsyncTvFeedClient.ThreadedTvFeedClientBuilder(() => new JsonMessageSerializer(), () => [])(server.AcceptSocket());
+        var received = new TaskCompletionSource<ParametersMessage>();
+        client.RegisterMessageHandler<ParametersMessage>((_, message) => received.TrySetResult(message));
+
+        graphics.GetStream().Write("{\"type\":\"parameters\",\"types\":\"st,"u8);
+        await Task.Delay(300);
+        graphics.GetStream().Write("box\"}\r\n"u8);
+
+        Assert.Equal("st,box", (await received.Task.WaitAsync(TimeSpan.FromSeconds(5))).Types);
     }
 }

@@ -38,6 +38,9 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Clients
 
         readonly StringEnumConverter enumConverter = new StringEnumConverter();
 
+        readonly Decoder receiveDecoder = Encoding.UTF8.GetDecoder();
+        readonly StringBuilder pendingReceived = new StringBuilder();
+
         ReadOnlySet<MessageType> subscribedMessageTypes = new ReadOnlySet<MessageType>();
 
         bool isDisconnected;
@@ -257,17 +260,24 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.Clients
                 {
                     var receiveBuffer = (ArraySegment<byte>)state;
 
+                    var chars = new char[receiveDecoder.GetCharCount(receiveBuffer.Array, 0, bytesReceived)];
+                    receiveDecoder.GetChars(receiveBuffer.Array, 0, bytesReceived, chars, 0);
+                    pendingReceived.Append(chars);
+
                     // The pattern consumes the closing brace along with the CRLF, so it is put
                     // back below. "{\"a\":1}\r\n{\"b\":2}\r\n" splits into "{\"a\":1", "{\"b\":2"
-                    // and an empty tail, which is skipped.
+                    // and a tail, which is kept as the start of the next read.
                     var messages =
                         Regex.Split(
-                            Encoding.UTF8.GetString(receiveBuffer.Array, 0, bytesReceived),
+                            pendingReceived.ToString(),
                             "}\\s*?\\r\\n",
                             RegexOptions.None,
                             1.Seconds());
 
-                    foreach (var m in messages)
+                    pendingReceived.Clear();
+                    pendingReceived.Append(messages[messages.Length - 1]);
+
+                    foreach (var m in messages.Take(messages.Length - 1))
                         if (!string.IsNullOrWhiteSpace(m))
                         {
                             var message = m;
