@@ -52,8 +52,8 @@ namespace QuadeTra.LiveStats.Basketball.TvFeed.DataContracts
             t.AssistantCoach2 = AssistantCoach2?.Clone();
             // A new list is needed because MemberwiseClone would leave both teams sharing one
             // list; null player entries stay null.
-            t.Players = new List<TeamsMessagePlayer>();
-            for (int i = 0; i < Players.Count; ++i)
+            t.Players = Players == null ? null : new List<TeamsMessagePlayer>();
+            for (int i = 0; Players != null && i < Players.Count; ++i)
                 t.Players.Add(Players[i]?.Clone());
             return t;
         }
