@@ -80,7 +80,8 @@ namespace QuadeTra.LiveStats.Beats.Client
             // original offset.
             var timestampOfDateTime = info.GetDateTime("Timestamp_DT");
             var timestampOffset = info.GetInt64("Timestamp_TS");
-            Timestamp = new DateTimeOffset(timestampOfDateTime, TimeSpan.FromTicks(timestampOffset));
+            Timestamp = new DateTimeOffset(DateTime.SpecifyKind(timestampOfDateTime, DateTimeKind.Utc), TimeSpan.Zero)
+                .ToOffset(TimeSpan.FromTicks(timestampOffset));
         }
 
         /// <inheritdoc/>
