@@ -253,7 +253,11 @@ namespace QuadeTra.LiveStats.Beats.Client
                 }
                 finally
                 {
-                    this.task.Dispose();
+                    if (this.task.IsCompleted)
+                    {
+                        this.task.Dispose();
+                    }
+
                     this.cancellationTokenSource.Dispose();
                 }
             }
