@@ -9,11 +9,13 @@ using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Penalties;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PenaltyShot;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay;
+using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Models;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.RuleSet;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.StartingLineup;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Publishing;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Pak;
 using QuadeTra.LiveStats.IceHockey.Domain.Events;
+using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.FaceOffs;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameControls.Periods;
@@ -47,6 +49,7 @@ public class IceHockeyCompatibilityTests
     private readonly CompatPowerPlayAggregator powerPlays;
     private readonly IOutputContentBuilder pak;
     private readonly PenaltiesAggregator penalties;
+    private readonly PlayByPlayAggregator playByPlay;
     private Guid? lastActionId;
     private int sequenceNo;
 
@@ -58,7 +61,7 @@ public class IceHockeyCompatibilityTests
         var goalTypes = new GoalTypesAggregator(stream, actionLog, sharedPowerPlays, goaliesOnIce);
         var boxScore = new BoxScoreAggregator(stream, actionLog, sharedPowerPlays, goalTypes);
         var scoreboard = new ScoreboardAggregator(stream, actionLog);
-        var playByPlay = new PlayByPlayAggregator(stream, actionLog, sharedPowerPlays, boxScore, goaliesOnIce, goalTypes, scoreboard);
+        playByPlay = new PlayByPlayAggregator(stream, actionLog, sharedPowerPlays, boxScore, goaliesOnIce, goalTypes, scoreboard);
         powerPlays = new CompatPowerPlayAggregator(stream, sharedPowerPlays);
         penalties = new PenaltiesAggregator(stream, actionLog);
         pak = new PakContentBuilder(
@@ -131,6 +134,19 @@ public class IceHockeyCompatibilityTests
         Assert.Equal("17", penalty.PenaltyPlayerJerseyNumber);
         Assert.Equal(2, penalty.PenaltyDuration);
         Assert.Equal(PenaltyFlag.Minor | PenaltyFlag.StartsPowerPlay, penalty.PenaltyFlag);
+    }
+
+    [Fact]
+    public void A_faceoff_won_before_both_players_are_entered_still_gives_its_play_text()
+    {
+        var faceOffId = Guid.NewGuid();
+        Publish(new FaceOffCalledEvent { PeriodId = periodId, GameClock = TimeSpan.FromMinutes(18) }, faceOffId);
+        Publish(new FaceOffPlayerSetEvent(homeScorer, TeamId.TeamOne), faceOffId);
+        Publish(new FaceOffWinnerSetEvent(TeamId.TeamOne), faceOffId);
+
+        var text = playByPlay.GetPlays(FixtureId).OfType<AggregatedFaceOffPlay>().Single().GetPlayText();
+
+        Assert.EndsWith("] Faceoff  vs Player9, A won by BOS.", text);
     }
 
     private void ServeMinor(TeamId teamId, Guid playerId, TimeSpan gameClock)

@@ -73,11 +73,10 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
 
         public override string GetPlayText()
         {
-            // Both players must be resolved here; the token line tolerates a missing player but
-            // this text does not.
+            // A player that was not resolved leaves its name empty, as in the token line.
             var playText =
-                $"[{GameClockElapsed:mm\\:ss}] Faceoff {PersonNameTranslator.FullNameStartingSurnameWithSeparator(AwayPlayer.FirstName, AwayPlayer.LastName)}" +
-                $" vs {PersonNameTranslator.FullNameStartingSurnameWithSeparator(HomePlayer.FirstName, HomePlayer.LastName)}" +
+                $"[{GameClockElapsed:mm\\:ss}] Faceoff {(AwayPlayer == null ? string.Empty : PersonNameTranslator.FullNameStartingSurnameWithSeparator(AwayPlayer.FirstName, AwayPlayer.LastName))}" +
+                $" vs {(HomePlayer == null ? string.Empty : PersonNameTranslator.FullNameStartingSurnameWithSeparator(HomePlayer.FirstName, HomePlayer.LastName))}" +
                 $" won by {WinnerTeam.ShortCode}.";
 
             return playText;
