@@ -29,7 +29,7 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PlayByPlay.Mode
         {
             AttackingTeam = attackingTeam;
             DefendingTeam = defendingTeam;
-            GoalTypes = goalTypeInfo?.GoalTypes;
+            GoalTypes = goalTypeInfo?.GoalTypes ?? new List<GoalType>();
 
             if (action.PlayerId.HasValue)
             {
