@@ -207,7 +207,7 @@ public class TeamLines(TeamAdvantage advantage, List<Player> teamRoster)
         {
             PlayerPosition.Goalie, new PositionMap
             {
-                DirectMap = new PlayerPosition[1],
+                DirectMap = [PlayerPosition.Goalie],
                 PartialMap = [],
                 AlternativeMap =
                     [
