@@ -456,11 +456,11 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
             {
                 foreach (var shot in TranslateShootoutShots(boxScore, shootout))
                 {
-                    // The team taken here is the shooter's own, so its ShortCode appears after
-                    // "against" and the goalie looked up is that same team's.
+                    // The team taken here is the defending one, so its ShortCode appears after
+                    // "against" and the goalie looked up is that team's.
                     var team = shot.TeamAdvantage == XmlHomeAway.Away
-                        ? boxScore.AwayTeam
-                        : boxScore.HomeTeam;
+                        ? boxScore.HomeTeam
+                        : boxScore.AwayTeam;
                     // Throws KeyNotFoundException if goaliesOnIce has no entry keyed by the
                     // shootout's Id. A null goalie id on that entry leaves the goalie name out of
                     // the text.
