@@ -60,6 +60,19 @@ public class IceHockeyTests
     }
 
     [Fact]
+    public void Goal_assists_event_filled_through_the_old_ids_keeps_the_second_assist()
+    {
+        Guid primary = Guid.NewGuid(), secondary = Guid.NewGuid();
+#pragma warning disable CS0618 // the old ids are what this case fills
+        var @event = new GoalAssistsSetEvent { PrimaryAssistPlayerId = primary, SecondaryAssistPlayerId = secondary };
+#pragma warning restore CS0618
+
+        Assert.Equal(primary, @event.SettableFieldPrimaryAssistPlayerId.Value);
+        Assert.True(@event.SettableFieldSecondaryAssistPlayerId.IsSet);
+        Assert.Equal(secondary, @event.SettableFieldSecondaryAssistPlayerId.Value);
+    }
+
+    [Fact]
     public void Delayed_penalty_is_placed_after_the_previous_action()
     {
         var previous = Guid.NewGuid();

@@ -45,6 +45,7 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals
                     // This overwrites the backing field, so the getter has a side effect. It
                     // applies to both assists even if only one field was null.
                     primaryAssistPlayerId = new SettableField<Guid?>(PrimaryAssistPlayerId);
+                    secondaryAssistPlayerId = new SettableField<Guid?>(SecondaryAssistPlayerId);
                 }
                 return primaryAssistPlayerId;
             }
@@ -63,6 +64,7 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals
                 // together, keeping the pair consistent.
                 if (IsBackwardsCompatibilityAssistsSet())
                 {
+                    primaryAssistPlayerId = new SettableField<Guid?>(PrimaryAssistPlayerId);
                     secondaryAssistPlayerId = new SettableField<Guid?>(SecondaryAssistPlayerId);
                 }
                 return secondaryAssistPlayerId;
