@@ -53,9 +53,9 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
 
         public IReadOnlyDictionary<TeamId, Guid[]> OutOfPlayPlayers { get; private set; }
 
-        private Models.Team TeamOne => this.teams[TeamId.TeamOne];
+        private Models.Team TeamOne => this.GetTeamByTeamId(TeamId.TeamOne);
 
-        private Models.Team TeamTwo => this.teams[TeamId.TeamTwo];
+        private Models.Team TeamTwo => this.GetTeamByTeamId(TeamId.TeamTwo);
 
         public override void StartRebootstrapping()
         {
@@ -1252,9 +1252,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
 
         private Models.Team GetTeamByTeamId(TeamId teamId)
         {
-            // This throws when the team has not yet been set up through UpdateTeamDetails. It does
-            // not return null.
-            return this.teams[teamId];
+            // This returns null when the team has not yet been set up through UpdateTeamDetails.
+            return this.teams.TryGetValue(teamId, out var team) ? team : null;
         }
     }
 }

@@ -92,12 +92,16 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals
         }
 
         /// <summary>
-        /// Throws if team details for this team have not been received yet. Existing players keep
+        /// Ignored if team details for this team have not been received yet. Existing players keep
         /// their in-game counters; a missing season record counts as zero.
         /// </summary>
         public void UpdateTeamPlayers(TeamId teamId, QuadeTra.LiveStats.IceHockey.Domain.Shared.Player[] teamPlayers)
         {
-            var team = this.teams[teamId];
+            var team = this.teams.GetValueOrDefault(teamId);
+
+            if (team == null)
+                return;
+
             foreach (var player in teamPlayers)
             {
                 if (!team.Players.ContainsKey(player.Id))
@@ -116,11 +120,15 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals
 
         /// <summary>
         /// Only the first goalie found among the starting ids is marked; all other players lose the
-        /// starting flag even if no goalie is found.
+        /// starting flag even if no goalie is found. Ignored if the team has no details yet.
         /// </summary>
         public void UpdateStartingGoalies(TeamId teamId, Guid[] startingPlayerIds)
         {
-            var team = this.teams[teamId];
+            var team = this.teams.GetValueOrDefault(teamId);
+
+            if (team == null)
+                return;
+
             var startingGoalie = team.Players.Values.FirstOrDefault(x => x.Position == PlayerPosition.Goalie && startingPlayerIds.Contains(x.Id));
             foreach (var player in team.Players.Values)
             {

@@ -40,6 +40,11 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PenaltyShot
 
         public void UpdateTeamPlayers(TeamId teamId, IEnumerable<Domain.Shared.Player> newPlayers, BoxScore boxScore)
         {
+            // A roster for a team the box score does not hold yet (no team details) is ignored,
+            // as the box score ignores it.
+            if (!boxScore.Teams.ContainsKey(teamId))
+                return;
+
             // Every new player must already be in the box score for this team, or the indexer
             // throws. Duplicate player ids in newPlayers throw from ToDictionary.
             var players = newPlayers.ToDictionary(x => x.Id, x => new PlayerInfo
