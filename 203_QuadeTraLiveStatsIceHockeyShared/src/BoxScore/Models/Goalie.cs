@@ -95,6 +95,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore.Models
             OnIceFromGameClock = null;
             OnIceFromPeriodSequenceNumber = null;
             EmptyNetGoalsAllowed = 0;
+            UnassistedGoalsAllowed = 0;
             HatTrickGoalsAllowed = 0;
             GameWinningGoalsAllowed = 0;
             OverTimeGoalsAllowed = 0;
