@@ -53,6 +53,15 @@ public class IceHockeySharedAggregatorsTests
     }
 
     [Fact]
+    public void Box_score_before_the_rosters_arrive_reads_zero_totals()
+    {
+        var teams = boxScore.GetBoxScore(FixtureId).Teams;
+
+        Assert.Equal(0, teams[TeamId.TeamOne].Goals);
+        Assert.Equal(0, teams[TeamId.TeamTwo].Saves);
+    }
+
+    [Fact]
     public void Unassisted_goal_counts_once_against_the_goalie_however_often_the_box_score_is_read()
     {
         SetRostersAndLineups();

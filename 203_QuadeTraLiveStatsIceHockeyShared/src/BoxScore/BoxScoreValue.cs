@@ -1223,7 +1223,11 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore
         {
             foreach (var team in this.teams.Values)
             {
-                var currentGoalie = team.Goalies[team.CurrentGoalieId];
+                // A team whose roster has not arrived yet has no goalie, not even the team player.
+                if (!team.Goalies.TryGetValue(team.CurrentGoalieId, out var currentGoalie))
+                {
+                    continue;
+                }
 
                 // This applies the same starting assumption as GoalieSubOut, for a starter who was
                 // never substituted.

@@ -240,9 +240,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore.Models
         private static int[] SumPerPeriod<T>(IEnumerable<T> source, Func<T, int[]> selector)
         {
             if (source == null) throw new InvalidOperationException("source cannot be null");
-            // With an empty source FirstOrDefault gives null for a class type, and the selector is
-            // then called on null.
-            var periodCount = selector(source.FirstOrDefault()).Length;
+            // With an empty source the period count is zero, so an empty array is returned.
+            var periodCount = source.Any() ? selector(source.First()).Length : 0;
             return Enumerable.Range(0, periodCount).Select(i => source.Select(x => selector(x)[i]).Sum()).ToArray();
         }
     }
