@@ -73,6 +73,18 @@ public class IceHockeySharedAggregatorsTests
         Assert.Equal(1, awayTeam.UnassistedGoalsAllowed);
     }
 
+    [Fact]
+    public void Overtime_goal_is_a_sudden_death_goal_when_the_ruleset_says_so()
+    {
+        SetRostersAndLineups();
+        var overtimeId = Guid.NewGuid();
+        Publish(new NextPeriodSetupEvent(periodId, 4, 1, PeriodType.Overtime), overtimeId);
+
+        var goalId = ScoreConfirmedGoal(overtimeId, TimeSpan.FromMinutes(3));
+
+        Assert.Contains(GoalType.SuddenDeath, goalTypes.GetGoalTypesForGoal(FixtureId, goalId).GoalTypes);
+    }
+
     private void SetRostersAndLineups()
     {
         Publish(new TeamPlayersUpdatedEvent(

@@ -279,7 +279,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes
 
         private bool isSuddenDeathGoal(IScoringGameAction action)
         {
-            return ruleset.IsOvertimeSuddenDeathGoalEnabled && action.PeriodType == PeriodType.Shootout;
+            return ruleset.IsOvertimeSuddenDeathGoalEnabled && IsOvertimeGoal(action) &&
+                   action.PeriodType != PeriodType.Shootout;
         }
 
         /// <summary>
