@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using QuadeTra.LiveStats.Aggregation.V2;
@@ -24,6 +25,7 @@ using QuadeTra.LiveStats.IceHockey.Domain.Shared;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Locations;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs;
+using QuadeTra.LiveStats.IceHockey.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.BoxScore;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce;
 using QuadeTra.LiveStats.IceHockey.SharedAggregators.GoalTypes;
@@ -147,6 +149,19 @@ public class IceHockeyCompatibilityTests
         var text = playByPlay.GetPlays(FixtureId).OfType<AggregatedFaceOffPlay>().Single().GetPlayText();
 
         Assert.EndsWith("] Faceoff  vs Player9, A won by BOS.", text);
+    }
+
+    [Fact]
+    public void A_penalty_shot_logged_before_the_starting_lineups_are_set_is_listed_with_no_goalie()
+    {
+        var value = new PenaltyShotValue(FixtureId);
+        value.UpdateTeamDetails(Team(TeamId.TeamOne, TeamAdvantage.Home, "BOS"));
+        var shot = new PenaltyShotAction(Guid.NewGuid(), periodId, TimeSpan.FromMinutes(15), TeamId.TeamOne, 1, 1, PeriodType.Regulation, 1, TeamId.TeamOne);
+
+        // With no starting lineups and no goalie change yet, neither team has a goalie entry.
+        value.AddOrUpdatePenaltyShot(shot, new GoaliesOnIce(new Dictionary<TeamId, Guid?>()), null);
+
+        Assert.Null(Assert.Single(value.GetPenaltyShots()).GoalieId);
     }
 
     private void ServeMinor(TeamId teamId, Guid playerId, TimeSpan gameClock)

@@ -85,6 +85,19 @@ public class IceHockeySharedAggregatorsTests
         Assert.Contains(GoalType.SuddenDeath, goalTypes.GetGoalTypesForGoal(FixtureId, goalId).GoalTypes);
     }
 
+    [Fact]
+    public void Goalie_change_logged_before_the_starting_lineups_reports_the_new_goalie()
+    {
+        Publish(new TeamPlayersUpdatedEvent(
+            new[] { Player(homeSkater, PlayerPosition.Center), Player(homeGoalie, PlayerPosition.Goalie) },
+            new[] { Player(awayGoalie, PlayerPosition.Goalie) }));
+
+        Publish(new PlayerSubstitutedEvent(periodId, null, TeamId.TeamOne, TimeSpan.FromMinutes(18), SubstitutionType.ChangingGoalies, null, homeGoalie));
+
+        Assert.Equal(homeGoalie, lastGoalies.TeamOneGoalieId);
+        Assert.Null(lastGoalies.TeamTwoGoalieId);
+    }
+
     private void SetRostersAndLineups()
     {
         Publish(new TeamPlayersUpdatedEvent(

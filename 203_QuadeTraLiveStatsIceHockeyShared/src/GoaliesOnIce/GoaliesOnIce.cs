@@ -104,7 +104,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce
 				value.AddSubstitution(e.AfterId, (SubstitutionAction) e.GameAction);
 
 				var goaliesOnIce = value.GetGoaliesOnIce();
-				RaiseCurrentGoaliesOnIceUpdated(e.FixtureId, e.CorrelationId, goaliesOnIce.Goalies[TeamId.TeamOne], goaliesOnIce.Goalies[TeamId.TeamTwo]);
+				RaiseCurrentGoaliesOnIceUpdated(e.FixtureId, e.CorrelationId, goaliesOnIce.TeamOneGoalieId, goaliesOnIce.TeamTwoGoalieId);
 			}
 			else
 			{
@@ -125,7 +125,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce
 				RaiseGoaliesOnIceForActionUpdated(e.FixtureId, e.CorrelationId, value.GetActionsWithUpdatedGoaliesOnIce(), e.ActionChangedTime);
 
 				var goaliesOnIce = value.GetGoaliesOnIce();
-				RaiseCurrentGoaliesOnIceUpdated(e.FixtureId, e.CorrelationId, goaliesOnIce.Goalies[TeamId.TeamOne], goaliesOnIce.Goalies[TeamId.TeamTwo]);
+				RaiseCurrentGoaliesOnIceUpdated(e.FixtureId, e.CorrelationId, goaliesOnIce.TeamOneGoalieId, goaliesOnIce.TeamTwoGoalieId);
 			}
 		}
 
@@ -139,7 +139,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.GoaliesOnIce
 			if (e.GameAction.Type == ActionType.Substitution)
 			{
 				var goaliesOnIce = value.GetGoaliesOnIce();
-				RaiseCurrentGoaliesOnIceUpdated(e.FixtureId, e.CorrelationId, goaliesOnIce.Goalies[TeamId.TeamOne], goaliesOnIce.Goalies[TeamId.TeamTwo]);
+				RaiseCurrentGoaliesOnIceUpdated(e.FixtureId, e.CorrelationId, goaliesOnIce.TeamOneGoalieId, goaliesOnIce.TeamTwoGoalieId);
 			}
 				
 			RaiseGoaliesOnIceForActionUpdated(e.FixtureId, e.CorrelationId, value.GetActionsWithUpdatedGoaliesOnIce(), e.ActionChangedTime);

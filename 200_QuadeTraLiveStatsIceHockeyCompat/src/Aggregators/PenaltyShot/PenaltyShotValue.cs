@@ -66,9 +66,9 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.PenaltyShot
         {
             var opposingTeamId = penaltyShot.TeamId.GetOppositeTeam();
 
-            // The goalie comes from the opposing team's slot. It can be null when no goalie is on
-            // ice.
-            Guid? goalieId = goaliesOnIce.Goalies[opposingTeamId];
+            // The goalie comes from the opposing team's slot. It is null when no goalie is on
+            // ice or that team has no entry yet (no starting lineup and no substitution).
+            Guid? goalieId = goaliesOnIce.Goalies.GetValueOrDefault(opposingTeamId);
 
             // Keyed by action id, so an update overwrites the earlier entry instead of adding a
             // second one.

@@ -462,9 +462,9 @@ namespace QuadeTra.LiveStats.IceHockey.Compatibility.Publishing.Translations.Xml
                         ? boxScore.HomeTeam
                         : boxScore.AwayTeam;
                     // Throws KeyNotFoundException if goaliesOnIce has no entry keyed by the
-                    // shootout's Id. A null goalie id on that entry leaves the goalie name out of
-                    // the text.
-                    var goalieId = goaliesOnIce[shootout.Id].Goalies[team.TeamId];
+                    // shootout's Id. A null goalie id, or no goalie entry for the team, leaves the
+                    // goalie name out of the text.
+                    var goalieId = goaliesOnIce[shootout.Id].Goalies.GetValueOrDefault(team.TeamId);
                     var goaliePerformingName = string.Empty;
                     if (goalieId != null)
                     {
