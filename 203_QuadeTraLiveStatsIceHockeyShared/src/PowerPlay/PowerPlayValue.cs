@@ -828,7 +828,7 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.PowerPlay
             {
                 bool startsLaterInPeriod = foul.FoulStartGameClock > lastStartGameClock && foul.FoulStartPeriodSequenceNumber == lastStartPeriodSequenceNumber;
                 bool startsEarlierInPeriod = foul.FoulStartPeriodSequenceNumber < lastStartPeriodSequenceNumber;
-                bool hasSameEnd = foul.FoulStartGameClock == currentFoulEndGameClock && foul.ScheduledFoulEndPeriodSequenceNumber == currentFoulEndPeriodSequenceNumber;
+                bool hasSameEnd = foul.FoulStartGameClock == currentFoulEndGameClock && foul.FoulStartPeriodSequenceNumber == currentFoulEndPeriodSequenceNumber;
                 bool endsInsidePeriod = foul.ScheduledFoulEndGameClock < lastStartGameClock && foul.ScheduledFoulEndPeriodSequenceNumber == lastStartPeriodSequenceNumber;
                 bool endsInNextPeriod = foul.ScheduledFoulEndPeriodSequenceNumber > lastStartPeriodSequenceNumber;
 
