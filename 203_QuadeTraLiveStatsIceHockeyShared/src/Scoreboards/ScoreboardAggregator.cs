@@ -56,8 +56,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.Scoreboards
         public IReadOnlyDictionary<Guid, Score> GetActionScores(string fixtureId) => GetOrCreateAggregatedValue(fixtureId).GetActionScores();
 
         /// <summary>
-        /// The action is always removed; a notification is raised only for shooting actions, since
-        /// other actions do not change the counts shown.
+        /// The action is always removed; a notification is raised only for shooting and scoring
+        /// actions, since other actions do not change the counts shown.
         /// </summary>
         private void ActionLogAggregatorOnActionDeleted(object sender, ActionLogChangedEventArgs e)
         {
@@ -65,9 +65,8 @@ namespace QuadeTra.LiveStats.IceHockey.SharedAggregators.Scoreboards
 
             aggregateValue.RemoveAction(e.GameAction.Id);
 
-            // This tests IShootingGameAction only; scoring actions notify here only when they also
-            // implement that interface.
-            if (e.GameAction is IShootingGameAction)
+            // Both shooting and scoring actions change what the scoreboard shows.
+            if (e.GameAction is IShootingGameAction || e.GameAction is IScoringGameAction)
             {
                 RaiseScoreboardUpdated(e.FixtureId, e.CorrelationId, aggregateValue.GetScoreboard());
             }
