@@ -573,10 +573,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed
                     player.Statistics.SecondsPlayedIndicator = "-";
 
                     // The same minute is added to the single period with the largest shortfall, so
-                    // period minutes stay consistent with the total. Null period slots would make
-                    // this lambda throw.
+                    // period minutes stay consistent with the total. Null period slots are
+                    // skipped.
                     var periodStats = player.StatsByPeriod
-                        ?.Where(s => s.MinutesPlayed < s.TotalMinutesPlayed)
+                        ?.Where(s => s != null && s.MinutesPlayed < s.TotalMinutesPlayed)
                         .OrderByDescending(s => s.TotalMinutesPlayed - s.MinutesPlayed)
                         .FirstOrDefault();
                     if (periodStats != null)
@@ -602,7 +602,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed
                     // The period with the largest excess gives back the minute. This mirrors the
                     // increase branch above.
                     var periodStats = player.StatsByPeriod
-                        ?.Where(s => s.TotalMinutesPlayed < s.MinutesPlayed)
+                        ?.Where(s => s != null && s.TotalMinutesPlayed < s.MinutesPlayed)
                         .OrderByDescending(s => s.MinutesPlayed - s.TotalMinutesPlayed)
                         .FirstOrDefault();
                     if (periodStats != null)
