@@ -19,11 +19,11 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataCon
 		/// Specified names must match the property names exactly, or the serializer ignores them.
 		/// </summary>
 		[XmlIgnore]
-		public bool FieldGoalMadeSpecified { get { return !IsTeamStatistics; } }
+		public bool FieldGoalsMadeSpecified { get { return !IsTeamStatistics; } }
 		[XmlAttribute(AttributeName = "fga")]
 		public int FieldGoalsAttempted { get; set; }
 		[XmlIgnore]
-		public bool FieldGoalAttemptedSpecified { get { return !IsTeamStatistics; } }
+		public bool FieldGoalsAttemptedSpecified { get { return !IsTeamStatistics; } }
 		[XmlAttribute(AttributeName = "fgm3")]
 		public int ThreePointersMade { get; set; }
 		[XmlIgnore]
