@@ -231,7 +231,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
                 AwayTeamName = awayTeam.Name,
                 AwayTeamId = GetXmlTeamId(awayTeam),
                 GameStartDate = gameStartTime.ToXmlDateFormat(),
-                GameStartTime = gameStartTime.ToString("hh:mm"),
+                GameStartTime = gameStartTime.ToPakTimeFormat(),
                 Location = GameDetails.City,
                 Stadium = GameDetails.Venue,
                 Attendance = GameDetails.Attendance.ToString(),
@@ -245,7 +245,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             if (GameEndTimeUtc != null)
             {
                 var gameEndTime = GameEndTimeUtc.Value + GameDetails.TimeZoneOffsetFromUtc;
-                venue.GameEndTime = gameEndTime.ToString("hh:mm");
+                venue.GameEndTime = gameEndTime.ToPakTimeFormat();
                 // Duration runs from the scheduled start, not the first whistle, to the UTC end
                 // time, e.g. 18:00 to 19:52 UTC gives 1h52m.
                 var gameDuration = GameEndTimeUtc.Value - GameDetails.ScheduledOn;
