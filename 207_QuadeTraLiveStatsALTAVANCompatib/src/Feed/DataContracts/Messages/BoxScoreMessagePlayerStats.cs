@@ -217,11 +217,11 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts
         public decimal sBlockEfficiency => sBlocks != decimal.Zero ? (sPointsFromBlock - sBlockPositive - sBlockInvasion - sBlockError)/sBlocks : decimal.Zero;
 
         /// <summary>
-        /// Adds sDigError to sDigPositive and does not subtract it. Example: 6 positive, 2 errors,
-        /// 20 digs gives 0.4.
+        /// Subtracts sDigError from sDigPositive. Example: 6 positive, 2 errors,
+        /// 20 digs gives 0.2.
         /// </summary>
         [DataMember(Name = "sDigEfficiency")]
-        public decimal sDigEfficiency => sDigs != 0 ? (decimal)(sDigPositive + sDigError) / sDigs : decimal.Zero;
+        public decimal sDigEfficiency => sDigs != 0 ? (decimal)(sDigPositive - sDigError) / sDigs : decimal.Zero;
 
         /// <summary>
         /// The only ratio rounded, to 3 decimals. Example: 3 perfect, 2 positive, 1 very poor, 1
@@ -237,11 +237,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts
         public int sReceive0 => sReceives - sReceiveError;
 
         /// <summary>
-        /// Reception counts divided by sFreeBalls, so it is zero whenever there are no free balls,
-        /// even if there are receptions.
+        /// Reception counts divided by sReceives, so it is zero whenever there are no receptions.
         /// </summary>
         [DataMember(Name = "sReceiveEfficiency")]
-        public decimal sReceiveEfficiency => sFreeBalls != 0 ? (decimal)(sReceivePerfect + sReceivePositive) / sFreeBalls : decimal.Zero;
+        public decimal sReceiveEfficiency => sReceives != 0 ? (decimal)(sReceivePerfect + sReceivePositive) / sReceives : decimal.Zero;
 
         /// <summary>
         /// Example: 4 perfect out of 16 receptions gives 0.25.
