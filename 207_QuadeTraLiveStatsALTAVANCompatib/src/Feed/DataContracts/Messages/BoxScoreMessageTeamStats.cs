@@ -176,7 +176,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts
         public decimal sBlockEfficiency => sBlocks != decimal.Zero ? (sPointsFromBlock - sBlockPositive - sBlockInvasion - sBlockError) / sBlocks : decimal.Zero;
 
         [DataMember(Name = "sDigEfficiency")]
-        public decimal sDigEfficiency => sDigs != 0 ? (decimal)(sDigPositive + sDigError) / sDigs : decimal.Zero;
+        public decimal sDigEfficiency => sDigs != 0 ? (decimal)(sDigPositive - sDigError) / sDigs : decimal.Zero;
 
         /// <summary>
         /// Rounded to 3 decimals, unlike the other ratios.
@@ -188,10 +188,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts
         public int sReceive0 => sReceives - sReceiveError;
 
         /// <summary>
-        /// Divides by sFreeBalls, not sReceives, so it is zero when there are no free balls.
+        /// Divides by sReceives, so it is zero when there are no receptions.
         /// </summary>
         [DataMember(Name = "sReceiveEfficiency")]
-        public decimal sReceiveEfficiency => sFreeBalls != 0 ? (decimal)(sReceivePerfect + sReceivePositive) / sFreeBalls : decimal.Zero;
+        public decimal sReceiveEfficiency => sReceives != 0 ? (decimal)(sReceivePerfect + sReceivePositive) / sReceives : decimal.Zero;
 
         [DataMember(Name = "sReceiveExcellentPercentage")]
         public decimal sReceiveExcellentPercentage => sReceives != 0 ? (decimal)sReceivePerfect / sReceives : decimal.Zero;
