@@ -749,9 +749,10 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed
                     gameSets.Add(gameSet);
                 }
 
-                // MapStarters returns null if anything fails, and the renumbering loop below then
-                // iterates that set's Play array.
-                Play[] playsForGame = MapStarters(playsGroup.Where(x => x.GameSet == GameNumber).ToList(), game, GameNumber);
+                // MapStarters returns null if anything fails; the set's plays are then kept
+                // without starter lines.
+                Play[] playsForGame = MapStarters(playsGroup.Where(x => x.GameSet == GameNumber).ToList(), game, GameNumber)
+                                      ?? playsGroup.OrderBy(x => x.Number).ToArray();
 
                 gameSet.Play = playsForGame;
 
@@ -1260,10 +1261,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed
                                     Team Team_Attack_Kill = GetGameTeamByTeamNumber(lastAttackKiller.TeamNumber, game);
                                     Player player_Attack_Kill = Team_Attack_Kill.GetPlayer(lastAttackKiller.Pno.Value);
 
-                                    // The setter search excludes the attack, not the point action,
-                                    // and credits a setter only when the last action found is a
-                                    // SET.
-                                    actionsTodolist = gameActions.Where(x => x.GameSet == action.GameSet && DateTime.Parse(x.TimeActual) <= DateTime.Parse(action.TimeActual) && x.ActionNumber != lastAttackKiller.ActionNumber).ToList();
+                                    // The setter is looked for just before the attack, and is
+                                    // credited only when the last action found is a SET.
+                                    actionsTodolist = gameActions.Where(x => x.GameSet == action.GameSet && DateTime.Parse(x.TimeActual) <= DateTime.Parse(lastAttackKiller.TimeActual) && x.ActionNumber != lastAttackKiller.ActionNumber).ToList();
 
                                     PlayByPlayAction lastSetKill = actionsTodolist.Last();
 
