@@ -286,7 +286,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing
                         {
                             // Only the latest set entry decides whether a player is currently on
                             // court.
-                            if (tp.SetInformation.Last().Active)
+                            if (tp.SetInformation.Count() > 0 && tp.SetInformation.Last().Active)
                             {
                                 sb.Append(GetPlayerStatsBlock(team, tp));
                                 playersIncludedList.Add(tp.Pno);
