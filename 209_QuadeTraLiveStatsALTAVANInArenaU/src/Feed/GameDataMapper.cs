@@ -538,7 +538,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
                     // One period per raised player also takes the extra minute, so the per-period
                     // figures follow the total. The period chosen is the one with the largest
                     // shortfall, and players without period stats are skipped.
-                    var stat = p.StatsByPeriod?.Where(s => s.MinutesPlayed < s.TotalMinutesPlayed)
+                    var stat = p.StatsByPeriod?.Where(s => s != null && s.MinutesPlayed < s.TotalMinutesPlayed)
                         .OrderByDescending(s => s.TotalMinutesPlayed - s.MinutesPlayed).FirstOrDefault();
 
                     if (stat != null)
@@ -560,7 +560,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
                     // follows the period value instead of the total.
                     p.Statistics.SecondsPlayedIndicator = p.Statistics.MinutesPlayed == 0 ? "+" : null;
 
-                    var stat = p.StatsByPeriod?.Where(s => s.TotalMinutesPlayed < s.MinutesPlayed)
+                    var stat = p.StatsByPeriod?.Where(s => s != null && s.TotalMinutesPlayed < s.MinutesPlayed)
                         .OrderByDescending(s => s.MinutesPlayed - s.TotalMinutesPlayed).FirstOrDefault();
 
                     if (stat != null)
