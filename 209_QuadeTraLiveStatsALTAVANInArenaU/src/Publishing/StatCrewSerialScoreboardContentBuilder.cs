@@ -71,13 +71,13 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing
             const int HomePlayerCount = 5;
             const int VisitorPlayerCount = 5;
             const int TotalPlayers = HomePlayerCount + VisitorPlayerCount;
-            const int PlayerRecordWidth = 6;
+            const int PlayerRecordWidth = 8;
             const int RecordLength = 82;
 
             var record = new StringBuilder(RecordLength + 1);
             record.Append(FoulsRecordType);
 
-            // Slots 0-4 hold home players on court, 5-9 visitors; empty slots are written as six
+            // Slots 0-4 hold home players on court, 5-9 visitors; empty slots are written as eight
             // spaces.
             var teamPlayerFouls = new Tuple<string, int, int>[TotalPlayers];
             System.Array.Clear(teamPlayerFouls, 0, teamPlayerFouls.Length);
