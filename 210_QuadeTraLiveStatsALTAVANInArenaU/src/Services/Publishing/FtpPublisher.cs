@@ -33,12 +33,17 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.Publishing
         protected override void PublishFile(string fileName, byte[] content)
         {
             var path = Path.GetTempFileName();
-            File.WriteAllBytes(path, content);
-            var destinationFileName = fileName;
-            this.UploadFile(path, destinationFileName);
-            // Runs only if the upload succeeds; an exception from the upload leaves the temporary
-            // file behind.
-            File.Delete(path);
+            try
+            {
+                File.WriteAllBytes(path, content);
+                var destinationFileName = fileName;
+                this.UploadFile(path, destinationFileName);
+            }
+            finally
+            {
+                // Runs whether or not the upload succeeds, so the temporary file is always removed.
+                File.Delete(path);
+            }
         }
 
         /// <summary>
