@@ -58,6 +58,19 @@ public class SoccerTranslationTests
     }
 
     [Fact]
+    public void Both_translators_write_an_afternoon_kick_off_with_its_pm_marker()
+    {
+        var m = new RecordedMatch();
+        var compat = new Compat.ModelTranslator(m.ActionLog, m.Phases, m.BoxStats, m.PlayByPlay, m.GameSetup, m.Score,
+            m.OnPitch, m.PlayTime, m.GameTime, Version).GetGame(RecordedMatch.FixtureId);
+        var inArena = new InArena.ModelTranslator(m.ActionLog, m.Phases, m.BoxStats, m.PlayByPlay, m.GameSetup, m.Score,
+            m.OnPitch, m.PlayTime, m.GameTime).GetGame(RecordedMatch.FixtureId);
+
+        Assert.Equal("03:00 PM", compat.Venue.GameStartTime);
+        Assert.Equal("03:00 PM", inArena.Venue.GameStartTime);
+    }
+
+    [Fact]
     public void Extra_time_periods_follow_regulation_and_the_shootout_takes_the_slot_after_the_last_possible_period()
     {
         var rules = new Rules { NumberOfHalves = 2, CanGameGoToExtraTime = true };

@@ -160,7 +160,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 				AwayTeamName = away.Name,
 				AwayTeamId = GetXmlTeamId(away),
 				GameStartDate = gameStart.ToXmlDateFormat(),
-				GameStartTime = $"{gameStart:hh:mm}",
+				GameStartTime = gameStart.ToPakTimeFormat(),
 				Location = GameDetails.City,
 				Stadium = GameDetails.Venue,
 				Attendance = GameDetails.Attendance.ToString(),
@@ -172,7 +172,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
 			// until then both fields stay unset.
 			if (GameEndTimeUtc.HasValue) {
 				var gameEnd = GameEndTimeUtc.Value + GameDetails.TimeZoneOffsetFromUtc;
-				venue.GameEndTime = $"{gameEnd:hh:mm}";
+				venue.GameEndTime = gameEnd.ToPakTimeFormat();
 				// Both values are in UTC, so the offset cancels out. Duration counts from the
 				// scheduled start, not the real kickoff: scheduled 18:00 and ended 19:55 gives
 				// 1:55.
