@@ -184,7 +184,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Soccer.Publishing.Translatio
         public int GetSeasonGoalNumberOfPlayer(TeamId teamId, int playerId, int scoringActionId)
         {
             var goalsScoredBeforeAction = ScoringActions
-                .Where(p => p.Scorer?.TeamId == teamId && p.Scorer?.PlayerId == playerId)
+                .Where(p => !p.IsOwnGoal() && p.Scorer?.TeamId == teamId && p.Scorer?.PlayerId == playerId)
                 .TakeWhileInclusive(p => p.Id != scoringActionId)
                 .Count();
 

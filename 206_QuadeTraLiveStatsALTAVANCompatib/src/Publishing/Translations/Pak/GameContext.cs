@@ -250,7 +250,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Soccer.Publishing.Translation
             // not one of this player's goals, every goal in this game is counted.
             var goalsInThisGame =
                 ScoringActions
-                    .Where(p => p.Scorer?.TeamId == teamId && p.Scorer?.PlayerId == playerId)
+                    .Where(p => !p.IsOwnGoal() && p.Scorer?.TeamId == teamId && p.Scorer?.PlayerId == playerId)
                     .TakeWhileInclusive(a => a.Id != scoringActionId)
                     .Count();
             // GetPlayer indexes the active-player dictionary directly and throws when the player
