@@ -3,6 +3,11 @@ using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContrac
 using Xunit;
 using Bb = QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed;
 using BbArena = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed;
+using Vb = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed;
+using VbArena = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed;
+using VbFeed = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts;
+using VbMessages = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.Messages;
+using VbOut = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts;
 
 namespace InVenueFeed.Tests;
 
@@ -36,6 +41,42 @@ public class GameDataMapperTests
         Assert.Null(player.StatsByPeriod[1]);
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void VolleyballPlayByPlay_KeepsTheSetsPlaysWhenItsStarterLinesCannotBeBuilt(bool inArenaUtility)
+    {
+        // The players' set information reaches set 1 only, while set 2 is being played.
+        var game = new VbOut.Game
+        {
+            Teams = new[] { VolleyballTeam(2, "Lions"), VolleyballTeam(1, "Tigers") },
+            Plays = new VbOut.Plays { GameSet = new VbOut.GameSet[0] }
+        };
+        var message = new VbMessages.PlayByPlayMessage
+        {
+            Actions = new[]
+            {
+                new VbMessages.PlayByPlayAction { ActionNumber = 1, GameSet = 2, TeamNumber = 1, Pno = 1, ActionType = VbFeed.ActionType.SERVE, TimeActual = "2026-03-01 19:30:00" },
+                new VbMessages.PlayByPlayAction { ActionNumber = 2, GameSet = 2, TeamNumber = 2, ActionType = VbFeed.ActionType.TIMEOUT, TimeActual = "2026-03-01 19:30:10" }
+            }
+        };
+
+        if (inArenaUtility)
+        {
+            VbArena.GameDataMapper.MapPlays(message, game, 1, 2, new VbMessages.SetupMessageSettings());
+        }
+        else
+        {
+            Vb.GameDataMapper.MapPlays(message, game, 1, 2, new VbMessages.SetupMessageSettings());
+        }
+
+        var gameSet = Assert.Single(game.Plays.GameSet);
+        Assert.Equal(2, gameSet.GameNumber);
+        var play = Assert.Single(gameSet.Play);
+        Assert.Equal("Timeout Lions", play.Text);
+        Assert.Equal(1, play.Number);
+    }
+
     private static TeamsMessageTeam BasketballTeam(int number, string name, int home) => new()
     {
         TeamNumber = number,
@@ -59,4 +100,19 @@ public class GameDataMapperTests
             }
         };
     }
+
+    private static VbOut.Team VolleyballTeam(int number, string name) => new()
+    {
+        TeamNumber = number,
+        TeamId = name.Substring(0, 3).ToUpperInvariant(),
+        Name = name,
+        Players = new[]
+        {
+            new VbOut.Player
+            {
+                Pno = 1, Number = "4", Name = name + "son, Bo",
+                SetInformation = new[] { new VbMessages.SetInformation { Starter = true, Active = true, HasPlayed = true } }
+            }
+        }
+    };
 }

@@ -705,8 +705,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                     gameSets.Add(gameset);
                 }
 
-                // MapStarters returns null if it fails. In that case the set's Play becomes null
-                // and the numbering loop below throws on it.
+                // If MapStarters fails, the set's Play holds its plays without the starter lines.
                 var starters = MapStarters(grouped.Where(x => x.GameSet == GameNumber).ToList(), game, GameNumber);
                 gameset.Play = starters;
                 
@@ -741,7 +740,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                     {
                         // SetInformation is indexed by set number minus one, so every player with
                         // set data needs an entry for this set. A missing entry throws, and the
-                        // catch then returns null for the whole set.
+                        // catch then returns the set's plays without the starter lines.
                         if (!HPlayer.SetInformation[gameNumber - 1].Libero && HPlayer.SetInformation[gameNumber - 1].Starter)
                         {
                             // Player names are stored as "Family, First", and the text is rebuilt
@@ -815,7 +814,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
             }
             catch (Exception ex)
             {
-                return null;
+                return plays.Where(x => x.Number != 0).OrderBy(x => x.Number).ToArray();
             }
         }
 
