@@ -2,6 +2,10 @@ using System.Text;
 using QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Publishing.DataContracts;
 using Xunit;
 using BbArenaSerial = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Publishing.StatCrewSerialScoreboardContentBuilder;
+using VbArenaSerial = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing.StatCrewSerialScoreboardContentBuilder;
+using VbMessages = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed.DataContracts.Messages;
+using VbOut = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.DataContracts;
+using VbSerial = QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Publishing.StatCrewSerialScoreboardContentBuilder;
 
 namespace InVenueFeed.Tests;
 
@@ -24,6 +28,24 @@ public class SerialScoreboardTests
         Assert.Equal("07002011", record.Substring(41, 8));
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void VolleyballPlayersRecord_IsBuiltWhenAPlayerHasNoSetEntriesYet(bool inArenaUtility)
+    {
+        var game = new VbOut.Game
+        {
+            Status = new VbOut.Status { Game = 1 },
+            Teams = new[] { VolleyballTeam(2, "Lions"), VolleyballTeam(1, "Tigers") }
+        };
+
+        var frame = Encoding.ASCII.GetString(inArenaUtility ? new VbArenaSerial().BuildOutputContent(game) : new VbSerial().BuildOutputContent(game));
+
+        Assert.Equal('\u0003', frame[^1]);
+        Assert.Contains("Lionsson, Al", frame);
+        Assert.Contains("Lionsson, Bo", frame);
+    }
+
     private static Team BasketballTeam(HomeVisitor side, string name) => new()
     {
         TeamIndicator = side,
@@ -32,6 +54,19 @@ public class SerialScoreboardTests
         Players = new[]
         {
             new Player { Pno = 1, Number = "7", Name = name + "son, Al", PlayerOnCourt = YesNo.Yes, Statistics = new Statistics { PersonalFouls = 2, TotalPoints = 11 } }
+        }
+    };
+
+    private static VbOut.Team VolleyballTeam(int number, string name) => new()
+    {
+        TeamNumber = number,
+        TeamId = name.Substring(0, 3).ToUpperInvariant(),
+        Name = name,
+        Players = new[]
+        {
+            // Al is on court in set 1; Bo's set information exists but is still empty.
+            new VbOut.Player { Pno = 1, Number = "4", Name = name + "son, Al", SetInformation = new[] { new VbMessages.SetInformation { Active = true, HasPlayed = true } } },
+            new VbOut.Player { Pno = 2, Number = "9", Name = name + "son, Bo", SetInformation = new VbMessages.SetInformation[0] }
         }
     };
 }

@@ -340,9 +340,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Publishing
                     {
                         if (player.SetInformation != null)
                         {
-                            // Last() throws on an empty SetInformation, which can reach here when
-                            // other players already have sets.
-                            if (player.SetInformation.Last().Active)
+                            // An empty SetInformation can reach here when other players already
+                            // have sets, so it is checked before Last().
+                            if (player.SetInformation.Count() > 0 && player.SetInformation.Last().Active)
                             {
                                 buffer.Append(GetPlayerStatsBlock(team, player));
                                 addPlayer.Add(player.Pno);
