@@ -62,9 +62,11 @@ public class ScoreboardIntegrationTests
         public event EventHandler<EventArgs> Disconnected;
         public event EventHandler<Output.ScoreboardUpdatedEventArgs<BasketballScoreboardModel>> ScoreboardUpdated;
         public CancellationToken Token;
+        public int Starts;
         public Task Start(CancellationToken token)
         {
             Token = token;
+            Interlocked.Increment(ref Starts);
             return Task.CompletedTask;
         }
         public void Connect() => Connected?.Invoke(this, EventArgs.Empty);
@@ -103,5 +105,21 @@ public class ScoreboardIntegrationTests
         Assert.Equal(ConnectionStatus.Disconnected, controller.ConnectionStatus);
         Assert.Equal("scorehub.local", Assert.Single(disconnected).IpAddress);
         Assert.Single(updates);
+    }
+
+    [Fact]
+    public void ControllerReconnectsAfterADropInASessionConnectedAgainByTheUser()
+    {
+        var reader = new Reader();
+        using var controller = new ScoreboardInterfaceController<BasketballScoreboardModel>();
+        controller.SetScoreboardReader(reader, new ZalviMexNetworkScoreboardReaderSettings("scorehub.local", 1402));
+        controller.Connect();
+        reader.Disconnect();
+        controller.Disconnect(DisconnectingReason.UserForced);
+        controller.Connect();
+
+        reader.Disconnect();
+
+        Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref reader.Starts) == 3, TimeSpan.FromSeconds(10)));
     }
 }

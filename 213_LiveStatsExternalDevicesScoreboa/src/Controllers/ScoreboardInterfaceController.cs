@@ -235,6 +235,7 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
             }
 
             reconnectTask?.Dispose();
+            reconnectTask = null;
         }
 
         /// <summary>
