@@ -199,9 +199,19 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Reader
                         _fullyConnected = true;
                     }
 
-                    // A malformed message makes the activator throw ModelValidationException
-                    // inside this handler; no update is raised for it.
-                    var scoreboardModel = _activator.CreateInstance(scoreBoardInput);
+                    // A malformed message makes the activator throw ModelValidationException; it is
+                    // logged and the message is dropped, so no update is raised for it.
+                    TModel scoreboardModel;
+                    try
+                    {
+                        scoreboardModel = _activator.CreateInstance(scoreBoardInput);
+                    }
+                    catch (Exception e)
+                    {
+                        _logger.Warn("Cloud Data Error: {0}.", e.Message);
+                        return;
+                    }
+
                     OnScoreboardUpdated(new ScoreboardUpdatedEventArgs<TModel>
                     {
                         Scoreboard = scoreboardModel

@@ -196,8 +196,18 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
                     }
 
                     // Activator exceptions, such as ModelValidationException for short input, are
-                    // not caught here and surface in the subscription.
-                    var model = Activator.CreateInstance(scoreBoardInput);
+                    // logged and the message is dropped.
+                    TModel model;
+                    try
+                    {
+                        model = Activator.CreateInstance(scoreBoardInput);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Warn("Cloud Data Error {errorMessage}", ex.Message);
+                        return;
+                    }
+
                     OnScoreboardUpdated(
                         new ScoreboardUpdatedEventArgs<TModel>
                         {
