@@ -200,6 +200,7 @@ namespace LiveStats.ExternalDevices.ScoreboardIntegration.Reader
                             else
                             {
                                 Logger.Warn("Failed to read message from bot");
+                                break;
                             }
                         }
                     }
