@@ -10,6 +10,9 @@ using QuadeTra.LiveStats.InVenueFeed.Clients;
 using QuadeTra.LiveStats.InVenueFeed.DataContracts;
 using QuadeTra.LiveStats.InVenueFeed.Listeners;
 using Xunit;
+using InArena = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Domain.InputConnections;
+using InArenaBasketballFeedClient = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed.BasketballFeedClient;
+using InArenaSportType = QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Domain.SportType;
 
 namespace InVenueFeed.Tests;
 
@@ -95,6 +98,29 @@ public class FeedClientTests
 
         client.Stop();
         feed.Stop();
+    }
+
+    [Fact]
+    public async Task InArenaFeedClient_StartsAgainAfterBeingStoppedWithoutAConnection()
+    {
+        var folder = Directory.CreateTempSubdirectory("feed-").FullName;
+        var connections = new InArena.InputConnectionRepository(folder);
+        var client = new InArenaBasketballFeedClient(connections);
+        client.Start();
+        client.Stop();
+
+        var feed = new TcpListener(IPAddress.Loopback, 0);
+        feed.Start();
+        connections.Store(new InArena.InputConnection
+        {
+            SportType = InArenaSportType.Basketball, IpAddress = "127.0.0.1", Port = ((IPEndPoint)feed.LocalEndpoint).Port
+        });
+        client.Start();
+        using var accepted = await feed.AcceptSocketAsync().WaitAsync(Timeout);
+
+        client.Stop();
+        feed.Stop();
+        Directory.Delete(folder, true);
     }
 
     private static int GetFreePort()

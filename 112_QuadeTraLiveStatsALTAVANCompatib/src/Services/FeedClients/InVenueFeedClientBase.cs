@@ -68,8 +68,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Services.FeedClients {
         cancellationTokenSource.Cancel();
         this.socket?.Close();
         // If the task does not finish in time its fields are kept, so a later Start returns early
-        // and a later Stop retries the wait.
-        if (listeningTask.Wait(ReconnectionDelayMilliseconds)) {
+        // and a later Stop retries the wait; a cancelled or faulted task ends the wait without a throw.
+        if (((IAsyncResult)listeningTask).AsyncWaitHandle.WaitOne(ReconnectionDelayMilliseconds)) {
           cancellationTokenSource.Dispose();
           cancellationTokenSource = null;
           listeningTask?.Dispose();

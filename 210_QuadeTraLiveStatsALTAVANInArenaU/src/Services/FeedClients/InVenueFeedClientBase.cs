@@ -76,8 +76,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Services.FeedClients
                 this.socket?.Close();
 
                 // The wait matches the reconnection delay so a listener sleeping before a retry
-                // can still end in time.
-                if (this.listeningTask.Wait(ReconnectionDelayMilliseconds))
+                // can still end in time; it does not throw for a cancelled or faulted task.
+                if (((IAsyncResult)this.listeningTask).AsyncWaitHandle.WaitOne(ReconnectionDelayMilliseconds))
                 {
                     this.cancellationTokenSource.Dispose();
                     this.cancellationTokenSource = null;
