@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using QuadeTra.LiveStats.Aggregation.V2;
-using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.GameInfo;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.GoalieSubs;
 using QuadeTra.LiveStats.IceHockey.Compatibility.Aggregators.Goals;
@@ -192,12 +191,6 @@ public class IceHockeyCompatibilityTests
         SeasonStatistics = new PlayerStatistics()
     };
 
-    private void Publish(IceHockeyEvent @event, Guid? aggregateId = null)
-    {
-        @event.FixtureId = FixtureId;
-        @event.AggregateId = aggregateId ?? Guid.NewGuid();
-        @event.Metadata = new EventMetadata { CorrelationId = Guid.NewGuid() };
-        @event.SequenceNo = ++sequenceNo;
-        stream.PublishEvent(@event);
-    }
+    private void Publish(IceHockeyEvent @event, Guid? aggregateId = null) =>
+        stream.Publish(FixtureId, @event, aggregateId, ref sequenceNo);
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation.V2;
-using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.GameControls.Periods;
@@ -40,14 +39,8 @@ public class IceHockeyPowerPlayTests
         Publish(new FirstPeriodSetUpEvent(), periodId);
     }
 
-    private void Publish(IceHockeyEvent @event, Guid? aggregateId = null)
-    {
-        @event.FixtureId = FixtureId;
-        @event.AggregateId = aggregateId ?? Guid.NewGuid();
-        @event.Metadata = new EventMetadata { CorrelationId = Guid.NewGuid() };
-        @event.SequenceNo = ++sequenceNo;
-        stream.PublishEvent(@event);
-    }
+    private void Publish(IceHockeyEvent @event, Guid? aggregateId = null) =>
+        stream.Publish(FixtureId, @event, aggregateId, ref sequenceNo);
 
     private void CallMinor(TeamId teamId, Guid playerId, TimeSpan gameClock, bool serveNow = true)
     {

@@ -1,6 +1,5 @@
 using System;
 using QuadeTra.LiveStats.Aggregation.V2;
-using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Events;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Substitution;
@@ -121,12 +120,6 @@ public class IceHockeySharedAggregatorsTests
         Id = id, FirstName = "A", LastName = "Player", JerseyNumber = "1", Position = position, Active = true
     };
 
-    private void Publish(IceHockeyEvent @event, Guid? aggregateId = null)
-    {
-        @event.FixtureId = FixtureId;
-        @event.AggregateId = aggregateId ?? Guid.NewGuid();
-        @event.Metadata = new EventMetadata { CorrelationId = Guid.NewGuid() };
-        @event.SequenceNo = ++sequenceNo;
-        stream.PublishEvent(@event);
-    }
+    private void Publish(IceHockeyEvent @event, Guid? aggregateId = null) =>
+        stream.Publish(FixtureId, @event, aggregateId, ref sequenceNo);
 }
