@@ -164,7 +164,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
                 }
 
                 var driveStatistics = nextDrive == null
-                    ? aggregatedValue.GetDriveStatisticsOrDefault(driveId)
+                    ? changedDriveStatistics
                     : aggregatedValue.GetDriveStatisticsOrDefault(nextDrive.Id);
                 
                 if (driveStatistics == null)
