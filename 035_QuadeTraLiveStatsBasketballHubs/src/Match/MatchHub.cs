@@ -705,7 +705,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             var cmd = new EditFoulCommand(Guid.NewGuid(), requestMetadata.CorrelationId, fixtureId, foulId, time,
                 location.ToCommandCourtLocationInfo(),
                 teamId.ToCommandTeamId(), personId, personRole, foulType.ToCommandActionType(), freeThrowCount.ToCommandAwardedFreeThrows(),
-                foulOnPlayerId == null ? null : (long)(int)foulOnPlayerId, isFlaggedForReview, isCompensatingFoul);
+                foulOnPlayerId, isFlaggedForReview, isCompensatingFoul);
             await ExecuteCommand(cmd);
         }
 
@@ -717,7 +717,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
                 insertTime.ToCommandInsertTime(requestMetadata.TimeStampUtc),
                 location.ToCommandCourtLocationInfo(),
                 teamId.ToCommandTeamId(), personId, personRole, foulType.ToCommandActionType(), freeThrowCount.ToCommandAwardedFreeThrows(),
-                foulOnPlayerId == null ? null : (long)(int)foulOnPlayerId, isCompensatingFoul);
+                foulOnPlayerId, isCompensatingFoul);
 
             await ExecuteCommand(cmd);
         }
