@@ -17,6 +17,9 @@ using QuadeTra.LiveStats.Football.DataWarehouse.PreMatch.DataContracts;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Phases;
+using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
+using QuadeTra.LiveStats.Football.Domain.Events.PenaltyShootouts;
+using QuadeTra.LiveStats.Football.Domain.Events.VideoReviews;
 using QuadeTra.LiveStats.LocalStorage.Streaming;
 using QuadeTra.LiveStats.Publish.Interfaces;
 using QuadeTra.LiveStats.Publish.Models;
@@ -96,6 +99,23 @@ public class DataWarehouseTests
         Assert.NotNull(last.Single(m => m.ActionType == ActionType.Shot).DeletedUtc);
         var goal = last.Single(m => m.ActionType == ActionType.Goal);
         Assert.Equal((ActionSubtype.OwnGoal, 1, 0), (goal.SubType, goal.TeamNumber!.Value, goal.ParentMessageId));
+    }
+
+    [Theory]
+    [InlineData(VarOutcome.ActionStands, ActionSubtype.None)]
+    [InlineData(VarOutcome.ActionOverturned, ActionSubtype.TakenVarOverturned)]
+    public void A_reviewed_shootout_kick_is_marked_overturned_only_when_the_edited_review_overturns_it(VarOutcome outcome, ActionSubtype expected)
+    {
+        var kickTime = new GameTime(new Phase(1, PhaseType.Shootout), TimeSpan.Zero);
+        var messages = LiveStreamOf(
+            new PenaltyShootoutAddedEvent { GameActionId = 1, GameTime = kickTime, TeamId = TeamId.TeamOne, PlayerId = 9 },
+            new PenaltyShootoutOutcomeAssignedEvent { GameActionId = 1, Outcome = PenaltyOutcome.Goal },
+            new VarAddedEvent { GameActionId = 2, GameTime = kickTime },
+            new VarAssignedEvent2 { GameActionId = 2, ActionUnderReviewId = 1 },
+            new VarOutcomeAssignedEvent2 { GameActionId = 2, Outcome = outcome },
+            new VarEditedEvent { GameActionId = 2, ActionUnderReviewId = 1, Outcome = outcome });
+
+        Assert.Equal(expected, messages.Last(m => m.ActionType == ActionType.ShootoutKick).SubType);
     }
 
     [Fact]

@@ -502,9 +502,9 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                                          VarOutcome? varOutcome)
         {
             var kickMessage = GetActionMessage(domainPenaltyShootoutId);
-            // Only ActionStands maps to the overturned subtype. Any other VAR outcome,
+            // Only ActionOverturned maps to the overturned subtype. Any other VAR outcome,
             // or null, gives None.
-            var subType = varOutcome == VarOutcome.ActionStands ? ActionSubtype.TakenVarOverturned : ActionSubtype.None;
+            var subType = varOutcome == VarOutcome.ActionOverturned ? ActionSubtype.TakenVarOverturned : ActionSubtype.None;
 
             // Any VAR outcome marks the kick as complete, and a null outcome removes the VAR
             // qualifier.
