@@ -34,7 +34,7 @@ public sealed class RecoveryAction : SetAction
     /// Original identifier of <see cref="InjuryAction"/>.
     /// </summary>
     [JsonProperty("injuryActionId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
-    public int? InjuryActionId { get; set; }
+    public Guid? InjuryActionId { get; set; }
 
     /// <summary>
     /// Indicates whether the action was confirmed by the scorekeeper.

@@ -99,6 +99,27 @@ public class ReportingAndPublishingTests
         Assert.Equal((1, expected), (setEnd.SetNumber, setEnd.EndType));
     }
 
+    /// <summary>
+    /// A recovery message names the injury it ends by that injury message's own id.
+    /// </summary>
+    [Fact]
+    public void A_recovery_message_reads_the_id_of_its_injury_message()
+    {
+        var injury = new InjuryAction
+        {
+            Id = Guid.NewGuid(), CorrelationId = Guid.NewGuid(), UtcTimestamp = new DateTime(2024, 5, 1, 10, 0, 0, DateTimeKind.Utc),
+            SetNumber = 2, Team = Team.Home, PlayerId = 7, IsConfirmed = true
+        };
+        var injuryId = (string)Newtonsoft.Json.Linq.JObject.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(injury))["id"]!;
+        var json = "{\"type\":\"RecoveryAction\",\"id\":\"" + Guid.NewGuid() + "\",\"correlationId\":\"" + Guid.NewGuid() +
+                   "\",\"utcTimestamp\":\"2024-05-01T10:05:00.000Z\",\"sequence\":4,\"setNumber\":2,\"team\":\"Home\",\"playerId\":7," +
+                   "\"injuryActionId\":\"" + injuryId + "\",\"isConfirmed\":true}";
+
+        var recovery = Newtonsoft.Json.JsonConvert.DeserializeObject<RecoveryAction>(json)!;
+
+        Assert.Equal(injury.Id.ToString(), recovery.InjuryActionId?.ToString());
+    }
+
     /// <summary>Test helper: wkhtmltopdf as found on this machine's PATH.</summary>
     private sealed class WkHtmlToPdfOnPath : IPdfGeneratorToolProvider
     {
