@@ -255,10 +255,10 @@ public class ActionLogValue
     }
 
     /// <summary>
-    /// Compares the point id, not the rally id, against the given id.
+    /// The point of the rally with the given id, or null when that rally has none.
     /// </summary>
     public PointAction? GetPointByRallyId(Guid rallyId)
-        => Actions.OfType<RallyAction>().FirstOrDefault(a => a.Point?.Id == rallyId)?.Point;
+        => Actions.OfType<RallyAction>().FirstOrDefault(a => a.Id == rallyId)?.Point;
 
     public PointAction? GetPointByCreatedByActionId(Guid createdByActionId)
         => Actions.OfType<IScoreChangingGameAction>().FirstOrDefault(x => x.Point?.CreatedByActionId == createdByActionId)?.Point;
