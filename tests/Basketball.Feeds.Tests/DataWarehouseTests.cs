@@ -70,6 +70,17 @@ public class DataWarehouseTests
         var two = Actions().Single(a => a.ActionType == ActionType.TwoPoints);
         Assert.Equal(("0", "2"), (two.Score1, two.Score2));
     }
+
+    [Fact]
+    public void A_removed_made_shot_is_sent_as_deleted_with_the_score_without_its_points()
+    {
+        _game.FieldGoal(1, TeamIdDto.Team1, ScoringPointsDto.Three);
+        _game.Publish(new GameActionRemovedEventDto { GameActionId = 1 });
+
+        var deletion = Actions().Last(a => a.ActionType == ActionType.ThreePoints);
+        Assert.NotNull(deletion.DeletedUtc);
+        Assert.Equal(("0", "0"), (deletion.Score1, deletion.Score2));
+    }
 }
 
 public class DataWarehouseMappingTests
