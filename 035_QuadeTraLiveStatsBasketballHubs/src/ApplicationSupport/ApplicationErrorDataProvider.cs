@@ -50,9 +50,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ApplicationSupport
             var activeLicense = _activeLicenseProvider.GetActiveLicense();
             License license = GetLicense(activeLicense);
             var fixtureId = _gameManager.GetOpenedGameFixtureId();
-            // True when no game is open, i.e. the fixture id is null or empty; the name reads the
-            // opposite way, and the value is kept as computed.
-            var submittedInGame = string.IsNullOrEmpty(fixtureId);
+            // True when a game is open, i.e. the fixture id is set.
+            var submittedInGame = !string.IsNullOrEmpty(fixtureId);
             // With no open fixture this yields an empty FixtureData, so the report always holds
             // exactly one fixture entry.
             var fixtureData = GetFixtureData(fixtureId);
