@@ -101,14 +101,14 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames
 
         /// <summary>
         /// An early finish must have been seen first for this fixture. Otherwise MatchFinish keeps
-        /// its default value and the game ends as Finished.
+        /// its default value and the game ends as Completed.
         /// </summary>
         private void OnMatchCompleted(MatchCompletedEventDto @event)
         {
             var existimgValue = GetOrCreateAggregatedValue(@event.FixtureId);
             UpdateGameState(@event.FixtureId, existimgValue.MatchFinish == FinishStateDto.Early
                                                   ? GameState.EndedEarly
-                                                  : GameState.Finished);
+                                                  : GameState.Completed);
         }
 
         private void UpdateGameState(string fixtureId, GameState matchState)
