@@ -92,12 +92,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.ExistingGames.PostGameEditStrategie
                 throw HubHelper.Failure(string.Format(Resources.Cannot_submit_post_game_edits_for__0___Submitting_post_game_edits_is_currently_in_progress, fixtureId));
             }
 
-            // The stream is notified before publishing here; if publishing then fails, the game
-            // remains open and the lock is kept.
-            liveStreamController.SubmitPostGameEdits(fixtureId);
-
             var currentGameFile = gameFileExporter.Export(fixtureId);
             await remoteGamesStorage.PublishGame(currentGameFile, localGame.RemoteGameLockKey.Value);
+
+            // The stream is notified only after a successful publish; if publishing fails, the
+            // game remains open, the lock is kept and the stream is not sent the edits.
+            liveStreamController.SubmitPostGameEdits(fixtureId);
 
             // Dropped only after a successful publish, so a failed submit can be retried with the
             // same key.
