@@ -39,6 +39,22 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
                     return EjectionType.OneTechnicalAndOneUnsportsmanlike;
                 case EjectionReason.Fighting:
                     return EjectionType.Fighting;
+                case EjectionReason.BenchTechnicalMaxCount:
+                    return EjectionType.BenchTechnicalMaxCount;
+                case EjectionReason.CoachTechnicalMaxCount:
+                    return EjectionType.CoachTechnicalMaxCount;
+                case EjectionReason.TwoBOneCRule:
+                    return EjectionType.TwoBOneCRule;
+                case EjectionReason.PlayerAsCoachDisqualification:
+                    return EjectionType.PlayerAsCoachDisqualification;
+                case EjectionReason.TechnicalCategory1MaxCount:
+                    return EjectionType.TechnicalCategory1MaxCount;
+                case EjectionReason.FlagrantMaxCount:
+                    return EjectionType.FlagrantMaxCount;
+                case EjectionReason.OneTechnicalCategory1AndOneFlagrant:
+                    return EjectionType.OneTechnicalCategory1AndOneFlagrant;
+                case EjectionReason.FlagrantAndTechnical:
+                    return EjectionType.FlagrantAndTechnical;
             }
 
             // Reached only for values outside the listed cases, such as a new member or an integer
