@@ -279,8 +279,10 @@ public sealed partial class MatchValue : AggregatedValueBase, IDisposable
             _actionsLog.InsertContainer(team2SubstitutionContainer, new RelativePosition(team1SubstitutionContainer.Id, RelativeOrder.After));
         }
 
-        // The time is read before any edit changes it, so a move can be detected afterwards.
-        var originalTime = team1SubstitutionContainer?.GameTime.PeriodTimeInMilliseconds ?? team2SubstitutionContainer.GameTime.PeriodTimeInMilliseconds;
+        // The time is read from a container that existed before this edit (one created above
+        // already holds the new time) and before any edit changes it, so a move can be detected
+        // afterwards.
+        var originalTime = (isTeam1Container ? team1SubstitutionContainer : team2SubstitutionContainer).GameTime.PeriodTimeInMilliseconds;
 
         if (isTeam1Container)
         {
