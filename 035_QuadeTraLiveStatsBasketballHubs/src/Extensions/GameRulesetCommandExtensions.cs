@@ -72,8 +72,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Extensions
                     return SignatureType.CrewChief;
                 case DataContracts.SignatureTypeDto.Team1Protest:
                     return SignatureType.Team1Protest;
-                // Only the home side has an assistant coach signature; there is no away
-                // counterpart, so no away assistant case exists.
+                // Neither the contract nor the command type has an assistant coach signature, for
+                // either team, so there is no assistant coach case.
                 case DataContracts.SignatureTypeDto.Team1Coach:
                     return SignatureType.Team1Coach;
                 case DataContracts.SignatureTypeDto.Team2Protest:
