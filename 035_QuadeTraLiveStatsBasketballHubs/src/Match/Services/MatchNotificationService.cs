@@ -102,8 +102,8 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match.Services
                 // string in its place.
                 var teamName = _matchAggregator.GetTeam(e.FixtureId, e.TeamMember.TeamId)?.Scoreboard.ShortName;
 
-                // AssistantCoach2 reuses the head coach message; any other member type, such as a
-                // player, throws.
+                // A player acting as coach gets the head coach message; any other member type
+                // throws.
                 var message = e.TeamMember.Type switch
                 {
                     TeamMemberTypeDto.Coach  => Resources.Notification_Match_HeadCoachIsDisqualified,
