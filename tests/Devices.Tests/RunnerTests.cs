@@ -111,4 +111,21 @@ public class RunnerTests
             updates.Select(u => u.Step).Distinct());
         Assert.Equal(expected, updates.Last().Status);
     }
+
+    [Fact]
+    public async Task AFailedInstallKeepsTheUserData()
+    {
+        var work = Directory.CreateTempSubdirectory().FullName;
+        var data = Directory.CreateDirectory(Path.Combine(work, "data")).FullName;
+        var options = new InstallationOptions("LiveStats", "Live Stats", data, "/opt/app", new Version(1, 5), true,
+            "https://updates.example/pkg/LiveStats.msi", new Version(1, 6), 4242, 1024, Guid.Empty);
+        var processor = new InstallationProcessor(work, options, new Watcher(), new Downloader(), new Installer(67), new FileSystemAccessor());
+        var updates = new List<StatusUpdateEventArgs>();
+        processor.StatusUpdated += (_, e) => updates.Add(e);
+
+        await processor.RunAsync(CancellationToken.None);
+
+        Assert.True(Directory.Exists(data));
+        Assert.Equal(ProgressStatus.Failed, updates.Last().Status);
+    }
 }

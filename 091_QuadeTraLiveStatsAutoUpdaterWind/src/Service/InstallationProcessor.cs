@@ -131,7 +131,7 @@ namespace QuadeTra.LiveStats.AutoUpdater.Windows.Runner.Service
                 //Clean up files
                 fileSystemAccessor.DeleteFile(saveToFilePath);
 
-                if (installationOptions.IsDataClearDownRequired)
+                if (installationOptions.IsDataClearDownRequired && Status != ProgressStatus.Failed)
                 {
                     Logger.Info("Deleting users data folder: {0}",installationOptions.ApplicationDataFolder);
                     this.fileSystemAccessor.DeleteDirectory(installationOptions.ApplicationDataFolder);
