@@ -19,8 +19,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure
         internal EnvironmentType? GetEnvironmentType()
         {
             // When several environment switches are given, test wins over uat, and uat over prod.
-            if (TestEnvironment) { return EnvironmentType.Systems; }
-            if (UatEnvironment) { return EnvironmentType.EndToEnd; }
+            if (TestEnvironment) { return EnvironmentType.Test; }
+            if (UatEnvironment) { return EnvironmentType.Uat; }
             if (ProdEnvironment) { return EnvironmentType.Production; }
 
             // Null when none of the three environment switches is set.
