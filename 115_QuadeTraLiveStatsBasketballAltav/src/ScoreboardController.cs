@@ -134,6 +134,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
         {
             public ScoreboardPage Page { get; private set; }
 
+            private string fixtureId;
             private Window window;
             private readonly Screen screen;
             private readonly string scoreboardServiceUrl;
@@ -151,15 +152,16 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
 
             public void ChangePage(string fixtureId, ScoreboardPage page)
             {
-                // An unchanged page returns here even when fixtureId differs, so the address is
-                // not reloaded.
-                if (page == this.Page)
+                // An unchanged page of the same fixture returns here, so the address is not
+                // reloaded.
+                if (page == this.Page && fixtureId == this.fixtureId)
                 {
                     return;
                 }
 
                 // Set before building the URL because ConstructScoreboardPageUrl reads Page.
                 this.Page = page;
+                this.fixtureId = fixtureId;
 
                 if (window != null)
                 {
