@@ -94,6 +94,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp {
 			private readonly Screen screen;
 			private readonly string scoreboardServiceUrl;
 			private Window window;
+			private string fixtureId;
 
 			public ScoreboardPage Page { get; private set; }
 
@@ -107,9 +108,10 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp {
 			}
 
 			public void ChangePage(string fixtureId, ScoreboardPage page) {
-				if (page == Page) return;
+				if (page == Page && fixtureId == this.fixtureId) return;
 
 				Page = page;
+				this.fixtureId = fixtureId;
 
 				if (window != null) {
 					if (!Screen.AllScreens.Contains(screen)) {
