@@ -1,12 +1,14 @@
 using System.Reflection;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
+using Newtonsoft.Json;
 using QuadeTra.LiveStats.Basketball.DataContracts;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.PeriodControl;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
+using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba;
 using QuadeTra.LiveStats.Configuration.Application;
@@ -207,5 +209,20 @@ public class GameFileTests
 
         Assert.Equal(("f0", "Alpha", GameFileVersion.Undefined), (old.FixtureId, old.Team1Name, old.Header.Version));
         Assert.Throws<GameFileReaderException>(() => station.Reader.ReadFromBytes(Deflate("{\"version\":\"v1\"}")));
+    }
+
+    [Fact]
+    public void Game_file_serializer_reads_its_own_file_and_refuses_content_naming_another_type()
+    {
+        var serializer = new FibaDtoSerializer();
+        var events = RecordedActions();
+        events[0].Metadata = new EventMetadata { Source = "desk" };
+
+        var read = serializer.Deserialize<GameFile>(serializer.Serialize(new GameFile { FixtureId = FixtureId, Events = events }));
+
+        Assert.Equal("desk", Assert.IsType<FieldGoalRegisteredEventDto>(read.Events[0]).Metadata.Source);
+        Assert.IsType<FoulRegisteredEventDto>(read.Events[1]);
+        var foreign = $"{{\"$type\":\"{typeof(System.Text.StringBuilder).AssemblyQualifiedName}\"}}";
+        Assert.Throws<JsonSerializationException>(() => serializer.Deserialize<object>(foreign));
     }
 }

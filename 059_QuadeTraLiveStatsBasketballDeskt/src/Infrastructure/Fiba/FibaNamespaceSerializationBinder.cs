@@ -2,13 +2,16 @@ using QuadeTra.Logging;
 using System;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba
 {
     /// <summary>
     /// Specialised Json.Net binder that allows for serializing / deserializing old Fiba serialized content with the
-    /// new name space (i.e. QuadeTra.LiveStats.Basketball) introduced in the FL Basketball refactor
+    /// new name space (i.e. QuadeTra.LiveStats.Basketball) introduced in the FL Basketball refactor.
+    /// It binds only the program's own types (QuadeTra namespaces), arrays of them and the System
+    /// collections and values they are written with; content naming any other type is refused.
     /// </summary>
     public sealed class FibaNamespaceSerializationBinder : DefaultSerializationBinder
     {
@@ -92,9 +95,30 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba
             }
 
             if (_resolutionStrategy == ResolutionStrategy.Pessimistic)
-                return PessimisticBind();
+                return ProgramType(PessimisticBind(), typeName);
 
-            return OptimisticBind();
+            return ProgramType(OptimisticBind(), typeName);
+        }
+
+        private static Type ProgramType(Type type, string typeName)
+        {
+            if (!IsProgramType(type))
+                throw new JsonSerializationException($"Type '{typeName}' is not allowed.");
+
+            return type;
+        }
+
+        private static bool IsProgramType(Type type)
+        {
+            if (type.IsArray)
+                return IsProgramType(type.GetElementType());
+
+            if (type.IsGenericType && !type.GetGenericArguments().All(IsProgramType))
+                return false;
+
+            return type.Namespace is "System.Collections.Generic" or "System.Collections.ObjectModel"
+                || type == typeof(string) || type == typeof(object) || (type.IsValueType && type.Namespace == "System")
+                || type.Namespace?.StartsWith("QuadeTra", StringComparison.Ordinal) == true;
         }
     }
 }
