@@ -12,6 +12,7 @@ namespace QuadeTra.LiveStats.DataContracts.InfrastructureCommands
     [KnownType(typeof(StartGameCommandDto))]
     [KnownType(typeof(StartGameInTestModeCommandDto))]
     [KnownType(typeof(StopGameCommandDto))]
+    [KnownType(typeof(TakeMasterCommandDto))]
     public class InfrastructureCommandDto : IDto
     {
         /// <summary>
