@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 
 namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 {
@@ -9,6 +10,9 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 	{
         private InMemoryServiceBusOptions options;
         private IRoutingParametersExtractor routingParametersExtractor;
+        private readonly ConcurrentDictionary<string, IMessageQueue> queues = new ConcurrentDictionary<string, IMessageQueue>();
+        private readonly ConcurrentDictionary<Type, ConcurrentSet<ISubscriptionQueue>> subQueues = new ConcurrentDictionary<Type, ConcurrentSet<ISubscriptionQueue>>();
+        private readonly ConcurrentDictionary<Tuple<Type, Type>, ConcurrentSet<IRpcRequestQueue>> rpcQueues = new ConcurrentDictionary<Tuple<Type, Type>, ConcurrentSet<IRpcRequestQueue>>();
 
         private InMemoryServiceBusFactory() { }
 
@@ -35,12 +39,13 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 
         /// <summary>
         /// Unset parts fall back to defaults, so CreateServiceBus works straight after New(). Each
-        /// call returns a separate bus that shares no queues with the others.
+        /// call returns a separate bus that shares its queues with the others from this factory, so
+        /// they exchange messages.
         /// </summary>
         public IServiceBus CreateServiceBus()
         {
             var extractor = routingParametersExtractor ?? new RoutingParametersExtractor();
-            return new ServiceBus(extractor, options ?? InMemoryServiceBusOptions.Default);
+            return new ServiceBus(extractor, options ?? InMemoryServiceBusOptions.Default, queues, subQueues, rpcQueues);
         }
     }
 }

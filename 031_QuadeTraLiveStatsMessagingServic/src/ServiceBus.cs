@@ -30,18 +30,31 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
         /// </summary>
         private readonly ConcurrentDictionary<Tuple<Type, Type>, ConcurrentSet<IRpcRequestQueue>> rpcQueues;
 
+        /// <summary>
+        /// Queues subscribed through this bus; Dispose shuts down these and leaves those of the other
+        /// buses that share the queue maps.
+        /// </summary>
+        private readonly ConcurrentSet<string> ownSubscriptionIds = new ConcurrentSet<string>();
+
         private bool disposed;
 
-        internal ServiceBus(IRoutingParametersExtractor routingParametersExtractor, InMemoryServiceBusOptions options)
+        /// <summary>
+        /// The queue maps are the factory's, shared by every bus it creates, so a message published
+        /// on one of them reaches the subscribers of all.
+        /// </summary>
+        internal ServiceBus(IRoutingParametersExtractor routingParametersExtractor, InMemoryServiceBusOptions options,
+            ConcurrentDictionary<string, IMessageQueue> queues,
+            ConcurrentDictionary<Type, ConcurrentSet<ISubscriptionQueue>> subQueues,
+            ConcurrentDictionary<Tuple<Type, Type>, ConcurrentSet<IRpcRequestQueue>> rpcQueues)
         {
             if (routingParametersExtractor == null) throw new ArgumentNullException(nameof(routingParametersExtractor));
             if (options == null) throw new ArgumentNullException(nameof(options));
 
             RoutingParametersExtractor = routingParametersExtractor;
 			Options = options;
-            queues = new ConcurrentDictionary<string, IMessageQueue>();
-            subQueues = new ConcurrentDictionary<Type, ConcurrentSet<ISubscriptionQueue>>();
-            rpcQueues = new ConcurrentDictionary<Tuple<Type, Type>, ConcurrentSet<IRpcRequestQueue>>();
+            this.queues = queues;
+            this.subQueues = subQueues;
+            this.rpcQueues = rpcQueues;
         }
 
         public event EventHandler<MessagePublishCompletedEventArgs> MessagePublishingCompleted;
@@ -139,6 +152,7 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
             // finds it can already be consumed.
             if (queues.TryAdd(subscriptionId, queue))
             {
+                ownSubscriptionIds.Add(subscriptionId);
                 queue.Start();
 
                 var key = Tuple.Create(typeof(TRequest), typeof(TResponse));
@@ -164,6 +178,7 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 
             if (queues.TryAdd(subscriptionId, queue))
             {
+                ownSubscriptionIds.Add(subscriptionId);
                 queue.Start();
 
                 // Distinct prevents adding the same queue twice under one type when several Subs
@@ -194,6 +209,7 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 		    // as soon as the routing entries are gone.
 		    if (queues.TryRemove(subscriptionId, out queue))
             {
+                ownSubscriptionIds.Remove(subscriptionId);
                 switch (queue.QueueType)
                 {
                     case MessageQueueType.Subscription:
@@ -318,10 +334,10 @@ namespace QuadeTra.LiveStats.Messaging.ServiceBus.InMemory
 
         public void Dispose()
         {
-            // Shuts down every queue that is still subscribed, then sets the flag so that later
-            // calls throw.
+            // Shuts down every queue still subscribed through this bus, then sets the flag so that
+            // later calls throw.
             if (disposed) return;
-            foreach (var subscriptionId in queues.Keys.ToList())
+            foreach (var subscriptionId in ownSubscriptionIds.ToList())
                 Unsubscribe(subscriptionId);
             disposed = true;
         }

@@ -60,4 +60,22 @@ public class ServiceBusTests
         var command = Assert.IsType<ScoreCommand>(back.Command);
         Assert.Equal(("F1", "away", 3), (back.FixtureId, command.Team, command.Points));
     }
+
+    [Fact]
+    public void Buses_from_one_factory_exchange_messages_and_a_disposed_one_leaves_the_others_subscribed()
+    {
+        var factory = InMemoryServiceBusFactory.New();
+        var first = factory.CreateServiceBus();
+        var second = factory.CreateServiceBus();
+        var received = new BlockingCollection<string>();
+        second.Subscribe("second", Sub.Create<CommandEnvelopeDto>(m => received.Add(m.FixtureId)), null);
+
+        first.Publish(new CommandEnvelopeDto("F1", null));
+        first.Dispose();
+        factory.CreateServiceBus().Publish(new CommandEnvelopeDto("F2", null));
+
+        Assert.True(received.TryTake(out var one, TimeSpan.FromSeconds(5)));
+        Assert.True(received.TryTake(out var two, TimeSpan.FromSeconds(5)));
+        Assert.Equal(("F1", "F2"), (one, two));
+    }
 }
