@@ -33,7 +33,7 @@ public sealed class PeriodInfoModel
     public PeriodActionModel? PeriodFinishAction { get; set; }
 
     /// <summary>
-    /// Zero unless the period is Finished or Concluded. After that it reports the remaining clock
+    /// Zero unless the period is Finished or Confirmed. After that it reports the remaining clock
     /// at that moment, e.g. a period concluded with 0:42 left gives 0:42.
     /// </summary>
     public TimeSpan FinishTime
