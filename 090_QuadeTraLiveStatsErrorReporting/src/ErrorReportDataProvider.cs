@@ -56,7 +56,7 @@ public sealed class ErrorReportDataProvider : IErrorReportDataProvider
         {
             UserEmail = email,
             UserErrorText = userMessage,
-            SubmittedInGame = true,
+            SubmittedInGame = !string.IsNullOrEmpty(fixtureId),
             DeviceName = _options.Value.DeviceName,
             ApplicationName = _options.Value.ApplicationName,
             FixtureData = new[] { fixtureData },

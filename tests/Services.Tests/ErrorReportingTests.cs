@@ -119,4 +119,30 @@ public class ErrorReportingTests
         Assert.Equal([ErrorReportUploadStatus.InProgress, ErrorReportUploadStatus.Canceled], states);
         directory.Delete(true);
     }
+
+    /// <summary>Answers every call with the default value: no local game, no active licence.</summary>
+    public class Nothing<T> : System.Reflection.DispatchProxy
+    {
+        public static T Create() => (T)(object)Create<T, Nothing<T>>();
+
+        protected override object? Invoke(System.Reflection.MethodInfo? method, object?[]? args)
+            => method!.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+    }
+
+    [Theory]
+    [InlineData("fx-1", true)]
+    [InlineData(null, false)]
+    public void AnErrorReportIsMarkedAsSubmittedInGameOnlyWhenAGameIsOpen(string? openFixtureId, bool submittedInGame)
+    {
+        var provider = new ErrorReportDataProvider(
+            Options.Create(new ErrorReportsSettings
+            {
+                ApplicationDataDirectory = Path.GetTempPath(), Environment = "Test", DeviceName = "pc", VersionInformation = null!,
+                MaxUploadSizeInMegabytes = 1, MaxRetries = 0, RetryInterval = TimeSpan.Zero, SportId = 1, League = "nba", ApplicationName = "LiveStats"
+            }),
+            Nothing<QuadeTra.LiveStats.LocalStorage.LocalGames.ILocalGameRepository>.Create(),
+            Nothing<QuadeTra.LiveStats.Licensing.Services.IActiveLicenseProvider>.Create());
+
+        Assert.Equal(submittedInGame, provider.GetErrorReportData(openFixtureId!, "Scores froze", null!, null!).SubmittedInGame);
+    }
 }
