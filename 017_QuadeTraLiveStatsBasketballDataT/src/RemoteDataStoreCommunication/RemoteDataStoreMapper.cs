@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common;
 using QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Requests;
 using QuadeTra.LiveStats.RemoteStorage.Clients;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using EventDto = QuadeTra.LiveStats.RemoteDataStore.Contracts.V1.Common.EventDto;
@@ -12,10 +13,13 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
 {
     /// <summary>
     /// Converts between local events and game details and the JSON payloads held by the remote data
-    /// store, always with the shared serializer settings.
+    /// store, always with the shared serializer settings; payloads read back bind only the program's
+    /// own types.
     /// </summary>
     public class RemoteDataStoreMapper:IEventDataMapper 
     {
+        private static readonly JsonSerializerSettings ReadSettings =
+            new(CommonSerializerSettings.DefaultSerializerSettings) { SerializationBinder = new ProgramTypesSerializationBinder() };
        
         public AppendEventsRequest GetAppendEventRequest(string fixtureId, IEnumerable<Event> events, string lockKey)
         {
@@ -55,7 +59,7 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
         /// </summary>
         public Metadata MapMetadata(string metadata)
         {
-            return JsonConvert.DeserializeObject<Metadata>(metadata,CommonSerializerSettings.DefaultSerializerSettings);
+            return JsonConvert.DeserializeObject<Metadata>(metadata,ReadSettings);
         }
 
         /// <summary>
@@ -64,12 +68,12 @@ namespace QuadeTra.LiveStats.Basketball.DataTransfer.RemoteDataStoreCommunicatio
         /// </summary>
         public List <Event>MapEventDto(IEnumerable<EventDto> remoteEvents)
         {
-           return remoteEvents.Select(x=>x.Data).Select(e => JsonConvert.DeserializeObject<QuadeTra.LiveStats.DataContracts.Events.EventDto>(e,CommonSerializerSettings.DefaultSerializerSettings)).OrderBy(x=>x.SequenceNo).ToList<Event>();
+           return remoteEvents.Select(x=>x.Data).Select(e => JsonConvert.DeserializeObject<QuadeTra.LiveStats.DataContracts.Events.EventDto>(e,ReadSettings)).OrderBy(x=>x.SequenceNo).ToList<Event>();
         }
 
         public FixtureData MapFixtureData(string printSettings)
         {
-            return JsonConvert.DeserializeObject<FixtureData>(printSettings,CommonSerializerSettings.DefaultSerializerSettings);
+            return JsonConvert.DeserializeObject<FixtureData>(printSettings,ReadSettings);
         }
     }
 }

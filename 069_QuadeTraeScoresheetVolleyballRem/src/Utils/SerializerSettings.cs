@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
@@ -17,6 +18,7 @@ namespace QuadeTra.eScoresheet.Volleyball.RemoteDataStore.Utils
             // RemoteStorageSerializerSettings cannot be set in proxy code, because it needs to match the Server.
             // WARNING: Changing these serializer settings may cause difficulties in deserializing historical data (stored in the cloud).
             TypeNameHandling = TypeNameHandling.Auto,
+            SerializationBinder = new ProgramTypesSerializationBinder(),
             // Serialize and deserialize enums as their string representations
             Converters = new List<JsonConverter>
             {

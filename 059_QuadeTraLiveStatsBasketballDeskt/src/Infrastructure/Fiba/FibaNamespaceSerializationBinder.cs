@@ -2,7 +2,7 @@ using QuadeTra.Logging;
 using System;
 using System.Linq;
 using System.Reflection;
-using Newtonsoft.Json;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json.Serialization;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba
@@ -95,30 +95,9 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba
             }
 
             if (_resolutionStrategy == ResolutionStrategy.Pessimistic)
-                return ProgramType(PessimisticBind(), typeName);
+                return ProgramTypesSerializationBinder.ProgramType(PessimisticBind(), typeName);
 
-            return ProgramType(OptimisticBind(), typeName);
-        }
-
-        private static Type ProgramType(Type type, string typeName)
-        {
-            if (!IsProgramType(type))
-                throw new JsonSerializationException($"Type '{typeName}' is not allowed.");
-
-            return type;
-        }
-
-        private static bool IsProgramType(Type type)
-        {
-            if (type.IsArray)
-                return IsProgramType(type.GetElementType());
-
-            if (type.IsGenericType && !type.GetGenericArguments().All(IsProgramType))
-                return false;
-
-            return type.Namespace is "System.Collections.Generic" or "System.Collections.ObjectModel"
-                || type == typeof(string) || type == typeof(object) || (type.IsValueType && type.Namespace == "System")
-                || type.Namespace?.StartsWith("QuadeTra", StringComparison.Ordinal) == true;
+            return ProgramTypesSerializationBinder.ProgramType(OptimisticBind(), typeName);
         }
     }
 }
