@@ -1,6 +1,7 @@
 using System;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
@@ -9,7 +10,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVAN
     {
         public JsonSerializer CreateDefaultSerializer()
         {
-            return JsonSerializer.Create(CommonSerializerSettings.DefaultSerializerSettings);
+            return JsonSerializer.Create(new JsonSerializerSettings(CommonSerializerSettings.DefaultSerializerSettings)
+                { SerializationBinder = new ProgramTypesSerializationBinder() });
         }
 
         /// <summary>

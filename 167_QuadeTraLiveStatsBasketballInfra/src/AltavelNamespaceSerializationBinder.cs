@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Serialization;
 using QuadeTra.Logging;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
 {
@@ -12,6 +13,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
     /// The assembly was renamed (and some things moved around) but the legacy namespace is still present
     /// in data created since Type Name Handling has been switched on.
     /// This binder will allow that data to be opened. All new data will have the correct type declarations.
+    /// It binds only the program's own types (QuadeTra namespaces), arrays of them and the System
+    /// collections and values they are written with; content naming any other type is refused.
     /// </summary>
     public class AltavelNamespaceSerializationBinder : DefaultSerializationBinder
     {
@@ -105,11 +108,11 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
 
             if (resolutionStrategy == ResolutionStrategy.Pessimistic)
             {
-                return PessimisticBind();
+                return ProgramTypesSerializationBinder.ProgramType(PessimisticBind(), typeName);
             }
 
             // could do some spicy C# switches but with only 2 options don't want to overdo it.
-            return OptimisticBind();
+            return ProgramTypesSerializationBinder.ProgramType(OptimisticBind(), typeName);
         }
     }
 }

@@ -1,5 +1,6 @@
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
@@ -8,7 +9,8 @@ namespace QuadeTra.LiveStats.Basketball.Infrastructure.ALTAVEL
     {
         public JsonSerializer CreateDefaultSerializer()
         {
-            return JsonSerializer.Create(CommonSerializerSettings.DefaultSerializerSettings);
+            return JsonSerializer.Create(new JsonSerializerSettings(CommonSerializerSettings.DefaultSerializerSettings)
+                { SerializationBinder = new ProgramTypesSerializationBinder() });
         }
 
         public JsonSerializer CreateVersionZeroSerializer()

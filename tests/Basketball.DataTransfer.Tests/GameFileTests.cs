@@ -10,6 +10,7 @@ using QuadeTra.LiveStats.Basketball.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.DataContracts.Printing;
 using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Altavan;
 using QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba;
 using QuadeTra.LiveStats.Configuration.Application;
 using QuadeTra.LiveStats.Core.Versioning;
@@ -224,5 +225,26 @@ public class GameFileTests
         Assert.IsType<FoulRegisteredEventDto>(read.Events[1]);
         var foreign = $"{{\"$type\":\"{typeof(System.Text.StringBuilder).AssemblyQualifiedName}\"}}";
         Assert.Throws<JsonSerializationException>(() => serializer.Deserialize<object>(foreign));
+    }
+
+    [Fact]
+    public void Game_file_readers_of_both_leagues_read_their_own_files_and_refuse_content_naming_another_type()
+    {
+        var file = new GameFile { FixtureId = FixtureId, Header = new GameFileHeader { Version = GameFileVersion.V1 }, Events = RecordedActions() };
+        var foreign = $"{{\"$type\":\"{typeof(System.Text.StringBuilder).AssemblyQualifiedName}\"}}";
+        (IDtoSerializer Writer, IGameFileSerializerFactory Reader)[] leagues =
+        [
+            (new FibaDtoSerializer(), new FibaGameFileSerializerFactory()),
+            (new AltavanDtoSerializer(), new AltavanGameFileSerializerFactory(null)),
+        ];
+
+        foreach (var (writer, reader) in leagues)
+        {
+            var read = new GameFileReader(reader).ReadFromBytes(new GameFileWriter(writer).WriteToBytes(file));
+
+            Assert.Equal(12, Assert.IsType<FieldGoalRegisteredEventDto>(read.Events[0]).GameActionId);
+            Assert.IsType<FoulRegisteredEventDto>(read.Events[1]);
+            Assert.Throws<JsonSerializationException>(() => reader.CreateDefaultSerializer().Deserialize<object>(new JsonTextReader(new StringReader(foreign))));
+        }
     }
 }

@@ -9,6 +9,7 @@ using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.Logging;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json.Serialization;
 
 namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
@@ -35,6 +36,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
     /// <summary>
     /// Serialization binder that maps types named in the legacy namespace, which holds an extra
     /// "Altavel." segment, onto the configured target assemblies, where that segment is dropped.
+    /// It binds only the program's own types (QuadeTra namespaces), arrays of them and the System
+    /// collections and values they are written with; content naming any other type is refused.
     /// </summary>
     public class AltavelNamespaceSerializationBinder : DefaultSerializationBinder {
         private static readonly Logging.ILogger Logger = LoggerManager.GetLogger<AltavelNamespaceSerializationBinder>();
@@ -100,7 +103,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp.Infrastructure {
             }
             
             var binder = (resolutionStrategy != ResolutionStrategy.Pessimistic) ? OptimisticBind : (Func<Type>)PessimisticBind;
-            return binder();
+            return ProgramTypesSerializationBinder.ProgramType(binder(), typeName);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
 using QuadeTra.LiveStats.Configuration.Application;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Altavan
@@ -17,7 +18,8 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Altavan
 
         public JsonSerializer CreateDefaultSerializer()
         {
-            return JsonSerializer.Create(CommonSerializerSettings.DefaultSerializerSettings);
+            return JsonSerializer.Create(new JsonSerializerSettings(CommonSerializerSettings.DefaultSerializerSettings)
+                { SerializationBinder = new ProgramTypesSerializationBinder() });
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using QuadeTra.LiveStats.Basketball.Aggregators.Common;
 using QuadeTra.LiveStats.Basketball.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.DataTransfer;
 using QuadeTra.LiveStats.Basketball.DataTransfer.GameFileHandling;
+using QuadeTra.LiveStats.RemoteStorage.Utils;
 using Newtonsoft.Json;
 
 namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba
@@ -10,7 +11,8 @@ namespace QuadeTra.LiveStats.Basketball.DesktopApp.Infrastructure.Fiba
     {
         public JsonSerializer CreateDefaultSerializer()
         {
-            return JsonSerializer.Create(CommonSerializerSettings.DefaultSerializerSettings);
+            return JsonSerializer.Create(new JsonSerializerSettings(CommonSerializerSettings.DefaultSerializerSettings)
+                { SerializationBinder = new ProgramTypesSerializationBinder() });
         }
 
         public JsonSerializer CreateVersionZeroSerializer()
