@@ -430,8 +430,12 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match {
             Logger.Info("Getting match view model for fixture " + fixtureId);
             var altavelMatch = GetOrCreateAggregatedValue(fixtureId);
             altavelMatch.WaitUntilBootstrapCompleted();
-            ApplyReadOnlyDataFromLocalStorage(altavelMatch);
-            var viewModel = altavelMatch.ConstructViewModel();
+            MatchViewModel viewModel;
+            // Built under the match lock, as events for the fixture change the match while it is read.
+            lock(altavelMatch) {
+                ApplyReadOnlyDataFromLocalStorage(altavelMatch);
+                viewModel = altavelMatch.ConstructViewModel();
+            }
             viewModel.OriginalFixtureId = _gameDataManager.GetOriginalFixtureId(fixtureId);
             viewModel.Configuration.GameType = altavelMatch.GeneralGameInfo.GameType;
             // A webcast URL is set only for games that are not test games, and only when URL
