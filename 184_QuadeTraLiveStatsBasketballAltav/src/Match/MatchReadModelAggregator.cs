@@ -295,10 +295,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
 
 			// The read-only setup data from local storage is applied again on every call, before
 			// the view model is built. The view model therefore includes that data even if no
-			// setup event has been replayed yet.
-			ApplyReadOnlyDataFromLocalStorage(matchValue);
+			// setup event has been replayed yet. Both run under the match lock, as events for the
+			// fixture change the match while it is read.
+			MatchViewModel viewModel;
+			lock (matchValue)
+			{
+				ApplyReadOnlyDataFromLocalStorage(matchValue);
 
-			var viewModel = matchValue.ConstructViewModel();
+				viewModel = matchValue.ConstructViewModel();
+			}
 
 			viewModel.OriginalFixtureId = this.gameDataManager.GetOriginalFixtureId(fixtureId);
 			// Post-game edits start disabled and are only switched on by the Completed branch
