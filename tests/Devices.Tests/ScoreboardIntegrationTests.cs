@@ -7,6 +7,7 @@ using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.ModelActivator.Sp
 using QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output.Sports;
 using Xunit;
 using Output = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Output;
+using FixtureControllers = QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers;
 
 namespace Devices.Tests;
 
@@ -121,5 +122,22 @@ public class ScoreboardIntegrationTests
         reader.Disconnect();
 
         Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref reader.Starts) == 3, TimeSpan.FromSeconds(10)));
+    }
+
+    [Fact]
+    public void FixtureControllerReportsADropWhileItReconnects()
+    {
+        var reader = new Reader();
+        using var controller = new FixtureControllers.ScoreboardInterfaceController<BasketballScoreboardModel>();
+        var statuses = new List<ConnectionStatus>();
+        controller.ConnectionStatusChanged += (_, e) => statuses.Add(e.ConnectionStatus);
+        controller.SetScoreboardReader("f1", reader, new ScoreboardReaderSettings(ScoreboardInterfaceType.ZalviMexNetwork, "scorehub.local", 1402, null, null, 1));
+        controller.Connect();
+        reader.Connect();
+
+        reader.Disconnect();
+
+        Assert.Equal(ConnectionStatus.Disconnected, controller.ConnectionStatus);
+        Assert.Equal([ConnectionStatus.Connecting, ConnectionStatus.Connected, ConnectionStatus.Disconnected], statuses);
     }
 }

@@ -188,9 +188,10 @@ namespace QuadeTra.LiveStats.ExternalDevices.ScoreboardIntegration.Controllers
             }
             _logger.Info("Scoreboard disconnected.");
 
+            // Listeners learn of the drop even while the reconnect loop runs.
+            UpdateConnectionStatus(ConnectionStatus.Disconnected);
             if (!_shouldReconnect)
             {
-                UpdateConnectionStatus(ConnectionStatus.Disconnected);
                 return;
             }
 
