@@ -49,6 +49,17 @@ public class PrematchTests
     }
 
     [Fact]
+    public async Task TheBreakBetweenPeriodsIsStoredFromTheFixturesBreakLength()
+    {
+        using var server = Server(200, "{\"id\":\"F-77\",\"officials\":[],\"scheduledMatches\":[],\"teamsCompetitionStatistics\":[]," +
+            "\"periodsSetup\":{\"extraTimeLength\":\"00:05:00\",\"breakPeriodLength\":\"00:02:00\"}}");
+
+        var data = await Service(server).GetDataAsync("STREAM-1", "c-1", CancellationToken.None);
+
+        Assert.Equal((5, 2), (data.Setup!.Setup.Periods!.ExtraTimeLength, data.Setup.Setup.Periods.BreakPeriod));
+    }
+
+    [Fact]
     public async Task AFailingServiceGivesAPrematchErrorNamingTheStreamKey()
     {
         using var server = Server(500, "{}");

@@ -37,13 +37,12 @@ public static class SetupTranslator
     {
         if (ReferenceEquals(periods, null)) return null;
 
-        // BreakPeriod is filled from ExtraTimeLength, so both always carry the same minute count.
         return new Periods
         {
             NumberOfPeriods = periods.NumberOfPeriods,
             PeriodLength = periods.PeriodLength.ToMinutes(),
             ExtraTimeLength = periods.ExtraTimeLength.ToMinutes(),
-            BreakPeriod = periods.ExtraTimeLength.ToMinutes(),
+            BreakPeriod = periods.BreakPeriodLength.ToMinutes(),
             BreakHalfTime = periods.BreakHalfTimeLength.ToMinutes(),
             ExtraTime = periods.IsExtraTimeEnabled,
         };
