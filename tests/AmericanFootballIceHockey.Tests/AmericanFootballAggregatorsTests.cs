@@ -12,6 +12,7 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.ActionLogs.Actions;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforcements;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics;
@@ -130,5 +131,17 @@ public class AmericanFootballAggregatorsTests
         Assert.False(overtime.IsShootoutOvertime(new AltavanLeagueRuleset().Overtime.ShootoutPeriod));
         Assert.True(thirdOvertime.IsShootoutOvertime(new AltavanLeagueRuleset().Overtime.ShootoutPeriod));
         Assert.False(thirdOvertime.IsShootoutOvertime(null));
+    }
+
+    [Fact]
+    public void Made_field_goal_without_a_kicker_is_flagged_for_its_scoring_player_and_a_miss_is_not()
+    {
+        var flagger = new MissingPlayerFlagger(null);
+        var made = new FieldGoalAction(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), TeamId.TeamOne) { Result = FieldGoalResult.Made };
+        var missed = new FieldGoalAction(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), TeamId.TeamOne) { Result = FieldGoalResult.Missed };
+
+        Assert.Single(flagger.UpdateGameActionFlags(made, null));
+        Assert.Equal("The scoring player is missing.", Assert.Single(made.Flags));
+        Assert.Empty(flagger.UpdateGameActionFlags(missed, null));
     }
 }

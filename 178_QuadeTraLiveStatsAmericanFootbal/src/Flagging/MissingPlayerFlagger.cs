@@ -114,9 +114,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging
 
         private static IEnumerable<(string, bool)> GetGameActionFlags(FieldGoalAction fieldGoal)
         {
-            // A made field goal is never flagged; the scorer is checked only when the result is
-            // anything other than made.
-            bool scoringPlayerMissing = fieldGoal.Result != FieldGoalResult.Made && IsPlayerMissing(fieldGoal.PlayerOrTeam);
+            // Only a made field goal has a scorer, so the scorer is checked only when the result
+            // is made.
+            bool scoringPlayerMissing = fieldGoal.Result == FieldGoalResult.Made && IsPlayerMissing(fieldGoal.PlayerOrTeam);
 
             yield return (
                 string.Format(
