@@ -16,6 +16,7 @@ using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Flagging;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforcements;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators;
 using Xunit;
 
 namespace AmericanFootballIceHockey.Tests;
@@ -143,5 +144,19 @@ public class AmericanFootballAggregatorsTests
         Assert.Single(flagger.UpdateGameActionFlags(made, null));
         Assert.Equal("The scoring player is missing.", Assert.Single(made.Flags));
         Assert.Empty(flagger.UpdateGameActionFlags(missed, null));
+    }
+
+    [Fact]
+    public void Two_point_pass_is_good_only_once_and_only_when_a_touchdown_follows()
+    {
+        var play = new Play(Guid.NewGuid()) { TeamId = TeamId.TeamOne, PlayType = PlayType.Try };
+        PassAction CompletedPass() => new(Guid.NewGuid(), Guid.NewGuid(), play.Id, TeamId.TeamOne) { Result = PassResult.Complete };
+        var calculator = new PatStatisticsCalculator();
+
+        var scored = calculator.Calculate(play, new GameAction[] { CompletedPass(), new TouchdownAction(Guid.NewGuid(), Guid.NewGuid(), play.Id, TeamId.TeamOne) });
+        var stopped = calculator.Calculate(play, new GameAction[] { CompletedPass(), new TackleAction(Guid.NewGuid(), Guid.NewGuid(), play.Id, TeamId.TeamTwo) });
+
+        Assert.Equal((PatType.Pass, PatResult.Good), (Assert.Single(scored).PatType, scored[0].PatResult));
+        Assert.Equal((PatType.Pass, PatResult.Failed), (Assert.Single(stopped).PatType, stopped[0].PatResult));
     }
 }

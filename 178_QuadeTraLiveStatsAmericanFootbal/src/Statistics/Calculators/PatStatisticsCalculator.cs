@@ -71,13 +71,9 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calcu
                 {
                     InitializeIfNull(ref pat, play.TeamId, passAction.PlayerOrTeam);
                     pat.PatType = PatType.Pass;
-                    // An incomplete pass leaves the attempt open with its default Failed result;
-                    // it is closed later by a team change or at the end of the loop.
-                    if (passAction.Result == PassResult.Complete)
-                    {
-                        pat.PatResult = PatResult.Good;
-                        AddAndReset(ref pat, collection);
-                    }
+                    // A pass, complete or not, leaves the attempt open with its default Failed
+                    // result; a following touchdown makes it Good, and a team change or the end
+                    // of the loop closes it.
                     continue;
                 }
 
