@@ -17,6 +17,9 @@ using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Penalties.Enforcements;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics;
 using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Calculators;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drives.Handlers;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drives.Models;
+using QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Plays;
 using Xunit;
 
 namespace AmericanFootballIceHockey.Tests;
@@ -158,5 +161,20 @@ public class AmericanFootballAggregatorsTests
 
         Assert.Equal((PatType.Pass, PatResult.Good), (Assert.Single(scored).PatType, scored[0].PatResult));
         Assert.Equal((PatType.Pass, PatResult.Failed), (Assert.Single(stopped).PatType, stopped[0].PatResult));
+    }
+
+    [Fact]
+    public void Punt_at_the_end_of_a_half_without_an_end_time_gives_the_next_drive_by_punt()
+    {
+        var secondQuarter = new Period { Number = 2, Type = PeriodType.Regular };
+        var punt = new PlayStatistics(Guid.NewGuid(), Guid.NewGuid(), TeamId.TeamOne, secondQuarter)
+        {
+            PlayType = PlayType.Snap,
+            Punts = new[] { new PuntStatistics(TeamId.TeamOne, new PlayerOrTeam(7), Guid.NewGuid()) }
+        };
+
+        Assert.Equal(DriveObtained.Punt, DriveObtainedReasonHandler.GetDriveObtainedReason(punt));
+        punt.EndTime = TimeSpan.Zero;
+        Assert.Equal(DriveObtained.Kickoff, DriveObtainedReasonHandler.GetDriveObtainedReason(punt));
     }
 }

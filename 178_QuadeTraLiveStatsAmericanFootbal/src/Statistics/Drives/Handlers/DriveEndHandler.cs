@@ -26,7 +26,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
             {
                 LossReason = lossReason,
                 Spot = driveEndLine,
-                Time = lastDrivePlay.EndTime.GetValueOrDefault(),
+                Time = lastDrivePlay.EndTime,
                 Period = lastDrivePlay.Period,
             };
         }

@@ -19,8 +19,8 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drive
             // Across periods, e.g. start 2:00, end 14:00 of 15-minute periods: 2:00 + (15:00 -
             // 14:00) = 3:00.
             return driveStart.Period.Number != driveEnd.Period.Number
-                       ? driveStart.Time + (TimeSpan.FromMinutes(periodLengthMinutes) - driveEnd.Time)
-                       : driveStart.Time - driveEnd.Time;
+                       ? driveStart.Time + (TimeSpan.FromMinutes(periodLengthMinutes) - driveEnd.Time.GetValueOrDefault())
+                       : driveStart.Time - driveEnd.Time.GetValueOrDefault();
         }
     }
 }

@@ -4,14 +4,14 @@ using QuadeTra.LiveStats.AmericanFootball.Domain.Shared;
 namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.Statistics.Drives.Models
 {
     /// <summary>
-    /// How and where a drive ended; Time is the last play's end time, or zero when that play has
+    /// How and where a drive ended; Time is the last play's end time, or null when that play has
     /// none.
     /// </summary>
     public class DriveEnd
     {
         public YardLine Spot { get; set; }
 
-        public TimeSpan Time { get; set; }
+        public TimeSpan? Time { get; set; }
 
         public DriveLost LossReason { get; set; }
 
