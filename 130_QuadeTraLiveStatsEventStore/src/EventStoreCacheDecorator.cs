@@ -129,8 +129,8 @@ namespace QuadeTra.LiveStats.EventStore
         {
             lock (_cacheLock)
             {
-                // Only the cache is replaced; the inner store keeps its old events for this
-                // fixture.
+                // As with Store, the inner store is replaced first and the cache after it.
+                _eventStore.Replace(fixtureId, events);
                 _cache[fixtureId] = [.. events];
             }
         }

@@ -78,4 +78,18 @@ public class EventStoreTests
         Assert.Equal(["f1"], archive.Archived);
         Assert.Equal(["b", "c"], Texts(store));
     }
+
+    [Fact]
+    public void CacheDecoratorHandsAReplacementOnToTheStoreBelow()
+    {
+        var inner = new InMemoryEventStore();
+        var store = new EventStoreCacheDecorator(inner);
+        store.Store("f1", Notes("a", "b"));
+
+        store.Replace("f1", Notes("x"));
+        store.ClearCache("f1");
+
+        Assert.Equal(["x"], Texts(store));
+        Assert.Equal(["x"], Texts(inner));
+    }
 }
