@@ -60,7 +60,7 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayByPlay.GameA
 
             string message;
 
-            // Only the ExtraPointGood play type takes the extra-point wording; every other play
+            // Only a try takes the extra-point wording, whatever its result; every other play
             // type is written as a field goal.
             if (play.PlayType == PlayType.Try)
             {
