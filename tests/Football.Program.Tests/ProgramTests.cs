@@ -4,6 +4,9 @@ using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
+using QuadeTra.LiveStats.DataContracts.Events;
+using QuadeTra.LiveStats.Football.Domain.Events.Setup;
+using QuadeTra.LiveStats.Football.Hubs.Games;
 using Xunit;
 
 namespace Football.Program.Tests;
@@ -166,6 +169,15 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
         var error = await Assert.ThrowsAsync<HubException>(() => hub.InvokeAsync<JObject>("OpenGame", ProgramHost.Request(), "no-such-game"));
 
         Assert.Contains("Couldn't open the game", error.Message);
+    }
+
+    [Fact]
+    public void GameHubBroadcaster_takes_the_next_event_after_refusing_one_without_metadata()
+    {
+        var broadcaster = new GameHubBroadcaster(null!, null!);
+
+        Assert.Throws<NullReferenceException>(() => broadcaster.CreateEventContext(new StatisticiansUpdatedEvent { FixtureId = "f" }, false));
+        broadcaster.CreateEventContext(new StatisticiansUpdatedEvent { FixtureId = "f", Metadata = new EventMetadata() }, false).Dispose();
     }
 
     private static async Task KickOff(Func<string, object[], Task> send)

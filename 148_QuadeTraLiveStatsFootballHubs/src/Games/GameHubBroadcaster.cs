@@ -295,14 +295,13 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games
                 }
 
                 _broadcaster = broadcaster;
-                // The context is registered before its properties are assigned. Nothing in this
-                // constructor reads it back, so the order has no effect here.
-                _broadcaster.eventContext = this;
                 this.FixtureId = @event.FixtureId;
-                // Requires the event to have non-null Metadata; otherwise this throws after the
-                // context is already registered on the broadcaster.
+                // Requires the event to have non-null Metadata; otherwise this throws before the
+                // context is registered on the broadcaster.
                 this.CorrelationId = @event.Metadata.CorrelationId;
                 this.IsGameRebootstrapping = isGameRebootstrapping;
+                // Registered only once built, so a context that fails to build leaves none behind.
+                _broadcaster.eventContext = this;
             }
 
             public string FixtureId { get; }
