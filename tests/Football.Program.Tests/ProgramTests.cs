@@ -6,7 +6,9 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using QuadeTra.LiveStats.DataContracts.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup;
+using QuadeTra.LiveStats.Football.Hubs;
 using QuadeTra.LiveStats.Football.Hubs.Games;
+using QuadeTra.LiveStats.Football.Hubs.Games.Models;
 using Xunit;
 
 namespace Football.Program.Tests;
@@ -178,6 +180,14 @@ public class ProgramTests(ProgramHost host) : IClassFixture<ProgramHost>
 
         Assert.Throws<NullReferenceException>(() => broadcaster.CreateEventContext(new StatisticiansUpdatedEvent { FixtureId = "f" }, false));
         broadcaster.CreateEventContext(new StatisticiansUpdatedEvent { FixtureId = "f", Metadata = new EventMetadata() }, false).Dispose();
+    }
+
+    [Fact]
+    public void Players_of_both_teams_and_a_staff_member_with_one_id_are_different_team_members()
+    {
+        var members = new HashSet<TeamMemberRef> { TeamMemberRef.Player(7, TeamId.TeamOne), TeamMemberRef.Player(7, TeamId.TeamTwo), TeamMemberRef.Staff(7, TeamId.TeamOne) };
+
+        Assert.Equal(3, members.Count);
     }
 
     private static async Task KickOff(Func<string, object[], Task> send)

@@ -40,14 +40,14 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
         #region Equality Members
 
         /// <summary>
-        /// Only Id is compared; TeamId and IsStaff are ignored, so refs from different teams with
-        /// the same id are equal.
+        /// Id, TeamId and IsStaff are compared, so refs from different teams, or a player and a
+        /// staff member, with the same id are not equal.
         /// </summary>
         public bool Equals(TeamMemberRef other)
         {
             if (ReferenceEquals(other, null)) return false;
             if (ReferenceEquals(this, other)) return true;
-            return Id == other.Id;
+            return Id == other.Id && TeamId == other.TeamId && IsStaff == other.IsStaff;
         }
 
         public override bool Equals(object obj)
@@ -59,8 +59,8 @@ namespace QuadeTra.LiveStats.Football.Hubs.Games.Models
 
         public override int GetHashCode()
         {
-            // Matches Equals by hashing only Id.
-            return Id;
+            // Matches Equals by hashing Id, TeamId and IsStaff.
+            return HashCode.Combine(Id, TeamId, IsStaff);
         }
 
         #endregion
