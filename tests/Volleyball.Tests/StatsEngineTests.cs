@@ -126,4 +126,14 @@ public class StatsEngineTests
         Assert.Contains("\"active\":\"true\"", json);
         Assert.DoesNotContain("captain", json);
     }
+
+    [Fact]
+    public void Team_officials_go_out_under_the_feed_names()
+    {
+        var json = Newtonsoft.Json.JsonConvert.SerializeObject(new TeamOfficial { PersonId = 5, FirstName = "Ann", FamilyName = "Lee" });
+
+        Assert.Contains("\"personId\":5", json);
+        Assert.Contains("\"familyName\":\"Lee\"", json);
+    }
+
 }

@@ -3,9 +3,9 @@ using System.Runtime.Serialization;
 namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.DataContracts
 {
 	/// <summary>
-	/// No DataContract attribute here, so the DataMember names apply only to serializers that
-	/// honour them without it.
+	/// A team official as sent to the feed, under the DataMember names.
 	/// </summary>
+	[DataContract]
 	public class TeamOfficial
 	{
 		[DataMember(Name = "personId")]
