@@ -22,6 +22,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Challenge;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Protest;
 using Xunit;
 using LocalGame = QuadeTra.eScoresheet.Volleyball.LocalStorage.LocalGame;
+using StatsEngine = QuadeTra.eScoresheet.Volleyball.StatsEngine;
 
 namespace Volleyball.Tests;
 
@@ -136,4 +137,12 @@ public class StatsEngineTests
         Assert.Contains("\"familyName\":\"Lee\"", json);
     }
 
+    [Fact]
+    public void A_fixture_without_a_setup_section_is_translated_without_rules()
+    {
+        var fixture = new StatsEngine.PreMatch.DataContracts.Fixture();
+
+        Assert.Null(StatsEngine.PreMatchDataTranslator.Translate(fixture).Rules);
+        Assert.Null(StatsEngine.PreMatch.PreMatchDataTranslator.Translate(fixture).Rules);
+    }
 }

@@ -34,7 +34,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine
                 Venue = Translate(fixture.MatchInformation?.Venue),
                 Match = Translate(fixture.MatchInformation?.Match),
                 League = Translate(fixture.MatchInformation?.League),
-                Discipline = Translate(fixture.Setup.Discipline),
+                Discipline = Translate(fixture.Setup?.Discipline ?? default),
                 Rules = Translate(fixture.Setup)
             };
 

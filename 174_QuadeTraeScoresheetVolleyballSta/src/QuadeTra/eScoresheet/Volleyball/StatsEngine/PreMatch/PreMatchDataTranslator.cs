@@ -11,9 +11,9 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.PreMatch
     public static class PreMatchDataTranslator
     {
         /// <summary>
-        /// Returns null for a null fixture. Unlike the MatchInformation parts, fixture.Setup is
-        /// dereferenced directly, and an indoor discipline throws NotSupportedException, so those
-        /// inputs fail instead of yielding a partial setup.
+        /// Returns null for a null fixture. A missing fixture.Setup leaves the discipline at its
+        /// default and the rules null, but an indoor discipline throws NotSupportedException, so
+        /// that input fails instead of yielding a partial setup.
         /// </summary>
         public static GameSetup Translate(DataContracts.Fixture fixture)
         {
@@ -30,7 +30,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.PreMatch
                 Venue = Translate(fixture.MatchInformation?.Venue),
                 Match = Translate(fixture.MatchInformation?.Match),
                 League = Translate(fixture.MatchInformation?.League),
-                Discipline = Translate(fixture.Setup.Discipline),
+                Discipline = Translate(fixture.Setup?.Discipline ?? default),
                 Officials = fixture.Officials?
                     .OrderBy(o => o.StaffOrder, StaffOrderComparer.Instance)
                     .Select(Translate)
