@@ -4,6 +4,7 @@ using QuadeTra.LiveStats.Football.Domain;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Clocks;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.Goals;
+using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Common.PenaltyShootouts;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Football.Cards;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Bookings;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Clocks;
@@ -11,11 +12,14 @@ using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Free
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Cards;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
+using QuadeTra.LiveStats.Football.Domain.Commands.Actions.PenaltyShootouts;
 using QuadeTra.LiveStats.Football.Domain.Commands.Clocks;
 using QuadeTra.LiveStats.Football.Domain.Events;
 using QuadeTra.LiveStats.Football.Domain.Events.Cards;
 using QuadeTra.LiveStats.Football.Domain.Events.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Events.Goals;
+using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
+using QuadeTra.LiveStats.Football.Domain.Events.PenaltyShootouts;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
 using Xunit;
 using InjuryTimeAction = QuadeTra.LiveStats.Football.Domain.Clocks.InjuryTimeAction;
@@ -47,10 +51,10 @@ public class CommandHandlersTests
     private static Player[] Squad(int first) => Enumerable.Range(first, 12).Select(id => new Player(id, null, null, "N", "S" + id,
         null, null, null, "ENG", id.ToString(), id == first ? PlayingPosition.GoalKeeper : null, false, true, id < first + 11, null, null)).ToArray();
 
-    private static OneFixtureRepository KickedOff()
+    private static OneFixtureRepository KickedOff(bool canUsePenaltyShootOuts = false)
     {
         var fixture = new Fixture("f1");
-        fixture.UpdateRules(new Rules(2, TimeSpan.FromMinutes(45), TimeSpan.FromMinutes(15), false, false, 11, 5,
+        fixture.UpdateRules(new Rules(2, TimeSpan.FromMinutes(45), TimeSpan.FromMinutes(15), false, canUsePenaltyShootOuts, 11, 5,
             TimeSpan.FromMinutes(15), TimeSpan.Zero, TimeSpan.Zero, null, false, false), false);
         fixture.UpdatePlayers(Squad(1), Squad(101), false);
         fixture.ConfirmGameSetup(Now, false);
@@ -90,6 +94,35 @@ public class CommandHandlersTests
         var repository = KickedOff();
         Send(new AddFreeKickCommandHandler(repository), new AddFreeKickCommand { TeamId = TeamId.TeamOne, GameTime = TimeSpan.FromMinutes(10) });
         Assert.Contains(repository.Stored, e => e is FreeKickAddedEvent f && f.TeamId == TeamId.TeamOne);
+    }
+
+    // A first shootout kick (a miss) straight into the log, for the shootout commands to work on.
+    private static (OneFixtureRepository, int) WithShootoutKick()
+    {
+        var repository = KickedOff(canUsePenaltyShootOuts: true);
+        var fixture = repository.Get("f1", "f1");
+        var after = new QuadeTra.LiveStats.Football.Domain.Actions.GameActionRelativePosition(fixture.ActionLog.EnumerateActionIds().Last(), RelativeOrder.After);
+        var kickId = fixture.InsertPenaltyShootout(Now, TeamId.TeamOne, 5, PenaltyOutcome.ShotOff, null, null, false, 0, "wide", after, null, null);
+        fixture.ClearTransactionEvents();
+        return (repository, kickId);
+    }
+
+    [Fact]
+    public void Edit_penalty_shootout_command_stores_a_scored_kick_as_not_saved()
+    {
+        var (repository, kickId) = WithShootoutKick();
+        Send(new EditPenaltyShootoutCommandHandler(repository), new EditPenaltyShootoutCommand { GameActionId = kickId,
+            GameAction = new PenaltyShootoutKickAction { TeamId = TeamId.TeamOne, PlayerId = 5, Outcome = PenaltyOutcome.Goal } });
+        Assert.False(Assert.Single(repository.Stored.OfType<PenaltyShootoutEditedEvent>()).WasSaved);
+    }
+
+    [Fact]
+    public void Insert_penalty_shootout_command_stores_a_scored_kick_as_not_saved()
+    {
+        var (repository, kickId) = WithShootoutKick();
+        Send(new InsertPenaltyShootoutCommandHandler(repository), new InsertPenaltyShootoutCommand { GameActionRelativePosition = new() { GameActionId = kickId, Order = RelativeOrder.After },
+            GameAction = new PenaltyShootoutKickAction { TeamId = TeamId.TeamTwo, PlayerId = 105, Outcome = PenaltyOutcome.Goal, GameTime = TimeSpan.FromMinutes(90) } });
+        Assert.False(Assert.Single(repository.Stored.OfType<PenaltyShootoutInsertedEvent>()).WasSaved);
     }
 
     [Fact]

@@ -18,10 +18,10 @@ public class EditPenaltyShootoutCommandHandler : EditGameActionCommandHandler<Ed
     protected override void DoExecute(EditPenaltyShootoutCommand command, Fixture fixture)
     {
         var gameAction = command.GameAction;
-        // A scored kick is always stored with wasSaved true, whatever the command says; other
+        // A scored kick is always stored with wasSaved false, whatever the command says; other
         // outcomes keep the command's value.
         var wasSaved = gameAction.Outcome == PenaltyOutcome.Goal
-            ? true
+            ? false
             : gameAction.WasSaved;
 
         fixture.EditPenaltyShootout(

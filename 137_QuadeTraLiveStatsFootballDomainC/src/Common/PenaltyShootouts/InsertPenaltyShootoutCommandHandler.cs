@@ -19,10 +19,10 @@ public class InsertPenaltyShootoutCommandHandler : InsertGameActionCommandHandle
     protected override int DoExecute(InsertPenaltyShootoutCommand command, Fixture fixture)
     {
         var gameAction = command.GameAction;
-        // A scored kick is always stored with wasSaved true, the same rule the edit handler
+        // A scored kick is always stored with wasSaved false, the same rule the edit handler
         // applies.
         var wasSaved = gameAction.Outcome == PenaltyOutcome.Goal
-            ? true
+            ? false
             : gameAction.WasSaved;
 
         // The relative position is translated so the fixture can place the kick among existing
