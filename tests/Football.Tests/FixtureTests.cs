@@ -65,6 +65,15 @@ public class FixtureTests
         Assert.Equal(ShotOutcome.Blocked, fixture.ActionLog.GetGameAction<QuadeTra.LiveStats.Football.Domain.Actions.Shots.Shot>(shotId).ShotOutcome);
     }
 
+    [Fact]
+    public void Delete_event_of_a_video_review_names_its_fixture()
+    {
+        var fixture = KickedOff();
+        var review = new QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee.VarAction(3,
+            new QuadeTra.LiveStats.Football.Domain.Clocks.GameTime(fixture.Rules.AvailablePeriods[0], Minute10, Now));
+        Assert.Equal("f1", review.CreateDeleteEvent("f1", Now).FixtureId);
+    }
+
     [Theory]
     [InlineData(5, false)] // a starter is already on the pitch
     [InlineData(12, true)] // a substitute is not on the pitch yet

@@ -39,9 +39,10 @@ namespace QuadeTra.LiveStats.Football.Domain.Actions.VideoAssistantReferee
 
         public override Event CreateDeleteEvent(string fixtureId, DateTime deletedTimeUtc)
         {
-            // Unlike other actions, this event carries no fixture id or event time.
             var deleteEvent = new VarDeletedEvent2
             {
+                FixtureId = fixtureId,
+                UtcEventTime = DateTime.UtcNow,
                 GameActionId = Id,
                 DeletedTimeUtc = deletedTimeUtc,
             };
