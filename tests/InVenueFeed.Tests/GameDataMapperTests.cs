@@ -77,6 +77,26 @@ public class GameDataMapperTests
         Assert.Equal(1, play.Number);
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BasketballStatus_KeepsTheSecondsOfAMinutesAndSecondsClock(bool inArenaUtility)
+    {
+        var message = new StatusMessage { Clock = "09:45", Period = new StatusMessagePeriod { PeriodNumber = 1 } };
+        var status = new Status();
+
+        if (inArenaUtility)
+        {
+            BbArena.GameDataMapper.MapStatus(message, status, 4);
+        }
+        else
+        {
+            Bb.GameDataMapper.MapStatus(message, status, 4);
+        }
+
+        Assert.Equal("09:45", status.GameClock);
+    }
+
     private static TeamsMessageTeam BasketballTeam(int number, string name, int home) => new()
     {
         TeamNumber = number,

@@ -1069,15 +1069,15 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Basketball.Feed
         }
 
         /// <summary>
-        /// Everything after the last colon is dropped once any colon is present past the first
-        /// character. For example, "09:45:00" becomes "09:45" and "09:45" becomes "09". A string
-        /// with no colon is returned unchanged.
+        /// Everything after the last colon is dropped when a second colon follows one past the
+        /// first character. For example, "09:45:00" becomes "09:45", while "09:45" and a string
+        /// with no colon are returned unchanged.
         /// </summary>
         private static string MapGameClock(string feedGameClock)
         {
             var lastIndex = feedGameClock.LastIndexOf(":", StringComparison.InvariantCulture);
             var firstIndex = feedGameClock.IndexOf(":", StringComparison.InvariantCulture);
-            if (lastIndex > 0 && firstIndex > 0)
+            if (lastIndex > firstIndex && firstIndex > 0)
             {
                 return feedGameClock.Substring(0, lastIndex);
             }

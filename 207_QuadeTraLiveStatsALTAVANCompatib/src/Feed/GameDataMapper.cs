@@ -1618,12 +1618,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.Compatibility.Volleyball.Feed
 
         private static string MapGameClock(string feedGameClock)
         {
-            // Cuts at the last colon when a colon appears past the first character; for example,
-            // "00:12:34" gives "00:12".
+            // Cuts at the last colon when a second colon follows one past the first character; for
+            // example, "00:12:34" gives "00:12".
             int firstIndex = feedGameClock.LastIndexOf(":", StringComparison.InvariantCulture);
             int secondIndex = feedGameClock.IndexOf(":", StringComparison.InvariantCulture);
 
-            if (firstIndex > 0 && secondIndex > 0)
+            if (firstIndex > secondIndex && secondIndex > 0)
             {
                 return feedGameClock.Substring(0, firstIndex);
             }

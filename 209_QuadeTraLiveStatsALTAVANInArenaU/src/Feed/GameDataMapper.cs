@@ -1063,12 +1063,12 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Basketball.Feed
         private static string MapGameClock(string feedGameClock)
         {
             // The feed clock looks like "09:43:762" or "09:15:11". The text is cut at the last
-            // colon only when a colon exists past index 0, so "09:43:762" becomes "09:43". A clock
-            // with one colon, such as "09:43", is also cut at that colon and becomes "09". Text
-            // with no colon comes back unchanged. A null clock throws here.
+            // colon only when a second colon follows one past index 0, so "09:43:762" becomes
+            // "09:43". A clock with one colon, such as "09:43", and text with no colon come back
+            // unchanged. A null clock throws here.
             var lastIndexOf = feedGameClock.LastIndexOf(":", StringComparison.InvariantCulture);
             var firstIndexOf = feedGameClock.IndexOf(":", StringComparison.InvariantCulture);
-            return lastIndexOf > 0 && firstIndexOf > 0 ? feedGameClock.Substring(0, lastIndexOf) : feedGameClock;
+            return lastIndexOf > firstIndexOf && firstIndexOf > 0 ? feedGameClock.Substring(0, lastIndexOf) : feedGameClock;
         }
 
         private static string FormatGameClock(TimeSpan time)

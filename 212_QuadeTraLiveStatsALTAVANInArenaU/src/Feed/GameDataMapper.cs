@@ -1454,7 +1454,7 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
         {
             var lastColumn = feedGameClock.LastIndexOf(":", StringComparison.InvariantCulture);
             var firstColumn = feedGameClock.IndexOf(":", StringComparison.InvariantCulture);
-            if (lastColumn > 0 && firstColumn > 0)
+            if (lastColumn > firstColumn && firstColumn > 0)
             {
                 return feedGameClock.Substring(0, lastColumn);
             }
