@@ -2,7 +2,11 @@ using System;
 using System.Linq;
 using QuadeTra.LiveStats.Aggregation.V2;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Common;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Drive;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.EndOfPlay;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.FieldGoal;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Kickoff;
+using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Plays;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Rush;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Tackle;
 using QuadeTra.LiveStats.AmericanFootball.Domain.Events.Touchdown;
@@ -88,6 +92,22 @@ public class AmericanFootballAggregatorsTests
         Assert.Equal(4, Assert.Single(statistics.Rushes).Distance);
         Assert.Equal((PlayType.Snap, TeamId.TeamOne, DownNumber.Second), (played.NextPlayDefinition.PlayType, played.NextPlayDefinition.TeamId, played.NextPlayDefinition.DownNumber));
         Assert.Equal(new YardLine(TeamId.TeamOne, 29), played.NextPlayDefinition.LineOfScrimmage);
+    }
+
+    [Fact]
+    public void Kickoff_ended_at_a_spot_gives_the_receiving_team_a_first_down_there()
+    {
+        Guid drive = Guid.NewGuid(), play = Guid.NewGuid(), kickoff = Guid.NewGuid(), end = Guid.NewGuid();
+        Publish(game.Stamp(new DriveAddedEvent(null, TeamId.TeamOne), drive),
+            game.Stamp(new PlayAddedEvent { DriveId = drive, PlayType = PlayType.Kickoff, TeamId = TeamId.TeamOne, LineOfScrimmage = new YardLine(TeamId.TeamOne, 35), Period = AmericanFootballGame.FirstQuarter }, play),
+            game.Stamp(new KickoffAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, Guid.Empty, 4), kickoff),
+            game.Stamp(new PlayStartedEvent(), play),
+            game.Stamp(new EndOfPlayAddedEvent(AmericanFootballGame.FirstQuarter, drive, play, kickoff, TeamId.TeamTwo), end),
+            game.Stamp(new YardLineSetEvent(new YardLine(TeamId.TeamTwo, 30)), end));
+
+        game.Plays.TryGetPlay(AmericanFootballGame.Fixture, play, out var played);
+        Assert.Equal((PlayType.Snap, TeamId.TeamTwo, DownNumber.First), (played.NextPlayDefinition.PlayType, played.NextPlayDefinition.TeamId, played.NextPlayDefinition.DownNumber));
+        Assert.Equal(new YardLine(TeamId.TeamTwo, 30), played.NextPlayDefinition.LineOfScrimmage);
     }
 
     [Theory]

@@ -287,12 +287,11 @@ namespace QuadeTra.LiveStats.AmericanFootball.SharedAggregators.PlayEnd
                 return PlayDefinitionAfterPossessionLoss(play, yardLine);
             }
 
-            // Once a kickoff ends, the team in the play's possession starts a new series at the
-            // spot where it ended.
+            // Once a kickoff ends, the recovering team, or else the receiving team, starts a new
+            // series at the spot where it ended.
             if (play.PlayType == PlayType.Kickoff)
             {
-                return new PlayDefinition(PlayType.Snap, play.TeamId, DownNumber.First, yardLine,
-                    yardLine.AddYards(_ruleset.GameAction.FirstDownDistance, play.TeamId, _ruleset.Field), yardLine);
+                return PlayDefinitionAfterPossessionLoss(play, yardLine);
             }
 
             if (yardLine.IsGreaterOrEqual(play.FirstDownLine, play.TeamId, _ruleset.Field))
