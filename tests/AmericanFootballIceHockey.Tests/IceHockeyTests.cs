@@ -5,6 +5,7 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Goals;
 using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.Penalties;
+using QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.PenaltyShots;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Containers;
 using QuadeTra.LiveStats.IceHockey.Domain.Shared.Enums;
@@ -70,6 +71,16 @@ public class IceHockeyTests
         Assert.Equal(primary, @event.SettableFieldPrimaryAssistPlayerId.Value);
         Assert.True(@event.SettableFieldSecondaryAssistPlayerId.IsSet);
         Assert.Equal(secondary, @event.SettableFieldSecondaryAssistPlayerId.Value);
+    }
+
+    [Fact]
+    public void Penalty_shot_shooter_is_written_under_the_camel_case_name()
+    {
+        var shooter = Guid.NewGuid();
+
+        var json = JsonConvert.SerializeObject(new PenaltyShotPlayerAssignedEvent(shooter));
+
+        Assert.Contains($"\"playerId\":\"{shooter}\"", json);
     }
 
     [Fact]

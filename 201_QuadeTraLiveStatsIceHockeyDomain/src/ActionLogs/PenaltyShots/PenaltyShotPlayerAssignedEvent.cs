@@ -20,11 +20,7 @@ namespace QuadeTra.LiveStats.IceHockey.Domain.Events.ActionLogs.PenaltyShots
             PlayerId = playerId;
         }
 
-        /// <summary>
-        /// With no Name given, the wire name is "PlayerId", not camelCase. Renaming the property
-        /// changes the serialized name.
-        /// </summary>
-        [DataMember]
+        [DataMember(Name = "playerId")]
         public Guid PlayerId { get; set; }
     }
 }
