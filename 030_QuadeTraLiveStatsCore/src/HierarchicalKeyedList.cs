@@ -83,8 +83,8 @@ namespace QuadeTra.LiveStats.Core
         public TItem Last => GetLastNode(_list)?.Value.Item;
 
         /// <summary>
-        /// Moves to the previous sibling itself, not to that sibling's last descendant, so this is
-        /// not the exact reverse of Next.
+        /// Moves to the previous sibling's last descendant, or to the parent from a first child,
+        /// so this is the exact reverse of Next.
         /// </summary>
         public TItem Previous(TKey key) => Previous(_dictionary[key])?.Value.Item;
 
@@ -325,9 +325,9 @@ namespace QuadeTra.LiveStats.Core
 
         private static LinkedListNode<NodeData> Previous(LinkedListNode<NodeData> node)
         {
-            // Reaches a parent only from a first child. Otherwise it returns the previous sibling
-            // without descending into it.
-            return node.Previous ?? node.Value.Parent;
+            // Reaches a parent only from a first child. Otherwise it returns the previous sibling's
+            // last descendant, or the sibling itself when it has none.
+            return node.Previous == null ? node.Value.Parent : GetLastNode(node.Previous.Value.SubItems) ?? node.Previous;
         }
 
         private static IEnumerable<TItem> Enumerate(LinkedListNode<NodeData> node,

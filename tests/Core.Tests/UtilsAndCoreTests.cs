@@ -140,4 +140,18 @@ public class UtilsAndCoreTests
         var date = JsonConvert.DeserializeObject<DateTime>("\"2024-05-01 13:45:00\"", new UtcDateTimeConverter());
         Assert.Equal((new DateTime(2024, 5, 1, 13, 45, 0), DateTimeKind.Utc), (date, date.Kind));
     }
+
+    private sealed record Node(string Id) : IIdentifiable<string>;
+
+    [Fact]
+    public void Reverse_enumeration_visits_the_sub_items_of_earlier_siblings()
+    {
+        var list = new HierarchicalKeyedList<string, Node>(new[] { new Node("A"), new Node("D") });
+        list.AddSubItem("A", new Node("B"));
+        list.AddSubItem("A", new Node("C"));
+        list.AddSubItem("D", new Node("E"));
+
+        Assert.Equal(new[] { "E", "D", "C", "B", "A" }, list.ReverseEnumerate().Select(n => n.Id));
+        Assert.Equal("C", list.Previous("D").Id);
+    }
 }
