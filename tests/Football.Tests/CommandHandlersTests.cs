@@ -9,6 +9,7 @@ using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Football.Cards;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Bookings;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Clocks;
 using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.FreeKick;
+using QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.Shots;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Cards;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.FreeKicks;
 using QuadeTra.LiveStats.Football.Domain.Commands.Actions.Goals;
@@ -21,6 +22,7 @@ using QuadeTra.LiveStats.Football.Domain.Events.Goals;
 using QuadeTra.LiveStats.Football.Domain.Events.Penalties;
 using QuadeTra.LiveStats.Football.Domain.Events.PenaltyShootouts;
 using QuadeTra.LiveStats.Football.Domain.Events.Setup.Models;
+using QuadeTra.LiveStats.Football.Domain.Events.Shots;
 using Xunit;
 using InjuryTimeAction = QuadeTra.LiveStats.Football.Domain.Clocks.InjuryTimeAction;
 using Player = QuadeTra.LiveStats.Football.Domain.Setup.Player;
@@ -173,6 +175,15 @@ public class CommandHandlersTests
     public void Booking_reason_must_suit_the_card(CardType cardType, BookingReason reason, bool valid)
     {
         var error = Record.Exception(() => BookingValidations.ValidateFootballBookingReason(cardType, reason));
+        Assert.Equal(valid, error == null);
+    }
+
+    [Theory]
+    [InlineData(null, null, true)] // a shot recorded before its outcome and zone are known
+    [InlineData(ShotOutcomeZone.GoalNetTopLeft, null, false)] // a zone needs an outcome first
+    public void Shot_zone_needs_an_outcome_only_when_a_zone_is_given(ShotOutcomeZone? zone, ShotOutcome? outcome, bool valid)
+    {
+        var error = Record.Exception(() => ShotValidations.ValidateOutcomeZone(zone, outcome));
         Assert.Equal(valid, error == null);
     }
 }

@@ -8,7 +8,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
     public static class ShotValidations
     {
         /// <summary>
-        /// A null outcome always throws, even when the zone is also null.
+        /// A null outcome throws only when a zone is given.
         /// </summary>
         public static void ValidateOutcomeZone(ShotOutcomeZone? zone, ShotOutcome? outcome)
         {
@@ -27,7 +27,7 @@ namespace QuadeTra.LiveStats.Football.Domain.CommandHandlers.Validation.Actions.
                 case ShotOutcome.Blocked when zone.HasValue:
                     throw ErrorCodes.Shots.CannotSetZoneForBlockedShot
                         .Exception(Resources.ShotAction_ValidateOutcomeZone_Cannot_assign_shot_outcome_zone_for_blocked_shots_);
-                case null:
+                case null when zone.HasValue:
                     throw ErrorCodes.Shots.CannotSetZoneWhenTheOutcomeIsNull
                         .Exception(Resources.Shot_outcome_zone_cannot_be_set_before_shot_outcome_is_set);
             }
