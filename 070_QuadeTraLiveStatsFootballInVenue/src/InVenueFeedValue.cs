@@ -568,6 +568,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
                 var scorerTeamId = goalForTeam.Opponent();
                 var goalMessage = CreateActionMessage(ActionType.Goal, ActionSubType.Unspecified,
                     actualTimeUtc, scorerTeamId, gameTime);
+                goalMessage.GameActionId = gameActionId;
 
                 // Scores are refreshed from the score calculator before registration, because
                 // OnRegistering stamps the current Score1 and Score2 onto every message.
@@ -779,6 +780,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             // PreviousAction.
             kickOffActionMessage.AddLocation(new Location(50, 50));
             kickOffActionMessage.PreviousAction = goalMessage.ActionNumber;
+            kickOffActionMessage.GameActionId = goalMessage.GameActionId;
 
             return kickOffActionMessage;
         }
@@ -929,6 +931,7 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
 
                 goalMessage.AddLocation(pitchLocation);
                 goalMessage.Pno = scorerPlayerId;
+                goalMessage.GameActionId = gameActionId;
 
                 if (goalNetSection != null)
                 {
@@ -1444,8 +1447,11 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
 
         private void EditActionMessage(ActionMessage message, DateTime actualTimeUtc)
         {
-            // Messages without a GameActionId are edited under id 0.
-            EditActionMessage(message, actualTimeUtc, message.GameActionId.GetValueOrDefault());
+            // Messages without a GameActionId are edited under id 0. A message keeps the key that
+            // already holds its action, so an assist stays under its first or second assist key.
+            var gameActionId = message.GameActionId.GetValueOrDefault();
+            EditActionMessage(message, actualTimeUtc, _messageSequenceLog.GetDomainToSequenceKey(gameActionId, message.ActionNumber)
+                ?? new DomainToSequenceKey(gameActionId, message.ActionType));
         }
 
         private void EditActionMessage(ActionMessage message, DateTime actualTimeUtc, int gameActionId)

@@ -95,6 +95,12 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             return latestActionMessageIndex.Keys.Where(key => key.DomainId == gameActionId).ToArray();
         }
 
+        public DomainToSequenceKey GetDomainToSequenceKey(int gameActionId, int actionNumber)
+        {
+            return latestActionMessageIndex.Keys.FirstOrDefault(key => key.DomainId == gameActionId
+                && latestActionMessageIndex[key].ActionNumber == actionNumber);
+        }
+
         public void Clear()
         {
             lastActionNumber = 0;

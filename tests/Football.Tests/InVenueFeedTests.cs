@@ -78,6 +78,35 @@ public class InVenueFeedTests
         Assert.Equal(1, actions.Last(m => m.ActionType == ActionType.KickOff).TeamNumber);
     }
 
+    [Fact]
+    public void A_goal_turned_round_by_a_new_attack_direction_is_deleted_as_last_sent()
+    {
+        var game = Game();
+        var time = Goal().GameTime;
+        game.AddGoal(1, time, DateTime.UtcNow, TeamId.TeamOne);
+        game.AddFirstAssist(1, TeamId.TeamTwo, 7, DateTime.UtcNow);
+        game.AddSecondAssist(1, TeamId.TeamTwo, 8, DateTime.UtcNow);
+        game.AddKickOffAfterGoal(1, DateTime.UtcNow, time);
+        var sent = game.LastMessageSequenceId;
+
+        game.UpdateAttackDirection(AttackDirection.ToRight, AttackDirection.ToLeft, time.Phase, DateTime.UtcNow);
+        var turned = game.GetSequentialMessages(sent, [MessageType.Action]).Select(m => ((ActionMessage)m).MessageId);
+        sent = game.LastMessageSequenceId;
+        game.DeleteAction(1, DateTime.UtcNow);
+
+        var deleted = game.GetSequentialMessages(sent, [MessageType.Action]).Select(m => ((ActionMessage)m).OriginalMessageId ?? 0);
+        Assert.Equal(turned.Order(), deleted.Order());
+    }
+
+    private static InVenueFeedValue Game()
+    {
+        var subscriber = new InMemoryEventStreamSubscriber([]);
+        var game = new InVenueFeedValue(new PlayersOnPitchAggregator(subscriber),
+            new ScoreCalculator(new PlayByPlayCalculator(new ActionLogAggregator(subscriber)), new PhaseAggregator(subscriber))) { FixtureId = Fixture };
+        subscriber.Bootstrap(Fixture);
+        return game;
+    }
+
     private static GoalAddedEvent Goal() =>
         new() { GameActionId = 1, GameTime = new GameTime(new Phase(1, PhaseType.Regular), TimeSpan.FromMinutes(12)), GoalForTeam = TeamId.TeamOne };
 
