@@ -1241,13 +1241,16 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
             lock (_sync)
             {
                 // Every message mapped to this game action is deleted, including children such as
-                // assists, saves and kick-offs.
+                // assists, saves and kick-offs. A child already deleted (a save taken back) is skipped.
                 var messages = _messageSequenceLog.GetDomainIdMappings(gameActionId);
 
                 foreach (var message in messages)
                 {
                     var actionMessage = _messageSequenceLog.GetActionByDomainToSequenceKey(message);
-                    DeleteActionMessage(actionMessage, utcEventTime, gameActionId);
+                    if (actionMessage != null)
+                    {
+                        DeleteActionMessage(actionMessage, utcEventTime, gameActionId);
+                    }
                 }
 
                 return Wrap(MessageType.Action);

@@ -98,6 +98,21 @@ public class InVenueFeedTests
         Assert.Equal(turned.Order(), deleted.Order());
     }
 
+    [Fact]
+    public void A_shot_whose_save_was_taken_back_can_be_deleted()
+    {
+        var game = Game();
+        game.AddShot(DateTime.UtcNow, 1, Goal().GameTime, TeamId.TeamOne, null!);
+        game.AddShotSave(DateTime.UtcNow, 1, true);
+        game.AddShotSave(DateTime.UtcNow, 1, false);
+        var sent = game.LastMessageSequenceId;
+
+        game.DeleteAction(1, DateTime.UtcNow);
+
+        var deleted = Assert.Single(game.GetSequentialMessages(sent, [MessageType.Action]).OfType<ActionMessage>());
+        Assert.Equal(ActionType.Shot, deleted.ActionType);
+    }
+
     private static InVenueFeedValue Game()
     {
         var subscriber = new InMemoryEventStreamSubscriber([]);
