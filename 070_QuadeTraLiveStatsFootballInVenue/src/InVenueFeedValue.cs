@@ -959,8 +959,9 @@ namespace QuadeTra.LiveStats.Football.InVenueFeed
                         DomainToSequenceKey.CreateGoalSecondAssistKey(gameActionId));
                 }
 
+                // For an own goal the team is flipped back, as in AddKickOffAfterGoal.
                 var kickOffActionMessage = CreateKickOffAfterGoalMessage(goalMessage, insertTimeUtc,
-                    gameTime, (scorerTeamId ?? TeamId.None).Opponent());
+                    gameTime, goalMessage.SubType == ActionSubType.Own ? scorerTeamId ?? TeamId.None : (scorerTeamId ?? TeamId.None).Opponent());
 
                 InsertChildActionMessage(kickOffActionMessage, insertTimeUtc, gameActionId);
 

@@ -79,6 +79,16 @@ public class InVenueFeedTests
     }
 
     [Fact]
+    public void An_own_goal_inserted_is_kicked_off_by_the_team_that_conceded_it()
+    {
+        var game = Game();
+        game.InsertGoal(1, DateTime.UtcNow, Goal().GameTime, TeamId.TeamOne, TeamId.TeamOne, 4, null!, null, null, null, null, null);
+
+        var actions = game.GetSequentialMessages(0, [MessageType.Action]).OfType<ActionMessage>();
+        Assert.Equal(1, actions.Last(m => m.ActionType == ActionType.KickOff).TeamNumber);
+    }
+
+    [Fact]
     public void A_goal_turned_round_by_a_new_attack_direction_is_deleted_as_last_sent()
     {
         var game = Game();
