@@ -1,4 +1,8 @@
 using Autofac;
+using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Gamesets;
+using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Match;
+using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets;
+using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregators;
@@ -22,5 +26,20 @@ public class SharedActionLogTests
         Assert.NotNull(point);
         Assert.Same(log.GetGameAction<RallyAction>(rallyId).Point, point);
         Assert.Equal(TeamId.TeamTwo, point.WinnerTeamId);
+    }
+
+    private (int, TeamId)[] EndedSetsAfterForfeit()
+    {
+        _set.Game.Send(r => new EndMatchCommandHandler(r), new EndMatchCommand { Reason = ReasonOfEnding.Forfeit });
+        var scoreboard = _set.Open(_ => { }).Resolve<SharedActionAggregator>().GetSharedValue(ScoresheetFixture.FixtureId).GameScore.Scoreboard;
+        return scoreboard.EndedGamesets.Select(x => (x.GamesetNumber, x.WinnerTeamId)).ToArray();
+    }
+
+    [Fact]
+    public void A_forfeited_match_records_the_extra_set_under_the_next_number()
+    {
+        _set.Rally(TeamId.TeamOne, 11, TeamId.TeamOne);
+
+        Assert.Equal([1, 2], EndedSetsAfterForfeit().Select(x => x.Item1));
     }
 }

@@ -187,7 +187,7 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
             // opposing team winning
             if (action.Reason == ReasonOfEnding.Forfeit)
             {
-                gamesetResult = new GamesetScoreResult(action.GamesetNumber, 0, 0, TeamId.TeamTwo);
+                gamesetResult = new GamesetScoreResult(action.GamesetNumber + 1, 0, 0, TeamId.TeamTwo);
                 sharedValue.GameScore.Scoreboard.EndedGamesets.Add(gamesetResult);
 
                 return;
