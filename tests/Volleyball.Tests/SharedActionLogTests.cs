@@ -42,4 +42,16 @@ public class SharedActionLogTests
 
         Assert.Equal([1, 2], EndedSetsAfterForfeit().Select(x => x.Item1));
     }
+
+    [Fact]
+    public void A_forfeited_match_gives_the_current_set_to_the_winner()
+    {
+        _set.Rally(TeamId.TeamOne, 11, TeamId.TeamTwo);
+        _set.Game.Send(r => new EndGamesetCommandHandler(r), new EndGamesetCommand { Winner = TeamId.TeamTwo });
+        _set.Game.Send(r => new ConfirmGamesetCommandHandler(r), new ConfirmGamesetCommand());
+        _set.Game.Send(r => new InitializeNextGamesetCommandHandler(r), new InitializeNextGamesetCommand());
+        _set.Game.Send(r => new StartGamesetCommandHandler(r), new StartGamesetCommand());
+
+        Assert.Equal([(1, TeamId.TeamTwo), (2, TeamId.TeamTwo), (3, TeamId.TeamOne)], EndedSetsAfterForfeit());
+    }
 }

@@ -180,14 +180,14 @@ namespace QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Services
                 gamesetNumber, 
                 action.Score.TeamOneScore, 
                 action.Score.TeamTwoScore,
-                action.Reason == ReasonOfEnding.Forfeit ? TeamId.TeamOne : action.Winner!.Value);
+                action.Reason == ReasonOfEnding.Forfeit ? action.Winner ?? TeamId.TeamOne : action.Winner!.Value);
             sharedValue.GameScore.Scoreboard.EndedGamesets.Add(gamesetResult);
 
             // If a team got a forfeit, we need to end the current contested gameset and create a new one with
             // opposing team winning
             if (action.Reason == ReasonOfEnding.Forfeit)
             {
-                gamesetResult = new GamesetScoreResult(action.GamesetNumber + 1, 0, 0, TeamId.TeamTwo);
+                gamesetResult = new GamesetScoreResult(action.GamesetNumber + 1, 0, 0, (action.Winner ?? TeamId.TeamOne).GetOppositeTeam());
                 sharedValue.GameScore.Scoreboard.EndedGamesets.Add(gamesetResult);
 
                 return;
