@@ -3,6 +3,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Rally;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Point;
 using QuadeTra.eScoresheet.Volleyball.Domain.Events.GameActions.Rally;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets;
+using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Rally;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
 using QuadeTra.LiveStats.Domain;
@@ -49,5 +50,15 @@ public class RallyTests
 
         Assert.Equal((int)ErrorCodes.Game.RallyNotStarted, error.Code);
         Assert.Equal(RallyStatus.Completed, _game.Repository.Get<Rally>(ScoresheetFixture.FixtureId, rallyId).Status);
+    }
+
+    [Fact]
+    public void ChallengeAwardingTheOtherTeam_AwardsThePointToThatTeam()
+    {
+        var point = Point.AddPoint(ScoresheetFixture.FixtureId, null, TeamId.TeamOne);
+
+        point.ChangeWinner(TeamId.TeamTwo, Guid.NewGuid());
+
+        Assert.Equal(TeamId.TeamTwo, point.AwardedTo);
     }
 }

@@ -172,9 +172,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point
 
         private void HandleEvent(PointWinnerChangedByChallengeEvent @event)
         {
-            // Stores the current WinnerTeamId as the modification, not the winner argument passed
-            // to ChangeWinner.
-            _modifiedByActions.Add(@event.ChallengeId, WinnerTeamId.ToPointModification());
+            // Stores the winner argument passed to ChangeWinner as the modification.
+            _modifiedByActions.Add(@event.ChallengeId, @event.Winner.ToPointModification());
         }
 
         private TeamId GetAwardedTo()
