@@ -31,17 +31,26 @@ public class StatsEngineTests
 {
     private readonly RecordedSet _set = new();
 
-    private ActionMessage[] FeedMessages()
+    private LiveStreamAggregator Aggregator(ILiveStreamClientFactory clients = null)
     {
         var container = _set.Open(b =>
         {
             b.RegisterInstance(RecordedSet.Nothing.Of<ILiveStreamConnection>());
-            b.RegisterInstance(RecordedSet.Nothing.Of<ILiveStreamClientFactory>());
+            b.RegisterInstance(clients ?? RecordedSet.Nothing.Of<ILiveStreamClientFactory>());
             b.RegisterInstance(RecordedSet.Nothing.Of<ILiveStreamPublishStatusRepository<LiveStreamPublishStatus>>());
             b.RegisterInstance(RecordedSet.Nothing.Of<ILocalGameRepository<LocalGame>>());
             b.RegisterType<LiveStreamAggregator>().AsSelf().AsImplementedInterfaces().SingleInstance();
         }, c => c.Resolve<LiveStreamAggregator>());
-        return container.Resolve<LiveStreamAggregator>().GetActionMessagesFromSequenceId(ScoresheetFixture.FixtureId, 1).OfType<ActionMessage>().ToArray();
+        return container.Resolve<LiveStreamAggregator>();
+    }
+
+    private ActionMessage[] FeedMessages() =>
+        Aggregator().GetActionMessagesFromSequenceId(ScoresheetFixture.FixtureId, 1).OfType<ActionMessage>().ToArray();
+
+    /// <summary>Test helper: clients that never authenticate, as when the warehouse cannot be reached.</summary>
+    private class UnauthenticatedClients : ILiveStreamClientFactory
+    {
+        public ILiveStreamClient CreateClient(ILiveStreamConnection connection, string fixtureId) => RecordedSet.Nothing.Of<ILiveStreamClient>();
     }
 
     private Guid ReversedProtest(Guid rally)
@@ -116,6 +125,17 @@ public class StatsEngineTests
 
         Assert.Equal(1, lose.TeamNumber);
         Assert.Equal(["Forfeit", "TeamSetScore=1", "OppTeamSetScore=21"], lose.Qualifiers.Select(q => q.Value == null ? $"{q.Name}" : $"{q.Name}={q.Value}"));
+    }
+
+    [Fact]
+    public void A_post_game_submit_that_never_authenticates_fails_instead_of_waiting_forever()
+    {
+        var aggregator = Aggregator(new UnauthenticatedClients());
+
+        var submit = Task.Run(() => aggregator.SubmitPostGameEdits(ScoresheetFixture.FixtureId));
+
+        Assert.Same(submit, Task.WhenAny(submit, Task.Delay(TimeSpan.FromSeconds(30))).Result);
+        Assert.IsType<TimeoutException>(submit.Exception!.InnerException);
     }
 
     [Fact]

@@ -308,11 +308,11 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
             // cannot push live messages while post-game edits are being submitted.
             var client = GetLiveStreamClient(fixtureId, true /*force create*/, false /*don't bind resending*/);
 
-            // Each 10-second authentication wait that fails throws the client away and creates a
-            // new one. There is no retry limit, so this returns only once a client authenticates.
-            while (!WaitForAuthentication(client, TimeSpan.FromSeconds(10)))
+            // A client that does not authenticate within 10 seconds fails the submit, so the
+            // caller's fixture lock is released.
+            if (!WaitForAuthentication(client, TimeSpan.FromSeconds(10)))
             {
-                client = GetLiveStreamClient(fixtureId, true /*force create*/, false /*don't bind resending*/);
+                throw new TimeoutException("Could not authenticate with the warehouse in 10 seconds.");
             }
 
             return client;
@@ -533,7 +533,7 @@ namespace QuadeTra.eScoresheet.Volleyball.StatsEngine.LiveStream.Aggregation
                 }
             }
 
-            Logger.Error($"Could not connect to warehouse in {time.TotalSeconds} seconds. Will retry");
+            Logger.Error($"Could not connect to warehouse in {time.TotalSeconds} seconds.");
 
             return false;
         }
