@@ -70,6 +70,21 @@ public class DataWarehouseTests
         return liveStream.GetActionMessagesFromSequenceId(Fixture, 1).Cast<ActionMessage>().ToArray();
     }
 
+    /// <summary>Test helper: an interface whose calls do nothing and return defaults.</summary>
+    public class Nothing : System.Reflection.DispatchProxy
+    {
+        protected override object? Invoke(System.Reflection.MethodInfo? method, object?[]? args) =>
+            method!.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+
+        public static T Of<T>() => Create<T, Nothing>();
+    }
+
+    /// <summary>Test helper: clients that never authenticate, as when the warehouse cannot be reached.</summary>
+    private sealed class UnauthenticatedClients : ILiveStreamClientFactory
+    {
+        public ILiveStreamClient CreateClient(ILiveStreamConnection connection, string fixtureId) => Nothing.Of<ILiveStreamClient>();
+    }
+
     private static GoalAddedEvent GoalAgainstTeamOne() =>
         new() { GameActionId = 1, GameTime = new GameTime(new Phase(1, PhaseType.Regular), TimeSpan.FromMinutes(12)), GoalForTeam = TeamId.TeamOne };
 
@@ -87,6 +102,22 @@ public class DataWarehouseTests
         var json = JsonConvert.SerializeObject(goal, new StringEnumConverter());
         Assert.Contains("\"actionType\":\"goal\"", json);
         Assert.Contains("\"periodType\":\"REGULAR\"", json);
+    }
+
+    [Fact]
+    public void A_post_game_submit_that_never_authenticates_fails_instead_of_waiting_forever()
+    {
+        var subscriber = new InMemoryEventStreamSubscriber([]);
+        var log = new ActionLogAggregator(subscriber);
+        var phases = new PhaseAggregator(subscriber);
+        var publish = new PublishOff();
+        var liveStream = new LiveStreamAggregator(subscriber, Nothing.Of<ILiveStreamConnection>(), new UnauthenticatedClients(), Nothing.Of<ILiveStreamPublishStatusRepository>(),
+            log, phases, new ScoreCalculator(new PlayByPlayCalculator(log), phases), new PlayersOnPitchAggregator(subscriber), new GameSetupAggregator(subscriber), publish, publish);
+
+        var submit = Task.Run(() => liveStream.SubmitPostGameEdits(Fixture));
+
+        Assert.Same(submit, Task.WhenAny(submit, Task.Delay(TimeSpan.FromSeconds(30))).Result);
+        Assert.IsType<TimeoutException>(submit.Exception!.InnerException);
     }
 
     [Fact]

@@ -1272,12 +1272,11 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
         {
             DisposeLiveStreamClient();
             var client = GetLiveStreamClient(fixtureId, forceCreate: true, bindMessageResending: false);
-            // This retries without limit, recreating the client after every 10-second
-            // authentication window. The call does not return until authentication succeeds.
-            while (!WaitForAuthentication(client, TimeSpan.FromSeconds(10)))
+            // A client that does not authenticate within 10 seconds fails the submit, so the
+            // caller's game lock is released.
+            if (!WaitForAuthentication(client, TimeSpan.FromSeconds(10)))
             {
-                DisposeLiveStreamClient();
-                client = GetLiveStreamClient(fixtureId, forceCreate: true, bindMessageResending: false);
+                throw new TimeoutException("Could not authenticate with the warehouse in 10 seconds.");
             }
             return client;
         }
@@ -1503,7 +1502,7 @@ namespace QuadeTra.LiveStats.Football.DataWarehouse.LiveStream.Aggregation
                     return true;
             }
             
-            Logger.Error($"Could not connect to warehouse in {time.TotalSeconds} seconds. Will retry");
+            Logger.Error($"Could not connect to warehouse in {time.TotalSeconds} seconds.");
             return false;                
         }
         
