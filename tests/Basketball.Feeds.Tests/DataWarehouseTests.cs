@@ -27,6 +27,21 @@ public class DataWarehouseTests
         public void Delete(string fixtureId) { }
     }
 
+    /// <summary>Test helper: an interface whose calls do nothing and return defaults.</summary>
+    public class Nothing : System.Reflection.DispatchProxy
+    {
+        protected override object? Invoke(System.Reflection.MethodInfo? method, object?[]? args) =>
+            method!.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+
+        public static T Of<T>() => Create<T, Nothing>();
+    }
+
+    /// <summary>Test helper: clients that never authenticate, as when the warehouse cannot be reached.</summary>
+    private sealed class UnauthenticatedClients : ILiveStreamClientFactory
+    {
+        public ILiveStreamClient CreateClient(ILiveStreamConnection connection, string fixtureId) => Nothing.Of<ILiveStreamClient>();
+    }
+
     private readonly Game _game = new();
     private readonly MatchWarehouseReadModelAggregator _warehouse;
 
@@ -42,6 +57,19 @@ public class DataWarehouseTests
 
     private ActionMessage[] Actions() =>
         _warehouse.GetActionMessagesFromSequenceId(Game.FixtureId, 1).OfType<ActionMessage>().ToArray();
+
+    [Fact]
+    public void A_post_game_submit_that_never_authenticates_fails_instead_of_waiting_forever()
+    {
+        var off = new PublishingOff();
+        var warehouse = new MatchWarehouseReadModelAggregator(_game.Stream, Nothing.Of<ILiveStreamConnection>(), new UnauthenticatedClients(), off,
+            new FibaRuleset(), TimeSpan.FromSeconds(1), off, new Coverage(false), new EventV1BackwardsResolver(), Nothing.Of<QuadeTra.LiveStats.Basketball.SharedAggregators.States.IGameStateAggregator>(), TimeProvider.System);
+
+        var submit = Task.Run(() => warehouse.SubmitPostGameEdits(Game.FixtureId));
+
+        Assert.Same(submit, Task.WhenAny(submit, Task.Delay(TimeSpan.FromSeconds(30))).Result);
+        Assert.IsType<TimeoutException>(submit.Exception!.InnerException);
+    }
 
     [Fact]
     public void A_recorded_field_goal_becomes_a_live_stream_action_with_the_new_score_in_the_warehouse_format()

@@ -598,11 +598,10 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
     private ILiveStreamClient GetLiveStreamClientWithoutResending(string fixtureId)
     {
       ILiveStreamClient client = this.GetLiveStreamClient(fixtureId, true, false);
-      // This retries with no limit, and while it waits the caller's lock on the match stays held.
-      // A client already exists for the fixture, so each retry returns that same client rather
-      // than a new one and only waits another full timeout for it to authenticate.
-      while (!this.WaitForAuthentication(client, this._publishConnectionAuthenticationTimeout, 1))
-        client = this.GetLiveStreamClient(fixtureId, true, false);
+      // A client that does not authenticate within the timeout fails the submit, so the caller's
+      // lock on the match is released.
+      if (!this.WaitForAuthentication(client, this._publishConnectionAuthenticationTimeout, 1))
+        throw new TimeoutException($"Could not authenticate with the warehouse in {this._publishConnectionAuthenticationTimeout.TotalSeconds} seconds.");
       return client;
     }
 
@@ -884,8 +883,8 @@ namespace QuadeTra.LiveStats.Basketball.DataWarehouse.Aggregators
         if (client.Authenticated)
           return true;
       }
-      // The caller treats false as a reason to wait again, so this error can repeat indefinitely.
-      this.Logger.Error($"Could not connect to warehouse in {time.TotalSeconds} seconds. Will retry");
+      // The caller fails the submit on false.
+      this.Logger.Error($"Could not connect to warehouse in {time.TotalSeconds} seconds.");
       return false;
     }
 
