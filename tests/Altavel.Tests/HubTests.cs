@@ -5,6 +5,8 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Substitutions;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
@@ -91,6 +93,25 @@ public sealed class HubTests : IDisposable
         var details = _repository.GetActiveLicenseDetails(client).LicenseOptions;
         Assert.False(details.Scoreboard);
         Assert.False(details.AllowPostGameEdits);
+    }
+
+    [Fact]
+    public async Task PreMatchTestsStartedAgainBetweenTwoChecksRunOnlyOnce()
+    {
+        var runner = new PreMatchTestsRunner(null, null, null);
+        var updates = 0;
+        Task second = null;
+        runner.TestsStateChanged += (_, e) =>
+        {
+            Interlocked.Increment(ref updates);
+            if (e.Tests[0].State == TestState.Executed)
+                second ??= runner.RunTests(AltavelGame.FixtureId, true);
+        };
+
+        await runner.RunTests(AltavelGame.FixtureId, true);
+        await second;
+
+        Assert.Equal(2 * Enum.GetValues<TestType>().Length, updates);
     }
 
     /// <summary>The licence server as the tests meet it: every request is answered with a refusal.</summary>

@@ -78,10 +78,11 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                     suite = new TestSuite();
                     this.testSuites.Add(fixtureId, suite);
                 }
-            }
 
-            // Initiate test suite if it is new or the previous one was cancelled or completed. 
-            suite.Init();
+                // Initiate test suite if it is new or the previous one was cancelled or completed.
+                // This is done under the lock, so no other call sees the suite half set up.
+                suite.Init();
+            }
 
             // The token is captured before the worker starts; passing it to Task.Run means a
             // cancel issued before the worker is scheduled makes the awaited task end as cancelled
@@ -160,6 +161,15 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                         this.TestsStateChanged?.Invoke(
                             this,
                             new PreMatchTestsStatusUpdatedEventArgs(fixtureId, suite.Tests));
+                    }
+
+                    lock (this.testSuites)
+                    {
+                        // After a cancel the suite may already belong to a newer run; it is left alone.
+                        if (!cancelToken.IsCancellationRequested)
+                        {
+                            suite.IsFinished = true;
+                        }
                     }
                 },
                 cancelToken);
@@ -289,12 +299,12 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
             public Test[] Tests { get; private set; }
 
             /// <summary>
-            /// A suite counts as running only while some test is in the Running state and no cancel
-            /// was requested, so a cancelled or finished suite can be restarted by RunTests, and a
-            /// cancel between two tests is seen as not running.
+            /// A suite counts as running from Init until its run finishes, unless a cancel was
+            /// requested, so a cancelled or finished suite can be restarted by RunTests.
             /// </summary>
-            public bool IsRunning => !this.CancellationSource.IsCancellationRequested
-                                     && this.Tests.Any(t => t.State == TestState.Executing);
+            public bool IsRunning => !this.CancellationSource.IsCancellationRequested && !this.IsFinished;
+
+            public bool IsFinished { get; set; }
 
             public CancellationTokenSource CancellationSource { get; private set; }
 
@@ -309,6 +319,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup
                 }
 
                 this.CancellationSource = new CancellationTokenSource();
+                this.IsFinished = false;
 
                 // One test per TestType value, in declaration order, so the run order and the test
                 // list follow the enum; adding a value without a matching case in RunTests makes
