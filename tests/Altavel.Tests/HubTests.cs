@@ -6,7 +6,9 @@ using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Fouls;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Shots;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Events.Substitutions;
 using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.PreMatchTests;
+using QuadeTra.LiveStats.Basketball.Altavel.DataContracts.Scoreboard;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.GameSetup;
+using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Infrastructure;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Licensing;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match;
 using QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.ContainerViewModels;
@@ -18,9 +20,12 @@ using QuadeTra.LiveStats.Basketball.Licensing;
 using QuadeTra.LiveStats.Basketball.Licensing.RestClient;
 using QuadeTra.LiveStats.Basketball.Licensing.RestClient.RestModels.GeneralRestModels;
 using QuadeTra.LiveStats.Configuration.Environments;
+using QuadeTra.LiveStats.DataContracts.Commands;
+using QuadeTra.LiveStats.DataContracts.InfrastructureCommands;
 using EnvironmentType = QuadeTra.LiveStats.Configuration.Environments.EnvironmentType;
 using QuadeTra.LiveStats.EventStore;
 using QuadeTra.LiveStats.Hubs;
+using QuadeTra.LiveStats.Infrastructure.Commanding;
 using Xunit;
 
 namespace Altavel.Tests;
@@ -112,6 +117,57 @@ public sealed class HubTests : IDisposable
         await second;
 
         Assert.Equal(2 * Enum.GetValues<TestType>().Length, updates);
+    }
+
+    [Fact]
+    public async Task TwoClosesOfOneGameSendOneStopCommand()
+    {
+        var sender = new HeldStopCommandSender();
+        var games = new GameManager(sender, null, new NoScoreboards());
+        games.OpenGame(AltavelGame.FixtureId);
+
+        var first = Task.Run(() => games.CloseGame(AltavelGame.FixtureId));
+        await sender.StopSent.WaitAsync();
+        var second = Task.Run(() => games.CloseGame(AltavelGame.FixtureId));
+        await Task.WhenAny(second, Task.Delay(500));
+        sender.Held.SetResult(new InfrastructureCommandResultDto { WasSuccessful = true });
+        await Task.WhenAll(first, second);
+
+        Assert.Equal(1, sender.StopCommands);
+    }
+
+    /// <summary>The game server as the tests meet it: every command succeeds, a stop command only once released.</summary>
+    private sealed class HeldStopCommandSender : ICommandSender
+    {
+        public readonly TaskCompletionSource<InfrastructureCommandResultDto> Held = new(TaskCreationOptions.RunContinuationsAsynchronously);
+        public readonly SemaphoreSlim StopSent = new(0);
+        public int StopCommands;
+
+        public void Start(string connectionId) { }
+
+        public void Stop(string connectionId) { }
+
+        public Task<CommandResultDto> SendAndWait(Command command) => throw new NotSupportedException();
+
+        public Task<InfrastructureCommandResultDto> SendAndWait(InfrastructureCommandDto infrastructureCommand)
+        {
+            if (infrastructureCommand is not StopGameCommandDto)
+                return Task.FromResult(new InfrastructureCommandResultDto { WasSuccessful = true });
+            Interlocked.Increment(ref StopCommands);
+            StopSent.Release();
+            return Held.Task;
+        }
+    }
+
+    private sealed class NoScoreboards : IScoreboardController
+    {
+        public bool CanShowScoreboard => false;
+
+        public ScoreboardPage[] GetScoreboards() => [];
+
+        public void UpdateScoreboards(string fixtureId, ScoreboardPage[] scoreboardPages) { }
+
+        public void CloseScoreboards() { }
     }
 
     /// <summary>The licence server as the tests meet it: every request is answered with a refusal.</summary>

@@ -132,8 +132,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Infrastructure
 
         public void CloseGame(string fixtureId)
         {
-            // The lock covers only the opened check. The stop command is sent outside it, so
-            // concurrent closes of one fixture can both get past this point.
+            // The whole close runs under the lock, as the open does, so concurrent closes of one
+            // fixture cannot both send a stop command, and an open waits until the close is done.
             lock (openedGames)
             {
                 Logger.Info("Closing game with fixture id [{0}].", fixtureId);
@@ -142,35 +142,32 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Infrastructure
                     Logger.Notice("Closing already closed game (fixture id : {0}).", fixtureId);
                     return;
                 }
-            }
 
-            try
-            {
-                var command = new StopGameCommandDto
-                                  {
-                                      Id = Guid.NewGuid(),
-                                      FixtureId = fixtureId
-                                  };
-
-                var result = commandSender.SendAndWait(command).Result;
-                if (!result.WasSuccessful)
+                try
                 {
-                    throw new InvalidOperationException(result.ErrorMessage);
-                }
+                    var command = new StopGameCommandDto
+                                      {
+                                          Id = Guid.NewGuid(),
+                                          FixtureId = fixtureId
+                                      };
 
-                // Stop, scoreboard close and removal happen only after a successful stop command.
-                // On failure the fixture stays opened and the exception is rethrown after logging.
-                commandSender.Stop(fixtureId);
-                scoreboardController.CloseScoreboards();
-                lock (openedGames)
-                {
+                    var result = commandSender.SendAndWait(command).Result;
+                    if (!result.WasSuccessful)
+                    {
+                        throw new InvalidOperationException(result.ErrorMessage);
+                    }
+
+                    // Stop, scoreboard close and removal happen only after a successful stop command.
+                    // On failure the fixture stays opened and the exception is rethrown after logging.
+                    commandSender.Stop(fixtureId);
+                    scoreboardController.CloseScoreboards();
                     openedGames.Remove(fixtureId);
                 }
-            }
-            catch (Exception ex)
-            {
-                Logger.Error(ex, "Error closing the game (fixture id : {0})", fixtureId);
-                throw;
+                catch (Exception ex)
+                {
+                    Logger.Error(ex, "Error closing the game (fixture id : {0})", fixtureId);
+                    throw;
+                }
             }
         }
 
