@@ -86,6 +86,12 @@ public sealed class HubTests : IDisposable
     }
 
     [Fact]
+    public void ShotContainerWithoutAShotHasNoMasterAction()
+    {
+        Assert.Equal(0, new ShotContainerViewModel().MasterActionId());
+    }
+
+    [Fact]
     public async Task LeagueLicenceTheServiceRefusesIsNotAddedAndGrantsNothing()
     {
         var client = new LicensingClient(new RefusingLicenceService(), "machine-1");

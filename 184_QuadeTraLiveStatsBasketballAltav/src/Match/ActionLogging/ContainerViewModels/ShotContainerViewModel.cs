@@ -37,7 +37,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match.ActionLogging.Contain
 
         public override int MasterActionId()
         {
-            return Shot.Id;
+            return Shot?.Id ?? 0;
         }
 
         internal override IEnumerable<ActionViewModel> GetActions()
