@@ -59,9 +59,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.WinDesktopApp
             lock (this.syncLock)
             {
                 // IsScreenAvailable is true for a display with no window, so only displays whose
-                // open window lost its screen are removed.
+                // open window lost its screen are removed; their windows are closed first.
                 this.scoreboardDisplays.Where(s => !s.IsScreenAvailable()).ToList()
-                    .ForEach(rs => this.scoreboardDisplays.Remove(rs));
+                    .ForEach(rs => { rs.ShutDown(); this.scoreboardDisplays.Remove(rs); });
 
                 var secondaryScreens = Screen.AllScreens.Where(s => !s.Primary).ToArray();
 

@@ -42,7 +42,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavan.WinDesktopApp {
 				scoreboardDisplays
 					.Where(s => !s.IsScreenAvailable())
 					.ToArray()
-					.ForEach(rs => scoreboardDisplays.Remove(rs));
+					.ForEach(rs => { rs.ShutDown(); scoreboardDisplays.Remove(rs); });
 
 				var secondaryScreens = Screen.AllScreens.Where(s => !s.Primary).ToArray();
 
