@@ -319,9 +319,14 @@ namespace QuadeTra.LiveStats.Basketball.Domain
                 PublishEvent(fieldGoalTeamUpdated);
             }
 
-            // The location event is also published when only the made/missed flag differs, and in
-            // that case it carries the location alone.
-            if (!fieldGoal.Location.Equals(location) || fieldGoal.Succeeded != succeeded)
+            // A changed made/missed flag is published as a field goal edit, which carries the
+            // location too; otherwise a changed location alone publishes the location event.
+            if (fieldGoal.Succeeded != succeeded)
+            {
+                PublishEvent(new FieldGoalEditedEventDto(Id, fieldGoalId, fieldGoal.GameTime.ToDto(), fieldGoal.Team.Id,
+                    fieldGoal.PlayerId, succeeded, fieldGoal.IsFastBreak, location.ToDto(), fieldGoal.ShotType, null, null));
+            }
+            else if (!fieldGoal.Location.Equals(location))
             {
                 var fieldGoalLocationUpdated =
                     new GameActionFieldLocationModifiedEventDto(Id, fieldGoalId, location.ToDto());

@@ -75,6 +75,20 @@ public class FixtureTests
     }
 
     [Fact]
+    public void Updating_a_field_goal_team_with_a_changed_result_stores_the_new_result()
+    {
+        var shot = Shoot(TeamId.Team1, made: true);
+
+        var events = game.Events<UpdateFieldGoalTeamCommandHandler>(new UpdateFieldGoalTeamCommand
+        {
+            FieldGoalId = shot.GameActionId, TeamId = TeamId.Team1, Succeeded = false,
+            Location = new CourtLocationInfo(20, 40, CourtArea.OutsideCenter, ScoringPoints.Three)
+        });
+
+        Assert.False(Assert.Single(events.OfType<FieldGoalEditedEventDto>()).Succeeded);
+    }
+
+    [Fact]
     public void A_registered_foul_is_stored_for_its_team_and_type()
     {
         var foul = Foul(TeamId.Team2);
