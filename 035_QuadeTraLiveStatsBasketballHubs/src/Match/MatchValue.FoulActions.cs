@@ -205,6 +205,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
             if (freeThrowContainer == null) return;
 
             freeThrowContainer.FoulOnPlayerId = playerId;
+            RaiseContainerUpdated(freeThrowContainer);
         }
     }
 }
