@@ -61,4 +61,15 @@ public class FoulOnFreeThrowTests
 
         Assert.Contains(updated, c => c is FreeThrowContainerViewModel { FoulOnPlayerId: 7 });
     }
+
+    [Fact]
+    public void Editing_the_fouled_player_updates_the_fouled_player_of_the_free_throws()
+    {
+        var match = FoulWithFreeThrow();
+        match.AddFoulOn(FoulOnId, FoulId, 7);
+
+        match.EditFoulOn(FoulOnId, 8);
+
+        Assert.Equal(8, ((FreeThrowContainerViewModel)match.FindGameActionContainer(FreeThrowId)).FoulOnPlayerId);
+    }
 }

@@ -191,9 +191,7 @@ namespace QuadeTra.LiveStats.Basketball.Hubs.Match
 
             if (foulContainer != null)
             {
-                // This passes the container id where a foul id is expected. It matches only when
-                // the container id equals the foul id.
-                SetFoulOnFreeThrowContainer(foulContainer.Id, playerId);
+                SetFoulOnFreeThrowContainer(foulOn.FoulId, playerId);
             }
         }
 
