@@ -92,6 +92,27 @@ public sealed class HubTests : IDisposable
     }
 
     [Fact]
+    public void FouledPlayerAddedAfterTheFreeThrowsUpdatesTheirContainerOnScreen()
+    {
+        var game = new AltavelGame();
+        var manager = new GameDataManager(_repository, new InMemoryEventStore(), new InMemoryEventStore(), null);
+        var match = new MatchReadModelAggregator(game.Stream, null, manager, null, null);
+        var updated = new List<ActionContainerViewModel>();
+        match.GameActionUpdated += (_, args) => updated.Add(args.ActionContainer);
+        game.SetUp();
+
+        game.Publish(new FoulRegisteredEventDto { GameActionId = 2, GameTime = AltavelGame.At(1, 8), TeamId = TeamIdDto.Team2, FoulType = ActionSubtypeDto.NonShooting });
+        game.Publish(new FreeThrowRegisteredEventDto
+        {
+            GameActionId = 3, GameTime = AltavelGame.At(1, 8), TeamId = TeamIdDto.Team1, FoulId = 2, PlayerId = 1,
+            ShotSequenceNo = 1, SequenceLength = 1, Succeeded = true, SetId = Guid.NewGuid()
+        });
+        game.Publish(new FoulOnRegisteredEventDto { GameActionId = 4, FoulId = 2, PlayerId = 1 });
+
+        Assert.Contains(updated, c => c is FreeThrowContainerViewModel { FoulOnPlayerId: 1 });
+    }
+
+    [Fact]
     public async Task LeagueLicenceTheServiceRefusesIsNotAddedAndGrantsNothing()
     {
         var client = new LicensingClient(new RefusingLicenceService(), "machine-1");

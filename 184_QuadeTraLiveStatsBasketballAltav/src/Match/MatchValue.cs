@@ -1190,8 +1190,8 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
         }
         
         /// <summary>
-        /// The player id is set without raising an update. The caller's earlier container update
-        /// does not cover this container.
+        /// The player id is set and an update is raised for the free-throw container, since the
+        /// caller's earlier container update does not cover it.
         /// </summary>
         private void SetFoulOnFreeThrowContainer(int foulId, int playerId)
         {
@@ -1202,6 +1202,7 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.Hubs.Match
             }
 
             ftContainer.FoulOnPlayerId = playerId;
+            RaiseContainerUpdated(ftContainer);
         }
 
         #endregion
