@@ -35,4 +35,28 @@ public class LiveStreamTests
         Assert.Equal(("{\"a\":1}", "{\"b\":2}"), (first, second));
         listener.Stop();
     }
+
+    [Fact]
+    public async Task Socket_connection_rejoins_a_frame_cut_right_after_an_inner_brace()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var received = new BlockingCollection<string>();
+
+        using var connection = new SocketConnection("127.0.0.1", port, TimeProvider.System);
+        connection.DataReceived += (_, e) => received.Add(e.Data);
+        connection.Start();
+
+        using var server = await listener.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(20));
+        var stream = server.GetStream();
+        await stream.WriteAsync(Encoding.UTF8.GetBytes("{\"message\":{\"a\":1}"));
+        await stream.FlushAsync();
+        await Task.Delay(200);
+        await stream.WriteAsync(Encoding.UTF8.GetBytes(",\"b\":2}\r\n"));
+
+        Assert.True(received.TryTake(out var message, TimeSpan.FromSeconds(10)));
+        Assert.Equal("{\"message\":{\"a\":1},\"b\":2}", message);
+        listener.Stop();
+    }
 }

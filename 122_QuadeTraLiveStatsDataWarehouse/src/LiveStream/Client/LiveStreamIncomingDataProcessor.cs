@@ -62,8 +62,9 @@ internal sealed class LiveStreamIncomingDataProcessor
             return;
 
         var lastMessage = receivedMessages[receivedMessages.Count - 1];
-        // A final piece not ending in "}" is treated as cut off and held for the next read.
-        if (lastMessage.EndsWith("}"))
+        // A final piece not ending in "}", or with more "{" than "}" (cut right after an inner
+        // "}"), is treated as cut off and held for the next read.
+        if (lastMessage.EndsWith("}") && lastMessage.Count(c => c == '{') == lastMessage.Count(c => c == '}'))
             return;
 
         _messageLeftOver = lastMessage;

@@ -61,9 +61,9 @@ namespace QuadeTra.LiveStats.Basketball.Altavel.DataWareHouse.LiveStream.Client
             }
 
             var lastMessage = recievedMessages[recievedMessages.Count - 1];
-            // A message is treated as complete by checking only its last character, with no full
-            // JSON check.
-            if (!lastMessage.EndsWith("}"))
+            // A message is treated as complete when it ends in "}" and its braces balance, with no
+            // full JSON check, so one cut right after an inner "}" is still held.
+            if (!lastMessage.EndsWith("}") || lastMessage.Count(c => c == '{') != lastMessage.Count(c => c == '}'))
             {
                 messageLeftOver = lastMessage;
                 recievedMessages.Remove(lastMessage);
