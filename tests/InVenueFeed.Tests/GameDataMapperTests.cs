@@ -80,6 +80,38 @@ public class GameDataMapperTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
+    public void VolleyballPlayByPlay_GivesTheHomeTeamItsOwnScoreWhenTeamOneIsHome(bool inArenaUtility)
+    {
+        var game = new VbOut.Game
+        {
+            Teams = new[] { VolleyballTeam(2, "Lions"), VolleyballTeam(1, "Tigers") },
+            Plays = new VbOut.Plays { GameSet = new VbOut.GameSet[0] }
+        };
+        var message = new VbMessages.PlayByPlayMessage
+        {
+            Actions = new[]
+            {
+                new VbMessages.PlayByPlayAction { ActionNumber = 1, GameSet = 2, TeamNumber = 1, Score1 = 1, Score2 = 0, ActionType = VbFeed.ActionType.POINT, SubType = VbFeed.ActionSubType.Sanction, TimeActual = "2026-03-01 19:30:00" }
+            }
+        };
+
+        if (inArenaUtility)
+        {
+            VbArena.GameDataMapper.MapPlays(message, game, 1, 2, new VbMessages.SetupMessageSettings());
+        }
+        else
+        {
+            Vb.GameDataMapper.MapPlays(message, game, 1, 2, new VbMessages.SetupMessageSettings());
+        }
+
+        var play = Assert.Single(Assert.Single(game.Plays.GameSet).Play);
+        Assert.Equal("1", play.HomeScore);
+        Assert.Equal("0", play.VisitorScore);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
     public void BasketballStatus_KeepsTheSecondsOfAMinutesAndSecondsClock(bool inArenaUtility)
     {
         var message = new StatusMessage { Clock = "09:45", Period = new StatusMessagePeriod { PeriodNumber = 1 } };

@@ -865,8 +865,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 Number = currentPlayNumber,
                                 ServeTeam = aceTeam.TeamId,
                                 Point = aceTeam.TeamId,
-                                VisitorScore = action.Score1.ToString(),
-                                HomeScore = action.Score2.ToString(),
+                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                 Text = text,
                             };
                             break;
@@ -897,8 +897,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serviceErrorTeam.TeamId,
                                         Point = errorTeamPlay.TeamId,
-                                        VisitorScore = action.Score1.ToString(),
-                                        HomeScore = action.Score2.ToString(),
+                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                         Text = text,
                                     };
                                     break;
@@ -947,8 +947,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serveTrackTeam.TeamId,
                                         Point = pointTeam.TeamId,
-                                        VisitorScore = action.Score1.ToString(),
-                                        HomeScore = action.Score2.ToString(),
+                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                         Text = text,
                                     };
                                     break;
@@ -979,8 +979,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serveTeam.TeamId,
                                         Point = setErrorTeam.TeamId,
-                                        VisitorScore = action.Score1.ToString(),
-                                        HomeScore = action.Score2.ToString(),
+                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                         Text = text,
                                     };
                                     break;
@@ -1010,8 +1010,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serveBallHandlingTeam.TeamId,
                                         Point = pointBallHandlingTeam.TeamId,
-                                        VisitorScore = action.Score1.ToString(),
-                                        HomeScore = action.Score2.ToString(),
+                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                         Text = text,
                                     };
                                     break;  
@@ -1102,8 +1102,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 Number = currentPlayNumber,
                                 ServeTeam = serveBlockTeam.TeamId,
                                 Point = previousActionBlockGameTeam.TeamId,
-                                VisitorScore = action.Score1.ToString(),
-                                HomeScore = action.Score2.ToString(),
+                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                 Text = text,
                             };
                             break;
@@ -1166,8 +1166,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 Number = currentPlayNumber,
                                 ServeTeam = serveControllerTeam.TeamId,
                                 Point = lastAttackKillerTeam.TeamId,
-                                VisitorScore = action.Score1.ToString(),
-                                HomeScore = action.Score2.ToString(),
+                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                 Text = text,
                             };
                             break;
@@ -1195,8 +1195,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 GameSet = action.GameSet,
                                 Number = currentPlayNumber,
                                 Point = sanctionTeam.TeamId,
-                                VisitorScore = action.Score1.ToString(),
-                                HomeScore = action.Score2.ToString(),
+                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
+                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
                                 Text = text,
                             };
                             break;
