@@ -61,4 +61,18 @@ public class RallyTests
 
         Assert.Equal(TeamId.TeamTwo, point.AwardedTo);
     }
+
+    [Fact]
+    public void ChallengeAddedAfterAnotherWasDeleted_DecidesTheAwardedTeam()
+    {
+        var point = Point.AddPoint(ScoresheetFixture.FixtureId, null, TeamId.TeamOne);
+        var firstChallengeId = Guid.NewGuid();
+        point.ChangeWinner(TeamId.TeamTwo, firstChallengeId);
+        point.ChangeWinner(TeamId.TeamOne, Guid.NewGuid());
+        point.DeleteChangedWinner(firstChallengeId);
+
+        point.ChangeWinner(TeamId.TeamTwo, Guid.NewGuid());
+
+        Assert.Equal(TeamId.TeamTwo, point.AwardedTo);
+    }
 }

@@ -4,6 +4,7 @@ using QuadeTra.eScoresheet.Volleyball.Domain.Commands.GameActions.Match;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Gamesets;
 using QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Match;
 using QuadeTra.eScoresheet.Volleyball.Domain.Shared;
+using QuadeTra.eScoresheet.Volleyball.Domain.Shared.GameActions.Point;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Actions;
 using QuadeTra.eScoresheet.Volleyball.SharedAggregators.ActionLogs.Aggregators;
 using Xunit;
@@ -53,5 +54,19 @@ public class SharedActionLogTests
         _set.Game.Send(r => new StartGamesetCommandHandler(r), new StartGamesetCommand());
 
         Assert.Equal([(1, TeamId.TeamTwo), (2, TeamId.TeamTwo), (3, TeamId.TeamOne)], EndedSetsAfterForfeit());
+    }
+
+    [Fact]
+    public void A_challenge_added_after_another_was_deleted_decides_the_awarded_team()
+    {
+        var point = new PointAction(Guid.NewGuid(), DateTime.UtcNow, 1, Guid.NewGuid()) { WinnerTeamId = TeamId.TeamOne };
+        var firstChallengeId = Guid.NewGuid();
+        point.ModifiedByActions.Add(firstChallengeId, PointModification.TeamTwo);
+        point.ModifiedByActions.Add(Guid.NewGuid(), PointModification.TeamOne);
+        point.ModifiedByActions.Remove(firstChallengeId);
+
+        point.ModifiedByActions.Add(Guid.NewGuid(), PointModification.TeamTwo);
+
+        Assert.Equal(TeamId.TeamTwo, point.AwardedTo);
     }
 }

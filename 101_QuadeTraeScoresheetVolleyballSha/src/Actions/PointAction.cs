@@ -29,7 +29,7 @@ public sealed class PointAction : GameAction, IDisableableAction, IConfirmableGa
     /// </summary>
     public bool IsReversed => ModifiedByActions.Count(x => x.Value == PointModification.Reversed) % 2 != 0;
 
-    public Dictionary<Guid, PointModification> ModifiedByActions { get; set; }
+    public OrderedDictionary<Guid, PointModification> ModifiedByActions { get; set; }
     public ActionType? ModifiedByActionType { get; set; }
 
     public Guid? RallyId { get; }
@@ -64,7 +64,8 @@ public sealed class PointAction : GameAction, IDisableableAction, IConfirmableGa
         if (ModifiedByActions.Count == 0)
             return WinnerTeamId;
 
-        // Only the entry enumerated last is inspected. Safe because the empty case returned above.
+        // Only the latest entry (the ordered dictionary keeps insertion order) is inspected. Safe
+        // because the empty case returned above.
         var pointModification = ModifiedByActions.LastOrDefault();
 
         var pointForTeam = pointModification.Value.ToTeamId();

@@ -38,7 +38,7 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point
         /// <summary>
         /// Keyed by the causing action, so each action modifies a point at most once.
         /// </summary>
-        private readonly Dictionary<Guid, PointModification> _modifiedByActions = new();
+        private readonly OrderedDictionary<Guid, PointModification> _modifiedByActions = new();
 
         public Point(string fixtureId, Guid id)
             : base(fixtureId, id)
@@ -183,8 +183,8 @@ namespace QuadeTra.eScoresheet.Volleyball.Domain.GameActions.Point
                 return WinnerTeamId;
             }
 
-            // Relies on the dictionary's enumeration order to take the latest entry as the last
-            // modification.
+            // The ordered dictionary keeps insertion order, so its last entry is the latest
+            // modification even after a removal.
             var lastModification = _modifiedByActions.LastOrDefault().Value;
             var teamIdWithLastModification = lastModification.ToTeamId();
 
