@@ -32,7 +32,8 @@ public sealed class RecordedGame
     /// Sets up the game, teams, players and print settings as a statistician fills the setup
     /// screens (team colours that differ, players active), starts the match and records a made
     /// field goal, a non-shooting foul on an away starter, a home substitution and a home time-out
-    /// through MatchHub; the match is read back once the read model holds the time-out.
+    /// through MatchHub; the match is read back once the read model holds the time-out, in the
+    /// scoreboard and as the latest action (the two follow as separate updates).
     /// </summary>
     public async Task PlayAsync(ProgramHost host)
     {
@@ -66,7 +67,7 @@ public sealed class RecordedGame
         await Call("RecordSubstitution", 570000, PlayerIds("team1")[1..6], PlayerIds("team2")[..5]);
         await Call("StopClock", 560000);
         await Call("RecordTimeOut", 560000, "full", "team1");
-        await ReadUntilAsync(hub, m => (int)m["team1Scoreboard"]!["fullTimeoutsTaken"]! == 1);
+        await ReadUntilAsync(hub, m => (int)m["team1Scoreboard"]!["fullTimeoutsTaken"]! == 1 && m["gameActions"]![0]!["timeOut"] != null);
     }
 
     public long[] PlayerIds(string team) => Match[team + "Players"]!.Select(p => (long)p["id"]!).ToArray();
