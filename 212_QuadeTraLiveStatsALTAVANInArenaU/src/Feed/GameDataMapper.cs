@@ -828,6 +828,9 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
 
             ActionSubType? subType = MapActionSubtype(action);
             string text = string.Empty;
+            // Every play line shows the feed's scores on the home and visitor side by homeTeamNumber.
+            var homeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString();
+            var visitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString();
             switch (type)
             {
                 case ActionType.POINT:
@@ -865,8 +868,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 Number = currentPlayNumber,
                                 ServeTeam = aceTeam.TeamId,
                                 Point = aceTeam.TeamId,
-                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                VisitorScore = visitorScore,
+                                HomeScore = homeScore,
                                 Text = text,
                             };
                             break;
@@ -897,8 +900,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serviceErrorTeam.TeamId,
                                         Point = errorTeamPlay.TeamId,
-                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                        VisitorScore = visitorScore,
+                                        HomeScore = homeScore,
                                         Text = text,
                                     };
                                     break;
@@ -947,8 +950,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serveTrackTeam.TeamId,
                                         Point = pointTeam.TeamId,
-                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                        VisitorScore = visitorScore,
+                                        HomeScore = homeScore,
                                         Text = text,
                                     };
                                     break;
@@ -979,8 +982,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serveTeam.TeamId,
                                         Point = setErrorTeam.TeamId,
-                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                        VisitorScore = visitorScore,
+                                        HomeScore = homeScore,
                                         Text = text,
                                     };
                                     break;
@@ -1010,8 +1013,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                         Number = currentPlayNumber,
                                         ServeTeam = serveBallHandlingTeam.TeamId,
                                         Point = pointBallHandlingTeam.TeamId,
-                                        VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                        HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                        VisitorScore = visitorScore,
+                                        HomeScore = homeScore,
                                         Text = text,
                                     };
                                     break;  
@@ -1102,8 +1105,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 Number = currentPlayNumber,
                                 ServeTeam = serveBlockTeam.TeamId,
                                 Point = previousActionBlockGameTeam.TeamId,
-                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                VisitorScore = visitorScore,
+                                HomeScore = homeScore,
                                 Text = text,
                             };
                             break;
@@ -1166,8 +1169,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 Number = currentPlayNumber,
                                 ServeTeam = serveControllerTeam.TeamId,
                                 Point = lastAttackKillerTeam.TeamId,
-                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                VisitorScore = visitorScore,
+                                HomeScore = homeScore,
                                 Text = text,
                             };
                             break;
@@ -1195,8 +1198,8 @@ namespace QuadeTra.LiveStats.ALTAVAN.InArenaUtility.Volleyball.Feed
                                 GameSet = action.GameSet,
                                 Number = currentPlayNumber,
                                 Point = sanctionTeam.TeamId,
-                                VisitorScore = (homeTeamNumber == 1 ? action.Score2 : action.Score1).ToString(),
-                                HomeScore = (homeTeamNumber == 1 ? action.Score1 : action.Score2).ToString(),
+                                VisitorScore = visitorScore,
+                                HomeScore = homeScore,
                                 Text = text,
                             };
                             break;
